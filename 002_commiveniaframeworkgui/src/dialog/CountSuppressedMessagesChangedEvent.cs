@@ -1,0 +1,7 @@
+namespace com.mivenia.framework.gui.dialog
+{
+    /// <summary>
+    /// Carries the count of suppressed messages after the change.
+    /// </summary>
+    public delegate void CountSuppressedMessagesChangedEvent( int nMessages );
+}

@@ -1,0 +1,137 @@
+using com.mivenia.framework.common;
+using com.mivenia.framework.common.services.interfaces;
+using com.mivenia.framework.gui.service.interfaces;
+
+namespace com.mivenia.framework.gui.service
+{
+    /// <summary>
+    /// Dialog-level service registry on top of AbstractServiceManager. The second constructor links
+    /// a virtual root to a parent root service manager.
+    /// </summary>
+    public class DefaultDialogServiceManager : AbstractServiceManager,
+                                               IDialogServiceManager,
+                                               IDialogServiceProvider
+    {
+
+        #region Events
+
+        public event ServiceRegistered ServiceRegisteredEvent;
+
+        private void OnServiceRegistered(string name)
+        {
+            if (ServiceRegisteredEvent != null)
+            {
+                ServiceRegisteredEvent(name);
+            }
+        }   
+
+        #endregion
+
+        #region Constructors
+
+        public DefaultDialogServiceManager(IHierarchyManager hierarchyProvider)
+            : base(hierarchyProvider)
+        {
+            // do nothing
+
+        }
+
+        public DefaultDialogServiceManager(IHierarchyManager hierarchyProvider, Id virtualRootNode,
+                                           IRootServiceManager parentServiceManager)
+            : base(hierarchyProvider, virtualRootNode, parentServiceManager)
+        {
+            // do nothing
+
+        }
+
+        #endregion
+
+        #region IDialogServiceManager Members
+
+        /// <summary>
+        /// The event is raised before registration, so a handler cannot yet see the service, and it
+        /// still fires if registration throws.
+        /// </summary>
+        public virtual void RegisterService(Id providerId, System.Type service, IApplicationService implementation)
+        {
+            OnServiceRegistered(service.ToString());
+            GenericRegisterService(providerId, service, implementation);
+        }
+        
+        /// <summary>
+        /// Registered under the static type TService, not the runtime type of the instance.
+        /// </summary>
+        public virtual void RegisterService<TService>(Id providerId, TService serviceInstance)
+        {
+            OnServiceRegistered(typeof(TService).ToString());
+            GenericRegisterService(providerId, typeof(TService), serviceInstance);
+        }
+        
+        public virtual void UnregisterService(Id providerId, System.Type service, IApplicationService implementation)
+        {
+            GenericUnregisterService(providerId, service, implementation);
+        }
+        
+        public virtual void UnregisterService<TService>(Id providerId, TService serviceInstance)
+        {
+            GenericUnregisterService(providerId, typeof(TService), serviceInstance);
+        }
+
+        #endregion
+
+        #region IDialogServiceProvider Members
+        
+        /// <summary>
+        /// Despite its name, this checks only the given node through GenericHasServiceDirect. It
+        /// can return false where FindServiceInHierarchy would succeed.
+        /// </summary>
+        public virtual bool HasServiceInHierarchy(Id id, System.Type service)
+        {
+            return GenericHasServiceDirect(id, service);
+        }
+
+        public virtual bool HasServiceInHierarchy<TService>(Id id)
+        {
+            return GenericHasServiceDirect(id, typeof(TService));
+        }
+ 
+        public virtual IApplicationService FindServiceInHierarchy(Id id, System.Type service)
+        {
+            // The cast throws InvalidCastException if the stored object is not an
+            // IApplicationService, as the generic RegisterService permits.
+            return (IApplicationService)GenericFindServiceInHierarchy(id, service);
+        }
+
+        public virtual TService FindServiceInHierarchy<TService>(Id id)
+        {
+            return (TService)GenericFindServiceInHierarchy(id, typeof(TService));
+        }
+        
+        public virtual bool HasServiceDirect(Id id, System.Type service)
+        {
+            return GenericHasServiceDirect(id, service);
+        }
+        
+        public virtual bool HasServiceDirect<TService>(Id id)
+        {
+            return GenericHasServiceDirect(id, typeof(TService));
+        }
+        
+        public virtual IApplicationService GetServiceDirect(Id id, System.Type service)
+        {
+            return (IApplicationService)GenericGetServiceDirect(id, service);
+        }
+        
+        public virtual TService GetServiceDirect<TService>(Id id)
+        {
+            return (TService)GenericGetServiceDirect(id, typeof(TService));
+        }
+
+        public virtual bool IsKnownId(Id id)
+        {
+            return GenericIsKnownId(id);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,224 @@
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+
+namespace com.mivenia.family.dialog.anwendungsdialog.navigation
+{
+	partial class NavTreeForm
+	{
+
+		
+		/// <summary>
+		/// Disposes resources used by the form.
+		/// </summary>
+		/// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing) {
+				if (components != null) {
+					components.Dispose();
+				}
+			}
+			base.Dispose(disposing);
+		}
+		
+		/// <summary>
+		/// This method is required for Windows Forms designer support.
+		/// Do not change the method contents inside the source code editor. The Forms designer might
+		/// not be able to load this method if it was changed manually.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.components = new System.ComponentModel.Container();
+			System.Windows.Forms.TreeNode treeNode6 = new System.Windows.Forms.TreeNode("Dialog");
+			System.Windows.Forms.TreeNode treeNode7 = new System.Windows.Forms.TreeNode("AdministrationsFrame");
+			System.Windows.Forms.TreeNode treeNode8 = new System.Windows.Forms.TreeNode("Browser");
+			System.Windows.Forms.TreeNode treeNode9 = new System.Windows.Forms.TreeNode("EreignisseFrame");
+			System.Windows.Forms.TreeNode treeNode10 = new System.Windows.Forms.TreeNode("Kennzeichen");
+			System.Windows.Forms.TreeNode treeNode11 = new System.Windows.Forms.TreeNode("PersonenAllgemeines", new System.Windows.Forms.TreeNode[] {
+									treeNode6,
+									treeNode7,
+									treeNode8,
+									treeNode9,
+									treeNode10});
+			System.Windows.Forms.TreeNode treeNode12 = new System.Windows.Forms.TreeNode("Details");
+			System.Windows.Forms.TreeNode treeNode13 = new System.Windows.Forms.TreeNode("Familienstammbaum");
+			System.Windows.Forms.TreeNode treeNode14 = new System.Windows.Forms.TreeNode("UbersichtWindow", new System.Windows.Forms.TreeNode[] {
+									treeNode12,
+									treeNode13});
+			System.Windows.Forms.TreeNode treeNode15 = new System.Windows.Forms.TreeNode("KriterienEingabe");
+			System.Windows.Forms.TreeNode treeNode16 = new System.Windows.Forms.TreeNode("NavigatorViewDlg");
+			System.Windows.Forms.TreeNode treeNode17 = new System.Windows.Forms.TreeNode("PersonenSuch");
+			System.Windows.Forms.TreeNode treeNode18 = new System.Windows.Forms.TreeNode("TreeView");
+			System.Windows.Forms.TreeNode treeNode19 = new System.Windows.Forms.TreeNode("SuchenSortierenFenster", new System.Windows.Forms.TreeNode[] {
+									treeNode15,
+									treeNode16,
+									treeNode17,
+									treeNode18});
+			System.Windows.Forms.TreeNode treeNode20 = new System.Windows.Forms.TreeNode("InfoFrame");
+			System.Windows.Forms.TreeNode treeNode21 = new System.Windows.Forms.TreeNode("NotesBrowserDlg");
+			System.Windows.Forms.TreeNode treeNode22 = new System.Windows.Forms.TreeNode("ZusatzInfo", new System.Windows.Forms.TreeNode[] {
+									treeNode20,
+									treeNode21});
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(NavTreeForm));
+			this.tv = new System.Windows.Forms.TreeView();
+			this.imageList = new System.Windows.Forms.ImageList(this.components);
+			this.SuspendLayout();
+			// 
+			// tv
+			// 
+			this.tv.BackColor = System.Drawing.SystemColors.ControlLightLight;
+			this.tv.BorderStyle = System.Windows.Forms.BorderStyle.None;
+			this.tv.CausesValidation = false;
+			this.tv.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.tv.HideSelection = false;
+			this.tv.ImageIndex = 0;
+			this.tv.ImageList = this.imageList;
+			this.tv.Location = new System.Drawing.Point(0, 0);
+			this.tv.Margin = new System.Windows.Forms.Padding(0);
+			this.tv.Name = "tv";
+			treeNode6.ImageKey = "Dialog";
+			treeNode6.Name = "Dialog";
+			treeNode6.SelectedImageKey = "Dialog";
+			treeNode6.Tag = "dialog";
+			treeNode6.Text = "Dialog";
+			treeNode7.ImageKey = "DialogFramed";
+			treeNode7.Name = "AdministrationsFrame";
+			treeNode7.SelectedImageKey = "DialogFramed";
+			treeNode7.Tag = "administrationsframe";
+			treeNode7.Text = "AdministrationsFrame";
+			treeNode8.ImageKey = "Browser";
+			treeNode8.Name = "Browser";
+			treeNode8.SelectedImageKey = "Browser";
+			treeNode8.Tag = "browser";
+			treeNode8.Text = "Browser";
+			treeNode9.ImageKey = "EreignisseFrame";
+			treeNode9.Name = "EreignisseFrame";
+			treeNode9.SelectedImageKey = "EreignisseFrame";
+			treeNode9.Tag = "ereignisseframe";
+			treeNode9.Text = "EreignisseFrame";
+			treeNode10.ImageKey = "Kennzeichen";
+			treeNode10.Name = "Kennzeichen";
+			treeNode10.SelectedImageKey = "Kennzeichen";
+			treeNode10.Tag = "kennzeichen";
+			treeNode10.Text = "Kennzeichen";
+			treeNode11.ImageKey = "GruppeO";
+			treeNode11.Name = "PersonenAllgemeines";
+			treeNode11.SelectedImageKey = "GruppeO";
+			treeNode11.Tag = "personenallgemeines";
+			treeNode11.Text = "PersonenAllgemeines";
+			treeNode12.ImageKey = "Details";
+			treeNode12.Name = "Details";
+			treeNode12.SelectedImageKey = "Details";
+			treeNode12.Tag = "details";
+			treeNode12.Text = "Details";
+			treeNode13.ImageKey = "Familienstammbaum";
+			treeNode13.Name = "Familienstammbaum";
+			treeNode13.SelectedImageKey = "Familienstammbaum";
+			treeNode13.Tag = "familienstammbaum";
+			treeNode13.Text = "Familienstammbaum";
+			treeNode14.ImageKey = "GruppeO";
+			treeNode14.Name = "UbersichtWindow";
+			treeNode14.SelectedImageKey = "GruppeO";
+			treeNode14.Tag = "ubersichtwindow";
+			treeNode14.Text = "UbersichtWindow";
+			treeNode15.ImageKey = "KriterienEingabe";
+			treeNode15.Name = "KriterienEingabe";
+			treeNode15.SelectedImageKey = "KriterienEingabe";
+			treeNode15.Tag = "kriteriendialog";
+			treeNode15.Text = "KriterienEingabe";
+			treeNode16.ImageKey = "NavigatorViewDlg";
+			treeNode16.Name = "NavigatorViewDlg";
+			treeNode16.SelectedImageKey = "NavigatorViewDlg";
+			treeNode16.Tag = "navigator";
+			treeNode16.Text = "NavigatorViewDlg";
+			treeNode17.ImageKey = "PersonenSuch";
+			treeNode17.Name = "PersonenSuch";
+			treeNode17.SelectedImageKey = "PersonenSuch";
+			treeNode17.Tag = "personensuch";
+			treeNode17.Text = "PersonenSuch";
+			treeNode18.ImageKey = "DialogFramed";
+			treeNode18.Name = "TreeView";
+			treeNode18.SelectedImageKey = "DialogFramed";
+			treeNode18.Tag = "treeview";
+			treeNode18.Text = "TreeView";
+			treeNode19.ImageKey = "SuchenSortierenFenster";
+			treeNode19.Name = "SuchenSortierenFenster";
+			treeNode19.SelectedImageKey = "SuchenSortierenFenster";
+			treeNode19.Tag = "suchensortierenfenster";
+			treeNode19.Text = "SuchenSortierenFenster";
+			treeNode20.ImageKey = "InfoFrame";
+			treeNode20.Name = "InfoFrame";
+			treeNode20.SelectedImageKey = "InfoFrame";
+			treeNode20.Tag = "infoframe";
+			treeNode20.Text = "InfoFrame";
+			treeNode21.ImageKey = "NotesBrowserDlg";
+			treeNode21.Name = "NotesBrowserDlg";
+			treeNode21.SelectedImageKey = "NotesBrowserDlg";
+			treeNode21.Tag = "browserdlg";
+			treeNode21.Text = "NotesBrowserDlg";
+			treeNode22.ImageKey = "ZusatzInfo";
+			treeNode22.Name = "ZusatzInfo";
+			treeNode22.SelectedImageKey = "ZusatzInfo";
+			treeNode22.Tag = "zusatzinfo";
+			treeNode22.Text = "ZusatzInfo";
+			this.tv.Nodes.AddRange(new System.Windows.Forms.TreeNode[] {
+									treeNode11,
+									treeNode14,
+									treeNode19,
+									treeNode22});
+			this.tv.SelectedImageIndex = 0;
+			this.tv.ShowNodeToolTips = true;
+			this.tv.Size = new System.Drawing.Size(238, 354);
+			this.tv.TabIndex = 3;
+			this.tv.TabStop = false;
+			// 
+			// imageList
+			// 
+			this.imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList.ImageStream")));
+			this.imageList.TransparentColor = System.Drawing.Color.Transparent;
+			this.imageList.Images.SetKeyName(0, "GruppeU");
+			this.imageList.Images.SetKeyName(1, "GruppeC");
+			this.imageList.Images.SetKeyName(2, "GruppeU");
+			this.imageList.Images.SetKeyName(3, "GruppeO");
+			this.imageList.Images.SetKeyName(4, "Disabled");
+			this.imageList.Images.SetKeyName(5, "Error");
+			this.imageList.Images.SetKeyName(6, "PersonenSuch");
+			this.imageList.Images.SetKeyName(7, "InfoFrame");
+			this.imageList.Images.SetKeyName(8, "DialogFramed");
+			this.imageList.Images.SetKeyName(9, "SuchenSortierenFenster");
+			this.imageList.Images.SetKeyName(10, "Browser");
+			this.imageList.Images.SetKeyName(11, "EreignisseFrame");
+			this.imageList.Images.SetKeyName(12, "Details");
+			this.imageList.Images.SetKeyName(13, "Kennzeichen");
+			this.imageList.Images.SetKeyName(14, "KriterienEingabe");
+			this.imageList.Images.SetKeyName(15, "GruppeUyellow");
+			this.imageList.Images.SetKeyName(16, "NavigatorViewDlg");
+			this.imageList.Images.SetKeyName(17, "GruppeO");
+			this.imageList.Images.SetKeyName(18, "GruppeOyellow");
+			this.imageList.Images.SetKeyName(19, "Dialog");
+			this.imageList.Images.SetKeyName(20, "DialogFramed");
+			this.imageList.Images.SetKeyName(21, "Familienstammbaum");
+			this.imageList.Images.SetKeyName(22, "ZusatzInfo");
+			this.imageList.Images.SetKeyName(23, "GruppeO");
+			this.imageList.Images.SetKeyName(24, "NotesBrowserDlg");
+			this.imageList.Images.SetKeyName(25, "GruppeUorange");
+			this.imageList.Images.SetKeyName(26, "GruppeOorange");
+			// 
+			// NavTreeForm
+			// 
+			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.ClientSize = new System.Drawing.Size(238, 354);
+			this.Controls.Add(this.tv);
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+			this.Name = "NavTreeForm";
+			this.Text = "NavTreeForm";
+			this.ResumeLayout(false);
+		}
+		private System.ComponentModel.IContainer components;
+		private System.Windows.Forms.TreeView tv;
+		private System.Windows.Forms.ImageList imageList;
+	}
+}

@@ -1,0 +1,978 @@
+using com.mivenia.family.businessobjects.person;
+using com.mivenia.family.businessobjects.person.enums;
+using com.mivenia.family.businessobjects.person.interfaces;
+using com.mivenia.family.businessobjects.person.verwandschaft;
+using com.mivenia.family.icons;
+using com.mivenia.family.resources;
+using com.mivenia.family.service.extensions;
+using com.mivenia.family.service.interfaces;
+using com.mivenia.family.service.navigation;
+using com.mivenia.framework.common.logging;
+using com.mivenia.framework.gui.dialog.bausteine;
+using Lassalle.Flow;
+using Lassalle.Flow.Layout.Tree;
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+
+namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
+{
+    public partial class DlgGrafik : SimpleDialog, IDiagramService
+    {
+        /// <summary>
+        ///     Shows all siblings of the selected persons.
+        /// </summary>
+        private void ShowSiblingsOfPerson()
+        {
+            // The node count taken before the undo group starts is compared afterwards, so the
+            // layout is re-run only when at least one new person node was added; re-showing people
+            // already on the diagram leaves the arrangement untouched.
+            int nodeCount = CountNodes;
+
+            // All nodes and links added below, including the nested groups opened by the
+            // per-person helpers, are combined into one undo step, so a single undo removes the
+            // whole expansion.
+            using (UndoManager.CombineOperations(dli))
+            {
+                IPerson selectedPerson = this.PersonRecentlySelected;
+                if (selectedPerson != null)
+                {
+                    // The recently selected person is expanded first and then every selected node;
+                    // a person in both is visited twice, which adds nothing new because nodes and
+                    // links are de-duplicated.
+                    ShowSiblingsOfPerson(this.PersonRecentlySelected);
+
+                    foreach (Node node in SelectedNodes)
+                    {
+                        // dkt maps a node back to its person; every node placed by AddPersonTo has
+                        // an entry, so the lookup is expected to succeed for selected nodes.
+                        IPerson person = dkt[node];
+                        ShowSiblingsOfPerson(person);
+                    }
+
+                    if (CountNodes > nodeCount)
+                    {
+                        SortDagre(default(DrawingStyle), MapOrientierung);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        ///     Shows the parents of the selected persons.
+        /// </summary>
+        private void ShowParentsOfPerson()
+        {
+            int nodeCount = CountNodes;
+
+            using (UndoManager.CombineOperations(dli))
+            {
+                IPerson selectedPerson = this.PersonRecentlySelected;
+                if (selectedPerson != null)
+                {
+                    ShowParentsOfPerson(this.PersonRecentlySelected, false);
+
+                    foreach (Node node in SelectedNodes)
+                    {
+                        IPerson person = dkt[node];
+                        ShowParentsOfPerson(person, false);
+                    }
+
+                    if (CountNodes > nodeCount)
+                    {
+                        SortDagre(default(DrawingStyle), MapOrientierung);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        ///     Shows the biological mother of the selected persons.
+        /// </summary>
+        private void ShowMotherOfPerson()
+        {
+            int nodeCount = CountNodes;
+
+            using (UndoManager.CombineOperations(dli))
+            {
+                IPerson selectedPerson = this.PersonRecentlySelected;
+                if (selectedPerson != null)
+                {
+                    ShowMotherOfPerson(this.PersonRecentlySelected);
+
+                    foreach (Node node in SelectedNodes)
+                    {
+                        IPerson person = dkt[node];
+                        ShowMotherOfPerson(person);
+                    }
+
+                    if (CountNodes > nodeCount)
+                    {
+                        SortDagre(default(DrawingStyle), MapOrientierung);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        ///     Shows the biological father of the selected persons.
+        /// </summary>
+        private void ShowFatherOfPerson()
+        {
+            int nodeCount = CountNodes;
+
+            using (UndoManager.CombineOperations(dli))
+            {
+                IPerson selectedPerson = this.PersonRecentlySelected;
+                if (selectedPerson != null)
+                {
+                    ShowFatherOfPerson(this.PersonRecentlySelected);
+
+                    foreach (Node node in SelectedNodes)
+                    {
+                        IPerson person = dkt[node];
+                        ShowFatherOfPerson(person);
+                    }
+
+                    if (CountNodes > nodeCount)
+                    {
+                        SortDagre(default(DrawingStyle), MapOrientierung);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        ///     Shows all children of the selected persons.
+        /// </summary>
+        private void ShowChildrenOfPerson()
+        {
+            int nodeCount = CountNodes;
+
+            using (UndoManager.CombineOperations(dli))
+            {
+                IPerson selectedPerson = this.PersonRecentlySelected;
+                if (selectedPerson != null)
+                {
+                    ShowChildrenOfPerson(this.PersonRecentlySelected, false);
+
+                    foreach (Node node in SelectedNodes)
+                    {
+                        IPerson person = dkt[node];
+                        ShowChildrenOfPerson(person, false);
+                    }
+
+                    if (CountNodes > nodeCount)
+                    {
+                        SortDagre(default(DrawingStyle), MapOrientierung);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        ///     Shows partner and children of last added person.
+        /// </summary>
+        public void ShowPartnerAndChildrenOfLastAddedPerson()
+        {
+            // The last added node is saved because ShowPartnerAndChildrenOfPerson adds nodes and
+            // so moves dkz to a different node; the child expansion must start again from the
+            // original person.
+            Node lastAdded = dkz;
+
+            // Setting dky makes the last added node the one the parameterless Show methods treat
+            // as recently selected.
+            dky = dkz;
+            ShowPartnerAndChildrenOfPerson();
+
+            // Restored to the saved node, not to dkz, which now points at whatever was added last
+            // during the partner step.
+            dky = lastAdded;
+            ShowChildrenOfPerson();
+        }
+
+        /// <summary>
+        ///     Show parents of last added person.
+        /// </summary>
+        public void ShowParentsOfLastAddedPerson()
+        {
+            dky = dkz;
+            ShowParentsOfPerson();
+        }
+
+        /// <summary>
+        ///     Show parents and siblings of last added person.
+        /// </summary>
+        public void ShowParentsAndSiblingsOfLastAddedPerson()
+        {
+            // Saved for the same reason as in ShowPartnerAndChildrenOfLastAddedPerson: adding the
+            // parents moves dkz away from the person whose siblings are wanted next.
+            Node lastAdded = dkz;
+
+            dky = dkz;
+            ShowParentsOfPerson();
+
+            dky = lastAdded;
+            ShowSiblingsOfPerson();
+        }
+
+        /// <summary>
+        ///     Show partner of last added person.
+        /// </summary>
+        public void ShowPartnerOfLastAddedPerson()
+        {
+            dky = dkz;
+            ShowPartnerAndChildrenOfPerson();
+        }
+
+        /// <summary>
+        ///     Show friends of last added person.
+        /// </summary>
+        public void ShowFriendsOfLastAddedPerson()
+        {
+            dky = dkz;
+            ShowFriendsOfPerson();
+        }
+
+        /// <summary>
+        ///     Shows all friends of selected person.
+        /// </summary>
+        private void ShowFriendsOfPerson()
+        {
+            int nodeCount = CountNodes;
+
+            using (UndoManager.CombineOperations(dli))
+            {
+                IPerson person = this.PersonRecentlySelected;
+                if (person != null)
+                {
+                    ShowFriendsOfPerson(this.PersonRecentlySelected);
+
+                    if (CountNodes > nodeCount)
+                    {
+                        SortDagre(default(DrawingStyle), MapOrientierung);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        ///     Shows the partner of the selected persons.
+        /// </summary>
+        private void ShowPartnerAndChildrenOfPerson()
+        {
+            int nodeCount = CountNodes;
+
+            using (UndoManager.CombineOperations(dli))
+            {
+                IPerson selectedPerson = this.PersonRecentlySelected;
+                if (selectedPerson != null)
+                {
+                    ShowPartnerOfPerson(this.PersonRecentlySelected);
+                    foreach (Node node in SelectedNodes)
+                    {
+                        IPerson person = dkt[node];
+                        ShowPartnerOfPerson(person);
+                    }
+
+                    if (CountNodes > nodeCount)
+                    {
+                        SortDagre(default(DrawingStyle), MapOrientierung);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        ///     Shows all closer relatives of the selected persons.
+        /// </summary>
+        private void ShowCloseRelativesOfPerson()
+        {
+            int nodeCount = CountNodes;
+
+            using (UndoManager.CombineOperations(dli))
+            {
+                IPerson selectedPerson = this.PersonRecentlySelected;
+                if (selectedPerson != null)
+                {
+                    ShowCloseRelativesOfPerson(this.PersonRecentlySelected);
+
+                    foreach (Node node in SelectedNodes)
+                    {
+                        IPerson person = dkt[node];
+                        ShowCloseRelativesOfPerson(person);
+                    }
+
+                    if (CountNodes > nodeCount)
+                    {
+                        SortDagre(default(DrawingStyle), MapOrientierung);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// 	Shows partner and closer relatives of the selected persons, and the same for each of their closer relatives.
+        /// </summary>
+        private void ShowExtendedRelativesOfPerson()
+        {
+            int nodeCount = CountNodes;
+
+            using (UndoManager.CombineOperations(dli))
+            {
+                IPerson person = this.PersonRecentlySelected;
+                if (person != null)
+                {
+                    // Unlike the other expansions, only the selected nodes are walked here; the
+                    // recently selected person is used just as a guard and is expanded only if it
+                    // is also selected.
+                    foreach (Node node in this.SelectedNodes)
+                    {
+                        var selectedPerson = dkt[node];
+                        ShowPartnerOfPerson(selectedPerson);
+                        ShowCloseRelativesOfPerson(selectedPerson);
+
+                        // The current partner's relatives are added as well, so in-laws appear;
+                        // the expansion then repeats one level out for each close relative, and
+                        // goes no deeper.
+                        if (selectedPerson.CurrentPartner != null)
+                        {
+                            ShowCloseRelativesOfPerson(selectedPerson.CurrentPartner);
+                        }
+
+                        foreach (Relationship relative in selectedPerson.CloseRelatives)
+                        {
+                            ShowPartnerOfPerson(relative.Relative);
+                            ShowCloseRelativesOfPerson(relative.Relative);
+
+                            if (relative.Relative.CurrentPartner != null)
+                            {
+                                ShowCloseRelativesOfPerson(relative.Relative.CurrentPartner);
+                            }
+                        }
+                    }
+
+                    if (CountNodes > nodeCount)
+                    {
+                        SortDagre(default(DrawingStyle), MapOrientierung);
+                    }
+                }
+            }
+        }
+
+        private Node AddNodeForPerson(IPerson toDrop, int x, int y)
+        {
+            return AddNodeForPerson(toDrop, x, y, false);
+        }
+
+        /// <summary>
+        ///     person zum Diagramm hinzufuegen
+        /// </summary>
+        private Node AddNodeForPerson(IPerson toDrop, int x, int y, bool autoLink)
+        {
+            // A missing relative, such as an unknown parent or no current partner, yields a null
+            // node; callers test for null or pass it on to AddLink.
+            if (toDrop == null)
+            {
+                return null;
+            }
+
+            // Each person appears at most once: dkr maps a person to its node, and an existing
+            // node is returned without creating an undo step or moving dkz.
+            if (dkr.ContainsKey(toDrop))
+            {
+                return dkr[toDrop];
+            }
+
+            using (UndoManager.CombineOperations(this.dli))
+            {
+                // Insert item to AddFlow instance
+                Node node;
+                // (0, 0) is the marker for "no drop position": the node is put at the diagram
+                // origin and the later layout pass positions it. Any other value is read as screen
+                // coordinates from a drop and converted to client and then to AddFlow coordinates.
+                if (x == 0 && y == 0)
+                {
+                    // Every person node is created as an 80 by 80 box; AddPersonTo then stops it
+                    // from being resized.
+                    node = this.dli.Nodes.Add(0, 0, 80, 80);
+                }
+                else
+                {
+                    Point p = this.dli.PointToClient(new Point(x, y));
+                    Point p2 = this.dli.PointToAddFlow(p);
+                    node = this.dli.Nodes.Add(p2.X, p2.Y, 80, 80);
+                }
+
+                AddPersonTo(toDrop, node);
+
+                // wenn autolink gewuenscht dann alle bisher eingezeichneten Personen miteinander verlinken
+                if (autoLink)
+                {
+                    foreach (IPerson knownPerson in dkq)
+                    {
+                        AddLinkForRelationBetween(dkw, knownPerson);
+                    }
+                }
+
+                // The first node placed in an empty diagram becomes the selection and the recently
+                // selected node, so the Show commands have a starting person without a click.
+                if (this.dli.Nodes.Count == 1)
+                {
+                    this.dli.SelectedItem = node;
+                    dky = node;
+
+                    CenterItemInWindow();
+                }
+
+                // dkz always points at the node most recently created, which the
+                // ...OfLastAddedPerson methods rely on.
+                dkz = node;
+
+                return node;
+            }
+        }
+
+        /// <summary>
+        /// Zufuegen der Person zum Knoten.
+        /// </summary>
+        private void AddPersonTo(IPerson toDrop, Node node)
+        {
+            // The property changes below are kept out of the undo history, so undoing the node
+            // creation does not need a separate step for each of them.
+            using (UndoManager.SkipOperations(this.dli))
+            {
+                node.XSizeable = false;
+                node.YSizeable = false;
+                node.Tooltip = toDrop.Name + Environment.NewLine + toDrop.Altersangabe +
+                                    Environment.NewLine + toDrop.LebensDaten;
+
+                dkw = toDrop;
+                dkq.Add(dkw);
+
+                // Each added node appends its own image to the shared image list and stores the
+                // index of that image.
+                node.ImageIndex =
+                    dli.Images.Add(ImageExtensions.GetImage(0, dkw as Person, dkj.PictureService, SilhouetteIcon.Get));
+                node.Text = dkw.Name;
+
+                // Both directions are stored together: dkr (person to node) keeps persons unique,
+                // and dkt (node to person) turns selected nodes back into persons.
+                dkr[dkw] = node;
+                dkt[node] = dkw;
+            }
+        }
+
+        /// <summary>
+        /// verbindet eine Kind-Knoten mit seinen Eltern
+        /// </summary>
+        private void ShowParentsOfPerson(IPerson kind, bool rekursiv)
+        {
+            using (UndoManager.CombineOperations(dli))
+            {
+                // eigentliche Person
+                AddNodeForPerson(kind, 0, 0);
+
+                //Mutter
+                var mutterPerson = kind.BiologicalMother;
+                AddNodeForPerson(mutterPerson, 0, 0);
+                // With rekursiv set, the parents are followed up through all known generations;
+                // the per-person calls from this file pass false, so only one generation is added.
+                if (mutterPerson != null && rekursiv)
+                {
+                    ShowParentsOfPerson(mutterPerson, true);
+                }
+
+                //Vater
+                var vaterPerson = kind.BiologicalFather;
+                AddNodeForPerson(vaterPerson, 0, 0);
+                if (vaterPerson != null && rekursiv)
+                {
+                    ShowParentsOfPerson(vaterPerson, true);
+                }
+
+                // Adding the mother and father nodes above only places them; these calls draw the
+                // links from the child to each parent.
+                ShowMotherOfPerson(kind);
+                ShowFatherOfPerson(kind);
+            }
+        }
+
+        /// <summary>
+        /// Shows all children
+        /// </summary>
+        private void ShowChildrenOfPerson(IPerson elternTeil, bool rekursiv)
+        {
+            using (UndoManager.CombineOperations(this.dli))
+            {
+                var vaterNode = this.AddNodeForPerson(elternTeil, 0, 0);
+                foreach (Relationship kind in elternTeil.Kinder)
+                {
+                    Node kindNode = this.AddNodeForPerson(kind.Relative, 0, 0);
+                    // The link runs from the child to the parent, the same direction as the mother
+                    // and father links.
+                    this.AddLink(kindNode, vaterNode, FamilyResource.GetString("Person.ChildFrom.Label"));
+
+                    if (rekursiv)
+                    {
+                        this.ShowChildrenOfPerson(kind.Relative, true);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Shows partner of Person.
+        /// </summary>
+        private void ShowPartnerOfPerson(IPerson partnerA)
+        {
+            using (UndoManager.CombineOperations(this.dli))
+            {
+                Node PartnerNodeA = this.AddNodeForPerson(partnerA, 0, 0);
+
+                // Only the current partner is shown; if there is none, the null node skips the
+                // link.
+                Node PartnerNodeZuerst = this.AddNodeForPerson(partnerA.CurrentPartner, 0, 0);
+                if (PartnerNodeZuerst != null)
+                {
+                    this.AddLink(PartnerNodeZuerst, PartnerNodeA, FamilyResource.GetString("Verwandschaft.PartnerIn.Label"));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Shows all siblings.
+        /// </summary>
+        private void ShowSiblingsOfPerson(IPerson geschwister)
+        {
+            using (UndoManager.CombineOperations(this.dli))
+            {
+                Node gNode = AddNodeForPerson(geschwister, 0, 0);
+
+                foreach (Relationship g in geschwister.AllSiblings)
+                {
+                    Node geschwisterNode = this.AddNodeForPerson(g.Relative, 0, 0);
+                    this.AddLink(geschwisterNode, gNode, FamilyResource.GetString("Person.Sibling.Label"));
+                }
+            }
+        }
+
+        /// <summary>
+        /// shows biological mother.
+        /// </summary>
+        private void ShowMotherOfPerson(IPerson kind)
+        {
+            using (UndoManager.CombineOperations(this.dli))
+            {
+                //Mutter
+                IPerson oMutter = kind.BiologicalMother;
+
+                if (oMutter != null)
+                {
+                    Node mutter = AddNodeForPerson(oMutter, 0, 0);
+                    if (mutter != null)
+                    {
+                        // The child's node is known to exist here, because the caller adds it
+                        // first or it came from a selected node; otherwise this lookup throws.
+                        Node child = dkr[kind];
+                        AddLink(child, mutter, FamilyResource.GetString("Person.Daughter.Label"));
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Shows biological father.
+        /// </summary>
+        private void ShowFatherOfPerson(IPerson kind)
+        {
+            using (UndoManager.CombineOperations(this.dli))
+            {
+                //Vater
+                IPerson oVater = kind.BiologicalFather;
+
+                if (oVater != null)
+                {
+                    Node vater = AddNodeForPerson(oVater, 0, 0);
+                    if (vater != null)
+                    {
+                        Node child = dkr[kind];
+                        AddLink(child, vater, FamilyResource.GetString("Person.Son.Label"));
+                    }
+                }
+
+            }
+        }
+
+        /// <summary>
+        /// Shows all closer relatives
+        /// </summary>
+        private void ShowCloseRelativesOfPerson(IPerson verwandter)
+        {
+            using (UndoManager.CombineOperations(this.dli))
+            {
+                Node mainNode = AddNodeForPerson(verwandter, 0, 0);
+
+                foreach (Relationship close in verwandter.CloseRelatives)
+                {
+                    Node verwandterNode = AddNodeForPerson(close.Relative, 0, 0);
+                    var description = verwandter.DescribRelationToPerson(close.Relative);
+                    // A relation with no description gives an empty link label instead of a null
+                    // tooltip.
+                    var shortVersion = description == null ? string.Empty : description.Detailed;
+                    this.AddLink(verwandterNode, mainNode, shortVersion);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Shows friends
+        /// </summary>
+        private void ShowFriendsOfPerson(IPerson verwandter)
+        {
+            using (UndoManager.CombineOperations(this.dli))
+            {
+                Node verwandterNode = AddNodeForPerson(verwandter, 0, 0);
+
+                foreach (IPerson spielKamerad in verwandter.Freunde)
+                {
+                    this.ShowFriendsOf(verwandterNode, spielKamerad);
+
+                }
+            }
+        }
+
+        private void ShowFriendsOf(Node quelle, IPerson friend)
+        {
+            Node spielKameradNode = AddNodeForPerson(friend, 0, 0);
+            // Any gender other than Female gets the boyfriend label.
+            var friendIString = friend.Geschlecht == Gender.Female ? FamilyResource.GetString("Person.Girlfriend.Label") : FamilyResource.GetString("Person.Boyfriend.Label");
+
+            this.AddLink(spielKameradNode, quelle, friendIString);
+        }
+
+        /// <summary>
+        /// check existing link between two person objects
+        /// </summary>
+        private void AddLinkForRelationBetween(IPerson quelle, IPerson ziel)
+        {
+            using (UndoManager.CombineOperations(this.dli))
+            {
+                // Partner
+                if (quelle.CurrentPartner == ziel)
+                {
+                    Node partnerA = dkr[quelle];
+                    Node partnerB = dkr[ziel];
+                    this.AddLink(partnerA, partnerB, FamilyResource.GetString("Verwandschaft.PartnerIn.Label"));
+                    return;
+                }
+
+                // close Relatives
+                foreach (Relationship verwandter in quelle.CloseRelatives)
+                {
+                    if (verwandter.Relative == ziel)
+                    {
+                        Node person = dkr[quelle];
+                        Node verwandter2 = dkr[ziel];
+                        string descriptiont = verwandter.RelationDescription.Short;
+                        this.AddLink(person, verwandter2, descriptiont);
+                    }
+                }
+            }
+        }
+
+        private void AddLink(Node source, Node destination, string beschreibung)
+        {
+            // At most one link is kept per pair of nodes in either direction; a second relation
+            // between the same two people, or the reverse arrow, is silently dropped, and the
+            // first label wins.
+            foreach (Link l in source.OutLinks)
+            {
+                if (l.Dst == destination)
+                {
+                    return;
+                }
+            }
+            foreach (Link l in destination.OutLinks)
+            {
+                if (l.Dst == source)
+                {
+                    return;
+                }
+            }
+
+            // Creating the link and styling it form one undo step, so undo does not leave a bare,
+            // unstyled link behind.
+            using (UndoManager.CombineOperations(this.dli))
+            {
+                Link link = source.OutLinks.Add(destination);
+
+                link.Line.Style = LineStyle.Spline;
+                link.Jump = Jump.Arc;
+                link.DrawWidth = 2;
+                link.Rigid = false;
+                link.DashStyle = DashStyle.Solid;
+                link.ArrowOrg.Style = ArrowStyle.None;
+
+                link.ArrowDst.Filled = true;
+                link.Selectable = true;
+                link.Stretchable = true;
+                link.OwnerDraw = true;
+
+                link.Tooltip = beschreibung;
+
+                // Partner, sibling and friend relations run both ways, so these links also get an
+                // arrowhead at the origin; parent, child and other relative links point one way
+                // only. The test compares the localized label text.
+                if (beschreibung == FamilyResource.GetString("Verwandschaft.PartnerIn.Label")
+                || beschreibung == FamilyResource.GetString("Person.Sibling.Label")
+                || beschreibung == FamilyResource.GetString("Person.Boyfriend.Label")
+                || beschreibung == FamilyResource.GetString("Person.Girlfriend.Label"))
+                {
+                    link.ArrowOrg.Style = ArrowStyle.Arrow;
+                    link.ArrowOrg.Filled = true;
+                }
+            }
+        }
+
+        public void ShowPerson(IPerson person)
+        {
+            // With autoLink on, the new person is joined to every person already on the diagram
+            // where a relation exists.
+            var node = AddNodeForPerson(person, 0, 0, true);
+
+            dli.Refresh();
+        }
+
+        /// <summary>
+        /// ComboBox mit Beziehungen geändert
+        /// </summary>
+        private void bezcmb_Changed(object sender, EventArgs e)
+        {
+            string description = this.dlq.Text;
+
+            // The chosen entry is matched by its localized text, so the combo items must use the
+            // same resource strings.
+            if (description == FamilyResource.GetString("Person.CloseRelatives.Label"))
+            {
+                ShowCloseRelativesOfPerson();
+            }
+            else if (description == FamilyResource.GetString("Person.ExtendedRelatives.Label"))
+            {
+                ShowExtendedRelativesOfPerson();
+            }
+            else if (description == FamilyResource.GetString("Verwandschaft.PartnerIn.Label"))
+            {
+                ShowPartnerAndChildrenOfPerson();
+            }
+            else if (description == FamilyResource.GetString("Person.Friends.Label"))
+            {
+                ShowFriendsOfPerson();
+            }
+            else if (description == FamilyResource.GetString("Person.Sibling.Label"))
+            {
+                ShowSiblingsOfPerson();
+            }
+            else if (description == FamilyResource.GetString("Person.ChildFrom.Label"))
+            {
+                ShowParentsOfPerson();
+            }
+            else if (description == FamilyResource.GetString("Person.Daughter.Label"))
+            {
+                ShowMotherOfPerson();
+            }
+            else if (description == FamilyResource.GetString("Person.Son.Label"))
+            {
+                ShowFatherOfPerson();
+            }
+            else if (description == FamilyResource.GetString("Person.Kids.Label"))
+            {
+                ShowChildrenOfPerson();
+            }
+            else if (description == FamilyResource.GetString("Person.Ancestors.Label"))
+            {
+                ShowAncestorsOfPerson();
+            }
+            else if (description == FamilyResource.GetString("Person.Descendants.Label"))
+            {
+                ShowDescendantsOfPerson();
+            }
+        }
+
+        /// <summary>
+        /// verarbeitet Auswahl im Mauscombo
+        /// </summary>
+        private void mouseMovecmb_Changed(object sender, EventArgs e)
+        {
+            var decription = this.dmw.Text;
+
+            // Every choice resets the mouse to selection mode; link drawing is allowed only when a
+            // relation has been picked.
+            dli.MouseAction = MouseAction.Selection;
+            dli.CanDrawNode = true;
+
+            if (!String.IsNullOrEmpty(decription))
+            {
+                dli.CanDrawLink = true;
+            }
+            else
+            {
+                dli.CanDrawLink = false;
+            }
+
+            dle = Beziehung.Undefiniert;
+
+            if (decription == FamilyResource.GetString("Person.ChildFrom.Label"))
+            {
+                dle = Beziehung.Eltern;
+            }
+            else
+            {
+                if (decription == FamilyResource.GetString("Person.Children.Label"))
+                {
+                    dle = Beziehung.Kind;
+                }
+                else
+                {
+                    if (decription == FamilyResource.GetString("Person.Sibling.Label"))
+                    {
+                        dle = Beziehung.Geschwister;
+                    }
+                    else
+                    {
+                        if (decription == FamilyResource.GetString("Person.Boyfriend.Label"))
+                        {
+                            dle = Beziehung.Freund;
+                            // This return skips nothing, since this is the last branch and nothing
+                            // follows; a Girlfriend entry has no branch and leaves dle
+                            // Undefiniert.
+                            return;
+                        }
+                        else
+                        {
+                            if (decription == FamilyResource.GetString("Verwandschaft.PartnerIn.Label"))
+                            {
+                                dle = Beziehung.Partner;
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// send Person to PersonTreeDialog
+        /// </summary>
+        private void ToTreeBtn_Click(object sender, EventArgs e)
+        {
+            using (LogManager.GetTracer(dlf))
+            {
+                if (this.PersonRecentlySelected != null)
+                {
+                    dkj.ShowPersonInTrees(this.PersonRecentlySelected as Person);
+                }
+            }
+        }
+
+        /// <summary>
+        /// send Person to PersonNameTreeDialog
+        /// </summary>
+        private void ToNameTreeBtn_Click(object sender, System.EventArgs e)
+        {
+            using (LogManager.GetTracer(dlf))
+            {
+                if (this.PersonRecentlySelected != null)
+                {
+                    // Only the section is given; which person is shown there is not passed from
+                    // this method.
+                    dkj.ShowPersonInSection(PersonTreeSection.Names);
+                }
+            }
+        }
+
+        /// <summary>
+        /// send Person to PersonBirthdayTreeDialog
+        /// </summary>
+        private void ToBirthDayTreeBtn_Click(object sender, System.EventArgs e)
+        {
+            using (LogManager.GetTracer(dlf))
+            {
+                if (this.PersonRecentlySelected != null)
+                {
+                    dkj.ShowPersonInSection(PersonTreeSection.Birthdays);
+                }
+            }
+        }
+
+        /// <summary>
+        /// send Person to PersonLocationTreeDialog
+        /// </summary>
+        private void ToLocationTreeBtn_Click(object sender, System.EventArgs e)
+        {
+            using (LogManager.GetTracer(dlf))
+            {
+                if (this.PersonRecentlySelected != null)
+                {
+                    dkj.ShowPersonInSection(PersonTreeSection.Locations);
+                }
+            }
+        }
+
+        /// <summary>
+        /// send Person to PersonFamilyTreeDialog
+        /// </summary>
+        private void ToFamilyTreeBtn_Click(object sender, System.EventArgs e)
+        {
+            using (LogManager.GetTracer(dlf))
+            {
+                if (this.PersonRecentlySelected != null)
+                {
+                    dkj.ShowPersonInSection(PersonTreeSection.Families);
+                }
+            }
+        }
+
+        /// <summary>
+        /// send Person to PersonLastNameTreeDialog
+        /// </summary>
+        private void ToLastNameTreeBtn_Click(object sender, System.EventArgs e)
+        {
+            using (LogManager.GetTracer(dlf))
+            {
+                if (this.PersonRecentlySelected != null)
+                {
+                    dkj.ShowPersonInSection(PersonTreeSection.LastNames);
+                }
+            }
+        }
+
+        /// <summary>
+        /// send Person to PersonSternzeichenTreeDialog
+        /// </summary>
+        private void ToSternzeichenTreeBtn_Click(object sender, System.EventArgs e)
+        {
+            using (LogManager.GetTracer(dlf))
+            {
+                if (this.PersonRecentlySelected != null)
+                {
+                    dkj.ShowPersonInSection(PersonTreeSection.StarSigns);
+                }
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                // dlh is released only on an explicit dispose, and the base class then releases
+                // the other components.
+                if (dlh != null)
+                {
+                    dlh.Dispose();
+                }
+            }
+            base.Dispose(disposing);
+        }
+    }
+}

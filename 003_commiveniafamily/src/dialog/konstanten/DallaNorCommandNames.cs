@@ -1,0 +1,1 @@
+namespace com.mivenia.family.dialog.konstanten{public class DallaNorCommandNames{}}

@@ -1,0 +1,1 @@
+namespace com.mivenia.family.dialog.konstanten{public class DallaNorConstants{public const string FileNameSuppressedMessages="dallaNorSuppressedMessages";public const string FileNameExportTimeStamp="Timestamp.txt";}}

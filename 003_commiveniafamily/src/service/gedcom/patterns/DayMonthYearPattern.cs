@@ -1,0 +1,33 @@
+#region
+
+using System;
+using System.Text.RegularExpressions;
+
+using com.mivenia.family.businessobjects.person.ereignis;
+
+#endregion
+
+namespace com.mivenia.family.service.gedcom.patterns
+{
+    internal class DayMonthYearPattern : IDatePattern
+    {
+        private Match matchResult;
+
+        public bool Match(string s) {
+            // The dots are unescaped and match any character, so "12/05/1890" also matches.
+            matchResult = new Regex(@"\d{2}.\d{2}.\d{4}").Match(s);
+            return matchResult.Success;
+        }
+
+        public IEventTime Apply() {
+            DateTime date;
+            // DateTime.TryParse uses the current culture, so day-month order depends on the
+            // machine's settings.
+            if (!DateTime.TryParse(matchResult.Value, out date))
+                return EventTime.Empty;
+            IEventTime eventTime = new EventTime(string.Format(@"{0:0000}-{1:00}-{2:00}", date.Year, date.Month,
+                date.Day));
+            return eventTime;
+        }
+    }
+}

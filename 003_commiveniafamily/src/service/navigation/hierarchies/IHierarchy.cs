@@ -1,0 +1,10 @@
+namespace com.mivenia.family.service.navigation.hierarchies
+{
+  /// <summary>
+  /// Internal contract that supplies option items for a hierarchy.
+  /// </summary>
+  interface IHierarchy
+  {
+    HierarchyOptionItem[] HierarchyOptionItems();
+  }
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using com.mivenia.family.businessobjects.person.ereignis;
+using com.mivenia.framework.common.validation;
+
+namespace com.mivenia.family.businessobjects.assertions
+{
+	/// <summary>
+	/// A violation here is an asserted event that is strictly later than the reference event.
+	/// </summary>
+	public abstract class NotLaterThanAssertion<T> : ComparingEventDatesAssertion<T> where T : class
+	{
+		protected NotLaterThanAssertion(string name, string assertionDescr, string violationDescr, Severity severity,
+			Func<T, IEnumerable<IPersonEvent>> getAssertedEvents,
+			Func<T, IPersonEvent> getComparedEvent)
+			: base(name, assertionDescr, violationDescr, severity, getAssertedEvents, getComparedEvent)
+		{
+		}
+
+		protected override bool CompareEvents(IPersonEvent assertedEvent, IPersonEvent comparedEvent)
+		{
+			return PersonEventHelper.LaterThan(assertedEvent, comparedEvent);
+		}
+	}
+}

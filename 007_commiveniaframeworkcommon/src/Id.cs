@@ -1,0 +1,9 @@
+namespace com.mivenia.framework.common
+{
+    public class Id
+    {
+		public Id()
+		{
+		}
+    }
+}

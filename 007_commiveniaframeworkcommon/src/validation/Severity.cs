@@ -1,0 +1,17 @@
+using System.ComponentModel;
+
+namespace com.mivenia.framework.common.validation
+{
+    /// <summary>
+    /// The type converter controls how Severity converts to and from other representations, such as
+    /// in property grids or configuration.
+    /// </summary>
+    [TypeConverter(typeof(SeverityTypeConverter))]
+    public enum Severity
+    {
+        None,
+        Information,
+        Warning,
+        Error
+    }
+}
