@@ -8,7 +8,6 @@ using System.Resources;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.context;
 using com.mivenia.framework.common.logging;
-using com.mivenia.framework.common.services.types;
 using com.mivenia.framework.common.collections;
 using com.mivenia.framework.common.services.interfaces;
 

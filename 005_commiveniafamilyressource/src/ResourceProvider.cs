@@ -16,14 +16,14 @@ namespace com.mivenia.family.ressource
 		/// <param name="assemblyName">Der Namespace-Pfad der Ressourcen.</param>
 		/// <param name="packageName">Das Package, aus dem die Ressourcen gelesen werden.</param>
 		/// <returns>Der ResourceManager für den Parameter packageName</returns>
-		public  ResourceManager GetResourceManagerForPackage(string assemblyName, string packageName )
+		public  System.Resources.ResourceManager GetResourceManagerForPackage(string assemblyName, string packageName )
 		{
 			// Resources are read only from the assembly that holds this class, so packages
 			// embedded elsewhere are not found.
 			Assembly a = Assembly.GetExecutingAssembly();
 
 			//Es ist der gesamte Namespace-Pfad ohne Dateinamenserweiterung zu setzen.
-			return new ResourceManager(assemblyName + "." + packageName  ,a);
+			return new System.Resources.ResourceManager(assemblyName + "." + packageName  ,a);
 		}
 	}
 }

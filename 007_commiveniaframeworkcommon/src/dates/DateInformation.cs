@@ -241,6 +241,14 @@ namespace com.mivenia.framework.common.dates
             return converted;
         }
 
+        /// <summary>
+        /// Splits a typed date such as "24.3.2010", "3/2010" or "März 2010" into its elements.
+        /// </summary>
+        private static string[] SplitDateElements(string text)
+        {
+            return text.Split(new[] { ' ', '.', '/', '-', ',' }, StringSplitOptions.RemoveEmptyEntries);
+        }
+
         private static bool TryParseYear(string sYear, out int? iYear)
         {
 			int year;

@@ -536,7 +536,7 @@ namespace com.mivenia.framework.common.logging
 
         private static void InitDebugAppender()
         {
-            _debugAppender = AddAppender(GetPrivateLogfile("debug.log"), "[%-5level] [%date] %indentation%message [%class.%method|%file:%line]%newline");
+            _debugAppender = AddAppender(GetPrivateLogfile("debug.log"), "[%-5level] [%date] %property{indentation}%message [%class.%method|%file:%line]%newline");
             DebugFile = _debugAppender.File;
         }
         private static void InitInfoAppender()
@@ -783,7 +783,7 @@ namespace com.mivenia.framework.common.logging
                 lock (log)
                 {
                     _logger = log;
-                    _logger.Trace("+");
+                    (_logger as Logger)?.Trace("+");
                     IncreaseIndendation();
                 }
             }
@@ -793,12 +793,13 @@ namespace com.mivenia.framework.common.logging
                 lock (_logger)
                 {
                     DecreaseIndendation();
-                    _logger.Trace("-");
+                    (_logger as Logger)?.Trace("-");
                 }
             }
         }
         static LogManager()
         {
+            ((Hierarchy)log4net.LogManager.GetRepository()).LoggerFactory = new LocatingLogger.Factory();
         }
 
         private static readonly object OperationCheckpointLock = new object();

@@ -52,7 +52,7 @@ namespace com.mivenia.framework.common.logging
 
         /// <summary>
         /// The caller location is kept in fields between GetCallerLocation and the
-        /// LoggingEvent.Created callback, so one Logger instance is not safe to log from several
+        /// LocatingLogger.Created callback, so one Logger instance is not safe to log from several
         /// threads at once.
         /// </summary>
         private string _className = Na;
@@ -68,12 +68,12 @@ namespace com.mivenia.framework.common.logging
         #region CTor
 
         /// <summary>
-        /// Every Logger subscribes to the static LoggingEvent.Created event. Without Dispose the
+        /// Every Logger subscribes to the static LocatingLogger.Created event. Without Dispose the
         /// subscription keeps this instance alive for the life of the process.
         /// </summary>
         public Logger(log4net.ILog logger) { 
             _log = logger;
-            LoggingEvent.Created += LoggingEventCreated;
+            LocatingLogger.Created += LoggingEventCreated;
         }
 
         #endregion
@@ -416,6 +416,33 @@ namespace com.mivenia.framework.common.logging
         #endregion
 
 
+        #region Format overloads of log4net's ILog
+
+        log4net.Core.ILogger ILoggerWrapper.Logger { get { return _log.Logger; } }
+
+        public void DebugFormat(string format, object arg0) { DebugFormat(format, new[] { arg0 }); }
+        public void DebugFormat(string format, object arg0, object arg1) { DebugFormat(format, new[] { arg0, arg1 }); }
+        public void DebugFormat(string format, object arg0, object arg1, object arg2) { DebugFormat(format, new[] { arg0, arg1, arg2 }); }
+        public void DebugFormat(IFormatProvider provider, string format, params object[] args) { DebugFormat(format, args); }
+        public void InfoFormat(string format, object arg0) { InfoFormat(format, new[] { arg0 }); }
+        public void InfoFormat(string format, object arg0, object arg1) { InfoFormat(format, new[] { arg0, arg1 }); }
+        public void InfoFormat(string format, object arg0, object arg1, object arg2) { InfoFormat(format, new[] { arg0, arg1, arg2 }); }
+        public void InfoFormat(IFormatProvider provider, string format, params object[] args) { InfoFormat(format, args); }
+        public void WarnFormat(string format, object arg0) { WarnFormat(format, new[] { arg0 }); }
+        public void WarnFormat(string format, object arg0, object arg1) { WarnFormat(format, new[] { arg0, arg1 }); }
+        public void WarnFormat(string format, object arg0, object arg1, object arg2) { WarnFormat(format, new[] { arg0, arg1, arg2 }); }
+        public void WarnFormat(IFormatProvider provider, string format, params object[] args) { WarnFormat(format, args); }
+        public void ErrorFormat(string format, object arg0) { ErrorFormat(format, new[] { arg0 }); }
+        public void ErrorFormat(string format, object arg0, object arg1) { ErrorFormat(format, new[] { arg0, arg1 }); }
+        public void ErrorFormat(string format, object arg0, object arg1, object arg2) { ErrorFormat(format, new[] { arg0, arg1, arg2 }); }
+        public void ErrorFormat(IFormatProvider provider, string format, params object[] args) { ErrorFormat(format, args); }
+        public void FatalFormat(string format, object arg0) { FatalFormat(format, new[] { arg0 }); }
+        public void FatalFormat(string format, object arg0, object arg1) { FatalFormat(format, new[] { arg0, arg1 }); }
+        public void FatalFormat(string format, object arg0, object arg1, object arg2) { FatalFormat(format, new[] { arg0, arg1, arg2 }); }
+        public void FatalFormat(IFormatProvider provider, string format, params object[] args) { FatalFormat(format, args); }
+
+        #endregion
+
         #region Dispose
         /// <summary>
         /// Unsubscribes from the static event; after this the logger still writes, but without
@@ -423,7 +450,7 @@ namespace com.mivenia.framework.common.logging
         /// </summary>
         public void Dispose()
         {
-            LoggingEvent.Created -= LoggingEventCreated;
+            LocatingLogger.Created -= LoggingEventCreated;
         }
         #endregion
     }

@@ -10,6 +10,13 @@ namespace com.mivenia.framework.common.serializing
         private readonly Action<T> _setValue;
         private readonly string _value;
 
+        public EnumAttribute(string name, T value, Action<T> setValue)
+        {
+            Name = name;
+            _value = value.ToString();
+            _setValue = setValue;
+        }
+
         public string Name { get; private set; }
 
         public bool CanBeSkipped

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Collections.Generic;
 using NHunspell;
-using com.mivenia.framework.common.application;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.common.services.interfaces;
 using System;

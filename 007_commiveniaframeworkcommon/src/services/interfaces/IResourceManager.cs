@@ -42,6 +42,16 @@ namespace com.mivenia.framework.common.services.interfaces
         De = 1,
         Es = 2,
         Fr = 3,
-        It = 4
+        It = 4,
+        English = En,
+        German = De,
+        Spanish = Es,
+        French = Fr,
+        Italian = It,
+        ENGLISH = En,
+        GERMAN = De,
+        HUNGARIAN = 5,
+        POLISH = 6,
+        HEBREW = 7
     }
 }
