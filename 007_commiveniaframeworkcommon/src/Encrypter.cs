@@ -49,8 +49,9 @@ namespace com.mivenia.framework.common
 					TripleDESCryptoServiceProvider tdsp = new TripleDESCryptoServiceProvider();
 					tdsp.IV = new byte[8];
 
-					PasswordDeriveBytes pdb = new PasswordDeriveBytes(password, new byte[] { });
-					tdsp.Key = pdb.CryptDeriveKey("RC2", "MD5", 128, new byte[8]);
+					// The key CryptDeriveKey("RC2", "MD5", 128) derives: the MD5 hash of the password's
+					// UTF-8 bytes. Mono has no CryptDeriveKey.
+					tdsp.Key = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(password));
 
 					MemoryStream ms = new MemoryStream(plainMessage.Length * 2);
 					CryptoStream encStream = new CryptoStream(ms, tdsp.CreateEncryptor(), CryptoStreamMode.Write);
@@ -98,8 +99,7 @@ namespace com.mivenia.framework.common
 						TripleDESCryptoServiceProvider tdsp = new TripleDESCryptoServiceProvider();
 						tdsp.IV = new byte[8];
 
-						PasswordDeriveBytes pdb = new PasswordDeriveBytes(password, new byte[] { });
-						tdsp.Key = pdb.CryptDeriveKey("RC2", "MD5", 128, new byte[8]);
+						tdsp.Key = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(password));
 
 						byte[] encryptedBytes = Convert.FromBase64String(encryptedBase64);
 

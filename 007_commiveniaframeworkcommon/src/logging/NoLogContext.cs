@@ -32,6 +32,8 @@ namespace com.mivenia.framework.common.logging
             LogManager.EventsDisabled = true;
             _currentLoggerLevel = LogManager.GetLoggerLevel("com.mivenia");
             LogManager.ConfigureLogger("com.mivenia", logErrors ? "Error" : "Off");
+            // Silencing itself passes through CancelRestore; only a level set later is kept.
+            _restoreLevel = string.Empty;
         }
 
         public void Dispose()
@@ -39,7 +41,8 @@ namespace com.mivenia.framework.common.logging
             LogManager.EventsDisabled = false;
             LogManager.IsTraceEnabled = _isTraceEnabled;
             // The restore level is static and is cleared after one use. Nested contexts share it.
-            if (string.IsNullOrEmpty(_restoreLevel)) LogManager.ConfigureLogger("com.mivenia", _currentLoggerLevel);
+            // A logger that had no level of its own gets none ("-"); an empty level would turn it off.
+            if (string.IsNullOrEmpty(_restoreLevel)) LogManager.ConfigureLogger("com.mivenia", string.IsNullOrEmpty(_currentLoggerLevel) ? "-" : _currentLoggerLevel);
             else LogManager.ConfigureLogger("com.mivenia", _restoreLevel);
             // Cleared so that a level set through CancelRestore is applied by only one dispose.
             _restoreLevel = string.Empty;
