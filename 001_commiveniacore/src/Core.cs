@@ -1456,9 +1456,9 @@ namespace com.mivenia.core
                     operations.Attribute(person.Rufname, person.Nachname, "Emailadress", person.ContactData.First(c => c.Type == TypeOfContact.Email).Display);
                 }
 
-                if (person.ContactData.Any(c => c.Type == TypeOfContact.Fax))
+                if (person.ContactData.Any(c => c.Type == TypeOfContact.Telefax))
                 {
-                    operations.Attribute(person.Rufname, person.Nachname, "Faxnumber", person.ContactData.First(c => c.Type == TypeOfContact.Fax).Display);
+                    operations.Attribute(person.Rufname, person.Nachname, "Faxnumber", person.ContactData.First(c => c.Type == TypeOfContact.Telefax).Display);
 
                 }
 
@@ -1473,9 +1473,9 @@ namespace com.mivenia.core
                     operations.Attribute(person.Rufname, person.Nachname, "Phonenumber2", person.Phones.Skip(1).First().Display);
                 }
 
-                if (person.ContactData.Any(c => c.Type == TypeOfContact.Url))
+                if (person.ContactData.Any(c => c.Type == TypeOfContact.Website))
                 {
-                    operations.Attribute(person.Rufname, person.Nachname, "Website", person.ContactData.First(c => c.Type == TypeOfContact.Url).Display);
+                    operations.Attribute(person.Rufname, person.Nachname, "Website", person.ContactData.First(c => c.Type == TypeOfContact.Website).Display);
                 }
 
                 operations.Attribute(person.Rufname, person.Nachname, "Occupation", person.OccupationOne);
@@ -1522,12 +1522,12 @@ namespace com.mivenia.core
                     return false;
                 }
 
-                foreach (var address in person.AddressLocations)
+                foreach (var residence in person.AddressLocations)
                 {
-                    var date = DatabaseTypeConverter.DBDate(address.DateMovedIn);
-                    if (operations.Residence(person.Rufname, person.Nachname, address.LocationName, date) != 0)
+                    var date = DatabaseTypeConverter.DBDate(residence.DateMovedIn);
+                    if (operations.Residence(person.Rufname, person.Nachname, residence.LocationName, date) != 0)
                     {
-                        Logger.ErrorFormat("Fehler beim Schreiben des Wohnortes {0} von Person:{1}{2}", address.LocationName, person.Rufname, person.Nachname);
+                        Logger.ErrorFormat("Fehler beim Schreiben des Wohnortes {0} von Person:{1}{2}", residence.LocationName, person.Rufname, person.Nachname);
                         return false;
                     }
                 }

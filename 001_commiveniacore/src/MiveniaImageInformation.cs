@@ -15,7 +15,7 @@ namespace com.mivenia.core
     /// </summary>
     public class MiveniaImageInformation
     {
-        private static readonly com.mivenia.framework.common.logging.ILog Logger = com.mivenia.framework.common.logging.LogManager.GetLogger(typeof(MiveniaImageInformation));
+        private static readonly ILog Logger = com.mivenia.framework.common.logging.LogManager.GetLogger(typeof(MiveniaImageInformation));
         
         #region Imports
         /// <summary>

@@ -25,7 +25,7 @@ namespace com.mivenia.framework.common
 			return TypeDescriptor.GetConverter(typeof (T)).ConvertToString(null, MyCultureInfo, obj);
 		}
 
-		public static T ConvertFrom<T>(object obj)
+		public static T ConvertFrom<T>(this object obj)
 		{
 			Assert.AssertNotNull(obj, "obj");
 			return (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFrom(null, MyCultureInfo, obj);

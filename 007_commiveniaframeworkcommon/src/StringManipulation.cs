@@ -5,7 +5,7 @@ using System;
 
 namespace com.mivenia.framework.common
 {
-    public class StringManipulation
+    public static class StringManipulation
     {
         private static readonly ILog Logger = LogManager.GetLogger(typeof(StringManipulation));
 
@@ -178,7 +178,7 @@ namespace com.mivenia.framework.common
         /// <param name="format">format string in C#</param>
         /// <param name="parameters">parameters order as given into string.format()</param>
         /// <returns>formatted string or empty if error</returns>
-        public static string FormatStringSafe(string format, params object[] parameters)
+        public static string FormatStringSafe(this string format, params object[] parameters)
         {
             // A null or empty format returns empty without calling string.Format.
             if (string.IsNullOrEmpty(format))

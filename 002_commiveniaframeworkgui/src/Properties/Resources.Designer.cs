@@ -26,7 +26,7 @@ namespace com.mivenia.framework.gui.Properties {
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("com.mivenia.framework.gui.Properties.Resources", typeof(Resources).Assembly);
+                    global::System.Resources.ResourceManager temp = new PlaceholderResourceManager(typeof(Resources));
                     resourceMan = temp;
                 }
                 return resourceMan;

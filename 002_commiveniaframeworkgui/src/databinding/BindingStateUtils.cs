@@ -59,7 +59,7 @@ namespace com.mivenia.framework.gui.databinding
 			}
 			return state;
 		}
-		public static Severity ToSeverity (BindingState state)
+		public static Severity ToSeverity (this BindingState state)
 		{
 			return ToSeverity (state, false);
 		}

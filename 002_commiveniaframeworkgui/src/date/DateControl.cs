@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using com.mivenia.framework.common;
+using Application = com.mivenia.framework.common.Application;
 using com.mivenia.framework.common.dates;
 using com.mivenia.framework.common.services.interfaces;
 using com.mivenia.framework.gui.controls;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using com.mivenia.framework.common;
+using Application = com.mivenia.framework.common.Application;
 using com.mivenia.framework.common.context;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.common.services.interfaces;

@@ -168,7 +168,7 @@ namespace com.mivenia.framework.gui.validation {
                     foreach (ValidationAttribute attr in _validationAttributes) {
                         // A new rule is built on each call because it binds to this specific
                         // instance.
-                        IValidationRule rule = attr.CreateValidationRule(instance, _property);
+                        ValidationRule rule = attr.CreateValidationRule(instance, _property);
                         ValidationResult result = rule.Validate();
                         if (result != null) {
                             results.Add(result);

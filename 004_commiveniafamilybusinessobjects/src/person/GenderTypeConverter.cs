@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Globalization;
-using NameMachine;
+using static com.mivenia.family.businessobjects.person.NameMachine;
 
 namespace com.mivenia.family.businessobjects.person
 {

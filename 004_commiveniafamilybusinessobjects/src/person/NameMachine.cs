@@ -8,7 +8,6 @@ using System.Text;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.compression;
 using com.mivenia.framework.common.logging;
-using com.mivenia.framework.serialization;
 
 namespace com.mivenia.family.businessobjects.person
 {

@@ -611,7 +611,7 @@ namespace com.mivenia.family.businessobjects.person
                 // Both landline and mobile entries count as phones, so HasPhone matches either.
                 // Matching compares the displayed text exactly.
                 return _contactData.Where(
-                    c => c.Type == TypeOfContact.Phone || c.Type == TypeOfContact.MobilePhone);
+                    c => c.Type == TypeOfContact.LandlinePhone || c.Type == TypeOfContact.MobilePhone);
             }
         }
 

@@ -3,13 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using com.mivenia.family.businessobjects.common;
-using com.mivenia.family.businessobjects.facilities;
 using com.mivenia.family.businessobjects.interfaces;
 using com.mivenia.family.businessobjects.location;
-using com.mivenia.family.businessobjects.person.common;
 using com.mivenia.family.businessobjects.person.enums;
 using com.mivenia.family.businessobjects.person.ereignis;
-using com.mivenia.family.businessobjects.person.facilities;
 using com.mivenia.family.businessobjects.person.gedcom;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.businessobjects.person.partners;
@@ -236,7 +233,7 @@ namespace com.mivenia.family.businessobjects.person
 
                     return new RelationDescription(role, displayText, consanguine);
                 }
-               return new RelationDescription(string.Empty, string.Empty);
+               return new RelationDescription(string.Empty, string.Empty, false);
             }
         }
 

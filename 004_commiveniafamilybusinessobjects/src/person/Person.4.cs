@@ -1,32 +1,23 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.InteropServices;
-using com.mivenia.family.businessobjects.person.statistic;
-using com.mivenia.family.businessobjects.trees;
 using com.mivenia.family.businessobjects.person.verwandschaft.geschwister;
 using com.mivenia.family.businessobjects.person.@event;
 using com.mivenia.family.businessobjects.person.verwandschaft.eltern;
 using System.Globalization;
 using com.mivenia.family.businessobjects.person.verwandschaft.kinder;
 using com.mivenia.family.businessobjects.person.verwandschaft;
-using com.mivenia.family.businessobjects.person.verwandschaft.kinder.plausi;
 using com.mivenia.family.businessobjects.person.verwandschaft.partner;
 using com.mivenia.framework.common.serializing;
 using com.mivenia.framework.common;
-using com.mivenia.family.businessobjects.person.verwandschaft.geschwister.plausi;
 using com.mivenia.framework.common.logging;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.businessobjects.assertions;
-using com.mivenia.framework.common.messages;
 using com.mivenia.family.businessobjects.person.ereignis;
 using com.mivenia.family.businessobjects.person.enums;
 using com.mivenia.family.businessobjects.person.addresses;
 using com.mivenia.family.businessobjects.person.routing;
-using com.mivenia.family.businessobjects.person.identification;
-using com.mivenia.framework.common.serializing.exceptions;
 using com.mivenia.family.businessobjects.interfaces;
-using com.mivenia.family.businessobjects.places;
 
 namespace com.mivenia.family.businessobjects.person {
     public partial class Person : SerializableObject, IPerson {

@@ -90,7 +90,7 @@ namespace com.mivenia.family.businessobjects.person
                     if (mother != null)
                     {
 
-                        AddRelative(ego, mother, Eltern.Objekt);
+                        AddRelative(ego, mother, verwandschaft.eltern.Eltern.Objekt);
                         // The variable names say great-grandparent, but these are the mother's
                         // parents and are stored as ego's grandparents.
                         IPerson maternalGreatGrandmother = mother.BiologicalMother;
@@ -131,7 +131,7 @@ namespace com.mivenia.family.businessobjects.person
                     IPerson father = ego.BiologicalFather;
                     if (father != null)
                     {
-                        AddRelative(ego, father, Eltern.Objekt);
+                        AddRelative(ego, father, verwandschaft.eltern.Eltern.Objekt);
 
                         IPerson paternalGreatGrandmother = father.BiologicalMother;
                         if (paternalGreatGrandmother != null)
@@ -175,7 +175,7 @@ namespace com.mivenia.family.businessobjects.person
                         
                         foreach (Relationship egoKinder in ego.Kinder)
                         {
-                            AddRelative(egoKinder.Relative, partners.Relative, Eltern.Objekt);                            
+                            AddRelative(egoKinder.Relative, partners.Relative, verwandschaft.eltern.Eltern.Objekt);                            
                         }
 
                         if (partners.Relative.BiologicalMother != null)

@@ -3,24 +3,14 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using com.mivenia.family.businessobjects.common;
-using com.mivenia.family.businessobjects.config.constants;
 using com.mivenia.family.businessobjects.person.enums;
-using com.mivenia.family.businessobjects.person.ident.interfaces;
 using com.mivenia.family.businessobjects.person.interfaces;
-using com.mivenia.family.businessobjects.person.marriage;
-using com.mivenia.family.businessobjects.person.nameutils;
-using com.mivenia.family.businessobjects.person.searchspec;
 using com.mivenia.family.businessobjects.person.verwandschaft;
-using com.mivenia.family.businessobjects.person.verwandschaft.derived;
 using com.mivenia.family.businessobjects.person.verwandschaft.eltern;
 using com.mivenia.family.businessobjects.person.verwandschaft.kinder;
-using com.mivenia.family.businessobjects.serialization.tree;
-using com.mivenia.family.businessobjects.util.errorhandling;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.common.serializing;
-using com.mivenia.framework.gui;
-using com.mivenia.framework.serialization;
 
 
 namespace com.mivenia.family.businessobjects.person

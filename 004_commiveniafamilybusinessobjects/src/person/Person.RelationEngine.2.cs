@@ -1,6 +1,6 @@
 using com.mivenia.framework.common.logging;
+using Tracer = com.mivenia.framework.common.logging.LogManager.Tracer;
 using com.mivenia.framework.common.serializing;
-using com.mivenia.framework.gui.image;
 using com.mivenia.family.businessobjects.person.ereignis;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.businessobjects.person.verwandschaft;
@@ -390,11 +390,11 @@ namespace com.mivenia.family.businessobjects.person
                        (geschwisterEltern.CurrentPartner != ego.BiologicalMother &&
                         geschwisterEltern.CurrentPartner != ego.BiologicalFather))
                         return;
-                    AddRelative(ego, geschwisterEltern, Eltern.StiefElternObjekt);
+                    AddRelative(ego, geschwisterEltern, verwandschaft.eltern.Eltern.StiefElternObjekt);
                 }
                 else if (context != RelationRoleContext.Halb)
                 {
-                    AddRelative(ego, geschwisterEltern, Eltern.Objekt);
+                    AddRelative(ego, geschwisterEltern, verwandschaft.eltern.Eltern.Objekt);
                 }
                                     
                 foreach (Relationship geschwistergeschwister in geschwisterEltern.AllSiblings)
@@ -414,11 +414,11 @@ namespace com.mivenia.family.businessobjects.person
                        (eltern.CurrentPartner != geschwister.BiologicalMother &&
                         eltern.CurrentPartner != geschwister.BiologicalFather))
                         return;
-                    AddRelative(geschwister, eltern, Eltern.StiefElternObjekt);
+                    AddRelative(geschwister, eltern, verwandschaft.eltern.Eltern.StiefElternObjekt);
                 }
                 else if (context != RelationRoleContext.Halb)
                 {
-                    AddRelative(geschwister, eltern, Eltern.Objekt);
+                    AddRelative(geschwister, eltern, verwandschaft.eltern.Eltern.Objekt);
                 }
             
                 foreach (Relationship elterngeschwister in eltern.AllSiblings)

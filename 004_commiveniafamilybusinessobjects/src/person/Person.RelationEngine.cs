@@ -240,8 +240,8 @@ namespace com.mivenia.family.businessobjects.person {
                         var elternRelationship = role as Eltern;
                         istStiefBeziehung = istStiefBeziehung || elternRelationship.IstStiefEltern;
                         role = istStiefBeziehung
-                                    ? Eltern.StiefElternObjekt
-                                    : Eltern.Objekt;
+                                    ? verwandschaft.eltern.Eltern.StiefElternObjekt
+                                    : verwandschaft.eltern.Eltern.Objekt;
                         backlinkDelegate = AddChild;
                     }
                     // Each check runs after any earlier replacement, so the role has already been
@@ -414,8 +414,8 @@ namespace com.mivenia.family.businessobjects.person {
 						);
 				}
 				if (!AddRelative(ego, parent, context == RelationRoleContext.Stief
-                                                             ? Eltern.StiefElternObjekt
-                                                             : Eltern.Objekt)) {
+                                                             ? verwandschaft.eltern.Eltern.StiefElternObjekt
+                                                             : verwandschaft.eltern.Eltern.Objekt)) {
 					return;
 				}
 				VerknuepfeGrossElternteil(ego, parent.BiologicalMother);
@@ -425,7 +425,7 @@ namespace com.mivenia.family.businessobjects.person {
 					if (IstStief(geschwister.Role) || IstHalb(geschwister.Role)) {
 						continue;
 					}
-					AddRelative(geschwister.Relative, parent, Eltern.Objekt);
+					AddRelative(geschwister.Relative, parent, verwandschaft.eltern.Eltern.Objekt);
 					foreach (var enkel in geschwister.Relative.Kinder) {
 						AddRelative(enkel.Relative, parent, Grosseltern.Objekt);
 					}

@@ -275,7 +275,7 @@ namespace com.mivenia.family.businessobjects.person
 
         #region Member
 
-        private readonly PartnerInformations _partnerInfos = new PartnerInformations();
+        private PartnerInformations _partnerInfos = new PartnerInformations();
 
         private readonly List<IContact> _contactData = new List<IContact>();
         private readonly RelationEngine _relationEngine = new RelationEngine();

@@ -12,6 +12,20 @@ namespace com.mivenia.framework.common.validation
         None,
         Information,
         Warning,
-        Error
+        Error,
+        Info = Information,
+        Status = Information,
+        Severe = Warning,
+        Ok = None,
+        OK = None,
+        ok = None,
+        NONE = None,
+        INFO = Information,
+        info = Information,
+        Warn = Warning,
+        WARNING = Warning,
+        warning = Warning,
+        ERROR = Error,
+        fatal = Error
     }
 }

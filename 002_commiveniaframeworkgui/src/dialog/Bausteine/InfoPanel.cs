@@ -702,7 +702,7 @@ namespace com.mivenia.framework.gui.dialog.bausteine
 		/// </summary>
 		private void InitializeComponent()
 		{
-			var resources = new ComponentResourceManager(typeof(InfoPanel));
+			var resources = new Properties.PlaceholderResourceManager(typeof(InfoPanel));
 			panel1 = new Panel();
 			_imgNavigateBackward = new PictureBox();
 			_imgNavigateForward = new PictureBox();

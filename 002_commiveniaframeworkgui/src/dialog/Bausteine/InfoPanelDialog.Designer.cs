@@ -1,11 +1,9 @@
 using System.Windows.Forms;
 
-using com.mivenia.framework.gui.command.interfaces;
 using com.mivenia.framework.common.validation;
 using com.mivenia.framework.common;
 using com.mivenia.framework.gui.command;
 using com.mivenia.framework.gui.dialog.interfaces;
-using com.mivenia.framework.common.@event;
 
 namespace com.mivenia.framework.gui.dialog.Bausteine
 {

@@ -5,10 +5,8 @@ using System.Drawing;
 
 using com.mivenia.framework.authorization;
 using com.mivenia.framework.common;
-using com.mivenia.framework.common.@event;
 using com.mivenia.framework.common.validation;
 using com.mivenia.framework.gui.command;
-using com.mivenia.framework.gui.command.interfaces;
 using com.mivenia.framework.gui.dialog.bausteine;
 using com.mivenia.framework.gui.dialog.interfaces;
 using com.mivenia.framework.gui.message;

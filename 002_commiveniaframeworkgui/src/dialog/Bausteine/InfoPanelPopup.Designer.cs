@@ -26,7 +26,7 @@ namespace com.mivenia.framework.gui.dialog.bausteine
 
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(InfoPanelPopup));
+            System.ComponentModel.ComponentResourceManager resources = new Properties.PlaceholderResourceManager(typeof(InfoPanelPopup));
             this._panelInfo = new System.Windows.Forms.Panel();
             this._panelDialog = new System.Windows.Forms.Panel();
             this.SuspendLayout();

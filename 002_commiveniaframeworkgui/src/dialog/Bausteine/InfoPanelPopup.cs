@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.services.interfaces;
-using com.mivenia.framework.common.types;
 using com.mivenia.framework.gui.command;
 using com.mivenia.framework.gui.dialog.interfaces;
 using com.mivenia.framework.gui.service;

@@ -471,6 +471,21 @@ namespace com.mivenia.framework.gui.dialog.bausteine
                 return bRet;
             }
         }
+
+        /// <summary>
+        /// Undo and redo act on the step that is shown.
+        /// </summary>
+        public void UndoStep()
+        {
+            IDirty dirty = _mapWizardStep2Position[_idxWizardStep] as IDirty;
+            if(dirty != null) dirty.UndoStep();
+        }
+
+        public void RedoStep()
+        {
+            IDirty dirty = _mapWizardStep2Position[_idxWizardStep] as IDirty;
+            if(dirty != null) dirty.RedoStep();
+        }
         #endregion IDirty Members
 
         #region Click

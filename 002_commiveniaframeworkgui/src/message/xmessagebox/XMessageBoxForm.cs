@@ -14,6 +14,7 @@ namespace com.mivenia.framework.gui.message.xmessagebox
 
     // ReSharper disable RedundantUsingDirective.Global
     using com.mivenia.framework.common;
+    using Application = com.mivenia.framework.common.Application;
     using com.mivenia.framework.common.services.interfaces;
 
     // ReSharper restore RedundantUsingDirective.Global
@@ -1050,7 +1051,7 @@ namespace com.mivenia.framework.gui.message.xmessagebox
 
         private void InitializeComponent()
         {
-            var resources = new ComponentResourceManager(typeof(XMessageBoxForm));
+            var resources = new Properties.PlaceholderResourceManager(typeof(XMessageBoxForm));
             this._panel1 = new Panel();
             this._richMessageBoxMessage = new XRichMessageBox();
             this._pictureBoxForIcon = new PictureBox();

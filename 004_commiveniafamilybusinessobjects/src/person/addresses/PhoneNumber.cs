@@ -39,7 +39,7 @@ namespace com.mivenia.family.businessobjects.person.addresses
         {
             var type = (number.StartsWith("01")
                 ? TypeOfContact.MobilePhone
-                : TypeOfContact.TelephoneNumber);
+                : TypeOfContact.LandlinePhone);
             return new PhoneNumber(number, type, true);
         }
 

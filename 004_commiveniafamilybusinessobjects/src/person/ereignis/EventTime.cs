@@ -7,7 +7,6 @@ using com.mivenia.family.businessobjects.person.routing;
 using com.mivenia.family.businessobjects.person.routing.descriptions;
 using com.mivenia.framework.common.dates;
 using com.mivenia.framework.common.serializing;
-using com.mivenia.framework.gui.date;
 
 namespace com.mivenia.family.businessobjects.person.ereignis
 {

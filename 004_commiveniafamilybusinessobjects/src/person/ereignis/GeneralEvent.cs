@@ -6,7 +6,6 @@ using com.mivenia.family.businessobjects.location;
 using com.mivenia.family.businessobjects.person.enums;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.framework.common.serializing;
-using com.mivenia.framework.common.serializing.migration;
 
 namespace com.mivenia.family.businessobjects.person.ereignis
 {

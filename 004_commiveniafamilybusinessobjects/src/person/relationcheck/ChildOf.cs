@@ -5,9 +5,7 @@ using com.mivenia.family.businessobjects.person.routing;
 using com.mivenia.family.businessobjects.person.verwandschaft;
 using com.mivenia.family.businessobjects.person.verwandschaft.kinder;
 using com.mivenia.family.businessobjects.rules.interfaces;
-using com.mivenia.family.businessobjects.util;
 using com.mivenia.framework.common.services.interfaces;
-using com.mivenia.framework.common.utilities;
 
 namespace com.mivenia.family.businessobjects.person.relationcheck
 {

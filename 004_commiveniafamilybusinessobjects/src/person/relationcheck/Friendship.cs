@@ -3,8 +3,6 @@ using System.Linq;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.businessobjects.person.routing;
 using com.mivenia.family.businessobjects.person.verwandschaft;
-using com.mivenia.family.businessobjects.person.verwandschaft.freundschaft;
-using com.mivenia.family.businessobjects.util;
 using com.mivenia.framework.common.services.interfaces;
 
 namespace com.mivenia.family.businessobjects.person.relationcheck

@@ -1,4 +1,3 @@
-using System.Windows.Forms;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.logging;

@@ -1,0 +1,38 @@
+using com.mivenia.family.businessobjects.interfaces;
+using com.mivenia.family.businessobjects.person;
+using com.mivenia.family.businessobjects.person.interfaces;
+using com.mivenia.family.businessobjects.rules;
+using com.mivenia.family.businessobjects.rules.interfaces;
+using com.mivenia.family.businessobjects.status;
+using com.mivenia.family.ressource;
+using com.mivenia.framework.common;
+using com.mivenia.framework.common.services.interfaces;
+using Xunit;
+
+namespace com.mivenia.tests.businessobjects
+{
+    /// <summary>
+    /// The services the business objects take from Application.Instanz, registered as the program's
+    /// application does: resources, then the status facility and the rules engine, then Person.
+    /// </summary>
+    public class Familienanwendung : Application
+    {
+        public static void Starten()
+        {
+            if (!InstanzAssigned) Instanz = new Familienanwendung();
+            if (!Instanz.HasRootService<IResourceManager>())
+                Instanz.RegisterRootService<IResourceManager>(new ResourceManager());
+            if (!Instanz.HasRootService<IBusinessobjectStatusFacility<IPerson>>())
+                Instanz.RegisterRootService<IBusinessobjectStatusFacility<IPerson>>(new BusinessobjectStatusFacility<IPerson>());
+            if (!Instanz.HasRootService<IRulesEngine<IPerson>>())
+                Instanz.RegisterRootService<IRulesEngine<IPerson>>(new RulesEngine<IPerson>());
+            Person.TestImportContext = "TestImportContext";
+            Person.ForceInitialize();
+        }
+    }
+
+    [CollectionDefinition("Familie", DisableParallelization = true)]
+    public class FamilieCollection
+    {
+    }
+}

@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using com.mivenia.family.businessobjects.person;
+using com.mivenia.family.businessobjects.person.enums;
+using com.mivenia.family.businessobjects.person.ereignis;
+using com.mivenia.family.businessobjects.person.interfaces;
+using com.mivenia.family.businessobjects.person.verwandschaft.eltern;
+using com.mivenia.framework.common.serializing;
+using Xunit;
+
+namespace com.mivenia.tests.businessobjects
+{
+    [Collection("Familie")]
+    public class SerializationTests
+    {
+        public SerializationTests()
+        {
+            Familienanwendung.Starten();
+        }
+
+        /// <summary>Persons are stored as the family file stores them: in full inside an entity list, relatives as references.</summary>
+        [Fact]
+        public void PersonenWerdenGeschriebenUndGelesen()
+        {
+            var mutter = new Person("Erna", "Neu", Gender.Female) { Note = "Lehrerin" };
+            mutter.AddPersonEvent(new GeneralEvent(EventType.Birth, new EventTime("1930#2#3"), null));
+            var kind = new Person("Karl", "Neu", Gender.Male);
+            kind.AddRelative(mutter, Eltern.Objekt);
+            var personen = new List<IPerson> { mutter, kind };
+
+            var stream = new MemoryStream();
+            new XmlSerializer().Write(stream, new SerializableList<IPerson>("persons", personen, true));
+            var gelesen = new List<IPerson>();
+            Assert.True(new XmlSerializer().Read(new MemoryStream(stream.ToArray()), new SerializableList<IPerson>("persons", gelesen, n => new Person(), true)));
+
+            Assert.Equal(personen.Select(p => p.Id), gelesen.Select(p => p.Id));
+            for (var i = 0; i < personen.Count; i++)
+            {
+                Assert.True(((Person)personen[i]).IsEqualTo(gelesen[i], out var unterschied), unterschied);
+            }
+            var erna = (Person)gelesen[0];
+            Assert.Equal("Lehrerin", erna.Note);
+            Assert.Equal(Gender.Female, erna.Geschlecht);
+            Assert.Same(erna, ((Person)gelesen[1]).Eltern.Single().Relative);
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using com.mivenia.framework.gui.dialog;
+using com.mivenia.framework.gui.dialog.interfaces;
+using com.mivenia.framework.gui.service;
+using com.mivenia.framework.gui.service.interfaces;
+using Xunit;
+
+namespace com.mivenia.tests.gui
+{
+    [Collection("gui")]
+    public class DialogServiceTests
+    {
+        private class Dialog : DialogBase
+        {
+            public void Aufnehmen(DialogBase kind) => AddChild(kind);
+        }
+
+        public DialogServiceTests()
+        {
+            GuiTestEnvironment.Ensure();
+        }
+
+        [Fact]
+        public void ChildFindsServiceOfItsParentAndNoneThatIsMissing()
+        {
+            using (var eltern = new Dialog())
+            using (var kind = new Dialog())
+            {
+                var dienst = new DefaultInstanceIdGenerator();
+                eltern.RegisterService<IInstanceIdGenerator>(dienst);
+                eltern.Aufnehmen(kind);
+
+                Assert.Same(dienst, kind.GetService<IInstanceIdGenerator>());
+                Assert.Null(kind.GetService<IMessageService>());
+            }
+        }
+    }
+}

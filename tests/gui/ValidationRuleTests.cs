@@ -1,0 +1,73 @@
+using System.Collections.Generic;
+using System.Linq;
+using com.mivenia.framework.common.validation;
+using com.mivenia.framework.gui.validation;
+using com.mivenia.framework.gui.validation.attributes;
+using Xunit;
+
+namespace com.mivenia.tests.gui
+{
+    [Collection("gui")]
+    public class ValidationRuleTests
+    {
+        private class Eintrag
+        {
+            [Mandatory]
+            public string Name { get; set; } = "Anna";
+
+            [Range(1, 10, false)]
+            public int Anzahl { get; set; } = 5;
+
+            [StringLength(3)]
+            public string Kuerzel { get; set; } = "abc";
+
+            [NoFutureDate(Severity.Warning)]
+            public string Geburt { get; set; } = "1950#5#1";
+
+            [ListItemsUnique]
+            public List<string> Vornamen { get; set; } = new List<string> { "Anna", "Maria" };
+        }
+
+        public ValidationRuleTests()
+        {
+            GuiTestEnvironment.Ensure();
+        }
+
+        [Fact]
+        public void ValidObjectReportsNothing()
+        {
+            Assert.Empty(ObjectValidation.Validate(new Eintrag()));
+        }
+
+        [Fact]
+        public void EachBrokenRuleReportsWithItsSeverity()
+        {
+            var eintrag = new Eintrag
+            {
+                Name = "  ",
+                Anzahl = 11,
+                Kuerzel = "abcd",
+                Geburt = "2999#1#1",
+                Vornamen = new List<string> { "Anna", "Anna" }
+            };
+
+            IList<ValidationResult> results = ObjectValidation.Validate(eintrag);
+
+            Assert.Equal(
+                new[] { "ListItemsUniqueValidationRule", "MandatoryValidationRule", "NoFutureDateValidationRule", "RangeValidationRule", "StringLengthValidationRule" },
+                results.Select(r => r.ValidationRuleName).OrderBy(n => n));
+            Assert.Equal(Severity.Warning, results.Single(r => r.ValidationRuleName == "NoFutureDateValidationRule").Severity);
+            Assert.True(results.Single(r => r.ValidationRuleName == "MandatoryValidationRule").MandatoryValidation);
+            Assert.Contains("abcd", results.Single(r => r.ValidationRuleName == "StringLengthValidationRule").Message);
+        }
+
+        [Fact]
+        public void RangeWithoutBoundariesRejectsTheBoundAndLengthIgnoresTrailingBlanks()
+        {
+            var eintrag = new Eintrag { Anzahl = 10, Kuerzel = "abc  " };
+
+            Assert.Single(ObjectValidation.Validate(eintrag, nameof(Eintrag.Anzahl)));
+            Assert.Empty(ObjectValidation.Validate(eintrag, nameof(Eintrag.Kuerzel)));
+        }
+    }
+}
