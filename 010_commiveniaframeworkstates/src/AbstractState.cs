@@ -147,7 +147,8 @@ namespace com.mivenia.framework.states
             }
             // The handler is added and never removed here, so the provider keeps this state
             // reachable for as long as the provider lives.
-            eventInfo.AddEventHandler(eventProvider, eventHandler);
+            // A method group arrives as an Action; the event takes its own delegate type.
+            eventInfo.AddEventHandler(eventProvider, Delegate.CreateDelegate(eventInfo.EventType, eventHandler.Target, eventHandler.Method));
         }
     }
 }
