@@ -237,7 +237,7 @@ namespace com.mivenia.framework.common
         /// </summary>
         /// <param name="criteria">Wenn dieses mit einem * beginnt, wird auf Zeichenfolgenteil geprüft,
         /// ansonsten auf ein Anfang der Zeichenfolge</param>
-        public static bool Matches(string checkVal, string criteria)
+        public static bool Matches(this string checkVal, string criteria)
         {
             // An empty criteria does not match here; the list overload returns true for it.
             if (string.IsNullOrEmpty(criteria))

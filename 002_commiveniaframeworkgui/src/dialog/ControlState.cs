@@ -17,6 +17,7 @@ namespace com.mivenia.framework.gui.dialog {
 			public const string Logic = nameof( Logic );
 			public const string Authorization = nameof( Authorization );
 			public const string Network = nameof( Network );
+			public const string Filter = nameof( Filter );
 		}
 
 		private readonly Func<Control, bool> _getState;
@@ -39,6 +40,13 @@ namespace com.mivenia.framework.gui.dialog {
 		internal ControlState(Func<Control, bool> getState, Action<Control, bool> setState) {
 			_getState = getState;
 			_setState = setState;
+		}
+
+		/// <summary>
+		/// A voter given by its type votes under the type's name.
+		/// </summary>
+		public void Vote(Type by, Control ctrl, bool upVote) {
+			Vote(by.Name, ctrl, upVote);
 		}
 
 		public void Vote(string by, Control ctrl, bool upVote) {

@@ -176,6 +176,14 @@ namespace com.mivenia.framework.gui.dialog
         }
 
         /// <summary>
+        /// Bindet die Kontrollen des Dialogs über seine BindingSource an das übergebene Objekt.
+        /// </summary>
+        protected void BindData(object data)
+        {
+            BindingSource.DataSource = data;
+        }
+
+        /// <summary>
         /// Liest die Werte der BindingSource neu in die Kontrollen.
         /// </summary>
         public void RefreshBinding()
@@ -389,6 +397,24 @@ namespace com.mivenia.framework.gui.dialog
         public virtual bool FocusNextInfoControl()
         {
             return false;
+        }
+
+        /// <summary>
+        /// Zwischenablage: ohne eigene Behandlung des Dialogs wirkt sie auf das fokussierte Textfeld.
+        /// </summary>
+        public virtual void CutClipboard()
+        {
+            (this.FocussedControl() as TextBoxBase)?.Cut();
+        }
+
+        public virtual void CopyClipboard()
+        {
+            (this.FocussedControl() as TextBoxBase)?.Copy();
+        }
+
+        public virtual void PasteClipboard()
+        {
+            (this.FocussedControl() as TextBoxBase)?.Paste();
         }
 
         /// <summary>

@@ -85,6 +85,10 @@ namespace com.mivenia.framework.gui.grid
         /// </summary>
         private static readonly Dictionary<string, CustomSortMethod> PropertyName2SortType = new Dictionary<string, CustomSortMethod>();
         /// <summary>
+        /// Comparisons of whole items registered for a property name; they sort ascending.
+        /// </summary>
+        private static readonly Dictionary<string, Comparison<object>> PropertyName2Comparison = new Dictionary<string, Comparison<object>>();
+        /// <summary>
         /// Keeps each list type's SortEvent subscribed once, so one comparison never runs the
         /// dispatcher twice.
         /// </summary>
@@ -341,6 +345,7 @@ namespace com.mivenia.framework.gui.grid
                 // instead of using its default comparison.
                 m.Invoke(null, new object[] { propertyName });
                 PropertyName2SortType[propertyName] = sortMethod;
+                PropertyName2Comparison.Remove(propertyName);
 
                 if (BindinglistTypeDispatchers.Contains(bindingListTemplate))
                 {
@@ -354,11 +359,28 @@ namespace com.mivenia.framework.gui.grid
             }
         }
         /// <summary>
+        /// Registers a comparison of two whole items for a property; descending sorts reverse it.
+        /// </summary>
+        public static void RegisterSortMethod(Type bindingListTemplate, string propertyName, Comparison<object> comparison)
+        {
+            RegisterSortMethod(bindingListTemplate, propertyName, CustomSortMethod.SortIntegers);
+            PropertyName2Comparison[propertyName] = comparison;
+        }
+
+        /// <summary>
         /// Throws KeyNotFoundException if the column name was never registered, because the
         /// dictionary indexer is used directly.
         /// </summary>
         private static void SortDispatcher(SortableBindingListSortCompareEventArgs args)
         {
+            Comparison<object> comparison;
+            if (PropertyName2Comparison.TryGetValue(args.ColumnName, out comparison))
+            {
+                int result = comparison(args.Value1, args.Value2);
+                args.SortResult = args.Direction == ListSortDirection.Descending ? -result : result;
+                args.Handled = true;
+                return;
+            }
             switch (PropertyName2SortType[args.ColumnName])
             {
                 case CustomSortMethod.SortIntegers:

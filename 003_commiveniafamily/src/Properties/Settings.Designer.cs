@@ -144,5 +144,41 @@ namespace com.mivenia.family.Properties {
                 this["LightboxLocation"] = value;
             }
         }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://maps.googleapis.com")]
+        public string GoogleMapsUrl {
+            get {
+                return ((string)(this["GoogleMapsUrl"]));
+            }
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string Url_Laborserver {
+            get {
+                return ((string)(this["Url_Laborserver"]));
+            }
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string Parameter_Language_Laborserver {
+            get {
+                return ((string)(this["Parameter_Language_Laborserver"]));
+            }
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Browser")]
+        public string Naechster_Dialog {
+            get {
+                return ((string)(this["Naechster_Dialog"]));
+            }
+        }
     }
 }

@@ -14,8 +14,8 @@ namespace com.mivenia.family.application
 	using framework.common.logging;
 	using framework.common.validation;
 
-	using gui.service;
-	using gui.service.interfaces;
+	using framework.gui.service;
+	using framework.gui.service.interfaces;
 
 	/// <summary>
 	/// Settings are cached in four dictionaries keyed by setting name. Getters fill the cache on
@@ -144,14 +144,14 @@ namespace com.mivenia.family.application
 
 		public Severity GetSeverity(string key)
 		{
-			return this.GetSeverity(key, Severity.Ignore);
+			return this.GetSeverity(key, Severity.None);
 		}
 
 		public Severity GetSeverity(string key, Severity defaultValue)
 		{
 			if (!this.strings.ContainsKey(key))
 			{
-				var val = string.IsNullOrEmpty(ConfigurationManager.AppSettings[key]) ? defaultValue.ToString() : (string) this.settingsReader.GetValue(key, typeof (string));
+				var val = string.IsNullOrEmpty(ConfigurationManager.AppSettings[key]) ? SeverityToString(defaultValue) : (string) this.settingsReader.GetValue(key, typeof (string));
 				this.strings[key] = val;
 			}
 			return StringToSeverity(this.strings[key]);

@@ -37,12 +37,10 @@ using com.mivenia.family.dialog.anwendungsdialog.person.grafic;
 using com.mivenia.family.dialog.anwendungsdialog.person.list;
 using com.mivenia.family.dialog.anwendungsdialog.person.rules;
 using com.mivenia.family.dialog.anwendungsdialog.tools;
-using com.mivenia.family.dialog.anwendungsdialog.tools.browser;
 using com.mivenia.family.dto;
 using com.mivenia.family.dto.interfaces;
 using com.mivenia.family.ressource;
 using com.mivenia.family.service.navigation;
-using com.mivenia.family.enumerations.user;
 using Application = com.mivenia.framework.common.Application;
 
 namespace com.mivenia.family.application
@@ -110,6 +108,13 @@ namespace com.mivenia.family.application
         }
 
         private SettingsDtoService _mySettingsDtoService;
+
+        /// <summary>
+        /// The dictionary and thesaurus the spell check starts with (files in the dict folder).
+        /// </summary>
+        private const string TopUserFolderName = "de_DE";
+
+        private static string UserSettingsFileName => FileNames.ApplicationName;
 
         public DallaNorApplication()
         {
@@ -304,7 +309,7 @@ namespace com.mivenia.family.application
                 sDto.ApplyToRulesEngine(rulesEngine);
 
                 // Set validation rule limit overriding default and store for access by UI
-                IRule<IPerson> rule = rulesEngine.Rule(Rule.RuleNames.HoechstAlterLebendePerson);
+                IRule<IPerson> rule = rulesEngine.Rule(Rules.MaximumAgePersonAlive);
                 if (rule != null) {
                     rule.SetIntLimit(sDto.RuleNameHoechstAlterLebendePersonValue);
                 }

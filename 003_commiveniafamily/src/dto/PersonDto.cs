@@ -47,13 +47,13 @@ namespace com.mivenia.family.dto
                 switch (Geschlecht)
                 {
                     case Gender.Male:
-                        geschlechtEnum.Value = enumerations.GeschlechtType.Geschlecht.Male;
+                        geschlechtEnum.Value = enumerations.GeschlechtType.Geschlecht.GeschlechtMaennlich;
                         break;
                     case Gender.Female:
-                        geschlechtEnum.Value = enumerations.GeschlechtType.Geschlecht.Female;
+                        geschlechtEnum.Value = enumerations.GeschlechtType.Geschlecht.GeschlechtWeiblich;
                         break;
                     case Gender.Unknown:
-                        geschlechtEnum.Value = enumerations.GeschlechtType.Geschlecht.Unknown;
+                        geschlechtEnum.Value = enumerations.GeschlechtType.Geschlecht.GeschlechtUnbekannt;
                         break;
                     default:
                         throw new System.ArgumentOutOfRangeException();
@@ -66,13 +66,13 @@ namespace com.mivenia.family.dto
                 // The reverse mapping goes through Geschlecht, so the write lands on the person.
                 switch (value.Value)
                 {
-                    case enumerations.GeschlechtType.Geschlecht.Male:
+                    case enumerations.GeschlechtType.Geschlecht.GeschlechtMaennlich:
                         Geschlecht = Gender.Male;
                         break;
-                    case enumerations.GeschlechtType.Geschlecht.Female:
+                    case enumerations.GeschlechtType.Geschlecht.GeschlechtWeiblich:
                         Geschlecht = Gender.Female;
                         break;
-                    case enumerations.GeschlechtType.Geschlecht.Unknown:
+                    case enumerations.GeschlechtType.Geschlecht.GeschlechtUnbekannt:
                         Geschlecht = Gender.Unknown;
                         break;
                     default:
@@ -93,7 +93,7 @@ namespace com.mivenia.family.dto
             set { person.Rufname = value; }
         }
 
-        [StringCase(alternativeCase: true, Severity = Severity.Warning)]
+        [StringCase(needsUppercase: true, Severity = Severity.Warning)]
         [Mandatory]
         public string Vornamen
         {
@@ -101,7 +101,7 @@ namespace com.mivenia.family.dto
             set { person.Vornamen = value; }
         }
 
-        [StringCase(alternativeCase: true, Severity = Severity.Warning)]
+        [StringCase(needsUppercase: true, Severity = Severity.Warning)]
         public string Spitzname
         {
             get { return person.Spitzname; }
@@ -110,7 +110,7 @@ namespace com.mivenia.family.dto
 
         public Image Icon => PersonTreeIcons.SihouetteIcon(person.Silhouette);
 
-        [StringCase(alternativeCase: true, Severity = Severity.Warning)]
+        [StringCase(needsUppercase: true, Severity = Severity.Warning)]
         [Mandatory]
         public string Nachname
         {

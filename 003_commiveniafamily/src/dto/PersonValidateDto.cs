@@ -22,7 +22,7 @@ namespace com.mivenia.family.dto
 			get { return _anzahlFehler; }
 			set { _anzahlFehler = value; }
 		}
-		[LesserThanAttribute(1, false, Severity = Severity.Hint)]
+		[LesserThanAttribute(1, false, Severity = Severity.Information)]
 		public int AnzahlHinweise
 		{
 			get { return _anzahlHinweise; }

@@ -5,7 +5,6 @@ using System.IO;
 using com.mivenia.framework.common;
 using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.dialog.interfaces;
-using com.mivenia.framework.serialization;
 
 namespace com.mivenia.family.files
 {
@@ -79,6 +78,13 @@ namespace com.mivenia.family.files
         /// Erweiterung für die aktuelle Datei
         /// </summary>
         public static string PfyExtension => "." + eventsDialogExtension;
+
+        public static string PfxExtension => ".pfx";
+
+        /// <summary>
+        /// The program's name, which also names its configuration file and its files of suppressed messages.
+        /// </summary>
+        public static string ApplicationName => "Family";
 
         /// <summary>
         /// Dateiname der zuletzt verarbeiteten Datei.

@@ -7,9 +7,6 @@ using System.Xml;
 using System.Xml.Schema;
 
 using com.mivenia.family.businessobjects.tools;
-using com.mivenia.framework.common.serializing;
-using com.mivenia.framework.common.tools;
-using com.mivenia.family.businessobjects.media;
 
 namespace com.mivenia.family.files
 {

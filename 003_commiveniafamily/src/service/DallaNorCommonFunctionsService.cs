@@ -172,7 +172,7 @@ namespace com.mivenia.family.service
                 // Fails loudly when no dialog in the hierarchy defines openDocument instead of
                 // silently doing nothing.
                 Assert.AssertNotNull(openDocument, "OpenDocumentCommand bei aktuellem Dialog nicht vorhanden");
-                openDocument.Status = bEnalble ? CommandStatus.On : CommandStatus.Off;
+                openDocument.Status = bEnalble ? CommandStatus.Enabled : CommandStatus.Disabled;
             }
         }
 

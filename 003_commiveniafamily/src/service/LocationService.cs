@@ -18,6 +18,7 @@ using com.mivenia.family.businessobjects.person.ereignis;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.dialog.anwendungsdialog.location;
 using com.mivenia.family.enumerations;
+using com.mivenia.family.service.gedcom;
 using com.mivenia.family.service.gedcom.parsing;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.family.service.navigation;

@@ -2,7 +2,6 @@ using com.mivenia.framework.common.logging;
 using com.mivenia.framework.common.services.interfaces;
 using System.Security.AccessControl;
 using com.mivenia.framework.common;
-using com.mivenia.framework.serialization;
 using com.mivenia.framework.common.exception;
 using com.mivenia.family.interfaces;
 using com.mivenia.Family.Enumerations;

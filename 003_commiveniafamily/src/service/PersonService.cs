@@ -21,12 +21,13 @@ using com.mivenia.family.businessobjects.rules.interfaces;
 using com.mivenia.family.dialog.anwendungsdialog.location;
 using com.mivenia.family.dialog.management;
 using com.mivenia.family.files;
-using com.mivenia.family.files.xmlSerializable;
 using com.mivenia.family.interfaces;
 using com.mivenia.family.service.gedcom.export;
+using com.mivenia.family.service.gedcom;
 using com.mivenia.family.service.gedcom.parsing;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.family.service.navigation;
+using com.mivenia.family.Properties;
 using com.mivenia.family.service.pictures;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.context;
@@ -1190,7 +1191,7 @@ namespace com.mivenia.family.service
         public string TooltipForPerson(IPerson person)
         {
           var tooltip = "";
-            if (person.Geschlecht == Gender.MALE)
+            if (person.Geschlecht == Gender.Male)
             {
                 if (person.Lebt == null)
                      tooltip = ResourceManager.GetLabel(Resources.gender_male);
@@ -1201,7 +1202,7 @@ namespace com.mivenia.family.service
                 else
                      tooltip = ResourceManager.GetLabel(Resources.gender_male_dead);
             }
-            else if (person.Geschlecht == Gender.FEMALE)
+            else if (person.Geschlecht == Gender.Female)
             {
                 if (person.Lebt == null)
                      tooltip = ResourceManager.GetLabel(Resources.gender_female);
@@ -1535,7 +1536,7 @@ namespace com.mivenia.family.service
         {
             foreach (var person in personList)
             {
-                if (person.CanBeParentOf(ofPerson, RelationRoleContext.FLP))
+                if (person.CanBeParentOf(ofPerson, RelationRoleContext.Normal))
                     yield return person;
             }
         }
@@ -1553,7 +1554,7 @@ namespace com.mivenia.family.service
         {
             foreach (var person in personList)
             {
-                if (person.CanBeChildOf(ofPerson,  RelationRoleContext.FLP))
+                if (person.CanBeChildOf(ofPerson,  RelationRoleContext.Normal))
                     yield return person;
             }
         }

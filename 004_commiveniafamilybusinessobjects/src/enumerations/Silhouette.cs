@@ -27,6 +27,12 @@ namespace com.mivenia.family.businessobjects.enumerations
         MaleSeniorUnknown,
         FemaleSenior,
         FemaleSeniorDead,
-        FemaleSeniorUnknown
+        FemaleSeniorUnknown,
+        Engineer,
+        FemaleBrunetteWithBangs,
+        FemaleRound,
+        MaleBaldWithBeard,
+        MaleBrunetteWithBeard,
+        Monk
     }
 }

@@ -74,7 +74,7 @@ namespace com.mivenia.family.businessobjects.person
                 this IPerson person,
                  EventType type,
                  IEventTime date,
-                System.Func<EventType, IEventTime, PersonEvent> createEvent)
+                System.Func<EventType, IEventTime, PersonEvent> createEvent = null)
         {
             using(LogManager.GetTracer(Logger.Logger))
             {

@@ -759,10 +759,18 @@ namespace com.mivenia.framework.common.logging
         /// Returns null while tracing is off; using(null) is allowed in C#, so callers can always
         /// write using (GetTracer(log)).
         /// </summary>
-        public static Tracer GetTracer(ILog log)
+        public static Tracer GetTracer(this ILog log)
         {
             if (!_bTraceEnabled) return null;
             return new Tracer(log);
+        }
+
+        /// <summary>
+        /// Tracer on the logger of the calling method's class.
+        /// </summary>
+        public static Tracer GetTracer()
+        {
+            return GetTracer(GetLogger(new System.Diagnostics.StackFrame(1).GetMethod().DeclaringType));
         }
 
         public static ILog GetLogger(Type type)

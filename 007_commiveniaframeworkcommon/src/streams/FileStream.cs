@@ -27,9 +27,10 @@ namespace com.mivenia.framework.common.streams
             _stream.Write(i);
         }
 
-        public void AppendLine(string s)
+        public ITextStream AppendLine(string s)
         {
             _stream.WriteLine(s);
+            return this;
         }
 
         public void Dispose()

@@ -26,9 +26,10 @@ namespace com.mivenia.framework.common.streams
         }
 
 
-        public void AppendLine(string s)
+        public ITextStream AppendLine(string s)
         {
             _stream.AppendLine(s);
+            return this;
         }
     }
 }

@@ -367,14 +367,14 @@ namespace com.mivenia.framework.common.thesaurus
                 _fileWithoutExtension = file;
                 string baseDir = Io.ApplicationPath;
                 string dictDir = baseDir;
-                if (Directory.Exists(Path.Combine(baseDir, @"thesaurus\dict")))
+                if (Directory.Exists(Path.Combine(baseDir, "thesaurus", "dict")))
                 {
-                    dictDir = baseDir + @"\thesaurus\dict\";
+                    dictDir = Path.Combine(baseDir, "thesaurus", "dict") + Path.DirectorySeparatorChar;
                 }
                 // Checked second, so a plain dict folder wins when both folders exist.
                 if (Directory.Exists(Path.Combine(baseDir, "dict")))
                 {
-                    dictDir = baseDir + @"\dict\";
+                    dictDir = Path.Combine(baseDir, "dict") + Path.DirectorySeparatorChar;
                 }
                 // Strips a URI-style prefix that the application path may carry.
                 if (dictDir.StartsWith(@"file:\"))

@@ -35,5 +35,18 @@ namespace com.mivenia.framework.gui.controls.helper
 
             return string.Empty;
         }
+
+        /// <summary>
+        /// The bound item of the row under the mouse pointer, or null off the rows; a column index
+        /// of 0 or more also needs the pointer over that column.
+        /// </summary>
+        public static object HoveredItem(this DataGridView grid, int columnIndex = -1)
+        {
+            System.Drawing.Point point = grid.PointToClient(Cursor.Position);
+            DataGridView.HitTestInfo hit = grid.HitTest(point.X, point.Y);
+            if (hit.RowIndex < 0 || (columnIndex >= 0 && hit.ColumnIndex != columnIndex))
+                return null;
+            return grid.Rows[hit.RowIndex].DataBoundItem;
+        }
     }
 }

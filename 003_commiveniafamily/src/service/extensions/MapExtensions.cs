@@ -74,7 +74,7 @@ namespace com.mivenia.family.service.extensions
 
             if (!mapService.IncludeUnknownGender)
             {
-                if (person.Geschlecht == Gender.Other)
+                if (person.Geschlecht == Gender.Unknown)
                 {
                     return false;
                 }

@@ -84,7 +84,7 @@ namespace com.mivenia.family.service.gedcom
         public static PersonEvent Occupation(this GedcomEventStructure structure) {
             IEventTime time;
             TryParseDate(structure.Date, out time);
-            return new GeneralEvent(EventType.Beruf, time, Place(structure), structure.Data);
+            return new GeneralEvent(EventType.StartOfOccupation, time, Place(structure), structure.Data);
         }
 
         public static PersonEvent EducationDegree(this GedcomEventStructure structure, GedcomDocument document)
@@ -135,19 +135,29 @@ namespace com.mivenia.family.service.gedcom
         private static EventType Convert(this IndividualEventType type) {
             switch (type) {
                 case IndividualEventType.BIRTH:
-                    return EventType.Geburt;
+                    return EventType.Birth;
                 case IndividualEventType.BAPTISM:
-                    return EventType.Taufe;
+                    return EventType.Christening;
                 case IndividualEventType.CHRISTENING:
-                    return EventType.Christianisierung;
+                    return EventType.Christening;
                 case IndividualEventType.LEVEL_OF_EDUCATION:
-                    return EventType.SchulAbschluss;
+                    return EventType.EducationDegree;
                 case IndividualEventType.GRADUATION:
-                    return EventType.Studienabschluss;
+                    return EventType.EducationDegree;
                 case IndividualEventType.IMMIGRATION:
-                    return EventType.Einwanderung;
+                    return EventType.Immigration;
                 case IndividualEventType.EMIGRATION:
-                    return EventType.Auswanderung;
+                    return EventType.Emigration;
+                case IndividualEventType.Adoption:
+                    return EventType.Adoption;
+                case IndividualEventType.Cremation:
+                    return EventType.Cremation;
+                case IndividualEventType.Naturalization:
+                    return EventType.Naturalization;
+                case IndividualEventType.Burial:
+                    return EventType.Burial;
+                case IndividualEventType.Occupation:
+                    return EventType.StartOfOccupation;
             }
             throw new ArgumentException(string.Format(@"the type '{0}' cannot be converted", type));
         }

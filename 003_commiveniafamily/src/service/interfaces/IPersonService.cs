@@ -259,7 +259,7 @@ namespace com.mivenia.family.service.interfaces
     /// GEDCOM import entry point. PersonParsed, UpdateImportedPerson and CompleteDatabaseImport are
     /// declared alongside it.
     /// </summary>
-    void ParseGedcomDocument(gedcom.GedcomDocument doc, IProgressControl progress);
+    void ParseGedcomDocument(com.mivenia.gedcom.GedcomDocument doc, IProgressControl progress);
 
     /// <summary>
     /// Löscht alle Daten und bringt diesen Dienst in den Initialzustand

@@ -47,7 +47,7 @@ namespace com.mivenia.family.service.navigation {
 
     void onLocationObjectChanged(ILocation location) {
       RemoveObject(location);
-      RegisterObjectForUpdate(location as Location);
+      AddObjectToSections(location as Location);
     }
 
 #endregion Event handlers
@@ -59,28 +59,28 @@ namespace com.mivenia.family.service.navigation {
 
     protected override IEnumerable<LocationTreeSection> TreeSections {
       get {
-        return TreeNodeHelper.AllSections();
+        return TreeNodeHelper.AllLocationNodeSections();
       }
     }
 
     /// <summary>
     /// Liefert Text für diese Kategorie.
     /// </summary>
-    protected override string GetSectionText(LocationTreeSection section) {
-      return TreeNodeHelper.GetText(section);
+    protected override string SectionKey(LocationTreeSection section) {
+      return TreeNodeHelper.SectionName(section);
     }
 
-    protected override INodeInfo GetInfo(ILocation location, string tooltipTemplate) {
+    protected override INodeInfo CreateNodeInfo(ILocation location, string tooltipTemplate) {
       return new LocationNodeInfo(location as Location);
     }
 
-    protected override void SetTracking(ILocation location) {
+    protected override void AddObjectToAdditionalSections(ILocation location) {
       var loc = location as Location;
       if (loc == null) return;
       loc.Changed += onLocationObjectChanged;
     }
 
-    protected override void RegisterObjectForUpdate(ILocation location) {
+    protected override void AddObjectToSections(ILocation location) {
 
       var loc = location as Location;
 
@@ -90,34 +90,34 @@ namespace com.mivenia.family.service.navigation {
       if (name != null) {
 
         if (!string.IsNullOrEmpty(loc.Name))
-          AddNode(true, LocationTreeSection.Names, loc, new List<INodeInfo>());
+          AddNodeInfo(true, LocationTreeSection.Names, loc, new List<INodeInfo>());
 
         if (!string.IsNullOrEmpty(name.PostCode))
-          AddNode(true, LocationTreeSection.PostCodes, loc, new[] { new PostCodeNodeInfo(name.PostCode) });
+          AddNodeInfo(true, LocationTreeSection.PostCodes, loc, new[] { new PostCodeNodeInfo(name.PostCode) });
 
         if (!string.IsNullOrEmpty(name.City))
-          AddNode(true, LocationTreeSection.Cities, loc, new[] { new CityNodeInfo(name.City) });
+          AddNodeInfo(true, LocationTreeSection.Cities, loc, new[] { new CityNodeInfo(name.City) });
 
         if (!string.IsNullOrEmpty(name.Country))
-          AddNode(true, LocationTreeSection.Countries, loc, new[] { new CountryNodeInfo(name.Country) });
+          AddNodeInfo(true, LocationTreeSection.Countries, loc, new[] { new CountryNodeInfo(name.Country) });
 
       }
 
     }
 
-    protected override int GetOrder(LocationTreeSection section) {
-      return TreeNodeHelper.GetOrder(section);
+    protected override int SectionImageIndex(LocationTreeSection section) {
+      return TreeNodeHelper.ImageIndex(section);
     }
 
-    protected override ILocation GetObject(ITreeNode node) {
+    protected override ILocation ObjectOfNode(ITreeNode node) {
       return node.Tag as Location;
     }
 
-    protected override string GetKey(LocationTreeSection section, ILocation location) {
+    protected override string TooltipTemplate(LocationTreeSection section, ILocation location) {
       return string.Empty;
     }
 
-    protected override string GetKey(ITreeNode node) {
+    protected override string TooltipTemplate(ITreeNode node) {
       return string.Empty;
     }
 

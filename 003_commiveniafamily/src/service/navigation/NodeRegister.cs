@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using com.mivenia.framework.common.extensions;
 
 namespace com.mivenia.family.service.navigation {
   /// <summary>

@@ -114,18 +114,18 @@ public class PersonNavigation : TreeNavigation<IPerson, PersonTreeSection>, IPer
 
     public override HierarchyOptionItem[] AdditionalMenuItems(ITreeNode node)
     {
-        if (Equals(node, Section(PersonTreeSection.Names)))
+        if (Equals(node, SectionNode(PersonTreeSection.Names)))
         {
             return new HierarchyOptionItem[1]
             {
                 new HierarchyOptionItem(Resources.GetLabel("Menü.Peter1.Naviagation.Person.Elements.Options.HideDeceased"), _hideDeceasedInNamesSection, !_hideDeceasedInNamesSection, onPersonNamesSectionOption)
             };
         }
-        if (Equals(node, Section(PersonTreeSection.Birthdays)))
+        if (Equals(node, SectionNode(PersonTreeSection.Birthdays)))
         {
             return _birthdayHierarchy.HierarchyOptionItems();
         }
-        if (Equals(node, Section(PersonTreeSection.Locations)))
+        if (Equals(node, SectionNode(PersonTreeSection.Locations)))
         {
             return _addressHierarchy.HierarchyOptionItems();
         }
@@ -136,7 +136,7 @@ public class PersonNavigation : TreeNavigation<IPerson, PersonTreeSection>, IPer
     {
         if (_addressHierarchy.CanBeDisplayed(address))
         {
-            // While this context is active, ApplyLinks writes the address into the Tag of every
+            // While this context is active, OnNodeChanged writes the address into the Tag of every
             // node added or removed in this call.
             IDisposable disposable = ObjectContextHelper.DefineContext(this, ContextKeys.LocationSearch, address);
             try
@@ -152,14 +152,14 @@ public class PersonNavigation : TreeNavigation<IPerson, PersonTreeSection>, IPer
             }
         }
         // The person is registered with the address even when the address cannot be displayed.
-        _addressHierarchy.Register(person: true, person, address);
+        _addressHierarchy.Register(register: true, person, address);
     }
 
     public void DeassignPersonFromAddress(Location address, IPerson person)
     {
         // doRoot false removes the person from the nodes of this address rather than adding them.
         AddNodeInfo(doRoot: false, PersonTreeSection.Locations, person, _addressHierarchy.GetNodeInfos(address));
-        _addressHierarchy.Register(person: false, person, address);
+        _addressHierarchy.Register(register: false, person, address);
     }
 
     public void AfterAddressChanged(Location changed, Location original)
@@ -227,7 +227,7 @@ public class PersonNavigation : TreeNavigation<IPerson, PersonTreeSection>, IPer
         _birthdayHierarchy.Register(person);
     }
 
-    protected override void ApplyLinks(ITreeNode node, bool added)
+    protected override void OnNodeChanged(ITreeNode node, bool added)
     {
         object inContextOf;
         // Outside an address assignment this does nothing, so other sections never get location
@@ -271,7 +271,7 @@ public class PersonNavigation : TreeNavigation<IPerson, PersonTreeSection>, IPer
         }
     }
 
-    protected override string SectionName(PersonTreeSection section)
+    protected override string SectionKey(PersonTreeSection section)
     {
         return TreeNodeHelper.SectionName(section);
     }
@@ -281,11 +281,11 @@ public class PersonNavigation : TreeNavigation<IPerson, PersonTreeSection>, IPer
         return new PersonNodeInfo(PersonService, person, tooltipTemplate);
     }
 
-    protected override void ApplyLinks(IPerson person)
+    protected override void AddObjectToAdditionalSections(IPerson person)
     {
     }
 
-    protected override void AddPersonToSection(IPerson person)
+    protected override void AddObjectToSections(IPerson person)
     {
         // A node is added only for a non-empty name, and only for living people when hiding
         // deceased is on; otherwise the node is removed.
@@ -296,7 +296,7 @@ public class PersonNavigation : TreeNavigation<IPerson, PersonTreeSection>, IPer
     {
         base.RenameObject(person);
         // The name node is rebuilt so the new name is shown.
-        AddPersonToSection(person);
+        AddObjectToSections(person);
     }
 
     private void onPersonNamesSectionOption(object option)
@@ -313,18 +313,18 @@ public class PersonNavigation : TreeNavigation<IPerson, PersonTreeSection>, IPer
                 RemoveSection(PersonTreeSection.Names);
                 foreach (IPerson current in PersonService.PersonList)
                 {
-                    AddPersonToSection(current);
+                    AddObjectToSections(current);
                 }
             }
         }
     }
 
-    protected override int ImageIndex(PersonTreeSection section)
+    protected override int SectionImageIndex(PersonTreeSection section)
     {
         return TreeNodeHelper.ImageIndex(section);
     }
 
-    protected override IPerson Object(ITreeNode node)
+    protected override IPerson ObjectOfNode(ITreeNode node)
     {
         if (!(node.Tag is PersonNodeInfo))
         {
@@ -333,7 +333,7 @@ public class PersonNavigation : TreeNavigation<IPerson, PersonTreeSection>, IPer
         return (node.Tag as PersonNodeInfo).Person;
     }
 
-    protected override string ToolTipText(PersonTreeSection section, IPerson person)
+    protected override string TooltipTemplate(PersonTreeSection section, IPerson person)
     {
         if (section == PersonTreeSection.Birthdays || section == PersonTreeSection.StarSigns)
         {
@@ -347,7 +347,7 @@ public class PersonNavigation : TreeNavigation<IPerson, PersonTreeSection>, IPer
         return string.Empty;
     }
 
-    protected override string ToolTipText(ITreeNode node)
+    protected override string TooltipTemplate(ITreeNode node)
     {
         if (node.Tag is PersonNodeInfo)
         {

@@ -165,7 +165,7 @@ namespace com.mivenia.family.service.navigation
         /// Walks or creates the chain of info nodes below the section root, then adds or removes
         /// the object at its end; a missing step aborts without calling OnNodeChanged.
         /// </summary>
-        protected void AddToSection(bool add, TSection section, TObj obj, IEnumerable<INodeInfo> nodeInfos)
+        protected void AddNodeInfo(bool doRoot, TSection section, TObj obj, IEnumerable<INodeInfo> nodeInfos)
         {
             ITreeNode sectionNode = SectionNode(section);
             if (sectionNode == null) return;
@@ -173,19 +173,19 @@ namespace com.mivenia.family.service.navigation
             ITreeNode infoNode = sectionNode;
             foreach (var info in nodeInfos)
             {
-                if (add)
+                if (doRoot)
                     infoNode = info.IsTranslatable
                         ? AddNodeTranslatable(infoNode, info)
-                        : TreeNodeHelper.aks(infoNode, info);
+                        : infoNode.InsertNode(info);
                 else
-                    infoNode = TreeNodeHelper.ako(infoNode, info);
+                    infoNode = infoNode.InfoNodeExists(info);
                 if (infoNode == null) return;
             }
 
-            if (add) AddNode(section, infoNode, obj, TooltipTemplate(section, obj));
+            if (doRoot) AddNode(section, infoNode, obj, TooltipTemplate(section, obj));
             else RemoveFromSection(section, infoNode, obj);
             
-            OnNodeChanged(infoNode, add);
+            OnNodeChanged(infoNode, doRoot);
         }
 
         protected void RemoveFromSection(TSection section, ITreeNode parentNode, TObj obj)
@@ -194,7 +194,7 @@ namespace com.mivenia.family.service.navigation
             var nodes = objectNodes.NodesOfSection(obj, section);
             // With a parent given, only entries that relate to that parent are removed; null means
             // every entry of the object in the section.
-            var xNodes = parentNode == null ? nodes : nodes.Where(n => TreeNodeHelper.akn(n, parentNode)).ToList();
+            var xNodes = parentNode == null ? nodes : nodes.Where(n => n.IsChildOf(parentNode)).ToList();
             foreach (ITreeNode node in xNodes)
             {
                 ITreeNode n = node;
@@ -264,7 +264,7 @@ namespace com.mivenia.family.service.navigation
         {
             INodeInfo nodeInfo = CreateNodeInfo(obj, tooltipTemplate);
             bool isNew;
-            ITreeNode node = TreeNodeHelper.akr(parentNode, nodeInfo, out isNew);
+            ITreeNode node = parentNode.InsertNode(nodeInfo, out isNew);
             // Runs at most once; it acts as a null check.
             while (node != null)
             {
@@ -292,7 +292,7 @@ namespace com.mivenia.family.service.navigation
         private ITreeNode AddNodeTranslatable(ITreeNode parentNode, INodeInfo child)
         {
             bool isNew;
-            ITreeNode n = TreeNodeHelper.akr(parentNode, child, out isNew);
+            ITreeNode n = parentNode.InsertNode(child, out isNew);
             // Existing nodes keep their first registration; only new ones are registered for
             // retranslation.
             while (n != null && isNew)

@@ -111,17 +111,17 @@ internal static class TreeNodeHelper
         switch (section)
         {
         case PersonTreeSection.Names:
-            return PersonTreeIcons.ImageIndex("Folder");
+            return PersonTreeIcons.ImageIndex(PersonTreeIcons.Names);
         case PersonTreeSection.Birthdays:
-            return PersonTreeIcons.ImageIndex("Table");
+            return PersonTreeIcons.ImageIndex(PersonTreeIcons.Birthdays);
         case PersonTreeSection.Locations:
-            return PersonTreeIcons.ImageIndex("Location");
+            return PersonTreeIcons.ImageIndex(PersonTreeIcons.Domiciles);
         case PersonTreeSection.Families:
-            return PersonTreeIcons.ImageIndex("Graph");
+            return PersonTreeIcons.ImageIndex(PersonTreeIcons.Families);
         case PersonTreeSection.LastNames:
-            return PersonTreeIcons.ImageIndex("Tag");
+            return PersonTreeIcons.ImageIndex(PersonTreeIcons.LastNames);
         case PersonTreeSection.StarSigns:
-            return PersonTreeIcons.ImageIndex("Leaf");
+            return PersonTreeIcons.ImageIndex(PersonTreeIcons.StarSigns);
         default:
             // None and unknown sections have no icon.
             throw new ArgumentOutOfRangeException("section");
@@ -133,13 +133,13 @@ internal static class TreeNodeHelper
         switch (section)
         {
         case LocationTreeSection.Names:
-            return LocationTreeIcons.ImageIndex("List");
+            return LocationTreeIcons.ImageIndex(LocationTreeIcons.Locations);
         case LocationTreeSection.Cities:
-            return LocationTreeIcons.ImageIndex("Tag");
+            return LocationTreeIcons.ImageIndex(LocationTreeIcons.Cities);
         case LocationTreeSection.PostCodes:
-            return LocationTreeIcons.ImageIndex("Table");
+            return LocationTreeIcons.ImageIndex(LocationTreeIcons.PostCodes);
         case LocationTreeSection.Countries:
-            return LocationTreeIcons.ImageIndex("World");
+            return LocationTreeIcons.ImageIndex(LocationTreeIcons.Countries);
         default:
             throw new ArgumentOutOfRangeException("section");
         }

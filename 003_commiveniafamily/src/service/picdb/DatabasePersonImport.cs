@@ -59,7 +59,7 @@ namespace com.mivenia.family.service.picdb
                 throw new InvalidOperationException(Std.Hack(35328));
             }
 
-            Gender gender = data.Gender == 1 ? Gender.male : data.Gender == 2 ? Gender.female : GenderOfFirstName(data.FirstName);
+            Gender gender = data.Gender == 1 ? Gender.Male : data.Gender == 2 ? Gender.Female : GenderOfFirstName(data.FirstName);
 
             // A new person is created through the service only when no person with these names
             // exists. Otherwise a plain Person is built, so no second entry is stored for an
@@ -74,11 +74,11 @@ namespace com.mivenia.family.service.picdb
 
             // When the birth field is empty, the first event row whose trimmed label equals the
             // event-type label is used. With no such row the date is an empty string.
-            PersonDto.SetBirth(person, new EventTime(BirthOfPerson(data, EventType.Geburt, data.Birth)));
+            PersonDto.SetBirth(person, new EventTime(BirthOfPerson(data, EventType.Birth, data.Birth)));
 
             PersonEventManagement.SetEventTechnicalDate(person,
-                EventType.Tod,
-                new EventTime(BirthOfPerson(data, EventType.Tod, data.Death)));
+                EventType.Death,
+                new EventTime(BirthOfPerson(data, EventType.Death, data.Death)));
 
             return new PersonReview(person)
             {
@@ -90,13 +90,13 @@ namespace com.mivenia.family.service.picdb
         /// <summary>The gender derived from the first name; unknown for an empty name.</summary>
         private static Gender GenderOfFirstName(string firstName)
         {
-            if (string.IsNullOrWhiteSpace(firstName)) return Gender.unknown;
+            if (string.IsNullOrWhiteSpace(firstName)) return Gender.Unknown;
 
             return NameMachine.Instance.QueryGender(firstName) switch
             {
-                NameMachine.Gender.male or NameMachine.Gender.manLarge or NameMachine.Gender.manSmall => Gender.male,
-                NameMachine.Gender.female or NameMachine.Gender.womanLarge or NameMachine.Gender.womanSmall => Gender.female,
-                _ => Gender.unknown
+                NameMachine.Gender.Male or NameMachine.Gender.MostlyMale or NameMachine.Gender.MaleIfFirstPart => Gender.Male,
+                NameMachine.Gender.Female or NameMachine.Gender.MostlyFemale or NameMachine.Gender.FemaleIfFirstPart => Gender.Female,
+                _ => Gender.Unknown
             };
         }
 
@@ -188,7 +188,7 @@ namespace com.mivenia.family.service.picdb
             // AttachImagesTo then uses the path itself as locator.
             if (retrieveImage == null && registerImage == null)
             {
-                registerImage = path => DatabaseImageTransfer.RegisterImage(service.PictureService, path);
+                registerImage = path => DatabaseImageTransfer.Register(service.PictureService, path);
             }
 
             Func<FamilyImage, string> readImage = retrieveImage ?? Core.RetrieveFamilyImage;
@@ -340,7 +340,7 @@ namespace com.mivenia.family.service.picdb
         {
             string label = row[1].TrimEnd();
             EventTime time = new EventTime(Core.FamilyDate(row[3], row[4], row[5]));
-            EventType type = EventType.Benutzerdefiniert;
+            EventType type = EventType.UserDefined;
             EventTypeConverter converter = new EventTypeConverter();
 
             foreach (EventType value in Enum.GetValues(typeof(EventType)))
@@ -358,29 +358,29 @@ namespace com.mivenia.family.service.picdb
 
             switch (type)
             {
-                case EventType.Tod:
+                case EventType.Death:
                     personEvent = new Death();
                     break;
-                case EventType.Abschluss:
+                case EventType.EducationDegree:
                     personEvent = new EducationDegree();
                     break;
-                case EventType.Umzug:
+                case EventType.MoveToPlace:
                     personEvent = new MoveToPlace();
                     break;
-                case EventType.Hochzeit:
+                case EventType.Marriage:
                     personEvent = new Marriage();
                     break;
-                case EventType.Verlobung:
+                case EventType.Engagement:
                     personEvent = new Engagement();
                     break;
-                case EventType.Partnerschaft:
+                case EventType.Partnership:
                     // Only a partnership is given the person; the partner stays null here.
                     personEvent = new Partnership(person, null, time);
                     break;
-                case EventType.GeburtKind:
+                case EventType.BirthOfChild:
                     personEvent = new BirthOfChild();
                     break;
-                case EventType.Benutzerdefiniert:
+                case EventType.UserDefined:
                     personEvent = new UserDefinedEvent(label, time, "", "");
                     break;
                 default:
@@ -436,12 +436,12 @@ namespace com.mivenia.family.service.picdb
             if (data.Coordinates != null)
             {
                 // Coordinates that fail to restore are reported, and the location is still cached
-                // and returned. Exceptions that IsReportable rejects pass on to the caller.
+                // and returned. Fatal exceptions pass on to the caller.
                 try
                 {
                     data.RestoreCoordinates(location);
                 }
-                catch (Exception ex) when (DatabaseImportReport.IsReportable(ex))
+                catch (Exception ex) when (!DatabaseImportReport.Fatal(ex))
                 {
                     report.Add(Std.Hack(36421), context,
                         new[] { Std.Hack(36758), Std.Hack(36737), Std.Hack(36860), Std.Hack(36855), Std.Hack(36837), Std.Hack(36819), Std.Hack(36801) },
@@ -539,7 +539,7 @@ namespace com.mivenia.family.service.picdb
                 && r.Ex == (Core.FamilyInteger(row[8]) != 0)).ToList();
 
             // several roles share the key and the degree: the noun names the exact form
-            bool SameGender(RoleOfRelationship r) => new[] { Gender.unknown, Gender.male, Gender.female }.Any(g => NormalizedDescription(r.Nominativ(g)) == NormalizedDescription(row[3]));
+            bool SameGender(RoleOfRelationship r) => new[] { Gender.Unknown, Gender.Male, Gender.Female }.Any(g => NormalizedDescription(r.Nominativ(g)) == NormalizedDescription(row[3]));
 
             // A single match on key, degree and the step, half and ex flags is taken as is; only
             // ties fall through to the noun comparisons.
@@ -581,7 +581,7 @@ namespace com.mivenia.family.service.picdb
                 else if (name.StartsWith(Std.Hack(36410), StringComparison.Ordinal)) name = name.Substring(5);
                 else return false;
 
-                return new[] { Gender.unknown, Gender.male, Gender.female }.Any(g => NormalizedDescription(role.Nominativ(g)) == name);
+                return new[] { Gender.Unknown, Gender.Male, Gender.Female }.Any(g => NormalizedDescription(role.Nominativ(g)) == name);
             }
 
             return false;
@@ -644,8 +644,8 @@ namespace com.mivenia.family.service.picdb
 
             // Both genders of the outer and of the inner role are tried, which makes four
             // composite phrases per pair; unknown gender is not tried here.
-            return new[] { Gender.male, Gender.female }.Any(a =>
-                new[] { Gender.male, Gender.female }.Any(b =>
+            return new[] { Gender.Male, Gender.Female }.Any(a =>
+                new[] { Gender.Male, Gender.Female }.Any(b =>
                     NormalizedDescription(outer.Nominativ(a) + Std.Hack(13521) + inner.Genitiv(b)) == normalized));
         }
 

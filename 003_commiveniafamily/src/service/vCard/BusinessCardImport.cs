@@ -176,13 +176,13 @@ namespace com.mivenia.family.service.vCard
           // male, so a person is always created with a gender for these five results.
           switch (businessobjects.person.NameMachine.Instance.QueryGender(card.Rufname))
           {
-            case businessobjects.person.NameMachine.Gender.none:
-            case businessobjects.person.NameMachine.Gender.male:
-            case businessobjects.person.NameMachine.Gender.fuzzy:
+            case businessobjects.person.NameMachine.Gender.Unknown:
+            case businessobjects.person.NameMachine.Gender.Male:
+            case businessobjects.person.NameMachine.Gender.MostlyMale:
               return Gender.Male;
 
-            case businessobjects.person.NameMachine.Gender.female:
-            case businessobjects.person.NameMachine.Gender.fuzzy2:
+            case businessobjects.person.NameMachine.Gender.Female:
+            case businessobjects.person.NameMachine.Gender.MostlyFemale:
               return Gender.Female;
           }
 
@@ -294,17 +294,17 @@ namespace com.mivenia.family.service.vCard
           // home phone.
           if (cardPhone.IsCellular || cardPhone.IsCar)
           {
-            person.ContactData.Add(new businessobjects.person.addresses.PhoneNumber(cardPhone.FullNumber, TypeOfContact.PhoneCellular, true));
+            person.ContactData.Add(new businessobjects.person.addresses.PhoneNumber(cardPhone.FullNumber, TypeOfContact.MobilePhone, true));
             Log.Info("Phone cell = " + cardPhone.FullNumber);
           }
           else if (cardPhone.IsFax)
           {
-            person.ContactData.Add(new businessobjects.person.addresses.PhoneNumber(cardPhone.FullNumber, TypeOfContact.Fax, true));
+            person.ContactData.Add(new businessobjects.person.addresses.PhoneNumber(cardPhone.FullNumber, TypeOfContact.Telefax, true));
             Log.Info("Phone fax = " + cardPhone.FullNumber);
           }
           else
           {
-            person.ContactData.Add(new businessobjects.person.addresses.PhoneNumber(cardPhone.FullNumber, TypeOfContact.PhoneHome, true));
+            person.ContactData.Add(new businessobjects.person.addresses.PhoneNumber(cardPhone.FullNumber, TypeOfContact.LandlinePhone, true));
             Log.Info("Phone home = " + cardPhone.FullNumber);
           }
         }

@@ -123,14 +123,14 @@ namespace com.mivenia.family.service.webrequest
         {
             get
             {
-                // Unlisted silhouettes fall back to the same icon as MaleMedium.
+                // Unlisted silhouettes fall back to the same icon as Male.
                 switch( person.Silhouette )
                 {
                     case Silhouette.Engineer:
                         return "eng-male.png";
                     case Silhouette.FemaleBrunetteWithBangs:
                         return "femaleBrunetteWithBangs.png";
-                    case Silhouette.FemaleMedium:
+                    case Silhouette.Female:
                         return "female.png";
                     case Silhouette.FemaleRound:
                         return "maleroundfemale.png";
@@ -138,7 +138,7 @@ namespace com.mivenia.family.service.webrequest
                         return "maleBaldWithBeard.png";
                     case Silhouette.MaleBrunetteWithBeard:
                         return "maleBrunetteWithBeard.png";
-                    case Silhouette.MaleMedium:
+                    case Silhouette.Male:
                         return "male.png";
                     case Silhouette.Monk:
                         return "monk.png";

@@ -143,50 +143,50 @@ namespace com.mivenia.family.service.webresult
                     return Granularity.Country;
                 // Locality and colloquial_area both count as city level.
                 case "locality":
-                    return Granularity.City;
+                    return Granularity.Locality;
                 case "colloquial_area":
-                    return Granularity.City;
+                    return Granularity.Locality;
                 case "administrative_area_level_1":
-                    return Granularity.State;
+                    return Granularity.Admin1;
                 case "administrative_area_level_2":
-                    return Granularity.County;
-                // Administrative levels 3 to 5 and all sublocality levels collapse into District.
+                    return Granularity.Admin2;
+                // Administrative levels 3 to 5 and all sublocality levels collapse into Admin5.
                 case "administrative_area_level_3":
-                    return Granularity.District;
+                    return Granularity.Admin5;
                 case "administrative_area_level_4":
-                    return Granularity.District;
+                    return Granularity.Admin5;
                 case "administrative_area_level_5":
-                    return Granularity.District;
+                    return Granularity.Admin5;
                 case "natural_feature":
-                    return Granularity.Geographic;
+                    return Granularity.Place;
                 case "airport":
-                    return Granularity.Airport;
+                    return Granularity.Place;
                 case "park":
-                    return Granularity.Park;
-                // Every point_of_interest is recorded as Restaurant, whatever kind of place it is.
+                    return Granularity.Place;
+                // Every point_of_interest is recorded as Place, whatever kind of place it is.
                 case "point_of_interest":
-                    return Granularity.Restaurant;
+                    return Granularity.Place;
                 case "sublocality":
-                    return Granularity.District;
+                    return Granularity.Admin5;
                 case "sublocality_level_1":
-                    return Granularity.District;
+                    return Granularity.Admin5;
                 case "sublocality_level_2":
-                    return Granularity.District;
+                    return Granularity.Admin5;
                 case "sublocality_level_3":
-                    return Granularity.District;
+                    return Granularity.Admin5;
                 case "sublocality_level_4":
-                    return Granularity.District;
+                    return Granularity.Admin5;
                 case "sublocality_level_5":
-                    return Granularity.District;
+                    return Granularity.Admin5;
                 case "route":
-                    return Granularity.Street;
+                    return Granularity.Route;
                 // Street number and subpremise both mean building level.
                 case "street_number":
-                    return Granularity.Building;
+                    return Granularity.Housenumber;
                 case "subpremise":
-                    return Granularity.Building;
+                    return Granularity.Housenumber;
                 case "postal_code":
-                    return Granularity.PostCode;
+                    return Granularity.PostalCode;
             }
 
             return Granularity.Unknown;

@@ -60,7 +60,7 @@ namespace com.mivenia.family.service.webresult
             if (!items.Any())
                 return String.Empty;
 
-            return String.Format("https://maps.googleapis.com/maps/api/geocode/xml?address={0}&sensor=false&key={1}", Uri.EscapeDataString(String.Join(",", items.ToArray())), ApiKey);
+            return String.Format("{2}/maps/api/geocode/xml?address={0}&sensor=false&key={1}", Uri.EscapeDataString(String.Join(",", items.ToArray())), ApiKey, Properties.Settings.Default.GoogleMapsUrl);
         }
 
         public void SetXmlResponse(string xmlResponse)

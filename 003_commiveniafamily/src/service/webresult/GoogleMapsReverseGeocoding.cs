@@ -26,7 +26,7 @@ namespace com.mivenia.family.service.webresult
         public String CreateRequest(GeoCoordinate coordinate)
         {
             // Latitude comes before longitude in latlng, using the coordinate's own string forms.
-            return String.Format("https://maps.googleapis.com/maps/api/geocode/xml?latlng={0},{1}&sensor=false&key={2}", coordinate.LatitudeAsString, coordinate.LongitudeAsString, ApiKey);
+            return String.Format("{3}/maps/api/geocode/xml?latlng={0},{1}&sensor=false&key={2}", coordinate.LatitudeAsString, coordinate.LongitudeAsString, ApiKey, Properties.Settings.Default.GoogleMapsUrl);
         }
 
         public void SetXmlResponse(string xmlResponse)

@@ -27,7 +27,7 @@ namespace com.mivenia.family.service.webresult
             // extent.
             var zoom = location.Range == null ? 18 : location.Range.GoogleMapsZoom;
 
-            return String.Format("https://maps.googleapis.com/maps/api/staticmap?center={0},{1}&zoom={2}&size=200x200&format=png&maptype=satellite&key={3}", center.LatitudeAsString, center.LongitudeAsString, zoom, ApiKey);
+            return String.Format("{4}/maps/api/staticmap?center={0},{1}&zoom={2}&size=200x200&format=png&maptype=satellite&key={3}", center.LatitudeAsString, center.LongitudeAsString, zoom, ApiKey, Properties.Settings.Default.GoogleMapsUrl);
         }
     }
 }

@@ -29,14 +29,14 @@ namespace com.mivenia.family.service.webresult
         public Answer Available()
         {
             List<int> _headings = new List<int>();
-            MetaResponse metaResponse = GetMeta(GoogleMapsStreetview.BuildUriToReadByUserData(_location, true));
+            MetaResponse metaResponse = GetMeta(GoogleMapsStreetview.CreateGoogleUri(_location, true));
             if (metaResponse != null && metaResponse.status == "OK")
             {
                 // Probes eight headings 45 degrees apart (0, 45, ... 315) and keeps those whose
                 // lookup answers OK, so Headings may be empty even when Available is true.
                 for (int _heading = 0; _heading < 360; _heading += 45)
                 {
-                    MetaResponse localMetaResponse = GetMeta(GoogleMapsStreetview.BuildUriToReadByPaneId(metaResponse.pano_id, _heading, true));
+                    MetaResponse localMetaResponse = GetMeta(GoogleMapsStreetview.CreateStreetviewUri(metaResponse.pano_id, _heading, true));
                     if (localMetaResponse != null && localMetaResponse.status == "OK")
                     {
                         _headings.Add(_heading);
@@ -53,7 +53,7 @@ namespace com.mivenia.family.service.webresult
                 };
             }
             // fallback over the closest panorama
-            MetaResponse response = GetMeta(GoogleMapsStreetview.BuildUriToReadClosest(_location, true));
+            MetaResponse response = GetMeta(GoogleMapsStreetview.CreateCustomUri(_location, true));
             // A null response (network error, empty URI, bad JSON) is treated like a non-OK status
             // and falls through to the unavailable answer.
             if (response != null)

@@ -26,6 +26,12 @@ namespace com.mivenia.family.businessobjects.person.ereignis
         StartOfOccupation,
         Immigration,
         Burial,
-        Death
+        Death,
+        Emigration,
+        BarMitzvah,
+        BatMitzvah,
+        Adoption,
+        Cremation,
+        Naturalization
     }
 }

@@ -79,6 +79,14 @@ namespace com.mivenia.family.businessobjects.person.ereignis
           return "Beerdigung";
         case EventType.Death:
           return "Tod";
+        case EventType.Emigration:
+          return "Auswanderung";
+        case EventType.Adoption:
+          return "Adoption";
+        case EventType.Cremation:
+          return "Einäscherung";
+        case EventType.Naturalization:
+          return "Einbürgerung";
       }
       return string.Empty;
     }
@@ -124,6 +132,14 @@ namespace com.mivenia.family.businessobjects.person.ereignis
           return EventType.Burial;
         case "Tod":
           return EventType.Death;
+        case "Auswanderung":
+          return EventType.Emigration;
+        case "Adoption":
+          return EventType.Adoption;
+        case "Einäscherung":
+          return EventType.Cremation;
+        case "Einbürgerung":
+          return EventType.Naturalization;
       }
       throw new FormatException("'" + value + "' is no valid Severity value.");
     }

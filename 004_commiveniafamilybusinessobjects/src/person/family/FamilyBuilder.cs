@@ -29,10 +29,10 @@ namespace com.mivenia.family.businessobjects.person.family
                 return;
             }
 
-            // Swaps mother and father when the mother is female or the father is not female; both
-            // lines must use the same test so the two slots never end up holding the same person.
-            var maleParent = mother.IsFemale() || father.IsNoFemale() ? mother : father;
-            var femaleParent = mother.IsFemale() || father.IsNoFemale() ? father : mother;
+            // Mother and father swap places only when the mother is not female and the father is;
+            // both lines must use the same test so the two slots never end up holding the same person.
+            var maleParent = mother.IsFemale() || father.IsNoFemale() ? father : mother;
+            var femaleParent = mother.IsFemale() || father.IsNoFemale() ? mother : father;
             // " oo " marks parents recorded as married, " ~ " an unmarried couple.
             var splitter = mother.Marriages.Any(m => m.Husband == father) ? " oo " : " ~ ";
 

@@ -19,6 +19,6 @@ namespace com.mivenia.framework.common.streams.interfaces
         /// <summary>
         /// Adds the specified string to the end of the textstream; then adds an End of Line
         /// </summary>
-        void AppendLine(string s);
+        ITextStream AppendLine(string s);
     }
 }

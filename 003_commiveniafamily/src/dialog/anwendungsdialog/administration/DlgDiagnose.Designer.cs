@@ -207,7 +207,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
             {
                 tvLogSettings.Nodes.Clear();
                 Assembly thisExe = Assembly.GetExecutingAssembly();
-                string[] namespaces = NamespaceInformation.GetAllClasses("com.mivenia.", thisExe);
+                var namespaces = NamespaceInformation.GetAllClasses("com.mivenia.", thisExe);
                 foreach (string name in namespaces)
                     AddTreeNode(name, tvLogSettings.Nodes);
                 SetNodeImages(tvLogSettings.Nodes);
@@ -287,15 +287,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
                 bool isCriticalSize = false;
                 bool isErrorSize = false;
                 long error;
-                LogManager.GetFileSize(LogManager.Logfiles.Error, out error, out isCriticalSize, out isErrorSize);
+                LogManager.GetFileSize(LogManager.Logfiles.Error, out error, ref isCriticalSize, ref isErrorSize);
                 long debug;
-                LogManager.GetFileSize(LogManager.Logfiles.Debug,out debug, out isCriticalSize, out isErrorSize);
+                LogManager.GetFileSize(LogManager.Logfiles.Trace,out debug, ref isCriticalSize, ref isErrorSize);
                 long warn;
-                LogManager.GetFileSize(LogManager.Logfiles.Warn,out warn, out isCriticalSize, out isErrorSize);
+                LogManager.GetFileSize(LogManager.Logfiles.Warning,out warn, ref isCriticalSize, ref isErrorSize);
                 long framework;
-                LogManager.GetFileSize(LogManager.Logfiles.Framework,out framework, out isCriticalSize, out isErrorSize);
+                LogManager.GetFileSize(LogManager.Logfiles.Information,out framework, ref isCriticalSize, ref isErrorSize);
                 long mivenia;
-                LogManager.GetFileSize(LogManager.Logfiles.Mivenia,out mivenia, out isCriticalSize, out isErrorSize);
+                LogManager.GetFileSize(LogManager.Logfiles.MiveniaTrace,out mivenia, ref isCriticalSize, ref isErrorSize);
 
                 tblLogfiles.SuspendLayout();
                 tblLogfiles.Controls.Remove(picWarning);
@@ -1385,7 +1385,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
         private void InitializeComponent()
         {
             this.components = new Container();
-            ComponentResourceManager resources = new ComponentResourceManager(typeof(DlgDiagnose));
+            ComponentResourceManager resources = new com.mivenia.framework.gui.Properties.PlaceholderResourceManager(typeof(DlgDiagnose));
             this.tcMainTabControl = new TabControl();
             this.tpLogSettings = new TabPage();
             this.splitLogSettings = new SplitContainer();
@@ -1608,7 +1608,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
             // 
             // ilLogLevels
             // 
-            this.ilLogLevels.ImageStream = ((ImageListStreamer)(resources.GetObject("ilLogLevels.ImageStream")));
+            for (int i = 0; i < 6; i++) this.ilLogLevels.Images.Add(new Bitmap(16, 16));
             this.ilLogLevels.TransparentColor = Color.Transparent;
             this.ilLogLevels.Images.SetKeyName(0, "Namespace");
             this.ilLogLevels.Images.SetKeyName(1, "Class");

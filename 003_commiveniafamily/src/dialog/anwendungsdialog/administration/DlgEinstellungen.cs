@@ -311,7 +311,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
                                                    var mainDialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().OfType<Hauptdialog>().First();
                                                    // The main window may decline; nothing is downloaded
                                                    // then.
-                                                   if(! mainDialog.PrepareForUpdate())
+                                                   if(! mainDialog.PrepareForClosing())
                                                    {
                                                        status.Text = "Aktualisierungsdatei wird nicht geladen.";
                                                        return;
@@ -330,7 +330,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
                                                    {
                                                        // If the close is cancelled, the finally removes the
                                                        // handler so a later close does not start the setup.
-                                                       mainDialog.CloseForUpdate();
+                                                       mainDialog.CloseWithoutQuestion();
                                                        // The dialog may already be disposed by the
                                                        // shutdown, so the text is set only while it still
                                                        // exists.
@@ -581,19 +581,19 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
                 {
                     switch (LogManager.StandardLogLevel)
                     {
-                        case LogManager.StandardLogLevels.DEBUG:
+                        case LogManager.StandardLogLevels.Debug:
                             _cmbLogLevel.SelectedIndex = 5;
                             break;
-                        case LogManager.StandardLogLevels.INFO:
+                        case LogManager.StandardLogLevels.Info:
                             _cmbLogLevel.SelectedIndex = 0;
                             break;
-                        case LogManager.StandardLogLevels.WARN:
+                        case LogManager.StandardLogLevels.Warn:
                             _cmbLogLevel.SelectedIndex = 1;
                             break;
-                        case LogManager.StandardLogLevels.ERROR:
+                        case LogManager.StandardLogLevels.Error:
                             _cmbLogLevel.SelectedIndex = 2;
                             break;
-                        case LogManager.StandardLogLevels.FATAL:
+                        case LogManager.StandardLogLevels.Off:
                             _cmbLogLevel.SelectedIndex = 3;
                             break;
                         default:
@@ -1316,7 +1316,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
         private void InitializeComponent()
         {
             components = new Container();
-            ComponentResourceManager resources = new ComponentResourceManager(typeof(DlgEinstellungen));
+            ComponentResourceManager resources = new com.mivenia.framework.gui.Properties.PlaceholderResourceManager(typeof(DlgEinstellungen));
             _errorProvider = new MiveniaErrorProvider();
             _textBoxMaxNumberDialogHistory = new TextBox();
             _bindingSource = new MiveniaBindingSource(components);
@@ -1462,7 +1462,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
             // _imageList
             // 
             _imageList.ColorDepth = ColorDepth.Depth32Bit;
-            _imageList.ImageStream = (ImageListStreamer)resources.GetObject("_imageList.ImageStream");
+            for (int i = 0; i < 6; i++) _imageList.Images.Add(new Bitmap(16, 16));
             _imageList.TransparentColor = Color.Transparent;
             _imageList.Images.SetKeyName(0, "Error");
             _imageList.Images.SetKeyName(1, "Warning");

@@ -175,7 +175,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.common
 			this.Controls.Add(this.btnGo);
 			this.Controls.Add(this.zoomPictureBox);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.SizableToolWindow;
-			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+			this.Icon = System.Drawing.SystemIcons.Application;
 			this.MaximizeBox = false;
 			this.MaximumSize = new System.Drawing.Size(1200, 800);
 			this.MinimizeBox = false;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using com.mivenia.family.businessobjects.interfaces;
 using com.mivenia.family.businessobjects.tools;
-using com.mivenia.family.dialog.anwendungsdialog.person.profile;
 using com.mivenia.family.dialog.anwendungsdialog.picture;
 using com.mivenia.family.dialog.anwendungsdialog.tools;
 using com.mivenia.framework.common.logging;

@@ -748,7 +748,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.common
       this.Controls.Add((System.Windows.Forms.Control) this.infoPanelSplit);
       this.Controls.Add((System.Windows.Forms.Control) this.cancelButton);
       this.Controls.Add((System.Windows.Forms.Control) this.okButton);
-      this.Icon = (System.Drawing.Icon) componentResourceManager.GetObject("$this.Icon");
+      this.Icon = System.Drawing.SystemIcons.Application;
       this.Name = "ImageSearchOptions";
       this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
       this.infoPanel.ResumeLayout(false);

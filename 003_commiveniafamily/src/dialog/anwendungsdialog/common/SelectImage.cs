@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using com.mivenia.family.application;
-using com.mivenia.family.businessobjects.selections;
-using com.mivenia.family.dialog.anwendungsdialog.person.profile;
 using com.mivenia.family.service.picdb;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.services.interfaces;

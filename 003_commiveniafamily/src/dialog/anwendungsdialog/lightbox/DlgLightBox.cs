@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using com.mivenia.framework.common.logging;
 using com.mivenia.family.dialog.anwendungsdialog.lightbox;
 using com.mivenia.core;
-using com.mivenia.framework;
+using LightBoxControl.Controls;
 using com.mivenia.framework.common;
 using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.dialog.bausteine;
@@ -731,7 +731,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.lightbox
             ClientSize = new Size(761, 414);
             ControlBox = true;
             Controls.Add(_lightBox);
-            Icon = (System.Drawing.Icon)(resources.GetObject(hg.hqn(54890)));
+            Icon = System.Drawing.SystemIcons.Application;
             Name = hg.hqn(176605);
             Text = hg.hqn(69471);
             ResumeLayout(false);

@@ -27,7 +27,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location {
         /// the contents of this method with the code editor.
         /// </summary>
         private void InitializeComponent() {
-            var resources = new ComponentResourceManager(typeof (DlgConfirmAddressUpdate));
+            var resources = new com.mivenia.framework.gui.Properties.PlaceholderResourceManager(typeof (DlgConfirmAddressUpdate));
             this.dataGridView = new DataGridView();
             this.dgvColumnGranularity = new DataGridViewTextBoxColumn();
             this.dgvColumnUpdate = new DataGridViewCheckBoxColumn();

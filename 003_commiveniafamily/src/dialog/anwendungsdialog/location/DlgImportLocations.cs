@@ -16,7 +16,7 @@ using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.dialog.bausteine;
 using com.mivenia.framework.gui.grid;
 using com.mivenia.framework.gui.message;
-using com.mivenia.framework.gui.dialog.ControlState;
+using static com.mivenia.framework.gui.dialog.ControlState;
 
 using com.mivenia.core;
 using com.mivenia.family.service.picdb;
@@ -38,6 +38,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
         private const string LocationPathProperty = "LocationPathDB";
 
         private const string DeleteOperation = "delete";
+
+        /// <summary>
+        /// Voter name of this dialog's button states and its grid delete operation.
+        /// </summary>
+        private static class Authorization
+        {
+            public const string StateEnabled = "DlgImportLocations";
+            public const string RightsDelete = DeleteOperation;
+        }
 
         #region Vom WinForms Designer erstellt
         private System.ComponentModel.IContainer components;
@@ -90,11 +99,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
                 GridFormatter.RegisterSortMethod(
                     typeof (SortableBindingList<ImportLocationReview>),
                     LocationNameProperty,
-                    GridFormatter.CustomSortMethod.SortPathMethodPix);
+                    GridFormatter.CustomSortMethod.SortStrings);
                 GridFormatter.RegisterSortMethod(
                     typeof (SortableBindingList<ImportLocationReview>),
                     LocationPathProperty,
-                    GridFormatter.CustomSortMethod.SortPathMethodPix);
+                    GridFormatter.CustomSortMethod.SortStrings);
 
                 gridLocations.MultiSelect = true;
 
@@ -328,7 +337,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
                                     if(existLocation != null)
                                     {
                                         //kopieren der Location-Bilder auf die Datenbank
-                                        Core.ImportLocationImages(existLocation, path => DatabaseImageTransfer.CopyImageToDatabase(com.mivenia.framework.common.Application.Instanz.GetRootService<IPersonService>().PictureService, path));
+                                        Core.ImportLocationImages(existLocation, path => DatabaseImageTransfer.Register(com.mivenia.framework.common.Application.Instanz.GetRootService<IPersonService>().PictureService, path));
                                     }
                                     if(existLocation == null)
                                     {
@@ -344,7 +353,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
 
                                         #region movie/picture
                                         //kopieren der Location-Bilder auf die Datenbank
-                                        Core.ImportLocationImages(newLocation, path => DatabaseImageTransfer.CopyImageToDatabase(com.mivenia.framework.common.Application.Instanz.GetRootService<IPersonService>().PictureService, path));
+                                        Core.ImportLocationImages(newLocation, path => DatabaseImageTransfer.Register(com.mivenia.framework.common.Application.Instanz.GetRootService<IPersonService>().PictureService, path));
                                         #endregion
                                     }
                                 }
@@ -827,7 +836,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(DlgImportLocations));
+            System.ComponentModel.ComponentResourceManager resources = new com.mivenia.framework.gui.Properties.PlaceholderResourceManager(typeof(DlgImportLocations));
             this.buttonAccept = new System.Windows.Forms.Button();
             this.buttonCancel = new System.Windows.Forms.Button();
             this.splitContainer = new System.Windows.Forms.SplitContainer();

@@ -32,6 +32,59 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
 
 		private const char _SEPARATOR = '|';
 
+		/// <summary>
+		/// Put in front of a negative coordinate without its minus sign, so the value does not look
+		/// like a switch of the query tool and still reads as the negative number in the statement.
+		/// </summary>
+		private const string _NOT_NUMERIC_PREFIX = "0-";
+
+		private const string _STATE_CLIENT_STARTUP = "DlgRadiusSearch";
+
+		#region Resource keys
+		private const string DLG_RESULT_PERFORM = "DLG_RESULT_PERFORM";
+		private const string DLG_RESULT_PERFORM_HELP = "DLG_RESULT_PERFORM_HELP";
+		private const string DLG_RADIUSSEARCH_VALUE_HELP = "DLG_RADIUSSEARCH_VALUE_HELP";
+		private const string BUTTON_PERFORM = "BUTTON_PERFORM";
+		private const string BUTTON_PERFORM_HELP = "BUTTON_PERFORM_HELP";
+		private const string BUTTON_CANCEL = "BUTTON_CANCEL";
+		private const string BUTTON_CANCEL_HELP = "BUTTON_CANCEL_HELP";
+		private const string MESSAGE_RESULTS_INITIAL = "MESSAGE_RESULTS_INITIAL";
+		private const string MESSAGE_RESULTS = "MESSAGE_RESULTS";
+		private const string MESSAGE_NORESULT = "MESSAGE_NORESULT";
+		private const string MESSAGE_RADIUSSEARCH = "MESSAGE_RADIUSSEARCH";
+		private const string MESSAGE_RADIUSSARCH_HELP = "MESSAGE_RADIUSSARCH_HELP";
+		private const string INFOPANEL_RADIUSSEARCH = "INFOPANEL_RADIUSSEARCH";
+		private const string HELPTOPIC_RADIUSSEARCH = "RadiusSearch";
+		#endregion
+
+		#region Report statements for the filter lists
+		/// <summary>
+		/// Each report lists the values of one filter list with the number of pictures in the area
+		/// ($1 latitude, $2 longitude, $3 radius in degrees) under the other filters from $4 on.
+		/// The keyword list holds categories, the person list keywords and the period list the
+		/// first name and name of persons, as in the search statements above.
+		/// </summary>
+		private const string _AREA = " AND bo.idort = og.idort AND (og.center_lat >= $1-$3 AND og.center_lat <= $1+$3) AND (og.center_lng >= $2-$3 AND og.center_lng <= $2+$3)";
+		private const string _JOIN_KATEGORIE = " AND bo.idbild = bk.idbild AND bk.idkat = k.id";
+		private const string _JOIN_WORT = " AND bo.idbild = bw.idbild AND bw.idwort = w.id";
+		private const string _JOIN_PERSON = " AND bo.idbild = bp.idbild AND bp.idpers = p.id";
+		private const string _KEYWORD_SELECT = "SELECT k.kat, COUNT(DISTINCT bo.idbild) FROM bild_ort bo, ort_geo og, bild_kategorie bk, kategorie k";
+		private const string _KEYWORD_UNFILTERED = _KEYWORD_SELECT + " WHERE 1=1" + _JOIN_KATEGORIE + _AREA + " GROUP BY k.kat";
+		private const string _KEYWORD_FROM_PERSON = _KEYWORD_SELECT + ", bild_wort bw, schlagwort w WHERE w.wort = '$4'" + _JOIN_WORT + _JOIN_KATEGORIE + _AREA + " GROUP BY k.kat";
+		private const string _KEYWORD_FROM_RANGE = _KEYWORD_SELECT + ", bild_person bp, person p WHERE p.vorname = '$4' AND p.name = '$5'" + _JOIN_PERSON + _JOIN_KATEGORIE + _AREA + " GROUP BY k.kat";
+		private const string _KEYWORD_FROM_RANGE_AND_PERSON = _KEYWORD_SELECT + ", bild_wort bw, schlagwort w, bild_person bp, person p WHERE w.wort = '$4' AND p.vorname = '$5' AND p.name = '$6'" + _JOIN_WORT + _JOIN_PERSON + _JOIN_KATEGORIE + _AREA + " GROUP BY k.kat";
+		private const string _PERSON_SELECT = "SELECT w.wort, COUNT(DISTINCT bo.idbild) FROM bild_ort bo, ort_geo og, bild_wort bw, schlagwort w";
+		private const string _PERSON_UNFILTERED = _PERSON_SELECT + " WHERE 1=1" + _JOIN_WORT + _AREA + " GROUP BY w.wort";
+		private const string _PERSON_FROM_KEYWORD = _PERSON_SELECT + ", bild_kategorie bk, kategorie k WHERE k.kat = '$4'" + _JOIN_KATEGORIE + _JOIN_WORT + _AREA + " GROUP BY w.wort";
+		private const string _PERSON_FROM_RANGE = _PERSON_SELECT + ", bild_person bp, person p WHERE p.vorname = '$4' AND p.name = '$5'" + _JOIN_PERSON + _JOIN_WORT + _AREA + " GROUP BY w.wort";
+		private const string _PERSON_FROM_RANGE_AND_KEYWORD = _PERSON_SELECT + ", bild_kategorie bk, kategorie k, bild_person bp, person p WHERE k.kat = '$4' AND p.vorname = '$5' AND p.name = '$6'" + _JOIN_KATEGORIE + _JOIN_PERSON + _JOIN_WORT + _AREA + " GROUP BY w.wort";
+		private const string _YEARRANGE_SELECT = "SELECT p.vorname, p.name, COUNT(DISTINCT bo.idbild) FROM bild_ort bo, ort_geo og, bild_person bp, person p";
+		private const string _YEARRANGE_UNFILTERED = _YEARRANGE_SELECT + " WHERE 1=1" + _JOIN_PERSON + _AREA + " GROUP BY p.vorname, p.name";
+		private const string _YEARRANGE_FROM_KEYWORD = _YEARRANGE_SELECT + ", bild_kategorie bk, kategorie k WHERE k.kat = '$4'" + _JOIN_KATEGORIE + _JOIN_PERSON + _AREA + " GROUP BY p.vorname, p.name";
+		private const string _YEARRANGE_FROM_PERSON = _YEARRANGE_SELECT + ", bild_wort bw, schlagwort w WHERE w.wort = '$4'" + _JOIN_WORT + _JOIN_PERSON + _AREA + " GROUP BY p.vorname, p.name";
+		private const string _YEARRANGE_FROM_KEYWORD_AND_PERSON = _YEARRANGE_SELECT + ", bild_wort bw, schlagwort w, bild_kategorie bk, kategorie k WHERE w.wort = '$4' AND k.kat = '$5'" + _JOIN_WORT + _JOIN_KATEGORIE + _JOIN_PERSON + _AREA + " GROUP BY p.vorname, p.name";
+		#endregion
+
 		readonly GeoCoordinate _center;
 		Distance _radius;
 		object[] _arguments;
@@ -413,8 +466,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
 		static void _ResetComboBox( ComboBox box )
 		{
 			box.Items.Clear();
-			box.Items.Add( _DEFAULT_BOX_ENTRY );
-			box.Text = _DEFAULT_BOX_ENTRY;
+			box.Items.Add( _NO_VALUE );
+			box.Text = _NO_VALUE;
 		}
 
 		/// <summary>
@@ -422,7 +475,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
 		/// </summary>
 		static bool _IsClear( Control box )
 		{
-			return string.IsNullOrEmpty( box.Text ) || box.Text == _DEFAULT_BOX_ENTRY;
+			return string.IsNullOrEmpty( box.Text ) || box.Text == _NO_VALUE;
 		}
 
 		#endregion
@@ -923,7 +976,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
 		#region _InitializeComponents
 		void _InitializeComponents()
 		{
-			var resources = new ComponentResourceManager( typeof(DlgRadiusSearch) );
+			var resources = new com.mivenia.framework.gui.Properties.PlaceholderResourceManager( typeof(DlgRadiusSearch) );
 			this._centerAddress = new System.Windows.Forms.Label();
 			this._centerName = new System.Windows.Forms.Label();
 			this._centerLocation = new System.Windows.Forms.Label();

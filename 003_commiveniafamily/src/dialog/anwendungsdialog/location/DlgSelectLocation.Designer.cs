@@ -26,7 +26,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location {
         /// Der Inhalt der Methode darf nicht mit dem Code-Editor geändert werden.
         /// </summary>
         private void InitializeComponent() {
-            var resources = new ComponentResourceManager(typeof (DlgSelectLocation));
+            var resources = new com.mivenia.framework.gui.Properties.PlaceholderResourceManager(typeof (DlgSelectLocation));
             this.listBoxLocations = new ListBox();
             this.buttonOk = new Button();
             this.buttonCancel = new Button();

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using com.mivenia.framework.common.logging;
 using com.mivenia.family.businessobjects.location;
-using dallaNor;
 using com.mivenia.framework.gui.grid;
 using System.Linq;
 
@@ -124,7 +123,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location {
 
         private void InitializeComponent() {
             var resources =
-                new System.ComponentModel.ComponentResourceManager(typeof (DlgSelectLocationParts));
+                new com.mivenia.framework.gui.Properties.PlaceholderResourceManager(typeof (DlgSelectLocationParts));
             gridLocationParts = new System.Windows.Forms.DataGridView();
             colSelected = new System.Windows.Forms.DataGridViewCheckBoxColumn();
             colLocationPart = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -194,7 +193,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location {
             this.Controls.Add(this.btnOk);
             this.Controls.Add(this.btnCancel);
             this.Controls.Add(this.gridLocationParts);
-            this.Icon = ((System.Drawing.Icon) (resources.GetObject(hg.hqn(54890))));
+            this.Icon = resources.GetObject(hg.hqn(54890)) as System.Drawing.Icon;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.MinimumSize = new System.Drawing.Size((473), (305));

@@ -160,7 +160,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location {
       var locatedImage = LocatedImageForItem(mapItem?.Id);
       if (locatedImage == null)
         return;
-      if (!Io.IsProcessRunning(PhotoApp.Name))
+      if (!Io.IsProcessRunning(hg.hqn(52194)))
         messageService.ShowInfoBox("AnwendungsDialogBase.00025", "AnwendungsDialogBase.00026");
       else
         Core.ShowImageInClassic(locatedImage.ImageId);
@@ -295,7 +295,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location {
 
     private async Task InitializeWebView2Async() {
       var userDataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
-                             PhotoApp.Name, GlobalFamilySettings.CompanyName, "WebView2");
+                             hg.hqn(52194), AssemblyHelper.AssemblyCompany, "WebView2");
       var environment = await CoreWebView2Environment.CreateAsync(null, userDataFolder);
       await browser.EnsureCoreWebView2Async(environment);
       browser.CoreWebView2.Settings.AreDefaultContextMenusEnabled = false;

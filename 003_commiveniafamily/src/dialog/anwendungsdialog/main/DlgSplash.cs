@@ -9,7 +9,6 @@ using com.mivenia.core;
 using com.mivenia.family.Properties;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.common.serializing;
-using ExportGlobalResource;
 
 namespace com.mivenia.family.dialog.anwendungsdialog.main
 {

@@ -4,11 +4,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 	using System.Drawing;
 	using System.Windows.Forms;
 	using com.mivenia.framework.common.logging;
-	using com.mivenia.framework.common.tracing;
 	using com.mivenia.framework.gui.dialog;
 	using com.mivenia.framework.gui.dialog.bausteine;
-	using Tracer = com.mivenia.framework.common.logging.Tracer;
-	using com.mivenia.family.helper.DataTransfer;
+	using Tracer = com.mivenia.framework.common.logging.LogManager.Tracer;
 	/// <summary>
 	/// Startdialog fuer die Administration
 	///</summary> 

@@ -1,47 +1,27 @@
 #region
 
-using com.mivenia.contact.import;
 using Elegant.Ui;
 using com.mivenia.family.application;
 using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.interfaces;
-using com.mivenia.Family.Data.Services;
-using com.mivenia.family.dialog.anwendungsdialog.administrarion.location;
-using com.mivenia.family.dialog.anwendungsdialog.administrarion.person;
-using com.mivenia.family.dialog.anwendungsdialog.app.about;
-using com.mivenia.family.dialog.anwendungsdialog.app.settings;
 using com.mivenia.family.dialog.anwendungsdialog.commands;
-using com.mivenia.family.dialog.anwendungsdialog.common.constants;
 using com.mivenia.family.dialog.anwendungsdialog.common.ribbon;
-using com.mivenia.family.dialog.anwendungsdialog.common.validation.validator;
-using com.mivenia.family.dialog.anwendungsdialog.location.list;
 using com.mivenia.family.dialog.anwendungsdialog.lightbox;
-using com.mivenia.family.dialog.anwendungsdialog.loading;
-using com.mivenia.family.dialog.anwendungsdialog.login;
 using com.mivenia.family.dialog.anwendungsdialog.navigation;
-using com.mivenia.family.dialog.anwendungsdialog.person.actions.import.vcards;
-using com.mivenia.family.dialog.anwendungsdialog.person.create;
 using com.mivenia.family.dialog.anwendungsdialog.person.list;
-using com.mivenia.family.dialog.anwendungsdialog.person.tree;
-using com.mivenia.family.dialog.anwendungsdialog.person.tree.data.linkingChildren;
-using com.mivenia.family.dialog.anwendungsdialog.person.validation;
 using com.mivenia.family.dialog.management;
 using com.mivenia.family.files;
 using com.mivenia.family.service;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.framework.common;
-using com.mivenia.framework.common.errors;
 using com.mivenia.framework.common.logging;
-using com.mivenia.framework.common.model.item.interfaces;
 using com.mivenia.framework.common.services.interfaces;
-using com.mivenia.framework.common.settings;
 using com.mivenia.framework.gui.command;
 using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.dialog.interfaces;
 using com.mivenia.framework.gui.service;
 using com.mivenia.framework.gui.service.interfaces;
 using com.mivenia.framework.gui.validation;
-using com.mivenia.framework.serialization;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -60,11 +40,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
         [CommandHandler("PersistAllPersons")]
         public void personPersistAllPersonsHandler(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(eia))
+            using (LogManager.GetTracer(log))
             {
                 // If the user cancels the unsaved-data prompt, the whole save is aborted before
                 // any connection or event change.
-                if (! MessageUserForUnsavedData())
+                if (! BackupFamilyStructure())
                 {
                     return;
                 }
@@ -74,22 +54,22 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
                 if (GetService<IDallaNorCommonFunctionsService>().ConnectToDatabase())
                 {
                     //Beim Speichern der Personen auf die EigeneFaimFreundN.xml sollen keine Events notified werden
-                    eil.EnablePersonChangedEventsFor(eho, false);
+                    _personService.EnablePersonChangedEventsFor(m_ImportPersonBackgroundWorker, false);
                     // Person-changed events for eho stay switched off when PersistPersons succeeds
                     // and eho starts. Only the failure path turns them back on here, so events are
                     // never left off without eho running.
-                    if (PersistPersons())
+                    if (StartPersonExportDialog())
                     {
-                        eho.RunWorkerAsync();
+                        m_ImportPersonBackgroundWorker.RunWorkerAsync();
                     }
                     else
                     {
-                        eil.EnablePersonChangedEventsFor(eho, true);
+                        _personService.EnablePersonChangedEventsFor(m_ImportPersonBackgroundWorker, true);
                     }
                 }
                 else
                 {
-                    eia.Error(DirectLinksSusceptible.OnlineLoginCancelled);
+                    log.Error(DirectLinksSusceptible.OnlineLoginCancelled);
                 }
             }
         }
@@ -97,7 +77,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
         [CommandHandler("ImportPersons")]
         public void importPersonsEventHandler(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(eia))
+            using (LogManager.GetTracer(log))
             {
                 if (GetService<IDallaNorCommonFunctionsService>().ConnectToDatabase())
                 {
@@ -107,12 +87,12 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
                     // leaving is refused, nothing is imported, whatever changesAreSaved holds.
                     if (DialogManager.LeaveCurrentDialog(out changesAreSaved))
                     {
-                        ehn.RunWorkerAsync();
+                        m_ExportBackgroundWorker.RunWorkerAsync();
                     }
                 }
                 else
                 {
-                    eia.Error(DirectLinksSusceptible.OnlineLoginCancelled);
+                    log.Error(DirectLinksSusceptible.OnlineLoginCancelled);
                 }
             }
         }
@@ -120,9 +100,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
         [CommandHandler("SearchPerson")]
         public void SearchPersonHandler(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(eia))
+            using (LogManager.GetTracer(log))
             {
-                IPerson person = DlgSimplePersonList.SelectSinglePerson(eil.PersonList,
+                IPerson person = DlgSimplePersonList.SelectSinglePerson(_personService.PersonList,
                     DirectLinksSusceptible.SearchPers,
                     DirectLinksSusceptible.SearchPers,
                     DirectLinksSusceptible.SearchPerson, true);  //SELECT SINGLE PERSON
@@ -130,7 +110,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
                 // unchanged.
                 if (person != null)
                 {
-                   eil.OnPersonSelected(person);
+                   _personService.OnPersonSelected(person);
                 }
             }
         }
@@ -138,21 +118,21 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
         [CommandHandler("ShowPersonInObjectTree")]
         public void ShowCurrentPersonInTreeHandler(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(eia))
+            using (LogManager.GetTracer(log))
             {
-                eil.ShowPersonInTrees(eil.CurrentPerson);
+                _personService.ShowPersonInTrees(_personService.CurrentPerson);
             }
         }
 
         [CommandHandler("ValidatePersons")]
         public void validatePersonsApplicationHandler(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(eia))
+            using (LogManager.GetTracer(log))
             {
                 // The view switches to the person tree only when ValidatePersons returns true.
-                if (eil.ValidatePersons(true))
+                if (_personService.ValidatePersons(true))
                 {
-                    Dialogwechsel(DialogNames.PersonTreeDialogName);
+                    Dialogwechsel(DallaNorApplication.DialogConstants.ValidationResults);
                 }
             }
         }
@@ -160,18 +140,18 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
         [CommandHandler("ShowValidationResultList")]
         public void validationResultsApplicationHandler(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(eia))
+            using (LogManager.GetTracer(log))
             {
-                Dialogwechsel(DialogNames.PersonTreeDialogName);
+                Dialogwechsel(DallaNorApplication.DialogConstants.ValidationResults);
             }
         }
 
         [CommandHandler("ShowValidationRules")]
         public void showValidationRulesHandler(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(eia))
+            using (LogManager.GetTracer(log))
             {
-                Dialogwechsel(DialogNames.PersonValidationRulesName);
+                Dialogwechsel(DallaNorApplication.DialogConstants.Rules);
             }
         }
 
@@ -179,9 +159,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
         [CommandHandler("CleanupProjectImages")]
         public void cleanupProjectImagesHandler(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(eia))
+            using (LogManager.GetTracer(log))
             {
-                ICommand command = new CleanupImages(eil.PictureService, eil, ein,
+                ICommand command = new CleanupImages(_personService.PictureService, _personService, _locationService,
                     MessageService);
                 bool changesAreSaved;
 
@@ -197,13 +177,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
         [CommandHandler("ShowAllProjectImages")]
         public void showAllProjectImagesHandler(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(eia))
+            using (LogManager.GetTracer(log))
             {
-                List<string> imagesForDeletion = DlgLightBox.SelectManyImages(eil.PictureService.GetAllImages().ToArray(),
+                List<string> imagesForDeletion = DlgLightBox.SelectManyImages(_personService.PictureService.GetAllImages().ToArray(),
                     DirectLinksSusceptible.DelIde, DirectLinksSusceptible.ExpDel, DirectLinksSusceptible.ChoPic);
                 // The command is built even for an empty selection. The check below keeps it from
                 // running in that case.
-                ICommand command = new DeleteImages(imagesForDeletion, eil.PictureService, eil, ein, MessageService);
+                ICommand command = new DeleteImages(imagesForDeletion, _personService.PictureService, _personService, _locationService, MessageService);
 
                 // An empty selection (nothing chosen in the light box) skips deletion entirely.
                 if (imagesForDeletion.Any() && command.Enabled())
@@ -220,60 +200,60 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
         //Ausgelagert wegen Code Complexity
         private void InitOtherRibbonMenus()
         {
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.SearchPerson, "SuchePerson");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ClipboardCut, "UI.RibbonHome.ClipboardCutButton");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ClipboardCopy, "UI.RibbonHome.ClipboardCopyButton");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ClipboardPaste, "UI.RibbonHome.ClipboardPasteButton");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.NewProject, "ProjektNeu");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.Openfile, "DateiOeffnen");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ImportFile, "DateiImport");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ExportFile, "DateiExport");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ImportVcfFile, "UI.RibbonFile.ImportVcfFileButton");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ImportVcfFolder, "UI.RibbonFile.ImportVcfFolderButton");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.SearchPerson, "SearchPerson");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ClipboardCut, "Cut");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ClipboardCopy, "Copy");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ClipboardPaste, "Paste");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.NewProject, "Neu");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.Openfile, "OpenDocument");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ImportFile, "ImportDocument");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ExportFile, "ExportDocument");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ImportVcfFile, "ImportVcfFile");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ImportVcfFolder, "ImportVcfFolder");
             RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ExitApplication, "Beenden");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.PrintPageSetup, "UI.RibbonFile.PageSetup");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.PrintPreview, "UI.RibbonFile.PrintPreview");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.PrintDocument, "UI.RibbonFile.PrintDocument");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.SaveChanges, "UI.RibbonFile.SaveChanges");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.SaveChangesAs, "UI.RibbonFile.SaveChangesAs");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.UndoChanges, "RueckgaengigUI");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.RedoChanges, "WiederholenUI");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.CancelChanges, "Abbrechen");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GoHomeDialog, "Home");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GoPreviousDialog, "Zurueck");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GoNextDialog, "Vorwaerts");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GoNextError, "IstFehler");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GoNextWarning, "IstWarnung");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GoNextInfo, "IstInfo");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoPersonManagement, "RibbonTools.GotoPersonsButton");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoLocationManagement, "RibbonTools.GotoLocationsButton");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoToolsManagement, "RibbonTools.GotoToolsButton");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoAdminsitrationManagement, "RibbonTools.GotoAdministrationButton");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ToggleShowNavigationTree, "GotoOrientationsbaumUI");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ToggleShowInfoPanel, "InfopanelUI");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowStatusMessages, "ShowControlPanelUI");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.DeleteStatusMessages, "RibbonTools.DeleteStatusMessagesButton");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowNormalMenuAndToolbar, "RibbonTools.ShowNormalAppMenuUI");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowOnlineHelp, "RibbonTools.ShowHelpButton");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowApplicationTipps, "TippdesTagesRibbonButton");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowAboutDialog, "RibbonTools.AboutRibbonButton");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoMiveniaWebsite, "RibbonTools.ShowMiveniaWebsiteButton");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.EditSettings, "RibbonTools.SettingsButton");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ImportLocations, "UI.RibbonLocations.ImportLocations");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ImportPersons, "UI.RibbonPersons.ImportPersons");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.PersistAllPersons, "UI.RibbonPersons.SavePersons");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.PersistAllLocations, "UI.RibbonLocations.SaveLocations");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ValidatePersons, "UI.RibbonPersons.ValidatePersons");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowValidationResultList, "UI.RibbonPersons.ShowValidationResultList");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowAllProjectImages, "ShowProjectImages");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.PrintPageSetup, "PrintSettings");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.PrintPreview, "PrintPreview");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.PrintDocument, "PrintDocument");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.SaveChanges, "SaveDocument");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.SaveChangesAs, "SaveDocumentAs");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.UndoChanges, "UndoAction");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.RedoChanges, "RedoAction");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.CancelChanges, "CancelDialog");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GoHomeDialog, "NavigateHome");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GoPreviousDialog, "NavigateBack");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GoNextDialog, "NavigateForward");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GoNextError, "NavigateNextError");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GoNextWarning, "NavigateNextWarning");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GoNextInfo, "NavigateNextInfo");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoPersonManagement, "GotoPersonManagement");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoLocationManagement, "GotoLocationManagement");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoToolsManagement, "GotoToolsManagement");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoAdminsitrationManagement, "GotoAdminsitrationManagement");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ToggleShowNavigationTree, "ToggleShowNavigationTree");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ToggleShowInfoPanel, "ToggleShowInfoPanel");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowStatusMessages, "StatusausgabeAnzeigen");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.DeleteStatusMessages, "StatusausgabeLoeschen");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowNormalMenuAndToolbar, "MenuAnzeigen");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowOnlineHelp, "Help");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowApplicationTipps, "Tipps");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowAboutDialog, "About");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoMiveniaWebsite, "MiveniaWeb");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.EditSettings, "EditSettings");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ImportLocations, "ImportLocations");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ImportPersons, "ImportPersons");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.PersistAllPersons, "PersistAllPersons");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.PersistAllLocations, "PersistAllLocations");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ValidatePersons, "ValidatePersons");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowValidationResultList, "ShowValidationResultList");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowAllProjectImages, "ShowAllProjectImages");
             RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.CleanupProjectImages, "CleanupProjectImages");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowValidationRules, "UI.RibbonPersons.ShowValidationRules");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoHomeBrowserPage, "UI.RibbonTools.GoToHomeBrowserPage");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoNextBrowserPage, "UI.RibbonTools.GoToNextBrowserPage");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoPreviousBrowserPage, "UI.RibbonTools.GoToPreviousBrowserPage");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.OpenInExternalBrowser, "UI.RibbonTools.ShowInExternalBrowser");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowLocationsOfAllPersons, "UI.RibbonPersons.ShowLocationsOfAllPersons");
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowEventLocationsOfAllPersons, "UI.RibbonPersons.ShowEventLocationsOfAllPersons");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowValidationRules, "ShowValidationRules");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoHomeBrowserPage, "BrowserHome");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoNextBrowserPage, "BrowserNext");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoPreviousBrowserPage, "BrowserBack");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.OpenInExternalBrowser, "BrowserExtern");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowLocationsOfAllPersons, "ShowLocationsOfAllPersons");
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowEventLocationsOfAllPersons, "ShowEventLocationsOfAllPersons");
         }
 
         // Zeige oder verstecke Menu und Toolstrip
@@ -285,52 +265,52 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
         /// <param name="showMenu">true' menubar false: ribbon</param>
         private void AddMenuAndToolStrip(bool showMenu)
         {
-            using (LogManager.GetTracer(eia))
+            using (LogManager.GetTracer(log))
             {
-                eia.Info(DirectLinksSusceptible.ConfigMenu);
+                log.Info(DirectLinksSusceptible.ConfigMenu);
                 // ehs makes this layout block run once. Later calls only switch visibility and the
                 // splitter, so the size and location handlers are not attached a second time.
                 if (!ehs)
                 {
                     // The menu strip sits at the top with the form's width, and the tool strip
                     // container is placed directly below it.
-                    _menuStrip.Bounds = new Rectangle(0, 0, Width, eki.Height);
+                    _menuStrip.Bounds = new Rectangle(0, 0, Width, _toolstripContainerRight.Height);
                     _menuStrip.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-                    eow.Panel1.Controls.Add(_menuStrip);
-                    eow.Panel1.Controls.Add(erq);
-                    erq.Bounds = new Rectangle(0,
+                    _mainViewSplitContainer2.Panel1.Controls.Add(_menuStrip);
+                    _mainViewSplitContainer2.Panel1.Controls.Add(_toolstripContainerLeft);
+                    _toolstripContainerLeft.Bounds = new Rectangle(0,
                         _menuStrip.Top + _menuStrip.Height,
-                        Width, eki.Height);
-                    erq.TopToolStripPanel.Height = eki.Height;
-                    erq.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-                    erq.TopToolStripPanel.SizeChanged += ToolStripOnSizeChanged;
-                    eki.Location = new Point(0, 0);
-                    eki.AutoSize = true;
-                    eki.LocationChanged += ToolStripOnLocationChanged;
-                    eki.GripStyle = ToolStripGripStyle.Hidden;
-                    erq.TopToolStripPanel.Controls.Add(eki);
-                    eox.Left = 0;
-                    ChangeApplicationTheme(default(EmbeddedTheme));
+                        Width, _toolstripContainerRight.Height);
+                    _toolstripContainerLeft.TopToolStripPanel.Height = _toolstripContainerRight.Height;
+                    _toolstripContainerLeft.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+                    _toolstripContainerLeft.TopToolStripPanel.SizeChanged += ToolStripOnSizeChanged;
+                    _toolstripContainerRight.Location = new Point(0, 0);
+                    _toolstripContainerRight.AutoSize = true;
+                    _toolstripContainerRight.LocationChanged += ToolStripOnLocationChanged;
+                    _toolstripContainerRight.GripStyle = ToolStripGripStyle.Hidden;
+                    _toolstripContainerLeft.TopToolStripPanel.Controls.Add(_toolstripContainerRight);
+                    _mainRibbon.Left = 0;
+                    SetStyle(default(EmbeddedTheme));
                     // Removing before adding keeps a single RibbonAppOnResize subscription even if
                     // this line were reached again.
-                    eox.Resize -= RibbonAppOnResize;
-                    eox.Resize += RibbonAppOnResize;
+                    _mainRibbon.Resize -= RibbonAppOnResize;
+                    _mainRibbon.Resize += RibbonAppOnResize;
                     // The splitter is fixed so the user cannot drag the bar area. Its distance is
                     // set in code below.
-                    eow.IsSplitterFixed = true;
+                    _mainViewSplitContainer2.IsSplitterFixed = true;
                     ehs = true;
                 }
 
                 // Ribbon and menu/toolbar are mutually exclusive: exactly one of them is visible.
-                eox.Visible = !showMenu;
+                _mainRibbon.Visible = !showMenu;
                 _menuStrip.Visible = showMenu;
-                eki.Visible = showMenu;
-                erq.Visible = showMenu;
+                _toolstripContainerRight.Visible = showMenu;
+                _toolstripContainerLeft.Visible = showMenu;
                 // With the menu shown, Panel1 must hold the menu plus the tool strip panel, e.g.
                 // 24 + 25 = 49 pixels. With the ribbon, it holds the ribbon's height.
-                eow.SplitterDistance = showMenu
-                    ? _menuStrip.Height + erq.TopToolStripPanel.Height
-                    : eox.Height;
+                _mainViewSplitContainer2.SplitterDistance = showMenu
+                    ? _menuStrip.Height + _toolstripContainerLeft.TopToolStripPanel.Height
+                    : _mainRibbon.Height;
             }
         }
 
@@ -348,7 +328,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
             {
                 //skip all in between dialogs
                 //if Current Dialog then skip automatically because previous and current are the same.
-                eia.InfoFormat(DirectLinksSusceptible.NaviBackFrom0Step, nrOfSteps);
+                log.InfoFormat(DirectLinksSusceptible.NaviBackFrom0Step, nrOfSteps);
                 NavigateTo(item, true, nrOfSteps);
                 return true;
             }
@@ -366,7 +346,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
             {
                 //skip all in between dialogs
                 //if Current Dialog then skip automatically because previous and current are the same.
-                eia.InfoFormat(NavigationMessage, nrOfSteps);
+                log.InfoFormat(NavigationMessage, nrOfSteps);
                 NavigateTo(item, false, nrOfSteps);
                 break;
             }
@@ -382,14 +362,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
                 // dialog opens on that person.
                 if (item.Context is IPerson)
                 {
-                    eil.OnPersonSelected((IPerson) item.Context);
+                    _personService.OnPersonSelected((IPerson) item.Context);
                 }
                 // langen Weg über den Dialogschalter, um LeaveDialog-Ereignis abzuarbeiten!
                 // Wenn wir hier schon früher rausgehen, gibt es Probleme bei Validierung beim Wechsel der Personen
-                if (!eip.ZeigeDialog(item.Dialog, false))
+                if (!m_DialogWechselService.ZeigeDialog(item.Dialog, false))
                 {
                     // If the dialog switch is refused, the last change is rolled back.
-                    eiv.UndoLastChange();
+                    _navigationTreeDialog.UndoLastChange();
                 }
                 // The history position moves even when the switch failed.
                 DialogManager.Instance.GotoDialogHistory(backwards, nrOfSteps);
@@ -399,7 +379,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
         //Goto Homedialog
         private void NaviHome()
         {
-            eia.Info(DirectLinksSusceptible.NaviHome);
+            log.Info(DirectLinksSusceptible.NaviHome);
             Dialogwechsel(((DallaNorApplication) com.mivenia.framework.common.Application.Instanz).DialogNameHome);
         }
 
@@ -407,15 +387,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
         private void NaviError()
         {
-            eia.Info(DirectLinksSusceptible.NaviError);
+            log.Info(DirectLinksSusceptible.NaviError);
             // The previous result is passed back in, so repeated calls step through the dialogs
             // with errors one after another.
-            eis = eik.NextErrorDialog(eis);
+            eis = _appService.NextErrorDialog(eis);
             // The dialog is switched only if it is not already active. Focus moves to the next
             // error control either way.
             if (eis != DialogManager.Instance.ActiveDialog)
             {
-                eip.Dialogwechsel(eis);
+                m_DialogWechselService.Dialogwechsel(eis);
             }
 
             eis.FocusNextErrorControl();
@@ -425,13 +405,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
         private void NaviInfo()
         {
-            eia.Info(DirectLinksSusceptible.NaviInfo);
+            log.Info(DirectLinksSusceptible.NaviInfo);
             // As with errors, eit carries the last info dialog so each call moves on to the next
             // one.
-            eit = eik.NextInfoDialog(eit);
+            eit = _appService.NextInfoDialog(eit);
             if (eit != DialogManager.Instance.ActiveDialog)
             {
-                eip.Dialogwechsel(eit);
+                m_DialogWechselService.Dialogwechsel(eit);
             }
 
             eit.FocusNextInfoControl();
@@ -440,15 +420,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
         //goto Warnung
         private void NaviWarning()
         {
-            using (LogManager.GetTracer(eia))
+            using (LogManager.GetTracer(log))
             {
                 // The warning is logged only when the dialog actually changes. Focus always
                 // advances to the next warning control.
-                eiu = eik.NextWarningDialog(eiu);
+                eiu = _appService.NextWarningDialog(eiu);
                 if (eiu != DialogManager.Instance.ActiveDialog)
                 {
-                    eia.Info(DirectLinksSusceptible.NaviWarning);
-                    eip.Dialogwechsel(eiu);
+                    log.Info(DirectLinksSusceptible.NaviWarning);
+                    m_DialogWechselService.Dialogwechsel(eiu);
                 }
 
                 eiu.FocusNextWarningControl();
@@ -458,9 +438,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
         //Undo letzte Anderung
         private void UndoChanges()
         {
-            using (LogManager.GetTracer(eia))
+            using (LogManager.GetTracer(log))
             {
-                eia.Info(DirectLinksSusceptible.EditUndo);
+                log.Info(DirectLinksSusceptible.EditUndo);
                 DialogBase db = DialogManager.Instance.ActiveDialog;
 
                 // Binding and pictures are refreshed only if the active dialog supports cancelling
@@ -468,7 +448,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
                 if (db is ICancel cancel && cancel.CancelDialog(true, out bool _))
                 {
                     db.RefreshBinding();
-                    eil.PictureService.UndoChanges();
+                    _personService.PictureService.UndoChanges();
                 }
                 // After undoing, the view goes back one step. With no earlier dialog in the
                 // history, it falls back to the home dialog.
@@ -482,9 +462,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
         //Änderungen im Dialog undo/redo
         private static void HandleDirtyNotifier(bool isUndo)
         {
-            using (LogManager.GetTracer(eia))
+            using (LogManager.GetTracer(log))
             {
-                eia.Info(DirectLinksSusceptible.DirEditUndo);
+                log.Info(DirectLinksSusceptible.DirEditUndo);
 
                 // Dialogs that do not implement IDirty ignore undo and redo.
                 if (DialogManager.Instance.ActiveDialog is IDirty dialog)
@@ -504,7 +484,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
         //öffnet eine Datei
         private void OpenFile()
         {
-            using (LogManager.GetTracer(eia))
+            using (LogManager.GetTracer(log))
             {
                 OpenFileDialog dialog = new OpenFileDialog
                 {
@@ -516,10 +496,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
                 // A cancelled file dialog leaves ejk and the loaded data untouched.
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
-                    eia.InfoFormat(DirectLinksSusceptible.StartReadOf0Source, dialog.FileName);
+                    log.InfoFormat(DirectLinksSusceptible.StartReadOf0Source, dialog.FileName);
                     // The chosen name is stored in ejk before OpenFileFileMenu runs, which then
                     // works with that field.
-                    ejk = dialog.FileName;
+                    m_FileToOpen = dialog.FileName;
                     OpenFileFileMenu();
                 }
             }
@@ -528,10 +508,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
         //interne Methode zum Lesen einer Datei
         private bool ReadGedcomFromFile(string fileName, bool showWarning)
         {
-            using (LogManager.GetTracer(eia))
+            using (LogManager.GetTracer(log))
             using (Scope.KeepProperty(typeof(Person), "Settings", new object[] { "ReloadMode", "New" }))
             {
-                eia.InfoFormat(DirectLinksSusceptible.StartReadOf0Source, fileName);
+                log.InfoFormat(DirectLinksSusceptible.StartReadOf0Source, fileName);
                 // These settings are set before any reading, so the whole file is read with events
                 // off and the fast relation engine with plausibility checks on.
                 Person.Settings.FastRelationEngine = true;
@@ -546,11 +526,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
                     ExecuteBackgroundWorker(false);
                     try
                     {
-                        return eil.ReadFromFile(fileName);
+                        return _personService.ReadFromFile(fileName);
                     }
                     catch (Exception ax)
                     {
-                        eia.Error(DirectLinksSusceptible.ErrRead + fileName + ": "+ ax.Message);
+                        log.Error(DirectLinksSusceptible.ErrRead + fileName + ": "+ ax.Message);
                     }
                 }
                 else
@@ -566,7 +546,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
         private static void ShowWarning(string fileName, bool showWarning)
         {
-            using (LogManager.GetTracer(eia))
+            using (LogManager.GetTracer(log))
             {
                 string msg = ResourceManager.GetLabel(DirectLinksSusceptible.MsgIsFound);
                 // The message stacks the not-found text, the file name, and two hints, separated
@@ -576,7 +556,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
                 // The warning is always logged. The box appears only when showWarning is true and
                 // a message service is registered.
-                eia.Warn(msgTxt);
+                log.Warn(msgTxt);
                 if (showWarning)
                 {
                     IMessageService messageService = DialogManagerBase.Instanz.GetService<IMessageService>();
@@ -592,29 +572,29 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
             // state the check box had before the click.
             if (DialogManager.Instance.ActiveDialog is IInfoPanelDialog dialog)
             {
-                dialog.MinimizeInfoPanel(ems.Checked);
+                dialog.MinimizeInfoPanel(toggleShowInfoPanelToolStripMenuItem.Checked);
             }
             else
             {
                 // Dialogs without an info panel only store the state in DialogManager for later
                 // use.
-                DialogManager.Instance.InfoPanelIsMinimized = ems.Checked;
+                DialogManager.Instance.InfoPanelIsMinimized = toggleShowInfoPanelToolStripMenuItem.Checked;
             }
 
-            ems.Checked = !ems.Checked;
+            toggleShowInfoPanelToolStripMenuItem.Checked = !toggleShowInfoPanelToolStripMenuItem.Checked;
         }
 
         //Ausgelagerte Methode zur Anzeige des Menüs
         private void ShowMenu()
         {
-            eia.Info(DirectLinksSusceptible.StartAppMenu);
+            log.Info(DirectLinksSusceptible.StartAppMenu);
             // The split container is hidden while Panel1 collapses and shown again afterwards.
-            ekk.Visible = false;
+            _mainViewSplitContainer2.Visible = false;
             // The old Checked value decides the collapse, and the check box is then toggled to
             // match.
-            ekk.Panel1Collapsed = emu.Checked;
-            emu.Checked = !emu.Checked;
-            ekk.Visible = true;
+            _mainViewSplitContainer2.Panel1Collapsed = showMenuToolStripMenuItem.Checked;
+            showMenuToolStripMenuItem.Checked = !showMenuToolStripMenuItem.Checked;
+            _mainViewSplitContainer2.Visible = true;
         }
 
         #endregion
@@ -623,14 +603,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
         private void StartNavigationBackgroundWorker()
         {
-            using (LogManager.GetTracer(eia))
+            using (LogManager.GetTracer(log))
             {
                 // The worker is started only when it is not already busy. A second request while
                 // it runs is dropped, and enj stays as it was.
-                if (!eix.IsBusy)
+                if (!_expThread.IsBusy)
                 {
-                    enj.Visible = false;
-                    eix.RunWorkerAsync();
+                    treeViewPersons.Visible = false;
+                    _expThread.RunWorkerAsync();
                 }
             }
         }

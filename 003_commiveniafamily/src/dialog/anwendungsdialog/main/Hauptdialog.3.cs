@@ -82,7 +82,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 						return;
 				}
 
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				// Dateinamen auswählen
 				//
@@ -114,7 +114,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 						}
 						catch (Exception exception)
 						{
-							_cLog.Error("Error on save-file-dialog (export): " + exception); // Log-Eintrag, womit die Suche auf dieser Ebene dann endet bzw. einen Schritt zurückgeht.
+							log.Error("Error on save-file-dialog (export): " + exception); // Log-Eintrag, womit die Suche auf dieser Ebene dann endet bzw. einen Schritt zurückgeht.
 							MessageBox.Show(this, "Dlg_ErrorMsg_CantWriteFile" + Environment.NewLine + exception.Message, saveFileDialog.Title, MessageBoxButtons.OK, MessageBoxIcon.Error);
 						}
 					}
@@ -124,14 +124,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private void OnbtnOpenImageDatabaseClick()
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				// A second click while the worker is running is ignored. RunWorkerAsync would
 				// throw on a busy BackgroundWorker.
 				if (!_expThread.IsBusy)
 				{
 					// The person tree stays hidden while the worker runs.
-					tvPersons.Visible = false;
+					treeViewPersons.Visible = false;
 					_expThread.RunWorkerAsync();
 				}
 			}
@@ -139,7 +139,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private static void OnbtnDeleteMessagesClick()
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				MessageService.StatusbarClearMessages();
 			}
@@ -147,7 +147,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private static void OnbtnShowAllMessagesClick()
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				var text = "";
 				foreach (var message in MessageService.StatusbarGetAllMessages())
@@ -164,19 +164,19 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			// Saving does nothing when the active dialog cannot save.
 			if (saveable == null) return;
 
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				using (Suspender.ShowSandTimer(this))
-				using (SaveContext.SavingToFile(null, SaveAs))
+				using (SaveContext.SavingToFile(null, speichernToolStripMenuItemClick))
 				{
 					// A refusal from the dialog marks the save context as failed, so the
 					// surrounding SaveContext scope can tell a finished save from a cancelled one.
 					SaveContext.Engage();
 					if (saveable.SaveDialog())
-						_cLog.Info("Save done.");
+						log.Info("Save done.");
 					else
 					{
-						_cLog.Info("Save canceled by user.");
+						log.Info("Save canceled by user.");
 						SaveContext.Fail();
 					}
 				}
@@ -185,7 +185,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private bool OnSaveAs()
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				var currentFileName = FileNames.SaveToFileName;
 				using (var saveFileDialog = new SaveFileDialog())
@@ -216,17 +216,17 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private void OnbtnSaveAsClick()
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				var saveable = DialogManager.Instance.ActiveDialog as ISave;
-				using (SaveContext.SavingToFile(OnSaveAs, DeleteTemporaryLocation))
+				using (SaveContext.SavingToFile(OnSaveAs, sicherungStartenToolStripMenuItemClick))
 				{
 					SaveContext.Engage();				
 					// With no savable dialog active, the save context is still engaged and is not
 					// marked as failed.
 					if (saveable != null && !saveable.SaveDialog())
 					{
-						_cLog.Info("Save as canceled by user.");
+						log.Info("Save as canceled by user.");
 						SaveContext.Fail();
 					}
 				}				
@@ -236,7 +236,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		// Menu Help
 		private static void OnbtnBugReportingClick()
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				var dlgAboutBox = new DlgAboutBox(com.mivenia.framework.common.Application.Instanz.NetworkConnectionAvailability.IsOnline);
 				dlgAboutBox.ShowDialog();
@@ -245,7 +245,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private void OnsttxtMessageRight_DoubleClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				MessageService.StatusbarShowNextMessage();
 			}
@@ -253,7 +253,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private void OnsttxtMessageLeft_DoubleClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				MessageService.StatusbarShowPrevMessage();
 			}
@@ -261,9 +261,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private void OnbtnDeleteAllMessagesClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
-				_cLog.Info("Statusleiste Meldungen gelöscht wird.");
+				log.Info("Statusleiste Meldungen gelöscht wird.");
 				OnbtnDeleteMessagesClick();
 			}
 		}
@@ -271,7 +271,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		// family tree
 		private void OntvPersons_AfterSelect(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				// A node can carry a person or a location. Each kind of tag goes to its own
 				// service, and other tags are ignored.
@@ -285,28 +285,28 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private void OnFilterFirstNameTextChanged(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				_personService.FilterFirstName = txtFirstName.Text;
 				// The list is refreshed only when there are persons to show.
 				if (_personService.CountPersons > 0)
-					OnvdobtnAnsicht_Click();
+					UpdateTreeView();
 			}
 		}
 
 		private void OnFilterNotesTextChanged(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				_personService.FilterNotes = txtNotes.Text;
 				if (_personService.CountPersons > 0)
-					OnvdobtnAnsicht_Click();
+					UpdateTreeView();
 			}
 		}
 
 		private void OntxtName_KeyDown(object sender, KeyEventArgs e)
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				// Return behaves like a double-click on the current grid row. Null arguments are
 				// fine because the handler does not read them.
@@ -320,7 +320,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 					txtFirstName.Text = "";
 					txtNotes.Text = "";
 					if (_personService.CountPersons > 0)
-						OnvdobtnAnsicht_Click();
+						UpdateTreeView();
 				}
 			}
 		}
@@ -332,17 +332,17 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private void OntxtName_TextChanged(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				_personService.FilterSurName = txtName.Text;
 				if (_personService.CountPersons > 0)
-					OnvdobtnAnsicht_Click();
+					UpdateTreeView();
 			}
 		}
 
 		private void OndgvEgonomy_CellDoubleClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				if (dgvEgonomy.SelectedRows.Count > 0)
 				{
@@ -355,7 +355,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private void OndgvEgonomy_MouseDown(object sender, MouseEventArgs e)
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				if (dgvEgonomy.SelectedRows.Count > 0)
 				{
@@ -363,7 +363,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 					// The first selected row becomes the current person and the right-click target
 					// before the menu opens. ShowMenu may then replace _currentPerson with the row
 					// that was hit.
-					_rightClickPerson = _currentPerson = row.DataBoundItem as IPerson;
+					selectedPerson = currentPerson = row.DataBoundItem as IPerson;
 					ShowMenu(e, dgvEgonomy, cmsEgonomy);
 				}
 			}
@@ -380,26 +380,26 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			if (rowIndex < 0 || rowIndex >= dataGridView.Rows.Count ||
 				(person = dataGridView.Rows[rowIndex].DataBoundItem as IPerson) == null)
 				return;
-			_currentPerson = person;
+			currentPerson = person;
 
 			menuStrip.Show(dataGridView, menuPosition);
 		}
 
 		private void OnSetHomeLocationFromList()
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				if (DlgImportLocations.ImportLocations(_locationService, GetService<ListDialog>()) == DialogResult.OK)
 				{
-					_cLog.Info("Heimatorte importiert.");
-					DlgWechselService.Dialogwechsel(com.mivenia.framework.gui.resources.labels.gui.Labels.vdobtnHeimatortJe_TextKey);
+					log.Info("Heimatorte importiert.");
+					m_DialogWechselService.Dialogwechsel(com.mivenia.framework.gui.resources.labels.gui.Labels.vdobtnHeimatortJe_TextKey);
 				}
 			}
 		}
 
 		private void ConnectLocationsOTTEXTEHomeLocationsOfPersons()
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				var tag = GetCommand(CoreCommands.SelectHomeLocationForConnectingCommand).InContextOf();
 				var mode = 1;
@@ -411,7 +411,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private void ConnectLocationsOTTEXTEHomeLocationsOfFamilies()
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				var tag = GetCommand(CoreCommands.SelectHomeLocationForFamilyConnectingCommand).InContextOf();
 				var mode = 1;
@@ -438,7 +438,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			SuspendLayout();
 			try
 			{
-				ApplyLookAndFeel(showMenu);
+				AddMenuAndToolStrip(showMenu);
 				ResetMenu();
 			}
 			finally
@@ -451,7 +451,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 				}
 				finally
 				{
-					if (hwnd != IntPtr.Zero) ResumeDrawing(hwnd);
+					if (hwnd != IntPtr.Zero) ResumeRedraw(hwnd);
 				}
 			}
 		}
@@ -459,20 +459,20 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		private void OnChangeLookAndFeelWithMenu()
 		{
 			{
-				using (LogManager.GetTracer(_cLog))
+				using (LogManager.GetTracer(log))
 					OnChangeLookAndFeel(true);
 			}
 		}
 
 		private void OnChangeLookAndFeelWithoutMenu()
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 				OnChangeLookAndFeel(false);
 		}
 
 		private void OnRestartDatabase()
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				var service = GetService<IDallaNorCommonFunctionsService>();
 				// The import starts only after a successful connection and a confirmed location
@@ -483,7 +483,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 						_excThread.RunWorkerAsync();
 				}
 				else
-					_cLog.Error(PictureDatabaseOpenType.Failed.ToString());
+					log.Error(PictureDatabaseOpenType.Failed.ToString());
 			}
 		}
 
@@ -521,38 +521,38 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private void InitializeIoData()
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				// Removing each handler before adding it keeps repeated initialisation from
 				// running a handler twice.
-				_expThread.DoWork -= ExpThread_DoWork;
-				_expThread.DoWork += ExpThread_DoWork;
+				_expThread.DoWork -= OnGedcomImportDoWork;
+				_expThread.DoWork += OnGedcomImportDoWork;
 				_expThread.WorkerSupportsCancellation = true;
 				_expThread.WorkerReportsProgress = false;
-				_expThread.RunWorkerCompleted -= ExpThread_RunWorkerCompleted;
-				_expThread.RunWorkerCompleted += ExpThread_RunWorkerCompleted;
+				_expThread.RunWorkerCompleted -= OnGedcomImportCompleted;
+				_expThread.RunWorkerCompleted += OnGedcomImportCompleted;
 
 				// Unlike the other workers, this DoWork handler is added without being removed
 				// first, so every call adds one more subscription.
-				_imp2Thread.DoWork += Imp2Thread_DoWork;
-				_imp2Thread.WorkerSupportsCancellation = true;
-				_imp2Thread.WorkerReportsProgress = true;
-				_imp2Thread.RunWorkerCompleted -= Imp2Thread_RunWorkerCompleted;
-				_imp2Thread.RunWorkerCompleted += Imp2Thread_RunWorkerCompleted;
+				m_ExportBackgroundWorker.DoWork += ExportPersonBackgroundWorker_DoWork;
+				m_ExportBackgroundWorker.WorkerSupportsCancellation = true;
+				m_ExportBackgroundWorker.WorkerReportsProgress = true;
+				m_ExportBackgroundWorker.RunWorkerCompleted -= ExportPersonBackgroundWorker_RunWorkerCompleted;
+				m_ExportBackgroundWorker.RunWorkerCompleted += ExportPersonBackgroundWorker_RunWorkerCompleted;
 
-				_impThread.DoWork -= ImpThread_DoWork;
-				_impThread.DoWork += ImpThread_DoWork;
-				_impThread.WorkerSupportsCancellation = true;
-				_impThread.WorkerReportsProgress = true;
-				_impThread.RunWorkerCompleted -= ImpThread_RunWorkerCompleted;
-				_impThread.RunWorkerCompleted += ImpThread_RunWorkerCompleted;
+				m_ImportPersonBackgroundWorker.DoWork -= ImportPersonBackgroundWorker_DoWork;
+				m_ImportPersonBackgroundWorker.DoWork += ImportPersonBackgroundWorker_DoWork;
+				m_ImportPersonBackgroundWorker.WorkerSupportsCancellation = true;
+				m_ImportPersonBackgroundWorker.WorkerReportsProgress = true;
+				m_ImportPersonBackgroundWorker.RunWorkerCompleted -= ImportPersonBackgroundWorker_RunWorkerCompleted;
+				m_ImportPersonBackgroundWorker.RunWorkerCompleted += ImportPersonBackgroundWorker_RunWorkerCompleted;
 
-				_locThread.DoWork -= LocThread_DoWork;
-				_locThread.DoWork += LocThread_DoWork;
+				_locThread.DoWork -= OnReadProjectDoWork;
+				_locThread.DoWork += OnReadProjectDoWork;
 				_locThread.WorkerSupportsCancellation = true;
 				_locThread.WorkerReportsProgress = true;
-				_locThread.RunWorkerCompleted -= LocThread_RunWorkerCompleted;
-				_locThread.RunWorkerCompleted += LocThread_RunWorkerCompleted;
+				_locThread.RunWorkerCompleted -= OnReadProjectCompleted;
+				_locThread.RunWorkerCompleted += OnReadProjectCompleted;
 
 				// Image-Import-Background-Process:
 				_excThread.DoWork -= ExcThread_DoWork;
@@ -566,11 +566,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private void CancelBackgroundThreads()
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
-				_cLog.Info("BackgroundThreads wird abgebrochen");
-				if (_impThread.IsBusy)
-					_impThread.CancelAsync();
+				log.Info("BackgroundThreads wird abgebrochen");
+				if (m_ImportPersonBackgroundWorker.IsBusy)
+					m_ImportPersonBackgroundWorker.CancelAsync();
 				if (_locThread.IsBusy)
 					_locThread.CancelAsync();
 				if (_excThread.IsBusy)
@@ -580,7 +580,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private bool CheckLocationConfigurations()
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				// Both lists are rebuilt on every call, so a review from an earlier import never
 				// leaks into this one.
@@ -629,7 +629,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private void ExcThread_DoWork(object sender, DoWorkEventArgs e)
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				ThreadImportDatabase(sender);
 			}
@@ -637,20 +637,20 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private void ThreadImportDatabase(object sender)
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
-				if (tvPersons.InvokeRequired)
+				if (treeViewPersons.InvokeRequired)
 				{
 					// BeginInvoke followed by EndInvoke blocks the worker until the UI thread has
 					// run the whole import, so the import effectively runs on the UI thread and
 					// the worker only waits for it.
-					var result = tvPersons.BeginInvoke(new ThreadImpExpPersonsDelegate(ThreadImportDatabase), sender);
-					tvPersons.EndInvoke(result);
+					var result = treeViewPersons.BeginInvoke(new ThreadImpExpPersonsDelegate(ThreadImportDatabase), sender);
+					treeViewPersons.EndInvoke(result);
 					return;
 				}
 				// The command shows Busy while the import runs and is set back in
 				// ExcThread_RunWorkerCompleted.
-				GetCommand(CoreCommands.ConnectDatabaseCommand).Status = CommandStatus.Busy;
+				GetCommand(CoreCommands.ConnectDatabaseCommand).Status = CommandStatus.Disabled;
 
 				_impError = null;
 				try
@@ -660,17 +660,17 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 				catch (Exception exception)
 				{
 					_impError = exception;
-					_cLog.Error("ThreadImportDatabase" + exception); // Log-Eintrag, womit die Suche auf dieser Ebene dann endet bzw. einen Schritt zurückgeht.
+					log.Error("ThreadImportDatabase" + exception); // Log-Eintrag, womit die Suche auf dieser Ebene dann endet bzw. einen Schritt zurückgeht.
 				}
 			}
 		}
 
 		private void InitializeImportProgress()
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
-				_progress.Caption = com.mivenia.framework.gui.dialog.DialogBase.ResourceManager.GetLabel("lb_MediereBildSpeicher");
-				_progress.CancelMethod = CancelBackgroundThreads;
+				m_ProgressWindow.Caption = com.mivenia.framework.gui.dialog.DialogBase.ResourceManager.GetLabel("lb_MediereBildSpeicher");
+				m_ProgressWindow.CancelMethod = CancelBackgroundThreads;
 				// Only locations that are not in the whitelist are copied, so they are the only
 				// ones counted toward the progress maximum.
 				var c = _locationService.AllLocations.CountAll() - _whitelist.Count;
@@ -681,19 +681,19 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 				_step = c > 100 ? c / 100 : 1; // 100 Prozentpunkte insgesamt
 				// Never divides by zero, because the step is at least 1. A count of zero or less
 				// gives a maximum of zero or less.
-				_progress.Maximum = c / _step;
+				m_ProgressWindow.Maximum = c / _step;
 				_counter = 0;
 
-				_progress.ProgressCancelled -= ImportCancelled;
-				_progress.ProgressCancelled += ImportCancelled;
+				m_ProgressWindow.ProgressCancelled -= ImportCancelled;
+				m_ProgressWindow.ProgressCancelled += ImportCancelled;
 			}
 		}
 
 		private void ImportLocationsAndPictures()
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
-				using (_progress = com.mivenia.framework.gui.dialog.DialogBase.MessageService.StartProgress(this))
+				using (m_ProgressWindow = com.mivenia.framework.gui.dialog.DialogBase.MessageService.StartProgress(this))
 				{
 					InitializeImportProgress();
 
@@ -704,7 +704,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 							// A failed copy aborts the whole loop with an exception.
 							// ThreadImportDatabase catches it and keeps it in _impError so the
 							// completion handler can report it.
-							if (!DatabaseImageTransfer.CopyContentFromBlobToContainer(location, _whitelist, _personService.PictureService))
+							if (!DatabaseImageTransfer.Export(location, _whitelist, _personService.PictureService))
 							{
 								throw new InvalidOperationException("Failed to copy content from BLOB to container for: " + location.CustomName);
 							}
@@ -714,7 +714,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 								// so the location being processed always finishes first.
 								if (_excThread.CancellationPending) return;
 								_counter++;
-								if (_counter % _step == 0) _progress.PerformStep(location.CustomName);
+								if (_counter % _step == 0) m_ProgressWindow.PerformStep(location.CustomName);
 							}
 						}
 					}
@@ -724,9 +724,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private void ImportCancelled()
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
-				_progress.ProgressCancelled -= ImportCancelled;
+				m_ProgressWindow.ProgressCancelled -= ImportCancelled;
 				// After a cancellation the review dialog is shown again, limited to the reviewed
 				// locations that are configured in Core.AllLocationNames. The generic "aborted"
 				// message appears only when nothing was reviewed.
@@ -752,16 +752,16 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private void ExcThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
-			using (LogManager.GetTracer(_cLog))
+			using (LogManager.GetTracer(log))
 			{
 				// The handler is detached here and also in ImportCancelled. Removing it twice is
 				// harmless, and it must not stay attached to the next progress instance.
-				_progress.ProgressCancelled -= ImportCancelled;
+				m_ProgressWindow.ProgressCancelled -= ImportCancelled;
 				// The command goes back to Active only when the application still reports a
 				// database connection. Otherwise it keeps the Busy status set at the start of the
 				// import.
 				if (((DallaNorApplication)com.mivenia.framework.common.Application.Instanz).IsDbConnected)
-					GetCommand(CoreCommands.ConnectDatabaseCommand).Status = CommandStatus.Active;
+					GetCommand(CoreCommands.ConnectDatabaseCommand).Status = CommandStatus.Enabled;
 
 				// The import exception is caught inside the worker, so e.Error is normally null.
 				// _impError carries the failure to this handler.
@@ -772,7 +772,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 				}
 				else
 				{
-					com.mivenia.framework.gui.dialog.DialogBase.MessageService.ShowMessageBoxPlain(com.mivenia.framework.gui.dialog.DialogBase.ResourceManager.GetLabel("Dlg_Frage_Warnung"), com.mivenia.framework.gui.dialog.DialogBase.ResourceManager.GetLabel("Dlg_Info_Ready") + Environment.NewLine + Environment.NewLine + com.mivenia.framework.gui.dialog.DialogBase.ResourceManager.GetLabel("Dlg_Info_Summary") + Environment.NewLine + com.mivenia.framework.gui.dialog.DialogBase.ResourceManager.GetLabel("Dlg_Info_Updates") + _modLocations + Environment.NewLine + com.mivenia.framework.gui.dialog.DialogBase.ResourceManager.GetLabel("Dlg_Info_NotChanged") + _persons.Count + Environment.NewLine + com.mivenia.framework.gui.dialog.DialogBase.ResourceManager.GetLabel("Dlg_Info_Renames") + _renLocations + Environment.NewLine + com.mivenia.framework.gui.dialog.DialogBase.ResourceManager.GetLabel("Dlg_Info_New") + _newLocations);
+					com.mivenia.framework.gui.dialog.DialogBase.MessageService.ShowMessageBoxPlain(com.mivenia.framework.gui.dialog.DialogBase.ResourceManager.GetLabel("Dlg_Frage_Warnung"), com.mivenia.framework.gui.dialog.DialogBase.ResourceManager.GetLabel("Dlg_Info_Ready") + Environment.NewLine + Environment.NewLine + com.mivenia.framework.gui.dialog.DialogBase.ResourceManager.GetLabel("Dlg_Info_Summary") + Environment.NewLine + com.mivenia.framework.gui.dialog.DialogBase.ResourceManager.GetLabel("Dlg_Info_Updates") + _modLocations + Environment.NewLine + com.mivenia.framework.gui.dialog.DialogBase.ResourceManager.GetLabel("Dlg_Info_NotChanged") + _whitelist.Count + Environment.NewLine + com.mivenia.framework.gui.dialog.DialogBase.ResourceManager.GetLabel("Dlg_Info_Renames") + _renLocations + Environment.NewLine + com.mivenia.framework.gui.dialog.DialogBase.ResourceManager.GetLabel("Dlg_Info_New") + _newLocations);
 				}
 			}
 		}

@@ -5,7 +5,6 @@ using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.dialog.anwendungsdialog.common;
 using com.mivenia.family.dialog.anwendungsdialog.common.ribbon;
-using com.mivenia.family.dialog.anwendungsdialog.management;
 using com.mivenia.family.dialog.anwendungsdialog.navigation;
 using com.mivenia.family.dialog.anwendungsdialog.person;
 using com.mivenia.family.dialog.anwendungsdialog.person.eximp;
@@ -18,14 +17,11 @@ using com.mivenia.family.service.interfaces;
 using com.mivenia.family.service.navigation;
 using com.mivenia.family.service.picdb;
 using com.mivenia.family.service.pictures;
-using com.mivenia.family.service.situation;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.context;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.common.services.interfaces;
-using com.mivenia.framework.common.util;
 using com.mivenia.framework.gui.command;
-using com.mivenia.framework.gui.control;
 using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.dialog.interfaces;
 using com.mivenia.framework.gui.message;
@@ -67,7 +63,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 			using (Suspender.ShowSandTimer(this))
 			{
-				unavailablePhotos = PhotoAvailability.Find(m_DecApplication.PersonList, m_DecApplication.PictureService);
+				unavailablePhotos = PhotoAvailability.Find(_personService.PersonList, _personService.PictureService);
 			}
 
 			// Whatever the user chooses in the dialog, the backup does not continue; after
@@ -87,12 +83,12 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 						// After removing references the first affected person is selected and a
 						// person change is raised, so the tree and detail views show the edited
 						// entries.
-						m_DecApplication.OnPersonSelected(dialog.RemovePhotos[0].Person);
-						OnPersonChanged();
+						_personService.OnPersonSelected(dialog.RemovePhotos[0].Person);
+						PersonListChanged();
 					}
 					else if (dialog.SelectedPhoto != null)
 					{
-						m_DecApplication.OnPersonSelected(dialog.SelectedPhoto.Person);
+						_personService.OnPersonSelected(dialog.SelectedPhoto.Person);
 					}
 				}
 
@@ -128,7 +124,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 					return;
 				}
 
-				GetCommand(ApplicationConstants.Commands.Import).Status = CommandStatus.Inactive;
+				GetCommand(ApplicationConstants.Commands.Import).Status = CommandStatus.Disabled;
 
 				// The exception is kept instead of rethrown, because the work runs inside
 				// BeginInvoke and would not reach RunWorkerCompleted as e.Error.
@@ -150,11 +146,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			using (LogManager.GetTracer(log))
 			{
 				m_ProgressWindow.Caption = ResourceManager.GetLabel(ApplicationResourceIds.ImportIProgressMessage);
-				m_ProgressWindow.CancelMethod = MsgProgressWindow_OnCancel;
+				m_ProgressWindow.CancelMethod = CancelBackgroundThreads;
 
 				// Persons on the blacklist are excluded from the count, so the progress bar
 				// matches the number actually imported.
-				int countImportPersons = m_DecApplication.PersonList.Count() - m_PersonBlackList.Count;
+				int countImportPersons = _personService.PersonList.Count() - m_PersonBlackList.Count;
 				// nach 1% des Gesamttasks ist ein Schritt getan:
 				m_PersonCountWeight = countImportPersons > 100 ? countImportPersons / 100 : 1;
 				m_ProgressWindow.Maximum = countImportPersons / m_PersonCountWeight;
@@ -181,11 +177,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 					LogManager.RecordOperationCheckpoint("ImportPersonBackgroundWorker_DoWork_Before_LoadNodes");
 					// The reference list for the import is every person already in the tree plus
 					// every non-blacklisted person of the family, without duplicates.
-					List<IPerson> allPersons = Core.AllPersons.Select(id => m_DecApplication.GetPerson(id)).
-						Where(nd => nd != null).Union(m_DecApplication.PersonList.Except(m_PersonBlackList)).ToList();
+					List<IPerson> allPersons = Core.AllPersons.Select(id => _personService.GetPerson(id)).
+						Where(nd => nd != null).Union(_personService.PersonList.Except(m_PersonBlackList)).ToList();
 
 
-					foreach (IPerson person in m_DecApplication.PersonList)
+					foreach (IPerson person in _personService.PersonList)
 					{
 						if (!m_PersonBlackList.Contains(person))
 						{
@@ -199,10 +195,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 								log.Error("Person-Name-Doublette: " + doubles[person.Rufname + "_" + person.Nachname] + ", " + person.Name + " identisch, wird übergangen.");
 							}
 							doubles[person.Rufname + "_" + person.Nachname] = person.Name;
-							Location location = person.PrimaryAddress != null ? m_LocationService.GetLocation(person.PrimaryAddress.LocationId) as Location : null;
+							Location location = person.PrimaryAddress != null ? _locationService.GetLocation(person.PrimaryAddress.LocationId) as Location : null;
 							// A failed import of a single person aborts the whole loop with an
 							// exception, which ends up in m_ImpExpPersonException.
-							if (!DatabaseImageTransfer.ImportPerson(person, location, allPersons, m_DecApplication.PictureService))
+							if (!DatabaseImageTransfer.Export(person, location, allPersons, _personService.PictureService))
 								throw new InvalidOperationException("Unable to import person "+person.Name);
 							if (m_ImportPersonBackgroundWorker.CancellationPending)
 							{
@@ -221,7 +217,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 					// Tree persons that are not in m_Nodes are collected for review.
 					foreach (string nodeId in Core.AllPersons)
 					{
-						IPerson node = m_DecApplication.GetPerson(nodeId);
+						IPerson node = _personService.GetPerson(nodeId);
 
 						if (! m_Nodes.Contains(node))
 						{
@@ -247,12 +243,12 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 				// 1. load persons from tree
 				foreach (string nodeId in Core.AllPersons)
 				{
-					IPerson node = m_DecApplication.GetPerson(nodeId);
+					IPerson node = _personService.GetPerson(nodeId);
 					m_Nodes.Add(node);
 				}
 
 				// 2. compare tree and mivenia database, for all persons: identify changes
-				foreach (IPerson person in m_DecApplication.PersonList)
+				foreach (IPerson person in _personService.PersonList)
 				{
 					PersonReview pm = new PersonReview(person);
 					pm.Operation = m_Nodes.Contains(person) ?
@@ -302,10 +298,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			{
 				m_ProgressWindow.ProgressCancelled -= ImportPersonCancelWindow_ProgressCancelled;
 
-				m_DecApplication.EnablePersonChangedEventsFor(sender as BackgroundWorker, true);
+				_personService.EnablePersonChangedEventsFor(sender as BackgroundWorker, true);
 
 				if (((DallaNorApplication)Framework.Instanz).IsDbConnected)
-					GetCommand(ApplicationConstants.Commands.Import).Status = CommandStatus.Active;					// wieder ein
+					GetCommand(ApplicationConstants.Commands.Import).Status = CommandStatus.Enabled;					// wieder ein
 
 				// ERROR, if occurred
 				Exception error = e.Error ?? m_ImpExpPersonException;
@@ -402,10 +398,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 					return;
 				}
 
-				GetCommand(ApplicationConstants.Commands.Export).Status = CommandStatus.Inactive;
+				GetCommand(ApplicationConstants.Commands.Export).Status = CommandStatus.Disabled;
 
 				m_PersonChanges = new List<PersonReview>();
-				m_DecApplication.EnablePersonChangedEventsFor(sender as BackgroundWorker, false);
+				_personService.EnablePersonChangedEventsFor(sender as BackgroundWorker, false);
 				ExportPersonsBackgroundWorker_Process();
 			}
 		}
@@ -415,7 +411,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			using (LogManager.GetTracer(log))
 			{
 				m_ProgressWindow.Caption = ResourceManager.GetLabel(ApplicationResourceIds.ExportActionLabel);
-				m_ProgressWindow.CancelMethod = MsgProgressWindow_OnCancel;
+				m_ProgressWindow.CancelMethod = CancelBackgroundThreads;
 
 				int countExportPersons = Core.CountAllPersons;
 				// nach 1% des Gesamttasks ist ein Schritt getan:
@@ -450,11 +446,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 							foreach (FamilyDatabasePerson pp in fdb.Persons.Values)
 							{
-								if (m_DecApplication.GetPerson(pp.FirstName, pp.LastName) == null)
+								if (_personService.GetPerson(pp.FirstName, pp.LastName) == null)
 								{
 									// Problems found while previewing are collected in the report
 									// rather than thrown, and a null preview is skipped.
-									PersonReview pm = DatabasePersonImport.Preview(m_DecApplication, fdb, pp, m_ReportPersonException);
+									PersonReview pm = DatabasePersonImport.Preview(_personService, fdb, pp, m_ReportPersonException);
 									if (pm != null)
 									{
 										m_PersonChanges.Add(pm);
@@ -487,7 +483,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		{
 			using (LogManager.GetTracer(log))
 			{
-				DlgReviewImportedPersons.ReviewImportedPersons(m_PersonChanges, m_DecApplication, GetService<IPersonCommand>(), m_ReportPersonException);
+				DlgReviewImportedPersons.ReviewImportedPersons(m_PersonChanges, _personService, GetService<IPersonCommand>(), m_ReportPersonException);
 			}
 		}
 
@@ -506,7 +502,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 				}
 				else if (m_ReportPersonException != null && m_ReportPersonException.Issues.Count > 0)
 				{
-					DatabaseImportReportDialog.ShowPersonImportIssues(m_ReportPersonException, this);
+					DatabaseImportReportDialog.Show(m_ReportPersonException, this);
 				}
 				else
 				{
@@ -520,7 +516,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		{
 			using (LogManager.GetTracer(log))
 			{
-				m_DecApplication.EnablePersonChangedEventsFor(sender as BackgroundWorker, true);
+				_personService.EnablePersonChangedEventsFor(sender as BackgroundWorker, true);
 				// ERROR, if occurred
 				if (e.Error != null)
 				{
@@ -531,9 +527,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 					m_ReportPersonException = m_ReportPersonException ?? new DatabaseImportReport();
 					m_ReportPersonException.Aborted = true;
 					m_ReportPersonException.Add("", ApplicationResourceIds.ImportPersonError, new string[0], new string[0], e.Error);
-					DatabaseImportReportDialog.ShowPersonImportIssues(m_ReportPersonException, this);
+					DatabaseImportReportDialog.Show(m_ReportPersonException, this);
 				}
-				if (((DallaNorApplication)Framework.Instanz).IsDbConnected) GetCommand(ApplicationConstants.Commands.Export).Status = CommandStatus.Active;
+				if (((DallaNorApplication)Framework.Instanz).IsDbConnected) GetCommand(ApplicationConstants.Commands.Export).Status = CommandStatus.Enabled;
 			}
 		}
 		#endregion Import/Export persons
@@ -695,7 +691,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 						InitializeComponent();
 						PersonTreeIcons.Create(personTreeImageList);
 						LocationTreeIcons.Create(locationTreeImageList);
-						ApplyLayout(false);
+						AddMenuAndToolStrip(false);
 						MinimumSize = new Size(1080, 740);
 
 						DallaNorApplication application = (DallaNorApplication)Framework.Instanz;
@@ -706,48 +702,48 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 						application.LocationNavigation = new LocationNavigation(new LocationTreeView(treeViewLocations), Framework.Instanz.GetRootService<IResourceManager>());
 						application.MainDialog = this;
 
-						DialogManagerBase.Instanz.ServiceRegisteredEvent += DialogManager_ServiceRegistered;
-						OnlineStateChanged += Hauptdialog_OnlineStateChanged;
+						DialogManagerBase.Instanz.ServiceRegisteredEvent += ShowService;
+						OnlineStateChanged += OnIsOnlineChanged;
 						// The dialog is registered as a child of the application node only once; a
 						// second construction with the same Id reuses the existing node.
 						if (!DialogManager.Instance.IsKnownNode(Id))
 						{
 							DialogManager.Instance.AddChild(applicationId, Id);
 						}
-						DialogManager.Instance.CurrentDialogPositionChanged += DialogManager_CurrentDialogPositionChanged;
-						DialogManagerBase.Instanz.InfoPanelSizeChanged += DialogManager_InfoPanelSizeChanged;
-						DialogManager.Instance.NavigationHistoryChanged += DialogManager_NavigationHistoryChanged;
-						FileNames.RecentFileChanged += FileNames_RecentFileChanged;
+						DialogManager.Instance.CurrentDialogPositionChanged += OnCurrentDialogChanged;
+						DialogManagerBase.Instanz.InfoPanelSizeChanged += OnMinimizeBoxStateChanged;
+						DialogManager.Instance.NavigationHistoryChanged += OnHistoryChangedInTabbedView;
+						FileNames.RecentFileChanged += UpdateTitle;
 
-						_DialogPanel.Paint += DialogPanel_Paint;
-						panelNavigation.Paint += NavigationPanel_Paint;
+						_DialogPanel.Paint += OnBorderPanelPaint;
+						_mainSplitContainer.Panel1.Paint += OnBorderPanel2Paint;
 						m_DialogWechselService = new DialogWechselService(_DialogPanel);
 						RegisterService<IDialogWechselService>(m_DialogWechselService);
 
 						Load += Hauptdialog_Load;
-						Closing += Hauptdialog_Closing;
+						Closing += Hauptdialog_FormClosing;
 
 						_DialogPanel.AllowDrop = true;
-						_DialogPanel.DragEnter += DialogPanel_DragEnter;
-						_DialogPanel.DragDrop += DialogPanel_DragDrop;
+						_DialogPanel.DragEnter += OnDragEnter;
+						_DialogPanel.DragDrop += OnDragDrop;
 
 						treeViewPersons.DrawMode = TreeViewDrawMode.OwnerDrawText;
-						treeViewPersons.DrawNode += PersonTree_DrawNode;
+						treeViewPersons.DrawNode += _treeViewLocations_DrawNode;
 						treeViewPersons.MouseHover += PersonTree_MouseHover;
 
-						searchResults.MouseMove += SearchResults_MouseMove;
-						searchResults.DoubleClick += SearchResults_DoubleClick;
-						searchResults.MouseUp += SearchResults_MouseUp;
-						searchResults.KeyDown += SearchResults_KeyDown;
+						dgvEgonomy.MouseMove += OnGridMouseDown;
+						dgvEgonomy.DoubleClick += OndgvEgonomy_CellDoubleClick;
+						dgvEgonomy.MouseUp += OndgvEgonomy_MouseDown;
+						dgvEgonomy.KeyDown += OnReturnKeyDown;
 
-						textBoxFilter1.TextChanged += FilterText1_TextChanged;
-						textBoxFilter2.TextChanged += FilterText2_TextChanged;
-						textBoxFilter3.TextChanged += FilterText3_TextChanged;
-						textBoxFilter1.KeyDown += FilterText_KeyDown;
-						textBoxFilter2.KeyDown += FilterText_KeyDown;
-						textBoxFilter3.KeyDown += FilterText_KeyDown;
+						txtName.TextChanged += OntxtName_TextChanged;
+						txtFirstName.TextChanged += OnFilterFirstNameTextChanged;
+						txtNotes.TextChanged += OnFilterNotesTextChanged;
+						txtName.KeyDown += OntxtName_KeyDown;
+						txtFirstName.KeyDown += OntxtName_KeyDown;
+						txtNotes.KeyDown += OntxtName_KeyDown;
 
-						splitContainerMain.SplitterMoved += MainSplitter_SplitterMoved;
+						_mainSplitContainer.SplitterMoved += ContainerLeftPanelSplitterMoved;
 
 						m_RibbonCaptions = new RibbonCaptions(this);
 						m_Printer = new Printer(this);
@@ -763,7 +759,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			using (LogManager.GetTracer(log))
 			{
 				m_FileToOpen = fileName;
-				OpenPendingFile();
+				OpenFileFileMenu();
 			}
 		}
 	}

@@ -18,30 +18,23 @@ using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.authorization.@interface;
 using com.mivenia.family.dialog.konstanten;
 using com.mivenia.family.dialog.management;
-using com.mivenia.family.dialog.states;
 using com.mivenia.family.Properties;
 using com.mivenia.framework.gui.service.Interfaces;
 using com.mivenia.framework.gui.service;
 using com.mivenia.framework.common.navigation;
-using com.mivenia.family.businessobjects.person.specifications;
 using com.mivenia.framework.common.services.interfaces;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.family.application;
 using com.mivenia.family.dto.interfaces;
-using com.mivenia.family.dialog.dialogs.navigationtree;
 using com.mivenia.framework.gui.dialog.interfaces;
 using com.mivenia.framework.gui.service.interfaces;
 using com.mivenia.framework.states;
-using com.mivenia.family.persistence.helper;
 using com.mivenia.family.dialog.anwendungsdialog.commands;
-using com.mivenia.framework.gui.states;
 using com.mivenia.family.files;
 using com.mivenia.family.dto;
-using com.mivenia.family.dialog.dialogs.settings;
 using com.mivenia.family.service;
 using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.enumerations;
-using com.mivenia.family.dialog.dialogs.branchSelection;
 using Application = com.mivenia.framework.common.Application;
 
 namespace com.mivenia.family.dialog.anwendungsdialog.main
@@ -89,7 +82,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
     {
       using (LogManager.GetTracer())
       {
-        _fileName = fileName;
+        m_FileToOpen = fileName;
       }
     }
 
@@ -170,7 +163,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
       // Bounds are restored here rather than during load, after the form is shown, so the stored
       // size replaces whatever layout was applied earlier.
       RestoreWindowState();
-      OpenNamedFile();
+      ShowAllDialogs();
     }
 
 
@@ -211,37 +204,37 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
           #endregion
 
 
-          LogManager.TraceEnabledChanged += LogManager_TraceEnabledChanged;
-          LogManager.HealthChanged += LogManager_HealthChanged;
+          LogManager.TraceEnabledChanged += OnTraceEntryCreated;
+          LogManager.HealthChanged += OnMessageProcessingProgress;
 
           #region register event handler
           DialogManagerBase.Instanz.MainDialog = this;
           DialogInit();
-          _navTreeForm.NavTreeForm = _navigationTreeDialog;
-          DialogBase.ResourceManager.LanguageChangeFinishedEvent += ResourceManager_LanguageChangeFinishedEvent;
+          m_DialogWechselService.NavTreeForm = _navigationTreeDialog;
+          DialogBase.ResourceManager.LanguageChangeFinishedEvent += ProgressBox_Closed;
           _appService = ((DallaNorApplication)Application.Instanz).AppStatusService;
           _personService = GetService<IPersonService>();
           _personService.MessageService = MessageService;
-          _personService.PersonHistoryChanged += PersonHistoryChanged;
+          _personService.PersonHistoryChanged += OnHistoryChangedInPersonView;
           _browserService = GetService<IBrowserService>();
-          _browserService.BowserHistoryChanged += Browser_BrowserHistoryChanged;
+          _browserService.BowserHistoryChanged += OnHistoryChangedInRestView;
           _locationService = GetService<ILocationService>();
-          _locationService.LocationHistoryChanged += LocationHistoryChanged;
+          _locationService.LocationHistoryChanged += OnHistoryChangedInLocationView;
           // Each handler is removed before it is added so that a repeated load never subscribes it
           // twice; removing a handler that is not attached has no effect.
-          _appService.CountErrorsChanged -= AppService_CountErrorsChanged;
-          _appService.CountErrorsChanged += AppService_CountErrorsChanged;
-          _appService.CountWarningsChanged -= AppService_CountWarningsChanged;
-          _appService.CountWarningsChanged += AppService_CountWarningsChanged;
-          _appService.CountInfosChanged -= AppService_CountInfosChanged;
-          _appService.CountInfosChanged += AppService_CountInfosChanged;
+          _appService.CountErrorsChanged -= SetCommandStatusError;
+          _appService.CountErrorsChanged += SetCommandStatusError;
+          _appService.CountWarningsChanged -= SetCommandStatusWarning;
+          _appService.CountWarningsChanged += SetCommandStatusWarning;
+          _appService.CountInfosChanged -= SetCommandStatusInfo;
+          _appService.CountInfosChanged += SetCommandStatusInfo;
           MessageService.CountStatusbarMessagesChanged += MessageService_CountStatusbarMessagesChanged;
-          MessageService.CountSuppressedMessagesChanged += MessageService_CountSuppressedMessagesChanged;
+          MessageService.CountSuppressedMessagesChanged += OnRestServiceInstanceCountChanged;
           MessageService.LoadSuppressedMessages(WasStartedFromMiveniaClassic ? FileNames.SuppressedMessagesFileNameInMiveniaFoler(FileNames.ApplicationName) : FileNames.SuppressedMessagesFileName(FileNames.ApplicationName));
-          _personService.PersonSelected -= Browser_PersonSelected;
-          _personService.PersonSelected += Browser_PersonSelected;
-          _locationService.LocationSelected -= Locationselected;
-          _locationService.LocationSelected += Locationselected;
+          _personService.PersonSelected -= OnCurrentPersonChanged;
+          _personService.PersonSelected += OnCurrentPersonChanged;
+          _locationService.LocationSelected -= OnCurrentLocationChanged;
+          _locationService.LocationSelected += OnCurrentLocationChanged;
           _applicationState = Application.Instanz.GetRootService<ISettingsDtoService>();
           SettingsDto settingdsDto = _applicationState.ToSettings;
           DialogBase.ResourceManager.Language = DialogBase.ResourceManager.String2IsoCode(settingdsDto.IsoCode);
@@ -262,7 +255,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
           #endregion
           #region SQLConnection
-          ((DallaNorApplication)Application.Instanz).DatabseConnectionChangedEvent += Databse_DatabseConnectionChangedEvent;
+          ((DallaNorApplication)Application.Instanz).DatabseConnectionChangedEvent += OnConnectState;
           ribbonTabCloudDownload.Enabled = IsDbConnected;
           gemCheSchnittstelleToolStripMenuItem.Visible = IsDbConnected;
           gemCheSchnittstelleDBNichtVerbundenToolStripMenuItem.Visible = !IsDbConnected;
@@ -272,17 +265,17 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
           #endregion
 
-          DialogManager.Instance.CurrentDialogDirtyChanged += CurrentDialogDirtyReaction;
+          DialogManager.Instance.CurrentDialogDirtyChanged += UpdateUndoRedo;
           DisableMenuItems();
           DialogManagerBase.Instanz.PrintHierarchy();
           // Called once directly so the dirty-dependent items start in the clean state before any
           // dialog reports a change.
-          CurrentDialogDirtyReaction(false, false);
+          UpdateUndoRedo(false, false);
           SettingsService_ChangedSettings();
-          GedcomDocument.MaxNumberOfLinesDetermined += GedcomDocument_MaxNumberOfLinesDetermined;
-          GedcomDocument.LineRead += LineRead;
+          GedcomDocument.MaxNumberOfLinesDetermined += InitProgressSteps;
+          GedcomDocument.LineRead += PerformProgressStep;
           CreateLRUMenuItemsInFileMenu();
-          FileNames.RecentFileItemsCreate(new MruStripMenuInline(recentFilesToolStripMenuItem, recentOnlineFilesToolStripMenuItem, RecentFile_ClickedHandler, ImageKeys.RecentFileHistory, 6));
+          FileNames.RecentFileItemsCreate(new MruStripMenuInline(recentFilesToolStripMenuItem, recentOnlineFilesToolStripMenuItem, OpenRecentFile, ImageKeys.RecentFileHistory, 6));
 
           _recentFilesControlForRibbon = new RecentDocumentsControl
           {
@@ -290,7 +283,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
           };
 
           _applicationPage.RightPaneControl = _recentFilesControlForRibbon;
-          _recentFilesControlForRibbon.ItemClick += RecentFilesControlForRibbon_ItemClick;
+          _recentFilesControlForRibbon.ItemClick += OnRecentDocumentClick;
           RebuildLastRecentFilesInRibbon();
           Application.Instanz.GetRootService<IDallaNorAuthorizationService>().AuthorizationChanged += DallaNorAuthorizationService_ChangedItem;
           // Called once directly with a null argument so the role label is filled before the first
@@ -313,7 +306,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
           // opening that file updates the commands.
           _personService.PersonListChanged -= PersonListChanged;
           _personService.PersonListChanged += PersonListChanged;
-          OpenNamedFile(_fileName);
+          OpenStartFile(m_FileToOpen);
           Application.Instanz.NetworkConnectionAvailability.Ping();
           DialogResizing.ApplyFor(this);
           RestoreInfoPanelState();
@@ -329,8 +322,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
           GetCommand(CommandNames.PersonOpenCommand).Status = CommandStatus.Disabled;
           _showDialogInfoTimer = new Timer { Interval = 600, Enabled = true };
           _showDialogInfoTimer.Tick += ShowDialogInfoTimerTick;
-          Themes.ChangingTo += Themes_ChangingTo;
-          new Themes(getPersonTab, getFamilyTab).ChangeTo(_mainRibbon, Theme.Person);
+          Themes.ChangingTo += window2Theme;
+          new Themes(TwS, StW).ChangeTo(_mainRibbon, Theme.Person);
           tsBtnDialogHistory.MouseHover += HistoryItemToolStripBtn_MouseHover;
           tsBtnDialogBack.MouseHover += BackItemToolStripBtnStep_MouseHover;
           tsBtnDialogForward.MouseHover += ForwardItemToolStripBtnStep_MouseHover;
@@ -484,7 +477,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
         if (!Settings.Default.NavigationTreeShown)
         {
           _leftPanelSplitContainer.Panel1Collapsed = true;
-          navigationTreeToolStripMenuItem.Checked = false;
+          toggleShowNavigationTreeToolStripMenuItem.Checked = false;
         }
       }
     }
@@ -493,7 +486,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
     {
       using (LogManager.GetTracer())
       {
-        Settings.Default.NavigationTreeShown = navigationTreeToolStripMenuItem.Checked;
+        Settings.Default.NavigationTreeShown = toggleShowNavigationTreeToolStripMenuItem.Checked;
         Settings.Default.Save();
       }
     }
@@ -504,7 +497,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
       {
         if (!Settings.Default.ShowRibbon)
         {
-          HideRibbon(true);
+          OnChangeLookAndFeel(true);
         }
       }
     }
@@ -526,7 +519,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
       {
         if (!Settings.Default.InfoPanelShown)
         {
-          infoPanelToolStripMenuItem.Checked = false;
+          toggleShowInfoPanelToolStripMenuItem.Checked = false;
           // The flag is set to false before the active dialog is asked to minimize, presumably so
           // that MinimizeInfoPanel performs the change and sets the flag itself.
           DialogManager.Instance.InfoPanelIsMinimized = false;
@@ -667,7 +660,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
     private void Hauptdialog_Activated(object sender, EventArgs e)
     {
-      _dialogPanel.Focus();
+      _DialogPanel.Focus();
     }
 
     #endregion
@@ -699,7 +692,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
     {
       using (this.FreezeControls())
       {
-        using (var fixer = ToolStripContainerFixer.Get(_toolstripContainerLeft, _toolstripContainerRight, _toolstripContainerTop))
+        using (var fixer = ToolStripContainerFixer.Get(_toolstripContainerLeft, _toolstripContainerRight, m_ToolStrips))
         {
           fixer.Add(strip);
         }
@@ -714,7 +707,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
     {
       using (this.FreezeControls())
       {
-        using (ToolStripContainerFixer accu = ToolStripContainerFixer.Get(_toolstripContainerLeft, _toolstripContainerRight, _toolstripContainerTop))
+        using (ToolStripContainerFixer accu = ToolStripContainerFixer.Get(_toolstripContainerLeft, _toolstripContainerRight, m_ToolStrips))
         {
           // A stack reverses the list, so the strips are added last-to-first; each add is placed
           // in front of the previous one, leaving the final order as given.
@@ -739,7 +732,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
     {
       using (this.FreezeControls())
       {
-        using (var fixer = ToolStripContainerFixer.Get(_toolstripContainerLeft, _toolstripContainerRight, _toolstripContainerTop))
+        using (var fixer = ToolStripContainerFixer.Get(_toolstripContainerLeft, _toolstripContainerRight, m_ToolStrips))
         {
           fixer.Remove(strip);
         }
@@ -754,7 +747,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
     {
       using (this.FreezeControls())
       {
-        using (var fixer = ToolStripContainerFixer.Get(_toolstripContainerLeft, _toolstripContainerRight, _toolstripContainerTop))
+        using (var fixer = ToolStripContainerFixer.Get(_toolstripContainerLeft, _toolstripContainerRight, m_ToolStrips))
         {
           foreach (ToolStrip strip in lstStrips)
           {
@@ -809,7 +802,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
       // when they are shown.
       if (_dialogTabControl.SelectedTab == _personTabPage)
       {
-        PersonTabSelected();
+        UpdateTreeView();
       }
       bool personAvailable = _personService.PersonList.Any();
       GetCommand(CommandNames.PersonSelectCommand).Status = personAvailable ? CommandStatus.Enabled : CommandStatus.Disabled;

@@ -17,6 +17,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 	using com.mivenia.family.dialog.anwendungsdialog.common;
 	using com.mivenia.family.dialog.anwendungsdialog.navigation;
 	using com.mivenia.family.files;
+	using com.mivenia.family.Properties;
 	using com.mivenia.family.service.interfaces;
 	using com.mivenia.family.service.navigation;
 	using com.mivenia.framework.common.navigation;
@@ -39,13 +40,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		/// </summary>
 		public void RebuildLastRecentFilesInRibbon()
 		{
-			using (var tracer = LogManager.GetTracer(_logger))
+			using (var tracer = LogManager.GetTracer(log))
 			{
-				_lastRecentFilesControl.Items.Clear();
+				_recentFilesControlForRibbon.Items.Clear();
 
 				foreach (string file in FileNames.RecentFiles)
 				{
-					_lastRecentFilesControl.Items.Add(file);
+					_recentFilesControlForRibbon.Items.Add(file);
 				}
 			}
 		}
@@ -58,20 +59,20 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		/// </summary>
 		void OnConnectState(bool bIsConnected)
 		{
-			using (var tracer = LogManager.GetTracer(_logger))
+			using (var tracer = LogManager.GetTracer(log))
 			{
 				var connectState = (bIsConnected) ? Resources.Common_ConnectedModeActive : Resources.Common_OfflineModeActive;
-				_logger.Info("OnConnectState() '" + connectState);
+				log.Info("OnConnectState() '" + connectState);
 
 				_searchToolStrip.Enabled = bIsConnected;
 				_groupOnline.Visible = bIsConnected;
 				_groupOffline.Visible = !bIsConnected;
 				// All four connection commands follow the same rule: Active while connected,
 				// Inactive while offline.
-				GetCommand(RESTful_CONNECTED).Status = bIsConnected ? CommandStatus.Active : CommandStatus.Inactive;
-				GetCommand(RESTful_OFFLINE).Status = bIsConnected ? CommandStatus.Active : CommandStatus.Inactive;
-				GetCommand(RESTful_FORCE_CONNECTED).Status = bIsConnected ? CommandStatus.Active : CommandStatus.Inactive;
-				GetCommand(RESTful_FORCE_OFFLINE).Status = bIsConnected ? CommandStatus.Active : CommandStatus.Inactive;
+				GetCommand(RESTful_CONNECTED).Status = bIsConnected ? CommandStatus.Enabled : CommandStatus.Disabled;
+				GetCommand(RESTful_OFFLINE).Status = bIsConnected ? CommandStatus.Enabled : CommandStatus.Disabled;
+				GetCommand(RESTful_FORCE_CONNECTED).Status = bIsConnected ? CommandStatus.Enabled : CommandStatus.Disabled;
+				GetCommand(RESTful_FORCE_OFFLINE).Status = bIsConnected ? CommandStatus.Enabled : CommandStatus.Disabled;
 
 			}
 		}
@@ -82,7 +83,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		/// </summary>
 		void OnHistoryChangedInPersonView(HistoryChangedArgs<IPerson> args)
 		{
-			using (var tracer = LogManager.GetTracer(_logger))
+			using (var tracer = LogManager.GetTracer(log))
 			{
 				// The commands belong to the person dialog, not to this window, so they are looked
 				// up through that dialog's instance id.
@@ -91,12 +92,12 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 				GetCommandOfDialog(Kommando.INFO_PANEL_NAVIGATION_BACK, personViewId).Status =
 					(args.BackItems.Any()
-						? CommandStatus.Active
-						: CommandStatus.Inactive);
+						? CommandStatus.Enabled
+						: CommandStatus.Disabled);
 				GetCommandOfDialog(Kommando.INFO_PANEL_NAVIGATION_FORWARD, personViewId).Status =
 					(args.ForwardItems.Any()
-						? CommandStatus.Active
-						: CommandStatus.Inactive);
+						? CommandStatus.Enabled
+						: CommandStatus.Disabled);
 
 
 				// Only history entries that implement IShortDisplay reach the menus; OfType drops
@@ -121,18 +122,18 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		/// </summary>
 		void OnHistoryChangedInRestView(HistoryChangedArgs<string> args)
 		{
-			using (var tracer = LogManager.GetTracer(_logger))
+			using (var tracer = LogManager.GetTracer(log))
 			{
 
 				// Navigation is re-enabled here as well, so the command follows the online state
 				// on every history change too.
-				GetCommand(RESTful_NAVIGATE).Status = IsOnline ? CommandStatus.Active : CommandStatus.Inactive;
+				GetCommand(RESTful_NAVIGATE).Status = IsOnline ? CommandStatus.Enabled : CommandStatus.Disabled;
 				GetCommand(RESTful_NAVIGATE_HISTORY_BACK).Status = args.BackItems.Any()
-																	? CommandStatus.Active
-																	: CommandStatus.Inactive;
+																	? CommandStatus.Enabled
+																	: CommandStatus.Disabled;
 				GetCommand(RESTful_NAVIGATE_HISTORY_FORWARD).Status = args.ForwardItems.Any()
-																		? CommandStatus.Active
-																		: CommandStatus.Inactive;
+																		? CommandStatus.Enabled
+																		: CommandStatus.Disabled;
 
 				DialogNavigationHelper.BuildHistoryMenu(_restViewBackMenuButton, Resources.Hauptdialog_Btn_BackMenu_Tooltip,
 														args.BackItems);
@@ -147,19 +148,19 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		/// </summary>
 		void OnHistoryChangedInLocationView(HistoryChangedArgs<Location> args)
 		{
-			using (var tracer = LogManager.GetTracer(_logger))
+			using (var tracer = LogManager.GetTracer(log))
 			{
 				DialogInstanceId locationViewId =
 					DialogManagerBase.Instanz.GetIdForDialogName(Ressource.DIALOG_NAME_LOCATION);
 
 				GetCommandOfDialog(Kommando.LOCATION_NAVIGATION_BACK, locationViewId).Status =
 					(args.BackItems.Any()
-						? CommandStatus.Active
-						: CommandStatus.Inactive);
+						? CommandStatus.Enabled
+						: CommandStatus.Disabled);
 				GetCommandOfDialog(Kommando.LOCATION_NAVIGATION_FORWARD, locationViewId).Status =
 					(args.ForwardItems.Any()
-						? CommandStatus.Active
-						: CommandStatus.Inactive);
+						? CommandStatus.Enabled
+						: CommandStatus.Disabled);
 
 				DialogNavigationHelper.BuildHistoryMenu(_btnLocationNavigatorBackMenu, Resources.Hauptdialog_Btn_BackMenu_Tooltip,
 														args.BackItems.OfType<IShortDisplay>());
@@ -179,10 +180,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		/// </summary>
 		private void SetRecentFilesContextMenu(int count)
 		{
-			using (var tracer = LogManager.GetTracer(_logger))
+			using (var tracer = LogManager.GetTracer(log))
 			{
 				Int_LastFiles = count;
-				_recentFilesMenu.Visible = count != 0;
+				recentFilesToolStripMenuItem.Visible = count != 0;
 			}
 		}
 
@@ -191,7 +192,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		/// </summary>
 		private void OnRecentDocumentClick(object sender, RecentDocumentsControlItemClickEventArgs e)
 		{
-			using (var tracer = LogManager.GetTracer(_logger))
+			using (var tracer = LogManager.GetTracer(log))
 			{
 				var item = e.Item as MruStripMenu.MruMenuItem;
 				if (item != null)
@@ -209,7 +210,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private void OnRestControlMouseEnter(object sender, EventArgs e)
 		{
-			using (var tracer = LogManager.GetTracer(_logger))
+			using (var tracer = LogManager.GetTracer(log))
 			{
 				// Moves the logo panel back to the top-left corner and repaints it whenever the
 				// mouse enters the web view.
@@ -223,14 +224,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		/// </summary>
 		private void OnMouseLeaveView(object sender, EventArgs e)
 		{
-			using (var tracer = LogManager.GetTracer(_logger))
+			using (var tracer = LogManager.GetTracer(log))
 			{
 				// Collapses the ribbon to its top strip only while the tabbed offline view is
 				// hidden, so an open view is never squeezed.
-				if (!_tabbedOfflineView.Visible)
+				if (!_mainRibbon.Visible)
 				{
-					_viewRibbon.Height = _viewRibbon.TopToolStripPanel.Height;
-					_mainViewSplitContainer2.SplitterDistance = _menuStrip.Height + _viewRibbon.TopToolStripPanel.Height;    // Das Menü und die Sessionpanels bleiben sichtbar
+					_toolstripContainerLeft.Height = _toolstripContainerLeft.TopToolStripPanel.Height;
+					_mainViewSplitContainer2.SplitterDistance = _menuStrip.Height + _toolstripContainerLeft.TopToolStripPanel.Height;    // Das Menü und die Sessionpanels bleiben sichtbar
 				}
 			}
 		}
@@ -240,14 +241,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		/// </summary>
 		private void OnOfflineViewResize(object sender, EventArgs e)
 		{
-			using (var tracer = LogManager.GetTracer(_logger))
+			using (var tracer = LogManager.GetTracer(log))
 			{
 				// Wenn der OfflineView sichtbar ist und die Applikation nicht minimiert ist, dann wird nach dem öffnen des OfflineView/Tabbedview Kontrolle der Splitter neu gezeichnet
-				if (_tabbedOfflineView.Visible && WindowState != FormWindowState.Minimized)
+				if (_mainRibbon.Visible && WindowState != FormWindowState.Minimized)
 				{
 					// Skipped while minimized, when the control height is not usable as a splitter
 					// distance.
-					_mainViewSplitContainer2.SplitterDistance = _tabbedOfflineView.Height;
+					_mainViewSplitContainer2.SplitterDistance = _mainRibbon.Height;
 				}
 			}
 		}
@@ -258,7 +259,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		/// </summary>
 		private void OpenStartFile(string fileNameDoubleClick)
 		{
-			using (var tracer = LogManager.GetTracer(_logger))
+			using (var tracer = LogManager.GetTracer(log))
 			{
 				// A missing or empty path skips straight to the fallback without logging an error.
 				if (!string.IsNullOrEmpty(fileNameDoubleClick) && System.IO.File.Exists(fileNameDoubleClick))
@@ -267,14 +268,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 					// A StartEmpty start counts as success, so the start dialog is shown without
 					// loading a file.
-					if (sw.StartEmpty || OnStartFile(sw.FileName, false))
+					if (sw.StartEmpty || ReadGedcomFromFile(sw.FileName, false))
 					{
-						ZeigeStartDialog();
+						NaviHome();
 						return;
 					}
 					else
 					{
-						_logger.Error(String.Format(Resources.Hauptdialog_Task_LoadFail, fileNameDoubleClick));
+						log.Error(String.Format(Resources.Hauptdialog_Task_LoadFail, fileNameDoubleClick));
 					}
 				}
 
@@ -285,14 +286,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 				while (!String.IsNullOrEmpty(googfile))
 				{
 					var sw = new StartWithFile(googfile);
-					if (sw.StartEmpty || OnStartFile(sw.FileName, false))
+					if (sw.StartEmpty || ReadGedcomFromFile(sw.FileName, false))
 					{
-						ZeigeStartDialog();
+						NaviHome();
 						return;
 					}
 					else
 					{
-						_logger.Error(String.Format(Resources.Hauptdialog_Task_LoadFail, googfile));
+						log.Error(String.Format(Resources.Hauptdialog_Task_LoadFail, googfile));
 						// Removing the entry is what makes the loop move on to the next file.
 						FileNames.RecentFileListRemove(googfile);
 					}
@@ -306,17 +307,17 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		/// </summary>
 		private void OpenRecentFile(int number, string filename)
 		{
-			using (var tracer = LogManager.GetTracer(_logger))
+			using (var tracer = LogManager.GetTracer(log))
 			{
 				// On failure the entry leaves the recent list so it is not offered again.
-				if (!OnStartFile(filename, false))
+				if (!ReadGedcomFromFile(filename, false))
 				{
-					_logger.Error(String.Format(Resources.Hauptdialog_Task_LoadFail, filename));
+					log.Error(String.Format(Resources.Hauptdialog_Task_LoadFail, filename));
 					FileNames.RecentFileListRemove(filename);
 				}
 				else
 				{
-					ZeigeStartDialog();
+					NaviHome();
 				}
 			}
 		}
@@ -328,10 +329,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		/// </summary>
 		private void OnHistoryChangedInTabbedView(HistoryChangedArgs<DialogNavigationItem> args)
 		{
-			using (var tracer = LogManager.GetTracer(_logger))
+			using (var tracer = LogManager.GetTracer(log))
 			{
-				GetCommand(NAVIGATE_HISTORY_BACK).Status = args.BackItems.Any() ? CommandStatus.Active : CommandStatus.Inactive;
-				GetCommand(NAVIGATE_HISTORY_FORWARD).Status = args.ForwardItems.Any() ? CommandStatus.Active : CommandStatus.Inactive;
+				GetCommand(NAVIGATE_HISTORY_BACK).Status = args.BackItems.Any() ? CommandStatus.Enabled : CommandStatus.Disabled;
+				GetCommand(NAVIGATE_HISTORY_FORWARD).Status = args.ForwardItems.Any() ? CommandStatus.Enabled : CommandStatus.Disabled;
 				DialogNavigationHelper.BuildHistoryMenu(_btnTabbedViewBackMenu, Resources.Hauptdialog_Btn_BackMenu_Tooltip,
 														args.BackItems.OfType<IShortDisplay>());
 				DialogNavigationHelper.BuildHistoryMenu(_btnTabbedViewForwardMenu, Resources.Hauptdialog_Btn_ForwardMenu_Tooltip,
@@ -341,7 +342,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private void OnFileOpenRequested(string fileName)
 		{
-			LoadFile(fileName);
+			OpenFile(fileName);
 		}
 
 		/// <summary>
@@ -350,7 +351,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		/// </summary>
 		private void window2Theme(Theme toTheme)
 		{
-			new Themes(TwS, StW).ChangeTo(_tabbedOfflineView, toTheme);
+			new Themes(TwS, StW).ChangeTo(_mainRibbon, toTheme);
 		}
 
 		/// <summary>
@@ -396,12 +397,12 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		private void OnCurrentPersonChanged(IPerson person)
 		{
 			// The navigation panel is usable only while a current person is in the history.
-			tableLayoutPanel1.Enabled = _logicService.HasCurrentPersonInHistory;
+			tableLayoutPanel1.Enabled = _personService.HasCurrentPersonInHistory;
 
-			int count = _logicService.CountPersons;
+			int count = _personService.CountPersons;
 			// n is the person's position in the list; if the person is not found it is presumably
 			// -1, which turns off First.
-			int n = _logicService.IndexOfPerson(person);
+			int n = _personService.IndexOfPerson(person);
 
 			var personViewId = DialogManagerBase.Instanz.GetIdForDialogName(Ressource.DIALOG_NAME_PERSON);
 			// Without a person dialog there are no commands to update; the mark button is still
@@ -411,17 +412,17 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 				// Last and Prev only need a non-empty list. For count = 5: First is active when n
 				// > 0, and Next when n < 4.
 				GetCommandOfDialog(Kommando.INFO_PANEL_NAVIGATION_LAST, personViewId).Status =
-					(count > 0 ? CommandStatus.Active : CommandStatus.Inactive);
+					(count > 0 ? CommandStatus.Enabled : CommandStatus.Disabled);
 				GetCommandOfDialog(Kommando.INFO_PANEL_NAVIGATION_FIRST, personViewId).Status =
-					(n > 0 ? CommandStatus.Active : CommandStatus.Inactive);
+					(n > 0 ? CommandStatus.Enabled : CommandStatus.Disabled);
 				GetCommandOfDialog(Kommando.INFO_PANEL_NAVIGATION_NEXT, personViewId).Status =
 					((count > 0) && (n < (count - 1))
-						? CommandStatus.Active
-						: CommandStatus.Inactive);
+						? CommandStatus.Enabled
+						: CommandStatus.Disabled);
 				GetCommandOfDialog(Kommando.INFO_PANEL_NAVIGATION_PREV, personViewId).Status =
 					count > 0
-							? CommandStatus.Active
-							: CommandStatus.Inactive;
+							? CommandStatus.Enabled
+							: CommandStatus.Disabled;
 			}
 
 			_btnMarkPerson.Checked = false;
@@ -448,17 +449,17 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			}
 
 			GetCommandOfDialog(Kommando.LOCATION_NAVIGATION_LAST, locationViewId).Status =
-				locationCount > 0 ? CommandStatus.Active : CommandStatus.Inactive;
+				locationCount > 0 ? CommandStatus.Enabled : CommandStatus.Disabled;
 			GetCommandOfDialog(Kommando.LOCATION_NAVIGATION_FIRST, locationViewId).Status =
-				locationIndex > 0 ? CommandStatus.Active : CommandStatus.Inactive;
+				locationIndex > 0 ? CommandStatus.Enabled : CommandStatus.Disabled;
 			GetCommandOfDialog(Kommando.LOCATION_NAVIGATION_NEXT, locationViewId).Status =
 				locationCount > 0 && locationIndex < locationCount - 1
-					? CommandStatus.Active
-					: CommandStatus.Inactive;
+					? CommandStatus.Enabled
+					: CommandStatus.Disabled;
 			GetCommandOfDialog(Kommando.LOCATION_NAVIGATION_PREV, locationViewId).Status =
 				locationCount > 0
-					? CommandStatus.Active
-					: CommandStatus.Inactive;
+					? CommandStatus.Enabled
+					: CommandStatus.Disabled;
 		}
 
 		/// <summary>
@@ -494,7 +495,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		{
 			// All three indicators are hidden first, so at most one is visible afterwards; with
 			// tracing off, none are.
-			using (var tracer = LogManager.GetTracer(_logger))
+			using (var tracer = LogManager.GetTracer(log))
 			{
 				_btnDebugError.Visible = false;
 				_btnDebugWarning.Visible = false;
@@ -519,10 +520,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private void ProgressBox_Closed()
 		{
-			using (var tracer = LogManager.GetTracer(_logger))
+			using (var tracer = LogManager.GetTracer(log))
 			{
 				// The progress box is hidden only once the web view has finished loading.
-				if (_restView != null && _restView.IsLoaded)
+				if (_applicationState != null && _applicationState.IsLoaded)
 				{
 					MessageService.HideProgressBox();
 				}
@@ -537,15 +538,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		/// <param name="dlgSelected">Der ausgewählte Dialog.</param>
 		private void ShowSelectedDialog(DialogBase dlgSelected)
 		{
-			using (var tracer = LogManager.GetTracer(_logger))
+			using (var tracer = LogManager.GetTracer(log))
 			{
 				// The dialog is shown inside a save context; when ZeigeDialog reports failure, the
 				// last edit is undone.
-				using (SaveContext.SavingToFile(null, FileSaved))
+				using (SaveContext.SavingToFile(null, aktualisiereZeitachseClick))
 				{
-					if (!_dialogService.ZeigeDialog(dlgSelected, false))
+					if (!m_DialogWechselService.ZeigeDialog(dlgSelected, false))
 					{
-						_editHandler.UndoLastChange();
+						_navigationTreeDialog.UndoLastChange();
 					}
 				}
 			}
@@ -553,16 +554,16 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private void SetCommandStatusWarning(DialogBase d, int nWarnings)
 		{
-			GetCommand(Kommando.SHOW_WARNING_MESSAGES).Status = nWarnings > 0 ? CommandStatus.Active : CommandStatus.Inactive;
-			_toolStripLabel4.ToolTipText = _processingService.WarningToolTip;
-			_editHandler.ChangeDialogAdvice(d);
+			GetCommand(Kommando.SHOW_WARNING_MESSAGES).Status = nWarnings > 0 ? CommandStatus.Enabled : CommandStatus.Disabled;
+			_toolStripLabel4.ToolTipText = _appService.WarningToolTip;
+			_navigationTreeDialog.ChangeDialogAdvice(d);
 		}
 
 		private void SetCommandStatusInfo(DialogBase d, int nInfos)
 		{
-			GetCommand(Kommando.SHOW_INFORMATION_MESSAGES).Status = nInfos > 0 ? CommandStatus.Active : CommandStatus.Inactive;
-			_toolStripLabel3.ToolTipText = _processingService.InfoToolTip;
-			_editHandler.ChangeDialogAdvice(d);
+			GetCommand(Kommando.SHOW_INFORMATION_MESSAGES).Status = nInfos > 0 ? CommandStatus.Enabled : CommandStatus.Disabled;
+			_toolStripLabel3.ToolTipText = _appService.InfoToolTip;
+			_navigationTreeDialog.ChangeDialogAdvice(d);
 		}
 
 		/// <summary>
@@ -571,7 +572,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		/// </summary>
 		private void LogErrors(int nErrors)
 		{
-			using (var tracer = LogManager.GetTracer(_logger))
+			using (var tracer = LogManager.GetTracer(log))
 			{
 				if (nErrors == 0)
 				{
@@ -593,7 +594,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		/// </summary>
 		private void LogWarnings(int nWarning)
 		{
-			using (var tracer = LogManager.GetTracer(_logger))
+			using (var tracer = LogManager.GetTracer(log))
 			{
 				if (nWarning == 0)
 				{
@@ -612,9 +613,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private void SetCommandStatusError(DialogBase d, int nErrors)
 		{
-			GetCommand(Kommando.SHOW_ERROR_MESSAGES).Status = nErrors > 0 ? CommandStatus.Active : CommandStatus.Inactive;
-			_toolStripLabel5.ToolTipText = _processingService.ErrorToolTip;
-			_editHandler.ChangeDialogAdvice(d);
+			GetCommand(Kommando.SHOW_ERROR_MESSAGES).Status = nErrors > 0 ? CommandStatus.Enabled : CommandStatus.Disabled;
+			_toolStripLabel5.ToolTipText = _appService.ErrorToolTip;
+			_navigationTreeDialog.ChangeDialogAdvice(d);
 		}
 
 		#endregion
@@ -627,8 +628,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		/// <param name="serviceName">Name des Services.</param>
 		private void ShowService(string serviceName)
 		{
-			_serviceManager.ShowMessage(serviceName);
-			_logger.Info("ShowService: " + serviceName + " selected");
+			m_Splash.ShowMessage(serviceName);
+			log.Info("ShowService: " + serviceName + " selected");
 		}
 
 		#endregion
@@ -660,38 +661,38 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 				// The start-view command is inactive while the home dialog is current; the cast
 				// requires that the application instance is a DallaNorApplication.
 				bool isHome = DialogManagerBase.Instanz.CurrentDialog.Name == ((DallaNorApplication)Application.Instanz).DialogNameHome;
-				GetCommand(START_VIEW).Status = isHome ? CommandStatus.Inactive : CommandStatus.Active;
+				GetCommand(START_VIEW).Status = isHome ? CommandStatus.Disabled : CommandStatus.Enabled;
 			}
-			_btnHome.Enabled = true;
+			btnNavigateHome.Enabled = true;
 		}
 
 		private void OnIsOnlineChanged(bool bIsOnline)
 		{
-			using (var tracer = LogManager.GetTracer(_logger))
+			using (var tracer = LogManager.GetTracer(log))
 			{
 				_restGroupOnline.Visible = bIsOnline;
 				_restGroupOffline.Visible = !bIsOnline;
-				GetCommand(RESTful_NAVIGATE).Status = bIsOnline ? CommandStatus.Active : CommandStatus.Inactive;
-				GetCommand(RESTful_HOME).Status = bIsOnline ? CommandStatus.Active : CommandStatus.Inactive;
+				GetCommand(RESTful_NAVIGATE).Status = bIsOnline ? CommandStatus.Enabled : CommandStatus.Disabled;
+				GetCommand(RESTful_HOME).Status = bIsOnline ? CommandStatus.Enabled : CommandStatus.Disabled;
 				// History back and forward need both a history entry and the IsOnline property,
 				// not just the argument.
-				GetCommand(RESTful_NAVIGATE_HISTORY_BACK).Status = _restService.HasPrevUrlInHistory && IsOnline ? CommandStatus.Active : CommandStatus.Inactive;
-				GetCommand(RESTful_NAVIGATE_HISTORY_FORWARD).Status = _restService.HasNextUrlInHistory && IsOnline ? CommandStatus.Active : CommandStatus.Inactive;
-				GetCommand(RESTful_REFRESH).Status = bIsOnline ? CommandStatus.Active : CommandStatus.Inactive;
+				GetCommand(RESTful_NAVIGATE_HISTORY_BACK).Status = _browserService.HasPrevUrlInHistory && IsOnline ? CommandStatus.Enabled : CommandStatus.Disabled;
+				GetCommand(RESTful_NAVIGATE_HISTORY_FORWARD).Status = _browserService.HasNextUrlInHistory && IsOnline ? CommandStatus.Enabled : CommandStatus.Disabled;
+				GetCommand(RESTful_REFRESH).Status = bIsOnline ? CommandStatus.Enabled : CommandStatus.Disabled;
 
 				// While offline both info boxes are disabled; while online they need at least one
 				// person.
 				if (!bIsOnline)
 				{
-					GetCommand(INFOBOX_LASTNAMES).Status = CommandStatus.Inactive;
-					GetCommand(INFOBOX_NAMES).Status = CommandStatus.Inactive;
+					GetCommand(INFOBOX_LASTNAMES).Status = CommandStatus.Disabled;
+					GetCommand(INFOBOX_NAMES).Status = CommandStatus.Disabled;
 					return;
 				}
 
-				var flag = _logicService.PersonList.Any();
+				var flag = _personService.PersonList.Any();
 
-				GetCommand(INFOBOX_LASTNAMES).Status = flag ? CommandStatus.Active : CommandStatus.Inactive;
-				GetCommand(INFOBOX_NAMES).Status = flag ? CommandStatus.Active : CommandStatus.Inactive;
+				GetCommand(INFOBOX_LASTNAMES).Status = flag ? CommandStatus.Enabled : CommandStatus.Disabled;
+				GetCommand(INFOBOX_NAMES).Status = flag ? CommandStatus.Enabled : CommandStatus.Disabled;
 			}
 		}
 
@@ -708,59 +709,59 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			{
 				_btnRestMessages.Visible = true;
 
-				GetCommand(RESTful_SHOW_MESSAGEBOX).Status = CommandStatus.Active;
-				GetCommand(RESTful_SHOW_BROWSER).Status = CommandStatus.Active;
+				GetCommand(RESTful_SHOW_MESSAGEBOX).Status = CommandStatus.Enabled;
+				GetCommand(RESTful_SHOW_BROWSER).Status = CommandStatus.Enabled;
 			}
 			else
 			{
 				_btnRestMessages.Visible = false;
 
-				GetCommand(RESTful_SHOW_MESSAGEBOX).Status = CommandStatus.Inactive;
-				GetCommand(RESTful_SHOW_BROWSER).Status = CommandStatus.Inactive;
+				GetCommand(RESTful_SHOW_MESSAGEBOX).Status = CommandStatus.Disabled;
+				GetCommand(RESTful_SHOW_BROWSER).Status = CommandStatus.Disabled;
 			}
 		}
 
 		private void ShowAllPersonNamesInDialog(object sender, EventArgs e)
 		{
-			ZeigePersonTreeInDialog(PersonTreeSection.LastNames, Resources.Hauptdialog_Lasttab_LastNames);
+			ShowPersonInSection(PersonTreeSection.LastNames, Resources.Hauptdialog_Lasttab_LastNames);
 		}
 
 		private void ShowAllLocationsInDialog(object sender, EventArgs e)
 		{
-			ZeigePersonTreeInDialog(PersonTreeSection.Locations, Resources.Hauptdialog_MenuLocations_Header);
+			ShowPersonInSection(PersonTreeSection.Locations, Resources.Hauptdialog_MenuLocations_Header);
 		}
 
 		private void ShowAllBirthdaysInDialog(object sender, EventArgs e)
 		{
-			ZeigePersonTreeInDialog(PersonTreeSection.Birthdays, Resources.FamilyNames_That_Is_How_We_Fetch);
+			ShowPersonInSection(PersonTreeSection.Birthdays, Resources.FamilyNames_That_Is_How_We_Fetch);
 		}
 
 		private void ShowAllFirstNamesInDialog(object sender, EventArgs e)
 		{
-			ZeigePersonTreeInDialog(PersonTreeSection.Names, Resources.Hauptdialog_Lasttab_LastNames);
+			ShowPersonInSection(PersonTreeSection.Names, Resources.Hauptdialog_Lasttab_LastNames);
 		}
 
 		private void ShowAllBloodlinesInDialog(object sender, EventArgs e)
 		{
-			ZeigePersonTreeInDialog(PersonTreeSection.Families, Resources.Hauptdialog_MenuBloodlines_Header);
+			ShowPersonInSection(PersonTreeSection.Families, Resources.Hauptdialog_MenuBloodlines_Header);
 		}
 
 		private void ShowAllStarSignsInDialog(object sender, EventArgs e)
 		{
-			ZeigePersonTreeInDialog(PersonTreeSection.StarSigns, Resources.Hauptdialog_Menu_StarSigns_Header);
+			ShowPersonInSection(PersonTreeSection.StarSigns, Resources.Hauptdialog_Menu_StarSigns_Header);
 		}
 
 		private void OnHomeButtonClick(object sender, EventArgs e)
 		{
-			using (var tracer = LogManager.GetTracer(_logger))
+			using (var tracer = LogManager.GetTracer(log))
 			{
-				_logicService.ShowPersonInSection(PersonTreeSection.None);
+				_personService.ShowPersonInSection(PersonTreeSection.None);
 			}
 		}
 
 		private void OnMarkedPersonRecentClick(object sender, EventArgs e)
 		{
-			using (var tracer = LogManager.GetTracer(_logger))
+			using (var tracer = LogManager.GetTracer(log))
 			{
 				// Does nothing when no person is marked; otherwise it switches to the person tab
 				// before passing on the mark.
@@ -768,14 +769,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 				{
 					return;
 				}
-				_mainTabControl.SelectedTab = _personTabPage;
-				_logicService.OnPersonMarked(_markedPerson);
+				_dialogTabControl.SelectedTab = _personTabPage;
+				_personService.OnPersonMarked(_markedPerson);
 			}
 		}
 
 		private void OnResetRestControl(object sender, EventArgs e)
 		{
-			using (var tracer = LogManager.GetTracer(_logger))
+			using (var tracer = LogManager.GetTracer(log))
 			{
 				// Clears the user's forced offline setting; the connection state then follows
 				// network availability.
@@ -785,7 +786,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		private void OnSetAsRestControl(object sender, EventArgs e)
 		{
-			using (var tracer = LogManager.GetTracer(_logger))
+			using (var tracer = LogManager.GetTracer(log))
 			{
 				Application.Instanz.NetworkConnectionAvailability.UserForceOffline = true;
 			}

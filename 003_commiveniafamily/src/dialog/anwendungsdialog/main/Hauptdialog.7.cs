@@ -3,53 +3,23 @@ using com.mivenia.family.application;
 using com.mivenia.family.businessobjects.assertions;
 using com.mivenia.family.businessobjects.interfaces;
 using com.mivenia.family.businessobjects.person;
-using com.mivenia.family.businessobjects.person.facility.RelationEngines;
 using com.mivenia.family.businessobjects.person.gedcom;
 using com.mivenia.family.businessobjects.person.interfaces;
-using com.mivenia.family.businessobjects.person.PersonData;
-using com.mivenia.family.common.Attributes;
-using com.mivenia.family.common.Infos.Person;
-using com.mivenia.family.common.Infos.PersonCrud;
-using com.mivenia.family.common.Query;
-using com.mivenia.family.common.Resource;
-using com.mivenia.family.common.Util;
-using com.mivenia.family.dialog.anwendungsdialog.admin;
 using com.mivenia.family.dialog.anwendungsdialog.administration;
-using com.mivenia.family.dialog.anwendungsdialog.administration.toolstrip;
-using com.mivenia.family.dialog.anwendungsdialog.administration.trees;
 using com.mivenia.family.dialog.anwendungsdialog.location;
-using com.mivenia.family.dialog.anwendungsdialog.locks;
-using com.mivenia.family.dialog.anwendungsdialog.logs;
 using com.mivenia.family.dialog.anwendungsdialog.navigation;
-using com.mivenia.family.dialog.anwendungsdialog.others;
 using com.mivenia.family.dialog.anwendungsdialog.person;
-using com.mivenia.family.dialog.anwendungsdialog.person.edit;
-using com.mivenia.family.dialog.anwendungsdialog.person.edit.warnings;
-using com.mivenia.family.dialog.anwendungsdialog.remote;
-using com.mivenia.family.dialog.anwendungsdialog.systemstate;
 using com.mivenia.family.dialog.management;
 using com.mivenia.family.dto.interfaces;
 using com.mivenia.family.files;
 using com.mivenia.family.interfaces;
-using com.mivenia.family.macros.menu;
-using com.mivenia.family.macros.Toolbar;
-using com.mivenia.family.samples;
 using com.mivenia.family.service;
-using com.mivenia.family.service.editing;
 using com.mivenia.family.service.interfaces;
-using com.mivenia.family.service.location;
 using com.mivenia.family.service.navigation;
-using com.mivenia.family.service.navigation.chronology;
 using com.mivenia.family.service.navigation.hierarchies;
 using com.mivenia.family.service.navigation.infos;
-using com.mivenia.family.service.navigation.interfaces;
-using com.mivenia.family.service.performance;
-using com.mivenia.family.service.remote;
-using com.mivenia.family.service.system;
-using com.mivenia.family.service.tooltip;
 using com.mivenia.family.service.vCard;
 using com.mivenia.Family.Enumerations;
-using com.mivenia.framework.alert;
 using com.mivenia.framework.authorization;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.logging;
@@ -68,18 +38,17 @@ using System.Linq;
 using System.Windows.Forms;
 using static com.mivenia.family.files.ProjectFileOperations;
 using com.mivenia.family.dto;
-using com.mivenia.family.macros.menu.homecheck;
 
 namespace com.mivenia.family.dialog.anwendungsdialog.main {
     public sealed partial class Hauptdialog : DialogBase, ICurrentBoService, IDialogService, IApplicationService, IToolStripService, IMenuService {
 
         private void OnNavTreeMouseClick(object sender, MouseEventArgs e) {
-            using (LogManager.GetTracer(eia)) {
+            using (LogManager.GetTracer(log)) {
                 if (e.Button != MouseButtons.Right) {
                     return;
                 }
                 Point location = new Point(e.X, e.Y);
-                TreeNode node = enj.GetNodeAt(location);
+                TreeNode node = treeViewPersons.GetNodeAt(location);
                 if (node == null) {
                     return;
                 }
@@ -90,12 +59,12 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
                     eol.Items.RemoveAt(eol.Items.Count - 1);
                 }
                 if (node.Tag is PersonNodeInfo) {
-                    ejb = (node.Tag as PersonNodeInfo).Person;
+                    selectedPerson = (node.Tag as PersonNodeInfo).Person;
                     eoq.Enabled = true;
                     eor.Enabled = true;
                     // True whenever the clicked person is not the current person, including when
                     // there is no current person.
-                    if (eil.CurrentPerson != null && eil.CurrentPerson != ejb || eil.CurrentPerson == null) {
+                    if (_personService.CurrentPerson != null && _personService.CurrentPerson != selectedPerson || _personService.CurrentPerson == null) {
                         eoo.Enabled = true;
                         esw.Enabled = true;
                         eon.Enabled = false;
@@ -121,8 +90,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
                     }
                 }
                 // The clicked node is kept for the menu item handlers.
-                eja = node;
-                eol.Show(enj, location);
+                personTreeView = node;
+                eol.Show(treeViewPersons, location);
             }
         }
 
@@ -130,17 +99,17 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
         }
 
         private void OnMessageBoxManagerClick(object sender, EventArgs e) {
-            using (LogManager.GetTracer(eia)) {
+            using (LogManager.GetTracer(log)) {
                 XMessageBoxManager manager = new XMessageBoxManager();
                 manager.ShowDialog();
             }
         }
 
         private void OnDatabaseSettingsClick(object sender, EventArgs e) {
-            using (LogManager.GetTracer(eia)) {
+            using (LogManager.GetTracer(log)) {
                 // Continues when the switch to the settings dialog succeeded or that dialog is
                 // already shown.
-                if (eip.Dialogwechsel(hg.hqn(56616)) || DialogManager.Instance.CurrentDialog == DialogManager.Instance.GetDialog(hg.hqn(56616))) {
+                if (m_DialogWechselService.Dialogwechsel(hg.hqn(56616)) || DialogManager.Instance.CurrentDialog == DialogManager.Instance.GetDialog(hg.hqn(56616))) {
                     DlgEinstellungen settingsDialog = DialogManager.Instance.GetEmbeddedDialog(hg.hqn(56616)) as DlgEinstellungen;
                     if (settingsDialog != null) {
                         settingsDialog.ShowDatabaseSettings();
@@ -150,15 +119,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
         }
 
         private void OnSettingsInfoClick(object sender, EventArgs e) {
-            using (LogManager.GetTracer(eia)) {
+            using (LogManager.GetTracer(log)) {
                 MessageService.ShowInfoBox(hg.hqn(114590), hg.hqn(114562));
-                eip.Dialogwechsel(hg.hqn(56616));
+                m_DialogWechselService.Dialogwechsel(hg.hqn(56616));
             }
         }
 
         private void OnModeSettingsClick(object sender, EventArgs e) {
-            using (LogManager.GetTracer(eia)) {
-                if (eip.Dialogwechsel(hg.hqn(56616)) || DialogManager.Instance.CurrentDialog == DialogManager.Instance.GetDialog(hg.hqn(56616))) {
+            using (LogManager.GetTracer(log)) {
+                if (m_DialogWechselService.Dialogwechsel(hg.hqn(56616)) || DialogManager.Instance.CurrentDialog == DialogManager.Instance.GetDialog(hg.hqn(56616))) {
                     DlgEinstellungen settingsDialog = DialogManager.Instance.GetEmbeddedDialog(hg.hqn(56616)) as DlgEinstellungen;
                     if (settingsDialog != null) {
                         settingsDialog.ShowModeSettings();
@@ -168,32 +137,32 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
         }
 
         private void OnNavigationToggleClick(object sender, EventArgs e) {
-            using (LogManager.GetTracer(eia)) {
-                fii();
+            using (LogManager.GetTracer(log)) {
+                ToggleNavigationTree();
             }
         }
 
         private void OnShowNavigationClick(object sender, EventArgs e) {
-            using (LogManager.GetTracer(eia)) {
-                esu.Visible = true;
+            using (LogManager.GetTracer(log)) {
+                _leftPanelSplitContainer.Visible = true;
                 esv.Visible = false;
-                enc.SplitterDistance = 350;
+                _mainSplitContainer.SplitterDistance = 350;
             }
         }
 
         private void OnResetClick(object sender, EventArgs e) {
-            using (LogManager.GetTracer(eia)) {
+            using (LogManager.GetTracer(log)) {
                 if (MessageService.ShowQuestionBox(hg.hqn(113807), hg.hqn(113898)) == MessageResult.Yes) {
-                    fax();
+                    ClearAll(false);
                 }
             }
         }
 
         private void OnReadProjectCompleted(object sender, RunWorkerCompletedEventArgs e) {
-            using (LogManager.GetTracer(eia)) {
+            using (LogManager.GetTracer(log)) {
                 // Enabled again even when the read failed, so the command cannot stay locked.
                 GetCommand(hg.hqn(12088)).Status = CommandStatus.Enabled;
-                enj.Visible = true;
+                treeViewPersons.Visible = true;
                 if (ejj) {
                     ActivateLoadedProject();
                 } else {
@@ -203,18 +172,18 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
         }
 
         private void ActivateLoadedProject() {
-            using (LogManager.GetTracer(eia)) {
-                eil.ActivateFirstPerson();
+            using (LogManager.GetTracer(log)) {
+                _personService.ActivateFirstPerson();
                 Dialogwechsel(hg.hqn(51265));
                 // History is cleared after switching, so navigating back cannot reach dialogs of
                 // the previous state.
                 DialogManagerBase.Instanz.ClearHistory();
-                DialogwechselWithContext(hg.hqn(39456), eil.CurrentPerson);
+                DialogwechselWithContext(hg.hqn(39456), _personService.CurrentPerson);
                 // Only called when persons were loaded.
-                if (eil.PersonList.Any()) {
-                    fdh();
+                if (_personService.PersonList.Any()) {
+                    PersonListChanged();
                 }
-                enj.Visible = true;
+                treeViewPersons.Visible = true;
                 RebuildLastRecentFilesInRibbon();
             }
         }
@@ -224,52 +193,52 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
         }
 
         private void ReadProject() {
-            using (LogManager.GetTracer(eia)) {
+            using (LogManager.GetTracer(log)) {
                 // The worker thread hands the work to the UI thread and waits in EndInvoke until
                 // it has finished, because dialogs and controls are used.
-                if (enj.InvokeRequired) {
-                    IAsyncResult result = enj.BeginInvoke(new ReadGedcomFileDelegate(ReadProject));
-                    enj.EndInvoke(result);
+                if (treeViewPersons.InvokeRequired) {
+                    IAsyncResult result = treeViewPersons.BeginInvoke(new ReadGedcomFileDelegate(ReadProject));
+                    treeViewPersons.EndInvoke(result);
                     return;
                 }
                 // The command stays disabled while the project is read and is enabled again in the
                 // completion handler, whatever the result.
                 GetCommand(hg.hqn(12088)).Status = CommandStatus.Disabled;
-                ejj = fav(ejk, true);
+                ejj = ReadGedcomFromFile(m_FileToOpen, true);
             }
         }
 
         private void ImportBusinessCard() {
-            using (LogManager.GetTracer(eia)) {
+            using (LogManager.GetTracer(log)) {
                 GetCommand(hg.hqn(4511)).Status = CommandStatus.Disabled;
                 OpenFileDialog fileDialog = new OpenFileDialog() {
                     Filter = ResourceManager.GetLabel(hg.hqn(114036)),
                     Title = ResourceManager.GetLabel(hg.hqn(114022))
                 };
                 if (fileDialog.ShowDialog() == DialogResult.OK) {
-                    new BusinessCardImport(eil, ein).Import(fileDialog.FileName);
+                    new BusinessCardImport(_personService, _locationService).Import(fileDialog.FileName);
                     // Saved only after a file was chosen; cancelling the dialog saves nothing.
-                    eil.SaveToFile();
+                    _personService.SaveToFile();
                 }
                 GetCommand(hg.hqn(4511)).Status = CommandStatus.Enabled;
             }
         }
 
         private void ImportBusinessCardFolder() {
-            using (LogManager.GetTracer(eia)) {
+            using (LogManager.GetTracer(log)) {
                 GetCommand(hg.hqn(4493)).Status = CommandStatus.Disabled;
                 using (FolderBrowserDialog folderDialog = new FolderBrowserDialog()) {
                     folderDialog.Description = ResourceManager.GetLabel(hg.hqn(114004));
                     if (folderDialog.ShowDialog() == DialogResult.OK && !string.IsNullOrEmpty(folderDialog.SelectedPath)) {
                         string[] files = Directory.GetFiles(folderDialog.SelectedPath, hg.hqn(111260));
-                        BusinessCardImport import = new BusinessCardImport(eil, ein);
+                        BusinessCardImport import = new BusinessCardImport(_personService, _locationService);
                         foreach (string file in files) {
                             import.Import(file);
                         }
                         // Saves only when the folder held matching files; an empty folder changes
                         // nothing.
                         if (files.Any()) {
-                            eil.SaveToFile();
+                            _personService.SaveToFile();
                         }
                     }
                 }
@@ -278,15 +247,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
         }
 
         private void OnGedcomImportCompleted(object sender, RunWorkerCompletedEventArgs e) {
-            using (LogManager.GetTracer(eia)) {
+            using (LogManager.GetTracer(log)) {
                 // Enabled again whatever the outcome of the import.
                 GetCommand(hg.hqn(103387)).Status = CommandStatus.Enabled;
                 // CancelRead is static, so it is reset here or the next import would stop at once.
                 GedcomDocument.CancelRead = false;
-                enj.Visible = true;
+                treeViewPersons.Visible = true;
                 if (ejl) {
                     Scope.RestoreProperty(hg.hqn(111250));
-                    eil.ActivateFirstPerson();
+                    _personService.ActivateFirstPerson();
                     // Subtracting the counts captured before the import leaves only the errors,
                     // warnings and infos produced by it.
                     int errors = LogManager.CountErrors - ejo;
@@ -314,15 +283,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
         }
 
         private void ImportGedcom() {
-            using (LogManager.GetTracer(eia)) {
+            using (LogManager.GetTracer(log)) {
                 // Reset before marshalling, so a run that throws or is cancelled is not treated as
                 // a completed import.
                 ejl = false;
                 // The import runs on the UI thread; the worker only waits in EndInvoke until it is
                 // done.
-                if (enj.InvokeRequired) {
-                    IAsyncResult result = enj.BeginInvoke(new ReadGedcomFileDelegate(ImportGedcom));
-                    enj.EndInvoke(result);
+                if (treeViewPersons.InvokeRequired) {
+                    IAsyncResult result = treeViewPersons.BeginInvoke(new ReadGedcomFileDelegate(ImportGedcom));
+                    treeViewPersons.EndInvoke(result);
                     return;
                 }
                 GetCommand(hg.hqn(103387)).Status = CommandStatus.Disabled;
@@ -334,55 +303,55 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
         }
 
         private void CancelBackgroundWork() {
-            using (LogManager.GetTracer(eia)) {
-                if (eix.IsBusy) {
-                    eix.CancelAsync();
+            using (LogManager.GetTracer(log)) {
+                if (_expThread.IsBusy) {
+                    _expThread.CancelAsync();
                     // Setting CancelRead lets the running GEDCOM load stop; clearing eiw stops
                     // further progress steps.
                     GedcomDocument.CancelRead = true;
-                    eiw = null;
+                    m_ProgressWindow = null;
                 }
-                if (eji.IsBusy) {
-                    eji.CancelAsync();
-                    eiw = null;
+                if (_locThread.IsBusy) {
+                    _locThread.CancelAsync();
+                    m_ProgressWindow = null;
                 }
             }
         }
 
         private static void OnPersonParsed(IPerson person, int totalCount) {
-            using (LogManager.GetTracer(eia)) {
+            using (LogManager.GetTracer(log)) {
                 // eiw is null when no progress is shown or after cancelling, and then parse
                 // callbacks do nothing.
-                if (eiw != null) {
+                if (m_ProgressWindow != null) {
                     // The reported total can exceed the initial maximum, so the maximum grows
                     // rather than letting the bar overrun.
-                    if (totalCount > eiw.Maximum) {
-                        eiw.Maximum = totalCount;
+                    if (totalCount > m_ProgressWindow.Maximum) {
+                        m_ProgressWindow.Maximum = totalCount;
                     }
                     ejm++;
                     // The bar advances once every ejn parsed persons; ejn is 1 during a GEDCOM
                     // parse, so there every person is a step.
                     if (ejm % ejn == 0) {
-                        eiw.PerformStep(((IPersonData)person).Name);
+                        m_ProgressWindow.PerformStep(((IPersonData)person).Name);
                     }
                 }
             }
         }
 
         private static void PerformProgressStep() {
-            using (LogManager.GetTracer(eia)) {
-                if (eiw != null) {
+            using (LogManager.GetTracer(log)) {
+                if (m_ProgressWindow != null) {
                     ejm++;
                     if (ejm % ejn == 0) {
-                        eiw.PerformStep("");
+                        m_ProgressWindow.PerformStep("");
                     }
                 }
             }
         }
 
         private static void InitProgressSteps(int maxNumberOfLines) {
-            using (LogManager.GetTracer(eia)) {
-                if (eiw == null) {
+            using (LogManager.GetTracer(log)) {
+                if (m_ProgressWindow == null) {
                     return;
                 }
                 // With 100 lines or fewer each line is one step; integer division would otherwise
@@ -394,19 +363,19 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
                 }
                 // Groups lines so the bar has at most about 100 steps, e.g. 25,000 lines give ejn
                 // = 250 and Maximum = 100, while 80 lines give ejn = 1 and Maximum = 80.
-                eiw.Maximum = maxNumberOfLines / ejn;
+                m_ProgressWindow.Maximum = maxNumberOfLines / ejn;
             }
         }
 
         private bool ReadGedcomFile() {
-            using (LogManager.GetTracer(eia)) {
+            using (LogManager.GetTracer(log)) {
                 OpenFileDialog fileDialog = new OpenFileDialog();
                 fileDialog.Filter = ResourceManager.GetLabel(hg.hqn(111472));
                 fileDialog.Title = ResourceManager.GetLabel(hg.hqn(111458));
                 if (fileDialog.ShowDialog() != DialogResult.OK) {
                     return false;
                 }
-                if (eil.CountPersons > 0) {
+                if (_personService.CountPersons > 0) {
                     MessageResult answer = MessageService.ShowCancelQuestionBoxPlain(ResourceManager.GetLabel(hg.hqn(111434)), hg.hqn(110776) + Environment.NewLine + Environment.NewLine + hg.hqn(110806) + Environment.NewLine + hg.hqn(110624) + Environment.NewLine + hg.hqn(110592));
                     // Cancel or closing the box aborts the import; Yes continues without touching
                     // the existing persons.
@@ -422,15 +391,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
                 GedcomDocument document = new GedcomDocument();
                 // The progress control is kept in the static field so the static callbacks can
                 // reach it; it is disposed in the finally block whatever happens.
-                IProgressControl progress = eiw = MessageService.StartProgress(this);
+                IProgressControl progress = m_ProgressWindow = MessageService.StartProgress(this);
                 try {
                     // Log counters are captured before loading, so the completion summary counts
                     // only messages written during this import.
                     ejo = LogManager.CountErrors;
                     ejp = LogManager.CountWarnings;
                     ejq = LogManager.CountInfos;
-                    eiw.Caption = ResourceManager.GetLabel(hg.hqn(110701));
-                    eiw.CancelMethod = new DlgProgress.AbbruchDelegate(CancelBackgroundWork);
+                    m_ProgressWindow.Caption = ResourceManager.GetLabel(hg.hqn(110701));
+                    m_ProgressWindow.CancelMethod = new DlgProgress.AbbruchDelegate(CancelBackgroundWork);
                     // The property kept here under this key is restored with the same key in the
                     // completion handler.
                     Scope.KeepProperty(hg.hqn(111250), typeof(Person), hg.hqn(101174), new object[] { hg.hqn(72179), hg.hqn(101138) });
@@ -438,25 +407,25 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
                     Person.Settings.FastRelationEngine = true;
                     Person.Settings.EventsEnabled = false;
                     Person.Settings.PlausiChecksRelationEngine = true;
-                    eiw.AutoHide = false;
+                    m_ProgressWindow.AutoHide = false;
                     eiy = fileDialog.FileName;
                     document.Load(fileDialog.FileName);
                     if (!GedcomDocument.CancelRead) {
                         try {
-                            eiw.Maximum = eiw.Maximum;
-                            eiw.Caption = ResourceManager.GetLabel(hg.hqn(110686));
+                            m_ProgressWindow.Maximum = m_ProgressWindow.Maximum;
+                            m_ProgressWindow.Caption = ResourceManager.GetLabel(hg.hqn(110686));
                             ejm = 0;
                             ejn = 1;
                             // The handler is attached only around the parse and removed in
                             // finally, so a failing parse leaves no subscription behind.
-                            eil.PersonParsed += new PersonParsedEvent(OnPersonParsed);
+                            _personService.PersonParsed += new PersonParsedEvent(OnPersonParsed);
                             try {
-                                eil.ParseGedcomDocument(document, eiw);
+                                _personService.ParseGedcomDocument(document, m_ProgressWindow);
                             } finally {
-                                eil.PersonParsed -= new PersonParsedEvent(OnPersonParsed);
+                                _personService.PersonParsed -= new PersonParsedEvent(OnPersonParsed);
                             }
                         } catch (Exception ex) {
-                            eia.Error(hg.hqn(110661) + ex.Message);
+                            log.Error(hg.hqn(110661) + ex.Message);
                             MessageService.ShowErrorBox(hg.hqn(111434), hg.hqn(111009));
                         }
                     }
@@ -472,7 +441,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
         }
 
         private void UpdateTitle(string fileName) {
-            using (LogManager.GetTracer(eia)) {
+            using (LogManager.GetTracer(log)) {
                 // Without a file name the title shows no project name.
                 if (!string.IsNullOrEmpty(fileName)) {
                     string name = Path.GetFileName(fileName);
@@ -501,11 +470,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
         }
 
         private void ShowAllDialogs() {
-            foreach (string dialogName in eiv.GetDialogNamesFromTreeView()) {
+            foreach (string dialogName in _navigationTreeDialog.GetDialogNamesFromTreeView()) {
                 DialogBase dialog = DialogManager.Instance.GetDialog(dialogName);
-                eip.ZeigeDialog(dialog, true, true);
-                eir.ShowMessage(dialogName);
-                eia.Info(hg.hqn(110908) + dialogName);
+                m_DialogWechselService.ZeigeDialog(dialog, true, true);
+                m_Splash.ShowMessage(dialogName);
+                log.Info(hg.hqn(110908) + dialogName);
             }
             Dialogwechsel(((DallaNorApplication)com.mivenia.framework.common.Application.Instanz).DialogNameHome);
             DialogManagerBase.Instanz.ClearHistory();
@@ -515,7 +484,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
         internal bool PrepareForClosing() {
             // Dialogs are prepared for closing inside a save-to-file context with fiv as its
             // action.
-            using (SaveContext.SavingToFile((Func<bool>)null, new Action(fiv))) {
+            using (SaveContext.SavingToFile((Func<bool>)null, new Action(speichernUnterToolStripMenuItemClick))) {
                 return DialogManager.Instance.PrepareAllDialogsForClosing();
             }
         }
@@ -536,11 +505,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
                 return;
             }
             // Settings are written to disk only when they were changed.
-            if (eio != null) {
+            if (_applicationState != null) {
                 ISettings settings = com.mivenia.framework.common.Application.Instanz.GetRootService<ISettings>();
                 if (settings.Touched) {
-                    eio.ToSettings.TransferToDto(settings);
-                    ((IPersistentSettings)eio).SaveToDisk();
+                    _applicationState.ToSettings.TransferToDto(settings);
+                    ((IPersistentSettings)_applicationState).SaveToDisk();
                 }
             }
             if (WasStartedFromMiveniaClassic) {
@@ -551,19 +520,19 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
             // The base handler runs before the dialogs are closed, which happens inside a
             // save-to-file context.
             base.OnClosing(e);
-            using (SaveContext.SavingToFile((Func<bool>)null, new Action(fiw))) {
+            using (SaveContext.SavingToFile((Func<bool>)null, new Action(importiereDatenToolStripMenuItemClick))) {
                 DialogManager.Instance.CloseAllDialogs(e);
             }
         }
 
         private void ExitApplication() {
-            using (LogManager.GetTracer(eia)) {
+            using (LogManager.GetTracer(log)) {
                 CancelEventArgs args = new CancelEventArgs();
                 // OnClosing is called directly, so the same confirmation and saving apply as when
                 // the window is closed.
                 OnClosing(args);
                 if (!args.Cancel) {
-                    eia.Info(hg.hqn(110969));
+                    log.Info(hg.hqn(110969));
                     if (WasStartedFromMiveniaClassic) {
                         MessageService.StoreSuppressedMessages(FileNames.SuppressedMessagesFileNameInMiveniaFoler(hg.hqn(100021)));
                     } else {
@@ -571,7 +540,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
                     }
                     System.Windows.Forms.Application.Exit();
                 }
-                eia.Info(hg.hqn(110957));
+                log.Info(hg.hqn(110957));
             }
         }
 
@@ -595,7 +564,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
             // Saving the dirty project first means the user wants to keep it, so no deletion is
             // offered afterwards.
             if (IsDirty && MessageService.ShowQuestionBox(hg.hqn(110914), hg.hqn(112311)) == MessageResult.Yes) {
-                fbe();
+                OnbtnSaveClick();
                 offerDeletion = false;
             }
             // The deletion offer needs both flags: it is skipped when the dirty project was just
@@ -616,7 +585,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
             try {
                 ProjectFileOperations.DeleteProject(FileNames.CurrentFileName);
             } catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException) {
-                eia.Error(hg.hqn(112524) + FileNames.CurrentFileName, ex);
+                log.Error(hg.hqn(112524) + FileNames.CurrentFileName, ex);
                 MessageService.ShowWarningBoxPlain(ResourceManager.GetLabel(hg.hqn(112166)), hg.hqn(112612) + Environment.NewLine + FileNames.CurrentFileName + Environment.NewLine + ex.Message);
                 // Returning false makes ClearAll stop before any data is cleared, so a failed
                 // deletion leaves the loaded data in place.
@@ -626,8 +595,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
         }
 
         private bool ClearAll(bool askUser) {
-            using (LogManager.GetTracer(eia)) {
-                eia.Info(hg.hqn(112405));
+            using (LogManager.GetTracer(log)) {
+                log.Info(hg.hqn(112405));
                 // With askUser only a Yes continues; without it the clearing starts at once.
                 if (askUser && MessageService.ShowQuestionBox(hg.hqn(112496), hg.hqn(112494)) != MessageResult.Yes) {
                     return false;
@@ -641,11 +610,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
                 // person is created last.
                 com.mivenia.framework.common.Application.Instanz.GetRootService<IBusinessobjectStatusFacility<IPerson>>().RemoveAll();
                 UnknownGedcomId.Clear();
-                ein.Clear();
-                eil.Clear();
-                ets.Rows.Clear();
-                enq.Text = "";
-                eno.Text = "";
+                _locationService.Clear();
+                _personService.Clear();
+                dgvEgonomy.Rows.Clear();
+                txtName.Text = "";
+                txtFirstName.Text = "";
                 LogManager.ClearError();
                 LogManager.ClearWarning();
                 GetService<IPersonCommand>().NewPerson();

@@ -11,9 +11,7 @@ using com.mivenia.framework.common.thesaurus;
 using com.mivenia.framework.gui.command;
 using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.dialog.bausteine;
-using com.mivenia.framework.gui.documentview;
 using com.mivenia.framework.gui.grid;
-using com.mivenia.framework.gui.imagelibanel;
 using com.mivenia.framework.gui.message.xmessagebox;
 using com.mivenia.framework.gui.service;
 using com.mivenia.family.businessobjects.person.interfaces;
@@ -24,7 +22,6 @@ using com.mivenia.family.files;
 using com.mivenia.family.interfaces;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.family.service.navigation;
-using com.mivenia.framework.states.interfaces;
 using dallaNorRessource;
 using Application = com.mivenia.framework.common.Application;
 
@@ -44,7 +41,7 @@ public sealed partial class Hauptdialog
     /// </summary>
     private void ChangeLanguage(IsoCode newCode, Image newImage)
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             CheckDirtyDialog currentDialog = DialogManager.Instance.CurrentDialogCore as CheckDirtyDialog;
 
@@ -72,7 +69,7 @@ public sealed partial class Hauptdialog
                     ResourceManager.Language = newCode;
                     // Saved inside the suspended scope, so the write happens before state watching
                     // on the dialogs resumes.
-                    personDataAreManager.SaveToFile();
+                    _personService.SaveToFile();
                 }
             }
         }
@@ -120,13 +117,13 @@ public sealed partial class Hauptdialog
     /// </summary>
     protected override void LanguageChangedEventReaction()
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             ISettings settings = Application.Instanz.GetRootService<ISettings>();
 
             // The settings are only written and the progress message only shown once the search
             // control is loaded; during start-up this method can run before that.
-            if ((suchcontrol != null) && suchcontrol.IsLoaded && (settings != null))
+            if ((_applicationState != null) && _applicationState.IsLoaded && (settings != null))
             {
                 MessageService.ShowProgress(RE.APPLICATION_LANGUAGE_WILL_BE_CHANGED, RE.OVERALL, false);
                 // Settings keep the language as a string, so it is converted with IsoCode2String;
@@ -135,7 +132,7 @@ public sealed partial class Hauptdialog
                 settings.Touch();
             }
 
-            voteBarForNavigation.Translate();
+            m_RibbonCaptions.Translate();
 
             mapgedcom.Text = ResourceManager.GetLabel(RE.TOOLSUBSHOWTREE);
             findPerson.Text = ResourceManager.GetLabel(RE.RIBBONFIND);
@@ -213,7 +210,7 @@ public sealed partial class Hauptdialog
             lblOnlineStatus.Text = ResourceManager.GetLabel(RE.HAUPTOFF);
             // Called after the offline label is set so the online state can overwrite that text
             // with the current connection status.
-            UpdateOnlineStatus(Application.Instanz.NetworkConnectionAvailability.IsOnline);
+            OnIsOnlineChanged(Application.Instanz.NetworkConnectionAvailability.IsOnline);
             picError.ToolTipText = ResourceManager.GetLabel(RE.HAUPTTOOLFEHLER);
             picWarning.ToolTipText = ResourceManager.GetLabel(RE.HAUPTTOOLWARNUNG);
             picInfo.ToolTipText = ResourceManager.GetLabel(RE.HAUPTTOOLHINWEIS);
@@ -221,7 +218,7 @@ public sealed partial class Hauptdialog
             picConnection.ToolTipText = ResourceManager.GetLabel(RE.HAUPTTOOLVERBINDUNG);
             // Unlike the other tooltips this is a formatted message that takes the current file
             // name as an argument.
-            lblFileInfo.ToolTipText = ResourceManager.GetMessage(RE.HAUPTTOOLDATEI, currentFileName);
+            lblFileInfo.ToolTipText = ResourceManager.GetMessage(RE.HAUPTTOOLDATEI, FileNames.CurrentFileName);
             btnNew.Text = ResourceManager.GetLabel(RE.NEU);
             btnNew.ToolTipText = ResourceManager.GetLabel(RE.HAUPTTOOLNEU);
             btnFavorites.Text = ResourceManager.GetLabel(RE.HAUPTFAVORITEN);
@@ -230,7 +227,7 @@ public sealed partial class Hauptdialog
             btnSearch.ToolTipText = ResourceManager.GetLabel(RE.HAUPTTOOLSUCHE);
             lblOnlineStatus.Text = ResourceManager.GetLabel(RE.HAUPTSTATUS);
             lblOnlineStatus.ToolTipText = ResourceManager.GetLabel(RE.HAUPTSTATUSTIP);
-            tabPersons.Text = ResourceManager.GetLabel(RE.PERSONEN);
+            _personTabPage.Text = ResourceManager.GetLabel(RE.PERSONEN);
             tabFamily.Text = ResourceManager.GetLabel(RE.FAMILIE);
             tabTree.Text = ResourceManager.GetLabel(RE.HAUPTBAUM);
             tabExtras.Text = ResourceManager.GetLabel(RE.HAUPTEXTRAS);
@@ -245,9 +242,9 @@ public sealed partial class Hauptdialog
 
             // The search control is not created on every code path, so it is checked for null
             // before its settings are written.
-            if (suchcontrol != null)
+            if (_applicationState != null)
             {
-                suchcontrol.ToSettings.IsoCode = ResourceManager.IsoCode2String(ResourceManager.Language);
+                _applicationState.ToSettings.IsoCode = ResourceManager.IsoCode2String(ResourceManager.Language);
             }
 
             SetTooltip(picSettings, RE.HAUPTTOOLEINST);
@@ -294,7 +291,7 @@ public sealed partial class Hauptdialog
 
                         break;
                     default:
-                        Log.WarnFormat(RE.LANGUAGE_IS_UNSUPPORTT_FOR_LABELLING_THE_STANDARD_THESAURUS_OF_WINDOWS, ResourceManager.Language);
+                        log.WarnFormat(RE.LANGUAGE_IS_UNSUPPORTT_FOR_LABELLING_THE_STANDARD_THESAURUS_OF_WINDOWS, ResourceManager.Language);
 
                         break;
                 }
@@ -307,7 +304,7 @@ public sealed partial class Hauptdialog
                 }
                 catch (Exception e)
                 {
-                    Log.Error(RE.ERROR_WHILE_CREATING_THESAURUS + e.Message);
+                    log.Error(RE.ERROR_WHILE_CREATING_THESAURUS + e.Message);
                 }
             }
 
@@ -321,15 +318,15 @@ public sealed partial class Hauptdialog
     /// </summary>
     private static void RegisterPictureBoxAsWarning()
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
-            DlgWechselService.Dialogwechsel("C1PipWarningunten");
+            m_DialogWechselService.Dialogwechsel("C1PipWarningunten");
         }
     }
 
     private void PicInfo_MouseEnter(object sender, EventArgs e)
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             RegisterPictureBoxAsWarning();
         }
@@ -337,7 +334,7 @@ public sealed partial class Hauptdialog
 
     private void PicError_MouseEnter(object sender, EventArgs e)
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             RegisterPictureBoxAsWarning();
         }
@@ -345,7 +342,7 @@ public sealed partial class Hauptdialog
 
     private void CmdForPicInfo_MouseEnter(object sender, EventArgs e)
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             RegisterPictureBoxAsWarning();
         }
@@ -353,7 +350,7 @@ public sealed partial class Hauptdialog
 
     private void CmdForPicError_MouseEnter(object sender, EventArgs e)
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             RegisterPictureBoxAsWarning();
         }
@@ -365,17 +362,17 @@ public sealed partial class Hauptdialog
     /// </summary>
     private void ClearTheInformationPanel()
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             LogManager.ClearError();
             LogManager.ClearWarning();
-            UpdateGuiWithInfoCounts(LogManager.CountInfos, 0, 0);
+            OnMessageProcessingProgress(LogManager.CountInfos, 0, 0);
         }
     }
 
     private void PicInfo_Click(object sender, EventArgs e)
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             ClearTheInformationPanel();
         }
@@ -383,7 +380,7 @@ public sealed partial class Hauptdialog
 
     private void CmdForPicInfo_Click(object sender, EventArgs e)
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             ClearTheInformationPanel();
         }
@@ -394,7 +391,7 @@ public sealed partial class Hauptdialog
     /// </summary>
     private void CollapseTreeThatShowsPersons(object sender, EventArgs e)
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             Assert.AssertNotNull(personTreeView, RE.PERSON_TREE_VIEW_HAS_NOT_BEEN_ACTIVATED_UNTIL_NOW);
             personTreeView.Collapse();
@@ -403,7 +400,7 @@ public sealed partial class Hauptdialog
 
     private void ExpandTreeThatShowsPersons(object sender, EventArgs e)
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             Assert.AssertNotNull(personTreeView, RE.PERSON_TREE_VIEW_HAS_NOT_BEEN_ACTIVATED_UNTIL_NOW);
             personTreeView.ExpandAll();
@@ -412,16 +409,16 @@ public sealed partial class Hauptdialog
 
     private void RadFollowCurrentPerson_Click(object sender, EventArgs e)
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             Assert.AssertNotNull(selectedPerson, RE.PERSON_IS_NOT_SELECTED_FOR_ADDRESS_INPUT);
-            personDataAreManager.OnPersonSelected(selectedPerson);
+            _personService.OnPersonSelected(selectedPerson);
         }
     }
 
     private void RadFollowCurrentPerson_MouseHover(object sender, EventArgs e)
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             ShowViewForPerson();
         }
@@ -433,7 +430,7 @@ public sealed partial class Hauptdialog
     /// </summary>
     private void RadFollowCurrentPerson_MouseMove(object sender, EventArgs e)
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             // The selected person takes precedence over the current person; one of the two must be
             // set.
@@ -453,18 +450,18 @@ public sealed partial class Hauptdialog
                 MessageService.ShowQuestionBoxPlain(caption, message[0] + Environment.NewLine + Environment.NewLine + message[1]);
 
             // Any answer other than YES cancels the deletion and leaves the list unchanged.
-            if (result != MessageResult.YES)
+            if (result != MessageResult.Yes)
             {
                 return;
             }
 
-            personDataAreManager.DeletePerson(person);
+            _personService.DeletePerson(person);
             // The list is rebuilt right after the deletion so the removed person no longer shows
             // in the grid.
             UpdateTreeView();
             // The command status is set before Execute, so the command runs with the status
             // IMPOSSIBLE_TO_PERFORM.
-            GetCommand("deletePerson").Status = CommandStatus.IMPOSSIBLE_TO_PERFORM;
+            GetCommand("deletePerson").Status = CommandStatus.Disabled;
             GetCommand("deletePerson").Execute();
         }
     }
@@ -473,7 +470,7 @@ public sealed partial class Hauptdialog
         object sender,
         EventArgs e)
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             // Unlike the click handler this returns quietly without a selection instead of
             // asserting.
@@ -482,13 +479,13 @@ public sealed partial class Hauptdialog
                 return;
             }
 
-            personDataAreManager.OnPersonSelected(selectedPerson);
+            _personService.OnPersonSelected(selectedPerson);
         }
     }
 
     private void RadFollowCurrentPerson_Layout(object sender, EventArgs e)
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             ShowViewForPerson();
         }
@@ -500,35 +497,35 @@ public sealed partial class Hauptdialog
     /// </summary>
     private void CreateTreeView()
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             // TopLevel must be false before a form can have a parent control; otherwise setting
             // Parent throws.
-            personTreeForm = new NavTreeForm
+            _navigationTreeDialog = new NavTreeForm
             {
                 AutoScroll = true,
-                Dock = splitContainerOnLeftHandSide.Dock,
-                Anchor = splitContainerOnLeftHandSide.Anchor,
+                Dock = _leftPanelSplitContainer.Panel1.Dock,
+                Anchor = _leftPanelSplitContainer.Panel1.Anchor,
                 AutoScaleMode = AutoScaleMode.Inherit,
                 FormBorderStyle = FormBorderStyle.None,
-                Size = splitContainerOnLeftHandSide.Size,
+                Size = _leftPanelSplitContainer.Panel1.Size,
                 TopLevel = false,
-                Parent = splitContainerOnLeftHandSide,
+                Parent = _leftPanelSplitContainer.Panel1,
                 Enabled = true
             };
 
-            personTreeForm.Show();
-            personTreeForm.DialogSelected += OnDialogSelected;
+            _navigationTreeDialog.Show();
+            _navigationTreeDialog.DialogSelected += ShowSelectedDialog;
             // The tree form follows dialog enabling changes, and the dialog manager uses the
             // tree's image list, so both must be wired after the form exists.
-            DialogManagerBase.Instanz.DialogEnablingChanged += personTreeForm.ChangeDialogEnabling;
-            DialogManager.Instance.LstImages = personTreeForm.ListImages;
+            DialogManagerBase.Instanz.DialogEnablingChanged += _navigationTreeDialog.ChangeDialogEnabling;
+            DialogManager.Instance.LstImages = _navigationTreeDialog.ListImages;
         }
     }
 
     private void UpdateTreeView(object sender, EventArgs e)
     {
-        if (personDataAreManager != null)
+        if (_personService != null)
         {
             UpdateTreeView();
         }
@@ -539,10 +536,10 @@ public sealed partial class Hauptdialog
     /// </summary>
     private void UpdateTreeView()
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
-            listGrid.DataSource = SortableBindingList<IPersonData>.GetList(
-                personDataAreManager.FilteredPersons(false).Where(PersonHasName));
+            dgvEgonomy.DataSource = SortableBindingList<IPersonData>.GetList(
+                _personService.FilteredPersons(false).Where(PersonHasName));
         }
     }
 
@@ -552,23 +549,23 @@ public sealed partial class Hauptdialog
     /// </summary>
     private void ShowPersonInSection(PersonTreeSection section, string warningResource)
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
-            if (personDataAreManager.IsPersonShownInSection(section))
+            if (_personService.IsPersonShownInSection(section))
             {
-                personDataAreManager.ShowPersonInSection(PersonTreeSection.None);
+                _personService.ShowPersonInSection(PersonTreeSection.None);
             }
             else
             {
                 // If the person cannot be shown in the section a warning naming the current person
                 // is logged and the section is reset to None, so no half-shown state is left
                 // behind.
-                if (!personDataAreManager.ShowPersonInSection(section))
+                if (!_personService.ShowPersonInSection(section))
                 {
-                    Log.WarnFormat(
-                        ResourceManager.GetMessage(warningResource, personDataAreManager.CurrentPerson.Name));
+                    log.WarnFormat(
+                        ResourceManager.GetMessage(warningResource, _personService.CurrentPerson.Name));
 
-                    personDataAreManager.ShowPersonInSection(PersonTreeSection.None);
+                    _personService.ShowPersonInSection(PersonTreeSection.None);
                 }
             }
         }
@@ -576,12 +573,12 @@ public sealed partial class Hauptdialog
 
     private void ShowViewForPerson()
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             IPerson person = selectedPerson ?? currentPerson;
             Assert.AssertNotNull(person, RE.PERSON_IS_NOT_SELECTED_FOR_ADDRESS_INPUT);
             GetService<IDiagramService>().ShowPerson(person);
-            DlgWechselService.Dialogwechsel("RPPbild");
+            m_DialogWechselService.Dialogwechsel("RPPbild");
         }
     }
 
@@ -602,17 +599,17 @@ public sealed partial class Hauptdialog
     /// </summary>
     private void FilterPersonList(int criterium)
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             // The visibility votes must run before the filter is applied, because they read the
             // filterLevel flags the callers have just set.
             GetThemesForFilter();
 
-            personDataAreManager.FilterRelationToCurrentPerson = chOnfavorites.Checked;
+            _personService.FilterRelationToCurrentPerson = chOnfavorites.Checked;
 
-            personDataAreManager.FilterCriteriumForRelationToCurrentPerson = criterium;
+            _personService.FilterCriteriumForRelationToCurrentPerson = criterium;
 
-            if (personDataAreManager.CountPersons > 0)
+            if (_personService.CountPersons > 0)
             {
                 UpdateTreeView();
             }
@@ -625,7 +622,7 @@ public sealed partial class Hauptdialog
     /// </summary>
     private void ShowOnlyPeopleWithCategoryLevel1(object sender, EventArgs e)
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             filterLevel1 = true;
             filterLevel2 = false;
@@ -637,7 +634,7 @@ public sealed partial class Hauptdialog
 
     private void ShowOnlyPeopleWithCategoryLevel2(object sender, EventArgs e)
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             filterLevel1 = false;
             filterLevel2 = true;
@@ -649,7 +646,7 @@ public sealed partial class Hauptdialog
 
     private void ShowOnlyPeopleWithCategoryLevel3(object sender, EventArgs e)
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             filterLevel1 = false;
             filterLevel2 = false;
@@ -661,7 +658,7 @@ public sealed partial class Hauptdialog
 
     private void ShowOnlyPeopleWithCategoryLevelA(object sender, EventArgs e)
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             filterLevel1 = false;
             filterLevel2 = false;
@@ -677,7 +674,7 @@ public sealed partial class Hauptdialog
     /// </summary>
     private void GetThemesForFilter()
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
             ControlState.Visibility.Vote("LevelFilter", chNotFavorites, filterLevelA);
 
@@ -695,11 +692,11 @@ public sealed partial class Hauptdialog
     /// </summary>
     private void ButtonToFilterAll_CheckedChanged(object sender, EventArgs e)
     {
-        using (LogManager.GetTracer(Log))
+        using (LogManager.GetTracer(log))
         {
-            if ((personDataAreManager.CurrentPerson == null) ||
-                string.IsNullOrEmpty(((IPersonData)personDataAreManager.CurrentPerson).Rufname) ||
-                string.IsNullOrEmpty(((IPersonData)personDataAreManager.CurrentPerson).Nachname))
+            if ((_personService.CurrentPerson == null) ||
+                string.IsNullOrEmpty(((IPersonData)_personService.CurrentPerson).Rufname) ||
+                string.IsNullOrEmpty(((IPersonData)_personService.CurrentPerson).Nachname))
             {
                 // Unchecking the box here can raise CheckedChanged again; that call hits the same
                 // guard and returns.

@@ -4,38 +4,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using com.mivenia.family.application;
-using com.mivenia.family.backup;
 using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.dialog.anwendungsdialog.administration;
-using miveniaGedcom;
-using com.mivenia.family.dialog.anwendungsdialog.internallog;
-using com.mivenia.family.dialog.anwendungsdialog.passw;
 using com.mivenia.family.dialog.anwendungsdialog.person;
-using com.mivenia.family.dialog.anwendungsdialog.tip;
 using com.mivenia.family.dialog.management;
-using com.mivenia.family.dms.interfaces;
-using com.mivenia.family.enums;
-using com.mivenia.family.features;
 using com.mivenia.family.files;
-using com.mivenia.family.media;
 using com.mivenia.family.service;
-using com.mivenia.family.service.converter;
 using com.mivenia.family.service.interfaces;
-using com.mivenia.family.service.lifeBlueprints;
-using com.mivenia.family.service.lifeline.enums;
 using com.mivenia.family.service.navigation;
 using com.mivenia.family.service.navigation.hierarchies;
-using com.mivenia.family.util;
-using com.mivenia.family.util.drawing;
-using com.mivenia.family.util.drawing.enums;
-using com.mivenia.family.util.drawing.impl;
-using com.mivenia.family.util.gui;
-using com.mivenia.family.util.gui.control;
-using com.mivenia.family.util.gui.extensions;
-using com.mivenia.family.util.gui.printing;
-using com.mivenia.family.util.gui.texteditor;
-using com.mivenia.family.util.serialize;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.common.serializing;
@@ -48,22 +26,9 @@ using System.Threading.Tasks;
 using System.Web;
 using System.Windows;
 using System.Windows.Forms;
-using com.mivenia.family.backup;
 using com.mivenia.family.service;
-using com.mivenia.family.service.converter;
-using com.mivenia.family.dialog.anwendungsdialog.tip;
 using com.mivenia.family.interfaces;
-using com.mivenia.family.util.drawing;
-using com.mivenia.family.util.gui.duplicates;
-using com.mivenia.family.util.serialize;
-using com.mivenia.family.util.updating;
-using com.mivenia.family.vCard;
-using com.mivenia.family.widgets;
-using com.mivenia.family.widgets.flow;
 using com.mivenia.framework.authorization;
-using com.mivenia.framework.serialization;
-using miveniaVCards;
-using com.mivenia.framework.common.image;
 using com.mivenia.framework.common.services;
 using Application = com.mivenia.framework.common.Application;
 using ApplicationSettings = com.mivenia.family.application.ApplicationSettings;
@@ -85,7 +50,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
         private void aktualisiereZeitachseClick()
         {
-            eil.SaveToFile();
+            _personService.SaveToFile();
         }
 
         /// <summary>
@@ -109,12 +74,12 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
                     {
                         // The update is handed over only when the settings dialog is opening or
                         // already current; otherwise the result is dropped.
-                        if (dialogchanging("DlgEinstellungen")
-                            || DialogManager.Instance.CurrentDialog == DialogManager.Instance.GetDialog("DlgEinstellungen"))
+                        if (m_DialogWechselService.Dialogwechsel(DallaNorApplication.DialogConstants.Settings)
+                            || DialogManager.Instance.CurrentDialog == DialogManager.Instance.GetDialog(DallaNorApplication.DialogConstants.Settings))
                         {
-                            var configDialog = DialogManager.Instance.GetEmbeddedDialog("DlgEinstellungen") as DlgEinstellungen;
+                            var configDialog = DialogManager.Instance.GetEmbeddedDialog(DallaNorApplication.DialogConstants.Settings) as DlgEinstellungen;
 
-                            configDialog?.showUpdateVersion(available);
+                            configDialog?.ShowUpdate(available);
                         }
                     }
                 }
@@ -129,7 +94,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
         {
             try
             {
-                eil.SaveToFile();
+                _personService.SaveToFile();
                 log.InfoFormat("Speicherung im Client-Server-Modus: {0}", FileNames.CurrentFileName);
             }
             finally
@@ -140,22 +105,22 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
         private IPerson hinzufuegenButtonClick(String dbPerson)
         {
-            return eil.GetPerson(dbPerson);
+            return _personService.GetPerson(dbPerson);
         }
         
         private void importiereDatenToolStripMenuItemClick()
         {
-            eil.SaveToFile();
+            _personService.SaveToFile();
         }
 
         private void speichernToolStripMenuItemClick()
         {
-            eil.SaveToFile();
+            _personService.SaveToFile();
         }
 
         private void speichernUnterToolStripMenuItemClick()
         {
-            eil.SaveToFile();
+            _personService.SaveToFile();
         }
 
         private bool shouldDisplayImagesOfSibling(IPersonData person)

@@ -4,75 +4,31 @@ using System.IO;
 using System.Windows.Forms;
 using com.mivenia.family.businessobjects.location;
 using com.mivenia.family.businessobjects.person;
-using com.mivenia.family.Common.Components;
-using com.mivenia.family.dataRetrieval;
-using com.mivenia.family.dialog.administration;
-using com.mivenia.family.dialog.administration.main;
-using com.mivenia.family.dialog.anwendungsdialog.location.map;
-using com.mivenia.family.dialog.anwendungsdialog.location.personal;
-using com.mivenia.family.dialog.anwendungsdialog.pedigree.chart;
-using com.mivenia.family.dialog.anwendungsdialog.person.personal;
+using com.mivenia.family.application;
 using com.mivenia.family.dialog.management;
 using com.mivenia.family.dialog.ressources;
-using com.mivenia.family.properties;
 using com.mivenia.family.service.interfaces;
-using com.mivenia.family.sidebar;
-using com.mivenia.family.sidebar.main.controls;
-using com.mivenia.family.sidebar.main.controls.interfaces;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.gui.command;
-using com.mivenia.framework.gui.control.docking;
 using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.dialog.interfaces;
-using com.mivenia.framework.gui.support;
 using com.mivenia.framework.gui.validation;
 
 using System.IO.Compression;
 using com.mivenia.framework.common.services.interfaces;
-using com.mivenia.framework.serialization;
 using com.mivenia.core;
 using com.mivenia.Family.Enumerations;
 using com.mivenia.framework.states;
 using Microsoft.Web.WebView2.Core;
-using com.mivenia.framework.www;
-using com.mivenia.family.dialog.anwendungsdialog.administration.replication;
-using com.mivenia.family.dialog.administration.administration.export;
-using com.mivenia.family.dialog.anwendungsdialog.administration.ziehen;
 using com.mivenia.family.dialog.anwendungsdialog.location;
 using com.mivenia.family.dialog.anwendungsdialog.tipps;
-using com.mivenia.family.dialog.administration.administration.status;
 using com.mivenia.family.dialog.anwendungsdialog.person;
-using com.mivenia.framework.serialization.language;
-using com.mivenia.family.businessobjects.serialization;
-using com.mivenia.framework.gui.control.ribbon;
-using com.mivenia.family.businessobjects.multimedia;
 using com.mivenia.framework.authorization;
 using Lassalle.Flow;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using LightBoxControl.Controls;
-using com.mivenia.framework.gui.control.outlookbar;
-using com.mivenia.family.Common;
-using WinSCP;
-using com.mivenia.family.Enumerations;
-using com.mivenia.family.common.databaseactions.pedigree.chart.PedigreePersonenDialog;
-using com.mivenia.framework.gui.control.ribbon;
-using com.mivenia.framework.gui.control.chart;
 using com.mivenia.framework.gui.validation;
-using com.mivenia.framework.gui.control.chart.common;
-using com.mivenia.framework.gui.control.calendar;
-using com.mivenia.framework.gui.control;
-using com.mivenia.framework.gui.control.outlookbar;
-using com.mivenia.framework.gui.control.docking;
-using com.mivenia.framework.gui.control.graphic;
-using com.mivenia.framework.gui.control.graphic.elements;
-using com.mivenia.framework.gui.control.table;
-using com.mivenia.framework.gui.control.binding;
-using com.mivenia.framework.gui.control.table.support;
-using com.mivenia.framework.gui.control.table.editors;
-using com.mivenia.framework.gui.control.graphic.support;
-using com.mivenia.framework.gui.control.controls;
-using com.mivenia.family.gui.contextmenu;
 using com.mivenia.framework.gui.service;
 using System.Runtime.CompilerServices;
 
@@ -182,6 +138,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			// that GetCommand and the handlers further down can find them.
 			AddCommandWithoutInvoker("ImportLocations");
 			AddCommandWithoutInvoker("PersistAllLocations");
+			foreach (string name in new[] { "PersistAllPersons", "ImportPersons", "SearchPerson", "ShowPersonInObjectTree", "ValidatePersons",
+				"ShowValidationResultList", "ShowValidationRules", "CleanupProjectImages", "ShowAllProjectImages", CommandNames.SearchEventCommand,
+				CoreCommands.SelectHomeLocationForConnectingCommand, CoreCommands.SelectHomeLocationForFamilyConnectingCommand, RESTful_REFRESH,
+				RESTful_SHOW_MESSAGEBOX, RESTful_CONNECTED, RESTful_OFFLINE, RESTful_FORCE_CONNECTED, RESTful_FORCE_OFFLINE, INFOBOX_NAMES, INFOBOX_LASTNAMES })
+			{
+				AddCommandWithoutInvoker(name);
+			}
         }
 
 		public override string AuthorizedName => string.Empty;
@@ -199,28 +162,28 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		private void SetCommandStates()
 		{
 
-			base.GetCommand("Neu").Status = CommandStatus.Always;
-			base.GetCommand("ImportDocument").Status = CommandStatus.Always;
-			base.GetCommand("ExportDocument").Status = CommandStatus.Always;
-			base.GetCommand("ImportVcfFile").Status = CommandStatus.Always;
-			base.GetCommand("ImportVcfFolder").Status = CommandStatus.Always;
-			base.GetCommand("SaveDocument").Status = CommandStatus.Always;
-			base.GetCommand("OpenDocument").Status = CommandStatus.Contextual;
-			base.GetCommand("NavigateNextError").Status = CommandStatus.Contextual;
-			base.GetCommand("NavigateNextInfo").Status = CommandStatus.Contextual;
-			base.GetCommand("NavigateNextWarning").Status = CommandStatus.Contextual;
-			base.GetCommand("RibbonAnzeigen").Status = CommandStatus.Contextual;
-			base.GetCommand("MenuAnzeigen").Status = CommandStatus.Contextual;
+			base.GetCommand("Neu").Status = CommandStatus.Enabled;
+			base.GetCommand("ImportDocument").Status = CommandStatus.Enabled;
+			base.GetCommand("ExportDocument").Status = CommandStatus.Enabled;
+			base.GetCommand("ImportVcfFile").Status = CommandStatus.Enabled;
+			base.GetCommand("ImportVcfFolder").Status = CommandStatus.Enabled;
+			base.GetCommand("SaveDocument").Status = CommandStatus.Enabled;
+			base.GetCommand("OpenDocument").Status = CommandStatus.Enabled;
+			base.GetCommand("NavigateNextError").Status = CommandStatus.Enabled;
+			base.GetCommand("NavigateNextInfo").Status = CommandStatus.Enabled;
+			base.GetCommand("NavigateNextWarning").Status = CommandStatus.Enabled;
+			base.GetCommand("RibbonAnzeigen").Status = CommandStatus.Enabled;
+			base.GetCommand("MenuAnzeigen").Status = CommandStatus.Enabled;
 						
-			base.GetCommand("PrintDocument").Status = CommandStatus.Always;
-			base.GetCommand("PrintPreview").Status = CommandStatus.Always;
-			base.GetCommand("PrintSettings").Status = CommandStatus.Always;
+			base.GetCommand("PrintDocument").Status = CommandStatus.Enabled;
+			base.GetCommand("PrintPreview").Status = CommandStatus.Enabled;
+			base.GetCommand("PrintSettings").Status = CommandStatus.Enabled;
 
-			base.GetCommand("NavigateHome").Status = CommandStatus.Contextual;
-			base.GetCommand("ImportLocations").Status = CommandStatus.Contextual;
-			base.GetCommand("SaveDocumentAs").Status = CommandStatus.Contextual;
-			base.GetCommand("PersistAllLocations").Status = CommandStatus.Contextual;
-			base.GetCommand("EditSettings").Status = CommandStatus.Contextual;
+			base.GetCommand("NavigateHome").Status = CommandStatus.Enabled;
+			base.GetCommand("ImportLocations").Status = CommandStatus.Enabled;
+			base.GetCommand("SaveDocumentAs").Status = CommandStatus.Enabled;
+			base.GetCommand("PersistAllLocations").Status = CommandStatus.Enabled;
+			base.GetCommand("EditSettings").Status = CommandStatus.Enabled;
 
 		}
 		#endregion
@@ -231,13 +194,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		[CommandHandler("Neu")]
 		public void neuApplicationHandler(object sender, EventArgs e)
 		{
-			GenerateNewDocument(true);
+			ClearAll(true);
 		}
 
 		[CommandHandler("OpenDocument")]
 		public void openEventHandler(object sender, EventArgs e)
 		{
-			OpenDocument();
+			OpenFile();
 		}
 
 		[CommandHandler("ImportDocument")]
@@ -248,7 +211,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			// written.
 			if (DialogManager.LeaveCurrentDialog(out _))
 			{
-				LoadDataExportFile();
+				StartNavigationBackgroundWorker();
 
 			}
 		}
@@ -258,7 +221,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		{
 			if (DialogManager.LeaveCurrentDialog(out _))
 			{
-				ExportDocument();
+				OnbtnOpenFamilyTreeClick();
 			}
 		}
 
@@ -267,7 +230,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		{
 			if (DialogManager.LeaveCurrentDialog(out _))
 			{
-				ImportVcfFile();
+				ImportBusinessCard();
 			}
 		}
 
@@ -276,14 +239,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		{
 			if (DialogManager.LeaveCurrentDialog(out _))
 			{
-				ImportVcfFolder();
+				ImportBusinessCardFolder();
 			}
 		}
 
 		[CommandHandler("EditSettings")]
 		public void editSettingsEventHandler(object sender, EventArgs e)
 		{
-			this.Dialogwechsel(nameof(DlgAdministrationLocalSettings));
+			this.Dialogwechsel(DallaNorApplication.DialogConstants.Settings);
 		}
 
 		[CommandHandler("SaveDocument")]
@@ -293,7 +256,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			// on even if SaveDocument throws.
 			using (NoLogContext.Silence())
 			{
-                    SaveDocument();
+                    OnbtnSaveClick();
 			}
 
 		}
@@ -301,13 +264,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		[CommandHandler("SaveDocumentAs")]
 		public void saveAsEventHandler(object sender, EventArgs e)
 		{
-			SaveDocumentAs();
+			OnbtnSaveAsClick();
 		}
 
 		[CommandHandler("Beenden")]
 		public void endApplicationHandler(object sender, EventArgs e)
 		{
-			CloseApplication();
+			ExitApplication();
 		}
 		#endregion File-Commands
 
@@ -315,19 +278,19 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		[CommandHandler("PrintDocument")]
 		public void globalPrintHandler(object sender, EventArgs e)
 		{
-			_printService.Print();
+			m_Printer.Print();
 		}
 
 		[CommandHandler("PrintPreview")]
 		public void globalPrintpreviewHandler(object sender, EventArgs e)
 		{
-			_printService.Preview();
+			m_Printer.Preview();
 		}
 
 		[CommandHandler("PrintSettings")]
 		public void globalPrintSettingsHandler(object sender, EventArgs e)
 		{
-			_printService.Settings();
+			m_Printer.Settings();
 		}
 		#endregion
 
@@ -336,20 +299,20 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		public void globalundoEventHandler(object sender, EventArgs e)
 		{
 			// Undo and redo share one routine; true steps back, false steps forward.
-			UndoDocumentChange(true);
+			HandleDirtyNotifier(true);
 		}
 
 		[CommandHandler("RedoAction")]
 		public void globalredoEventHandler(object sender, EventArgs e)
 		{
-			UndoDocumentChange(false);
+			HandleDirtyNotifier(false);
 		}
 		#endregion 
 
 		[CommandHandler("CancelDialog")]
 		public void cancelEventHandler(object sender, EventArgs e)
 		{
-			CancelDocumentChange();
+			UndoChanges();
 		}  
 
 		[CommandHandler("Cut")]
@@ -379,43 +342,43 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		[CommandHandler("NavigateHome")]
 		public void navigationHomeEventHandler(object sender, EventArgs e)
 		{
-			NavigateHome();
+			NaviHome();
 		}
 
 		[CommandHandler("NavigateBack")]
 		public void navigationPrevEventHandler(object sender, EventArgs e)
 		{
-			NavigateToPreviousPage();
+			NaviBackward(1);
 		}
 
 		[CommandHandler("NavigateForward")]
 		public void navigationNextEventHandler(object sender, EventArgs e)
 		{
-			NavigateToNextPage();
+			NaviForward(1);
 		}
 
 		[CommandHandler("NavigateNextError")]
 		public void navigationNextErrorEventHandler(object sender, EventArgs e)
 		{
-			NavigateNextError();
+			NaviError();
 		}
 
 		[CommandHandler("NavigateNextInfo")]
 		public void navigationNextInfoEventHandler(object sender, EventArgs e)
 		{
-			NavigateNextInfo();
+			NaviInfo();
 		}
 
 		[CommandHandler("NavigateNextWarning")]
 		public void navigationNextWarningEventHandler(object sender, EventArgs e)
 		{
-			NavigateNextWarning();
+			NaviWarning();
 		}
 
 		[CommandHandler("ToggleShowInfoPanel")]
 		public void ToggleShowInfoPanel(object sender, EventArgs e)
 		{
-			ToggleInfoPanel();
+			ToggleChildren();
 		}
 
 		[CommandHandler("ToggleShowNavigationTree")]
@@ -427,25 +390,25 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		[CommandHandler("StatusausgabeAnzeigen")]
 		public void statusBarShowEventHandler(object sender, EventArgs e)
 		{
-			ToggleStatusBar();
+			OnbtnShowAllMessagesClick();
 		}
 
 		[CommandHandler("StatusausgabeLoeschen")]
 		public void statusBarClearEventHandler(object sender, EventArgs e)
 		{
-			ClearStatusOutput();
+			OnbtnDeleteMessagesClick();
 		}
 
 		[CommandHandler("MenuAnzeigen")]
 		public void showMenuEventHandler(object sender, EventArgs e)
 		{
-			ToggleMenuBar();
+			OnChangeLookAndFeelWithMenu();
 		}
 
 		[CommandHandler("RibbonAnzeigen")]
 		public void showRibbonEventHandler(object sender, EventArgs e)
 		{
-			ToggleRibbonBar();
+			OnChangeLookAndFeelWithoutMenu();
 		}
 
 		#endregion
@@ -458,31 +421,31 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		[CommandHandler("GotoLocationManagement")]
 		public void geheZuOrtManagementHandler(object sender, EventArgs e)
 		{
-			this.Dialogwechsel(nameof(DlgLocationManagement));
+			this.Dialogwechsel(DallaNorApplication.DialogConstants.LocationAdmin);
 		}
 
 		[CommandHandler("GotoAdminsitrationManagement")]
 		public void geheZuAdminManagementHandler(object sender, EventArgs e)
 		{
-			this.Dialogwechsel(nameof(DlgAdministrationsSupportManagement));
+			this.Dialogwechsel(DallaNorApplication.DialogConstants.Administration);
 		}
 
 		[CommandHandler("GotoToolsManagement")]
         public void geheZuWerkzeugManagementHandler(object sender, EventArgs e)
         {
-            this.Dialogwechsel(nameof(DlgWerkzeugeManagement));
+            this.Dialogwechsel(DallaNorApplication.DialogConstants.ToolsAdmin);
         }
 
 		[CommandHandler("GotoPersonManagement")]
 		public void geheZuPersonManagementHandler(object sender, EventArgs e)
 		{
-			this.Dialogwechsel(nameof(DlgPersonManagement));
+			this.Dialogwechsel(DallaNorApplication.DialogConstants.PersonAdmin);
 		}
 
         [CommandHandler("GotoCurrentPerson")]
 		public void personGotoCurrentPersonHandler(object sender, EventArgs e)
 		{
-        	this.Dialogwechsel(nameof(DlgPerson));
+        	this.Dialogwechsel(DallaNorApplication.DialogConstants.Person);
 		}
         
 		[CommandHandler("GotoCurrentPersonEvent")]
@@ -491,27 +454,27 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			// The dialog switch has to come first, so the person dialog is showing before its
 			// events or addresses tab is selected. If no IPersonCommand service is found, the
 			// switch still happens and the tab stays as it is.
-			Dialogwechsel(nameof(DlgPerson));
+			Dialogwechsel(DallaNorApplication.DialogConstants.Person);
 			GetService<IPersonCommand>()?.SwitchToEvents();
 		}
 
 		[CommandHandler("GotoCurrentPersonAddress")]
 		public void personGotoCurrentPersonAddressHandler(object sender, EventArgs e)
 		{
-			Dialogwechsel(nameof(DlgPerson));
+			Dialogwechsel(DallaNorApplication.DialogConstants.Person);
 			GetService<IPersonCommand>()?.SwitchToAddresses();
 		}		       
         
 		[CommandHandler("GotoCurrentLocation")]
 		public void locationGotoCurrentLocationHandler(object sender, EventArgs e)
 		{
-        	this.Dialogwechsel(nameof(DlgLocation));
+        	this.Dialogwechsel(DallaNorApplication.DialogConstants.Location);
 		}        
         
 		[CommandHandler("GrafikGeheZuAktuellerGrafik")]
         public void geheZuPersonenManagementHandler(object sender, EventArgs e)
         {
-			this.Dialogwechsel(nameof(DlgPedigree));
+			this.Dialogwechsel(DallaNorApplication.DialogConstants.Graphics);
         }
         #endregion
         #region Help-Commands
@@ -546,7 +509,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		[CommandHandler("About")]
         public void helpAboutApplicationHandler(object sender, EventArgs e)
         {
-			ShowAboutProfiDataManagerDialog();
+			OnbtnBugReportingClick();
         }
 
         [CommandHandler("MiveniaWeb")]
@@ -557,7 +520,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			if(GetService<IBrowserService>() is IBrowserService browser)
 			{
 				browser.Url = CommonValues.MIVENIA_WEB_HP;
-				this.Dialogwechsel(nameof(DlgProfidatamanagerWeb));
+				this.Dialogwechsel(DallaNorApplication.DialogConstants.Browser);
 			}
         }
 
@@ -577,7 +540,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 					if(GetCommand("BrowserBack").InContextOf() is int value)
 						n = value;
 					browser.NavigateBack(n);
-					this.Dialogwechsel(nameof(DlgProfidatamanagerWeb));
+					this.Dialogwechsel(DallaNorApplication.DialogConstants.Browser);
 				}
 			}
 		}
@@ -588,7 +551,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			if(GetService<IBrowserService>() is IBrowserService browser)
 			{
 				browser.GoHome();
-				this.Dialogwechsel(nameof(DlgProfidatamanagerWeb));
+				this.Dialogwechsel(DallaNorApplication.DialogConstants.Browser);
 			}
 		}
 
@@ -614,7 +577,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 				if(GetCommand("BrowserNext").InContextOf() is int value)
 					n = value;
 				browser.NavigateForward(n);
-				this.Dialogwechsel(nameof(DlgProfidatamanagerWeb));
+				this.Dialogwechsel(DallaNorApplication.DialogConstants.Browser);
 			}            
 		}
 
@@ -642,7 +605,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			// Wiping the database while a conversion, export or import is still running is
 			// refused, so those jobs never work against tables that are being cleared underneath
 			// them.
-			if (ConvertData.IsBusy || ExportData.IsBusy || ImportData.IsBusy)
+			if (_excThread.IsBusy || m_ImportPersonBackgroundWorker.IsBusy || m_ExportBackgroundWorker.IsBusy)
 			{
 				MessageBox.Show(this, I18NKeyNodeManagement.I18N_DELETE_ALL_NOT_POSSIBLE, I18NKeyMain.I18N_S_MAIN, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				return;
@@ -675,7 +638,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			{
 				// The full exception goes to the log, while the user sees only its message
 				// appended to the localized error text.
-				logger.Error(I18NKeyNodeManagement.I18N_DELETE_ALL_ERR, exception);
+				log.Error(I18NKeyNodeManagement.I18N_DELETE_ALL_ERR, exception);
 				MessageBox.Show(this, I18NKeyNodeManagement.I18N_DELETE_ERR_0 + exception.Message, I18NKeyMain.I18N_S_MAIN, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
 			}
@@ -696,14 +659,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
             // imports, while persisting all locations goes ahead without that step.
             if (DialogManager.LeaveCurrentDialog(out _))
             {
-                ImportLocations();
+                OnSetHomeLocationFromList();
             }
         }
 
         [CommandHandler("PersistAllLocations")]
         public void persistAllLocationsEventHandler(object sender, EventArgs e)
         {
-	        PersistAllLocations();
+	        OnRestartDatabase();
         }
 		#endregion ImportLocations
 		#endregion Commandhandler		

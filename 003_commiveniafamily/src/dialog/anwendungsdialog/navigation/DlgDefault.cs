@@ -77,7 +77,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.navigation
          // pictureBoxTamariokiKinder
          //
          pictureBoxTamariokiKinder.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-         pictureBoxTamariokiKinder.Image = (Image)resources.GetObject("pictureBoxTamariokiKinder.Image");
+         pictureBoxTamariokiKinder.Image = new Bitmap(1, 1);
          pictureBoxTamariokiKinder.Location = new Point(12, 12);
          pictureBoxTamariokiKinder.Name = "pictureBoxTamariokiKinder";
          pictureBoxTamariokiKinder.Size = new Size(622, 329);

@@ -101,7 +101,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.navigation
                 case Silhouette.MaleDead: return instance.IndexOfKey("MaleDeadIcon");
                 case Silhouette.MaleUnknown: return instance.IndexOfKey("MaleUnknownIcon");
                 case Silhouette.Male: return instance.IndexOfKey("MaleIcon");
-                case Silhouette.PersonUnknown: return instance.IndexOfKey("PersonUnknownIcon");
+                case Silhouette.NoPerson: return instance.IndexOfKey("PersonUnknownIcon");
                 default:
                     return -1;
             }

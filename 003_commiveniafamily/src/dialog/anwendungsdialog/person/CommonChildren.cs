@@ -47,7 +47,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         public void Display()
         {
             messageService.ShowInfoBoxPlain(resourceManager.GetLabel(dallaNorRessource.hg.hqn(64210)), resourceManager.GetMessage(dallaNorRessource.hg.hqn(64196),
-                (partner.Geschlecht == Gender.GENDER_M
+                (partner.Geschlecht == Gender.Male
                     ? resourceManager.GetLabel(dallaNorRessource.hg.hqn(64390))
                     : resourceManager.GetLabel(dallaNorRessource.hg.hqn(64396))), partner.Name, commonChildren));
         }

@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Windows.Forms;
 
 using com.mivenia.framework.gui.command;
-using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.grid;
-using com.mivenia.framework.gui.databinding;
 using com.mivenia.family.dialog.management;
 using com.mivenia.framework.gui.dialog.bausteine;
-using com.mivenia.framework.gui.dialog.table;
 using com.mivenia.framework.gui.message.xmessagebox;
 using com.mivenia.family.dialog.anwendungsdialog.person.addresses;
 using com.mivenia.family.dialog.anwendungsdialog.person.events;
@@ -19,13 +15,8 @@ using com.mivenia.family.businessobjects.person.ereignis;
 using com.mivenia.framework.common.logging;
 using com.mivenia.family.businessobjects.person.verwandschaft;
 using com.mivenia.family.businessobjects.person;
-using com.mivenia.family.service.interfaces;
 using com.mivenia.family.dto.interfaces;
 using com.mivenia.family.businessobjects.person.interfaces;
-using com.mivenia.framework.gui.dialog.contactmaintenance;
-using com.mivenia.family.dialog.anwendungsdialog.person.contactdata;
-using com.mivenia.framework.gui.resourcemanager;
-using com.mivenia.family.event2018.constants;
 using com.mivenia.family.Properties;
 
 namespace com.mivenia.family.dialog.anwendungsdialog.person
@@ -42,7 +33,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		/// </summary>
 		static DlgPerson()
 		{
-			bre = new string[]
+			_autoEnabledCommands = new string[]
 			{
 				"",
 				"",
@@ -72,25 +63,25 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 				InternationalizationKeys.EventAdditionalInfo,
 				InternationalizationKeys.lblEreignOrt
 			};
-			brf = LogManager.GetLogger(typeof(DlgPerson));
+			log = LogManager.GetLogger(typeof(DlgPerson));
 			// Registrations repeat for the same list type with different sort kinds, one per
 			// column of that list's grid.
-			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Relationship>), "", GridFormatter.CustomSortMethod.Text);
-			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Relationship>), "", GridFormatter.CustomSortMethod.Date);
-			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Relationship>), "", GridFormatter.CustomSortMethod.Date);
-			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<MoveToPlace>), "", GridFormatter.CustomSortMethod.Date);
-			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<MoveToPlace>), "", GridFormatter.CustomSortMethod.Number);
-			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<MoveToPlace>), "", GridFormatter.CustomSortMethod.Date);
-			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Person>), "", GridFormatter.CustomSortMethod.Date);
-			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Person>), "", GridFormatter.CustomSortMethod.Text);
-			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Person>), "", GridFormatter.CustomSortMethod.Date);
-			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonEventDto>), "", GridFormatter.CustomSortMethod.Date);
-			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonEventDto>), "", GridFormatter.CustomSortMethod.Number);
-			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonEventDto>), "", GridFormatter.CustomSortMethod.Date);
-			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonEventDto>), "", GridFormatter.CustomSortMethod.Date);
-			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Person>), "", GridFormatter.CustomSortMethod.Date);
-			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Person>), "", GridFormatter.CustomSortMethod.Date);
-			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Person>), "", GridFormatter.CustomSortMethod.Date);
+			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Relationship>), "", GridFormatter.CustomSortMethod.SortStrings);
+			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Relationship>), "", GridFormatter.CustomSortMethod.SortDates);
+			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Relationship>), "", GridFormatter.CustomSortMethod.SortDates);
+			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<MoveToPlace>), "", GridFormatter.CustomSortMethod.SortDates);
+			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<MoveToPlace>), "", GridFormatter.CustomSortMethod.SortIntegers);
+			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<MoveToPlace>), "", GridFormatter.CustomSortMethod.SortDates);
+			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Person>), "", GridFormatter.CustomSortMethod.SortDates);
+			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Person>), "", GridFormatter.CustomSortMethod.SortStrings);
+			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Person>), "", GridFormatter.CustomSortMethod.SortDates);
+			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonEventDto>), "", GridFormatter.CustomSortMethod.SortDates);
+			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonEventDto>), "", GridFormatter.CustomSortMethod.SortIntegers);
+			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonEventDto>), "", GridFormatter.CustomSortMethod.SortDates);
+			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonEventDto>), "", GridFormatter.CustomSortMethod.SortDates);
+			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Person>), "", GridFormatter.CustomSortMethod.SortDates);
+			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Person>), "", GridFormatter.CustomSortMethod.SortDates);
+			GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Person>), "", GridFormatter.CustomSortMethod.SortDates);
 		}
 
 		public DlgPerson()
@@ -99,85 +90,85 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 			// menu's Opening event can reach the dialog's state.
 			ep openingContext = new ep();
 			openingContext.cjo = this;
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				// The designer-built controls are created first. In the designer the method stops
 				// here, so no runtime wiring, resources or services are touched.
-				cht();
+				InitializeComponent();
 				if (IsRunningInDesigner)
 				{
 					return;
 				}
 				openingContext.mapsImage = new ToolStripMenuItem("");
 				openingContext.mapsImage.Image = Resources.Portraitbild_Ort_einfuegen_16;
-				openingContext.mapsImage.Click += cga;
-				// The map entry is placed directly after the cah item, so cah must already be in
-				// bus.Items when this runs. If IndexOf returned -1, the entry would go in at
+				openingContext.mapsImage.Click += OnPreselectPicture;
+				// The map entry is placed directly after the _insertPortraitToolStripMenuItem item, so _insertPortraitToolStripMenuItem must already be in
+				// _contextMenuStripPersonTools.Items when this runs. If IndexOf returned -1, the entry would go in at
 				// position 0.
-				bus.Items.Insert(bus.Items.IndexOf(cah) + 1, openingContext.mapsImage);
-				bus.Opening += openingContext.cjp;
-				brg = true;
-				AddDetailBindingSource(bui);
-				AddDetailBindingSource(buj);
+				_contextMenuStripPersonTools.Items.Insert(_contextMenuStripPersonTools.Items.IndexOf(_insertPortraitToolStripMenuItem) + 1, openingContext.mapsImage);
+				_contextMenuStripPersonTools.Opening += openingContext.cjp;
+				_inAuswahlView = true;
+				AddDetailBindingSource(_bsPersonAddress);
+				AddDetailBindingSource(_bsPersonEvent);
 				// Top is set to 1000, which places the menu strip 1000 pixels down from the top of
 				// its container.
 				_menuStrip.Top = 1000;
-				bzu.ValueType = typeof(TypeOfContact);
-				bxz.Dialog = this;
-				bxz.Theme = ResourceManager.GetLabel("");
-				bzf.Dialog = this;
-				bzf.Theme = ResourceManager.GetLabel("");
-				byd.Dialog = this;
-				GridFormatter.ApplyDefaultGridStyle(bsr);
-				GridFormatter.ApplyDefaultGridStyle(bst);
-				GridFormatter.ApplyDefaultGridStyle(bsp);
-				GridFormatter.ApplyDefaultGridStyle(bsq);
-				GridFormatter.ApplyDefaultGridStyle(bss);
-				GridFormatter.ApplyDefaultGridStyle(bza);
-				GridFormatter.ApplyDefaultGridStyle(buq);
-				GridFormatter.ApplyDefaultGridStyle(bsh);
+				_colContactType.ValueType = typeof(TypeOfContact);
+				_subTabControlEreignisse.Dialog = this;
+				_subTabControlEreignisse.Theme = ResourceManager.GetLabel("");
+				_subTabControlMedia.Dialog = this;
+				_subTabControlMedia.Theme = ResourceManager.GetLabel("");
+				_tabControl.Dialog = this;
+				GridFormatter.ApplyDefaultGridStyle(_dataGridSiblings);
+				GridFormatter.ApplyDefaultGridStyle(_dataGridPartnerRelations);
+				GridFormatter.ApplyDefaultGridStyle(_dataGridParents);
+				GridFormatter.ApplyDefaultGridStyle(_dataGridPartner);
+				GridFormatter.ApplyDefaultGridStyle(_dataGridRelationen);
+				GridFormatter.ApplyDefaultGridStyle(_dataGridContactdata);
+				GridFormatter.ApplyDefaultGridStyle(_dataGridKinder);
+				GridFormatter.ApplyDefaultGridStyle(_dataGridViewEvent);
 				// Rows of this grid keep a fixed height of 24 and text does not wrap, so long
 				// values are cut off. The cell tooltips let the user still read the full text.
-				bsh.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.None;
-				bsh.DefaultCellStyle.WrapMode = DataGridViewTriState.False;
-				bsh.RowTemplate.Height = 24;
-				bsh.ShowCellToolTips = true;
-				GridFormatter.ApplyDefaultGridStyle(bzi);
+				_dataGridViewEvent.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.None;
+				_dataGridViewEvent.DefaultCellStyle.WrapMode = DataGridViewTriState.False;
+				_dataGridViewEvent.RowTemplate.Height = 24;
+				_dataGridViewEvent.ShowCellToolTips = true;
+				GridFormatter.ApplyDefaultGridStyle(_dataGridMedien);
 				// Drag-and-drop is wired on the address tabs, the whole form and the event image
 				// page. Each drop target needs AllowDrop as well as a DragEnter and a DragDrop
 				// handler.
-				bzf.AllowDrop = true;
-				bzf.DragEnter += ccm;
-				bzf.DragDrop += ccn;
+				_subTabControlMedia.AllowDrop = true;
+				_subTabControlMedia.DragEnter += detailsLocation_DragEnter;
+				_subTabControlMedia.DragDrop += detailsLocation_DragDrop;
 				AllowDrop = true;
-				DragEnter += cbi;
-				DragDrop += cbh;
-				bxm.AllowDrop = true;
-				bxm.DragEnter += cbk;
-				bxm.DragDrop += cbj;
-				Load += cbr;
+				DragEnter += _pictureBox_DragEnter;
+				DragDrop += _gbxPersonImageBox_DragDrop;
+				_tabPgEreignisseBearbeiten.AllowDrop = true;
+				_tabPgEreignisseBearbeiten.DragEnter += _locationDragBox_DragEnter;
+				_tabPgEreignisseBearbeiten.DragDrop += _locationDragBox_DragDrop;
+				Load += Initialize;
 				// With KeyPreview set, the form sees keyboard input before the focused control
 				// does.
 				KeyPreview = true;
-				DialogShown += cbm;
-				DialogHiddenOrClosed += cbl;
-				OnlineStateChanged += cde;
+				DialogShown += OnLoad;
+				DialogHiddenOrClosed += OnClose;
+				OnlineStateChanged += UpdateOnlineState;
 			}
 		}
 
 		[CommandHandlerAttribute("CreateNewEvent")]
 		public void personNewEventHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
-				caz();
+				CreateNewEventInEventTab();
 			}
 		}
 
 		[CommandHandlerAttribute("CreateNewAddress")]
 		public void personNewAddressHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				SwitchToAddressesAndCreateNew();
 			}
@@ -188,17 +179,17 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		/// </summary>
 		private void SwitchToAddressesAndCreateNew()
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
-				byd.SelectedTab = buc;
-				cfq();
+				_tabControl.SelectedTab = _tabPgMedia;
+				AddAddress();
 			}
 		}
 
 		[CommandHandlerAttribute("AddNewContact")]
 		public void personNewContactHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				SwitchToContactsAndCreateNew();
 			}
@@ -210,30 +201,30 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		/// </summary>
 		private void SwitchToContactsAndCreateNew()
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
-				byd.SelectedTab = byz;
-				cfs();
-				cfd();
+				_tabControl.SelectedTab = _tabPgKontakt;
+				AddContact();
+				UpdateControlStates();
 			}
 		}
 
 		[CommandHandlerAttribute("AddRelative")]
 		public void personAddRelativeHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
-				cft();
+				AddRelatives();
 			}
 		}
 
 		[CommandHandlerAttribute("DeleteCurrentPerson")]
 		public void personDeletePersonHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				// With no current person there is nothing to delete, and no question is shown.
-				IPerson currentPerson = brj.CurrentPerson;
+				IPerson currentPerson = _personService.CurrentPerson;
 				if (currentPerson == null)
 				{
 					return;
@@ -246,10 +237,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 				};
 				// Only a YES answer deletes. The file is saved immediately afterwards, so the
 				// deletion is persisted without a separate save step.
-				if (MessageService.ShowQuestionBoxPlain(label, array[0] + Environment.NewLine + Environment.NewLine + array[1]) == MessageResult.YES)
+				if (MessageService.ShowQuestionBoxPlain(label, array[0] + Environment.NewLine + Environment.NewLine + array[1]) == MessageResult.Yes)
 				{
-					brj.DeletePerson(currentPerson);
-					brj.SaveToFile();
+					_personService.DeletePerson(currentPerson);
+					_personService.SaveToFile();
 				}
 			}
 		}
@@ -257,7 +248,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("ShowPersonInGraphics")]
 		public void personShowInGrafixHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				// Nothing happens unless the current dialog can be left, so pending edits here are
 				// handled before the diagram changes.
@@ -269,7 +260,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 					// When the diagram already shows persons, the user is asked whether to clear
 					// it. Answering anything but YES keeps the current contents, and the else
 					// branch below then only adds the current person to them.
-					if (diagramService.NumberShownPersons > 0 && MessageService.ShowCancelQuestionBox("txtDeleteGraphicData", "txtDeleteGraphicQuestion") == MessageResult.YES)
+					if (diagramService.NumberShownPersons > 0 && MessageService.ShowCancelQuestionBox("txtDeleteGraphicData", "txtDeleteGraphicQuestion") == MessageResult.Yes)
 					{
 						diagramService.Clear(init: false);
 					}
@@ -284,7 +275,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 						{
 							return;
 						}
-						diagramService.ShowPerson(brj.CurrentPerson);
+						diagramService.ShowPerson(_personService.CurrentPerson);
 						switch (additionalPersons)
 						{
 						// With no relatives added there is nothing to fit, so zooming is skipped.
@@ -308,10 +299,6 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 							diagramService.ShowPartnerOfLastAddedPerson();
 							orientation = DlgGrafik.Orientierung.Ost;
 							break;
-						// Children keeps the default orientation, Nord, set above.
-						case DlgAddPersonTofGrafic.AdditionalPersonsInGraphic.Children:
-							diagramService.ShowChildrenOfLastAddedPerson();
-							break;
 						case DlgAddPersonTofGrafic.AdditionalPersonsInGraphic.PartnerAndChildren:
 							diagramService.ShowPartnerAndChildrenOfLastAddedPerson();
 							orientation = DlgGrafik.Orientierung.Ost;
@@ -328,11 +315,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 					}
 					else
 					{
-						diagramService.ShowPerson(brj.CurrentPerson);
+						diagramService.ShowPerson(_personService.CurrentPerson);
 					}
 					// The graphic dialog is switched to before zooming and orienting, so those
 					// calls act on the dialog that is now shown.
-					DlgWechselService.Dialogwechsel("IDF_DlgGraphic");
+					Dialogwechsel("IDF_DlgGraphic");
 					if (zoomAll)
 					{
 						diagramService.ZoomAll();
@@ -345,7 +332,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("ShowAllEventlocationsOnMap")]
 		public void showAllEventlocationsOnMapHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				EventViews.DisplayEventsOnMap();
 			}
@@ -354,18 +341,18 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("ShowAllAddressesOnMap")]
 		public void showAllAddressesOnMapHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
-				AddressViews.DisplayAddressesOnMap();
+				AddressViews.ShowAllInMap();
 			}
 		}
 
 		[CommandHandlerAttribute("GotoStammhalter")]
 		public void personGotoStammhalterHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
-				IPerson stammhalter = brj.Stammhalter;
+				IPerson stammhalter = _personService.Stammhalter;
 				// With no Stammhalter set, an info box explains how to set one, and the current
 				// dialog is not left.
 				if (stammhalter == null)
@@ -384,7 +371,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 					// The person dialog is switched to before the Stammhalter is selected, so the
 					// selection shows up in that dialog.
 					Dialogwechsel("IDF_DlgPerson");
-					brj.OnPersonSelected(stammhalter);
+					_personService.OnPersonSelected(stammhalter);
 				}
 			}
 		}
@@ -407,7 +394,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("AddPersonImage")]
 		public void personAddImageHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				personAddImageInternal();
 			}
@@ -424,7 +411,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("RemovePersonImage")]
 		public void personRemoveImageHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				personRemoveImageInternal();
 			}
@@ -438,7 +425,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("CutPersonImage")]
 		public void personCutImageHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				personCutImageInternal();
 			}
@@ -452,7 +439,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("ResetPersonImage")]
 		public void personResetCutImageHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				personResetCutImageInternal();
 			}
@@ -466,7 +453,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("RotatePersonImageLeft")]
 		public void personRotateImageLeftHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				personRotateImageLeftInternal();
 			}
@@ -480,7 +467,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("RotatePersonImageRight")]
 		public void personRotateImageRightHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				personRotateImageRightInternal();
 			}
@@ -497,10 +484,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		/// </summary>
 		private void SelectAddressImageTab()
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
-				byd.SelectedTab = buc;
-				bzf.SelectedTab = bzh;
+				_tabControl.SelectedTab = _tabPgMedia;
+				_subTabControlMedia.SelectedTab = _tabPgMediaEdit;
 			}
 		}
 
@@ -523,7 +510,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("AddAdressImage")]
 		public void adressAddImageHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				adressAddImageInternal();
 			}
@@ -541,7 +528,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("RemoveAdressImage")]
 		public void adressRemoveImageHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				adressRemoveImageInternal();
 			}
@@ -556,7 +543,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("CutAdressImage")]
 		public void AdressCutImageHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				AdressCutImageInternal();
 			}
@@ -571,7 +558,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("CutResetImageOfAdress")]
 		public void adressResetImageHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				adressResetImageInternal();
 			}
@@ -586,7 +573,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("RotateImageOfAdressLeft")]
 		public void adressRotateLeftImageHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				adressRotateLeftImageInternal();
 			}
@@ -601,7 +588,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("RotateImageOfAdressRight")]
 		public void adressRotateRightImageHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				adressRotateRightImageInternal();
 			}
@@ -619,10 +606,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		/// </summary>
 		private void SelectEventImageTab()
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
-				byd.SelectedTab = bsn;
-				bxz.SelectedTab = bxm;
+				_tabControl.SelectedTab = _tabPgEreignisse;
+				_subTabControlEreignisse.SelectedTab = _tabPgEreignisseBearbeiten;
 			}
 		}
 
@@ -644,7 +631,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("AddEventImage")]
 		public void eventAddImageHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				eventAddImageInternal();
 			}
@@ -662,7 +649,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("RemoveEventImage")]
 		public void eventRemoveImageHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				eventRemoveImageInternal();
 			}
@@ -677,7 +664,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("CutEventImage")]
 		public void eventCutImageHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				eventCutImageInternal();
 			}
@@ -692,7 +679,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("ResetEventImage")]
 		public void eventResetImageHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				eventResetImageInternal();
 			}
@@ -707,7 +694,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("RotateEventImageLeft")]
 		public void eventRotateLeftImageHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				eventRotateLeftImageInternal();
 			}
@@ -722,7 +709,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("RotateEventImageRight")]
 		public void eventRotateRightImageHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				eventRotateRightImageInternal();
 			}
@@ -737,11 +724,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("GotoPrevPersonInHistory")]
 		public void personGotoPrevPersonInHistoryHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				// The history is checked before the dialog is left, so nothing is left when there
 				// is no earlier person.
-				if (brj.HasPrevPersonInHistory && DialogManager.LeaveCurrentDialog(out var _))
+				if (_personService.HasPrevPersonInHistory && DialogManager.LeaveCurrentDialog(out var _))
 				{
 					Dialogwechsel("IDF_DlgPerson");
 					// Navigation skips one entry by default. An int passed as the command's
@@ -752,7 +739,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 					{
 						numberToSkip = num;
 					}
-					brj.NavigateBack(numberToSkip);
+					_personService.NavigateBack(numberToSkip);
 				}
 			}
 		}
@@ -760,11 +747,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("GotoNextPersonInHistory")]
 		public void personGotoNextPersonInHistoryHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				// The history is checked before the dialog is left, so nothing is left when there
 				// is no later person.
-				if (brj.HasNextPersonInHistory && DialogManager.LeaveCurrentDialog(out var _))
+				if (_personService.HasNextPersonInHistory && DialogManager.LeaveCurrentDialog(out var _))
 				{
 					Dialogwechsel("IDF_DlgPerson");
 					// The default step is one entry, and an int context replaces it, as for the
@@ -775,7 +762,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 					{
 						numberToSkip = num;
 					}
-					brj.NavigateForward(numberToSkip);
+					_personService.NavigateForward(numberToSkip);
 				}
 			}
 		}
@@ -783,7 +770,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("GotoPersonList")]
 		public void personGotoPersonlistHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				if (DialogManager.LeaveCurrentDialog(out var _))
 				{
@@ -795,15 +782,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("GotoPersonListLast")]
 		public void personGotoLastPersonInListHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				if (DialogManager.LeaveCurrentDialog(out var _))
 				{
 					// The target person is passed as context on the dialog switch, and the list
 					// selection is then moved to match it. The first, previous and next handlers
 					// below follow the same order.
-					DialogwechselWithContext("IDF_DlgPerson", brj.GetLastPerson());
-					brj.SelectLastPersonInList();
+					DialogwechselWithContext("IDF_DlgPerson", _personService.GetLastPerson());
+					_personService.SelectLastPersonInList();
 				}
 			}
 		}
@@ -811,12 +798,12 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("GotoPersonListFirst")]
 		public void personGotoFirstPersonInListHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				if (DialogManager.LeaveCurrentDialog(out var _))
 				{
-					DialogwechselWithContext("IDF_DlgPerson", brj.GetFirstPerson());
-					brj.SelectFirstPersonInList();
+					DialogwechselWithContext("IDF_DlgPerson", _personService.GetFirstPerson());
+					_personService.SelectFirstPersonInList();
 				}
 			}
 		}
@@ -824,12 +811,12 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("GotoPersonListPrev")]
 		public void personGotoPrevPersonInListHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				if (DialogManager.LeaveCurrentDialog(out var _))
 				{
-					DialogwechselWithContext("IDF_DlgPerson", brj.GetPreviousPerson());
-					brj.SelectPreviousPersonInList();
+					DialogwechselWithContext("IDF_DlgPerson", _personService.GetPreviousPerson());
+					_personService.SelectPreviousPersonInList();
 				}
 			}
 		}
@@ -837,13 +824,28 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		[CommandHandlerAttribute("GotoPersonListNext")]
 		public void personGotoNextPersonInListHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				if (DialogManager.LeaveCurrentDialog(out var _))
 				{
-					DialogwechselWithContext("IDF_DlgPerson", brj.GetNextPerson());
-					brj.SelectNextPersonInList();
+					DialogwechselWithContext("IDF_DlgPerson", _personService.GetNextPerson());
+					_personService.SelectNextPersonInList();
 				}
+			}
+		}
+
+		/// <summary>
+		/// Holds the map entry of the picture menu with its dialog; the entry shows only for a picture
+		/// that has a location to take pictures from.
+		/// </summary>
+		private sealed class ep
+		{
+			public DlgPerson cjo;
+			public ToolStripMenuItem mapsImage;
+
+			public void cjp(object sender, System.ComponentModel.CancelEventArgs e)
+			{
+				mapsImage.Visible = cjo.GetLocationOfPicture((sender as ContextMenuStrip)?.SourceControl as PictureBox) != null;
 			}
 		}
 	}

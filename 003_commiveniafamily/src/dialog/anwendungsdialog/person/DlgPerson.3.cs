@@ -1,33 +1,22 @@
-using com.mivenia.family.businessobjects.interfaces;
 using com.mivenia.family.businessobjects.location;
-using com.mivenia.family.businessobjects.names;
 using com.mivenia.family.businessobjects.person;
+using com.mivenia.family.businessobjects.person.ereignis;
+using com.mivenia.family.businessobjects.person.interfaces;
+using com.mivenia.family.dialog.anwendungsdialog.person.addresses;
 using com.mivenia.family.dialog.anwendungsdialog.location;
 using com.mivenia.family.dialog.anwendungsdialog.common;
 using com.mivenia.family.dialog.anwendungsdialog.person.events;
-using com.mivenia.family.dialog.anwendungsdialog.person.marriage;
-using com.mivenia.family.dialog.anwendungsdialog.report;
-using com.mivenia.family.dialog.report;
-using com.mivenia.family.enumerations;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.family.service.picdb;
-using com.mivenia.framework.gui.controls;
-using com.mivenia.framework.gui.controls.tablayout;
 using com.mivenia.framework.gui.date;
 using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.dialog.bausteine;
-using com.mivenia.framework.gui.service.interfaces;
 using com.mivenia.Family.Enumerations;
 using System;
 using com.mivenia.framework.common.logging;
-using com.mivenia.framework.gui.layout;
 using System.Windows.Forms;
-using com.mivenia.framework.gui.databinding;
 using com.mivenia.framework.gui.controls.helper;
-using com.mivenia.framework.gui.helper;
-using com.mivenia.framework.gui;
 using System.IO;
-using com.mivenia.family.service.dict;
 using com.mivenia.family.files;
 
 namespace com.mivenia.family.dialog.anwendungsdialog.person
@@ -39,7 +28,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
     {
         private void _gbxPersonImageBox_DragDrop( object sender , DragEventArgs e )
         {
-            using ( LogManager.GetTracer( brf ) )
+            using ( LogManager.GetTracer( log ) )
             {
                 string filename = DragHelper.GetFilename( e );
 
@@ -58,7 +47,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private static void _pictureBox_DragEnter( object sender , DragEventArgs e )
         {
-            using (LogManager.GetTracer( brf ))
+            using (LogManager.GetTracer( log ))
             {
                 string filename = DragHelper.GetFilename(e);
                 
@@ -72,14 +61,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void _locationDragBox_DragDrop(object sender, DragEventArgs e)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 // An empty Guid means the drag data carried no location, so the lookup is skipped.
                 Guid guid = LocationDrag.DragDataToGuid(e);
 
                 // The cast through "as" turns anything that is not a Location into null, and the
                 // drop then does nothing.
-                Location dragLocation = guid == Guid.Empty ? null : brh.GetLocation(guid) as Location;
+                Location dragLocation = guid == Guid.Empty ? null : _locationService.GetLocation(guid) as Location;
 
                 if(dragLocation != null)
                 {
@@ -98,13 +87,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void _locationDragBox_DragEnter(object sender, DragEventArgs e)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 // This mirrors the checks in the drop handler, so the cursor shows Move only when
                 // a location can be found for the dragged Guid.
                 Guid guid = LocationDrag.DragDataToGuid(e);
 
-                object dragLocation = guid == Guid.Empty ? null : brh.GetLocation(guid);
+                object dragLocation = guid == Guid.Empty ? null : _locationService.GetLocation(guid);
 
                 // When no location is found, the effect is left as the framework set it.
                 if (dragLocation != null)
@@ -119,7 +108,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         /// </summary>
         public void NewPerson()
         {
-            using ( LogManager.GetTracer( brf ) )
+            using ( LogManager.GetTracer( log ) )
             {
                 bool shouldBeReloaded;
                 if ( DoLeave( out shouldBeReloaded ) )
@@ -127,12 +116,12 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     // The new person is selected before the images are refreshed. This way the
                     // address and event image boxes reflect the empty person instead of the
                     // previous one.
-                    brj.OnNewPersonSelected( new Person() );
-                    RefreshAddressImage();
-                    RefreshEventImage();
+                    _personService.OnNewPersonSelected( new Person() );
+                    UpdateAddressState();
+                    OnAfterEventDisplayed();
                     // Focus is set last, after selection and refreshes, so that the refreshes do
                     // not take it away again.
-                    byh.Focus();
+                    _txtFirstName.Focus();
                 }
             }
         }
@@ -142,9 +131,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         /// </summary>
         public void SwitchToEvents()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                ExpandEventsSection();
+                SelectSubPanel(DlgPersonTabs.Events);
             }
         }
 
@@ -153,182 +142,182 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         /// </summary>
         public void SwitchToAddresses()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                ExpandAddressesSection();
+                SelectSubPanel(DlgPersonTabs.Addresses);
             }
         }
 
         /// <summary>
-        /// Person image commands all act on the image box bsk. Unlike the event and address
+        /// Person image commands all act on the image box _pictureBoxPerson. Unlike the event and address
         /// commands, they are not followed by a refresh call here.
         /// </summary>
         public void AddPersonImage()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 // The factory receives the image and message services from the image box and
                 // builds the lookup dialog that offers person images.
-                GetImageBox(bsk).SelectNewImage(( imageService,messageService ) => new LookupPersonImages(imageService,messageService));
+                GetPictureEditor(_pictureBoxPerson).SelectNewImage(( imageService,messageService ) => new LookupPortrait(imageService as IPerson,messageService));
             }
         }
 
         public void RemovePersonImage()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                GetImageBox(bsk).ImageRemove();
+                GetPictureEditor(_pictureBoxPerson).ImageRemove();
             }
         }
 
         public void CutPersonImage()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 // The string argument is a resource key handed to the image box.
-                GetImageBox(bsk).ImageCutToSize("Path.CutPersonImage");
+                GetPictureEditor(_pictureBoxPerson).ImageCutToSize("Path.CutPersonImage");
             }
         }
 
         public void ResetPersonImageCut()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                GetImageBox(bsk).ImageRemoveCut("Path.ResetPersonImageCut");
+                GetPictureEditor(_pictureBoxPerson).ImageRemoveCut("Path.ResetPersonImageCut");
             }
         }
 
         public void RotatePersonImageLeft()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                GetImageBox(bsk).RotateImageLeft("Path.RotatePersonImageLeft");
+                GetPictureEditor(_pictureBoxPerson).RotateImageLeft("Path.RotatePersonImageLeft");
             }
         }
 
         public void RotatePersonImageRight()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                GetImageBox(bsk).RotateImageRight("Path.RotatePersonImageLeft");
+                GetPictureEditor(_pictureBoxPerson).RotateImageRight("Path.RotatePersonImageLeft");
             }
         }
 
         /// <summary>
-        /// Every event image command acts on the image box bzr and then calls RefreshEventImage, so
+        /// Every event image command acts on the image box _pbEventImage and then calls OnAfterEventDisplayed, so
         /// the event display follows each change.
         /// </summary>
         public void AddEventImage()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 // The lookup built here offers event images instead of person images.
-                GetImageBox(bzr).SelectNewImage(( imageService,messageService ) => new LookupEventImages(imageService,messageService));
-                RefreshEventImage();
+                GetPictureEditor(_pbEventImage).SelectNewImage(( imageService,messageService ) => new LookupEvent(imageService as IPersonEvent,messageService));
+                OnAfterEventDisplayed();
             }
         }
 
         public void RemoveEventImage()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                GetImageBox(bzr).ImageRemove();
-                RefreshEventImage();
+                GetPictureEditor(_pbEventImage).ImageRemove();
+                OnAfterEventDisplayed();
             }
         }
 
         public void CutEventImage()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                GetImageBox(bzr).ImageCutToSize("Path.CutEventImage");
-                RefreshEventImage();
+                GetPictureEditor(_pbEventImage).ImageCutToSize("Path.CutEventImage");
+                OnAfterEventDisplayed();
             }
         }
 
         public void ResetEventImageCut()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                GetImageBox(bzr).ImageRemoveCut("Path.ResetEventImageCut");
-                RefreshEventImage();
+                GetPictureEditor(_pbEventImage).ImageRemoveCut("Path.ResetEventImageCut");
+                OnAfterEventDisplayed();
             }
         }
 
         public void RotateEventImageLeft()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                GetImageBox(bzr).RotateImageLeft("Path.RotateEventImageLeft.PersTab");
-                RefreshEventImage();
+                GetPictureEditor(_pbEventImage).RotateImageLeft("Path.RotateEventImageLeft.PersTab");
+                OnAfterEventDisplayed();
             }
         }
 
         public void RotateEventImageRight()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                GetImageBox(bzr).RotateImageRight("Path.RotateEventImageLeft.PersTab");
-                RefreshEventImage();
+                GetPictureEditor(_pbEventImage).RotateImageRight("Path.RotateEventImageLeft.PersTab");
+                OnAfterEventDisplayed();
             }
         }
 
         /// <summary>
-        /// Every address image command acts on the image box cag and then calls
-        /// RefreshAddressImage, so the address display follows each change.
+        /// Every address image command acts on the image box _pbPersonMedia and then calls
+        /// UpdateAddressState, so the address display follows each change.
         /// </summary>
         public void AddAddressImage()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 // The lookup built here offers address images.
-                GetImageBox(cag).SelectNewImage( ( imageService,messageService ) => new LookupAddressImages(imageService,messageService));
-                RefreshAddressImage();
+                GetPictureEditor(_pbPersonMedia).SelectNewImage( ( imageService,messageService ) => new LookupAddressImages(imageService,messageService));
+                UpdateAddressState();
             }
         }
 
         public void RemoveAddressImage()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                GetImageBox(cag).ImageRemove();
-                RefreshAddressImage();
+                GetPictureEditor(_pbPersonMedia).ImageRemove();
+                UpdateAddressState();
             }
         }
 
         public void CutAddressImage()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                GetImageBox(cag).ImageCutToSize("Path.CutAddressImage");
-                RefreshAddressImage();
+                GetPictureEditor(_pbPersonMedia).ImageCutToSize("Path.CutAddressImage");
+                UpdateAddressState();
             }
         }
 
         public void ResetAddressImageCut()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                GetImageBox(cag).ImageRemoveCut("Path.ResetAddressImageCut");
-                RefreshAddressImage();
+                GetPictureEditor(_pbPersonMedia).ImageRemoveCut("Path.ResetAddressImageCut");
+                UpdateAddressState();
             }
         }
 
         public void RotateAddressImageLeft()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                GetImageBox(cag).RotateImageLeft("Path.RotateAddressImageLeft.PersTab");
-                RefreshAddressImage();
+                GetPictureEditor(_pbPersonMedia).RotateImageLeft("Path.RotateAddressImageLeft.PersTab");
+                UpdateAddressState();
             }
         }
 
         public void RotateAddressImageRight()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                GetImageBox(cag).RotateImageRight("Path.RotateAddressImageLeft.PersTab");
-                RefreshAddressImage();
+                GetPictureEditor(_pbPersonMedia).RotateImageRight("Path.RotateAddressImageLeft.PersTab");
+                UpdateAddressState();
             }
         }
 
@@ -338,85 +327,85 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         /// </summary>
         protected override void ApplyControlInfos()
         {
-            using ( LogManager.GetTracer( brf ) )
+            using ( LogManager.GetTracer( log ) )
             {
-                // The plus/minus controls and cav and cau reload their own resources before the
+                // The plus/minus controls and _plusMinusPartnerRelations and _plusMinusRelations reload their own resources before the
                 // help texts are assigned.
                 _plusMinusParents.UpdateResources();
                 _plusMinusPartner.UpdateResources();
-                cav.UpdateResources();
+                _plusMinusPartnerRelations.UpdateResources();
                 _plusMinusSiblings.UpdateResources();
                 _plusMinusChildren.UpdateResources();
-                cau.UpdateResources();
+                _plusMinusRelations.UpdateResources();
                 
                 // Each help text is looked up by resource key on every call, so a change of
                 // resources is picked up the next time this method runs.
-                ControlHelper.HelpText( car , DialogBase.ResourceManager.GetLabel("Help.Male") );
-                ControlHelper.HelpText( cat , DialogBase.ResourceManager.GetLabel("Help.Female") );
-                ControlHelper.HelpText( cas , DialogBase.ResourceManager.GetLabel("Help.Unknown") );
+                ControlHelper.HelpText( _linkMoreRelationshipData , DialogBase.ResourceManager.GetLabel("Help.Male") );
+                ControlHelper.HelpText( _linkMedia , DialogBase.ResourceManager.GetLabel("Help.Female") );
+                ControlHelper.HelpText( _linkGedcomEvent , DialogBase.ResourceManager.GetLabel("Help.Unknown") );
 
                 ControlHelper.HelpText( this._btnCheckSpelling , DialogBase.ResourceManager.GetLabel("Help.CheckSpelling") );
-                ControlHelper.HelpText( byh , DialogBase.ResourceManager.GetLabel("Help.PersonText1") );
-                ControlHelper.HelpText( byg , DialogBase.ResourceManager.GetLabel("Help.PersonText2") );
-                ControlHelper.HelpText( byf , DialogBase.ResourceManager.GetLabel("Help.PersonText3") );
-                ControlHelper.HelpText( bye , DialogBase.ResourceManager.GetLabel("Help.PersonText4") );
-                ControlHelper.HelpText( byi , DialogBase.ResourceManager.GetLabel("Help.PersonText5") );
-                ControlHelper.HelpText( byj , DialogBase.ResourceManager.GetLabel("Help.PersonText6") );
-                ControlHelper.HelpText( btm , DialogBase.ResourceManager.GetLabel("Help.ComboGender") );
+                ControlHelper.HelpText( _txtFirstName , DialogBase.ResourceManager.GetLabel("Help.PersonText1") );
+                ControlHelper.HelpText( _txtLastName , DialogBase.ResourceManager.GetLabel("Help.PersonText2") );
+                ControlHelper.HelpText( _txtMaidenName , DialogBase.ResourceManager.GetLabel("Help.PersonText3") );
+                ControlHelper.HelpText( _txtNickname , DialogBase.ResourceManager.GetLabel("Help.PersonText4") );
+                ControlHelper.HelpText( _txtPrefix , DialogBase.ResourceManager.GetLabel("Help.PersonText5") );
+                ControlHelper.HelpText( _txtNameSuffix , DialogBase.ResourceManager.GetLabel("Help.PersonText6") );
+                ControlHelper.HelpText( _comboBoxSex , DialogBase.ResourceManager.GetLabel("Help.ComboGender") );
 
                 // Some calls pass a third numeric argument to ControlHelper.HelpText. Those values
                 // are kept exactly as given per control.
                 ControlHelper.HelpText( this._dtGeburtstag , DialogBase.ResourceManager.GetLabel("Help.Date") , 22 );
-                ControlHelper.HelpText( btr , DialogBase.ResourceManager.GetLabel("Help.Date") , 22 );
+                ControlHelper.HelpText( _dtTodestag , DialogBase.ResourceManager.GetLabel("Help.Date") , 22 );
                 
-                ControlHelper.HelpText( bsk , DialogBase.ResourceManager.GetLabel("Help.PersonPicture") , 24 );
+                ControlHelper.HelpText( _pictureBoxPerson , DialogBase.ResourceManager.GetLabel("Help.PersonPicture") , 24 );
 
-                ControlHelper.HelpText( bzr , DialogBase.ResourceManager.GetLabel("Help.RolePicture") , 24 );
+                ControlHelper.HelpText( _pbEventImage , DialogBase.ResourceManager.GetLabel("Help.RolePicture") , 24 );
 
-                ControlHelper.HelpText( byk , DialogBase.ResourceManager.GetLabel("Help.DateMemory") , 7 );
+                ControlHelper.HelpText( _chkWriteDataToGedcom , DialogBase.ResourceManager.GetLabel("Help.DateMemory") , 7 );
 
                 ControlHelper.HelpText( this._chkVerstorben , DialogBase.ResourceManager.GetLabel("Help.Deceased") );
 
-                ControlHelper.HelpText( bsu , DialogBase.ResourceManager.GetLabel("Help.PersGroup") , 6 );
-                ControlHelper.HelpText( btk , DialogBase.ResourceManager.GetLabel("Help.EventGroup") , 6 );
+                ControlHelper.HelpText( _groupBoxParents , DialogBase.ResourceManager.GetLabel("Help.PersGroup") , 6 );
+                ControlHelper.HelpText( _groupBoxPartner , DialogBase.ResourceManager.GetLabel("Help.EventGroup") , 6 );
 
-                ControlHelper.HelpText( btn , DialogBase.ResourceManager.GetLabel("Help.AddressGroup") , 6 );
-                ControlHelper.HelpText( bsw , DialogBase.ResourceManager.GetLabel("Help.MiscGroup") , 6 );
-                ControlHelper.HelpText( btq , DialogBase.ResourceManager.GetLabel("Help.TimelineGroup") );
+                ControlHelper.HelpText( _groupBoxSiblings , DialogBase.ResourceManager.GetLabel("Help.AddressGroup") , 6 );
+                ControlHelper.HelpText( _groupBoxChildren , DialogBase.ResourceManager.GetLabel("Help.MiscGroup") , 6 );
+                ControlHelper.HelpText( _groupBoxOther , DialogBase.ResourceManager.GetLabel("Help.TimelineGroup") );
 
-                ControlHelper.HelpText( buf , DialogBase.ResourceManager.GetLabel("Help.LocationSearch") );
-                ControlHelper.HelpText( bue , DialogBase.ResourceManager.GetLabel("Help.LocationFavorites") );
-                ControlHelper.HelpText( buo , DialogBase.ResourceManager.GetLabel("Help.LocationOpen") );
-                ControlHelper.HelpText( buk , DialogBase.ResourceManager.GetLabel("Help.LocationCreate") );
-                ControlHelper.HelpText( bua , DialogBase.ResourceManager.GetLabel("Help.MarriedTo") );
+                ControlHelper.HelpText( _btnMediaGoToPrev , DialogBase.ResourceManager.GetLabel("Help.LocationSearch") );
+                ControlHelper.HelpText( _btnMediaGoToNext , DialogBase.ResourceManager.GetLabel("Help.LocationFavorites") );
+                ControlHelper.HelpText( _btnRemoveSelectedMedia , DialogBase.ResourceManager.GetLabel("Help.LocationOpen") );
+                ControlHelper.HelpText( _btnAddPersonAddress , DialogBase.ResourceManager.GetLabel("Help.LocationCreate") );
+                ControlHelper.HelpText( _lblRelationshipInfo , DialogBase.ResourceManager.GetLabel("Help.MarriedTo") );
 
-                // bxk, bzc and bzd share the same help key, while the three image zoom controls
+                // _btnDeleteMiscRelationship, _btnDeletePartnerRelation and _btnDeleteRelation share the same help key, while the three image zoom controls
                 // each have their own.
-                ControlHelper.HelpText( bxk , DialogBase.ResourceManager.GetLabel("Help.Zoom") );
-                ControlHelper.HelpText( bzc , DialogBase.ResourceManager.GetLabel("Help.Zoom") );
-                ControlHelper.HelpText( bzd , DialogBase.ResourceManager.GetLabel("Help.Zoom") );
-                ControlHelper.HelpText( bze , DialogBase.ResourceManager.GetLabel("Help.ZoomPersonImage") );
-                ControlHelper.HelpText( bzj , DialogBase.ResourceManager.GetLabel("Help.ZoomReferenceImage") );
-                ControlHelper.HelpText( bzk , DialogBase.ResourceManager.GetLabel("Help.ZoomAddressImage") );
-                ControlHelper.HelpText( cag , DialogBase.ResourceManager.GetLabel("Help.AnnotationImage") , 24 );
-                ControlHelper.HelpText( byy , DialogBase.ResourceManager.GetLabel("Help.Born") );
+                ControlHelper.HelpText( _btnDeleteMiscRelationship , DialogBase.ResourceManager.GetLabel("Help.Zoom") );
+                ControlHelper.HelpText( _btnDeletePartnerRelation , DialogBase.ResourceManager.GetLabel("Help.Zoom") );
+                ControlHelper.HelpText( _btnDeleteRelation , DialogBase.ResourceManager.GetLabel("Help.Zoom") );
+                ControlHelper.HelpText( _btnDeleteContactdata , DialogBase.ResourceManager.GetLabel("Help.ZoomPersonImage") );
+                ControlHelper.HelpText( _btnDeleteMedia , DialogBase.ResourceManager.GetLabel("Help.ZoomReferenceImage") );
+                ControlHelper.HelpText( _btnDeleteEvent , DialogBase.ResourceManager.GetLabel("Help.ZoomAddressImage") );
+                ControlHelper.HelpText( _pbPersonMedia , DialogBase.ResourceManager.GetLabel("Help.AnnotationImage") , 24 );
+                ControlHelper.HelpText( _lblLastChangedDate , DialogBase.ResourceManager.GetLabel("Help.Born") );
 
-                ControlHelper.HelpText( byx , DialogBase.ResourceManager.GetLabel("Help.Town") );
-                ControlHelper.HelpText( byv , DialogBase.ResourceManager.GetLabel("Help.State") );
-                ControlHelper.HelpText( bxr , DialogBase.ResourceManager.GetLabel("Help.DateField1") );
-                ControlHelper.HelpText( byw , DialogBase.ResourceManager.GetLabel("Help.Country") );
-                ControlHelper.HelpText( bxu , DialogBase.ResourceManager.GetLabel("Help.Continent") );
-                ControlHelper.HelpText( bxv , DialogBase.ResourceManager.GetLabel("Tooltip.AddLocationFromAdress") );
-                ControlHelper.HelpText( byo , DialogBase.ResourceManager.GetLabel("Help.Continent2") );
-                ControlHelper.HelpText( byq , DialogBase.ResourceManager.GetLabel("Help.Misc") );
-                ControlHelper.HelpText( byp , DialogBase.ResourceManager.GetLabel("Help.DATASETIDDescription") );
-                ControlHelper.HelpText( byr , DialogBase.ResourceManager.GetLabel("Help.AddressText1") );
-                ControlHelper.HelpText( bug , DialogBase.ResourceManager.GetLabel("Help.DateField2") );
+                ControlHelper.HelpText( _tbTypeText , DialogBase.ResourceManager.GetLabel("Help.Town") );
+                ControlHelper.HelpText( _tbLocationName , DialogBase.ResourceManager.GetLabel("Help.State") );
+                ControlHelper.HelpText( _dtEventDate , DialogBase.ResourceManager.GetLabel("Help.DateField1") );
+                ControlHelper.HelpText( _txtPlace , DialogBase.ResourceManager.GetLabel("Help.Country") );
+                ControlHelper.HelpText( _txtEventPlace , DialogBase.ResourceManager.GetLabel("Help.Continent") );
+                ControlHelper.HelpText( _btnRemoveLocation , DialogBase.ResourceManager.GetLabel("Tooltip.AddLocationFromAdress") );
+                ControlHelper.HelpText( _txtAddressee , DialogBase.ResourceManager.GetLabel("Help.Continent2") );
+                ControlHelper.HelpText( _txtLineTwo , DialogBase.ResourceManager.GetLabel("Help.Misc") );
+                ControlHelper.HelpText( _txtLineOne , DialogBase.ResourceManager.GetLabel("Help.DATASETIDDescription") );
+                ControlHelper.HelpText( _txtCountry , DialogBase.ResourceManager.GetLabel("Help.AddressText1") );
+                ControlHelper.HelpText( _dtMovedInDate , DialogBase.ResourceManager.GetLabel("Help.DateField2") );
                 ControlHelper.HelpText( this._txtBeruf , DialogBase.ResourceManager.GetLabel("Help.PersonText7") );
-                ControlHelper.HelpText( bym , DialogBase.ResourceManager.GetLabel("Help.PersonText8") );
-                ControlHelper.HelpText( byn , DialogBase.ResourceManager.GetLabel("Help.PersonText9") );
-                ControlHelper.HelpText( bzn , DialogBase.ResourceManager.GetLabel("Help.DateField3") );
-                ControlHelper.HelpText( byt , DialogBase.ResourceManager.GetLabel("Help.PersonText10") );
+                ControlHelper.HelpText( _txtCareerPlaceName , DialogBase.ResourceManager.GetLabel("Help.PersonText8") );
+                ControlHelper.HelpText( _txtEducationName , DialogBase.ResourceManager.GetLabel("Help.PersonText9") );
+                ControlHelper.HelpText( _dtEducationPlace , DialogBase.ResourceManager.GetLabel("Help.DateField3") );
+                ControlHelper.HelpText( _txtEducationPlaceName , DialogBase.ResourceManager.GetLabel("Help.PersonText10") );
                 // The base implementation runs after this dialog's own controls are set up.
                 base.ApplyControlInfos();
             }

@@ -11,21 +11,18 @@ using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.businessobjects.person.verwandschaft;
 using com.mivenia.family.businessobjects.person.verwandschaft.partner;
 using com.mivenia.family.dialog.anwendungsdialog.common;
-using com.mivenia.family.enumerations;
 using com.mivenia.family.interfaces;
 using com.mivenia.family.service.interfaces;
-using com.mivenia.framework.authorization;
+using com.mivenia.family.application;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.collections;
 using com.mivenia.framework.common.logging;
-using com.mivenia.framework.gui;
 using com.mivenia.framework.gui.command;
 using com.mivenia.framework.gui.date;
 using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.dialog.bausteine;
 using com.mivenia.framework.gui.grid;
 using com.mivenia.framework.gui.message.xmessagebox;
-using dallaNorRessource.Grafiken.Bilder.Buttons;
 
 namespace com.mivenia.family.dialog.anwendungsdialog.person
 {
@@ -39,136 +36,136 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         /// </summary>
         private void RegisterControlEvents()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                bsk.AllowDrop = true;
-                bsk.DragEnter += cgn;
-                bsk.DragDrop += cgo;
-                bzr.AllowDrop = true;
-                bzr.DragEnter += cgn;
-                bzr.DragDrop += cgo;
-                cag.AllowDrop = true;
-                cag.DragEnter += cgn;
-                cag.DragDrop += cgo;
-                bsu.AllowDrop = true;
-                bsu.DragOver += ceh;
-                bsu.DragLeave += cei;
-                bsu.DragEnter += ceg;
-                bsu.DragDrop += cek;
-                bsw.AllowDrop = true;
-                bsw.DragOver += ceb;
-                bsw.DragLeave += cec;
-                bsw.DragEnter += cea;
-                bsw.DragDrop += cef;
-                btn.AllowDrop = true;
-                btn.DragEnter += cel;
-                btn.DragDrop += cem;
-                btn.DragOver += cen;
-                btn.DragLeave += ceo;
-                bsq.AllowDrop = true;
-                bsq.DragEnter += ces;
-                bsq.DragDrop += cet;
+                _pictureBoxPerson.AllowDrop = true;
+                _pictureBoxPerson.DragEnter += OnPictureDragEnter;
+                _pictureBoxPerson.DragDrop += OnPictureDragDrop;
+                _pbEventImage.AllowDrop = true;
+                _pbEventImage.DragEnter += OnPictureDragEnter;
+                _pbEventImage.DragDrop += OnPictureDragDrop;
+                _pbPersonMedia.AllowDrop = true;
+                _pbPersonMedia.DragEnter += OnPictureDragEnter;
+                _pbPersonMedia.DragDrop += OnPictureDragDrop;
+                _groupBoxParents.AllowDrop = true;
+                _groupBoxParents.DragOver += ParentsDragOver;
+                _groupBoxParents.DragLeave += ParentsDragLeave;
+                _groupBoxParents.DragEnter += ParentsDragEnter;
+                _groupBoxParents.DragDrop += ParentsDragDrop;
+                _groupBoxChildren.AllowDrop = true;
+                _groupBoxChildren.DragOver += ChildrenDragOver;
+                _groupBoxChildren.DragLeave += ChildrenDragLeave;
+                _groupBoxChildren.DragEnter += ChildrenDragEnter;
+                _groupBoxChildren.DragDrop += ChildrenDragDrop;
+                _groupBoxSiblings.AllowDrop = true;
+                _groupBoxSiblings.DragEnter += SiblingsDragEnter;
+                _groupBoxSiblings.DragDrop += SiblingsDragDrop;
+                _groupBoxSiblings.DragOver += SiblingsDragOver;
+                _groupBoxSiblings.DragLeave += SiblingsDragLeave;
+                _dataGridPartner.AllowDrop = true;
+                _dataGridPartner.DragEnter += PartnersDragEnter;
+                _dataGridPartner.DragDrop += PartnersDragDrop;
                 // The partner grid also handles the shared relatives selection handler below, so
                 // both handlers run on every selection change. The last one to run decides what
-                // brz holds.
-                bsq.SelectionChanged += OnPartnerGridSelectionChanged;
-                buq.AllowDrop = true;
-                buq.DragEnter += ceq;
-                buq.DragDrop += cer;
-                buq.SelectionChanged += OnChildrenGridSelectionChanged;
-                btk.AllowDrop = true;
-                btk.DragEnter += ces;
-                btk.DragDrop += cet;
-                bsr.AllowDrop = true;
-                bsr.DragEnter += ceu;
-                bsr.DragDrop += cev;
-                bsr.MouseUp += cff;
-                bsp.AllowDrop = true;
-                bsp.DragEnter += ceu;
-                bsp.DragDrop += cev;
-                bsp.MouseUp += cfg;
-                buq.MouseUp += cfi;
-                bsq.MouseUp += cfh;
-                bss.MouseUp += cfj;
-                bst.MouseUp += cfk;
-                bsh.MouseUp += cbq;
-                bsh.DoubleClick += ccb;
-                bsh.SelectionChanged += cdp;
+                // _dgvLocations1 holds.
+                _dataGridPartner.SelectionChanged += OnPartnerGridSelectionChanged;
+                _dataGridKinder.AllowDrop = true;
+                _dataGridKinder.DragEnter += FriendsDragEnter;
+                _dataGridKinder.DragDrop += FriendsDragDrop;
+                _dataGridKinder.SelectionChanged += OnChildrenGridSelectionChanged;
+                _groupBoxPartner.AllowDrop = true;
+                _groupBoxPartner.DragEnter += PartnersDragEnter;
+                _groupBoxPartner.DragDrop += PartnersDragDrop;
+                _dataGridSiblings.AllowDrop = true;
+                _dataGridSiblings.DragEnter += RelativesDragEnter;
+                _dataGridSiblings.DragDrop += RelativesDragDrop;
+                _dataGridSiblings.MouseUp += OnDirektRelationsMouseClick;
+                _dataGridParents.AllowDrop = true;
+                _dataGridParents.DragEnter += RelativesDragEnter;
+                _dataGridParents.DragDrop += RelativesDragDrop;
+                _dataGridParents.MouseUp += OnOpenRelationsMouseClick;
+                _dataGridKinder.MouseUp += OnFriendsMouseClick;
+                _dataGridPartner.MouseUp += OnPartnerRelationsMouseClick;
+                _dataGridRelationen.MouseUp += OnForeRelationsMouseClick;
+                _dataGridPartnerRelations.MouseUp += OnChildRelationsMouseClick;
+                _dataGridViewEvent.MouseUp += lvBookmarks_MouseClick;
+                _dataGridViewEvent.DoubleClick += onBtnEvents_Click;
+                _dataGridViewEvent.SelectionChanged += ShowEventViews;
                 // Multi-select here matters for DeleteSelectedRows, because the confirmation text
                 // reports the selected row count.
-                buq.MultiSelect = true;
-                bsr.MultiSelect = true;
-                bsp.MultiSelect = true;
-                bsq.MultiSelect = true;
-                ((DataGridView)((Control)bza)).MultiSelect = true;
-                bss.MultiSelect = false;
-                bst.MultiSelect = false;
-                btu.SelectedIndexChanged += cbw;
-                btf.Enter += OnTabPageEnter;
-                bsm.Enter += OnTabPageEnter;
-                bso.Enter += OnTabPageEnter;
-                bup.Enter += OnTabPageEnter;
-                bsn.Enter += OnTabPageEnter;
-                buc.Enter += OnTabPageEnter;
-                btz.Enter += OnTabPageEnter;
-                byz.Enter += OnTabPageEnter;
-                bsr.KeyDown += cbs;
-                bsp.KeyDown += cbs;
-                bsq.KeyDown += cbs;
-                ((Control)bza).KeyDown += cbs;
-                bsr.SelectionChanged += OnRelativesGridSelectionChanged;
-                bsp.SelectionChanged += OnRelativesGridSelectionChanged;
-                bsq.SelectionChanged += OnRelativesGridSelectionChanged;
-                bzi.SelectionChanged += OnSecondaryGridSelectionChanged;
-                ((DataGridView)((Control)bza)).SelectionChanged += OnContactGridSelectionChanged;
-                ((Control)bza).DoubleClick += cfv;
+                _dataGridKinder.MultiSelect = true;
+                _dataGridSiblings.MultiSelect = true;
+                _dataGridParents.MultiSelect = true;
+                _dataGridPartner.MultiSelect = true;
+                ((DataGridView)((Control)_dataGridContactdata)).MultiSelect = true;
+                _dataGridRelationen.MultiSelect = false;
+                _dataGridPartnerRelations.MultiSelect = false;
+                _tabControlPartnerKindEltern.SelectedIndexChanged += contactControl_RowEnter;
+                _tabPgRelations.Enter += OnTabPageEnter;
+                _tabPgPerson.Enter += OnTabPageEnter;
+                _tabPgPartnerKindEltern.Enter += OnTabPageEnter;
+                _tabPgAusbildungBeruf.Enter += OnTabPageEnter;
+                _tabPgEreignisse.Enter += OnTabPageEnter;
+                _tabPgMedia.Enter += OnTabPageEnter;
+                _tabPgPartnerRelations.Enter += OnTabPageEnter;
+                _tabPgKontakt.Enter += OnTabPageEnter;
+                _dataGridSiblings.KeyDown += Control_KeyDown;
+                _dataGridParents.KeyDown += Control_KeyDown;
+                _dataGridPartner.KeyDown += Control_KeyDown;
+                ((Control)_dataGridContactdata).KeyDown += Control_KeyDown;
+                _dataGridSiblings.SelectionChanged += OnRelativesGridSelectionChanged;
+                _dataGridParents.SelectionChanged += OnRelativesGridSelectionChanged;
+                _dataGridPartner.SelectionChanged += OnRelativesGridSelectionChanged;
+                _dataGridMedien.SelectionChanged += OnSecondaryGridSelectionChanged;
+                ((DataGridView)((Control)_dataGridContactdata)).SelectionChanged += OnContactGridSelectionChanged;
+                ((Control)_dataGridContactdata).DoubleClick += OnContactDoubleClick;
                 // Leaving the first name field is where the gender is suggested.
-                byh.Leave += cbx;
-                _plusMinusParents.PlusClick += cgv;
-                _plusMinusParents.MinusClick += cgu;
+                _txtFirstName.Leave += Control_Changed;
+                _plusMinusParents.PlusClick += OnAddParentsClick;
+                _plusMinusParents.MinusClick += OnRemoveParentsClick;
                 _plusMinusParents.PlusHelpTextResourceId = "helptext0010_v2.0";
                 _plusMinusParents.PlusHelpTextTipp = 25;
                 _plusMinusParents.MinusHelpTextResourceId = "helptext02001_v2.0";
-                _plusMinusPartner.PlusClick += cgz;
-                _plusMinusPartner.MinusClick += cgw;
+                _plusMinusPartner.PlusClick += OnAddPartnerClick;
+                _plusMinusPartner.MinusClick += OnRemovePartnersClick;
                 _plusMinusPartner.PlusHelpTextResourceId = "helptext11001_v2.0";
                 _plusMinusPartner.MinusHelpTextResourceId = "helptext0367_v2.0";
                 _plusMinusPartner.PlusHelpTextTipp = 25;
-                // cav shares its partner handlers and help texts with _plusMinusPartner, so both
+                // _plusMinusPartnerRelations shares its partner handlers and help texts with _plusMinusPartner, so both
                 // controls act alike.
-                cav.PlusClick += cgz;
-                cav.MinusClick += cgw;
-                cav.PlusHelpTextResourceId = "helptext11001_v2.0";
-                cav.MinusHelpTextResourceId = "helptext0367_v2.0";
-                cav.PlusHelpTextTipp = 25;
-                _plusMinusSiblings.PlusClick += chb;
-                _plusMinusSiblings.MinusClick += cha;
+                _plusMinusPartnerRelations.PlusClick += OnAddPartnerClick;
+                _plusMinusPartnerRelations.MinusClick += OnRemovePartnersClick;
+                _plusMinusPartnerRelations.PlusHelpTextResourceId = "helptext11001_v2.0";
+                _plusMinusPartnerRelations.MinusHelpTextResourceId = "helptext0367_v2.0";
+                _plusMinusPartnerRelations.PlusHelpTextTipp = 25;
+                _plusMinusSiblings.PlusClick += OnAddSiblingsClick;
+                _plusMinusSiblings.MinusClick += OnRemoveSiblingsClick;
                 _plusMinusSiblings.PlusHelpTextResourceId = "helptext0172_v2.0";
                 _plusMinusSiblings.MinusHelpTextResourceId = "helptext0260_v2.0";
                 _plusMinusSiblings.PlusHelpTextTipp = 25;
-                _plusMinusChildren.PlusClick += che;
-                _plusMinusChildren.MinusClick += chc;
+                _plusMinusChildren.PlusClick += OnAddChildrenClick;
+                _plusMinusChildren.MinusClick += OnRemoveChildrenClick;
                 _plusMinusChildren.PlusHelpTextResourceId = "helptext0209_v2.0";
                 _plusMinusChildren.MinusHelpTextResourceId = "helptext02001_v2.0";
                 _plusMinusChildren.PlusHelpTextTipp = 25;
-                cau.PlusClick += chf;
-                cau.MinusClick += chd;
-                cau.PlusHelpTextResourceId = "helptext01001_v2.0";
-                cau.MinusHelpTextResourceId = "helptext02001_v2.0";
-                cau.PlusHelpTextTipp = 25;
+                _plusMinusRelations.PlusClick += OnAddFriendsClick;
+                _plusMinusRelations.MinusClick += OnRemoveFriendsClick;
+                _plusMinusRelations.PlusHelpTextResourceId = "helptext01001_v2.0";
+                _plusMinusRelations.MinusHelpTextResourceId = "helptext02001_v2.0";
+                _plusMinusRelations.PlusHelpTextTipp = 25;
                 // Each DelayedMouseHover is kept alive only by its event subscription. It is never
                 // stored in a field.
-                new DelayedMouseHover(btl).MouseHover += cdv;
-                new DelayedMouseHover(llVater).MouseHover += cdw;
-                new DelayedMouseHover(bsv).MouseHover += cdx;
-                new DelayedMouseHover(bto).MouseHover += cdt;
-                new DelayedMouseHover(btp).MouseHover += cdu;
-                new DelayedMouseHover(bst).MouseHover += cdy;
-                new DelayedMouseHover(bss).MouseHover += cdy;
-                new DelayedMouseHover(bsp).MouseHover += cdy;
-                new DelayedMouseHover(bsr).MouseHover += cdy;
-                new DelayedMouseHover(bsq).MouseHover += cdy;
-                new DelayedMouseHover(buq).MouseHover += cdz;
+                new DelayedMouseHover(_linkChildren).MouseHover += ShowLinkedPersonTip;
+                new DelayedMouseHover(llVater).MouseHover += ShowFatherTip;
+                new DelayedMouseHover(_linkMotherCount).MouseHover += ShowMotherTip;
+                new DelayedMouseHover(_linkSiblings).MouseHover += ShowSiblingsTip;
+                new DelayedMouseHover(_linkPartner).MouseHover += ShowChildrenTip;
+                new DelayedMouseHover(_dataGridPartnerRelations).MouseHover += ShowHoveredRelativeTip;
+                new DelayedMouseHover(_dataGridRelationen).MouseHover += ShowHoveredRelativeTip;
+                new DelayedMouseHover(_dataGridParents).MouseHover += ShowHoveredRelativeTip;
+                new DelayedMouseHover(_dataGridSiblings).MouseHover += ShowHoveredRelativeTip;
+                new DelayedMouseHover(_dataGridPartner).MouseHover += ShowHoveredRelativeTip;
+                new DelayedMouseHover(_dataGridKinder).MouseHover += ShowHoveredPersonTip;
             }
         }
 
@@ -180,7 +177,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         /// </summary>
         private static void OnTabPageEnter(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 if (!DialogBase.IsRunningInDesigner)
                 {
@@ -218,7 +215,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                             hlp = "helptextKontakt0001_v2.0";
                             break;
                         default:
-                            brf.Warn("unknown page: " + z_TabPage.Name);
+                            log.Warn("unknown page: " + z_TabPage.Name);
                             break;
                     }
 
@@ -235,7 +232,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         /// </summary>
         private void OnGridBusinessOperation(object[] businessObjects, string operation, object sender)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 DataGridView gridView = sender as DataGridView;
                 Assert.AssertNotNull(gridView, "sender cast failed");
@@ -258,132 +255,132 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     // Child rows are Person objects themselves, while parent, sibling and
                     // grandparent rows are Relationship wrappers, so they are unwrapped through
                     // Relative.
-                    if ((object)gridView == buq)
+                    if ((object)gridView == _dataGridKinder)
                     {
                         Person outPerson = item as Person;
                         if (outPerson == null)
                         {
-                            brf.Error("cast failed");
+                            log.Error("cast failed");
                         }
                         else
                         {
-                            brf.InfoFormat("Deletion: Removing child {0} from {1}", outPerson.Name, brn.Name);
+                            log.InfoFormat("Deletion: Removing child {0} from {1}", outPerson.Name, _selectedPerson.Name);
                             outRelatives.Add(outPerson);
                         }
                     }
 
-                    if ((object)gridView == bsq)
+                    if ((object)gridView == _dataGridPartner)
                     {
                         PartnerRelationship outPerson2 = item as PartnerRelationship;
                         if (outPerson2 == null)
                         {
-                            brf.Error("cast failed");
+                            log.Error("cast failed");
                         }
                         else
                         {
-                            brf.InfoFormat("Deletion: Removing partner {0} from {1}", outPerson2.Relative.Name, brn.Name);
-                            // Partners are removed one at a time through cgx. The person is saved
+                            log.InfoFormat("Deletion: Removing partner {0} from {1}", outPerson2.Relative.Name, _selectedPerson.Name);
+                            // Partners are removed one at a time through RemovePartner. The person is saved
                             // at the end only if at least one call reported a change.
-                            if (cgx(outPerson2.Relative))
+                            if (RemovePartner(outPerson2.Relative))
                             {
                                 updatePerson = true;
                             }
                         }
                     }
 
-                    if ((object)gridView == bsr)
+                    if ((object)gridView == _dataGridSiblings)
                     {
                         Relationship outPerson3 = item as Relationship;
                         if (outPerson3 == null)
                         {
-                            brf.Error("cast failed");
+                            log.Error("cast failed");
                         }
                         else
                         {
-                            brf.InfoFormat("Deletion: Removing sibling {0} from {1}", outPerson3.Relative.Name, brn.Name);
+                            log.InfoFormat("Deletion: Removing sibling {0} from {1}", outPerson3.Relative.Name, _selectedPerson.Name);
                             outFriends.Add(outPerson3.Relative);
                         }
                     }
 
-                    if ((object)gridView == bsp)
+                    if ((object)gridView == _dataGridParents)
                     {
                         Relationship outPerson4 = item as Relationship;
                         if (outPerson4 == null)
                         {
-                            brf.Error("cast failed");
+                            log.Error("cast failed");
                         }
                         else
                         {
-                            brf.InfoFormat("Deletion: Removing parent {0} from {1}", outPerson4.Relative.Name, brn.Name);
+                            log.InfoFormat("Deletion: Removing parent {0} from {1}", outPerson4.Relative.Name, _selectedPerson.Name);
                             outFriends.Add(outPerson4.Relative);
                         }
                     }
 
-                    if ((object)gridView == bss)
+                    if ((object)gridView == _dataGridRelationen)
                     {
                         Relationship outPerson5 = item as Relationship;
                         if (outPerson5 == null)
                         {
-                            brf.Error("cast failed");
+                            log.Error("cast failed");
                         }
                         else
                         {
-                            brf.InfoFormat("Deletion: Removing grand parent {0} from {1}", outPerson5.Relative.Name, brn.Name);
+                            log.InfoFormat("Deletion: Removing grand parent {0} from {1}", outPerson5.Relative.Name, _selectedPerson.Name);
                             outFriends.Add(outPerson5.Relative);
                         }
                     }
 
-                    if ((object)gridView == bst)
+                    if ((object)gridView == _dataGridPartnerRelations)
                     {
                         Relationship outPerson6 = item as Relationship;
                         if (outPerson6 == null)
                         {
-                            brf.Error("cast failed");
+                            log.Error("cast failed");
                         }
                         else
                         {
-                            brf.InfoFormat("Deletion: Removing greatgrand parent {0} from {1}", outPerson6.Relative.Name, brn.Name);
+                            log.InfoFormat("Deletion: Removing greatgrand parent {0} from {1}", outPerson6.Relative.Name, _selectedPerson.Name);
                             outFriends.Add(outPerson6.Relative);
                         }
                     }
 
                     // Contacts are taken straight out of the person's ContactData. They never
                     // reach RemoveRelationships, so no service update follows for them here.
-                    if ((object)gridView == bza)
+                    if ((object)gridView == _dataGridContactdata)
                     {
                         IContact outPerson7 = item as IContact;
                         if (outPerson7 == null)
                         {
-                            brf.Error("cast failed");
+                            log.Error("cast failed");
                         }
                         else
                         {
-                            brf.InfoFormat("Deletion: Removing contact {0} from {1}", outPerson7.Display, brn.Name);
-                            brn.ContactData.Remove(outPerson7);
+                            log.InfoFormat("Deletion: Removing contact {0} from {1}", outPerson7.Display, _selectedPerson.Name);
+                            _selectedPerson.ContactData.Remove(outPerson7);
                         }
                     }
                 }
 
                 // The contact grid has to be told that its rows changed, because removal happened
                 // on the underlying collection and not through the grid.
-                if ((object)gridView == bza)
+                if ((object)gridView == _dataGridContactdata)
                 {
-                    bza.OnRowsAddedOrRemoved();
+                    _dataGridContactdata.OnRowsAddedOrRemoved();
                 }
 
                 // The partner grid takes its own save path, so partner deletions never reach
                 // RemoveRelationships. The counts check skips a needless save when every cast
                 // failed.
-                if ((object)gridView == bsq)
+                if ((object)gridView == _dataGridPartner)
                 {
                     if (updatePerson)
                     {
-                        brj.UpdatePerson(brn);
+                        _personService.UpdatePerson(_selectedPerson);
                     }
                 }
                 else if (outFriends.Count > 0 || outRelatives.Count > 0)
                 {
-                    RemoveRelationships(brn, outFriends, outRelatives);
+                    RemoveRelationships(_selectedPerson, outFriends, outRelatives);
                 }
             }
         }
@@ -396,7 +393,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         /// </summary>
         private void RemoveRelationships(IPerson currentPerson, IEnumerable<IPerson> lstVerwandte, IEnumerable<IPerson> lstFreunde)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 using (var suspendEvents = Scope.KeepProperty(typeof(Person), nameof(Person.Settings.EventsEnabled)))
                 {
@@ -414,7 +411,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     }
                 }
 
-                brj.UpdatePerson(brn);
+                _personService.UpdatePerson(_selectedPerson);
             }
         }
 
@@ -425,7 +422,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         /// </summary>
         private void DeleteSelectedRows(object sender)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 DataGridView gridView = sender as DataGridView;
                 Assert.AssertNotNull(gridView, "sender cast failed");
@@ -436,7 +433,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
                 int rowCount = gridView.SelectedRows.Count;
                 bool cancel = false;
-                if ((object)gridView == bza)
+                if ((object)gridView == _dataGridContactdata)
                 {
                     if (DialogBase.MessageService.ShowQuestionBoxPlain(DialogBase.ResourceManager.GetLabel("helptext0084_v2.0"), DialogBase.ResourceManager.GetLabel("helptext0092_v2.0") + Environment.NewLine + DialogBase.ResourceManager.GetMessage("helptext0092_v2.0", rowCount) + Environment.NewLine + Environment.NewLine + DialogBase.ResourceManager.GetLabel("helptext0092_v2.0")) != MessageResult.Yes)
                     {
@@ -461,14 +458,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         /// </summary>
         private void InitializeServices()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                brj = GetService<IPersonService>();
-                brj.PersonSelected += OnPersonSelected;
-                brk = GetService<IToolStripService>();
-                brl = GetService<IMenuService>();
-                brh = GetService<ILocationService>();
-                bri = GetService<IMapService>();
+                _personService = GetService<IPersonService>();
+                _personService.PersonSelected += OnPersonSelected;
+                _toolstripService = GetService<IToolStripService>();
+                _menuService = GetService<IMenuService>();
+                _locationService = GetService<ILocationService>();
+                _mapService = GetService<IMapService>();
             }
         }
 
@@ -478,9 +475,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         /// </summary>
         private static bool ConfirmGenderChange(string name, Gender newGender)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                string genderName = (newGender == Gender.male) ? DialogBase.ResourceManager.GetLabel("helptext3005_v2.0") : DialogBase.ResourceManager.GetLabel("helptext0360_v2.0");
+                string genderName = (newGender == Gender.Male) ? DialogBase.ResourceManager.GetLabel("helptext3005_v2.0") : DialogBase.ResourceManager.GetLabel("helptext0360_v2.0");
                 return DialogBase.MessageService.ShowQuestionBoxPlain(DialogBase.ResourceManager.GetLabel("helptext3011_v2.0"), DialogBase.ResourceManager.GetMessage("helptext0043_v2.0", name, genderName)) == MessageResult.Yes;
             }
         }
@@ -492,53 +489,53 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         /// </summary>
         private void DetermineGenderFromFirstName()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                if (string.IsNullOrEmpty(byh.Text))
+                if (string.IsNullOrEmpty(_txtFirstName.Text))
                 {
                     return;
                 }
 
                 NameMachine nameMachine = NameMachine.Instance;
                 List<string> lstAlternativesUnisex;
-                Gender currentGender = brn.Geschlecht;
-                switch (nameMachine.QueryGender(byh.Text, out lstAlternativesUnisex))
+                Gender currentGender = _selectedPerson.Geschlecht;
+                switch (nameMachine.QueryGender(_txtFirstName.Text, out lstAlternativesUnisex))
                 {
-                    case NameMachine.Gender.male:
-                    case NameMachine.Gender.femaleMaleProbable:
-                    case NameMachine.Gender.femaleMale5050:
-                        if (currentGender == Gender.female && !ConfirmGenderChange(byh.Text, Gender.male))
+                    case NameMachine.Gender.Male:
+                    case NameMachine.Gender.MostlyMale:
+                    case NameMachine.Gender.MaleIfFirstPart:
+                        if (currentGender == Gender.Female && !ConfirmGenderChange(_txtFirstName.Text, Gender.Male))
                         {
                             break;
                         }
 
-                        btm.SelectedEnumWrapperValue = Converter.ConvertToString<Gender>(Gender.male);
+                        _comboBoxSex.SelectedEnumWrapperValue = Converter.ConvertToString<Gender>(Gender.Male);
                         break;
-                    case NameMachine.Gender.female:
-                    case NameMachine.Gender.maleFemaleProbable:
-                    case NameMachine.Gender.maleFemale5050:
+                    case NameMachine.Gender.Female:
+                    case NameMachine.Gender.MostlyFemale:
+                    case NameMachine.Gender.FemaleIfFirstPart:
                         {
-                            if (currentGender == Gender.male && !ConfirmGenderChange(byh.Text, Gender.female))
+                            if (currentGender == Gender.Male && !ConfirmGenderChange(_txtFirstName.Text, Gender.Female))
                             {
                                 break;
                             }
 
-                            btm.SelectedEnumWrapperValue = Converter.ConvertToString<Gender>(Gender.female);
+                            _comboBoxSex.SelectedEnumWrapperValue = Converter.ConvertToString<Gender>(Gender.Female);
                             break;
                         }
-                    // An unknown name leaves the gender selector unchanged.
-                    case NameMachine.Gender.unknown:
+                    // A unisex name leaves the gender selector unchanged.
+                    case NameMachine.Gender.UniSex:
                         break;
-                    case NameMachine.Gender.ambiguous:
+                    case NameMachine.Gender.Unknown:
                         {
-                            // For an ambiguous name the user picks one of the unisex alternatives.
+                            // For an unknown name the user picks one of the suggested alternatives.
                             // The method then runs again on the chosen name. It recurses only as
-                            // long as the user keeps confirming ambiguous picks, and Cancel ends
+                            // long as the user keeps confirming unknown picks, and Cancel ends
                             // it.
-                            DlgUnknownName dlg = new DlgUnknownName(byh.Text, lstAlternativesUnisex);
+                            DlgUnknownName dlg = new DlgUnknownName(_txtFirstName.Text, lstAlternativesUnisex);
                             if (dlg.ShowDialog() == DialogResult.OK)
                             {
-                                byh.Text = dlg.SelectedName;
+                                _txtFirstName.Text = dlg.SelectedName;
                                 DetermineGenderFromFirstName();
                             }
 
@@ -556,11 +553,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         /// </summary>
         private void UpdateOnlineState(bool bOnline)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                ControlState.Enablement.Vote("BaseOnline", bxu, bOnline);
-                ControlState.Enablement.Vote("BaseOnline", bxv, bOnline);
-                ControlState.Enablement.Vote("BaseOnline", buo, bOnline);
+                ControlState.Enablement.Vote("BaseOnline", _txtEventPlace, bOnline);
+                ControlState.Enablement.Vote("BaseOnline", _btnRemoveLocation, bOnline);
+                ControlState.Enablement.Vote("BaseOnline", _btnRemoveSelectedMedia, bOnline);
                 UpdateMapCommands();
             }
         }
@@ -571,8 +568,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         /// </summary>
         private void UpdateMapCommands()
         {
-            GetCommand(CommandEnum.ShowEventsOnMap).Status = (base.IsOnline && brn != null && EventViews.EventsOnMapAvailable) ? CommandStatus.Normal : CommandStatus.Disabled;
-            GetCommand(CommandEnum.ShowAddressOnMap).Status = (base.IsOnline && brn != null && AddressViews.AddressesWithGeoDataAvailable) ? CommandStatus.Normal : CommandStatus.Disabled;
+            GetCommand(DallaNorCommandNames.ShowAllEventlocationsOnMap).Status = (base.IsOnline && _selectedPerson != null && EventViews.EventsOnMapAvailable) ? CommandStatus.Enabled : CommandStatus.Disabled;
+            GetCommand(DallaNorCommandNames.ShowAllAddressesOnMap).Status = (base.IsOnline && _selectedPerson != null && AddressViews.AddressesWithGeoDataAvailable) ? CommandStatus.Enabled : CommandStatus.Disabled;
         }
 
         /// <summary>
@@ -583,11 +580,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         /// </summary>
         private void OnPersonSelected(IPerson personSelected)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 using (StateWatchingContext.Suspend(this))
                 {
-                    cex(personSelected, executePanelCodeCheck: true, loadData: false);
+                    SetPerson(personSelected, setInitialState: true, force: false);
 
                     string z_PalettenItem = DialogSwitchContext.SubPanel;
                     if (!string.IsNullOrEmpty(z_PalettenItem))
@@ -595,18 +592,18 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                         SelectSubPanel(z_PalettenItem);
 
                         Location address = DialogSwitchContext.SubItem as Location;
-                        if (z_PalettenItem == "pageAddresses" && address != null)
+                        if (z_PalettenItem == DlgPersonTabs.Addresses && address != null)
                         {
                             // The address is matched by reference, not by value, so a different
                             // but equal Location object is not found and FindIndex gives -1.
-                            new SubDialog(AddressViews).grz(personSelected.AddressLocations.ToList().FindIndex((PersonAddress a) => object.ReferenceEquals(a.AddressLocation, address)));
+                            new SubDialog(AddressViews).Navigate(personSelected.AddressLocations.ToList().FindIndex((PersonAddress a) => object.ReferenceEquals(PersonAddress.GetLocation(a.LocationId), address)));
                         }
 
                         PersonEvent ev = DialogSwitchContext.SubItem as PersonEvent;
-                        if (z_PalettenItem == "pageEvents" && ev != null)
+                        if (z_PalettenItem == DlgPersonTabs.Events && ev != null)
                         {
                             // IndexOf returns -1 when the event is not in the person's list.
-                            new SubDialog(EventViews).grz(personSelected.PersonEvents.IndexOf(ev));
+                            new SubDialog(EventViews).Navigate(personSelected.PersonEvents.IndexOf(ev));
                         }
                     }
                 }
@@ -615,12 +612,12 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         /// <summary>
         /// Switches to the tab named by subPanel. Unknown names, where ToIndex is below 0, leave
-        /// the tab unchanged. Only the events and addresses tabs also get gsf called on their sub
+        /// the tab unchanged. Only the events and addresses tabs also get ShowEditDetails called on their sub
         /// dialog.
         /// </summary>
         private void SelectSubPanel(string subPanel)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 int index = DlgPersonTabs.ToIndex(subPanel);
                 if (index < 0)
@@ -628,21 +625,21 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     return;
                 }
 
-                byd.SelectedIndex = index;
-                if (!(subPanel == "pageEvents"))
+                _tabControl.SelectedIndex = index;
+                if (!(subPanel == DlgPersonTabs.Events))
                 {
-                    if (!(subPanel == "pageAddresses"))
+                    if (!(subPanel == DlgPersonTabs.Addresses))
                     {
                         return;
                     }
                 }
                 else
                 {
-                    new SubDialog(EventViews).gsf();
+                    new SubDialog(EventViews).ShowEditDetails();
                     return;
                 }
 
-                new SubDialog(AddressViews).gsf();
+                new SubDialog(AddressViews).ShowEditDetails();
             }
         }
 
@@ -654,9 +651,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         /// </summary>
         private void UpdateEventDateVisibility(bool bGeburt, Control editLabel, DateControl dateControl, bool focusWhenShown = false)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                bool showEventDate = bGeburt || brn.IstVerstorben;
+                bool showEventDate = bGeburt || _selectedPerson.IstVerstorben;
                 bool focusDate = focusWhenShown && !bGeburt && showEventDate && !dateControl.Visible && base.IsShown && base.IsHandleCreated;
 
                 ControlState.Visibility.Vote("EditPossible", editLabel, showEventDate);
@@ -666,25 +663,25 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                 {
                     BeginInvoke(new MethodInvoker(delegate
                     {
-                        dateControl.GetEditControl().Focus();
+                        dateControl.FocusInput();
                     }));
                 }
             }
         }
 
         /// <summary>
-        /// Stores the sender as brz, the most recently selected grid. The action button is enabled
+        /// Stores the sender as _dgvLocations1, the most recently selected grid. The action button is enabled
         /// only while at least one row is selected.
         /// </summary>
         private void UpdateSelectionButton(object sender, Control buttonToActivate)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 DataGridView gridView = sender as DataGridView;
                 Assert.AssertNotNull(gridView, "sender cast failed");
                 if (gridView != null)
                 {
-                    brz = gridView;
+                    _dgvLocations1 = gridView;
                     ControlState.Enablement.Vote("SelectionPosible", buttonToActivate, gridView.SelectedRows.Count > 0);
                 }
             }
@@ -692,27 +689,27 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void OnRelativesGridSelectionChanged(object sender, EventArgs e)
         {
-            UpdateSelectionButton(sender, bxk);
+            UpdateSelectionButton(sender, _btnDeleteMiscRelationship);
         }
 
         private void OnChildrenGridSelectionChanged(object sender, EventArgs e)
         {
-            UpdateSelectionButton(sender, bzd);
+            UpdateSelectionButton(sender, _btnDeleteRelation);
         }
 
         private void OnPartnerGridSelectionChanged(object sender, EventArgs e)
         {
-            UpdateSelectionButton(sender, bzc);
+            UpdateSelectionButton(sender, _btnDeletePartnerRelation);
         }
 
         private void OnContactGridSelectionChanged(object sender, EventArgs e)
         {
-            UpdateSelectionButton(sender, bze);
+            UpdateSelectionButton(sender, _btnDeleteContactdata);
         }
 
         private void OnSecondaryGridSelectionChanged(object sender, EventArgs e)
         {
-            UpdateSelectionButton(sender, bzj);
+            UpdateSelectionButton(sender, _btnDeleteMedia);
         }
     }
 }

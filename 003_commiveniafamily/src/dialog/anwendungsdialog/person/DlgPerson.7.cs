@@ -1,38 +1,28 @@
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.businessobjects.person.verwandschaft;
 using com.mivenia.family.businessobjects.person.verwandschaft.kinder;
+using com.mivenia.family.businessobjects.person.verwandschaft.eltern;
+using com.mivenia.family.businessobjects.person.verwandschaft.geschwister;
+using com.mivenia.family.businessobjects.person.verwandschaft.partner;
 using com.mivenia.family.dialog.anwendungsdialog.common;
 using com.mivenia.family.dialog.anwendungsdialog.person.events;
-using com.mivenia.family.dialog.anwendungsdialog.history;
 using com.mivenia.family.dialog.anwendungsdialog.person.addresses;
-using com.mivenia.family.dialog.anwendungsdialog.trees;
-using com.mivenia.family.dialog.anwendungsdialog.subscription;
-using com.mivenia.family.dialog.anwendungsdialog.tools;
 using com.mivenia.family.service.interfaces;
-using com.mivenia.family.service.person;
 using dallaNorRessource.Controls.Dialogs.Person;
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows.Forms;
 using com.mivenia.family.businessobjects.person;
-using com.mivenia.family.dialog.anwendungsdialog.tier;
 using com.mivenia.family.dto;
-using com.mivenia.family.businessobjects.person.@event;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.context;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.gui.command;
-using com.mivenia.framework.gui.controls;
-using com.mivenia.framework.gui.controls.grid;
-using com.mivenia.framework.gui.controls.shortcuts;
 using com.mivenia.framework.gui.databinding;
 using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.dialog.bausteine;
-using com.mivenia.framework.gui.grid;
 using com.mivenia.framework.gui.message.xmessagebox;
-using static dallaNorRessource.ControlHelper;
-using Microsoft.Web.WebView2.WinForms;
+using com.mivenia.framework.gui.controls.helper;
 
 namespace com.mivenia.family.dialog.anwendungsdialog.person
 {
@@ -40,12 +30,12 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
     {
         private void ShowEventViews(object sender, EventArgs e)
         {
-            new SubDialog(EventViews).gsa();
+            new SubDialog(EventViews).NavigateSelection();
         }
 
         private void ShowAddressViews(object sender, EventArgs e)
         {
-            new SubDialog(AddressViews).gsa();
+            new SubDialog(AddressViews).NavigateSelection();
         }
 
         /// <summary>
@@ -73,25 +63,25 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
             // Each call opens a new card at the cursor. Earlier cards are not closed here.
             if (parameters != null && parameters.Length != 0)
             {
-                DlgPersonTip dlgPersonTip = new DlgPersonTip(Cursor.Position, brj, brh, parameters);
+                DlgPersonTip dlgPersonTip = new DlgPersonTip(Cursor.Position, _personService, _locationService, parameters);
                 dlgPersonTip.Show();
             }
         }
 
         private void ShowSiblingsTip(object sender)
         {
-            ShowRelationshipTip(brn.AllSiblings);
+            ShowRelationshipTip(_selectedPerson.AllSiblings);
         }
 
         private void ShowChildrenTip(object sender)
         {
-            ShowRelationshipTip(brn.Kinder);
+            ShowRelationshipTip(_selectedPerson.Kinder);
         }
 
         private void ShowLinkedPersonTip(object sender)
         {
-            // The person comes from the link via ccs. A link without one shows no card.
-            IPerson iPerson = ccs((LinkLabel)sender);
+            // The person comes from the link via GetSelectedPartner. A link without one shows no card.
+            IPerson iPerson = GetSelectedPartner((LinkLabel)sender);
             if (iPerson != null)
             {
                 // The cast yields null for an IPerson that is not a Person. That call then passes
@@ -103,23 +93,23 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         private void ShowFatherTip(object sender)
         {
             // No tip is shown when no biological father is set.
-            if (brn.BiologicalFather != null)
+            if (_selectedPerson.BiologicalFather != null)
             {
-                ShowPersonTip(brn.BiologicalFather as Person);
+                ShowPersonTip(_selectedPerson.BiologicalFather as Person);
             }
         }
 
         private void ShowMotherTip(object sender)
         {
-            if (brn.BiologicalMother != null)
+            if (_selectedPerson.BiologicalMother != null)
             {
-                ShowPersonTip(brn.BiologicalMother as Person);
+                ShowPersonTip(_selectedPerson.BiologicalMother as Person);
             }
         }
 
         private void ShowHoveredRelativeTip(object sender)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 // The hovered row may be empty or not a Relationship. In both cases no card is
                 // shown.
@@ -129,19 +119,19 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                 {
                     return;
                 }
-                DlgPersonTip dlgPersonTip = new DlgPersonTip(Cursor.Position, brj, brh, relative);
+                DlgPersonTip dlgPersonTip = new DlgPersonTip(Cursor.Position, _personService, _locationService, relative);
                 dlgPersonTip.Show();
             }
         }
 
         private void ShowHoveredPersonTip(object sender)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 Person person = (sender as DataGridView).HoveredItem() as Person;
                 if (person != null)
                 {
-                    DlgPersonTip dlgPersonTip = new DlgPersonTip(Cursor.Position, brj, brh, person);
+                    DlgPersonTip dlgPersonTip = new DlgPersonTip(Cursor.Position, _personService, _locationService, person);
                     dlgPersonTip.Show();
                 }
             }
@@ -149,7 +139,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void ChildrenDragEnter(object sender, DragEventArgs e)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 IPerson person = DragHelper.GetPerson(e);
                 if (person != null)
@@ -161,7 +151,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     {
                         // Only a person who passes the child check gets the Move effect and can be
                         // dropped.
-                        if (person.CanBeChildOf(brn))
+                        if (person.CanBeChildOf(_selectedPerson, RelationRoleContext.Normal))
                         {
                             e.Effect = DragDropEffects.Move;
                         }
@@ -180,20 +170,20 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void ChildrenDragOver(object sender, DragEventArgs e)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 IPerson person = DragHelper.GetPerson(e);
                 // The check repeats on every drag-over. The caption changes only for a valid
                 // child.
-                if (person != null && person.CanBeChildOf(brn))
+                if (person != null && person.CanBeChildOf(_selectedPerson, RelationRoleContext.Normal))
                 {
                     string text = DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Child) + ": " + person.Name;
                     // Comparing first avoids a Refresh on each mouse move while the text is
                     // unchanged.
-                    if (bsw.Text != text)
+                    if (_groupBoxChildren.Text != text)
                     {
-                        bsw.Text = text;
-                        bsw.Refresh();
+                        _groupBoxChildren.Text = text;
+                        _groupBoxChildren.Refresh();
                     }
                 }
             }
@@ -201,7 +191,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void ChildrenDragLeave(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 // Leaving the area restores the caption and clears any warning left by the enter
                 // check.
@@ -212,24 +202,24 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void ResetChildrenCaption()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 // The default label is compared before assigning, so a repaint happens only when
                 // the caption actually changes.
-                if (bsw.Text != DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Child))
+                if (_groupBoxChildren.Text != DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Child))
                 {
-                    bsw.Text = DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Child);
-                    bsw.Refresh();
+                    _groupBoxChildren.Text = DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Child);
+                    _groupBoxChildren.Refresh();
                 }
             }
         }
 
         private void AskAddChildToPartner(IPerson child)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 // No current partner means there is nobody to offer the child to.
-                IPerson currentPartner = brn.CurrentPartner;
+                IPerson currentPartner = _selectedPerson.CurrentPartner;
                 if (currentPartner == null)
                 {
                     return;
@@ -254,7 +244,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void ChildrenDragDrop(object sender, DragEventArgs e)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 // The caption is restored before the drop is handled, because no DragLeave follows
                 // a drop.
@@ -274,7 +264,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void ParentsDragEnter(object sender, DragEventArgs e)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 IPerson person = DragHelper.GetPerson(e);
                 if (person != null)
@@ -284,7 +274,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     RelationCheckProblem relationCheckProblem = new RelationCheckProblem();
                     using (RelationCheckProblemContextHelper.DefineContext(person, dallaNorRessource.SchluesselWoerter.Support.DefineContext.RelationCheckContext, relationCheckProblem))
                     {
-                        if (person.CanBeParentOf(brn))
+                        if (person.CanBeParentOf(_selectedPerson, RelationRoleContext.Normal))
                         {
                             e.Effect = DragDropEffects.Move;
                         }
@@ -304,16 +294,16 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void ParentsDragOver(object sender, DragEventArgs e)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 IPerson person = DragHelper.GetPerson(e);
-                if (person != null && person.CanBeParentOf(brn))
+                if (person != null && person.CanBeParentOf(_selectedPerson, RelationRoleContext.Normal))
                 {
                     string text = DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Parent) + ": " + person.Name;
-                    if (bsu.Text != text)
+                    if (_groupBoxParents.Text != text)
                     {
-                        bsu.Text = text;
-                        bsu.Refresh();
+                        _groupBoxParents.Text = text;
+                        _groupBoxParents.Refresh();
                     }
                 }
             }
@@ -321,7 +311,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void ParentsDragLeave(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 ResetParentsCaption();
             }
@@ -329,19 +319,19 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void ResetParentsCaption()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                if (bsu.Text != DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Parent))
+                if (_groupBoxParents.Text != DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Parent))
                 {
-                    bsu.Text = DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Parent);
-                    bsu.Refresh();
+                    _groupBoxParents.Text = DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Parent);
+                    _groupBoxParents.Refresh();
                 }
             }
         }
 
         private void ParentsDragDrop(object sender, DragEventArgs e)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 // As with children, the caption is reset first on drop.
                 ResetParentsCaption();
@@ -352,8 +342,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     {
                         // Only one of the two calls acts, chosen by the dropped person's sex, so a
                         // person is never added as both father and mother.
-                        person.getIfMale(() => addParent(person, brn, Elter.Vater));
-                        person.getIfFemale(() => addParent(person, brn, Elter.Mutter));
+                        person.getIfMale(() => addParent(person, _selectedPerson, Eltern.Objekt));
+                        person.getIfFemale(() => addParent(person, _selectedPerson, Eltern.Objekt));
                     });
                 }
             }
@@ -361,7 +351,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void SiblingsDragEnter(object sender, DragEventArgs e)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 IPerson person = DragHelper.GetPerson(e);
                 if (person != null)
@@ -369,7 +359,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     RelationCheckProblem relationCheckProblem = new RelationCheckProblem();
                     using (RelationCheckProblemContextHelper.DefineContext(person, dallaNorRessource.SchluesselWoerter.Support.DefineContext.RelationCheckContext, relationCheckProblem))
                     {
-                        if (person.CanBeSiblingOf(brn))
+                        if (person.CanBeSiblingOf(_selectedPerson))
                         {
                             e.Effect = DragDropEffects.Move;
                         }
@@ -389,7 +379,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void SiblingsDragDrop(object sender, DragEventArgs e)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 ResetSiblingsCaption();
                 IPerson person = DragHelper.GetPerson(e);
@@ -398,8 +388,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     UpdateRelationships(delegate
                     {
                         // The sibling role comes from the dropped person's sex, as with parents.
-                        person.getIfMale(() => addSibling(person, brn, Geschwister.Bruder));
-                        person.getIfFemale(() => addSibling(person, brn, Geschwister.Schwester));
+                        person.getIfMale(() => addSibling(person, _selectedPerson, Geschwister.GeschwisterObjekt));
+                        person.getIfFemale(() => addSibling(person, _selectedPerson, Geschwister.GeschwisterObjekt));
                     });
                 }
             }
@@ -407,16 +397,16 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void SiblingsDragOver(object sender, DragEventArgs e)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 IPerson person = DragHelper.GetPerson(e);
-                if (person != null && person.CanBeSiblingOf(brn))
+                if (person != null && person.CanBeSiblingOf(_selectedPerson))
                 {
                     string text = DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Sibling) + ": " + person.Name;
-                    if (btn.Text != text)
+                    if (_groupBoxSiblings.Text != text)
                     {
-                        btn.Text = text;
-                        btn.Refresh();
+                        _groupBoxSiblings.Text = text;
+                        _groupBoxSiblings.Refresh();
                     }
                 }
             }
@@ -424,7 +414,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void SiblingsDragLeave(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 ResetSiblingsCaption();
             }
@@ -432,19 +422,19 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void ResetSiblingsCaption()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                if (btn.Text != DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Sibling))
+                if (_groupBoxSiblings.Text != DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Sibling))
                 {
-                    btn.Text = DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Sibling);
-                    btn.Refresh();
+                    _groupBoxSiblings.Text = DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Sibling);
+                    _groupBoxSiblings.Refresh();
                 }
             }
         }
 
         private void FriendsDragEnter(object sender, DragEventArgs e)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 IPerson person = DragHelper.GetPerson(e);
                 if (person != null)
@@ -452,7 +442,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     RelationCheckProblem relationCheckProblem = new RelationCheckProblem();
                     using (RelationCheckProblemContextHelper.DefineContext(person, dallaNorRessource.SchluesselWoerter.Support.DefineContext.RelationCheckContext, relationCheckProblem))
                     {
-                        if (person.CanBeFriendOf(brn))
+                        if (person.CanBeFriendOf(_selectedPerson))
                         {
                             e.Effect = DragDropEffects.Move;
                         }
@@ -472,7 +462,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void FriendsDragDrop(object sender, DragEventArgs e)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 IPerson person = DragHelper.GetPerson(e);
                 if (person != null)
@@ -481,9 +471,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     {
                         // The friend is added only if not already listed, so repeated drops do not
                         // duplicate it.
-                        if (!brn.HasFriends(person))
+                        if (!_selectedPerson.IsFriendOf(person))
                         {
-                            RelativesHelper.AddFriend(person, brn);
+                            _selectedPerson.AddFriend(person);
                         }
                     });
                 }
@@ -492,7 +482,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void PartnersDragEnter(object sender, DragEventArgs e)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 IPerson person = DragHelper.GetPerson(e);
                 if (person != null)
@@ -500,7 +490,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     RelationCheckProblem relationCheckProblem = new RelationCheckProblem();
                     using (RelationCheckProblemContextHelper.DefineContext(person, dallaNorRessource.SchluesselWoerter.Support.DefineContext.RelationCheckContext, relationCheckProblem))
                     {
-                        if (person.CanBePartnerOf(brn))
+                        if (person.CanBePartnerOf(_selectedPerson))
                         {
                             e.Effect = DragDropEffects.Move;
                         }
@@ -520,7 +510,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void PartnersDragDrop(object sender, DragEventArgs e)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 IPerson person = DragHelper.GetPerson(e);
                 if (person != null)
@@ -528,8 +518,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     UpdateRelationships(delegate
                     {
                         // The spouse role comes from the dropped person's sex.
-                        person.getIfMale(() => setRelationship(person, brn, EhePartner.Gatte));
-                        person.getIfFemale(() => setRelationship(person, brn, EhePartner.Gattin));
+                        person.getIfMale(() => setRelationship(person, _selectedPerson, PartnerBase.PartnerObjekt));
+                        person.getIfFemale(() => setRelationship(person, _selectedPerson, PartnerBase.PartnerObjekt));
                     });
                 }
             }
@@ -537,21 +527,21 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void RelativesDragEnter(object sender, DragEventArgs e)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 IPerson person = DragHelper.GetPerson(e);
                 if (person != null)
                 {
-                    // The general relations area accepts only a person with no relationship to brn
+                    // The general relations area accepts only a person with no relationship to _selectedPerson
                     // yet. It uses no RelationCheckProblem context, so its warning is built from
                     // the two names.
-                    if (!brn.IsRelationshipDefined(person))
+                    if (!_selectedPerson.IsRelationshipDefined(person))
                     {
                         e.Effect = DragDropEffects.Move;
                     }
                     else
                     {
-                        DialogBase.MessageService.InfoPanelWarning(DialogBase.ResourceManager.GetMessage(SchlüsselWörterRessource.GetMessage.RelationshipConflict, brn.Name, person.Name));
+                        DialogBase.MessageService.InfoPanelWarning(DialogBase.ResourceManager.GetMessage(SchlüsselWörterRessource.GetMessage.RelationshipConflict, _selectedPerson.Name, person.Name));
                         e.Effect = DragDropEffects.None;
                     }
                 }
@@ -564,14 +554,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void RelativesDragDrop(object sender, DragEventArgs e)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 IPerson person = DragHelper.GetPerson(e);
                 if (person != null)
                 {
                     // The role is chosen before any change is made. Cancelling the dialog leaves
-                    // brn untouched and skips the refresh.
-                    DlgSelectRelationRole dlg = new DlgSelectRelationRole(brj, brh, brn, person);
+                    // _selectedPerson untouched and skips the refresh.
+                    DlgSelectRelationRole dlg = new DlgSelectRelationRole(_personService, _locationService, _selectedPerson, person);
                     if (dlg.ShowDialog() != DialogResult.OK)
                     {
                         return;
@@ -583,12 +573,21 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                         using (Scope.KeepProperty(typeof(Person), "CreationOwner"))
                         {
                             Person.Settings.EventsEnabled = false;
-                            brn.AddRelative(person, dlg.Role);
+                            _selectedPerson.AddRelative(person, dlg.Verwandtschaftsrolle);
                         }
                     });
                 }
             }
         }
+
+        /// <summary>
+        /// The dropped person becomes a parent, sibling or partner of ego in the given role.
+        /// </summary>
+        private static void addParent(IPerson parent, IPerson ego, RoleOfRelationship role) => ego.AddRelative(parent, role);
+
+        private static void addSibling(IPerson sibling, IPerson ego, RoleOfRelationship role) => ego.AddRelative(sibling, role);
+
+        private static void setRelationship(IPerson partner, IPerson ego, RoleOfRelationship role) => ego.AddRelative(partner, role);
 
         /// <summary>
         /// Every relationship change from a drop runs through here, so the dialog refreshes the
@@ -609,13 +608,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
             }
             finally
             {
-                // brn is pushed back after every change because a drop can change relatives of brn
+                // _selectedPerson is pushed back after every change because a drop can change relatives of _selectedPerson
                 // and of the dropped person.
-                brj.UpdatePerson(brn);
-                // An empty first name or last name makes cfa run again explicitly for brn.
-                if (string.IsNullOrEmpty(brn.Vornamen) || string.IsNullOrEmpty(brn.Nachname))
+                _personService.UpdatePerson(_selectedPerson);
+                // An empty first name or last name makes OnPersonChanged run again explicitly for _selectedPerson.
+                if (string.IsNullOrEmpty(_selectedPerson.Vornamen) || string.IsNullOrEmpty(_selectedPerson.Nachname))
                 {
-                    cfa(brn);
+                    OnPersonChanged(_selectedPerson);
                 }
             }
         }
@@ -629,37 +628,37 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void SetPerson(IPerson person, bool setInitialState, bool force)
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
                 // A non-short-circuit OR. Both sides are always evaluated, and force reloads even
                 // when the same person is passed again.
-                if ((person != brn) | force)
+                if ((person != _selectedPerson) | force)
                 {
-                    brn = person;
+                    _selectedPerson = person;
                     Person person2 = person as Person;
                     if (person2 != null)
                     {
                         // The handler is added each time this branch runs, including forced
                         // reloads of the same Person.
-                        person2.PersonChanged += cfa;
+                        person2.PersonChanged += OnPersonChanged;
                     }
-                    bsi.DataSource = new PersonDto(brn);
-                    brj.ShowPersonInTrees(person);
-                    brh.MergePerson(person);
+                    _bsPerson.DataSource = new PersonDto(_selectedPerson);
+                    _personService.ShowPersonInTrees(person);
+                    _locationService.MergePerson(person);
                     EventViews.SelectPerson(person);
-                    AddressViews.eac(person);
+                    AddressViews.ShowAddress(person);
                     ControlState.Visibility.Vote("DesignTimeController", _btnCheckSpelling, false);
                 }
                 else if (!base.IsReloading)
                 {
-                    brm.Activate(false);
-                    bsi.Update();
+                    _spellChecker.Activate(false);
+                    _bsPerson.Update();
                 }
                 // These steps run on both paths, so captions, tooltip, link states and the Reload
-                // command always match brn afterwards.
-                cfb(setInitialState);
-                cez();
-                base.SetSpecialTooltip(btt, brn.GrundUnbekanntesAlter);
+                // command always match _selectedPerson afterwards.
+                ShowPersonData(setInitialState);
+                UpdateRelationButtons();
+                base.SetSpecialTooltip(_lblPersonId, _selectedPerson.GrundUnbekanntesAlter);
                 UpdateLinkEnablement();
                 base.GetCommand("Reload").Status = CommandStatus.Enabled;
             }
@@ -671,13 +670,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         /// </summary>
         private void UpdateLinkEnablement()
         {
-            using (LogManager.GetTracer(brf))
+            using (LogManager.GetTracer(log))
             {
-                ControlState.Enablement.Vote("DesignTimeController", bsv, bsv.Text != DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Father));
+                ControlState.Enablement.Vote("DesignTimeController", _linkMotherCount, _linkMotherCount.Text != DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Father));
                 ControlState.Enablement.Vote("DesignTimeController", llVater, llVater.Text != DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Mother));
-                ControlState.Enablement.Vote("DesignTimeController", btl, (btl.Text != DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Children)));
-                ControlState.Enablement.Vote("DesignTimeController", bto, (bto.Text != DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Siblings)));
-                ControlState.Enablement.Vote("DesignTimeController", btp, (btp.Text != DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Friend)));
+                ControlState.Enablement.Vote("DesignTimeController", _linkChildren, (_linkChildren.Text != DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Children)));
+                ControlState.Enablement.Vote("DesignTimeController", _linkSiblings, (_linkSiblings.Text != DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Siblings)));
+                ControlState.Enablement.Vote("DesignTimeController", _linkPartner, (_linkPartner.Text != DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.Friend)));
             }
         }
     }

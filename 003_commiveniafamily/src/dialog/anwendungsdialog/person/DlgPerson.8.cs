@@ -5,75 +5,37 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using com.mivenia.core;
 using com.mivenia.family.businessobjects.interfaces;
 using com.mivenia.family.businessobjects.location;
-using com.mivenia.family.businessobjects.location.service.interfaces;
 using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.addresses;
 using com.mivenia.family.businessobjects.person.enums;
-using com.mivenia.family.businessobjects.person.@event;
-using com.mivenia.family.businessobjects.person.@event.legacy;
+using com.mivenia.family.businessobjects.person.ereignis;
 using com.mivenia.family.businessobjects.person.interfaces;
-using com.mivenia.family.businessobjects.person.service.interfaces;
-using com.mivenia.family.businessobjects.person.settings;
 using com.mivenia.family.businessobjects.person.verwandschaft;
 using com.mivenia.family.businessobjects.person.verwandschaft.partner;
-using com.mivenia.family.businessobjects.service.interfaces;
-using com.mivenia.family.businessobjects.settings;
 using com.mivenia.family.dialog.anwendungsdialog.common;
-using com.mivenia.family.dialog.anwendungsdialog.@event;
 using com.mivenia.family.dialog.anwendungsdialog.lightbox;
-using com.mivenia.family.dialog.anwendungsdialog.mergeduplicates.relative;
 using com.mivenia.family.dialog.anwendungsdialog.navigation;
-using com.mivenia.family.dialog.anwendungsdialog.person.address;
-using com.mivenia.family.dialog.anwendungsdialog.person.association;
-using com.mivenia.family.dialog.anwendungsdialog.person.content;
 using com.mivenia.family.dialog.anwendungsdialog.person.contactdata;
-using com.mivenia.family.dialog.anwendungsdialog.person.partner;
-using com.mivenia.family.dialog.anwendungsdialog.person.partner.relationship;
+using com.mivenia.family.dialog.anwendungsdialog.person.addresses;
 using com.mivenia.family.dialog.anwendungsdialog.person.relative;
-using com.mivenia.family.dialog.anwendungsdialog.person.relative.positioning;
 using com.mivenia.family.dialog.anwendungsdialog.picture;
-using com.mivenia.family.dialog.command;
 using com.mivenia.family.dto;
+using com.mivenia.family.application;
+using com.mivenia.family.resources;
 using com.mivenia.family.dto.interfaces;
-using com.mivenia.family.dto.utility;
-using com.mivenia.family.Enumerations;
-using com.mivenia.family.primaries;
-using com.mivenia.family.repository.person.interfaces;
 using com.mivenia.family.service.picdb;
-using com.mivenia.framework.authorization;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.context;
-using com.mivenia.framework.common.diagnostic;
-using com.mivenia.framework.common.errors;
-using com.mivenia.framework.common.extensions;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.gui.command;
 using com.mivenia.framework.gui.dialog;
-using com.mivenia.framework.gui.dialog.anmeldung;
+using static com.mivenia.framework.gui.dialog.ControlState;
 using com.mivenia.framework.gui.dialog.bausteine;
-using com.mivenia.framework.gui.dialog.bausteine.dp;
-using com.mivenia.framework.gui.dialog.ControlState;
-using com.mivenia.framework.gui.dialog.request;
 using com.mivenia.framework.gui.grid;
-using com.mivenia.framework.gui.MessageService.Plain;
 using com.mivenia.framework.gui.service.interfaces;
-using com.mivenia.framework.serialization;
-using com.mivenia.framework.serialization.interfaces;
-using com.mivenia.framework.services;
-using com.mivenia.framework.states.interfaces;
-using com.mivenia.Family.Enumerations;
-using com.mivenia.flow.client;
-using com.mivenia.flow.client.dependency;
-using com.mivenia.flow.client.representation;
 using com.mivenia.gedcom;
-using com.mivenia.resources.svg;
-using Lassalle.Flow;
-using Lassalle.Flow.Layout.Tree;
-using mivenia.framework.compression;
-using miveniaGedcom;
 
 namespace com.mivenia.family.dialog.anwendungsdialog.person
 {
@@ -82,23 +44,23 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         private void UpdateRelationButtons()
         {
 
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
                 // Relationship
-                if (_person == null)
+                if (_selectedPerson == null)
                 {
                     Enablement.Vote("DlgPerson", _plusMinusParents.PlusButton, false);
                     Enablement.Vote("DlgPerson", _plusMinusParents.MinusButton, false);
                     Enablement.Vote("DlgPerson", _plusMinusPartner.PlusButton, false);
                     Enablement.Vote("DlgPerson", _plusMinusPartner.MinusButton, false);
-                    Enablement.Vote("DlgPerson", _plusMinusPartnerRelationship.PlusButton, false);
-                    Enablement.Vote("DlgPerson", _plusMinusPartnerRelationship.MinusButton, false);
+                    Enablement.Vote("DlgPerson", _plusMinusPartnerRelations.PlusButton, false);
+                    Enablement.Vote("DlgPerson", _plusMinusPartnerRelations.MinusButton, false);
                     Enablement.Vote("DlgPerson", _plusMinusSiblings.PlusButton, false);
                     Enablement.Vote("DlgPerson", _plusMinusSiblings.MinusButton, false);
                     Enablement.Vote("DlgPerson", _plusMinusChildren.PlusButton, false);
                     Enablement.Vote("DlgPerson", _plusMinusChildren.MinusButton, false);
-                    Enablement.Vote("DlgPerson", _plusMinusFriends.PlusButton, false);
-                    Enablement.Vote("DlgPerson", _plusMinusFriends.MinusButton, false);
+                    Enablement.Vote("DlgPerson", _plusMinusRelations.PlusButton, false);
+                    Enablement.Vote("DlgPerson", _plusMinusRelations.MinusButton, false);
                 }
                 else
                 {
@@ -109,35 +71,35 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     // Adding parents is allowed only while at least one biological parent is
                     // missing, and removing them only while at least one is set. Both buttons can
                     // therefore be enabled when exactly one parent is known.
-                    var parentEnable = hasAnyPerson && (_person.BiologicalMother == null || _person.BiologicalFather == null);
-                    var parentDisable = (_person.BiologicalMother != null || _person.BiologicalFather != null);
+                    var parentEnable = hasAnyPerson && (_selectedPerson.BiologicalMother == null || _selectedPerson.BiologicalFather == null);
+                    var parentDisable = (_selectedPerson.BiologicalMother != null || _selectedPerson.BiologicalFather != null);
 
                     // The partner buttons and the partner-relationship buttons share the same
                     // votes, and both depend only on CurrentPartner.
-                    var partnerEnable = hasAnyPerson && (_person.CurrentPartner == null);
-                    var partnerDisable = (_person.CurrentPartner != null);
+                    var partnerEnable = hasAnyPerson && (_selectedPerson.CurrentPartner == null);
+                    var partnerDisable = (_selectedPerson.CurrentPartner != null);
 
                     var sibilingsEnable = hasAnyPerson;
-                    var sibilingsDisable = _person.AllSiblings.Count > 0;
+                    var sibilingsDisable = _selectedPerson.AllSiblings.Count > 0;
 
                     var childrenEnable = hasAnyPerson;
-                    var childrenDisable = (_person.Kinder.Count > 0);
+                    var childrenDisable = (_selectedPerson.Kinder.Count > 0);
 
-                    var friendDisable = (_person.Freunde.Any());
+                    var friendDisable = (_selectedPerson.Freunde.Any());
 
                     // Relationship
                     Enablement.Vote("DlgPerson", _plusMinusParents.PlusButton, parentEnable);
                     Enablement.Vote("DlgPerson", _plusMinusParents.MinusButton, parentDisable);
                     Enablement.Vote("DlgPerson", _plusMinusPartner.PlusButton, partnerEnable);
                     Enablement.Vote("DlgPerson", _plusMinusPartner.MinusButton, partnerDisable);
-                    Enablement.Vote("DlgPerson", _plusMinusPartnerRelationship.PlusButton, partnerEnable);
-                    Enablement.Vote("DlgPerson", _plusMinusPartnerRelationship.MinusButton, partnerDisable);
+                    Enablement.Vote("DlgPerson", _plusMinusPartnerRelations.PlusButton, partnerEnable);
+                    Enablement.Vote("DlgPerson", _plusMinusPartnerRelations.MinusButton, partnerDisable);
                     Enablement.Vote("DlgPerson", _plusMinusSiblings.PlusButton, sibilingsEnable);
                     Enablement.Vote("DlgPerson", _plusMinusSiblings.MinusButton, sibilingsDisable);
                     Enablement.Vote("DlgPerson", _plusMinusChildren.PlusButton, childrenEnable);
                     Enablement.Vote("DlgPerson", _plusMinusChildren.MinusButton, childrenDisable);
-                    Enablement.Vote("DlgPerson", _plusMinusFriends.PlusButton, true);
-                    Enablement.Vote("DlgPerson", _plusMinusFriends.MinusButton, friendDisable);
+                    Enablement.Vote("DlgPerson", _plusMinusRelations.PlusButton, true);
+                    Enablement.Vote("DlgPerson", _plusMinusRelations.MinusButton, friendDisable);
                 }
             }
         }
@@ -145,11 +107,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         // IPersonCommand members
         public void Rebind()
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
                 // The rebind is only flagged here; the actual rebinding happens elsewhere when the
                 // flag is checked.
-                _rebindPending = true;
+                _suspendRequestRefreshEventView = true;
             }
         }
 
@@ -159,7 +121,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
             // Changes raised while AddRelatives runs inside the "Filtering" context are ignored
             // here, so the dialog does not refresh once for every relative that is added.
             if (SimpleContext.InContextOf("Filtering")) return;
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
                 // Person events are switched off for the duration of the refresh, and the handler
                 // is detached from this person, so that changes made while refreshing cannot call
@@ -172,7 +134,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     if (p != null)
                     {
                         p.PersonChanged -= OnPersonChanged;
-                        RefreshPerson(p, false, false);
+                        SetPerson(p, false, false);
                         p.PersonChanged += OnPersonChanged;
                     }
                 }
@@ -181,60 +143,60 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void ShowPersonData(bool initial)
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
-                if (_person == null)
+                if (_selectedPerson == null)
                     return;
 
                 if (initial)
                 {
-                    _personImage.SetProvider(_person);
+                    _pictureChangeState.SetProvider(_selectedPerson);
                 }
                 else
                 {
-                    _personImage.RefreshImage();
+                    _pictureChangeState.RefreshImage();
                 }
                 // The context menu is rebuilt on every refresh, and the picture commands are
                 // enabled only when the person has at least one photo path. With no photos, all of
                 // the commands returned by PictureCommandIds are disabled.
-                GetPictureEditor(_personPictureBox).ConfigureContextMenu(PictureContextMenu(), ResourceManager);
-                var onePictureExists = _person.PhotoPathes.Any();
+                GetPictureEditor(_pictureBoxPerson).ConfigureContextMenu(CreatePictureContextMenu(), ResourceManager);
+                var onePictureExists = _selectedPerson.PhotoPathes.Any();
                 foreach (var commandId in PictureCommandIds())
                 {
                     GetCommand(commandId).Status = onePictureExists ? CommandStatus.Enabled : CommandStatus.Disabled;
                 }
-                _relationshipPanel.SetRelationship(initial, _person, _personService);
-                _addressPanel.SetAddresses(initial, _person);
-                _contactDataPanel.SetContactData(initial, _person);
-                _partnerDataPanel.SetPartnerData(initial, _person);
-                OpenRelationsDataGridView.DataSource = SortableBindingList<Relationship>.GetList(_person.NaheVerwandte);
-                ForeRelationsDataGridView.DataSource = SortableBindingList<Relationship>.GetList(_person.Vorfahren);
-                ChildRelationsDataGridView.DataSource = SortableBindingList<Relationship>.GetList(_person.Nachkommen);
-                PartnerRelationsDataGridView.DataSource = SortableBindingList<PartnerRelationship>.GetList(_person.Partner);
-                DirektRelationsDataGridView.DataSource = SortableBindingList<Relationship>.GetList(_person.DirekteVerwandte);
+                _relationChangeState.SetRelationship(initial, _selectedPerson, _personService);
+                _addressBaseTypeAddressesChangeState.SetAddresses(initial, _selectedPerson);
+                _personBaseTypeDetailChangeState.SetContactData(initial, _selectedPerson);
+                _personBaseTypeGrandChildrenChangeState.SetPartnerData(initial, _selectedPerson);
+                _dataGridParents.DataSource = SortableBindingList<Relationship>.GetList(_selectedPerson.NaheVerwandte);
+                _dataGridRelationen.DataSource = SortableBindingList<Relationship>.GetList(_selectedPerson.Vorfahren);
+                _dataGridPartnerRelations.DataSource = SortableBindingList<Relationship>.GetList(_selectedPerson.Nachkommen);
+                _dataGridPartner.DataSource = SortableBindingList<PartnerRelationship>.GetList(_selectedPerson.Partner);
+                _dataGridSiblings.DataSource = SortableBindingList<Relationship>.GetList(_selectedPerson.DirekteVerwandte);
 
-                EventGridView.DataSource = SortableBindingList<IPersonEventDto>.GetList(new PersonDto(_person).PersonEvents);
+                _dataGridViewEvent.DataSource = SortableBindingList<IPersonEventDto>.GetList(new PersonDto(_selectedPerson).PersonEvents);
                 // Events are always shown sorted by start date in ascending order, whatever sort
                 // the grid had before.
-                EventGridView.Sort(StartDateColumn, ListSortDirection.Ascending);
-                FriendsDataGridView.DataSource = SortableBindingList<Person>.GetList(_person.Freunde.ConvertAll(p => p as Person));
+                _dataGridViewEvent.Sort(_colEventDate, ListSortDirection.Ascending);
+                _dataGridKinder.DataSource = SortableBindingList<Person>.GetList(_selectedPerson.Freunde.ConvertAll(p => p as Person));
 
-                AddressGridview.DataSource = SortableBindingList<IPersonAddressDto>.GetList(new PersonDto(_person).Addresses);
+                _dataGridMedien.DataSource = SortableBindingList<IPersonAddressDto>.GetList(new PersonDto(_selectedPerson).Addresses);
                 // The handler is detached while Checked is set from the model, so loading the
                 // root-person flag is not treated as a change made by the user.
-                GedcomRoot.CheckedChanged -= OnGedcomRootCheckedChanged;
-                GedcomRoot.Checked = _person.IsRootPerson;
-                GedcomRoot.CheckedChanged += OnGedcomRootCheckedChanged;
+                _chkWriteDataToGedcom.CheckedChanged -= onStammhalter_CheckedChanged;
+                _chkWriteDataToGedcom.Checked = _selectedPerson.IsRootPerson;
+                _chkWriteDataToGedcom.CheckedChanged += onStammhalter_CheckedChanged;
                 UpdateControlStates();
 
                 // The description of the relation is recalculated relative to the service's
                 // Stammhalter every time the data is shown.
-                _lblPresumtiveRelation.Text = new RoleOfPerson(ResourceManager, _person, _personService.Stammhalter).Describe();
+                _lblRelationshipInfo.Text = new RoleOfPerson(ResourceManager, _selectedPerson, _personService.Stammhalter).Describe();
 
-                ShowDate(true, _lblGeburtstag, _dtGeburtstag, false);
+                UpdateEventDateVisibility(true, _lblGeburtstag, _dtGeburtstag, false);
                 // On the first display the death date is passed false and on later refreshes true,
                 // while the birth date always gets false.
-                ShowDate(false, _lblTodestag, _dtTodestag, !initial);
+                UpdateEventDateVisibility(false, _lblTodestag, _dtTodestag, !initial);
             }
         }
 
@@ -254,10 +216,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         }
         private void UpdateControlStates()
         {
-            UpdateEventControlStates();
-            UpdateAddressControlStates();
+            OnAfterEventDisplayed();
+            UpdateAddressState();
             // The call-name labels are shown only when an explicit call name is set.
-            if (string.IsNullOrEmpty(_person.ExpliziterRufname))
+            if (string.IsNullOrEmpty(_selectedPerson.ExpliziterRufname))
             {
                 Visibility.Vote("DlgPerson", _lblRufname, false);
                 Visibility.Vote("DlgPerson", _lblWeiterVornamen, false);
@@ -267,31 +229,31 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                 Visibility.Vote("DlgPerson", _lblRufname, true);
                 Visibility.Vote("DlgPerson", _lblWeiterVornamen, true);
             }
-            SelectFirstRow(DirektRelationsDataGridView);
-            SelectFirstRow(OpenRelationsDataGridView);
-            SelectFirstRow(PartnerRelationsDataGridView);
-            SelectFirstRow(EventGridView);
-            SelectFirstRow(FriendsDataGridView);
-            SelectFirstRow(AddressGridview);
-            SelectFirstRow(EditContactDataGridView);
+            SelectFirstRow(_dataGridSiblings);
+            SelectFirstRow(_dataGridParents);
+            SelectFirstRow(_dataGridPartner);
+            SelectFirstRow(_dataGridViewEvent);
+            SelectFirstRow(_dataGridKinder);
+            SelectFirstRow(_dataGridMedien);
+            SelectFirstRow(_dataGridContactdata);
             // The edit and delete buttons are visible only when their grid has a selected row
             // after SelectFirstRow has run, which in practice means the grid is not empty.
-            Visibility.Vote("DlgPerson", _btnPartnerEdit, (PartnerRelationsDataGridView.SelectedRows.Count > 0));
-            Visibility.Vote("DlgPerson", _btnDirektRelationsEdit, (DirektRelationsDataGridView.SelectedRows.Count > 0));
-            Visibility.Vote("DlgPerson", _btnEventEdit, (EventGridView.SelectedRows.Count > 0));
-            Visibility.Vote("DlgPerson", _btnFriendsEdit, (FriendsDataGridView.SelectedRows.Count > 0));
-            Visibility.Vote("DlgPerson", _btnAddressEdit, (AddressGridview.SelectedRows.Count > 0));
-            Visibility.Vote("DlgPerson", _btnContactDelete, (EditContactDataGridView.SelectedRows.Count > 0));
+            Visibility.Vote("DlgPerson", _btnDeletePartnerRelation, (_dataGridPartner.SelectedRows.Count > 0));
+            Visibility.Vote("DlgPerson", _btnDeleteMiscRelationship, (_dataGridSiblings.SelectedRows.Count > 0));
+            Visibility.Vote("DlgPerson", _btnDeleteEvent, (_dataGridViewEvent.SelectedRows.Count > 0));
+            Visibility.Vote("DlgPerson", _btnDeleteRelation, (_dataGridKinder.SelectedRows.Count > 0));
+            Visibility.Vote("DlgPerson", _btnDeleteMedia, (_dataGridMedien.SelectedRows.Count > 0));
+            Visibility.Vote("DlgPerson", _btnDeleteContactdata, (_dataGridContactdata.SelectedRows.Count > 0));
         }
         private void OnFriendsDoubleClick(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
 
-                if (FriendsDataGridView.SelectedRows.Count == 0)
+                if (_dataGridKinder.SelectedRows.Count == 0)
                     return;
 
-                var friend = FriendsDataGridView.SelectedRows[0].DataBoundItem as Person;
+                var friend = _dataGridKinder.SelectedRows[0].DataBoundItem as Person;
                 if (friend == null)
                     return;
                 // The friend is opened only if leaving the current person is allowed, for example
@@ -303,33 +265,47 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void OnDirektRelationsMouseClick(object sender, MouseEventArgs e)
         {
-            ShowRelationMenu(e, DirektRelationsDataGridView, _relationsContextMenu);
+            ShowRelationMenu(e, _dataGridSiblings, _relationsContextMenu);
         }
 
         private void OnOpenRelationsMouseClick(object sender, MouseEventArgs e)
         {
-            ShowRelationMenu(e, OpenRelationsDataGridView, _relationsContextMenu);
+            ShowRelationMenu(e, _dataGridParents, _relationsContextMenu);
         }
 
         private void OnPartnerRelationsMouseClick(object sender, MouseEventArgs e)
         {
-            ShowRelationMenu(e, PartnerRelationsDataGridView, _relationsContextMenu);
+            ShowRelationMenu(e, _dataGridPartner, _relationsContextMenu);
         }
 
         private void OnFriendsMouseClick(object sender, MouseEventArgs e)
         {
-            ShowRelationMenu(e, FriendsDataGridView, _relationsContextMenu);
+            ShowRelationMenu(e, _dataGridKinder, _relationsContextMenu);
         }
 
         private void OnForeRelationsMouseClick(object sender, MouseEventArgs e)
         {
-            ShowRelationMenu(e, ForeRelationsDataGridView, _relationsContextMenu);
+            ShowRelationMenu(e, _dataGridRelationen, _relationsContextMenu);
         }
 
         private void OnChildRelationsMouseClick(object sender, MouseEventArgs e)
         {
-            ShowRelationMenu(e, ChildRelationsDataGridView, _relationsContextMenu);
+            ShowRelationMenu(e, _dataGridPartnerRelations, _relationsContextMenu);
         }
+
+        private ContextMenuStrip _relationsMenu;
+
+        /// <summary>
+        /// The menu of a relation row: open the relative or remove the relationship.
+        /// </summary>
+        private ContextMenuStrip _relationsContextMenu => _relationsMenu ?? (_relationsMenu = new ContextMenuStrip
+        {
+            Items =
+            {
+                new ToolStripMenuItem(ResourceManager.GetLabel("OpenRelative"), null, onPartner_Clicked),
+                new ToolStripMenuItem(ResourceManager.GetLabel(ResourceKeys.Anwendungsdialog.DATA_REMOVE), null, OnDeleteRelative)
+            }
+        });
 
         /// <summary>
         /// The menu opens only on a right click over an actual row that carries a relationship. The
@@ -338,7 +314,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         /// </summary>
         private void ShowRelationMenu(MouseEventArgs e, DataGridView dgv, ToolStripDropDown menuStrip)
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
                 if (e.Button != MouseButtons.Right)
                     return;
@@ -353,7 +329,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     var relationship = RelationshipHelper.Relationship(dgv.Rows[index]);
                     if (relationship == null) return;
 
-                    _selectedRelationship = relationship;
+                    _relationship = relationship;
                     menuStrip.Show(dgv, ptLocation);
                 }
             }
@@ -361,7 +337,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void OnShowAddressLocation(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
                 var address = AddressViews.DetailsAddress;
                 var location = address != null ? address.Address as Location : null;
@@ -376,56 +352,56 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void OnEditAddress(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
-                AddressViews.EditDetails();
+                new SubDialog(AddressViews).ShowEditDetails();
             }
         }
 
         private void OnNextAddress(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
-                new SubDialog(AddressViews).Next();
+                new SubDialog(AddressViews).NavigateNext();
             }
         }
 
         private void OnPreviousAddress(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
-                new SubDialog(AddressViews).Previous();
+                new SubDialog(AddressViews).NavigatePrev();
             }
         }
 
         private void AddAddress()
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
-                AddressViews.AddAddress();
+                AddressViews.SelectAddress();
                 ShowPersonData(false);
                 // After a refresh the new address is expected at the end of AddressLocations, so
                 // the last index is selected. After a deletion the first entry is selected
                 // instead.
-                new SubDialog(AddressViews).Select(_person.AddressLocations.Count - 1);
+                new SubDialog(AddressViews).Navigate(_selectedPerson.AddressLocations.Count - 1);
             }
         }
 
         private void DeleteAddress()
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
-                if (AddressViews.DeleteAddress())
+                if (AddressViews.DeletAddress())
                 {
                     ShowPersonData(false);
-                    new SubDialog(AddressViews).Select(0);
+                    new SubDialog(AddressViews).Navigate(0);
                 }
             }
         }
 
         private void AddContact()
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
                 TypeOfContact typeOfContact;
                 // A contact is created with empty content only when the type dialog confirms. It
@@ -436,15 +412,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                 if (contact != null)
                 {
                     contact.Valid = true;
-                    _person.ContactData.Add(contact);
-                    EditContactDataGridView.OnRowsAddedOrRemoved();
+                    _selectedPerson.ContactData.Add(contact);
+                    _dataGridContactdata.OnRowsAddedOrRemoved();
                 }
             }
         }
 
         private void AddRelatives()
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
                 var changed = false;
                 RoleOfRelationship role = null;
@@ -457,52 +433,61 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     using (Scope.KeepProperty(typeof(Person), "EventsEnabled"))
                     {
                         Person.Settings.EventsEnabled = false;
-                        foreach (var relative in DlgAddRelative.SelectRelatives(_person, ref role))
+                        foreach (var relative in DlgAddRelative.SelectRelatives(_selectedPerson, ref role))
                         {
                             // A null role after selection means the chosen people are added as
                             // friends rather than as relatives. The role is passed by ref, so the
                             // dialog decides it.
                             if (role == null)
-                                _person.AddFriend(relative);
+                                _selectedPerson.AddFriend(relative);
                             else
-                                _person.AddRelative(relative, role);
+                                _selectedPerson.AddRelative(relative, role);
                             changed = true;
                         }
                     }
                 }
                 if (changed)
-                    _personService.UpdatePerson(_person);
+                    _personService.UpdatePerson(_selectedPerson);
             }
         }
 
         private void OnShowCurrentPanel(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
-                ShowPanel(_currentPanel);
+                SelectSubPanel(DialogSwitchContext.SubPanel);
                 UpdateControlStates();
             }
         }
 
         private void OnContactDoubleClick(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
-                if (EditContactDataGridView.SelectedRows.Count == 0)
+                if (_dataGridContactdata.SelectedRows.Count == 0)
                     return;
 
-                var contact = EditContactDataGridView.SelectedRows[0].DataBoundItem as IContact;
+                var contact = _dataGridContactdata.SelectedRows[0].DataBoundItem as IContact;
                 if (contact == null)
                     return;
                 // Only URL contacts react to a double click; all other contact types are ignored.
-                if (contact.Type == TypeOfContact.URL)
+                if (contact.Type == TypeOfContact.Website)
                     DialogNavigationHelper.NavigateToUrl(contact.Display);
             }
         }
 
+        /// <summary>
+        /// The person picture commands that need a picture to act on.
+        /// </summary>
+        private static IEnumerable<string> PictureCommandIds()
+        {
+            return new[] { DallaNorCommandNames.RemovePersonImage, DallaNorCommandNames.CutPersonImage, DallaNorCommandNames.ResetPersonImage,
+                DallaNorCommandNames.RotatePersonImageLeft, DallaNorCommandNames.RotatePersonImageRight };
+        }
+
         private static PictureBox GetPictureBox(ToolStripItem menuItem)
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
                 // The picture box is found through the context menu that owns the item. If the
                 // item or the menu is missing, or the menu's source is not a PictureBox, the
@@ -518,20 +503,20 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         /// </summary>
         private PictureEditor GetPictureEditor(PictureBox pictureBox)
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
-                if (pictureBox == _personPictureBox)
+                if (pictureBox == _pictureBoxPerson)
                 {
-                    return new PersonPictureEditor(_personImage, _person, MessageService, ResourceManager);
+                    return new PersonPictureEditor(_pictureChangeState, _selectedPerson, MessageService, ResourceManager);
                 }
-                if (pictureBox == EditEventPicture && EventViews.DetailsEvent.IsNotNull)
+                if (pictureBox == _pbEventImage && EventViews.DetailsEvent.IsNotNull)
                 {
-                    return new EventPictureEditor(_eventImage, EventViews.DetailsEvent.PersonEvent,
+                    return new EventPictureEditor(_eventPictureChangeState, EventViews.DetailsEvent.PersonEvent,
                         MessageService, ResourceManager);
                 }
-                if (pictureBox == EditAddressPicture && AddressViews.DetailsAddress.IsNotNull)
+                if (pictureBox == _pbPersonMedia && AddressViews.DetailsAddress.IsNotNull)
                 {
-                    return new AddressPictureEditor(_addressImage, AddressViews.DetailsAddress.Address,
+                    return new AddressPictureEditor(_addressPictureChangeState, AddressViews.DetailsAddress.Address,
                         MessageService, ResourceManager);
                 }
                 return PictureEditor.NullEditor();
@@ -540,21 +525,21 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void OnRotateImage(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
                 var pictureBox = GetPictureBox(sender as ToolStripMenuItem);
                 // Any picture box other than the person or address box, including null, is treated
                 // as "event".
-                var command = pictureBox == _personPictureBox
+                var command = pictureBox == _pictureBoxPerson
                     ? "person"
-                    : pictureBox == EditAddressPicture
+                    : pictureBox == _pbPersonMedia
                         ? "address"
                         : "event";
-                if (sender == _mnuRotateRight)
+                if (sender == _rotateRightToolStripMenuItem)
                 {
                     GetPictureEditor(pictureBox).RotateImageRight(command);
                 }
-                else if (sender == _mnuRotateLeft)
+                else if (sender == _rotateLeftToolStripMenuItem)
                 {
                     GetPictureEditor(pictureBox).RotateImageLeft(command);
                 }
@@ -565,11 +550,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         {
             // For an event picture, the location is looked up through the event's LocationId, and
             // only when the event has a location.
-            if (pictureBox == EditAddressPicture && AddressViews.DetailsAddress.IsNotNull) return AddressViews.DetailsAddress.Address;
-            if ((pictureBox == EditEventPicture) && (_eventViews.DetailsEvent != null))
+            if (pictureBox == _pbPersonMedia && AddressViews.DetailsAddress.IsNotNull) return AddressViews.DetailsAddress.Address;
+            if ((pictureBox == _pbEventImage) && (_viewEvents.DetailsEvent != null))
             {
-                if (_eventViews.DetailsEvent.IsNotNull && _eventViews.DetailsEvent.WithLocation)
-                    return _locationService.GetLocation(_eventViews.DetailsEvent.PersonEvent.LocationId);
+                if (_viewEvents.DetailsEvent.IsNotNull && _viewEvents.DetailsEvent.WithLocation)
+                    return _locationService.GetLocation(_viewEvents.DetailsEvent.PersonEvent.LocationId);
             }
             return null;
         }
@@ -618,7 +603,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
             }
             catch (Exception exc)
             {
-                _tracer.Warn("At preselection of picture: " + exc.Message);
+                log.Warn("At preselection of picture: " + exc.Message);
                 DialogBase.MessageService.ShowErrorBoxPlain("Pictures",
                     "The picture could not be preselected.");
             }
@@ -643,19 +628,19 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void OnChangePicture(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
                 var pictureBox = GetPictureBox(sender as ToolStripMenuItem);
                 Func<IImageProvider, IMessageService, ILookupImages> factory = null;
-                if (pictureBox == _personPictureBox)
+                if (pictureBox == _pictureBoxPerson)
                 {
-                    factory = (provider, service) => new LookupPersonImages(provider, service);
+                    factory = (provider, service) => new LookupPortrait(provider as IPerson, service);
                 }
-                else if (pictureBox == EditEventPicture)
+                else if (pictureBox == _pbEventImage)
                 {
-                    factory = (provider, service) => new LookupEventImages(provider, service);
+                    factory = (provider, service) => new LookupEvent(provider as IPersonEvent, service);
                 }
-                else if (pictureBox == EditAddressPicture)
+                else if (pictureBox == _pbPersonMedia)
                 {
                     factory = (provider, service) => new LookupAddressImages(provider, service);
                 }
@@ -665,13 +650,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     return;
                 }
                 // Reached only when the source control is none of the three known picture boxes.
-                _tracer.Warn("Not implemented picture container in ChangePicture()");
+                log.Warn("Not implemented picture container in ChangePicture()");
             }
         }
 
         private void OnBringToFront(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
                 var pictureBox = GetPictureBox(sender as ToolStripMenuItem);
                 GetPictureEditor(pictureBox).BringToFront();
@@ -680,7 +665,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void OnBringToBack(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
                 var pictureBox = GetPictureBox(sender as ToolStripMenuItem);
                 GetPictureEditor(pictureBox).BringToBack();
@@ -689,7 +674,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void OnFirstImage(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
                 var pictureBox = GetPictureBox(sender as ToolStripMenuItem);
                 GetPictureEditor(pictureBox).GotoImage("first", false);
@@ -698,7 +683,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void OnLastImage(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
                 var pictureBox = GetPictureBox(sender as ToolStripMenuItem);
                 GetPictureEditor(pictureBox).GotoImage("last", true);
@@ -707,7 +692,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void OnShowLightBox(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
                 var pictureBox = GetPictureBox(sender as ToolStripMenuItem);
                 GetPictureEditor(pictureBox).ShowLightBox(_personService.PictureService);
@@ -716,7 +701,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void OnZoomImage(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
                 var pictureBox = GetPictureBox(sender as ToolStripMenuItem);
                 GetPictureEditor(pictureBox).ImageZoom("RF Zoom 20");
@@ -725,14 +710,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void OnCutImageToSize(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(_tracer))
+            using (LogManager.GetTracer(log))
             {
                 var pictureBox = GetPictureBox(sender as ToolStripMenuItem);
                 // Any box other than the person or address box falls back to the general
                 // identifier.
-                var command = pictureBox == _personPictureBox
+                var command = pictureBox == _pictureBoxPerson
                     ? "Ident_Person_Jpeg"
-                    : pictureBox == EditAddressPicture
+                    : pictureBox == _pbPersonMedia
                         ? "Ident_Address_Jpeg"
                         : "Ident_General_Jpeg";
                 GetPictureEditor(pictureBox).ImageCutToSize(command);

@@ -2,12 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using Application = System.Windows.Forms.Application;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.context;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.gui.databinding;
 using com.mivenia.framework.gui.dialog;
-using com.mivenia.framework.gui.dialog.ControlState;
+using static com.mivenia.framework.gui.dialog.ControlState;
 using com.mivenia.framework.gui.dialog.bausteine;
 using com.mivenia.framework.gui.message.xmessagebox;
 using com.mivenia.family.businessobjects.person;
@@ -28,47 +29,47 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 	{
 		private void OnRemoveImageCutClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
-				PictureBox pictureBox = cfw(sender as ToolStripMenuItem);
+				PictureBox pictureBox = GetPictureBox(sender as ToolStripMenuItem);
 				// The cut name depends on which of the three picture boxes owns the menu; any
-				// picture box other than bsk and cag falls through to the last name.
-				string cutName = pictureBox == bsk ? hg.hqn(65390) : pictureBox == cag ? hg.hqn(70395) : hg.hqn(64655);
-				cfx(pictureBox).ImageRemoveCut(cutName);
+				// picture box other than _pictureBoxPerson and _pbPersonMedia falls through to the last name.
+				string cutName = pictureBox == _pictureBoxPerson ? hg.hqn(65390) : pictureBox == _pbPersonMedia ? hg.hqn(70395) : hg.hqn(64655);
+				GetPictureEditor(pictureBox).ImageRemoveCut(cutName);
 			}
 		}
 
 		private void OnRemoveImageClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
-				PictureBox pictureBox = cfw(sender as ToolStripMenuItem);
-				cfx(pictureBox).ImageRemove();
+				PictureBox pictureBox = GetPictureBox(sender as ToolStripMenuItem);
+				GetPictureEditor(pictureBox).ImageRemove();
 			}
 		}
 
 		private void OnDeleteImageClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
-				PictureBox pictureBox = cfw(sender as ToolStripMenuItem);
-				cfx(pictureBox).DeleteWithLightBox(brj.PictureService);
+				PictureBox pictureBox = GetPictureBox(sender as ToolStripMenuItem);
+				GetPictureEditor(pictureBox).DeleteWithLightBox(_personService.PictureService);
 			}
 		}
 
 		private void OnPictureMouseClick(object sender, MouseEventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				PictureBox pictureBox = sender as PictureBox;
-				PictureEditor editor = cfx(pictureBox);
+				PictureEditor editor = GetPictureEditor(pictureBox);
 				// The click is offered to the editor first; the context menu opens only when the
 				// editor reports it did not handle the click, and never when no editor is attached
 				// or the sender is not a picture box.
 				if (pictureBox != null && !editor.IsNull() && !editor.OnImageMouseClick(e))
 				{
-					editor.ConfigureContextMenu(cct(), DialogBase.ResourceManager);
-					bus.Show(pictureBox, new Point(e.X, e.Y));
+					editor.ConfigureContextMenu(CreatePictureContextMenu(), DialogBase.ResourceManager);
+					_contextMenuStripPersonTools.Show(pictureBox, new Point(e.X, e.Y));
 				}
 			}
 		}
@@ -80,44 +81,44 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
 		private void OnPictureDragDrop(object sender, DragEventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				string fileName = ImageHelper.DroppedImageFile(e);
 				if (!string.IsNullOrEmpty(fileName))
 				{
-					cfx(sender as PictureBox).AddPicture(fileName, false);
+					GetPictureEditor(sender as PictureBox).AddPicture(fileName, false);
 				}
 			}
 		}
 
 		private void OnEventSubDialogClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
-				new SubDialog(EventViews).gsc();
+				new SubDialog(EventViews).NavigatePrev();
 			}
 		}
 
 		private void OnEventSubDialogOtherClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
-				new SubDialog(EventViews).gsd();
+				new SubDialog(EventViews).NavigateNext();
 			}
 		}
 
 		private void OnSelectEventLocationClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				EventViews.SelectEventLocation();
-				cbo();
+				OnAfterEventDisplayed();
 			}
 		}
 
 		private void OnShowEventOnMapClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				EventViews.DisplayEventOnMap();
 			}
@@ -125,7 +126,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
 		private void OnEditEventLocationClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				EventViews.EditEventLocation();
 			}
@@ -133,7 +134,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
 		public void NewEvent()
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				EventViews.AddEvent();
 			}
@@ -141,22 +142,22 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
 		private void OnRemoveParentsClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				List<IPerson> parents = new List<IPerson>();
 				// The candidate list is built from the current parent relationships before the
 				// dialog opens, so removing relatives inside the loop does not modify the
 				// collection being enumerated.
-				foreach (Relationship relationship in brn.Eltern)
+				foreach (Relationship relationship in _selectedPerson.Eltern)
 				{
 					parents.Add((IPerson)relationship.Relative);
 				}
 				bool changed = false;
 				using (SimpleContext.Define(hg.hqn(72881)))
 				{
-					foreach (IPerson person in DlgSimplePersonList.SelectMultiplePersons(parents, DialogBase.ResourceManager.GetLabel(hg.hqn(70347)), DialogBase.ResourceManager.GetMessage(hg.hqn(70204), new object[] { brn.Name }), DialogBase.ResourceManager.GetLabel(hg.hqn(70172)), false))
+					foreach (IPerson person in DlgSimplePersonList.SelectMultiplePersons(parents, DialogBase.ResourceManager.GetLabel(hg.hqn(70347)), DialogBase.ResourceManager.GetMessage(hg.hqn(70204), new object[] { _selectedPerson.Name }), DialogBase.ResourceManager.GetLabel(hg.hqn(70172)), false))
 					{
-						brn.RemoveRelative(person);
+						_selectedPerson.RemoveRelative(person);
 						changed = true;
 					}
 				}
@@ -164,14 +165,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 				// removed; cancelling or selecting nobody leaves the stored person untouched.
 				if (changed)
 				{
-					brj.UpdatePerson(brn);
+					_personService.UpdatePerson(_selectedPerson);
 				}
 			}
 		}
 
 		private void OnAddParentsClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				bool changed = false;
 				using (SimpleContext.Define(hg.hqn(72881)))
@@ -185,33 +186,33 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 						// addition does not raise its own notification; one update follows after
 						// the scope closes.
 						Person.Settings.EventsEnabled = false;
-						foreach (IPerson person in DlgSimplePersonList.SelectMultiplePersons(brj.ParentCandidates(brn), DialogBase.ResourceManager.GetLabel(hg.hqn(70560)), DialogBase.ResourceManager.GetMessage(hg.hqn(70547), new object[] { brn.Name }), DialogBase.ResourceManager.GetLabel(hg.hqn(70640)), false))
+						foreach (IPerson person in DlgSimplePersonList.SelectMultiplePersons(_personService.ParentCandidates(_selectedPerson), DialogBase.ResourceManager.GetLabel(hg.hqn(70560)), DialogBase.ResourceManager.GetMessage(hg.hqn(70547), new object[] { _selectedPerson.Name }), DialogBase.ResourceManager.GetLabel(hg.hqn(70640)), false))
 						{
-							brn.AddRelative(person, Eltern.Objekt);
+							_selectedPerson.AddRelative(person, Eltern.Objekt);
 							changed = true;
 						}
 					}
 				}
 				if (changed)
 				{
-					brj.UpdatePerson(brn);
+					_personService.UpdatePerson(_selectedPerson);
 				}
 			}
 		}
 
 		private void OnRemovePartnersClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				List<IPerson> partners = new List<IPerson>();
-				foreach (PartnerRelationship relationship in brn.Partner)
+				foreach (PartnerRelationship relationship in _selectedPerson.Partner)
 				{
 					partners.Add((IPerson)relationship.Relative);
 				}
 				bool changed = false;
 				using (SimpleContext.Define(hg.hqn(72881)))
 				{
-					foreach (IPerson person in DlgSimplePersonList.SelectMultiplePersons(partners, DialogBase.ResourceManager.GetLabel(hg.hqn(64210)), DialogBase.ResourceManager.GetMessage(hg.hqn(70520), new object[] { brn.Name }), DialogBase.ResourceManager.GetLabel(hg.hqn(70495)), false))
+					foreach (IPerson person in DlgSimplePersonList.SelectMultiplePersons(partners, DialogBase.ResourceManager.GetLabel(hg.hqn(64210)), DialogBase.ResourceManager.GetMessage(hg.hqn(70520), new object[] { _selectedPerson.Name }), DialogBase.ResourceManager.GetLabel(hg.hqn(70495)), false))
 					{
 						// A partner counts as changed only when RemovePartner reports success;
 						// declined or refused removals do not trigger an update.
@@ -223,7 +224,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 				}
 				if (changed)
 				{
-					brj.UpdatePerson(brn);
+					_personService.UpdatePerson(_selectedPerson);
 				}
 			}
 		}
@@ -236,24 +237,24 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		/// </summary>
 		private bool RemovePartner(IPerson relation)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				bool removed = false;
 				// Picks the gender-specific wording for the question; every value other than Male
 				// uses the second label.
 				bool isMale = relation.Geschlecht == Gender.Male;
 				MessageResult answer = MessageResult.No;
-				if (brn.IsActivePartner(relation))
+				if (_selectedPerson.IsActivePartner(relation))
 				{
 					answer = DialogBase.MessageService.ShowQuestionBoxPlain(DialogBase.ResourceManager.GetLabel(hg.hqn(64210)), DialogBase.ResourceManager.GetMessage(hg.hqn(69862), new object[] { relation.Name, isMale ? DialogBase.ResourceManager.GetLabel(hg.hqn(64390)) : DialogBase.ResourceManager.GetLabel(hg.hqn(64396)) }));
 				}
 				if (answer == MessageResult.Yes)
 				{
-					removed = brn.SetActivePartner(relation, false);
+					removed = _selectedPerson.SetActivePartner(relation, false);
 				}
-				else if (brn.CanRemovePartner(relation))
+				else if (_selectedPerson.CanRemovePartner(relation))
 				{
-					removed = brn.RemoveRelative(relation);
+					removed = _selectedPerson.RemoveRelative(relation);
 				}
 				return removed;
 			}
@@ -297,9 +298,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 						Person.Settings.EventsEnabled = false;
 						// Events are off only for the AddRelative call; UpdatePerson runs after
 						// the scope has restored the setting.
-						brn.AddRelative(partner, PartnerBase.PartnerObjekt);
+						_selectedPerson.AddRelative(partner, PartnerBase.PartnerObjekt);
 					}
-					brj.UpdatePerson(brn);
+					_personService.UpdatePerson(_selectedPerson);
 				}
 				finally
 				{
@@ -314,7 +315,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
 		private void OnAddPartnerClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				IPerson partner;
 				using (SimpleContext.Define(hg.hqn(72881)))
@@ -324,7 +325,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 						Person.Settings.EventsEnabled = false;
 						// Only one partner can be chosen; a cancelled dialog returns null and
 						// nothing is added.
-						partner = DlgSimplePersonList.SelectSinglePerson(brj.PartnerCandidates(brn), DialogBase.ResourceManager.GetLabel(hg.hqn(70051)), DialogBase.ResourceManager.GetMessage(hg.hqn(70039), new object[] { brn.Name }), DialogBase.ResourceManager.GetLabel(hg.hqn(70125)), false);
+						partner = DlgSimplePersonList.SelectSinglePerson(_personService.PartnerCandidates(_selectedPerson), DialogBase.ResourceManager.GetLabel(hg.hqn(70051)), DialogBase.ResourceManager.GetMessage(hg.hqn(70039), new object[] { _selectedPerson.Name }), DialogBase.ResourceManager.GetLabel(hg.hqn(70125)), false);
 					}
 				}
 				// AddPartner runs outside the context and property scopes, so the wait form and
@@ -338,32 +339,32 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
 		private void OnRemoveSiblingsClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				List<IPerson> siblings = new List<IPerson>();
-				foreach (Relationship relationship in brn.AllSiblings)
+				foreach (Relationship relationship in _selectedPerson.AllSiblings)
 				{
 					siblings.Add((IPerson)relationship.Relative);
 				}
 				bool changed = false;
 				using (SimpleContext.Define(hg.hqn(72881)))
 				{
-					foreach (IPerson person in DlgSimplePersonList.SelectMultiplePersons(siblings, DialogBase.ResourceManager.GetLabel(hg.hqn(70012)), DialogBase.ResourceManager.GetMessage(hg.hqn(69986), new object[] { brn.Name }), DialogBase.ResourceManager.GetLabel(hg.hqn(69957)), false))
+					foreach (IPerson person in DlgSimplePersonList.SelectMultiplePersons(siblings, DialogBase.ResourceManager.GetLabel(hg.hqn(70012)), DialogBase.ResourceManager.GetMessage(hg.hqn(69986), new object[] { _selectedPerson.Name }), DialogBase.ResourceManager.GetLabel(hg.hqn(69957)), false))
 					{
-						brn.RemoveRelative(person);
+						_selectedPerson.RemoveRelative(person);
 						changed = true;
 					}
 				}
 				if (changed)
 				{
-					brj.UpdatePerson(brn);
+					_personService.UpdatePerson(_selectedPerson);
 				}
 			}
 		}
 
 		private void OnAddSiblingsClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				bool changed = false;
 				using (SimpleContext.Define(hg.hqn(72881)))
@@ -371,75 +372,75 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 					using (Scope.KeepProperty(typeof(Person), hg.hqn(72179)))
 					{
 						Person.Settings.EventsEnabled = false;
-						foreach (IPerson person in DlgSimplePersonList.SelectMultiplePersons(brj.SiblingCandidates(brn), DialogBase.ResourceManager.GetLabel(hg.hqn(71360)), DialogBase.ResourceManager.GetMessage(hg.hqn(69986), new object[] { brn.Name }), DialogBase.ResourceManager.GetLabel(hg.hqn(71208)), false))
+						foreach (IPerson person in DlgSimplePersonList.SelectMultiplePersons(_personService.SiblingCandidates(_selectedPerson), DialogBase.ResourceManager.GetLabel(hg.hqn(71360)), DialogBase.ResourceManager.GetMessage(hg.hqn(69986), new object[] { _selectedPerson.Name }), DialogBase.ResourceManager.GetLabel(hg.hqn(71208)), false))
 						{
-							brn.AddRelative(person, Geschwister.GeschwisterObjekt);
+							_selectedPerson.AddRelative(person, Geschwister.GeschwisterObjekt);
 							changed = true;
 						}
 					}
 				}
 				if (changed)
 				{
-					brj.UpdatePerson(brn);
+					_personService.UpdatePerson(_selectedPerson);
 				}
 			}
 		}
 
 		private void OnRemoveChildrenClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				List<IPerson> children = new List<IPerson>();
-				foreach (Relationship relationship in brn.Kinder)
+				foreach (Relationship relationship in _selectedPerson.Kinder)
 				{
 					children.Add((IPerson)relationship.Relative);
 				}
 				bool changed = false;
 				using (SimpleContext.Define(hg.hqn(72881)))
 				{
-					foreach (IPerson person in DlgSimplePersonList.SelectMultiplePersons(children, DialogBase.ResourceManager.GetLabel(hg.hqn(71605)), DialogBase.ResourceManager.GetMessage(hg.hqn(71590), new object[] { brn.Name }), DialogBase.ResourceManager.GetLabel(hg.hqn(71556)), false))
+					foreach (IPerson person in DlgSimplePersonList.SelectMultiplePersons(children, DialogBase.ResourceManager.GetLabel(hg.hqn(71605)), DialogBase.ResourceManager.GetMessage(hg.hqn(71590), new object[] { _selectedPerson.Name }), DialogBase.ResourceManager.GetLabel(hg.hqn(71556)), false))
 					{
-						brn.RemoveRelative(person);
+						_selectedPerson.RemoveRelative(person);
 						changed = true;
 					}
 				}
 				if (changed)
 				{
-					brj.UpdatePerson(brn);
+					_personService.UpdatePerson(_selectedPerson);
 				}
 			}
 		}
 
 		private void OnRemoveFriendsClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				List<IPerson> friends = new List<IPerson>();
 				// Friends are copied into a separate list before removal, so RemoveFriend does not
 				// change the collection the selection dialog is built from.
-				foreach (IPerson friend in brn.Freunde)
+				foreach (IPerson friend in _selectedPerson.Freunde)
 				{
 					friends.Add(friend);
 				}
 				bool changed = false;
 				using (SimpleContext.Define(hg.hqn(72881)))
 				{
-					foreach (IPerson person in DlgSimplePersonList.SelectMultiplePersons(friends, DialogBase.ResourceManager.GetLabel(hg.hqn(71434)), DialogBase.ResourceManager.GetMessage(hg.hqn(71548), new object[] { brn.Name }), DialogBase.ResourceManager.GetLabel(hg.hqn(71515)), false))
+					foreach (IPerson person in DlgSimplePersonList.SelectMultiplePersons(friends, DialogBase.ResourceManager.GetLabel(hg.hqn(71434)), DialogBase.ResourceManager.GetMessage(hg.hqn(71548), new object[] { _selectedPerson.Name }), DialogBase.ResourceManager.GetLabel(hg.hqn(71515)), false))
 					{
-						brn.RemoveFriend(person);
+						_selectedPerson.RemoveFriend(person);
 						changed = true;
 					}
 				}
 				if (changed)
 				{
-					brj.UpdatePerson(brn);
+					_personService.UpdatePerson(_selectedPerson);
 				}
 			}
 		}
 
 		private void OnAddChildrenClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				bool changed = false;
 				using (SimpleContext.Define(hg.hqn(72881)))
@@ -447,26 +448,26 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 					using (Scope.KeepProperty(typeof(Person), hg.hqn(72179)))
 					{
 						Person.Settings.EventsEnabled = false;
-						foreach (IPerson person in DlgSimplePersonList.SelectMultiplePersons(brj.ChildCandidates(brn), DialogBase.ResourceManager.GetLabel(hg.hqn(70883)), DialogBase.ResourceManager.GetMessage(hg.hqn(71590), new object[] { brn.Name }), DialogBase.ResourceManager.GetLabel(hg.hqn(70870)), false))
+						foreach (IPerson person in DlgSimplePersonList.SelectMultiplePersons(_personService.ChildCandidates(_selectedPerson), DialogBase.ResourceManager.GetLabel(hg.hqn(70883)), DialogBase.ResourceManager.GetMessage(hg.hqn(71590), new object[] { _selectedPerson.Name }), DialogBase.ResourceManager.GetLabel(hg.hqn(70870)), false))
 						{
-							brn.AddRelative(person, Kind.Objekt);
-							// Each added child is passed to cee right after the relationship is
+							_selectedPerson.AddRelative(person, Kind.Objekt);
+							// Each added child is passed to AskAddChildToPartner right after the relationship is
 							// created, while events are still switched off.
-							cee(person);
+							AskAddChildToPartner(person);
 							changed = true;
 						}
 					}
 				}
 				if (changed)
 				{
-					brj.UpdatePerson(brn);
+					_personService.UpdatePerson(_selectedPerson);
 				}
 			}
 		}
 
 		private void OnAddFriendsClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				bool changed = false;
 				using (SimpleContext.Define(hg.hqn(72881)))
@@ -474,31 +475,31 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 					using (Scope.KeepProperty(typeof(Person), hg.hqn(72179)))
 					{
 						Person.Settings.EventsEnabled = false;
-						foreach (IPerson person in DlgSimplePersonList.SelectMultiplePersons(brj.FriendCandidates(brn), DialogBase.ResourceManager.GetLabel(hg.hqn(70750)), DialogBase.ResourceManager.GetMessage(hg.hqn(71548), new object[] { brn.Name }), DialogBase.ResourceManager.GetLabel(hg.hqn(71515)), false))
+						foreach (IPerson person in DlgSimplePersonList.SelectMultiplePersons(_personService.FriendCandidates(_selectedPerson), DialogBase.ResourceManager.GetLabel(hg.hqn(70750)), DialogBase.ResourceManager.GetMessage(hg.hqn(71548), new object[] { _selectedPerson.Name }), DialogBase.ResourceManager.GetLabel(hg.hqn(71515)), false))
 						{
-							brn.AddFriend(person);
+							_selectedPerson.AddFriend(person);
 							changed = true;
 						}
 					}
 				}
 				if (changed)
 				{
-					brj.UpdatePerson(brn);
+					_personService.UpdatePerson(_selectedPerson);
 				}
 			}
 		}
 
 		private void OnCommandClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
-				cfr();
+				DeleteAddress();
 			}
 		}
 
 		private void OnDeleteEventClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				EventViews.DeleteEvent();
 			}
@@ -506,14 +507,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
 		private void OnClearOccupationClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				// Each cleared text is committed to the binding straight away, so the bound object
 				// is emptied even though the control never lost focus.
 				_txtBeruf.Text = "";
-				LateBindingHelper.CommitTo(_txtBeruf, bsi);
-				bym.Text = "";
-				LateBindingHelper.CommitTo(bym, bsi);
+				LateBindingHelper.CommitTo(_txtBeruf, _bsPerson);
+				_txtCareerPlaceName.Text = "";
+				LateBindingHelper.CommitTo(_txtCareerPlaceName, _bsPerson);
 				// The button visibility is recomputed after both fields are empty, which normally
 				// hides the clear button.
 				UpdateClearOccupationButton();
@@ -522,42 +523,42 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
 		private void OnClearDetailsClick(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
-				byn.Text = "";
-				LateBindingHelper.CommitTo(byn, bsi);
+				_txtEducationName.Text = "";
+				LateBindingHelper.CommitTo(_txtEducationName, _bsPerson);
 				// The date field is cleared through its own Clear call on the same binding rather
 				// than by setting text.
-				bzn.Clear(bsi);
-				byt.Text = "";
-				LateBindingHelper.CommitTo(byt, bsi);
+				_dtEducationPlace.Clear(_bsPerson);
+				_txtEducationPlaceName.Text = "";
+				LateBindingHelper.CommitTo(_txtEducationPlaceName, _bsPerson);
 				UpdateClearDetailsButton();
 			}
 		}
 
 		private void UpdateClearOccupationButton()
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				// The clear button is shown while either occupation field holds text and hidden
 				// only when both are empty.
-				Visibility.Vote(hg.hqn(53847), bzm, !string.IsNullOrEmpty(_txtBeruf.Text) || !string.IsNullOrEmpty(bym.Text));
+				Visibility.Vote(hg.hqn(53847), _btnDeleteCareerPlace, !string.IsNullOrEmpty(_txtBeruf.Text) || !string.IsNullOrEmpty(_txtCareerPlaceName.Text));
 			}
 		}
 
 		private void UpdateClearDetailsButton()
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				// The clear button stays visible while any of the three detail fields, including
 				// the date description, is non-empty.
-				Visibility.Vote(hg.hqn(53847), bzl, !string.IsNullOrEmpty(byn.Text) || !string.IsNullOrEmpty(bzn.Description) || !string.IsNullOrEmpty(byt.Text));
+				Visibility.Vote(hg.hqn(53847), _btnDeleteEducationPlace, !string.IsNullOrEmpty(_txtEducationName.Text) || !string.IsNullOrEmpty(_dtEducationPlace.Description) || !string.IsNullOrEmpty(_txtEducationPlaceName.Text));
 			}
 		}
 
 		private void OnOccupationTextChanged(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				UpdateClearOccupationButton();
 			}
@@ -565,7 +566,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
 		private void OnOccupationDetailTextChanged(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				UpdateClearOccupationButton();
 			}
@@ -573,7 +574,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
 		private void OnDetailsTextChanged(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				UpdateClearDetailsButton();
 			}
@@ -581,7 +582,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
 		private void OnDetailsDateChanged(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(brf))
+			using (LogManager.GetTracer(log))
 			{
 				UpdateClearDetailsButton();
 			}
@@ -589,23 +590,23 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
 		private void OnCheckSpellingClick(object sender, EventArgs e)
 		{
-			brm.SpellCheck();
+			_spellChecker.SpellCheck();
 		}
 
 		private void ShowSpellingResult(bool anyError)
 		{
 			// The spelling button and the warning marker are shown only while errors were found.
 			Visibility.Vote(hg.hqn(53847), _btnCheckSpelling, anyError);
-			byl.SetWarning(anyError);
+			_tbNote.SetWarning(anyError);
 		}
 
 		protected override void Dispose(bool disposing)
 		{
-			// bsf is disposed only on an explicit dispose, not from the finalizer path, before the
+			// components is disposed only on an explicit dispose, not from the finalizer path, before the
 			// base class releases its own resources.
-			if (disposing && bsf != null)
+			if (disposing && components != null)
 			{
-				bsf.Dispose();
+				components.Dispose();
 			}
 			base.Dispose(disposing);
 		}

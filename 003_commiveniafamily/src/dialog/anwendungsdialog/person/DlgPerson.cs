@@ -1,41 +1,28 @@
 #region
 
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Reflection;
 using System.Windows.Forms;
-using com.mivenia.family.businessobjects;
-using com.mivenia.family.businessobjects.exceptions;
-using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.businessobjects.person.verwandschaft;
 using com.mivenia.family.dialog.anwendungsdialog.person.addresses;
 using com.mivenia.family.dialog.anwendungsdialog.person.contactdata;
 using com.mivenia.family.dialog.anwendungsdialog.common.ribbon;
-using com.mivenia.family.dialog.anwendungsdialog.photoalbum;
 using com.mivenia.family.dialog.anwendungsdialog.picture;
 using com.mivenia.family.dialog.anwendungsdialog.tools;
 using com.mivenia.family.dialog.management;
 using com.mivenia.family.service.interfaces;
-using com.mivenia.framework.authorization;
+using com.mivenia.family.application;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.gui.command;
 using com.mivenia.framework.gui.controls;
 using com.mivenia.framework.gui.databinding;
 using com.mivenia.framework.gui.date;
 using com.mivenia.framework.gui.dialog.bausteine;
-using com.mivenia.framework.gui.gridview.enumeration;
-using com.mivenia.framework.gui.menu;
-using com.mivenia.framework.gui.menu.personmgmt;
-using com.mivenia.framework.gui.resource;
 using com.mivenia.family.dialog.anwendungsdialog.person.relative;
-using com.mivenia.family.dialog.anwendungsdialog.person.events.bssearch;
-using LightBoxControl.BusinessLogic.Exceptions;
-using LightBoxControl.ControlLogic;
 using com.mivenia.family.dialog.anwendungsdialog.person.events;
-using com.mivenia.family.dialog.notification;
-using com.mivenia.framework.gui.dialog;
-using com.mivenia.family.dialog.anwendungsdialog.survey;
 
 #endregion
 
@@ -46,7 +33,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
     {
         private static readonly string[] _autoEnabledCommands;
 
-        private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType?.FullName);
+        private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         #region private attributes
 
@@ -74,6 +61,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         private DataGridView _dgvLocations1;
 
         private const string DeleteSymbol = "delete";
+        private const string DialogEnableConstraintMask = "Person";
 
         private bool _hintEvent;
 
@@ -94,271 +82,271 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         private Label _lblSpitzname;
         private Label _lblGeburtsname;
         private Label _lblNachname;
-        private Label _label1;
-        private DataGridView _dataGridView1;
-        private MiveniaBindingSource _miveniaBindingSource1;
+        private Label _lblFirstName;
+        private DataGridView _dataGridViewEvent;
+        private MiveniaBindingSource _bsPerson;
         private MiveniaErrorProvider _errorProvider;
         private Label _lblVorsatz;
         private Label _lblZusatz;
-        private PictureBox _pictureBox1;
-        private Label _label2;
-        private TabPage _tabPagePerson;
-        private TabPage _tabPageEvents;
-        private TabPage _tabPage1;
-        private DataGridView _dataGridView2;
-        private DataGridView _dataGridView3;
-        private DataGridView _dataGridView4;
-        private DataGridView _dataGridView5;
-        private DataGridView _dataGridView6;
-        private GroupBox _groupBox1;
+        private PictureBox _pictureBoxPerson;
+        private Label _lblModificationCounter;
+        private TabPage _tabPgPerson;
+        private TabPage _tabPgEreignisse;
+        private TabPage _tabPgPartnerKindEltern;
+        private DataGridView _dataGridParents;
+        private DataGridView _dataGridPartner;
+        private DataGridView _dataGridSiblings;
+        private DataGridView _dataGridRelationen;
+        private DataGridView _dataGridPartnerRelations;
+        private GroupBox _groupBoxParents;
         private Label label11;
         private LinkLabel llVater;
-        private LinkLabel llMutter;
-        private GroupBox _groupBox2;
-        private BindingSource _bindingSource1;
-        private BindingSource _bindingSource2;
-        private BindingSource _bindingSource3;
-        private BindingSource _bindingSource4;
-        private BindingSource _bindingSource5;
-        private BindingSource _bindingSource6;
-        private BindingSource _bindingSource7;
-        private BindingSource _bindingSource8;
-        private TabPage _tabPage2;
+        private LinkLabel _linkMotherCount;
+        private GroupBox _groupBoxChildren;
+        private BindingSource _bsParents;
+        private BindingSource _bsChildren;
+        private BindingSource _bsPartner;
+        private BindingSource _bsSiblings;
+        private BindingSource _bsRelations;
+        private BindingSource _bsPartnerRelations;
+        private BindingSource _bsEvents;
+        private BindingSource _bsPersonAddresses;
+        private TabPage _tabPgRelations;
         private Label _lblLebensdaten;
-        private ContextMenuStrip _contextMenuStrip1;
-        private ToolStripMenuItem _menuItem1;
-        private ToolStripMenuItem _menuItem2;
-        private OpenFileDialog _openFileDialog;
-        private GroupBox _groupBox3;
-        private LinkLabel _linkLabel1;
+        private ContextMenuStrip _contextMenuViewImageStrip;
+        private ToolStripMenuItem _zoomViewToolStripMenuItem;
+        private ToolStripMenuItem _cropToolStripMenuItem;
+        private OpenFileDialog _openFileDialogFoto;
+        private GroupBox _groupBoxPartner;
+        private LinkLabel _linkChildren;
         private Label _lblGeburtstag;
         private Label _lblGeschlecht;
-        private EnumComboBox _enumComboBox1;
-        private GroupBox _groupBox4;
-        private LinkLabel _linkLabel2;
-        private LinkLabel _linkLabel3;
-        private GroupBox _groupBox5;
+        private EnumComboBox _comboBoxSex;
+        private GroupBox _groupBoxSiblings;
+        private LinkLabel _linkSiblings;
+        private LinkLabel _linkPartner;
+        private GroupBox _groupBoxOther;
         private Label _lblTodestag;
-        private DateControl _dateControl1;
-        private GroupBox _groupBox6;
+        private DateControl _dtTodestag;
+        private GroupBox _groupBoxNote;
         private TableLayoutPanel tableLayoutPanel1;
         private Label _lblRufname;
         private Label _lblWeiterVornamen;
-        private Label _label3;
-        private TabControl _tabControl1;
-        private TabPage _tabPage3;
-        private TabPage _tabPage4;
-        private TabPage _tabPage5;
-        private TabPage _tabPage6;
-        private TabPage _tabPage7;
-        private Label _label4;
-        private Label _label5;
-        private TabPage _tabPage8;
-        private GroupBox _groupBox7;
+        private Label _lblPersonId;
+        private TabControl _tabControlPartnerKindEltern;
+        private TabPage _tabPgEltern;
+        private TabPage _tabPgKinder;
+        private TabPage _tabPgPartner;
+        private TabPage _tabPgSiblings;
+        private TabPage _tabPgPartnerRelations;
+        private Label _lblRelationshipInfo;
+        private Label _lblShowOnMapsLocationId;
+        private TabPage _tabPgMedia;
+        private GroupBox _groupBoxPersonAddress;
         private Label _lblAnschrift;
         private Label _lblStadt;
         private Label _lblPLZ;
-        private FramelessImageButton _imageButton1;
-        private FramelessImageButton _imageButton2;
+        private FramelessImageButton _btnMediaGoToNext;
+        private FramelessImageButton _btnMediaGoToPrev;
         private Label _lblLand;
         private Label _lblBundesLand;
-        private DateControl _dateControl2;
+        private DateControl _dtMovedInDate;
         private Label _lblDateMovedIn;
-        private LinkLabel _linkLabel4;
-        private MiveniaBindingSource _miveniaBindingSource2;
-        private MiveniaBindingSource _miveniaBindingSource3;
-        private Button _button1;
+        private LinkLabel _linkVCardExport;
+        private MiveniaBindingSource _bsPersonAddress;
+        private MiveniaBindingSource _bsPersonEvent;
+        private Button _btnAddPersonAddress;
         private TableLayoutPanel tableLayoutPanel2;
-        private GroupBox _groupBox8;
+        private GroupBox _groupBoxCareer;
         private GroupBox _groupBoxAusbildung;
         private Label _lblOrtAusbildung;
-        private Label _label6;
+        private Label _lblEducationDate;
         private Label _lblAusbildung;
-        private Label _label7;
+        private Label _lblCareerPlace;
         private Label _lblBeruf;
-        private Button _button2;
-        private TabPage _tabPage9;
-        private DataGridView _dataGridView7;
-        private BindingSource _bindingSource9;
-        private ContextMenuStrip _contextMenuStrip2;
-        private ToolStripMenuItem _menuItem3;
-        private ToolStripMenuItem _menuItem4;
-        private ToolStripSeparator _separator4;
-        private ToolStripMenuItem _menuItem5;
-        private ToolStripMenuItem _menuItem6;
-        private ToolStripSeparator _separator5;
-        private ToolStripMenuItem _menuItem7;
-        private ToolStrip _toolStripPerson;
-        private ToolStripButton _tsGotoPreviousPerson;
-        private ToolStripButton _tsbtnGotohomepage;
+        private Button _btnRemoveSelectedMedia;
+        private TabPage _tabPgAusbildungBeruf;
+        private DataGridView _dataGridKinder;
+        private BindingSource _bsContactDatas;
+        private ContextMenuStrip _contextMenuStripPersonTools;
+        private ToolStripMenuItem _rotateRightToolStripMenuItem;
+        private ToolStripMenuItem _rotateLeftToolStripMenuItem;
+        private ToolStripSeparator _toolStripSeparator6;
+        private ToolStripMenuItem _selectPortraitToolStripMenuItem;
+        private ToolStripMenuItem _resetPortraitToolStripMenuItem;
+        private ToolStripSeparator _toolStripSeparator7;
+        private ToolStripMenuItem _removePortraitToolStripMenuItem;
+        private ToolStrip _toolStrip1;
+        private ToolStripButton _tsbtnGotoPrev;
+        private ToolStripButton _tsbtnGotoStammhalter;
         private ToolStripButton tsGotoNextPerson;
-        private ToolStripSeparator _separator1;
-        private ToolStripButton _tsbtnNewPerson;
-        private ToolStripButton _tsbtnDeletePerson;
-        private ToolStripSeparator _separator2;
-        private ToolStripButton _tsbtnGraphicView;
-        private ToolStripButton _tsbtnChangeImagePerson;
-        private ToolStrip _toolStripPicture;
-        private ToolStripButton _tsbtnAddImagePerson;
-        private ToolStripButton _tsbtnRemoveImagePerson;
-        private ToolStripButton _tsbtnCutImagePerson;
-        private ToolStripButton _tsbtnCutResetPicturePerson;
-        private ToolStripButton _tsbtnRotatePictureLeftPerson;
-        private ToolStripButton _tsbtnRotatePictureRightPerson;
-        private ToolStripSeparator _separator3;
-        private ToolStrip _toolStripNavigation;
-        private ToolStripButton _tsbtnPersonList;
-        private ToolStripButton _tsbtnGotoFirstPerson;
-        private ToolStripButton _tsbtnGotoPreviousPersonInList;
-        private ToolStripButton _tsbtnGotoNextPersonInList;
-        private ToolStripButton _tsbtnGotoLastPerson;
+        private ToolStripSeparator _toolStripSeparator1;
+        private ToolStripButton _toolStripButtonNeu;
+        private ToolStripButton _tsbPersonLoeschen;
+        private ToolStripSeparator _toolStripSeparatorStammbaum;
+        private ToolStripButton _toolStripButtonStammbaum;
+        private ToolStripButton _toolStripButtonAtZentrum;
+        private ToolStrip _toolStripPortraitbild;
+        private ToolStripButton _tsbPortraitEinfuegen;
+        private ToolStripButton _tsbPortraitLoeschen;
+        private ToolStripButton _tsbPortraitBeschneiden;
+        private ToolStripButton _tsbPortraitBeschneidenReset;
+        private ToolStripButton _tsbPortraitRotateLeft;
+        private ToolStripButton _tsbPortraitRotateRight;
+        private ToolStripSeparator _tssepPortraitbild;
+        private ToolStrip _toolStripFocus;
+        private ToolStripButton _tsbFocus;
+        private ToolStripButton _tsbFocusGoTop;
+        private ToolStripButton _tsbFocusPrev;
+        private ToolStripButton _tsbFocusNext;
+        private ToolStripButton _tsbFocusGoBottom;
         private MenuStrip _menuStrip;
-        private ToolStripMenuItem _menuItem8;
-        private ToolStripMenuItem _menuItemNewPerson;
-        private ToolStripMenuItem _menuItemDeletePerson;
-        private ToolStripSeparator _separator6;
-        private ToolStripMenuItem _menuItem9;
-        private ToolStripMenuItem _menuItemAddImagePerson;
-        private ToolStripMenuItem _menuItemRemoveImagePerson;
-        private ToolStripSeparator _separator7;
-        private ToolStripMenuItem _menuItem10;
-        private ToolStripMenuItem _menuItemRotatePictureRightPerson;
-        private ToolStripMenuItem _menuItemRotatePictureLeftPerson;
-        private ToolStripMenuItem _menuItem11;
-        private ToolStripMenuItem _menuItemCutImagePerson;
-        private ToolStripMenuItem _menuItemCutResetPicturePerson;
-        private ToolStripMenuItem _menuItemGraphicView;
-        private ToolStripSeparator _separator8;
-        private ToolStripMenuItem _menuItemPersonList;
-        private ToolStripMenuItem _menuItem12;
-        private ToolStripSeparator _separator9;
-        private ToolStripMenuItem _menuItemGotoFirstPerson;
-        private ToolStripMenuItem _menuItemGotoPreviousPersonInList;
-        private ToolStripMenuItem _menuItemGotoNextPersonInList;
-        private ToolStripMenuItem _menuItemGotoLastPerson;
-        private ToolStripMenuItem _menuItem13;
-        private ToolStripMenuItem _menuItemGotoPreviousPerson;
-        private ToolStripMenuItem _menuItemGotoNextPerson;
-        private ToolStripSeparator _separator10;
-        private ToolStripMenuItem _menuItemGotoHomepage;
-        private ToolStripMenuItem _menuItem14;
-        private ToolStripSeparator _separator11;
-        private ToolStripButton _toolStripButton1;
-        private Label _label8;
-        private DataGridViewTextBoxColumn _column1;
-        private DataGridViewTextBoxColumn _column2;
-        private DataGridViewTextBoxColumn _column3;
-        private DataGridViewTextBoxColumn _column4;
-        private DataGridViewTextBoxColumn _column5;
-        private DataGridViewTextBoxColumn _column6;
-        private DataGridViewTextBoxColumn _column7;
-        private FramelessImageButton _imageButton3;
+        private ToolStripMenuItem _personToolStripMenuItem;
+        private ToolStripMenuItem _neuePersonToolStripMenuItem;
+        private ToolStripMenuItem _personLoeschenToolStripMenuItem;
+        private ToolStripSeparator _toolStripSeparator9;
+        private ToolStripMenuItem _portraitbildToolStripMenuItem;
+        private ToolStripMenuItem _bildEinfuegenToolStripMenuItem;
+        private ToolStripMenuItem _bildLoeschenToolStripMenuItem;
+        private ToolStripSeparator _toolStripSeparatorMenu10;
+        private ToolStripMenuItem _drehenToolStripMenuItem;
+        private ToolStripMenuItem _rechtsDrehenToolStripMenuItem;
+        private ToolStripMenuItem _linksDrehenToolStripMenuItem;
+        private ToolStripMenuItem _portraitAusschnittToolStripMenuItem;
+        private ToolStripMenuItem _portraitAusschnittAuswaehlenToolStripMenuItem;
+        private ToolStripMenuItem _portraitAusschnittZuruecksetzenToolStripMenuItem;
+        private ToolStripMenuItem _stammbaumAnzeigenToolStripMenuItem;
+        private ToolStripSeparator _toolStripSeparator12;
+        private ToolStripMenuItem _bearbeitungslisteToolStripMenuItem;
+        private ToolStripMenuItem _navigateToolStripMenuItem;
+        private ToolStripSeparator _toolStripSeparator14;
+        private ToolStripMenuItem _zurErstenToolStripMenuItem;
+        private ToolStripMenuItem _zurVorherigenToolStripMenuItem;
+        private ToolStripMenuItem _zurNaechstenToolStripMenuItem;
+        private ToolStripMenuItem _zurLetztenToolStripMenuItem;
+        private ToolStripMenuItem _treeModelToolStripMenuItem;
+        private ToolStripMenuItem _ebeneAufwaertsToolStripMenuItem;
+        private ToolStripMenuItem _ebeneAbwaertsToolStripMenuItem;
+        private ToolStripSeparator _toolStripSeparator16;
+        private ToolStripMenuItem _stammhalterToolStripMenuItem;
+        private ToolStripMenuItem _personsFromGedcomToolStripMenuItem;
+        private ToolStripSeparator _toolStripSeparatorTreeModel;
+        private ToolStripButton _tsbImportFromGedcom;
+        private Label _lblEventTypeCaption;
+        private DataGridViewTextBoxColumn _colParentsDate;
+        private DataGridViewTextBoxColumn _colParentsRelationType;
+        private DataGridViewTextBoxColumn _colParentsPerson;
+        private DataGridViewTextBoxColumn _colChildrenDate;
+        private DataGridViewTextBoxColumn _colChildrenRelationType;
+        private DataGridViewTextBoxColumn _colChildrenPerson;
+        private DataGridViewTextBoxColumn _colPartnerDate;
+        private FramelessImageButton _btnDeleteMiscRelationship;
         private Label _lblGeocoded;
-        private TabPage _tabPage10;
-        private TabPage _tabPageEvent;
-        private GroupBox _groupBox9;
-        private FramelessImageButton _imageButton4;
-        private FramelessImageButton _imageButton5;
-        private Label _label9;
+        private TabPage _tabPgDetailsEreignisse;
+        private TabPage _tabPgEreignisseBearbeiten;
+        private GroupBox _groupBoxEventData;
+        private FramelessImageButton _btnEventGotoNext;
+        private FramelessImageButton _btnEventGotoPrev;
+        private Label _lblEventDate;
         private Label lblEventDescr;
-        private DateControl _dateControl3;
-        private Label _label10;
-        private Label _label11;
+        private DateControl _dtEventDate;
+        private Label _lblEventPlace;
+        private Label _lblEventTypeDisplay;
         private Label lblEventGeocoded;
-        private TextBox _textBox19;
-        private Button _button3;
-        private DataGridViewTextBoxColumn _column8;
-        private DataGridViewTextBoxColumn _column9;
-        private DataGridViewTextBoxColumn _column10;
-        private CheckDirtyDetails _tabControlEvents;
-        private DataGridViewTextBoxColumn _column11;
-        private DataGridViewTextBoxColumn _column12;
-        private DataGridViewTextBoxColumn _column13;
-        private CheckDirtyDetails _tabControlPersonDetails;
-        private TextBox _textBox1;
-        private TextBox _textBox2;
-        private TextBox _textBox3;
-        private TextBox _textBox4;
-        private TextBox _textBox5;
-        private TextBox _textBox6;
-        private CheckBox _checkBox1;
-        private SpellCheckTextBox _spellCheckTextBox;
+        private TextBox _txtEventPlace;
+        private Button _btnRemoveLocation;
+        private DataGridViewTextBoxColumn _colPartnerRelationType;
+        private DataGridViewTextBoxColumn _colPartnerPerson;
+        private DataGridViewTextBoxColumn _colSiblingsDate;
+        private CheckDirtyDetails _subTabControlEreignisse;
+        private DataGridViewTextBoxColumn _colSiblingsRelationType;
+        private DataGridViewTextBoxColumn _colSiblingsPerson;
+        private DataGridViewTextBoxColumn _colRelationsPerson;
+        private CheckDirtyDetails _tabControl;
+        private TextBox _txtNickname;
+        private TextBox _txtMaidenName;
+        private TextBox _txtLastName;
+        private TextBox _txtFirstName;
+        private TextBox _txtPrefix;
+        private TextBox _txtNameSuffix;
+        private CheckBox _chkWriteDataToGedcom;
+        private SpellCheckTextBox _tbNote;
         private CheckBox _chkVerstorben;
         private TextBox _txtBeruf;
-        private TextBox _textBox7;
-        private TextBox _textBox8;
-        private TextBox _textBox9;
-        private TextBox _textBox10;
-        private TextBox _textBox11;
-        private TextBox _textBox12;
-        private TextBox _textBox13;
-        private TextBox _textBox14;
-        private TextBox _textBox15;
-        private TextBox _textBox16;
-        private TextBox _textBox17;
-        private TextBox _textBox18;
-        private Label _label12;
-        private TabPage _tabPage11;
-        private ContactDataGridView _contactDataGridView;
-        private BindingSource _bindingSource10;
-        private FramelessImageButton _imageButton6;
-        private FramelessImageButton _imageButton7;
-        private FramelessImageButton _imageButton8;
-        private CheckDirtyDetails _checkDirtyDetails1;
-        private TabPage _tabPage12;
-        private TabPage _tabPage13;
-        private DataGridView _dataGridView8;
+        private TextBox _txtCareerPlaceName;
+        private TextBox _txtEducationName;
+        private TextBox _txtAddressee;
+        private TextBox _txtLineOne;
+        private TextBox _txtLineTwo;
+        private TextBox _txtCountry;
+        private TextBox _txtState;
+        private TextBox _txtEducationPlaceName;
+        private TextBox _txtGeocoded;
+        private TextBox _tbLocationName;
+        private TextBox _txtPlace;
+        private TextBox _tbTypeText;
+        private Label _lblLastChangedDate;
+        private TabPage _tabPgKontakt;
+        private ContactDataGridView _dataGridContactdata;
+        private BindingSource _bsPersonDto;
+        private FramelessImageButton _btnDeletePartnerRelation;
+        private FramelessImageButton _btnDeleteRelation;
+        private FramelessImageButton _btnDeleteContactdata;
+        private CheckDirtyDetails _subTabControlMedia;
+        private TabPage _tabPgMediaDetails;
+        private TabPage _tabPgMediaEdit;
+        private DataGridView _dataGridMedien;
         private PlusMinusControl _plusMinusParents;
         private PlusMinusControl _plusMinusPartner;
         private PlusMinusControl _plusMinusSiblings;
         private PlusMinusControl _plusMinusChildren;
-        private FramelessImageButton _imageButton9;
-        private FramelessImageButton _imageButton10;
-        private Button _button4;
-        private Button _button5;
-        private DateControl _dateControl4;
+        private FramelessImageButton _btnDeleteMedia;
+        private FramelessImageButton _btnDeleteEvent;
+        private Button _btnDeleteEducationPlace;
+        private Button _btnDeleteCareerPlace;
+        private DateControl _dtEducationPlace;
         private FramelessImageButton _btnCheckSpelling;
-        private Button _button6;
-        private Panel _panel1;
+        private Button _btnRemovePersonAddress;
+        private Panel _panelAddresseeLines;
         private Panel _pnlEventLocation;
-        private Button _button7;
-        private PictureBox _pictureBox2;
-        private DataGridViewTextBoxColumn _column14;
-        private DataGridViewTextBoxColumn _column15;
-        private DataGridViewTextBoxColumn _column16;
-        private DataGridViewCheckBoxColumn _column17;
-        private DataGridViewTextBoxColumn _column18;
-        private DataGridViewTextBoxColumn _column19;
-        private DataGridViewCheckBoxColumn _column20;
-        private DataGridViewTextBoxColumn _column21;
-        private DataGridViewTextBoxColumn _column22;
-        private DataGridViewTextBoxColumn _column23;
-        private DataGridViewTextBoxColumn _column24;
-        private DataGridViewTextBoxColumn _column25;
-        private DataGridViewTextBoxColumn _column26;
-        private DataGridViewTextBoxColumn _column27;
-        private PictureBox _pictureBox3;
-        private ToolStripMenuItem _menuItem15;
-        private ToolStripSeparator _separator12;
-        private ToolStripMenuItem _menuItem16;
-        private ToolStripMenuItem _menuItem17;
-        private ToolStripSeparator _separator13;
-        private ToolStripMenuItem _menuItem18;
-        private ToolStripMenuItem _menuItem19;
-        private ToolStripMenuItem _menuItem20;
-        private ToolStripMenuItem _menuItem21;
-        private Button _button8;
+        private Button _btnRemoveEvent;
+        private PictureBox _pbEventImage;
+        private DataGridViewTextBoxColumn _colRelationsType;
+        private DataGridViewTextBoxColumn _colPartnerRelationsLifespan;
+        private DataGridViewTextBoxColumn _colContactType;
+        private DataGridViewCheckBoxColumn _colRelationsConfidence;
+        private DataGridViewTextBoxColumn _colPartnerRelationsType;
+        private DataGridViewTextBoxColumn _colAddressee;
+        private DataGridViewCheckBoxColumn _colIsPrivate;
+        private DataGridViewTextBoxColumn _colLineOne;
+        private DataGridViewTextBoxColumn _colLineTwo;
+        private DataGridViewTextBoxColumn _colCountry;
+        private DataGridViewTextBoxColumn _colDateMovedIn;
+        private DataGridViewTextBoxColumn _colGeocoded;
+        private DataGridViewTextBoxColumn _colContactData;
+        private DataGridViewTextBoxColumn _colPersonDisplay2;
+        private PictureBox _pbPersonMedia;
+        private ToolStripMenuItem _insertPortraitToolStripMenuItem;
+        private ToolStripSeparator _toolStripSeparator10;
+        private ToolStripMenuItem _bringForwardToolStripMenuItem;
+        private ToolStripMenuItem _sendBackwardToolStripMenuItem;
+        private ToolStripSeparator _toolStripSeparator11;
+        private ToolStripMenuItem _portraitForwardToolStripMenuItem;
+        private ToolStripMenuItem _portraitBackwardToolStripMenuItem;
+        private ToolStripMenuItem _zoomPortraitToolStripMenuItem;
+        private ToolStripMenuItem _lightBoxToolStripMenuItem;
+        private Button _btnAddEvent;
         public DateControl _dtGeburtstag;
-        private LinkLabel _linkLabel5;
-        private LinkLabel _linkLabel6;
-        private LinkLabel _linkLabel7;
-        private PlusMinusControl _plusMinusControl1;
-        private PlusMinusControl _plusMinusControl2;
-        private ToolStripMenuItem _menuItem22;
+        private LinkLabel _linkMoreRelationshipData;
+        private LinkLabel _linkGedcomEvent;
+        private LinkLabel _linkMedia;
+        private PlusMinusControl _plusMinusRelations;
+        private PlusMinusControl _plusMinusPartnerRelations;
+        private ToolStripMenuItem _lightBoxWithoutPortraitToolStripMenuItem;
         private DataGridViewTextBoxColumn TypeDisplay;
-        private DataGridViewTextBoxColumn _column28;
+        private DataGridViewTextBoxColumn _colEventDate;
         private DataGridViewTextBoxColumn locationNameDataGridViewTextBoxColumn;
-        private DataGridViewTextBoxColumn _column29;
+        private DataGridViewTextBoxColumn _colEventTypeDetail;
 
         #endregion
 
@@ -381,111 +369,111 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                 // Each person command is registered once for its toolbar button here and again for
                 // its menu item further down. Both invokers share one command, so they run the
                 // same handler and use the same enable constraint mask.
-                base.AddCommand(ApplicationCommands.CreateNewPerson, _tsbtnNewPerson, DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.DeleteCurrentPerson, _tsbtnDeletePerson,
+                base.AddCommand(DallaNorCommandNames.CreateNewPerson, _toolStripButtonNeu, DialogEnableConstraintMask);
+                base.AddCommand(DallaNorCommandNames.DeleteCurrentPerson, _tsbPersonLoeschen,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.ShowPersonInGraphics, _tsbtnGraphicView,
+                base.AddCommand(DallaNorCommandNames.ShowPersonInGraphics, _toolStripButtonStammbaum,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.ChangeImageOfPerson, _tsbtnChangeImagePerson,
+                base.AddCommand(DallaNorCommandNames.AddPersonImage, _toolStripButtonAtZentrum,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.ShowPersonList, _tsbtnPersonList, DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.GotoStammhalter, _tsbtnGotohomepage, DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.GotoFirstPersonInList, _tsbtnGotoFirstPerson,
+                base.AddCommand(DallaNorCommandNames.GotoPersonList, _tsbFocus, DialogEnableConstraintMask);
+                base.AddCommand(DallaNorCommandNames.GotoStammhalter, _tsbtnGotoStammhalter, DialogEnableConstraintMask);
+                base.AddCommand(DallaNorCommandNames.GotoPersonListFirst, _tsbFocusGoTop,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.GotoPreviousPersonInList, _tsbtnGotoPreviousPersonInList,
+                base.AddCommand(DallaNorCommandNames.GotoPersonListPrev, _tsbFocusPrev,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.GotoNextPersonInList, _tsbtnGotoNextPersonInList,
+                base.AddCommand(DallaNorCommandNames.GotoPersonListNext, _tsbFocusNext,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.GotoLastPersonInList, _tsbtnGotoLastPerson,
+                base.AddCommand(DallaNorCommandNames.GotoPersonListLast, _tsbFocusGoBottom,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.GotoPreviousPerson, _tsGotoPreviousPerson,
+                base.AddCommand(DallaNorCommandNames.GotoPrevPersonInHistory, _tsbtnGotoPrev,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.GotoNextPerson, tsGotoNextPerson, DialogEnableConstraintMask);
+                base.AddCommand(DallaNorCommandNames.GotoNextPersonInHistory, tsGotoNextPerson, DialogEnableConstraintMask);
 
                 // The picture toolbar commands use the same DialogEnableConstraintMask as the
                 // person toolbar. They are enabled and disabled by the same dialog rule, not by
                 // whether the person has a picture.
-                base.AddCommand(ApplicationCommands.AddImageForPerson, _tsbtnAddImagePerson,
+                base.AddCommand(DallaNorCommandNames.AddPersonImage, _tsbPortraitEinfuegen,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.RemoveImageFromPerson, _tsbtnRemoveImagePerson,
+                base.AddCommand(DallaNorCommandNames.RemovePersonImage, _tsbPortraitLoeschen,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.CutImageOfPerson, _tsbtnCutImagePerson,
+                base.AddCommand(DallaNorCommandNames.CutPersonImage, _tsbPortraitBeschneiden,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.CutResetImageOfPerson, _tsbtnCutResetPicturePerson,
+                base.AddCommand(DallaNorCommandNames.ResetPersonImage, _tsbPortraitBeschneidenReset,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.RotateImageOfPersonLeft, _tsbtnRotatePictureLeftPerson,
+                base.AddCommand(DallaNorCommandNames.RotatePersonImageLeft, _tsbPortraitRotateLeft,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.RotateImageOfPersonRight, _tsbtnRotatePictureRightPerson,
+                base.AddCommand(DallaNorCommandNames.RotatePersonImageRight, _tsbPortraitRotateRight,
                     DialogEnableConstraintMask);
 
                 // The menu items repeat the toolbar registrations command by command. A new
                 // command that should appear in both the toolbar and the menu needs an entry in
                 // both blocks.
-                base.AddCommand(ApplicationCommands.CreateNewPerson, _menuItemNewPerson, DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.DeleteCurrentPerson, _menuItemDeletePerson,
+                base.AddCommand(DallaNorCommandNames.CreateNewPerson, _neuePersonToolStripMenuItem, DialogEnableConstraintMask);
+                base.AddCommand(DallaNorCommandNames.DeleteCurrentPerson, _personLoeschenToolStripMenuItem,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.ShowPersonInGraphics, _menuItemGraphicView,
+                base.AddCommand(DallaNorCommandNames.ShowPersonInGraphics, _stammbaumAnzeigenToolStripMenuItem,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.AddImageForPerson, _menuItemAddImagePerson,
+                base.AddCommand(DallaNorCommandNames.AddPersonImage, _bildEinfuegenToolStripMenuItem,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.RemoveImageFromPerson, _menuItemRemoveImagePerson,
+                base.AddCommand(DallaNorCommandNames.RemovePersonImage, _bildLoeschenToolStripMenuItem,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.CutImageOfPerson, _menuItemCutImagePerson,
+                base.AddCommand(DallaNorCommandNames.CutPersonImage, _portraitAusschnittAuswaehlenToolStripMenuItem,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.CutResetImageOfPerson, _menuItemCutResetPicturePerson,
+                base.AddCommand(DallaNorCommandNames.ResetPersonImage, _portraitAusschnittZuruecksetzenToolStripMenuItem,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.RotateImageOfPersonLeft, _menuItemRotatePictureLeftPerson,
+                base.AddCommand(DallaNorCommandNames.RotatePersonImageLeft, _linksDrehenToolStripMenuItem,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.RotateImageOfPersonRight, _menuItemRotatePictureRightPerson,
+                base.AddCommand(DallaNorCommandNames.RotatePersonImageRight, _rechtsDrehenToolStripMenuItem,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.ShowPersonList, _menuItemPersonList, DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.GotoStammhalter, _menuItemGotoHomepage,
+                base.AddCommand(DallaNorCommandNames.GotoPersonList, _bearbeitungslisteToolStripMenuItem, DialogEnableConstraintMask);
+                base.AddCommand(DallaNorCommandNames.GotoStammhalter, _stammhalterToolStripMenuItem,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.GotoFirstPersonInList, _menuItemGotoFirstPerson,
+                base.AddCommand(DallaNorCommandNames.GotoPersonListFirst, _zurErstenToolStripMenuItem,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.GotoPreviousPersonInList, _menuItemGotoPreviousPersonInList,
+                base.AddCommand(DallaNorCommandNames.GotoPersonListPrev, _zurVorherigenToolStripMenuItem,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.GotoNextPersonInList, _menuItemGotoNextPersonInList,
+                base.AddCommand(DallaNorCommandNames.GotoPersonListNext, _zurNaechstenToolStripMenuItem,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.GotoLastPersonInList, _menuItemGotoLastPerson,
+                base.AddCommand(DallaNorCommandNames.GotoPersonListLast, _zurLetztenToolStripMenuItem,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.GotoPreviousPerson, _menuItemGotoPreviousPerson,
+                base.AddCommand(DallaNorCommandNames.GotoPrevPersonInHistory, _ebeneAufwaertsToolStripMenuItem,
                     DialogEnableConstraintMask);
-                base.AddCommand(ApplicationCommands.GotoNextPerson, _menuItemGotoNextPerson,
+                base.AddCommand(DallaNorCommandNames.GotoNextPersonInHistory, _ebeneAbwaertsToolStripMenuItem,
                     DialogEnableConstraintMask);
 
                 // These commands have no toolbar button or menu item in this dialog. They are
                 // registered without an invoker so the dialog can still handle and enable them.
                 // They are bound to the ribbon below.
-                base.AddCommandWithoutInvoker(ApplicationCommands.CreateNewEvent);
-                base.AddCommandWithoutInvoker(ApplicationCommands.CreateNewAddress);
-                base.AddCommandWithoutInvoker(ApplicationCommands.AddNewContact);
-                base.AddCommandWithoutInvoker(ApplicationCommands.AddRelative);
+                base.AddCommandWithoutInvoker(DallaNorCommandNames.CreateNewEvent);
+                base.AddCommandWithoutInvoker(DallaNorCommandNames.CreateNewAddress);
+                base.AddCommandWithoutInvoker(DallaNorCommandNames.AddNewContact);
+                base.AddCommandWithoutInvoker(DallaNorCommandNames.AddRelative);
 
                 // Event picture commands are registered separately from the person picture
                 // commands, even though the operations are the same. Each set acts on its own
                 // picture.
-                base.AddCommandWithoutInvoker(ApplicationCommands.AddEventImage);
-                base.AddCommandWithoutInvoker(ApplicationCommands.RemoveEventImage);
-                base.AddCommandWithoutInvoker(ApplicationCommands.CutEventImage);
-                base.AddCommandWithoutInvoker(ApplicationCommands.CutResetImageOfEvent);
-                base.AddCommandWithoutInvoker(ApplicationCommands.RotateImageOfEventRight);
-                base.AddCommandWithoutInvoker(ApplicationCommands.RotateImageOfEventLeft);
+                base.AddCommandWithoutInvoker(DallaNorCommandNames.AddEventImage);
+                base.AddCommandWithoutInvoker(DallaNorCommandNames.RemoveEventImage);
+                base.AddCommandWithoutInvoker(DallaNorCommandNames.CutEventImage);
+                base.AddCommandWithoutInvoker(DallaNorCommandNames.ResetEventImage);
+                base.AddCommandWithoutInvoker(DallaNorCommandNames.RotateEventImageRight);
+                base.AddCommandWithoutInvoker(DallaNorCommandNames.RotateEventImageLeft);
 
                 // Address picture commands follow the same six-operation pattern as the event
                 // pictures. Their command names use the spelling "Adress" and must be referenced
                 // exactly as written.
-                base.AddCommandWithoutInvoker(ApplicationCommands.AddAdressImage);
-                base.AddCommandWithoutInvoker(ApplicationCommands.RemoveAdressImage);
-                base.AddCommandWithoutInvoker(ApplicationCommands.CutAdressImage);
-                base.AddCommandWithoutInvoker(ApplicationCommands.CutResetImageOfAdress);
-                base.AddCommandWithoutInvoker(ApplicationCommands.RotateImageOfAdressRight);
-                base.AddCommandWithoutInvoker(ApplicationCommands.RotateImageOfAdressLeft);
+                base.AddCommandWithoutInvoker(DallaNorCommandNames.AddAdressImage);
+                base.AddCommandWithoutInvoker(DallaNorCommandNames.RemoveAdressImage);
+                base.AddCommandWithoutInvoker(DallaNorCommandNames.CutAdressImage);
+                base.AddCommandWithoutInvoker(DallaNorCommandNames.CutResetImageOfAdress);
+                base.AddCommandWithoutInvoker(DallaNorCommandNames.RotateImageOfAdressRight);
+                base.AddCommandWithoutInvoker(DallaNorCommandNames.RotateImageOfAdressLeft);
 
                 // The map commands also have no invoker in this dialog, so the ribbon is their
                 // only trigger here.
-                base.AddCommandWithoutInvoker(ApplicationCommands.ShowAllEventlocationsOnMap);
-                base.AddCommandWithoutInvoker(ApplicationCommands.ShowAllAddressesOnMap);
+                base.AddCommandWithoutInvoker(DallaNorCommandNames.ShowAllEventlocationsOnMap);
+                base.AddCommandWithoutInvoker(DallaNorCommandNames.ShowAllAddressesOnMap);
 
                 //Ribbon Config
 
@@ -506,123 +494,135 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                 // From here on, the ribbon key passed is the command name itself. The ribbon item
                 // must carry exactly that name for the binding to find it.
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.CreateNewPerson,
-                    ApplicationCommands.CreateNewPerson);
+                    DallaNorCommandNames.CreateNewPerson);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.DeleteCurrentPerson,
-                    ApplicationCommands.DeleteCurrentPerson);
+                    DallaNorCommandNames.DeleteCurrentPerson);
 
                 // CreateNewEvent, CreateNewAddress, AddNewContact and AddRelative were registered
                 // above without an invoker. This ribbon binding is what makes them reachable by
                 // the user.
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.CreateNewEvent,
-                    ApplicationCommands.CreateNewEvent);
+                    DallaNorCommandNames.CreateNewEvent);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.CreateNewAddress,
-                    ApplicationCommands.CreateNewAddress);
+                    DallaNorCommandNames.CreateNewAddress);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.AddNewContact,
-                    ApplicationCommands.AddNewContact);
+                    DallaNorCommandNames.AddNewContact);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.AddRelative,
-                    ApplicationCommands.AddRelative);
+                    DallaNorCommandNames.AddRelative);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowPersonInGraphics,
-                    ApplicationCommands.ShowPersonInGraphics);
+                    DallaNorCommandNames.ShowPersonInGraphics);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.AddImageForPerson,
-                    ApplicationCommands.AddImageForPerson);
+                    DallaNorCommandNames.AddPersonImage);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.RemoveImageFromPerson,
-                    ApplicationCommands.RemoveImageFromPerson);
+                    DallaNorCommandNames.RemovePersonImage);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.CutImageOfPerson,
-                    ApplicationCommands.CutImageOfPerson);
+                    DallaNorCommandNames.CutPersonImage);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.CutResetImageOfPerson,
-                    ApplicationCommands.CutResetImageOfPerson);
+                    DallaNorCommandNames.ResetPersonImage);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.RotateImageOfPersonLeft,
-                    ApplicationCommands.RotateImageOfPersonLeft);
+                    DallaNorCommandNames.RotatePersonImageLeft);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.RotateImageOfPersonRight,
-                    ApplicationCommands.RotateImageOfPersonRight);
+                    DallaNorCommandNames.RotatePersonImageRight);
 
                 // The event and address picture bindings pair up with the invoker-less
                 // registrations above. Removing a registration there leaves its ribbon item bound
                 // to a command this dialog does not register.
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.AddEventImage,
-                    ApplicationCommands.AddEventImage);
+                    DallaNorCommandNames.AddEventImage);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.RemoveEventImage,
-                    ApplicationCommands.RemoveEventImage);
+                    DallaNorCommandNames.RemoveEventImage);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.CutEventImage,
-                    ApplicationCommands.CutEventImage);
+                    DallaNorCommandNames.CutEventImage);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.CutResetImageOfEvent,
-                    ApplicationCommands.CutResetImageOfEvent);
+                    DallaNorCommandNames.ResetEventImage);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.RotateImageOfEventLeft,
-                    ApplicationCommands.RotateImageOfEventLeft);
+                    DallaNorCommandNames.RotateEventImageLeft);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.RotateImageOfEventRight,
-                    ApplicationCommands.RotateImageOfEventRight);
+                    DallaNorCommandNames.RotateEventImageRight);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.AddAdressImage,
-                    ApplicationCommands.AddAdressImage);
+                    DallaNorCommandNames.AddAdressImage);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.RemoveAdressImage,
-                    ApplicationCommands.RemoveAdressImage);
+                    DallaNorCommandNames.RemoveAdressImage);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.CutAdressImage,
-                    ApplicationCommands.CutAdressImage);
+                    DallaNorCommandNames.CutAdressImage);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.CutResetImageOfAdress,
-                    ApplicationCommands.CutResetImageOfAdress);
+                    DallaNorCommandNames.CutResetImageOfAdress);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.RotateImageOfAdressLeft,
-                    ApplicationCommands.RotateImageOfAdressLeft);
+                    DallaNorCommandNames.RotateImageOfAdressLeft);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.RotateImageOfAdressRight,
-                    ApplicationCommands.RotateImageOfAdressRight);
+                    DallaNorCommandNames.RotateImageOfAdressRight);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowAllEventlocationsOnMap,
-                    ApplicationCommands.ShowAllEventlocationsOnMap);
+                    DallaNorCommandNames.ShowAllEventlocationsOnMap);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowAllAddressesOnMap,
-                    ApplicationCommands.ShowAllAddressesOnMap);
+                    DallaNorCommandNames.ShowAllAddressesOnMap);
 
                 // The navigation commands are bound to the ribbon in addition to the toolbar
                 // button and menu item registered above. All three surfaces run the same command.
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowPersonList,
-                    ApplicationCommands.ShowPersonList);
+                    DallaNorCommandNames.GotoPersonList);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoStammhalter,
-                    ApplicationCommands.GotoStammhalter);
+                    DallaNorCommandNames.GotoStammhalter);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoFirstPersonInList,
-                    ApplicationCommands.GotoFirstPersonInList);
+                    DallaNorCommandNames.GotoPersonListFirst);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoLastPersonInList,
-                    ApplicationCommands.GotoLastPersonInList);
+                    DallaNorCommandNames.GotoPersonListLast);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoNextPersonInList,
-                    ApplicationCommands.GotoNextPersonInList);
+                    DallaNorCommandNames.GotoPersonListNext);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoPreviousPersonInList,
-                    ApplicationCommands.GotoPreviousPersonInList);
+                    DallaNorCommandNames.GotoPersonListPrev);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoNextPerson,
-                    ApplicationCommands.GotoNextPerson);
+                    DallaNorCommandNames.GotoNextPersonInHistory);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoPreviousPerson,
-                    ApplicationCommands.GotoPreviousPerson);
+                    DallaNorCommandNames.GotoPrevPersonInHistory);
 
                 // fixe Enable-Bedingung der Commands
                 AutoEnableCommands(_autoEnabledCommands);
             }
         }
 
+
+        /// <summary>
+        /// The listed commands this dialog registered start enabled; other names are skipped.
+        /// </summary>
+        private void AutoEnableCommands(IEnumerable<string> commandNames)
+        {
+            foreach (string commandName in commandNames)
+            {
+                if (!string.IsNullOrEmpty(commandName) && HasCommand(commandName))
+                    GetCommand(commandName).Status = CommandStatus.Enabled;
+            }
+        }
 
         /// <summary>
         /// The string must match the command name registered in AddCommands. The handler is found
@@ -652,8 +652,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         {
             using (LogManager.GetTracer(log))
             {
-                ((TabControl)_tabControlPersonDetails).SelectedTab = _tabPageEvents;
-                ((TabControl)_tabControlEvents).SelectedTab = _tabPageEvent;
+                ((TabControl)_tabControl).SelectedTab = _tabPgEreignisse;
+                ((TabControl)_subTabControlEreignisse).SelectedTab = _tabPgEreignisseBearbeiten;
 
                 // NewEvent runs only after both tab switches, so the event editor is already on
                 // screen when the new event is created.

@@ -1,5 +1,5 @@
-using System.Windows.Forms;
 
+using com.mivenia.family.application;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.gui.dialog.bausteine;
 
@@ -24,9 +24,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         {
             using (LogManager.GetTracer(log))
             {
-                // The key is a fixed literal that is not read from the link's caption, so changing
+                // The key is a fixed dialog name that is not read from the link's caption, so changing
                 // captions or language leaves the target unchanged.
-                string sSchema = "linkLabel1";
+                string sSchema = DallaNorApplication.DialogConstants.Person;
 
                 // Only Dialogwechsel interprets the key, so it must match a name that
                 // Dialogwechsel knows.
@@ -38,7 +38,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         {
             using (LogManager.GetTracer(log))
             {
-                string sSchema = "linkLabel2";
+                string sSchema = DallaNorApplication.DialogConstants.HomePage;
 
                 base.Dialogwechsel(sSchema);
             }
@@ -48,7 +48,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         {
             using (LogManager.GetTracer(log))
             {
-                string sSchema = "PersonTabelle";
+                string sSchema = DallaNorApplication.DialogConstants.PersonList;
 
                 base.Dialogwechsel(sSchema);
             }
@@ -58,7 +58,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         {
             using (LogManager.GetTracer(log))
             {
-                string sSchema = "CheckSpell";
+                string sSchema = DallaNorApplication.DialogConstants.Dictionary;
 
                 base.Dialogwechsel(sSchema);
             }
@@ -78,7 +78,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         {
             using (LogManager.GetTracer(log))
             {
-                string sSchema = "linkLabel8";
+                string sSchema = DallaNorApplication.DialogConstants.Graphics;
 
                 base.Dialogwechsel(sSchema);
             }

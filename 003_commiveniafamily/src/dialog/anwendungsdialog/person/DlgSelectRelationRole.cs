@@ -18,11 +18,9 @@ using com.mivenia.family.businessobjects.person.verwandschaft.partner.schwiegere
 using com.mivenia.family.dialog.anwendungsdialog.picture;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.framework.common.logging;
-using com.mivenia.framework.gui;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace com.mivenia.family.dialog.anwendungsdialog.person
@@ -222,13 +220,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                 AddNeueRolle(GrossNeffeBase.Objekt, gender); // Großneffe
                 AddNeueRolle(OnkelBase.Objekt, gender); // Onkel, Tante
                 AddNeueRolle(GrossOnkelBase.Objekt, gender); // Großonkel
-                if (relative.CanBeChildOf(ego)) // Kind
+                if (relative.CanBeChildOf(ego, RelationRoleContext.Normal)) // Kind
                 {
                     AddNeueRolle(Kind.Objekt, gender);
                 }
                 AddNeueRolle(Enkelkind.Objekt, gender); // Enkel
                 AddNeueRolle(Schwiegerkind.Objekt, gender); // Schwiegersohn/-tochter
-                if (relative.CanBeParentOf(ego)) // Eltern
+                if (relative.CanBeParentOf(ego, RelationRoleContext.Normal)) // Eltern
                 {
                     AddNeueRolle(Eltern.Objekt, gender);
                 }
@@ -242,7 +240,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         {
             // Two roles with the same gendered label share one key: the later one wins in the
             // dictionary while the combo box shows the label twice.
-            neuedict[role.Nominativ(gender)] = (role.Nominativ(Gender.MALE));
+            neuedict[role.Nominativ(gender)] = (role.Nominativ(Gender.Male));
             fcmob_RelationshipRole.Items.Add(role.Nominativ(gender));
         }
 

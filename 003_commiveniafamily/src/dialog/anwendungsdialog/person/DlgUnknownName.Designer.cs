@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using com.mivenia.framework.common.strings;
 
 namespace com.mivenia.family.dialog.anwendungsdialog.person
 {

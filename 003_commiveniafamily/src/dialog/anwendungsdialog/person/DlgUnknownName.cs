@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using System.Linq;
 using com.mivenia.family.businessobjects.person;
 
 namespace com.mivenia.family.dialog.anwendungsdialog.person
@@ -69,15 +68,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
             if (rbnFemale.Checked)
             {
-                gender = NameMachine.Gender.WomanName;
+                gender = NameMachine.Gender.Female;
             }
             else if (rbnMale.Checked)
             {
-                gender = NameMachine.Gender.ManName;
+                gender = NameMachine.Gender.Male;
             }
             else if (rbnBoth.Checked)
             {
-                gender = NameMachine.Gender.ManAndWomanName;
+                gender = NameMachine.Gender.UniSex;
             }
             else
             {

@@ -1,5 +1,4 @@
 using com.mivenia.family.businessobjects.person.interfaces;
-using com.mivenia.framework.common.logging;
 using com.mivenia.framework.common.serializing;
 using com.mivenia.framework.states.custom;
 

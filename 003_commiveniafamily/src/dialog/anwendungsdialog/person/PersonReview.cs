@@ -1,16 +1,13 @@
 using com.mivenia.framework.common.dates;
-using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.enums;
 using com.mivenia.family.businessobjects.person.ereignis;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.dialog.anwendungsdialog.navigation;
 using com.mivenia.family.dto;
-using com.mivenia.family.interfaces;
 using com.mivenia.core;
 using System;
 using System.Drawing;
 using System.Globalization;
-using System.Windows.Forms;
 
 namespace com.mivenia.family.dialog.anwendungsdialog.person
 {

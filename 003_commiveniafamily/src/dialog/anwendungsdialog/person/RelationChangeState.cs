@@ -1,6 +1,4 @@
-using com.mivenia.framework.states;
 using com.mivenia.framework.states.custom;
-using com.mivenia.framework.common.serializing;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.family.businessobjects.person.interfaces;
 using System;

@@ -171,9 +171,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.picture
 			switch (direction)
 			{
 				// RotationAngle counts quarter turns in 0..3. Adding 3 is one step back modulo 4,
-				// e.g. 0 turned right becomes 3.
-				case Family.Enumerations.Rotation.RotateLeft_90: po.RotationAngle = (po.RotationAngle + 1) % 4; break;
-				case Family.Enumerations.Rotation.RotateRight_90: po.RotationAngle = (po.RotationAngle + 3) % 4; break;
+				// e.g. 0 turned left becomes 3.
+				case Family.Enumerations.Rotation.ToTheRight: po.RotationAngle = (po.RotationAngle + 1) % 4; break;
+				case Family.Enumerations.Rotation.ToTheLeft: po.RotationAngle = (po.RotationAngle + 3) % 4; break;
 			}
 
 			// The changed origin gets a locator that replaces the old entry in place, so order and

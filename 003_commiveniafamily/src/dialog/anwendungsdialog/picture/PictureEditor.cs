@@ -122,7 +122,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.picture
 			{
 				// These rotation methods do not check IsNull, so on the null editor the call on
 				// mState fails.
-				if (!mState.RotatePicture(Rotation.Right))
+				if (!mState.RotatePicture(Rotation.ToTheRight))
 				{
 					mMessageService.ShowErrorBox(caption, LS(SID.N_NoPicture));
 				}
@@ -133,7 +133,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.picture
 		{
 			using (LogManager.GetTracer(sLog))
 			{
-				if (!mState.RotatePicture(Rotation.Left))
+				if (!mState.RotatePicture(Rotation.ToTheLeft))
 				{
 					mMessageService.ShowErrorBox(caption, LS(SID.N_NoPicture));
 				}

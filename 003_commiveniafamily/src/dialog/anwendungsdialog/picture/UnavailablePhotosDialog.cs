@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Forms;
 using dallaNorRessource;
 using com.mivenia.family.service.pictures;
-using com.mivenia.family.userinterface.enumerations;
 
 namespace com.mivenia.family.dialog.anwendungsdialog.picture
 {

@@ -29,6 +29,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tipps
 		private const string ProgSetting = @"Software\VB and VBA Program Settings\PictureDB\picdb";
 		private const string nameName = "BenutzerName";
 		private const string emailName = "EmailAddress";
+		private const string cmdNameMenue_getmore_help_tip = GlobalCommandNames.Tipps;
 
 		private static readonly ILog log = LogManager.GetLogger(typeof(DlgApplicationTipp));
 
@@ -118,7 +119,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tipps
 				// an explicit request, not for the startup call.
 				if (tippCount == 0)
 				{
-					DialogManagerBase.Instanz.CommandManager.GetCommandOfCurrentDialog(cmdNameMenue_getmore_help_tip).Status = CommandStatus.Invisible;
+					DialogManagerBase.Instanz.CommandManager.GetCommandOfCurrentDialog(cmdNameMenue_getmore_help_tip).Status = CommandStatus.Unavailable;
 					if (!latestPosition)
 					{
 						log.Warn("Es sind keine Tipps vorhanden");
@@ -146,7 +147,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tipps
 					}
 					// The menu command is hidden while the dialog is open. ShowNextTipp_ enables
 					// it again on close.
-					DialogManagerBase.Instanz.CommandManager.GetCommandOfCurrentDialog(cmdNameMenue_getmore_help_tip).Status = CommandStatus.Invisible;
+					DialogManagerBase.Instanz.CommandManager.GetCommandOfCurrentDialog(cmdNameMenue_getmore_help_tip).Status = CommandStatus.Unavailable;
 					// A specific tip opens modally and is disposed here. Paging opens modeless,
 					// and the form is released through its own Close.
 					if (specificTipp > 0)
@@ -1049,7 +1050,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tipps
 			this.Controls.Add(this.btnPrevious);
 			this.Controls.Add(this.btnNext);
 			this.Controls.Add(this.btnClose);
-			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+			this.Icon = System.Drawing.SystemIcons.Application;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
 			this.MinimumSize = new System.Drawing.Size(640, 480);

@@ -13,7 +13,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tools
     /// </summary>
     public class DlgBrowser : com.mivenia.framework.gui.dialog.DialogBase
     {
-        private static readonly com.mivenia.framework.common.logging.ILog log = com.mivenia.framework.common.logging.LogManager.GetLogger (typeof(DlgBrowser));
+        private static readonly ILog log = com.mivenia.framework.common.logging.LogManager.GetLogger (typeof(DlgBrowser));
         private com.mivenia.family.service.interfaces.IBrowserService browserService = null;
         /// <summary>
         /// Holds the one WebView2 start-up so it runs only once; it is set back to null after a

@@ -6,7 +6,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tools
 
     private void InitializeComponent()
     {
-      System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(com.mivenia.family.dialog.anwendungsdialog.tools.DlgCutToSize));
+      System.ComponentModel.ComponentResourceManager resources = new com.mivenia.framework.gui.Properties.PlaceholderResourceManager(typeof(com.mivenia.family.dialog.anwendungsdialog.tools.DlgCutToSize));
       pictureBox = new System.Windows.Forms.PictureBox();
       btnOk = new com.mivenia.framework.gui.controls.FramelessImageButton();
       btnCancel = new com.mivenia.framework.gui.controls.FramelessImageButton();

@@ -808,7 +808,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tools
 
             // Gender X means the name is unknown. Instead of name details, matching names are
             // listed with their count.
-            if (gender == NameMachine.Gender.X)
+            if (gender == NameMachine.Gender.Unknown)
             {
                 // Name unbekannt, passende Namen auflisten
                 ControlState.Visibility.Vote(IgnoreTextChange, labelNameCount, true);
@@ -828,17 +828,17 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tools
                 case NameMachine.Gender.MostlyFemale:
                     comboBoxGender.Text = "Female";
                     break;
-                case NameMachine.Gender.BothFemaleFirst:
+                case NameMachine.Gender.FemaleIfFirstPart:
                     comboBoxGender.Text = "Unisex Female-Male";
                     break;
                 case NameMachine.Gender.Male:
                 case NameMachine.Gender.MostlyMale:
                     comboBoxGender.Text = "Male";
                     break;
-                case NameMachine.Gender.BothMaleFirst:
+                case NameMachine.Gender.MaleIfFirstPart:
                     comboBoxGender.Text = "Unisex Male-Female";
                     break;
-                case NameMachine.Gender.Neutral:
+                case NameMachine.Gender.UniSex:
                     comboBoxGender.Text = "Neutral";
                     break;
                 default:

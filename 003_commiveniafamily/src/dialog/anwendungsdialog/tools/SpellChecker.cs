@@ -167,7 +167,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tools
 
                         this.textBox.SelectionStart = resultIndex;
                         this.textBox.SelectionLength = word.Length;
-                        this.textBox.SelectionUnderlineStyle = SpellCheckTextBox.UnderlineStyle.WaveLine;
+                        this.textBox.SelectionUnderlineStyle = SpellCheckTextBox.UnderlineStyle.Wave;
                         this.textBox.SelectionUnderlineColor = SpellCheckTextBox.UnderlineColor.Red;
                         // Searching continues after the match, so every occurrence of the word
                         // gets underlined; Find returning -1 ends the loop.

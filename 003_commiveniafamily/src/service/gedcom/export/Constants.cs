@@ -17,6 +17,11 @@ namespace com.mivenia.family.service.gedcom.export
         public const string Yes = "Y";
 
         /// <summary>
+        /// Joins the notes of a person read from a file.
+        /// </summary>
+        public static readonly string LineFeed = System.Environment.NewLine;
+
+        /// <summary>
         /// The third address line repeats the GEDCOM version string.
         /// </summary>
         public static string[] Address = new[] {@"Monacensia 7", "81925 Munich", GedcomVersion};

@@ -258,7 +258,7 @@ namespace com.mivenia.family.service.gedcom.export
                              .GroupBy(e => e.EventType + "|" + e.TechnicalDate + "|" + e.LocationName))
                 {
                     ExportEvent(marriage.First(),
-                        marriage.First().EventType == EventType.BusinessAgreement ? "_PARTS" : "MARR");
+                        marriage.First().EventType == EventType.Engagement ? "_PARTS" : "MARR");
                 }
 
                 //the living together of the couple, written exactly once
@@ -407,14 +407,14 @@ namespace com.mivenia.family.service.gedcom.export
             {
                 {EventType.Birth, "BIRT"},
                 {EventType.Death, "DEAT"},
-                {EventType.Baptism, "BAPM"},
+                {EventType.Christening, "BAPM"},
                 {EventType.Burial, "BURI"},
                 {EventType.Confirmation, "CONF"},
-                {EventType.Occupation, "OCCU"},
+                {EventType.StartOfOccupation, "OCCU"},
                 {EventType.Emigration, "EMIG"},
                 {EventType.BarMitzvah, "BARM"},
                 {EventType.BatMitzvah, "BASM"},
-                {EventType.Residence, "RESI"}
+                {EventType.MoveToPlace, "RESI"}
             };
             foreach (var personEvent in individual.PersonEvents.Where(e => tags.ContainsKey(e.EventType)))
             {
@@ -486,7 +486,7 @@ namespace com.mivenia.family.service.gedcom.export
                 }
                 if (!string.IsNullOrEmpty(location.State))
                 {
-                    ExportLine(3, "STAT", location.State);
+                    ExportLine(3, "STAE", location.State);
                 }
                 if (!string.IsNullOrEmpty(location.Country))
                 {

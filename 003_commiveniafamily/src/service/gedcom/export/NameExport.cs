@@ -18,24 +18,24 @@ namespace com.mivenia.family.service.gedcom.export
         public void Export(IPerson person)
         {
             // The NAME line is always written, even when both given names and surname are empty.
-            Ged.Value(1, "NAME", FullName(person));
+            Ged.ExportLine(1, "NAME", FullName(person));
 
             var givenNames = GivenName(person);
             if (!string.IsNullOrEmpty(givenNames))
             {
-                Ged.Value(2, "GIVN", givenNames);
+                Ged.ExportLine(2, "GIVN", givenNames);
             }
 
             var surname = Surname(person);
             if (!string.IsNullOrEmpty(surname))
             {
-                Ged.Value(2, "SURN", surname);
+                Ged.ExportLine(2, "SURN", surname);
             }
 
             var nickname = person.Spitzname;
             if (!string.IsNullOrEmpty(nickname))
             {
-                Ged.Value(2, "NICK", nickname);
+                Ged.ExportLine(2, "NICK", nickname);
             }
         }
 

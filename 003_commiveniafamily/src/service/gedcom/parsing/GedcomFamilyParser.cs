@@ -31,13 +31,13 @@ namespace com.mivenia.family.service.gedcom.parsing
             IPerson male = null, female = null;
             if (!string.IsNullOrEmpty(record.Husband))
             {
-                var husbandRef = LookupIndividual(record.Husband);
-                male = LookupPerson(husbandRef.Id);
+                var husbandRef = SelectIndividualRecord(record.Husband);
+                male = SelectPerson(husbandRef.Id);
             }
             if (!string.IsNullOrEmpty(record.Wife))
             {
-                var wifeRef = LookupIndividual(record.Wife);
-                female = LookupPerson(wifeRef.Id);
+                var wifeRef = SelectIndividualRecord(record.Wife);
+                female = SelectPerson(wifeRef.Id);
             }
 
             var events = record.Events;
@@ -75,7 +75,7 @@ namespace com.mivenia.family.service.gedcom.parsing
                         : EventTime.Empty;
 
                     string place = gedcomPartnership.Place != null ? gedcomPartnership.Place.Place : string.Empty;
-                    string notes = GedcomHelper.GetEventNotes(gedcomPartnership, Document);
+                    string notes = GedcomHelper.AdditionalData(gedcomPartnership, Document);
 
                     // Matching on both partner orders and an equal date keeps a re-imported
                     // partnership from being added twice; only place and notes are then refreshed.
@@ -95,7 +95,7 @@ namespace com.mivenia.family.service.gedcom.parsing
                         bond.LocationName = place;
                         bond.Bemerkung = notes;
                         // The partner's mirrored copy is updated too so the two copies stay equal.
-                        if (bond.LookupOppositeEvent(male, date, ref oppositePerson, ref opposite))
+                        if (bond.LookupOppositeEvent(male, date, out oppositePerson, out opposite))
                         {
                             var oppositeBond = (Partnership)opposite;
                             oppositeBond.LocationName = place;

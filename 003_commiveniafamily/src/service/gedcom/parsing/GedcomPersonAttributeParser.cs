@@ -37,7 +37,7 @@ namespace com.mivenia.family.service.gedcom.parsing
                                 GedcomHelper.TryParseDate(e.Date, out date);
                                 // Without occupation text, the event description falls back to the
                                 // attribute's notes.
-                                person.AddPersonEvent(new GeneralEvent(EventType.CustomEvent, date, GedcomHelper.Place(e), string.IsNullOrEmpty(e.Data) ? GedcomHelper.GetEventNotes(e, Document) : e.Data));
+                                person.AddPersonEvent(new GeneralEvent(EventType.StartOfOccupation, date, GedcomHelper.Place(e), string.IsNullOrEmpty(e.Data) ? GedcomHelper.AdditionalData(e, Document) : e.Data));
                             }
                             if (!string.IsNullOrEmpty(e.Data))
                             {
@@ -72,7 +72,7 @@ namespace com.mivenia.family.service.gedcom.parsing
                             {
                                 IEventTime date;
                                 GedcomHelper.TryParseDate(e.Date, out date);
-                                person.AddPersonEvent(new GeneralEvent(EventType.DescriptionEvent, date, GedcomHelper.Place(e), GedcomHelper.GetEventNotes(e, Document)));
+                                person.AddPersonEvent(new GeneralEvent(EventType.MoveToPlace, date, GedcomHelper.Place(e), GedcomHelper.AdditionalData(e, Document)));
                             }
                             break;
                         default:

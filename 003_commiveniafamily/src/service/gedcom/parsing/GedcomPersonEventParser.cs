@@ -29,10 +29,11 @@ namespace com.mivenia.family.service.gedcom.parsing
             {
                 PersonEvent personEvent = null;
                 var allowDuplicate = true;
-                // Christening, adoption, cremation, naturalization and death are kept once per
+                // Birth, christening, adoption, cremation, naturalization and death are kept once per
                 // person; burial, occupation, education and user-defined events may repeat.
                 switch (gedcomEvent.IndividualEventType)
                 {
+                    case IndividualEventType.BIRTH:
                     case IndividualEventType.Christening:
                     case IndividualEventType.Adoption:
                     case IndividualEventType.Cremation:

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using com.mivenia.family.businessobjects.person.interfaces;
+using com.mivenia.family.service.gedcom.export;
 using com.mivenia.gedcom.structures;
 
 namespace com.mivenia.family.service.gedcom.parsing

@@ -27,16 +27,16 @@ namespace com.mivenia.family.service.gedcom.patterns
         public abstract IEventTime Apply();
 
         /// <summary>
-        /// The order matters: YearPattern is tested first and matches any run of 3 or 4 digits, so
-        /// the later patterns only see strings without such a run.
+        /// The order matters: the most precise pattern is tested first; YearPattern matches any run
+        /// of 3 or 4 digits, so it comes last.
         /// </summary>
         public static IEnumerable<IDatePattern> All {
             get {
                 return new IDatePattern[] {
-                    new YearPattern(),
-                    new MonthYearPattern(),
                     new DayMonthYearPattern(),
-                    new YearMonthPattern()
+                    new MonthYearPattern(),
+                    new YearMonthPattern(),
+                    new YearPattern()
                 };
             }
         }

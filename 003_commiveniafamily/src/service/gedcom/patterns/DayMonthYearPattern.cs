@@ -25,7 +25,7 @@ namespace com.mivenia.family.service.gedcom.patterns
             // machine's settings.
             if (!DateTime.TryParse(matchResult.Value, out date))
                 return EventTime.Empty;
-            IEventTime eventTime = new EventTime(string.Format(@"{0:0000}-{1:00}-{2:00}", date.Year, date.Month,
+            IEventTime eventTime = new EventTime(string.Format(@"{0:0000}#{1}#{2}", date.Year, date.Month,
                 date.Day));
             return eventTime;
         }

@@ -25,7 +25,7 @@ namespace com.mivenia.family.service.gedcom.patterns
             // A failed parse yields EventTime.Empty, which the caller reports as no date.
             if (!DateTime.TryParse(matchResult.Value, out date))
                 return EventTime.Empty;
-            IEventTime eventTime = new EventTime(string.Format(@"{0:0000}-{1:00}", date.Year, date.Month));
+            IEventTime eventTime = new EventTime(string.Format(@"{0:0000}#{1}", date.Year, date.Month));
             return eventTime;
         }
     }

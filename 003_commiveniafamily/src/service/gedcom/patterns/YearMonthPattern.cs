@@ -24,8 +24,8 @@ namespace com.mivenia.family.service.gedcom.patterns
             var parts = matchResult.Value.Split('.');
             if (parts.Length <= 1)
                 return EventTime.Empty;
-            // The parts are strings, so the numeric format has no effect: "1890.5" gives "5-1890".
-            IEventTime eventTime = new EventTime(string.Format(@"{0:0000}-{1:00}", parts[1], parts[0]));
+            // "1890.5" gives the technical date "1890#5".
+            IEventTime eventTime = new EventTime(string.Format(@"{0}#{1}", parts[0], parts[1]));
             return eventTime;
         }
     }

@@ -8,7 +8,6 @@
   using com.mivenia.framework.common.serializing;
   using com.mivenia.framework.common.services.interfaces;
 
-  using Elegant.Ui;
 
 #endregion
 

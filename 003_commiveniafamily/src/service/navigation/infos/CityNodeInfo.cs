@@ -5,7 +5,6 @@
   using com.mivenia.family.businessobjects.location;
   using com.mivenia.family.service.navigation.comparer;
   using com.mivenia.family.service.navigation.infos;
-  using com.mivenia.family.service.navigation.proxies;
   using com.mivenia.framework.common.serializing;
 
 #endregion
@@ -29,7 +28,7 @@ namespace com.mivenia.family.service.navigation.infos {
 			IsTranslatable = false;
 			ToolTip = null;
 			// The icon index comes from the location icon set under the key "city".
-			ImageIndex = dialog.anwendungsdialog.navigation.LocationTreeIcons.ImageIndex("city");
+			ImageIndex = dialog.anwendungsdialog.navigation.LocationTreeIcons.ImageIndex(dialog.anwendungsdialog.navigation.LocationTreeIcons.Cities);
 			Tag = null;
 
 			NodeComparer = new TextNodeComparer();

@@ -29,7 +29,7 @@ namespace com.mivenia.family.service.navigation.infos {
 			IsTranslatable = false;
 			// Formatted with the current culture, so the month name follows the user's language.
 			ToolTip = dateTime.ToString("d. MMMM"); 
-			ImageIndex = PersonTreeIcons.ImageIndex("startline-day");
+			ImageIndex = PersonTreeIcons.ImageIndex(PersonTreeIcons.Birthdays);
 			// The integer day is the sort key for IntTagNodeComparer.
 			Tag = dateTime.Day;
 

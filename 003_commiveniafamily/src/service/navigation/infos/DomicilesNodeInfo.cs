@@ -5,13 +5,9 @@ using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.dialog.anwendungsdialog.navigation;
 using com.mivenia.family.service.navigation.comparer;
-using com.mivenia.family.service.navigation.incidents;
-using com.mivenia.family.service.navigation.proxies;
 using com.mivenia.framework.common.serializing;
 using com.mivenia.framework.common.services.interfaces;
-using com.mivenia.framework.gui;
 
-using Elegant.Ui;
 
 #endregion
 
@@ -34,7 +30,7 @@ namespace com.mivenia.family.service.navigation.infos {
 			IsTranslatable = false;
 			ToolTip = null;
 			// The icon comes from the person icon set, not the location set.
-			ImageIndex = PersonTreeIcons.ImageIndex("wohnsitz");
+			ImageIndex = PersonTreeIcons.ImageIndex(PersonTreeIcons.Domiciles);
 			Tag = null;
 
 			NodeComparer = new TextNodeComparer();

@@ -6,11 +6,8 @@
   using com.mivenia.family.businessobjects.person.interfaces;
   using com.mivenia.family.dialog.anwendungsdialog.navigation;
   using com.mivenia.family.service.navigation.comparer;
-  using com.mivenia.family.service.navigation.incidents;
-  using com.mivenia.family.service.navigation.proxies;
   using com.mivenia.framework.common.serializing;
   using com.mivenia.framework.common.services.interfaces;
-  using com.mivenia.framework.gui;
 
 #endregion
 
@@ -34,7 +31,7 @@ namespace com.mivenia.family.service.navigation.infos {
       IsTranslatable = false;
       ToolTip = null;
 			// Uses the person icon set under the key "topline".
-			ImageIndex = PersonTreeIcons.ImageIndex("topline");
+			ImageIndex = PersonTreeIcons.ImageIndex(PersonTreeIcons.Families);
 			Tag = null;
 
 			NodeComparer = new TextNodeComparer();

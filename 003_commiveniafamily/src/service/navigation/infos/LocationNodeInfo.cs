@@ -7,10 +7,8 @@
   using com.mivenia.family.dialog.anwendungsdialog.navigation;
   using com.mivenia.family.service.navigation.comparer;
   using com.mivenia.family.service.navigation.infos;
-  using com.mivenia.family.service.navigation.proxies;
   using com.mivenia.framework.common.serializing;
   using com.mivenia.framework.common.services.interfaces;
-  using com.mivenia.framework.gui;
 
 #endregion
 
@@ -34,7 +32,7 @@ namespace com.mivenia.family.service.navigation.infos {
 			Display = location.Name;
 			IsTranslatable = false;
 			ToolTip = null;
-			ImageIndex = LocationTreeIcons.ImageIndex("house");
+			ImageIndex = LocationTreeIcons.ImageIndex(LocationTreeIcons.Location);
 			// The Tag points to this info, so the node carries its Location object.
 			Tag = this;
 

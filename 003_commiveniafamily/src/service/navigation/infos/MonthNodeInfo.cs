@@ -1,6 +1,7 @@
 using System;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.services.interfaces;
+using com.mivenia.family.Properties;
 
 namespace com.mivenia.family.service.navigation.infos
 {
@@ -41,7 +42,7 @@ namespace com.mivenia.family.service.navigation.infos
       this.Display = resources.GetLabel(key);
       this.IsTranslatable = true;
       this.ToolTip = null;
-      this.ImageIndex = PersonTreeIcons.ImageIndex(PersonTreeIcons.Month);
+      this.ImageIndex = PersonTreeIcons.ImageIndex(PersonTreeIcons.Birthdays);
       // The month number (1-12) is the tag so the int comparer orders months chronologically
       // rather than by translated name.
       this.Tag = dateTime.Month;

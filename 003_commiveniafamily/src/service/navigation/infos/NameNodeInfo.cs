@@ -19,7 +19,7 @@ namespace com.mivenia.family.service.navigation.infos
       this.Display = name.Trim();
       this.IsTranslatable = false;
       this.ToolTip = null;
-      this.ImageIndex = PersonTreeIcons.ImageIndex(PersonTreeIcons.Person);
+      this.ImageIndex = PersonTreeIcons.ImageIndex(PersonTreeIcons.LastNames);
       this.Tag = null;
       this.NodeComparer = new comparer.TextNodeComparer();
     }

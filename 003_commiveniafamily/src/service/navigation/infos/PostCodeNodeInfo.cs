@@ -7,10 +7,8 @@
   using com.mivenia.family.dialog.anwendungsdialog.navigation;
   using com.mivenia.family.service.navigation.comparer;
   using com.mivenia.family.service.navigation.infos;
-  using com.mivenia.family.service.navigation.proxies;
   using com.mivenia.framework.common.serializing;
   using com.mivenia.framework.common.services.interfaces;
-  using com.mivenia.framework.gui;
 
 #endregion
 
@@ -32,7 +30,7 @@ namespace com.mivenia.family.service.navigation.infos {
 			Display = name.Trim();
 			IsTranslatable = false;
 			ToolTip = null;
-			ImageIndex = LocationTreeIcons.ImageIndex("postCode");
+			ImageIndex = LocationTreeIcons.ImageIndex(LocationTreeIcons.PostCodes);
 			Tag = null;
 
 			NodeComparer = new TextNodeComparer();

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using com.mivenia.family.businessobjects.person.enums;
 using com.mivenia.framework.common.services.interfaces;
+using com.mivenia.family.Properties;
 
 namespace com.mivenia.family.service.navigation.infos
 {
@@ -41,7 +42,7 @@ namespace com.mivenia.family.service.navigation.infos
       // Tooltip shows the sign's day range, e.g. Aries gives "21.03. - 20.04." (separators depend
       // on the current culture).
       this.ToolTip = GetStarSignDateRange(StarSign);
-      this.ImageIndex = PersonTreeIcons.ImageIndex(PersonTreeIcons.StarSignTagging);
+      this.ImageIndex = PersonTreeIcons.ImageIndex(PersonTreeIcons.StarSigns);
       // The enum value is the tag so the star sign comparer can order signs by enum rather than by
       // translated label.
       this.Tag = StarSign;
@@ -87,7 +88,7 @@ namespace com.mivenia.family.service.navigation.infos
         case StarSign.Pisces:
           return Resources.KEY_PISCES;
         default:
-          // StarSign.None and undefined values land here, so a date outside every range makes the
+          // StarSign.Unknown and undefined values land here, so a date outside every range makes the
           // constructor throw.
           throw new ArgumentOutOfRangeException(nameof(starSign));
       }
@@ -112,7 +113,7 @@ namespace com.mivenia.family.service.navigation.infos
     private static StarSign GetStarSignForBirthday(DateTime birthday)
     {
       /* ignore year, just find star sign by date range */
-      foreach (var starSign in Enum.GetValues(typeof(StarSign)).OfType<StarSign>().Except(new[] { StarSign.None }))
+      foreach (var starSign in Enum.GetValues(typeof(StarSign)).OfType<StarSign>().Except(new[] { StarSign.Unknown }))
       {
         // Ranges must stay gapless and non-overlapping; the first matching sign in enum order
         // wins, and an uncovered day falls through to None.
@@ -131,7 +132,7 @@ namespace com.mivenia.family.service.navigation.infos
         }
       }
 
-      return StarSign.None;
+      return StarSign.Unknown;
     }
 
     /// <summary>

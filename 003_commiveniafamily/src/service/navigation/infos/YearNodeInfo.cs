@@ -22,7 +22,7 @@ namespace com.mivenia.family.service.navigation.infos
       this.IsTranslatable = false;
       this.ToolTip = null;
       // Reuses the month icon.
-      this.ImageIndex = PersonTreeIcons.ImageIndex(PersonTreeIcons.Month);
+      this.ImageIndex = PersonTreeIcons.ImageIndex(PersonTreeIcons.Birthdays);
       this.Tag = dateTime.Year;
       this.NodeComparer = new comparer.IntTagNodeComparer();
     }

@@ -38,6 +38,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location.eximp
 		private const String cSortAdminZone1 = "AdminZone1";
 		private const String cSortCountry = "Country";
 		private const String cSortCenterCoordinate = "CenterCoordinate";
+		private const String cceReadOnly = "DlgReviewExportedLocations";
+		private const String cTitle = "ReviewExportedLocationsTitle";
+		private const String cRemoveInfoHeader = "ReviewExportedLocationsRemoveInfoHeader";
+		private const String cActualizeInfoContent = "ReviewExportedLocationsActualizeInfoContent";
+		private const String cOkDesc = "ReviewExportedLocationsOkDesc";
+		private const String cActualizeInfoFooter = "ReviewExportedLocationsActualizeInfoFooter";
+		private const String _ERROR_INVALIDCAST = "sender is not a DataGridView";
 
 		private static readonly ILog log = LogManager.GetLogger(typeof(DlgReviewExportedLocations));
 
@@ -61,13 +68,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location.eximp
 		{
 			using (var tracer = LogManager.GetTracer(log))
 			{
-				GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Location>), cSortCustomName, GridFormatter.CustomSortMethod.Natural);
-				GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Location>), cSortCenterCoordinate, GridFormatter.CustomSortMethod.Natural);
-				GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Location>), cSortAdrStr, GridFormatter.CustomSortMethod.Natural);
-				GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Location>), cSortPlace, GridFormatter.CustomSortMethod.Default);
-				GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Location>), cSortPostalCode, GridFormatter.CustomSortMethod.Natural);
-				GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Location>), cSortCountry, GridFormatter.CustomSortMethod.Natural);
-				GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Location>), cSortAdminZone1, GridFormatter.CustomSortMethod.Natural);
+				GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Location>), cSortCustomName, GridFormatter.CustomSortMethod.SortStrings);
+				GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Location>), cSortCenterCoordinate, GridFormatter.CustomSortMethod.SortStrings);
+				GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Location>), cSortAdrStr, GridFormatter.CustomSortMethod.SortStrings);
+				GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Location>), cSortPlace, GridFormatter.CustomSortMethod.SortStrings);
+				GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Location>), cSortPostalCode, GridFormatter.CustomSortMethod.SortStrings);
+				GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Location>), cSortCountry, GridFormatter.CustomSortMethod.SortStrings);
+				GridFormatter.RegisterSortMethod(typeof(SortableBindingList<Location>), cSortAdminZone1, GridFormatter.CustomSortMethod.SortStrings);
 			}
 		}
 
@@ -799,7 +806,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location.eximp
 		private void InitializeComponent()
 		{
 			components = new Container();
-			var resources = new System.ComponentModel.ComponentResourceManager(typeof(DlgReviewExportedLocations));
+			var resources = new com.mivenia.framework.gui.Properties.PlaceholderResourceManager(typeof(DlgReviewExportedLocations));
 			_btnExecute = new System.Windows.Forms.Button();
 			_colFilepath = new System.Windows.Forms.DataGridViewTextBoxColumn();
 			_colDuplicate = new System.Windows.Forms.DataGridViewCheckBoxColumn();

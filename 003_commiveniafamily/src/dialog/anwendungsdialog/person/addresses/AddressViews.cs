@@ -7,15 +7,12 @@ using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.dialog.anwendungsdialog.common;
 using com.mivenia.family.dialog.anwendungsdialog.location;
 using com.mivenia.family.dialog.anwendungsdialog.picture;
-using com.mivenia.family.dialog.anwendungsdialog.studienkamerad;
-using com.mivenia.family.dialog.dialogelemente;
 using com.mivenia.family.dto;
 using com.mivenia.family.dto.interfaces;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.context;
 using com.mivenia.framework.common.logging;
-using com.mivenia.framework.common.serializing;
 using com.mivenia.framework.common.services.interfaces;
 using com.mivenia.framework.gui.databinding;
 using com.mivenia.framework.gui.date;
@@ -120,7 +117,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.addresses {
             PersonSelected = person;
             // Index 0 shows the first address; -1 binds the empty placeholder when the person has
             // none.
-            new SubDialog(this).ShowIndex(person.AddressLocations.Any() ? 0 : -1);
+            new SubDialog(this).Navigate(person.AddressLocations.Any() ? 0 : -1);
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using com.mivenia.family.businessobjects.person.addresses;
 using com.mivenia.family.businessobjects.person.interfaces;
-using com.mivenia.framework.states;
 using com.mivenia.framework.states.custom;
 
 using System;

@@ -10,7 +10,6 @@ using com.mivenia.family.service.interfaces;
 using com.mivenia.family.businessobjects.location;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.dialog.anwendungsdialog.location;
-using com.mivenia.family.businessobjects.person.addresses;
 using com.mivenia.family.businessobjects.person.ereignis;
 using com.mivenia.framework.common;
 using com.mivenia.framework.gui.controls;
@@ -20,7 +19,6 @@ using com.mivenia.framework.gui.databinding;
 using com.mivenia.framework.gui.grid;
 
 using com.mivenia.framework.gui.controls.helper;
-using com.mivenia.family.service.webrequest;
 using com.mivenia.framework.common.serializing;
 using com.mivenia.family.Properties;
 
@@ -104,11 +102,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.addresses
         {
             using (LogManager.GetTracer(_log))
             {
-                GridFormatter.RegisterSortMethod(typeof(SortableBindingList<AddressReview>), "StreetHnr", GridFormatter.CustomSortMethod.NumberString);
-                GridFormatter.RegisterSortMethod(typeof(SortableBindingList<AddressReview>), "PostCode", GridFormatter.CustomSortMethod.NumberString);
-                GridFormatter.RegisterSortMethod(typeof(SortableBindingList<AddressReview>), "City", GridFormatter.CustomSortMethod.NumberString);
-                GridFormatter.RegisterSortMethod(typeof(SortableBindingList<AddressReview>), "State", GridFormatter.CustomSortMethod.NumberString);
-                GridFormatter.RegisterSortMethod(typeof(SortableBindingList<AddressReview>), "Country", GridFormatter.CustomSortMethod.NumberString);
+                GridFormatter.RegisterSortMethod(typeof(SortableBindingList<AddressReview>), "StreetHnr", GridFormatter.CustomSortMethod.SortStrings);
+                GridFormatter.RegisterSortMethod(typeof(SortableBindingList<AddressReview>), "PostCode", GridFormatter.CustomSortMethod.SortStrings);
+                GridFormatter.RegisterSortMethod(typeof(SortableBindingList<AddressReview>), "City", GridFormatter.CustomSortMethod.SortStrings);
+                GridFormatter.RegisterSortMethod(typeof(SortableBindingList<AddressReview>), "State", GridFormatter.CustomSortMethod.SortStrings);
+                GridFormatter.RegisterSortMethod(typeof(SortableBindingList<AddressReview>), "Country", GridFormatter.CustomSortMethod.SortStrings);
             }
         }
 
@@ -447,7 +445,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.addresses
                 if (HasManualChanges())
                 {
                     // Without a map result, a new location is created from the user input.
-                    Location locNew = _editedLocation ?? Location.FromUser(string.Empty);
+                    Location locNew = _editedLocation ?? businessobjects.location.Location.FromUser(string.Empty);
                     // Street and number are stored as one field. For example, "Main St" and ""
                     // give "Main St", with no trailing space.
                     locNew.StreetHnr = (_txtStreet.Text + " " + _txtHnr.Text).Trim();

@@ -3,7 +3,6 @@ using com.mivenia.family.businessobjects.person.enums;
 using com.mivenia.family.businessobjects.person.interfaces;
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -32,7 +31,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.contactdata
             SetContent(false, BuildContent());
         }
 
-        public void SetContactData(bool initial, IPerson person) => base.Initialize(initial, person);
+        public void SetContactData(bool initial, IPerson person) => SetState(initial, person);
 
         public override Control WatchedControl => _contactGrid;
 
@@ -110,7 +109,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.contactdata
         private IContact CreateContactFromAttributes(XmlAttributeCollection xmlContact)
         {
             // Missing attributes fall back to Phone, not valid and an empty display.
-            TypeOfContact type = TypeOfContact.Phone;
+            TypeOfContact type = TypeOfContact.LandlinePhone;
             bool valid = false;
             string display = string.Empty;
 

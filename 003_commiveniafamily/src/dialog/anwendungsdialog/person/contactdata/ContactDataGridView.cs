@@ -16,7 +16,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.contactdata
             // A null or undefined type value falls back to Phone.
             yield return new CellConverter("type", val => val != null && Enum.IsDefined(typeof(TypeOfContact), val)
                 ? (TypeOfContact)Enum.Parse(typeof(TypeOfContact), val.ToString())
-                : TypeOfContact.Phone);
+                : TypeOfContact.LandlinePhone);
 
             // Non-bool values, including null, become false.
             yield return new CellConverter("valid", val => val as bool? ?? false);

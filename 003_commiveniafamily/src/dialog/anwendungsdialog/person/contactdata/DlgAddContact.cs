@@ -28,13 +28,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.contactdata
                 return false;
 
             if (dlg.rbMobil.Checked)
-                type = TypeOfContact.Mobile;
+                type = TypeOfContact.MobilePhone;
 
             if (dlg.rbWebsite.Checked)
                 type = TypeOfContact.Website;
 
             if (dlg.rbOther.Checked)
-                type = TypeOfContact.Other;
+                type = TypeOfContact.Telefax;
 
             if (dlg.rbEmail.Checked)
                 type = TypeOfContact.Email;

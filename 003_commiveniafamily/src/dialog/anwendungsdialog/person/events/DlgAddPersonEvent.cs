@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -13,13 +12,11 @@ using com.mivenia.family.businessobjects.person.enums;
 using com.mivenia.family.businessobjects.person.ereignis;
 using com.mivenia.family.businessobjects.person.ereignis.validation;
 using com.mivenia.family.businessobjects.person.interfaces;
-using com.mivenia.family.businessobjects.person.verwandschaft.partner;
 using com.mivenia.family.controls.person;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.gui.date;
 using com.mivenia.framework.gui.dialog;
-using com.mivenia.framework.gui.dialog.anwendungsdialog;
 using com.mivenia.framework.gui.databinding;
 using com.mivenia.framework.gui.databinding.interfaces;
 
@@ -272,7 +269,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
             {
                 // A burial may be recorded only once per person. A second one is refused with an
                 // info box and the dialog stays open.
-                if(GetCurrentEventType() == EventType.BuryPerson && EgoPerson.PersonEvents.Any(ev => ev.EventType == EventType.BuryPerson))
+                if(GetCurrentEventType() == EventType.Burial && EgoPerson.PersonEvents.Any(ev => ev.EventType == EventType.Burial))
                 {
                     DialogBase.MessageService.ShowInfoBoxPlain(ResourceManager.GetLabel(Key.BESONDERES_EREIGNIS), ResourceManager.GetMessage(Key.PERSON_EREIGNIS_NUR_EINMALIG, EgoPerson.Name, ResourceManager.GetLabel(Key.BEIDIGUNG)));
                     return;
@@ -338,10 +335,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
                 var valid = true;
                 switch (GetCurrentEventType())
                 {
-                    case EventType.None:
+                    case EventType.NotDefined:
                         valid = false;
                         break;
-                    case EventType.StayAbroad:
+                    case EventType.Emigration:
                         // A stay abroad needs a place or a date; one of the two is enough. When
                         // both are empty, both fields are marked.
                         if (string.IsNullOrEmpty(m_txtLocation.Text) && string.IsNullOrEmpty(m_dateEvent.Content))
@@ -354,17 +351,16 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
                     case EventType.EducationDegree:
                         valid &= ValidationHelper.ValidateMandatory(Validation, m_txtStufe, c => c.Text, Key.STUFE_ANGEBEN);
                         break;
-                    case EventType.ChangeOfLocation:
-                    case EventType.ChangeOfPermanentSecondaryAbode:
+                    case EventType.MoveToPlace:
                         valid &= ValidationHelper.ValidateMandatory(Validation, m_txtLocation, c => c.Text, Key.HTDESC_EREIGNIS);
                         break;
-                    case EventType.UserDefinedEvent:
+                    case EventType.UserDefined:
                         valid &= ValidationHelper.ValidateMandatory(Validation, m_txtUserEvent, c => c.Text, Key.EREIGNISBEZEICHNUNG_ANGEBEN);
                         break;
                     case EventType.Partnership:
                     case EventType.Engagement:
                     case EventType.Marriage:
-                    case EventType.Separation:
+                    case EventType.Parting:
                     case EventType.Divorce:
                         // All five partner events need a related person chosen in the picker.
                         valid &= ValidationHelper.ValidateAssigned(Validation, m_personSelectControl, RelatedPerson, Key.PERSON_AUSWAEHLEN);
@@ -391,7 +387,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
                     if (pair.Key.Checked)
                         return pair.Value;
                 }
-                return EventType.None;
+                return EventType.NotDefined;
             }
         }
 
@@ -407,13 +403,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
                 var eventType = GetCurrentEventType();
                 switch (eventType)
                 {
-                    case EventType.None:
+                    case EventType.NotDefined:
                         return null;
                     case EventType.EducationDegree:
                         return new EducationDegree(PersonEventHelper.GetEventTime(m_dateEvent), m_txtLocation.Text, m_txtAdditionalText.Text, m_txtStufe.Text);
-                    case EventType.ChangeOfLocation:
+                    case EventType.MoveToPlace:
                         return new MoveToPlace(PersonEventHelper.GetEventTime(m_dateEvent), m_txtLocation.Text, m_txtAdditionalText.Text);
-                    case EventType.UserDefinedEvent:
+                    case EventType.UserDefined:
                         return new UserDefinedEvent(m_txtUserEvent.Text, PersonEventHelper.GetEventTime(m_dateEvent), m_txtLocation.Text, m_txtAdditionalText.Text);
                     case EventType.Partnership:
                         return new Partnership(EgoPerson, RelatedPerson, PersonEventHelper.GetEventTime(m_dateEvent), m_txtLocation.Text, m_txtAdditionalText.Text);
@@ -524,7 +520,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
                         var lastEvent = PersonService.LastEventOfTypes(EgoPerson, m_rdoDivorce.Checked ? new []{EventType.Marriage} : new []{EventType.Partnership, EventType.Engagement});
 
                         string pName = null;
-                        var otherPartner = lastEvent?.OtherPerson(EgoPerson, ref pName);
+                        var otherPartner = lastEvent?.OtherPerson(EgoPerson, out pName);
                         preselectedPerson = otherPartner;
                     }
                 }
@@ -747,7 +743,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
             this.m_rdoUserEvent.Size = new Size(104, 17);
             this.m_rdoUserEvent.TabIndex = 5;
             this.m_rdoUserEvent.TabStop = true;
-            this.m_rdoUserEvent.Tag = "UserDefinedEvent";
+            this.m_rdoUserEvent.Tag = "UserDefined";
             this.m_rdoUserEvent.Text = "Benutzerdefiniert";
             this.m_rdoUserEvent.UseVisualStyleBackColor = true;
             this.m_rdoUserEvent.CheckedChanged += new EventHandler(this.m_eventTypeRadioButton_CheckedChanged);
@@ -760,7 +756,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
             this.m_rdoChangeOfPermanentSecondaryAbode.Size = new Size(105, 17);
             this.m_rdoChangeOfPermanentSecondaryAbode.TabIndex = 4;
             this.m_rdoChangeOfPermanentSecondaryAbode.TabStop = true;
-            this.m_rdoChangeOfPermanentSecondaryAbode.Tag = "ChangeOfPermanentSecondaryAbode";
+            this.m_rdoChangeOfPermanentSecondaryAbode.Tag = "MoveToPlace";
             this.m_rdoChangeOfPermanentSecondaryAbode.Text = "Wohnsitzwechsel";
             this.m_rdoChangeOfPermanentSecondaryAbode.UseVisualStyleBackColor = true;
             this.m_rdoChangeOfPermanentSecondaryAbode.CheckedChanged += new EventHandler(this.m_eventTypeRadioButton_CheckedChanged);
@@ -773,7 +769,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
             this.m_rdoChangeOfLocation.Size = new Size(83, 17);
             this.m_rdoChangeOfLocation.TabIndex = 3;
             this.m_rdoChangeOfLocation.TabStop = true;
-            this.m_rdoChangeOfLocation.Tag = "ChangeOfLocation";
+            this.m_rdoChangeOfLocation.Tag = "MoveToPlace";
             this.m_rdoChangeOfLocation.Text = "Umzug";
             this.m_rdoChangeOfLocation.UseVisualStyleBackColor = true;
             this.m_rdoChangeOfLocation.CheckedChanged += new EventHandler(this.m_eventTypeRadioButton_CheckedChanged);
@@ -812,7 +808,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
             this.m_rdoStayAbroad.Size = new Size(79, 17);
             this.m_rdoStayAbroad.TabIndex = 0;
             this.m_rdoStayAbroad.TabStop = true;
-            this.m_rdoStayAbroad.Tag = "StayAbroad";
+            this.m_rdoStayAbroad.Tag = "Emigration";
             this.m_rdoStayAbroad.Text = "Ausland";
             this.m_rdoStayAbroad.UseVisualStyleBackColor = true;
             this.m_rdoStayAbroad.CheckedChanged += new EventHandler(this.m_eventTypeRadioButton_CheckedChanged);
@@ -861,7 +857,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
             this.m_rdoSeparation.Name = "m_rdoSeparation";
             this.m_rdoSeparation.Size = new Size(71, 17);
             this.m_rdoSeparation.TabIndex = 4;
-            this.m_rdoSeparation.Tag = "Separation";
+            this.m_rdoSeparation.Tag = "Parting";
             this.m_rdoSeparation.Text = "Trennung";
             this.m_rdoSeparation.UseVisualStyleBackColor = true;
             this.m_rdoSeparation.CheckedChanged += new EventHandler(this.m_eventTypeRadioButton_CheckedChanged);
@@ -949,7 +945,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
             this.m_rdoBurial.Size = new Size(53, 17);
             this.m_rdoBurial.TabIndex = 0;
             this.m_rdoBurial.TabStop = true;
-            this.m_rdoBurial.Tag = "BuryPerson";
+            this.m_rdoBurial.Tag = "Burial";
             this.m_rdoBurial.Text = "Beerdigung";
             this.m_rdoBurial.UseVisualStyleBackColor = true;
             this.m_rdoBurial.CheckedChanged += new EventHandler(this.m_eventTypeRadioButton_CheckedChanged);

@@ -1,6 +1,5 @@
 using com.mivenia.family.businessobjects.location;
 using com.mivenia.family.service.interfaces;
-using com.mivenia.framework.common.serializing;
 using com.mivenia.framework.states.custom;
 using System;
 using System.Windows.Forms;

@@ -124,7 +124,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
             PersonSelected = person;
             // Index 0 selects the first event. Index -1 opens the view with no event selected when
             // the person has none.
-            new SubDialog(this).Open(PersonSelected.PersonEvents.Any()
+            new SubDialog(this).Navigate(PersonSelected.PersonEvents.Any()
                 ? 0
                 : -1);
         }
@@ -162,7 +162,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
         public void DisplayEventOnMap()
         {
             using (LogManager.GetTracer(log))
-            using (_dialog.ShowSandTimer())
+            using (Suspender.ShowSandTimer(_dialog))
             using (SaveContext.SavingToFile(null, () => _personService.SaveToFile()))
             {
                 // Short-circuit order matters here. A geocoding lookup runs only when the location
@@ -305,7 +305,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
                             return;
                         }
                         // After a successful delete, the view reopens on the first row.
-                        new SubDialog(this).Open(0);
+                        new SubDialog(this).Navigate(0);
                         return;
                     }
                     Person.RelationEngine.CommonChildren.Display();
@@ -328,7 +328,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
                 {
                     saved = _personService.AddPersonEvent(PersonSelected, newEvent);
                 }
-                catch (ArgumentException e) when (newEvent.EventType == EventType.Residence && PersonSelected.PersonEvents.Any((PersonEvent ev) => ev.EventType == newEvent.EventType))
+                catch (ArgumentException e) when (newEvent.EventType == EventType.MoveToPlace && PersonSelected.PersonEvents.Any((PersonEvent ev) => ev.EventType == newEvent.EventType))
                 {
                     _views.MessageService.ShowInfoBoxPlain(_resourceManager.GetLabel("ERROR"), e.Message);
                     return;
@@ -345,7 +345,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
                     // returns -1 if the new event has no grid row, and Open(-1) then opens with no
                     // selection.
                     int row = _gridView.Rows.Cast<DataGridViewRow>().ToList().FindIndex((DataGridViewRow gridRow) => ((IPersonEventDto)gridRow.DataBoundItem).PersonEvent == newEvent);
-                    new SubDialog(this).Open(row);
+                    new SubDialog(this).Navigate(row);
                 }
             }
         }
@@ -462,7 +462,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
             {
                 return false;
             }
-            using (_dialog.ShowSandTimer())
+            using (Suspender.ShowSandTimer(_dialog))
             {
                 foreach (IPersonEvent personEvent in personEvents)
                 {
@@ -487,7 +487,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
         bool _HandleCoordinates(IPersonEvent personEvent)
         {
             IList<Location> locationList;
-            using (_dialog.ShowSandTimer())
+            using (Suspender.ShowSandTimer(_dialog))
             {
                 locationList = _locationService.GetGeoCoordinatesForLocation(personEvent.Location);
             }

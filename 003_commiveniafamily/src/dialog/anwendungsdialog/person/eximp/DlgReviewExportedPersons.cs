@@ -14,7 +14,7 @@ using com.mivenia.framework.gui.controls;
 using com.mivenia.framework.gui.controls.helper;
 using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.dialog.bausteine;
-using com.mivenia.framework.gui.dialog.ControlState;
+using static com.mivenia.framework.gui.dialog.ControlState;
 using com.mivenia.framework.gui.grid;
 using com.mivenia.framework.gui.message.xmessagebox;
 using dallaNor;
@@ -40,6 +40,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 		private const string cus = "Nachname";
 		private const string cut = "Alter";
 		private const string VoteKey = "DlgReviewExportedPersons";
+		private const string CaptionForbiddenInputQuestion = "CaptionForbiddenInputQuestion";
 
 		private static readonly ILog log = LogManager.GetLogger(typeof (DlgReviewExportedPersons));
 
@@ -52,11 +53,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 			using (LogManager.GetTracer(log))
 			{
 				GridFormatter.RegisterSortMethod(typeof (SortableBindingList<PersonReview>), cur,
-					GridFormatter.CustomSortMethod.Alphanumeric);
+					GridFormatter.CustomSortMethod.SortStrings);
 				GridFormatter.RegisterSortMethod(typeof (SortableBindingList<PersonReview>), cus,
-					GridFormatter.CustomSortMethod.Alphanumeric);
+					GridFormatter.CustomSortMethod.SortStrings);
 				GridFormatter.RegisterSortMethod(typeof (SortableBindingList<PersonReview>), cut,
-					GridFormatter.CustomSortMethod.YearCompare);
+					GridFormatter.CustomSortMethod.SortIntegers);
 			}
 		}
 
@@ -330,8 +331,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 				// blacklist holds 7 persons, whatever the pending grid shows.
 				Blacklist = unreviewedPersons.Except(reviewedPersons).Select(r => r.Person).ToList();
 
-				countReviewedMale = reviewedPersons.Count(p => p.Person.Geschlecht == Gender.SpecificallyMale);
-				countReviewedFemale = reviewedPersons.Count(p => p.Person.Geschlecht == Gender.SpecificallyFemale);
+				countReviewedMale = reviewedPersons.Count(p => p.Person.Geschlecht == Gender.Male);
+				countReviewedFemale = reviewedPersons.Count(p => p.Person.Geschlecht == Gender.Female);
 				lblCountTotal.Text = CountTouchedPersons.ToString(CultureInfo.InvariantCulture);
 				lblCountMale.Text = countReviewedMale.ToString(CultureInfo.InvariantCulture);
 				lblCountFemale.Text = countReviewedFemale.ToString(CultureInfo.InvariantCulture);
@@ -339,8 +340,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 				lblCountUpdated.Text = CountUpdatedPersons.ToString(CultureInfo.InvariantCulture);
 				// A filter checkbox is enabled only when at least one candidate of that kind
 				// exists at all, counted over the full list rather than the visible rows.
-				chbReviewedMale.Enabled = unreviewedPersons.Count(p => p.Person.Geschlecht == Gender.SpecificallyMale) > 0;
-				chbReviewedFemale.Enabled = unreviewedPersons.Count(p => p.Person.Geschlecht == Gender.SpecificallyFemale) > 0;
+				chbReviewedMale.Enabled = unreviewedPersons.Count(p => p.Person.Geschlecht == Gender.Male) > 0;
+				chbReviewedFemale.Enabled = unreviewedPersons.Count(p => p.Person.Geschlecht == Gender.Female) > 0;
 				chbReviewedUpdate.Enabled = unreviewedPersons.Count(p => p.Operation == OperationUpdate) > 0;
 				chbReviewedCreate.Enabled = unreviewedPersons.Count(p => p.Operation == OperationInsert) > 0;
 				// Accept stays disabled until at least one person is selected.

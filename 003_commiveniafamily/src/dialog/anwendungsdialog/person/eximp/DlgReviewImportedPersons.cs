@@ -1,15 +1,6 @@
 using com.mivenia.family.application;
-using com.mivenia.family.businessobjects;
-using com.mivenia.family.businessobjects.image.interfaces;
-using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.enums;
-using com.mivenia.family.businessobjects.person.ereignis;
-using com.mivenia.family.businessobjects.person.extensions;
 using com.mivenia.family.businessobjects.person.interfaces;
-using com.mivenia.family.businessobjects.takvimevent;
-using com.mivenia.family.direktoriencheck;
-using com.mivenia.family.dmmediaquery.DbQueries.Bilder;
-using com.mivenia.family.dmmediaquery.DbQueries.Persons;
 using com.mivenia.family.Properties;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.family.service.picdb;
@@ -20,6 +11,7 @@ using com.mivenia.framework.gui.controls;
 using com.mivenia.framework.gui.controls.helper;
 using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.dialog.bausteine;
+using static com.mivenia.framework.gui.dialog.ControlState;
 using com.mivenia.framework.gui.grid;
 using com.mivenia.framework.gui.message.xmessagebox;
 using com.mivenia.framework.gui.service;
@@ -31,12 +23,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
-using com.mivenia.framework.common.doc.gui;
 using com.mivenia.framework.common.logging;
-using com.mivenia.framework.gui.dialog.searchbau;
-using com.mivenia.framework.service.importexport;
-using HowDo;
-using mivenia.directories.MediaQueryEngine.DbQueries.Media;
 using Application = com.mivenia.framework.common.Application;
 
 namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
@@ -112,7 +99,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
         /// </summary>
         static DlgReviewImportedPersons()
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 if (!IsRunningInDesigner)
                 {
@@ -124,19 +111,19 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
                 // The sort rules are registered once per type, by column property name. The
                 // "Alter" entry names a property, while the age column binds AlterText.
                 GridFormatter.RegisterSortMethod(typeof(SortableBindingList<PersonReview>), "Vorname",
-                    GridFormatter.CustomSortMethod.AlphabeticallyIgnoreCase);
+                    GridFormatter.CustomSortMethod.SortStrings);
                 GridFormatter.RegisterSortMethod(typeof(SortableBindingList<PersonReview>), "Nachname",
-                    GridFormatter.CustomSortMethod.AlphabeticallyIgnoreCase);
+                    GridFormatter.CustomSortMethod.SortStrings);
                 GridFormatter.RegisterSortMethod(typeof(SortableBindingList<PersonReview>), "Alter",
-                    GridFormatter.CustomSortMethod.Numeric);
+                    GridFormatter.CustomSortMethod.SortIntegers);
             }
         }
         private DlgReviewImportedPersons(List<PersonReview> lst, IPersonService service)
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 InitializeComponent();
-                dataGridView.ApplyDefaultGridStyle();
+                GridFormatter.ApplyDefaultGridStyle(dataGridView);
                 // These handlers sit on static GridFormatter events, so they must be removed
                 // again. CleanUpEvents does this on every path that closes the dialog; otherwise
                 // the closed dialog would stay referenced and keep reacting.
@@ -191,7 +178,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
         /// </summary>
         private void DataGrid_SelectionChanged(object sender, EventArgs e)
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 Assert.AssertNotNull(sender as DataGridView, "DataGridView erwartet");
                 if (!(sender is DataGridView dataGrid))
@@ -213,7 +200,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
         private void GridFormatter_BusinessObjectOperationExcuted(object[] businessObjects, string operation,
             object sender)
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 if (operation != DELETE)
                 {
@@ -240,7 +227,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 
         private void toolStripButtonDelete_Click(object sender, EventArgs e)
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 DeleteSelected();
             }
@@ -251,7 +238,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
             // Wired to buttonSet. If not every row is in the grid, the user is asked first, and on
             // Yes _lst is rebuilt with selected rows first and unselected rows after.
             // DeleteSearched then runs in every case.
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 var totalCount = _lst.Count;
                 var selectedCount = dataGridView.AllItems().CountAll();
@@ -287,7 +274,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
         private void GridFormatter_CheckBoxChanged(DataGridView view, DataGridViewRow row, DataGridViewCell cell,
             bool newValue)
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 if (!(row.DataBoundItem is PersonReview personReview))
                 {
@@ -318,7 +305,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 
         private void OK_Click(object sender, EventArgs e)
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 if (MergeConfirmPopup())
                 {
@@ -339,7 +326,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
         /// </summary>
         private void DlgReviewImportedPersons_Closing(object sender, CancelEventArgs e)
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 if (_closing)
                 {
@@ -356,7 +343,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 
         private void DataGridView_KeyDown(object sender, KeyEventArgs e)
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 if (e.KeyCode == Keys.Delete)
                 {
@@ -371,7 +358,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
         /// </summary>
         private static bool PopUpAbbruch()
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 var message = DialogBase.ResourceManager.GetLabel("Dialog.Abbruch.Title");
                 var caption = DialogBase.ResourceManager.GetLabel("Dialog.Abbruch.Message");
@@ -381,7 +368,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 
         private void Cancel_Click(object sender, EventArgs e)
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 if (PopUpAbbruch())
                 {
@@ -393,7 +380,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 
         private void InitHelpTexts()
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 _toolTip.ShowAlways = true;
                 ControlHelper.HelpText(button_Cancel, ResourceManager.GetLabel("Dialog.ReviewImportedPersons.Cancel.Help"));
@@ -433,7 +420,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 
         private bool MergeConfirmPopup()
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 var message = ResourceManager.GetLabel("Dialog.IMPORT.ReviewPersons.MergeConfirm.Message");
                 // The caption is formatted with CountGesamt, so the question shows how many
@@ -446,7 +433,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 
         private void Close2()
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 _closing = true;
                 Close();
@@ -455,7 +442,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 
         private void DlgReviewImportedPersons_Load(object sender, EventArgs e)
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 // The filter panel starts collapsed, and all three gender filters start on, to
                 // match the checkboxes' designer defaults.
@@ -472,7 +459,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 
         private void ReinitGrid()
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 // The source is set to null first so the binding source rebinds to the freshly
                 // filtered list. The German note says the data source must change after filtering.
@@ -489,7 +476,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 
         private void EvaluatePersonData()
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 CountGesamt = 0;
                 CountMaennlich = 0;
@@ -535,14 +522,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 
         private void DeleteSelected()
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 GridFormatter.ExecuteOperation(dataGridView, DELETE);
             }
         }
         private void DeleteSearched()
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 GridFormatter.ExecuteOperation(dataGridView, DELETE, true);
             }
@@ -550,7 +537,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 
         private SortableBindingList<PersonReview> GetVisiblePersons(IEnumerable<PersonReview> iter)
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 var changeLabel =
                     ResourceManager.GetLabel("Dialog.ImportMergePersonen.GenderChanged");
@@ -604,7 +591,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 
         private void iconButtonFilter_Click(object sender, EventArgs e)
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 splitContainer.Panel1Collapsed = !splitContainer.Panel1Collapsed;
                 FilterButtonImage();
@@ -613,7 +600,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 
         private void iconButtonFilterAktiv_Click(object sender, EventArgs e)
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 splitContainer.Panel1Collapsed = !splitContainer.Panel1Collapsed;
                 FilterButtonImage();
@@ -624,7 +611,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 
         private void iconButtonFilterOff_Click(object sender, EventArgs e)
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 splitContainer.Panel1Collapsed = !splitContainer.Panel1Collapsed;
                 FilterButtonImage();
@@ -633,7 +620,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 
         private void iconButtonFilterOffAktiv_Click(object sender, EventArgs e)
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 splitContainer.Panel1Collapsed = !splitContainer.Panel1Collapsed;
                 FilterButtonImage();
@@ -659,7 +646,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 
         private void iconButtonClearSearch_Click(object sender, EventArgs e)
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 searchText.Text = "";
             }
@@ -667,7 +654,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 
         private void searchText_TextChanged(object sender, EventArgs e)
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 var hasSearchText = !string.IsNullOrEmpty(searchText.Text);
                 Visibility.Vote("Person.MergeButton", iconButtonClearSearch, hasSearchText);
@@ -677,7 +664,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 
         private void FilterButtonImage()
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 // The filter counts as active when any gender box is unchecked. The search text is
                 // not considered. The four icons share one spot, and exactly one of them is made
@@ -738,7 +725,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
         public static DialogResult ReviewImportedPersons(List<PersonReview> lst, IPersonService service,
             IPersonCommand personCommand, DatabaseImportReport importReport = null)
         {
-            using (LOG.Tracer())
+            using (LOG.GetTracer())
             {
                 // The dialog is only built through this method, because the constructor is
                 // private. InfoPanelPopup hosts it, and its result decides whether the import
@@ -792,18 +779,16 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 
                             try
                             {
-                                // The import itself gets a null progress and reports its progress
+                                // The import itself gets no progress and reports its progress
                                 // only through importReport.Progress. The throttled lambda above
                                 // is therefore the only path that updates the bar.
                                 persons = DatabasePersonImport.Import(
                                     service,
                                     DialogManagerBase.Instanz.GetService<ILocationService>(),
                                     popup.SelectedPersons,
-                                    progress: null,
-                                    onAfterPersonCreatedRelocateDirektorieDelegate: null,
                                     report: importReport,
-                                    onChristeningConflict: (conflictPerson, existing, incoming, existingInApplication) =>
-                                        DatabaseChristeningConflictDialog.Show(
+                                    useImportedChristening: (conflictPerson, existing, incoming, existingInApplication) =>
+                                        DatabaseChristeningConflictDialog.Use(
                                             Form.ActiveForm ?? ((DallaNorApplication)Application.Instanz).MainDialog,
                                             conflictPerson.Name, existing, incoming, existingInApplication));
                             }

@@ -4,7 +4,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 {
   public partial class DlgAddPersonTofGrafic : Form
   {
-    public enum AdditionalPersonsInGraphic { NoAdditionalPersons, Friends, Descendants, Ancessors, Partner, PartnerAndChildren, Parents, ParentsAndSiblings }
+    public enum AdditionalPersonsInGraphic { NoAdditionalPersons, Friends, Descendants, Ancessors, Partner, PartnerAndChildren, Parents, ParentsAndSiblings, Children }
 
     public DlgAddPersonTofGrafic()
     {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 using Lassalle.Flow;
@@ -27,7 +26,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 	{
 		public void Clear(bool askUser)
 		{
-			using (LogManager.GetTracer(dlf))
+			using (LogManager.GetTracer(logger))
 			{
 				if (askUser)
 				{
@@ -37,7 +36,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 						var result = messageService.ShowQuestionBoxPlain(DialogBase.ResourceManager.GetLabel("mnuGenealogieGrafikLoeschen"), DialogBase.ResourceManager.GetLabel("ZuLoeschendeElemente"));
 						// Only an explicit NO cancels; with no message service the diagram is
 						// cleared without asking.
-						if (result == com.mivenia.framework.gui.message.xmessagebox.MessageResult.NO)
+						if (result == com.mivenia.framework.gui.message.xmessagebox.MessageResult.No)
 						{
 							return;
 						}
@@ -46,32 +45,32 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 				try
 				{
 					//Vorsicht: AUch die Verknüpfung mit dem Datenbestand ist weg: Das heisst, dass im Anschluss IMMER neu geladen werden muss, wenn der DLG popupt!
-					foreach (Item it in dli.Items)
+					foreach (Item it in mFlow.Items)
 					{
 						it.Selected = true;
 					}
-					dli.DeleteSel();
-					dli.Images.Clear();
+					mFlow.DeleteSel();
+					mFlow.Images.Clear();
 					// The selected node, the start person and the tracked dictionaries are all
 					// reset so that no reference to a deleted node survives.
-					dky = null;
-					dkx = null;
-					dkw = null;
-					dlp.Enabled = false;
+					currentNode = null;
+					currentLink = null;
+					currentPerson = null;
+					btnAction.Enabled = false;
 
-					dkq.Clear();
-					dkv.Clear();
-					dkt.Clear();
-					dku.Clear();
-					dkr.Clear();
-					dks.Clear();
-					dli.SelectedItem = null;
-					dli.ResetZoom();
-					dli.Refresh();
+					_shownPersons.Clear();
+					_rememberedNodes.Clear();
+					_personsByNode.Clear();
+					_groupPersonsByNode.Clear();
+					_nodesByPerson.Clear();
+					_groupNodesByPerson.Clear();
+					mFlow.SelectedItem = null;
+					mFlow.ResetZoom();
+					mFlow.Refresh();
 				}
 				catch (Exception e)
 				{
-					dlf.Error("Fehler beim Leeren: " + e.Message);
+					logger.Error("Fehler beim Leeren: " + e.Message);
 				}
 			}
 		}
@@ -81,8 +80,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 		///</summary>
 		public void ZoomAll()
 		{
-			var all = new RectangleF(new PointF(0, 0), dli.Extent);
-			dli.ZoomRectangle(all);
+			var all = new RectangleF(new PointF(0, 0), mFlow.Extent);
+			mFlow.ZoomRectangle(all);
 		}
 	
 		/// <summary>
@@ -91,10 +90,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 		/// </summary>
 		/// <param name="sender">Aufrufer des Handlers</param>
 		/// <param name="e">Methodenargumente</param>
-		[CommandHandler("GrafikLoeschen")]
+		[CommandHandler("GrafikClose")]
 		public void clearGrafixHandler(object sender, EventArgs e)
 		{
-			using (LogManager.GetTracer(dlf))
+			using (LogManager.GetTracer(logger))
 			{
 				Clear(true);
 			}
@@ -106,65 +105,65 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 		/// </summary>
 		private void CheckNodeConsistency()
 		{
-			using (LogManager.GetTracer(dlf))
+			using (LogManager.GetTracer(logger))
 			{
 				List<Node> visibleNodes = new List<Node>();
-				foreach (Node n in dli.Nodes)
+				foreach (Node n in mFlow.Nodes)
 				{
 					if (n.Hidden) continue;
 					visibleNodes.Add(n);
-					if (dkt.ContainsKey(n)) continue;
+					if (_personsByNode.ContainsKey(n)) continue;
 
 					//Knoten ist wieder da: Person aus den Ablagen für entfernte Knoten zurückholen
-					IPerson p = dku[n];
-					dkt[n] = p;
-					dku.Remove(n);
-					// The person-to-node entry moves back from dks to dkr, so a person sits in
+					IPerson p = _groupPersonsByNode[n];
+					_personsByNode[n] = p;
+					_groupPersonsByNode.Remove(n);
+					// The person-to-node entry moves back from _groupNodesByPerson to _nodesByPerson, so a person sits in
 					// exactly one of the two maps at a time.
-					dkr[p] = dks[p];
-					dks.Remove(p);
-					if (!dkq.Contains(p)) dkq.Add(p);
+					_nodesByPerson[p] = _groupNodesByPerson[p];
+					_groupNodesByPerson.Remove(p);
+					if (!_shownPersons.Contains(p)) _shownPersons.Add(p);
 				}
 
 				// Removals are collected first and applied after the loop, because removing keys
-				// from dkt while enumerating dkt.Keys would throw.
+				// from _personsByNode while enumerating _personsByNode.Keys would throw.
 				List<Node> tmpLst = new List<Node>();
-				foreach (Node n in dkt.Keys)
+				foreach (Node n in _personsByNode.Keys)
 				{
 					if (!visibleNodes.Contains(n))
 					{
 						//Knoten ist weg: Person in die Ablagen für entfernte Knoten verschieben
-						IPerson p = dkt[n];
-						dku[n] = p;
+						IPerson p = _personsByNode[n];
+						_groupPersonsByNode[n] = p;
 						tmpLst.Add(n);
-						dks[p] = n;
-						if (dkq.Contains(p)) dkq.Remove(p);
+						_groupNodesByPerson[p] = n;
+						if (_shownPersons.Contains(p)) _shownPersons.Remove(p);
 					}
 				}
 				foreach (Node n in tmpLst)
 				{
-					dkt.Remove(n);
+					_personsByNode.Remove(n);
 				}
 				tmpLst.Clear();
 
-				// Group nodes in dkv that were undone away are dropped the same way, again in two
-				// passes so dkv is not changed during enumeration.
-				foreach (Node n in dkv)
+				// Group nodes in _rememberedNodes that were undone away are dropped the same way, again in two
+				// passes so _rememberedNodes is not changed during enumeration.
+				foreach (Node n in _rememberedNodes)
 				{
 					if (!visibleNodes.Contains(n)) tmpLst.Add(n);
 				}
 				foreach (Node n in tmpLst)
 				{
-					dkv.Remove(n);
+					_rememberedNodes.Remove(n);
 				}
 
-				// After the sync every visible node maps to exactly one person in dkt; a visible
+				// After the sync every visible node maps to exactly one person in _personsByNode; a visible
 				// node with no person breaks this rule.
-				Assert.AssertTrue(visibleNodes.Count == dkt.Count,"Konsistenzbedingung Node-Liste verletzt"); 
-				if (!dkq.Contains(dkw)) dkw = null; //Startperson nicht mehr dargestellt: freigeben
+				Assert.AssertTrue(visibleNodes.Count == _personsByNode.Count,"Konsistenzbedingung Node-Liste verletzt"); 
+				if (!_shownPersons.Contains(currentPerson)) currentPerson = null; //Startperson nicht mehr dargestellt: freigeben
 				// The selected node is released when it is hidden, so later size handlers do not
 				// read a node that is no longer shown.
-				if (!visibleNodes.Contains(dky)) dky = null;
+				if (!visibleNodes.Contains(currentNode)) currentNode = null;
 			}
 		}
 
@@ -175,11 +174,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 		[CommandHandler("UndoAction", true)]
 		public void undoGrafixHandler(object sender, System.EventArgs e)
 		{
-			using (LogManager.GetTracer(dlf))
+			using (LogManager.GetTracer(logger))
 			{
 				// Undo can bring back or hide nodes without going through this class, so the
 				// person maps must be resynced right after it.
-				dli.Undo();
+				mFlow.Undo();
 				CheckNodeConsistency();
 				refreshSelectedObject();
 			}
@@ -188,26 +187,36 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 		[CommandHandler("RedoAction", true)]
 		public void redoGrafixHandler(object sender, System.EventArgs e)
 		{
-			using (LogManager.GetTracer(dlf))
+			using (LogManager.GetTracer(logger))
 			{
-				dli.Redo();
+				mFlow.Redo();
 				CheckNodeConsistency();
 				refreshSelectedObject();
 			}
 		}
 
+		/// <summary>
+		/// A link taken away by undo or redo is no longer the selected one; the command states follow the diagram.
+		/// </summary>
+		private void refreshSelectedObject()
+		{
+			if (currentLink != null && !mFlow.Items.Contains(currentLink)) currentLink = null;
+			UpdateCommandStates();
+			mFlow.Refresh();
+		}
+
 		///<summary>
 		///Das Raster wird ein- bzw. ausgeblendet.
 		///</summary>
-		[CommandHandler("GrafikRasteranzeigen")]
+		[CommandHandler("GrafikShowRaster")]
 		public void grafikRasteranzeigenHandler(object sender, System.EventArgs e)
 		{
-			using (LogManager.GetTracer(dlf))
+			using (LogManager.GetTracer(logger))
 			{
-				this.dkp = !this.dkp;
-				dli.Grid.Draw = this.dkp;
-				dli.PageGrid.Draw = this.dkp;
-				dli.Refresh();
+				this.initialized = !this.initialized;
+				mFlow.Grid.Draw = this.initialized;
+				mFlow.PageGrid.Draw = this.initialized;
+				mFlow.Refresh();
 			}
 		}
 
@@ -228,33 +237,33 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 				}
 
 				tmp.Add(node);
-				dli.Nodes.Remove(node);
+				mFlow.Nodes.Remove(node);
 			}
 
 			//Gruppenknoten aus der Liste entfernen
 			foreach (var node in tmp)
 			{
-				this.dkv.Remove(node);
+				this._rememberedNodes.Remove(node);
 			}
 		}
 
-		[CommandHandler("GrafikObjectsUngroup")]
+		[CommandHandler("GrafikObjectUngroup")]
 		public void grafikObjectsUngroupHandler(object sender, System.EventArgs e)
 		{
-			using (LogManager.GetTracer(dlf))
+			using (LogManager.GetTracer(logger))
 			{
 				//Skip undo
-				using (UndoManager.SkipOperations(this.dli))
+				using (UndoManager.SkipOperations(this.mFlow))
 				{
 					this.RemoveGroupNodes(SelectedGroupNodes);
 				}
 			}
 		}
 
-		[CommandHandler("GrafikObjectsGroup")]
+		[CommandHandler("GrafikGroupObjects")]
 		public void grafikObjectsGroupHandler(object sender, System.EventArgs e)
 		{
-			using (LogManager.GetTracer(dlf))
+			using (LogManager.GetTracer(logger))
 			{
 				// only group if it is more then 1 node
 				if (CountSelectedNodes <= 1)
@@ -270,7 +279,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 				bool first = true;
 
 				//Skip undo
-				using (UndoManager.SkipOperations(this.dli))
+				using (UndoManager.SkipOperations(this.mFlow))
 				{
 					// grab the outer node coordinates
 					foreach (var node1 in SelectedNodes)
@@ -329,7 +338,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 					var newNode = myNode;
 
 					// add the node
-					dli.Nodes.Add(newNode);
+					mFlow.Nodes.Add(newNode);
 
 					// expand node and set new Parent
 					foreach (var node in SelectedNodes)
@@ -338,27 +347,27 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 						node.Logical = false;
 					}
 
-					dli.SelectedItem = newNode;
+					mFlow.SelectedItem = newNode;
 
 					// Liste erweitern
-					this.dkv.Add(newNode);
+					this._rememberedNodes.Add(newNode);
 				}
 			}
 		}
 
-		[CommandHandler("GrafikObjekteVerkleinern")]
+		[CommandHandler("GrafikObjectShrink")]
 		public void grafikObjekteVerkleinernHandler(object sender, System.EventArgs e)
 		{
-			using (LogManager.GetTracer(dlf))
+			using (LogManager.GetTracer(logger))
 			{
 				if (CountNodes > 0)
 				{
-					// The new size is based on the selected node dky, not on each node, and
+					// The new size is based on the selected node currentNode, not on each node, and
 					// becomes a square; a width of 100 gives 70×70 here and 150×150 when
-					// enlarging. dky must not be null when CountNodes > 0.
-					var size = this.dky.Size.Width * 0.7f;
+					// enlarging. currentNode must not be null when CountNodes > 0.
+					var size = this.currentNode.Size.Width * 0.7f;
 
-					using (UndoManager.CombineOperations(dli))
+					using (UndoManager.CombineOperations(mFlow))
 					{
 						foreach (Node n in SelectedNodes)
 						{
@@ -369,16 +378,16 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 			}
 		}
 
-		[CommandHandler("GrafikObjekteVergroessern")]
+		[CommandHandler("GrafikObjectExpand")]
 		public void grafikObjekteVergroessernHandler(object sender, System.EventArgs e)
 		{
-			using (LogManager.GetTracer(dlf))
+			using (LogManager.GetTracer(logger))
 			{
 				if (CountNodes > 0)
 				{
-					var size = this.dky.Size.Width * 1.5f;
+					var size = this.currentNode.Size.Width * 1.5f;
 
-					using (UndoManager.CombineOperations(dli))
+					using (UndoManager.CombineOperations(mFlow))
 					{
 						foreach (Node n in SelectedNodes)
 						{
@@ -391,33 +400,33 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 
 		private Orientierung MapOrientierung
 		{
-			get { return this.dla; }
+			get { return this.orientierung; }
 			set
 			{
-				this.dla = value;
+				this.orientierung = value;
 				// All three layout orientations are set together, so each layout engine follows
 				// the last direction chosen.
 				switch (value)
 				{
 					case Orientierung.Nord:
-						this.dlb = Lassalle.Flow.Layout.Tree.Orientation.North;
-						this.dlc = Lassalle.Flow.Layout.Hierarchic.Orientation.North;
-						this.dld = Lassalle.Flow.Layout.Orthogonal.Orientation.N;
+						this.treeOrientation = Lassalle.Flow.Layout.Tree.Orientation.North;
+						this.hierarchicOrientation = Lassalle.Flow.Layout.Hierarchic.Orientation.North;
+						this.orthogonalOrientation = Lassalle.Flow.Layout.Orthogonal.Orientation.N;
 						break;
 					case Orientierung.Ost:
-						this.dlb = Lassalle.Flow.Layout.Tree.Orientation.East;
-						this.dlc = Lassalle.Flow.Layout.Hierarchic.Orientation.East;
-						this.dld = Lassalle.Flow.Layout.Orthogonal.Orientation.E;
+						this.treeOrientation = Lassalle.Flow.Layout.Tree.Orientation.East;
+						this.hierarchicOrientation = Lassalle.Flow.Layout.Hierarchic.Orientation.East;
+						this.orthogonalOrientation = Lassalle.Flow.Layout.Orthogonal.Orientation.E;
 						break;
 					case Orientierung.Sued:
-						this.dlb = Lassalle.Flow.Layout.Tree.Orientation.South;
-						this.dlc = Lassalle.Flow.Layout.Hierarchic.Orientation.South;
-						this.dld = Lassalle.Flow.Layout.Orthogonal.Orientation.S;
+						this.treeOrientation = Lassalle.Flow.Layout.Tree.Orientation.South;
+						this.hierarchicOrientation = Lassalle.Flow.Layout.Hierarchic.Orientation.South;
+						this.orthogonalOrientation = Lassalle.Flow.Layout.Orthogonal.Orientation.S;
 						break;
 					case Orientierung.West:
-						this.dlb = Lassalle.Flow.Layout.Tree.Orientation.West;
-						this.dld = Lassalle.Flow.Layout.Orthogonal.Orientation.W;
-						this.dlc = Lassalle.Flow.Layout.Hierarchic.Orientation.West;
+						this.treeOrientation = Lassalle.Flow.Layout.Tree.Orientation.West;
+						this.orthogonalOrientation = Lassalle.Flow.Layout.Orthogonal.Orientation.W;
+						this.hierarchicOrientation = Lassalle.Flow.Layout.Hierarchic.Orientation.West;
 						break;
 					default:
 						throw new ArgumentOutOfRangeException("Bad orientation");
@@ -427,7 +436,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 
 		public void SwitchToOrientation(Orientierung orientierung)
 		{
-			using (LogManager.GetTracer(dlf))
+			using (LogManager.GetTracer(logger))
 			{
 				this.layoutTree(Lassalle.Flow.Layout.Tree.DrawingStyle.Simple, orientierung);
 			}
@@ -436,14 +445,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 		private void layoutTree(Lassalle.Flow.Layout.Tree.DrawingStyle ds, Orientierung orientierung)
 		{
 			// do nothing if no node in flow
-			if (dli.Nodes.Count == 0)
+			if (mFlow.Nodes.Count == 0)
 				return;
 			this.MapOrientierung = orientierung;
-			using (UndoManager.CombineOperations(dli))
+			using (UndoManager.CombineOperations(mFlow))
 			{
 				float maxwidth = 0;
 				float maxheight = 0;
-				foreach (Node node in dli.Nodes)
+				foreach (Node node in mFlow.Nodes)
 				{
 					maxwidth = Math.Max(maxwidth, node.Size.Width);
 					maxheight = Math.Max(maxheight, node.Size.Height);
@@ -462,8 +471,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 				{
 					// In vertical trees the layers stack along the height, so layer spacing uses
 					// the tallest node; horizontal trees swap width and height.
-					if ((this.dlb == Lassalle.Flow.Layout.Tree.Orientation.North)
-						|| (this.dlb == Lassalle.Flow.Layout.Tree.Orientation.South))
+					if ((this.treeOrientation == Lassalle.Flow.Layout.Tree.Orientation.North)
+						|| (this.treeOrientation == Lassalle.Flow.Layout.Tree.Orientation.South))
 					{
 						tFlow.LayerDistance = maxheight;
 						tFlow.VertexDistance = maxwidth / 2;
@@ -473,16 +482,16 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 						tFlow.LayerDistance = maxwidth;
 						tFlow.VertexDistance = maxheight / 2;
 					}
-					tFlow.Orientation = this.dlb;
+					tFlow.Orientation = this.treeOrientation;
 				}
 
 				try
 				{
-					tFlow.Layout(dli);
+					tFlow.Layout(mFlow);
 				}
 				catch (TFlowException ex)
 				{
-					dlf.Info("Die Mitglieder der Gesamtheit werden nach folgendem Fehler hierarchisch angeordnet: " + ex.Message);
+					logger.Info("Die Mitglieder der Gesamtheit werden nach folgendem Fehler hierarchisch angeordnet: " + ex.Message);
 					// change into hierarchie layout
 					this.layoutStep(orientierung);
 				}
@@ -492,39 +501,39 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 		private void layoutStep(Orientierung orientierung)
 		{
 			// do nothing if no node in flow
-			if (dli.Nodes.Count == 0)
+			if (mFlow.Nodes.Count == 0)
 				return;
 
 			this.MapOrientierung = orientierung;
 			HFlow hFlow = new HFlow();
-			using (UndoManager.CombineOperations(dli))
+			using (UndoManager.CombineOperations(mFlow))
 			{
 				hFlow.MarginSize = new SizeF(48, 48);
-				hFlow.Orientation = this.dlc;
+				hFlow.Orientation = this.hierarchicOrientation;
 				hFlow.VertexDistance = 50;
 				hFlow.LayerDistance = 50;
 				hFlow.LayerWidth = 50;
 
-				hFlow.Layout(dli);
+				hFlow.Layout(mFlow);
 			}
 		}
 
 		private void layoutOrthogonal(Orientierung orientierung)
 		{
 			// do nothing if no node in flow
-			if (dli.Nodes.Count == 0)
+			if (mFlow.Nodes.Count == 0)
 				return;
 
 			this.MapOrientierung = orientierung;
 			OFlow orthogonalFlow = new OFlow();
-			using (UndoManager.CombineOperations(dli))
+			using (UndoManager.CombineOperations(mFlow))
 			{
 				orthogonalFlow.MarginSize = new SizeF(100, 100);
-				orthogonalFlow.Orientation = this.dld;
+				orthogonalFlow.Orientation = this.orthogonalOrientation;
 				orthogonalFlow.GridSize = new SizeF(80, 80);
 				orthogonalFlow.NodeSizeRatio = 100;
 
-				orthogonalFlow.Layout(dli);
+				orthogonalFlow.Layout(mFlow);
 			}
 		}
 
@@ -532,7 +541,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 		[CommandHandler("GrafikLayoutTreeNorth")]
 		public void HandlerLayoutTreeNord(object sender, System.EventArgs e)
 		{
-			using (LogManager.GetTracer(dlf))
+			using (LogManager.GetTracer(logger))
 			{
 				this.layoutTree(DrawingStyle.Simple, Orientierung.Nord);
 			}
@@ -541,7 +550,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 		[CommandHandler("GrafikLayoutTreeEast")]
 		public void HandlerLayoutTreeEast(object sender, System.EventArgs e)
 		{
-			using (LogManager.GetTracer(dlf))
+			using (LogManager.GetTracer(logger))
 			{
 				this.layoutTree(DrawingStyle.Simple, Orientierung.Ost);
 			}
@@ -550,7 +559,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 		[CommandHandler("GrafikLayoutTreeSouth")]
 		public void HandlerLayoutTreeSouth(object sender, System.EventArgs e)
 		{
-			using (LogManager.GetTracer(dlf))
+			using (LogManager.GetTracer(logger))
 			{
 				this.layoutTree(DrawingStyle.Simple, Orientierung.Sued);
 			}
@@ -559,34 +568,34 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 		[CommandHandler("GrafikLayoutTreeWest")]
 		public void HandlerLayoutTreeWest(object sender, System.EventArgs e)
 		{
-			using (LogManager.GetTracer(dlf))
+			using (LogManager.GetTracer(logger))
 			{
 				this.layoutTree(DrawingStyle.Simple, Orientierung.West);
 			}
 		}
 
-		[CommandHandler("GrafikLayoutRadial")]
+		[CommandHandler("GrafikLayoutTreeRadial")]
 		public void HandlerLayoutRadial(object sender, System.EventArgs e)
 		{
-			using (LogManager.GetTracer(dlf))
+			using (LogManager.GetTracer(logger))
 			{
 				this.layoutTree(DrawingStyle.Radial, this.MapOrientierung);
 			}
 		}
 
-		[CommandHandler("GrafikLayoutHorizontal")]
+		[CommandHandler("GrafikLayoutTreeHorizontal")]
 		public void HandlerLayoutHorizontal(object sender, System.EventArgs e)
 		{
-			using (LogManager.GetTracer(dlf))
+			using (LogManager.GetTracer(logger))
 			{
 				this.layoutStep(MapOrientierung);
 			}
 		}
 
-		[CommandHandler("GrafikLayoutOrthogonal")]
+		[CommandHandler("GrafikLayoutTreeOrthogonal")]
 		public void HandlerLayoutOrthogonal(object sender, System.EventArgs e)
 		{
-			using (LogManager.GetTracer(dlf))
+			using (LogManager.GetTracer(logger))
 			{
 				this.layoutOrthogonal(MapOrientierung);
 			}
@@ -610,7 +619,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 					maxZOrder = (maxZOrder > node.ZOrder) ? maxZOrder : node.ZOrder;
 				}
 
-				using (UndoManager.CombineOperations(dli))
+				using (UndoManager.CombineOperations(mFlow))
 				{
 					foreach (Node node in SelectedNodes)
 					{
@@ -618,7 +627,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 					}
 				}
 
-				dli.Refresh();
+				mFlow.Refresh();
 			}
 		}
 
@@ -629,7 +638,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 
 			if (size > 0)
 			{
-				using (UndoManager.CombineOperations(dli))
+				using (UndoManager.CombineOperations(mFlow))
 				{
 					foreach (Node node in SelectedNodes)
 					{
@@ -638,7 +647,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 					}
 				}
 
-				dli.Refresh();
+				mFlow.Refresh();
 			}
 		}
 
@@ -649,7 +658,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 
 			if (size > 0)
 			{
-				using (UndoManager.CombineOperations(dli))
+				using (UndoManager.CombineOperations(mFlow))
 				{
 					foreach (Node node in SelectedNodes)
 					{
@@ -659,7 +668,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 					}
 				}
 
-				dli.Refresh();
+				mFlow.Refresh();
 			}
 		}
 
@@ -670,7 +679,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 
 			if (size > 0)
 			{
-				using (UndoManager.CombineOperations(dli))
+				using (UndoManager.CombineOperations(mFlow))
 				{
 					foreach (Object item in SelectedNodes)
 					{
@@ -688,13 +697,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 					}
 				}
 
-				dli.Refresh();
+				mFlow.Refresh();
 			}
 		}
 		#endregion
 
 		#region Align Node
-		[CommandHandler("GrafikAlingBottom")]
+		[CommandHandler("GrafikAlingButton")]
 		public void alingnBottomHandler(object sender, System.EventArgs e)
 		{
 			// Find out the max y in nodes.
@@ -704,19 +713,19 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 					max = node.Location.Y;
 
 			// Make undo-able. Adjust new y for nodes.
-			using (UndoManager.CombineOperations(dli))
+			using (UndoManager.CombineOperations(mFlow))
 			{
 				foreach (Node node in SelectedNodes)
 					node.Location = new PointF(node.Location.X, max);
 			}
-			dli.Refresh();
+			mFlow.Refresh();
 		}
 
-		[CommandHandler("GrafikAlingCenterHorizontal")]
+		[CommandHandler("GrafikAlingCenteredHorizontal")]
 		public void alingnCenterHorizontalHandler(object sender, System.EventArgs e)
 		{
 			// http://www.lassalle-technologies.com/flow/sdk/developerguide/dg2.htm#flow_producing_diagram_aligning_nodes
-			Size fcSize = this.dli.Size;
+			Size fcSize = this.mFlow.Size;
 
 			// The left bound starts at the control width, so a node further right than that still
 			// cannot raise the left value above it.
@@ -731,19 +740,19 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 			}
 			float middle = (left + right) / 2;
 
-			using (UndoManager.CombineOperations(dli))
+			using (UndoManager.CombineOperations(mFlow))
 			{
 				foreach (Node node in SelectedNodes)
 					node.Location = new PointF(middle, node.Location.Y);
 			}
-			dli.Refresh();
+			mFlow.Refresh();
 		}
 
-		[CommandHandler("GrafikAlingCenterVertical")]
+		[CommandHandler("GrafikAlingCenteredVertical")]
 		public void alingnCenterVerticalHandler(object sender, System.EventArgs e)
 		{
 			// http://www.lassalle-technologies.com/flow/sdk/developerguide/dg2.htm#flow_producing_diagram_aligning_nodes
-			Size fcSize = this.dli.Size;
+			Size fcSize = this.mFlow.Size;
 
 			float top = fcSize.Height;
 			float bottom = 0;
@@ -756,17 +765,17 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 			}
 			float middle = (top + bottom) / 2;
 
-			using (UndoManager.CombineOperations(dli))
+			using (UndoManager.CombineOperations(mFlow))
 			{
 				foreach (Node node in SelectedNodes)
 					node.Location = new PointF(node.Location.X, middle);
 			}
-			dli.Refresh();
+			mFlow.Refresh();
 		}
 		#endregion
 
 		#region export
-		[CommandHandler("GrafikSpeichernAlsBild")]
+		[CommandHandler("GrafikExportAsImage")]
 		public void grafikSpeichernAlsBildHandler(object sender, System.EventArgs e)
 		{
 			SaveFileDialog cd = new SaveFileDialog();
@@ -789,7 +798,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 			{
 				// The diagram is exported as a metafile and then saved in the format chosen in the
 				// filter.
-				Image i = dli.ExportMetafile(false, true, true);
+				Image i = mFlow.ExportMetafile(false, true, true);
 
 				System.Drawing.Imaging.ImageFormat imageFormat = System.Drawing.Imaging.ImageFormat.Bmp;
 
@@ -830,7 +839,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 			}
 		}
 
-		[CommandHandler("GrafikSpeichernAlsWektorgrafik")]
+		[CommandHandler("GrafikExportAsVector")]
 		public void grafikSpeichernAlsWektorgrafikHandler(object sender, System.EventArgs e)
 		{
 
@@ -843,7 +852,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 			if (savefd.ShowDialog() == DialogResult.OK)
 			{
 				// The saved SVG is then opened with the program registered for .svg files.
-				SVGFlow.FlowToSVG(dli).Save(savefd.FileName);
+				SVGFlow.FlowToSVG(mFlow).Save(savefd.FileName);
 				// open image in browser etc.
 				System.Diagnostics.Process.Start(savefd.FileName);
 			}

@@ -13,16 +13,11 @@ using com.mivenia.family.businessobjects.person.verwandschaft.kinder;
 using com.mivenia.family.businessobjects.person.verwandschaft.partner;
 using com.mivenia.family.dialog.anwendungsdialog.common;
 using com.mivenia.family.service.interfaces;
-using com.mivenia.framework.common;
-using com.mivenia.framework.common.collections;
 using com.mivenia.framework.common.logging;
-using com.mivenia.framework.common.services.interfaces;
 using com.mivenia.framework.gui.command;
-using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.dialog.bausteine;
 using com.mivenia.framework.gui.service.Interfaces;
 using Lassalle.Flow;
-using Lassalle.Flow.Layout.Hierarchic;
 using Lassalle.Flow.Layout.Tree;
 using Lassalle.PrnFlow;
 
@@ -40,70 +35,70 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 
 		public DlgGrafik()
 		{
-			using ( LogManager.GetTracer( _log ) )
+			using ( LogManager.GetTracer( logger ) )
 			{
 				InitializeComponent();
-				// The three command lists are copied back to back into _diagramCommands, node
-				// commands first. _diagramCommands must be at least as long as the three together,
-				// and _allCommands as long as general plus diagram commands, or CopyTo throws.
-				_nodeCommands.CopyTo( _diagramCommands, 0 );
-				_selectionCommands.CopyTo( _diagramCommands, _nodeCommands.Length );
-				_multiSelectionCommands.CopyTo( _diagramCommands, _nodeCommands.Length + _selectionCommands.Length );
-				_generalCommands.CopyTo( _allCommands, 0 );
-				_diagramCommands.CopyTo( _allCommands, _generalCommands.Length );
+				// The three command lists are copied back to back into COMMANDS_MAP, node
+				// commands first. COMMANDS_MAP must be at least as long as the three together,
+				// and COMMANDS_ALL as long as general plus diagram commands, or CopyTo throws.
+				COMMANDS_TREE.CopyTo( COMMANDS_MAP, 0 );
+				COMMANDS_HIERRARCHIC.CopyTo( COMMANDS_MAP, COMMANDS_TREE.Length );
+				COMMANDS_ORTHOGONAL.CopyTo( COMMANDS_MAP, COMMANDS_TREE.Length + COMMANDS_HIERRARCHIC.Length );
+				COMMANDS_COMMON.CopyTo( COMMANDS_ALL, 0 );
+				COMMANDS_MAP.CopyTo( COMMANDS_ALL, COMMANDS_COMMON.Length );
 				_menuStrip.Visible =  false;
 				Load               += DlgGrafik_Load;
 				// Printing is optional. If PrnFlow cannot be created or cannot read a page size,
-				// _prnFlow is set to null and the dialog still opens without printing.
+				// prnFlow is set to null and the dialog still opens without printing.
 				try
 				{
-					_prnFlow = new PrnFlow();
-					_pageSize = _prnFlow.GetPageSize( _addFlow );
+					prnFlow = new PrnFlow();
+					_pageSize = prnFlow.GetPageSize( mFlow );
 				}
 				catch ( Exception ex )
 				{
-					_prnFlow = null;
-					_log.Warn( "Drucken nicht verfügbar" + ex.Message );
+					prnFlow = null;
+					logger.Warn( "Drucken nicht verfügbar" + ex.Message );
 				}
 
-				_addFlow.AllowDrop         = true;
-				_addFlow.AutoScroll        = true;
-				_addFlow.MultiSel          = true;
-				_addFlow.CanDrawNode       = false;
-				_addFlow.CanDrawLink       = false;
-				_addFlow.CanLabelEdit      = false;
-				_addFlow.CanStretchLink    = true;
-				_addFlow.DisplayHandles    = false;
-				_addFlow.CycleMode         = CycleMode.Off;
-				_addFlow.CursorSetting     = CursorSetting.Default;
-				_addFlow.SelectionHandleSize = HandleSize.Medium;
-				_addFlow.ScrollbarsDisplayMode = ScrollbarsDisplayMode.Auto;
-				_addFlow.LinkHandleSize    = HandleSize.Small;
-				_addFlow.DefNodeProp.AutoSize = Lassalle.Flow.AutoSize.GrowOnly;
-				_addFlow.DefNodeProp.Shape = new Shape( ShapeStyle.Ellipse, ShapeOrientation.None );
-				_addFlow.DefNodeProp.Alignment = Alignment.MiddleCenter;
-				_addFlow.DefNodeProp.Shape.Style = ShapeStyle.Circle;
-				_addFlow.DefLinkProp.ArrowOrg = new Arrow( ArrowStyle.None, ArrowSize.Min, ArrowAngle.Acute, true );
-				_addFlow.DefLinkProp.Line  = new Line( LineStyle.StraightLines, false, true, false );
-				_addFlow.DefLinkProp.Rigid =  false;
-				_addFlow.DefLinkProp.Selectable = true;
-				_addFlow.DefLinkProp.Stretchable = true;
-				_addFlow.Grid.Style = GridStyle.Dot;
-				_addFlow.Grid.Color = Color.Silver;
-				_addFlow.Grid.Size = new Size( 20, 20 );
-				_addFlow.PageGrid.Size = new Size( 451, 696 );
-				_addFlow.PageGrid.Style = GridStyle.Dot;
-				_addFlow.PageGrid.Color = Color.Chocolate;
-				_addFlow.DoubleClick    += _addFlow_DoubleClick;
-				_addFlow.MouseUp        += _addFlow_MouseUp;
-				_addFlow.DragDrop       += _addFlow_DragDrop;
-				_addFlow.DragEnter      += _addFlow_DragEnter;
-				_addFlow.MouseDown      += _addFlow_MouseDown;
-				_addFlow.MouseEnter     += _addFlow_MouseEnter;
-				_addFlow.MouseWheel     += _addFlow_MouseWheel;
-				_addFlow.AfterAddNode   += _addFlow_AfterAddNode;
-				_addFlow.BeforeAddLink  += _addFlow_BeforeAddLink;
-				_addFlow.AfterAddLink   += _addFlow_AfterAddLink;
+				mFlow.AllowDrop         = true;
+				mFlow.AutoScroll        = true;
+				mFlow.MultiSel          = true;
+				mFlow.CanDrawNode       = false;
+				mFlow.CanDrawLink       = false;
+				mFlow.CanLabelEdit      = false;
+				mFlow.CanStretchLink    = true;
+				mFlow.DisplayHandles    = false;
+				mFlow.CycleMode         = CycleMode.Off;
+				mFlow.CursorSetting     = CursorSetting.Default;
+				mFlow.SelectionHandleSize = HandleSize.Medium;
+				mFlow.ScrollbarsDisplayMode = ScrollbarsDisplayMode.Auto;
+				mFlow.LinkHandleSize    = HandleSize.Small;
+				mFlow.DefNodeProp.AutoSize = Lassalle.Flow.AutoSize.GrowOnly;
+				mFlow.DefNodeProp.Shape = new Shape( ShapeStyle.Ellipse, ShapeOrientation.None );
+				mFlow.DefNodeProp.Alignment = Alignment.MiddleCenter;
+				mFlow.DefNodeProp.Shape.Style = ShapeStyle.Circle;
+				mFlow.DefLinkProp.ArrowOrg = new Arrow( ArrowStyle.None, ArrowSize.Min, ArrowAngle.Acute, true );
+				mFlow.DefLinkProp.Line  = new Line( LineStyle.StraightLines, false, true, false );
+				mFlow.DefLinkProp.Rigid =  false;
+				mFlow.DefLinkProp.Selectable = true;
+				mFlow.DefLinkProp.Stretchable = true;
+				mFlow.Grid.Style = GridStyle.Dot;
+				mFlow.Grid.Color = Color.Silver;
+				mFlow.Grid.Size = new Size( 20, 20 );
+				mFlow.PageGrid.Size = new Size( 451, 696 );
+				mFlow.PageGrid.Style = GridStyle.Dot;
+				mFlow.PageGrid.Color = Color.Chocolate;
+				mFlow.DoubleClick    += _addFlow_DoubleClick;
+				mFlow.MouseUp        += _addFlow_MouseUp;
+				mFlow.DragDrop       += _addFlow_DragDrop;
+				mFlow.DragEnter      += _addFlow_DragEnter;
+				mFlow.MouseDown      += _addFlow_MouseDown;
+				mFlow.MouseEnter     += _addFlow_MouseEnter;
+				mFlow.MouseWheel     += _addFlow_MouseWheel;
+				mFlow.AfterAddNode   += _addFlow_AfterAddNode;
+				mFlow.BeforeAddLink  += _addFlow_BeforeAddLink;
+				mFlow.AfterAddLink   += _addFlow_AfterAddLink;
 			}
 
 
@@ -112,61 +107,41 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 
 		private void DlgGrafik_Load( object sender, EventArgs e )
 		{
-			using ( LogManager.GetTracer( _log ) )
+			using ( LogManager.GetTracer( logger ) )
 			{
 				ApplyToolTips();
-				_personService = GetService<IPersonService>();
-				_toolStripService = GetService<IToolStripService>();
-				_menuService = GetService<IMenuService>();
+				personService = GetService<IPersonService>();
+				toolStripService = GetService<IToolStripService>();
+				menuService = GetService<IMenuService>();
 				// The dialog registers itself as IDiagramService with its parent only on Load, so
 				// other parts can reach it through that service only after the dialog has loaded.
 				ParentDialog.RegisterService<IDiagramService>( this );
-				if ( _imageService == null )
+				if ( imageService == null )
 				{
-					_imageService = com.mivenia.framework.common.Application.Instanz.GetRootService<IImageService>();
+					imageService = com.mivenia.framework.common.Application.Instanz.GetRootService<IImageService>();
 				}
 
 
-				cmbRootPerson.Text = ResourceManager.GetLabel( "AssistentTreeControl.DsplayMap" );
-				DialogShown += OnDialogShown;
-				DialogHiddenOrClosed +=  OnDialogHiddenOrClosed;
+				cbSelection.Text = ResourceManager.GetLabel( "AssistentTreeControl.DsplayMap" );
+				DialogShown += DlgGrafik_DialogShown;
+				DialogHiddenOrClosed +=  DlgGrafik_DialogHiddenOrClosed;
 			}
 		}
 
 		protected override void ApplyToolTips()
 		{
-			using ( LogManager.GetTracer( _log ) )
+			using ( LogManager.GetTracer( logger ) )
 			{
-				mnuAssistant.Text = ResourceManager.GetLabel( "Person.Befehle.EingabeAssistent" );
-				mnuArrange.Text = ResourceManager.GetLabel( "DlgGrafik.Befehle.Arrange" );
-				mnuArrangeOnGrid.Text = ResourceManager.GetLabel( "DlgGrafik.Befehle.ArrangeOnGrid" );
-				mnuAnswer.Text = ResourceManager.GetLabel( "DlgGrafik.Befehle.AnswerIt" );
-				mnuPrint.Text = ResourceManager.GetLabel( "DlgGrafik.Befehle.Drucken" );
-				mnuRefresh.Text = ResourceManager.GetLabel( "ApplicationBefehle.Refresh" );
-				mnuZoomToFit.Text = ResourceManager.GetLabel( "DlgGrafik.Befehle.ZoomToFit" );
-				mnuDeleteLinkToParent.ToolTipText = ResourceManager.GetLabel( "DlgGrafik.ContextMenu.DeleteLinkToParent.ToollTipText" );
-				mnuDeleteLinkToPartner.ToolTipText = ResourceManager.GetLabel( "DlgGrafik.ContextMenu.DeleteLinkToPartner.ToollTipText" );
-				mnuDeleteNode.ToolTipText = ResourceManager.GetLabel( "DlgGrafik.ContextMenu.DeleteNode.ToollTipText" );
-				mnuDeleteLinkToAnswer.ToolTipText = ResourceManager.GetLabel( "DlgGrafik.ContextMenu.DeleteLinkToAnswer.ToollTipText" );
-				mnuDeleteLinkToSibling.ToolTipText = ResourceManager.GetLabel( "DlgGrafik.ContextMenu.DeleteLinkToSibling.ToollTipText" );
-				mnuDeleteLinkToChild.ToolTipText = ResourceManager.GetLabel( "DlgGrafik.ContextMenu.DeleteLinkToChild.ToollTipText" );
-				mnuDeleteLinkToFriend.ToolTipText = ResourceManager.GetLabel( "DlgGrafik.ContextMenu.DeleteLinkToFriend.ToollTipText" );
-				btnArrange.ToolTipText = ResourceManager.GetLabel( "DlgGrafik.ButtonTooltip.Arrange" );
-				btnGrid.ToolTipText = ResourceManager.GetLabel( "DlgGrafik.ButtonTooltip.Grid" );
-				btnAnswer.ToolTipText = ResourceManager.GetLabel( "DlgGrafik.ButtonTooltip.Answer" );
-				btnZoomToFit.ToolTipText = ResourceManager.GetLabel( "DlgGrafik.ButtonTooltip.ZoomToFit" );
-				btnPrint.ToolTipText = ResourceManager.GetLabel( "DlgGrafik.ButtonTooltip.Drucken" );
-				splitAnswer.ToolTipText = ResourceManager.GetLabel( "DlgGrafik.SplitButton.ToolTipAnswer" );
-				splitAddPerson.ToolTipText = ResourceManager.GetLabel( "DlgGrafik.SplitButton.ToolTipAddPerson" );
-				SetTooltip( cmbModus, "DlgGrafik.ButtonTooltip.Modus" );
-				SetTooltip( cmbRootPerson, "DlgGrafik.ButtonTooltip.RootPerson" );
+				tsmiNode2.ToolTipText = ResourceManager.GetLabel( "DlgGrafik.ContextMenu.DeleteNode.ToollTipText" );
+				SetTooltip( cbOption, "DlgGrafik.ButtonTooltip.Modus" );
+				SetTooltip( cbSelection, "DlgGrafik.ButtonTooltip.RootPerson" );
 			}
 		}
 
 
 		private void _addFlow_MouseEnter(object sender, System.EventArgs e)
 		{
-			_addFlow.Focus();
+			mFlow.Focus();
 		}
 		private void _addFlow_MouseWheel( object sender, MouseEventArgs e)
 		{
@@ -179,13 +154,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 			// MouseWheelScrollDelta) gives 1.3, one down gives 1/1.3, about 0.77, and a two-notch
 			// delta gives 1.69.
 			var multiplicator   = Math.Pow( 1.3, ( (double) e.Delta ) / SystemInformation.MouseWheelScrollDelta );
-			var currentZoomX =  _addFlow.Zoom.X;
-			var currentZoomY =  _addFlow.Zoom.Y;
+			var currentZoomX =  mFlow.Zoom.X;
+			var currentZoomY =  mFlow.Zoom.Y;
 			// Zoom is clamped to the range 0.01 to 10 on both axes, so zooming past either end
 			// stops at the limit. With X at 9 and one notch up, 9 × 1.3 = 11.7 is cut to 10.
 			float newZoomX      = (float) Math.Max( 0.01, Math.Min( 10, currentZoomX * multiplicator ));
 			float newZoomY      = (float) Math.Max( 0.01, Math.Min( 10, currentZoomY * multiplicator ));
-			_addFlow.Zoom            = new Zoom( newZoomX, newZoomY );
+			mFlow.Zoom            = new Zoom( newZoomX, newZoomY );
 		}
 
 		private void _addFlow_AfterAddLink( object sender, AfterAddLinkEventArgs e )
@@ -231,14 +206,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 			// The relation is written to the persons here, before the link is drawn. A cancelled
 			// link leaves the persons unchanged, and a link that passes is recorded even if it is
 			// later removed from the diagram.
-			switch ( _linkRelation )
+			switch ( beziehung )
 			{
 				// With no relation mode chosen, no link may be drawn.
 				case Beziehung.Undefiniert:
 					e.Cancel.Cancel = true;
 					return;
 				case Beziehung.Kind:
-					if(!personOrg.CanBeChildOf(personDst, RelationRoleContext.Subjekt))
+					if(!personOrg.CanBeChildOf(personDst, RelationRoleContext.Normal))
 					{
 						e.Cancel.Cancel = true;
 						return;
@@ -256,7 +231,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 					personDst.AddRelative( personOrg, PartnerBase.PartnerObjekt );
 					return;
 				case Beziehung.Eltern:
-					if(!personOrg.CanBeParentOf(personDst, RelationRoleContext.Subjekt))
+					if(!personOrg.CanBeParentOf(personDst, RelationRoleContext.Normal))
 					{
 						e.Cancel.Cancel = true;
 						return;
@@ -291,9 +266,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 		{
 			// While zoom mode is active it stays on. Otherwise each mouse press or release resets
 			// the action to Select, or to None when node drawing is allowed.
-			if ( _addFlow.MouseAction != MouseAction.Zoom )
+			if ( mFlow.MouseAction != MouseAction.Zoom )
 			{
-				_addFlow.MouseAction = _addFlow.CanDrawNode ? MouseAction.None : MouseAction.Select;
+				mFlow.MouseAction = mFlow.CanDrawNode ? MouseAction.None : MouseAction.Select;
 			}
 
 			// With nothing selected, only the empty-space case is passed on. ShowContextMenu shows
@@ -307,12 +282,12 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 			UpdateCommandStates( );
 
 			// A selected link takes priority over a selected node for the context menu.
-			if ( _selectedLink != null )
+			if ( currentLink != null )
 			{
-				ShowContextMenu( e, _selectedLink );
+				ShowContextMenu( e, currentLink );
 				return;
 			}
-			if ( _selectedNode != null ) ShowContextMenu( e, _selectedNode );
+			if ( currentNode != null ) ShowContextMenu( e, currentNode );
 		}
 
 		private void ShowContextMenu( MouseEventArgs e, Item item )
@@ -325,12 +300,12 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 				var  currentPosition = new Point(x,y);
 				if ( item is Link )
 				{
-					ctxLink.Show( _addFlow, currentPosition );
+					cmsToolStrip.Show( mFlow, currentPosition );
 				}
 
 				if ( item is Node  )
 				{
-					ctxNode.Show( _addFlow, currentPosition );
+					cmsNode.Show( mFlow, currentPosition );
 				}
 			}
 		}
@@ -345,17 +320,17 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 			// guarded by Contains so a link already gone is skipped.
 			foreach ( Link link in node.OutLinks )
 			{
-				if(_addFlow.Items.Contains(link))_addFlow.Items.Remove(link);
+				if(mFlow.Items.Contains(link))mFlow.Items.Remove(link);
 			}
 			foreach ( Link link in node.InLinks )
 			{
-				if ( _addFlow.Items.Contains( link ) ) _addFlow.Items.Remove( link );
+				if ( mFlow.Items.Contains( link ) ) mFlow.Items.Remove( link );
 			}
 			// The person maps are cleaned up only when the node was still in the diagram. The
 			// lookup throws if the node is missing from _personsByNode.
-			if(_addFlow.Items.Contains(node))
+			if(mFlow.Items.Contains(node))
 			{
-				_addFlow.Items.Remove(node);
+				mFlow.Items.Remove(node);
 				IPerson person =  _personsByNode[ node ];
 				_personsByNode.Remove( node );
 				_nodesByPerson.Remove( person );
@@ -364,23 +339,23 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 
 		private void mnuDeleteNode_Click( object sender, EventArgs e )
 		{
-			if(_selectedNode==null)return;
+			if(currentNode==null)return;
 			// The node and its links are removed as one combined undo operation.
-			using ( UndoManager.CombineOperations( _addFlow ) )
+			using ( UndoManager.CombineOperations( mFlow ) )
 			{
-				Node illuminatedNote =  _selectedNode;
+				Node illuminatedNote =  currentNode;
 				RemoveNode(illuminatedNote);
-				_addFlow.SelectedItem = null;
-				_selectedNode              =  null;
-				_addFlow.Refresh();
+				mFlow.SelectedItem = null;
+				currentNode              =  null;
+				mFlow.Refresh();
 				UpdateCommandStates();
 			}
 		}
 
 		private void mnuDeleteLink_Click( object sender, EventArgs e )
 		{
-			_addFlow.Items.Remove( _selectedLink );
-			_addFlow.Refresh();
+			mFlow.Items.Remove( currentLink );
+			mFlow.Refresh();
 		}
 
 		private void _addFlow_DoubleClick( object sender, EventArgs e )
@@ -394,15 +369,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 			// unsaved person filled from the node's contents.
 			if ( PersonRecentlySelected != null )
 			{
-				_personService.OnPersonSelected( PersonRecentlySelected as Person );
+				personService.OnPersonSelected( PersonRecentlySelected as Person );
 			}
 			else
 			{
-				if ( _selectedNode != null)
+				if ( currentNode != null)
 				{
 					var neuePerson = new Person();
-					FillPersonFromNode( neuePerson, _selectedNode );
-					_personService.OnNewPersonSelected( neuePerson );
+					FillPersonFromNode( neuePerson, currentNode );
+					personService.OnNewPersonSelected( neuePerson );
 				}
 			}
 		}
@@ -410,41 +385,41 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 		private void UpdateCommandStates()
 		{
 			UpdateDiagramInfo();
-			// On an empty diagram every command is enabled. Otherwise all are disabled first, then
-			// re-enabled according to what is selected.
-			if ( _addFlow.Items.Count == 0 )
+			// On an empty diagram every command is enabled. Otherwise all are enabled as well, then
+			// further ones according to what is selected.
+			if ( mFlow.Items.Count == 0 )
 			{
-				foreach ( var cmd in _allCommands )
+				foreach ( var cmd in COMMANDS_ALL )
 				{
 					GetCommand( cmd ).Status = CommandStatus.Enabled;
 				}
 				return;
 			}
-			foreach ( var cmd in _allCommands )
+			foreach ( var cmd in COMMANDS_ALL )
 			{
-				GetCommand( cmd ).Status = CommandStatus.Disabled;
+				GetCommand( cmd ).Status = CommandStatus.Enabled;
 			}
 
 			// Combine is offered only when no group node is part of the selection.
 			if ( CountSelectedGroupNodes == 0 )
-				GetCommand( "bfCombine" ).Status = CommandStatus.Enabled;
+				GetCommand( "GrafikGroupObjects" ).Status = CommandStatus.Enabled;
 			switch ( CountSelectedNodes )
 			{
 				case 0:
 
-					foreach ( var cmd in _selectionCommands )
+					foreach ( var cmd in COMMANDS_HIERRARCHIC )
 					{
 						GetCommand( cmd ).Status = CommandStatus.Enabled;
 					}
 
-					foreach ( var cmd in _multiSelectionCommands )
+					foreach ( var cmd in COMMANDS_ORTHOGONAL )
 					{
 						GetCommand( cmd ).Status = CommandStatus.Enabled;
 					}
 
 					break;
 				case 1:
-					foreach ( var cmd in _multiSelectionCommands )
+					foreach ( var cmd in COMMANDS_ORTHOGONAL )
 					{
 						GetCommand( cmd ).Status = CommandStatus.Enabled;
 					}
@@ -452,33 +427,30 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 					break;
 			}
 
-			cmbModus.Enabled = PersonRecentlySelected != null;
-			// Refresh always ends up disabled whenever the diagram has items, whatever the
-			// selection.
-			GetCommand( "Refresh" ).Status = CommandStatus.Disabled;
+			cbOption.Enabled = PersonRecentlySelected != null;
 		}
 
 
 		private void _addFlow_MouseDown( object sender, MouseEventArgs e )
 		{
-			if ( _addFlow.MouseAction != MouseAction.Zoom )
+			if ( mFlow.MouseAction != MouseAction.Zoom )
 			{
-				_addFlow.MouseAction     = _addFlow.CanDrawNode ? MouseAction.None : MouseAction.Select;
+				mFlow.MouseAction     = mFlow.CanDrawNode ? MouseAction.None : MouseAction.Select;
 			}
-			var item         = _addFlow.PointedItem;
+			var item         = mFlow.PointedItem;
 			if(item is Link)
 			{
 				// Only one link is highlighted red at a time; the link marked before is reset to
 				// black.
-				if(_selectedLink!=null)_selectedLink.DrawColor = Color.Black;
-				_selectedLink        = item as Link;
-				_selectedLink.DrawColor = Color.Red;
-				_selectedNode = null;
+				if(currentLink!=null)currentLink.DrawColor = Color.Black;
+				currentLink        = item as Link;
+				currentLink.DrawColor = Color.Red;
+				currentNode = null;
 			}
 			if(item is Node)
 			{
-				_selectedLink = null;
-				_selectedNode = item as Node;
+				currentLink = null;
+				currentNode = item as Node;
 			}
 
 			UpdateCommandStates();
@@ -510,7 +482,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 			IPerson person = DragHelper.GetPerson( e );
 			if ( person != null )
 			{
-				AddPersonNode( person, e.X, e.Y );
+				AddNodeForPerson( person, e.X, e.Y );
 			}
 		}
 
@@ -528,7 +500,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 			{
 				foreach ( var node in SelectedNodes )
 				{
-					if ( _groupPersonsByNode.ContainsKey( node ) )
+					if ( _rememberedNodes.Contains( node ) )
 					{
 						yield return node;
 					}
@@ -542,7 +514,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 			{
 				// Goes through all diagram items but yields only nodes. CountNodes walks this
 				// whole list on every call.
-				IEnumerator nodes = _addFlow.Enumerator( typeof( Node ) );
+				IEnumerator nodes = mFlow.Enumerator( typeof( Node ) );
 				while ( nodes.MoveNext() )
 				{
 					yield return (Node) nodes.Current;
@@ -554,7 +526,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 		{
 			get
 			{
-				ItemEnumerator nodes = _addFlow.SelectedItems.GetEnumerator( typeof( Node ) );
+				ItemEnumerator nodes = mFlow.SelectedItems.GetEnumerator( typeof( Node ) );
 				while ( nodes.MoveNext() )
 				{
 					yield return (Node) nodes.Current;
@@ -566,7 +538,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 		{
 			get
 			{
-				ItemEnumerator links = _addFlow.SelectedItems.GetEnumerator( typeof( Link ) );
+				ItemEnumerator links = mFlow.SelectedItems.GetEnumerator( typeof( Link ) );
 				while ( links.MoveNext() )
 				{
 					yield return (Link) links.Current;
@@ -578,13 +550,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 		/// Null when no node is selected or the selected node has no person, for example a group
 		/// node.
 		/// </summary>
-		private IPerson PersonRecentlySelected => _selectedNode == null? null :  _personsByNode.ContainsKey( _selectedNode ) ? _personsByNode[ _selectedNode ] : null;
+		private IPerson PersonRecentlySelected => currentNode == null? null :  _personsByNode.ContainsKey( currentNode ) ? _personsByNode[ currentNode ] : null;
 
 		public void ShowAncestorsOfLastAddedPerson()
 		{
 			// Works from the node added last, replacing the current selection. If nothing has been
 			// added yet, that node is null and nothing happens.
-			_selectedNode = _lastAddedNode;
+			currentNode = previousNode;
 			ShowAncestors();
 		}
 
@@ -593,50 +565,79 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 			// The node count is taken before expanding, so the tree is laid out again only when
 			// new nodes were actually added.
 			int before = CountNodes;
-			using ( UndoManager.CombineOperations( _addFlow ) )
+			using ( UndoManager.CombineOperations( mFlow ) )
 			{
 				if ( PersonRecentlySelected != null )
 				{
-					AddAncestors( PersonRecentlySelected, true );
+					ShowParentsOfPerson( PersonRecentlySelected, true );
 					// Ancestors are also added for every other selected node, and each of those
 					// must have a person in _personsByNode.
 					foreach ( var node in SelectedNodes )
 					{
 						IPerson person     = _personsByNode[node];
-						AddAncestors( person, true );
+						ShowParentsOfPerson( person, true );
 
 					}
-					if(CountNodes>before)ArrangeTree( DrawingStyle.TopToBottom, MapOrientierung );
+					if(CountNodes>before)layoutTree( DrawingStyle.TopToBottom, MapOrientierung );
 				}
 			}
 		}
 
 		public void ShowDescendantsOfLastAddedPerson()
 		{
-			_selectedNode = _lastAddedNode;
+			currentNode = previousNode;
 			ShowDescendants();
 		}
 
 		private void ShowDescendants()
 		{
 			int before = CountNodes;
-			using ( UndoManager.CombineOperations( _addFlow ) )
+			using ( UndoManager.CombineOperations( mFlow ) )
 			{
 				if ( PersonRecentlySelected != null )
 				{
-					AddDescendants( PersonRecentlySelected, true );
+					ShowChildrenOfPerson( PersonRecentlySelected, true );
 					// Each selected node must be registered in _personsByNode, or the lookup
 					// throws.
 					foreach ( var node in SelectedNodes )
 					{
 						IPerson person     = _personsByNode[ node ];
-						AddDescendants( person, true );
+						ShowChildrenOfPerson( person, true );
 
 					}
 
-					if ( CountNodes > before ) ArrangeTree( DrawingStyle.TopToBottom,MapOrientierung );
+					if ( CountNodes > before ) layoutTree( DrawingStyle.TopToBottom,MapOrientierung );
 				}
 			}
+		}
+
+		private void DlgGrafik_DialogShown()
+		{
+			AddToolMenu();
+		}
+
+		private void DlgGrafik_DialogHiddenOrClosed()
+		{
+			RemoveToolMenu();
+		}
+
+		/// <summary>
+		/// The action button expands the person of the selected node, so it is usable only while one is selected.
+		/// </summary>
+		private void UpdateDiagramInfo()
+		{
+			btnAction.Enabled = PersonRecentlySelected != null;
+		}
+
+		/// <summary>
+		/// Takes the node's text as the new person's name: the last word is the last name, the words before are the given names.
+		/// </summary>
+		private static void FillPersonFromNode( Person person, Node node )
+		{
+			string text = node.Text.Trim();
+			int lastSpace = text.LastIndexOf( ' ' );
+			person.Vornamen = lastSpace < 0 ? text : text.Substring( 0, lastSpace );
+			person.Nachname = lastSpace < 0 ? string.Empty : text.Substring( lastSpace + 1 );
 		}
 	}
 }

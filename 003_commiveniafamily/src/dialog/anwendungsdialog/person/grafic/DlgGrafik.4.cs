@@ -5,7 +5,6 @@ using com.mivenia.family.businessobjects.person.verwandschaft;
 using com.mivenia.family.icons;
 using com.mivenia.family.resources;
 using com.mivenia.family.service.extensions;
-using com.mivenia.family.service.interfaces;
 using com.mivenia.family.service.navigation;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.gui.dialog.bausteine;
@@ -14,7 +13,6 @@ using Lassalle.Flow.Layout.Tree;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using System.Windows.Forms;
 
 namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 {
@@ -33,7 +31,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
             // All nodes and links added below, including the nested groups opened by the
             // per-person helpers, are combined into one undo step, so a single undo removes the
             // whole expansion.
-            using (UndoManager.CombineOperations(dli))
+            using (UndoManager.CombineOperations(mFlow))
             {
                 IPerson selectedPerson = this.PersonRecentlySelected;
                 if (selectedPerson != null)
@@ -45,15 +43,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 
                     foreach (Node node in SelectedNodes)
                     {
-                        // dkt maps a node back to its person; every node placed by AddPersonTo has
+                        // _personsByNode maps a node back to its person; every node placed by AddPersonTo has
                         // an entry, so the lookup is expected to succeed for selected nodes.
-                        IPerson person = dkt[node];
+                        IPerson person = _personsByNode[node];
                         ShowSiblingsOfPerson(person);
                     }
 
                     if (CountNodes > nodeCount)
                     {
-                        SortDagre(default(DrawingStyle), MapOrientierung);
+                        layoutTree(default(DrawingStyle), MapOrientierung);
                     }
                 }
             }
@@ -66,7 +64,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         {
             int nodeCount = CountNodes;
 
-            using (UndoManager.CombineOperations(dli))
+            using (UndoManager.CombineOperations(mFlow))
             {
                 IPerson selectedPerson = this.PersonRecentlySelected;
                 if (selectedPerson != null)
@@ -75,13 +73,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 
                     foreach (Node node in SelectedNodes)
                     {
-                        IPerson person = dkt[node];
+                        IPerson person = _personsByNode[node];
                         ShowParentsOfPerson(person, false);
                     }
 
                     if (CountNodes > nodeCount)
                     {
-                        SortDagre(default(DrawingStyle), MapOrientierung);
+                        layoutTree(default(DrawingStyle), MapOrientierung);
                     }
                 }
             }
@@ -94,7 +92,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         {
             int nodeCount = CountNodes;
 
-            using (UndoManager.CombineOperations(dli))
+            using (UndoManager.CombineOperations(mFlow))
             {
                 IPerson selectedPerson = this.PersonRecentlySelected;
                 if (selectedPerson != null)
@@ -103,13 +101,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 
                     foreach (Node node in SelectedNodes)
                     {
-                        IPerson person = dkt[node];
+                        IPerson person = _personsByNode[node];
                         ShowMotherOfPerson(person);
                     }
 
                     if (CountNodes > nodeCount)
                     {
-                        SortDagre(default(DrawingStyle), MapOrientierung);
+                        layoutTree(default(DrawingStyle), MapOrientierung);
                     }
                 }
             }
@@ -122,7 +120,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         {
             int nodeCount = CountNodes;
 
-            using (UndoManager.CombineOperations(dli))
+            using (UndoManager.CombineOperations(mFlow))
             {
                 IPerson selectedPerson = this.PersonRecentlySelected;
                 if (selectedPerson != null)
@@ -131,13 +129,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 
                     foreach (Node node in SelectedNodes)
                     {
-                        IPerson person = dkt[node];
+                        IPerson person = _personsByNode[node];
                         ShowFatherOfPerson(person);
                     }
 
                     if (CountNodes > nodeCount)
                     {
-                        SortDagre(default(DrawingStyle), MapOrientierung);
+                        layoutTree(default(DrawingStyle), MapOrientierung);
                     }
                 }
             }
@@ -150,7 +148,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         {
             int nodeCount = CountNodes;
 
-            using (UndoManager.CombineOperations(dli))
+            using (UndoManager.CombineOperations(mFlow))
             {
                 IPerson selectedPerson = this.PersonRecentlySelected;
                 if (selectedPerson != null)
@@ -159,13 +157,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 
                     foreach (Node node in SelectedNodes)
                     {
-                        IPerson person = dkt[node];
+                        IPerson person = _personsByNode[node];
                         ShowChildrenOfPerson(person, false);
                     }
 
                     if (CountNodes > nodeCount)
                     {
-                        SortDagre(default(DrawingStyle), MapOrientierung);
+                        layoutTree(default(DrawingStyle), MapOrientierung);
                     }
                 }
             }
@@ -177,18 +175,27 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         public void ShowPartnerAndChildrenOfLastAddedPerson()
         {
             // The last added node is saved because ShowPartnerAndChildrenOfPerson adds nodes and
-            // so moves dkz to a different node; the child expansion must start again from the
+            // so moves previousNode to a different node; the child expansion must start again from the
             // original person.
-            Node lastAdded = dkz;
+            Node lastAdded = previousNode;
 
-            // Setting dky makes the last added node the one the parameterless Show methods treat
+            // Setting currentNode makes the last added node the one the parameterless Show methods treat
             // as recently selected.
-            dky = dkz;
+            currentNode = previousNode;
             ShowPartnerAndChildrenOfPerson();
 
-            // Restored to the saved node, not to dkz, which now points at whatever was added last
+            // Restored to the saved node, not to previousNode, which now points at whatever was added last
             // during the partner step.
-            dky = lastAdded;
+            currentNode = lastAdded;
+            ShowChildrenOfPerson();
+        }
+
+        /// <summary>
+        ///     Show children of last added person.
+        /// </summary>
+        public void ShowChildrenOfLastAddedPerson()
+        {
+            currentNode = previousNode;
             ShowChildrenOfPerson();
         }
 
@@ -197,7 +204,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         /// </summary>
         public void ShowParentsOfLastAddedPerson()
         {
-            dky = dkz;
+            currentNode = previousNode;
             ShowParentsOfPerson();
         }
 
@@ -207,13 +214,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         public void ShowParentsAndSiblingsOfLastAddedPerson()
         {
             // Saved for the same reason as in ShowPartnerAndChildrenOfLastAddedPerson: adding the
-            // parents moves dkz away from the person whose siblings are wanted next.
-            Node lastAdded = dkz;
+            // parents moves previousNode away from the person whose siblings are wanted next.
+            Node lastAdded = previousNode;
 
-            dky = dkz;
+            currentNode = previousNode;
             ShowParentsOfPerson();
 
-            dky = lastAdded;
+            currentNode = lastAdded;
             ShowSiblingsOfPerson();
         }
 
@@ -222,7 +229,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         /// </summary>
         public void ShowPartnerOfLastAddedPerson()
         {
-            dky = dkz;
+            currentNode = previousNode;
             ShowPartnerAndChildrenOfPerson();
         }
 
@@ -231,7 +238,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         /// </summary>
         public void ShowFriendsOfLastAddedPerson()
         {
-            dky = dkz;
+            currentNode = previousNode;
             ShowFriendsOfPerson();
         }
 
@@ -242,7 +249,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         {
             int nodeCount = CountNodes;
 
-            using (UndoManager.CombineOperations(dli))
+            using (UndoManager.CombineOperations(mFlow))
             {
                 IPerson person = this.PersonRecentlySelected;
                 if (person != null)
@@ -251,7 +258,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 
                     if (CountNodes > nodeCount)
                     {
-                        SortDagre(default(DrawingStyle), MapOrientierung);
+                        layoutTree(default(DrawingStyle), MapOrientierung);
                     }
                 }
             }
@@ -264,7 +271,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         {
             int nodeCount = CountNodes;
 
-            using (UndoManager.CombineOperations(dli))
+            using (UndoManager.CombineOperations(mFlow))
             {
                 IPerson selectedPerson = this.PersonRecentlySelected;
                 if (selectedPerson != null)
@@ -272,13 +279,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
                     ShowPartnerOfPerson(this.PersonRecentlySelected);
                     foreach (Node node in SelectedNodes)
                     {
-                        IPerson person = dkt[node];
+                        IPerson person = _personsByNode[node];
                         ShowPartnerOfPerson(person);
                     }
 
                     if (CountNodes > nodeCount)
                     {
-                        SortDagre(default(DrawingStyle), MapOrientierung);
+                        layoutTree(default(DrawingStyle), MapOrientierung);
                     }
                 }
             }
@@ -291,7 +298,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         {
             int nodeCount = CountNodes;
 
-            using (UndoManager.CombineOperations(dli))
+            using (UndoManager.CombineOperations(mFlow))
             {
                 IPerson selectedPerson = this.PersonRecentlySelected;
                 if (selectedPerson != null)
@@ -300,13 +307,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 
                     foreach (Node node in SelectedNodes)
                     {
-                        IPerson person = dkt[node];
+                        IPerson person = _personsByNode[node];
                         ShowCloseRelativesOfPerson(person);
                     }
 
                     if (CountNodes > nodeCount)
                     {
-                        SortDagre(default(DrawingStyle), MapOrientierung);
+                        layoutTree(default(DrawingStyle), MapOrientierung);
                     }
                 }
             }
@@ -319,7 +326,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         {
             int nodeCount = CountNodes;
 
-            using (UndoManager.CombineOperations(dli))
+            using (UndoManager.CombineOperations(mFlow))
             {
                 IPerson person = this.PersonRecentlySelected;
                 if (person != null)
@@ -329,7 +336,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
                     // is also selected.
                     foreach (Node node in this.SelectedNodes)
                     {
-                        var selectedPerson = dkt[node];
+                        var selectedPerson = _personsByNode[node];
                         ShowPartnerOfPerson(selectedPerson);
                         ShowCloseRelativesOfPerson(selectedPerson);
 
@@ -355,10 +362,20 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 
                     if (CountNodes > nodeCount)
                     {
-                        SortDagre(default(DrawingStyle), MapOrientierung);
+                        layoutTree(default(DrawingStyle), MapOrientierung);
                     }
                 }
             }
+        }
+
+        /// <summary>
+        ///     Scrolls so that the selected node stands in the middle of the visible area.
+        /// </summary>
+        private void CenterItemInWindow()
+        {
+            RectangleF rect = currentNode.Rect;
+            mFlow.AutoScrollPosition = new Point((int)((rect.X + rect.Width / 2) * mFlow.Zoom.X) - mFlow.ClientSize.Width / 2,
+                (int)((rect.Y + rect.Height / 2) * mFlow.Zoom.Y) - mFlow.ClientSize.Height / 2);
         }
 
         private Node AddNodeForPerson(IPerson toDrop, int x, int y)
@@ -378,14 +395,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
                 return null;
             }
 
-            // Each person appears at most once: dkr maps a person to its node, and an existing
-            // node is returned without creating an undo step or moving dkz.
-            if (dkr.ContainsKey(toDrop))
+            // Each person appears at most once: _nodesByPerson maps a person to its node, and an existing
+            // node is returned without creating an undo step or moving previousNode.
+            if (_nodesByPerson.ContainsKey(toDrop))
             {
-                return dkr[toDrop];
+                return _nodesByPerson[toDrop];
             }
 
-            using (UndoManager.CombineOperations(this.dli))
+            using (UndoManager.CombineOperations(this.mFlow))
             {
                 // Insert item to AddFlow instance
                 Node node;
@@ -396,13 +413,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
                 {
                     // Every person node is created as an 80 by 80 box; AddPersonTo then stops it
                     // from being resized.
-                    node = this.dli.Nodes.Add(0, 0, 80, 80);
+                    node = this.mFlow.Nodes.Add(0, 0, 80, 80);
                 }
                 else
                 {
-                    Point p = this.dli.PointToClient(new Point(x, y));
-                    Point p2 = this.dli.PointToAddFlow(p);
-                    node = this.dli.Nodes.Add(p2.X, p2.Y, 80, 80);
+                    Point p = this.mFlow.PointToClient(new Point(x, y));
+                    Point p2 = this.mFlow.PointToAddFlow(p);
+                    node = this.mFlow.Nodes.Add(p2.X, p2.Y, 80, 80);
                 }
 
                 AddPersonTo(toDrop, node);
@@ -410,25 +427,25 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
                 // wenn autolink gewuenscht dann alle bisher eingezeichneten Personen miteinander verlinken
                 if (autoLink)
                 {
-                    foreach (IPerson knownPerson in dkq)
+                    foreach (IPerson knownPerson in _shownPersons)
                     {
-                        AddLinkForRelationBetween(dkw, knownPerson);
+                        AddLinkForRelationBetween(currentPerson, knownPerson);
                     }
                 }
 
                 // The first node placed in an empty diagram becomes the selection and the recently
                 // selected node, so the Show commands have a starting person without a click.
-                if (this.dli.Nodes.Count == 1)
+                if (this.mFlow.Nodes.Count == 1)
                 {
-                    this.dli.SelectedItem = node;
-                    dky = node;
+                    this.mFlow.SelectedItem = node;
+                    currentNode = node;
 
                     CenterItemInWindow();
                 }
 
-                // dkz always points at the node most recently created, which the
+                // previousNode always points at the node most recently created, which the
                 // ...OfLastAddedPerson methods rely on.
-                dkz = node;
+                previousNode = node;
 
                 return node;
             }
@@ -441,26 +458,26 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         {
             // The property changes below are kept out of the undo history, so undoing the node
             // creation does not need a separate step for each of them.
-            using (UndoManager.SkipOperations(this.dli))
+            using (UndoManager.SkipOperations(this.mFlow))
             {
                 node.XSizeable = false;
                 node.YSizeable = false;
                 node.Tooltip = toDrop.Name + Environment.NewLine + toDrop.Altersangabe +
                                     Environment.NewLine + toDrop.LebensDaten;
 
-                dkw = toDrop;
-                dkq.Add(dkw);
+                currentPerson = toDrop;
+                _shownPersons.Add(currentPerson);
 
                 // Each added node appends its own image to the shared image list and stores the
                 // index of that image.
                 node.ImageIndex =
-                    dli.Images.Add(ImageExtensions.GetImage(0, dkw as Person, dkj.PictureService, SilhouetteIcon.Get));
-                node.Text = dkw.Name;
+                    mFlow.Images.Add(ImageExtensions.GetImage(0, currentPerson as Person, personService.PictureService, SilhouetteIcon.Get));
+                node.Text = currentPerson.Name;
 
-                // Both directions are stored together: dkr (person to node) keeps persons unique,
-                // and dkt (node to person) turns selected nodes back into persons.
-                dkr[dkw] = node;
-                dkt[node] = dkw;
+                // Both directions are stored together: _nodesByPerson (person to node) keeps persons unique,
+                // and _personsByNode (node to person) turns selected nodes back into persons.
+                _nodesByPerson[currentPerson] = node;
+                _personsByNode[node] = currentPerson;
             }
         }
 
@@ -469,7 +486,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         /// </summary>
         private void ShowParentsOfPerson(IPerson kind, bool rekursiv)
         {
-            using (UndoManager.CombineOperations(dli))
+            using (UndoManager.CombineOperations(mFlow))
             {
                 // eigentliche Person
                 AddNodeForPerson(kind, 0, 0);
@@ -504,7 +521,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         /// </summary>
         private void ShowChildrenOfPerson(IPerson elternTeil, bool rekursiv)
         {
-            using (UndoManager.CombineOperations(this.dli))
+            using (UndoManager.CombineOperations(this.mFlow))
             {
                 var vaterNode = this.AddNodeForPerson(elternTeil, 0, 0);
                 foreach (Relationship kind in elternTeil.Kinder)
@@ -527,7 +544,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         /// </summary>
         private void ShowPartnerOfPerson(IPerson partnerA)
         {
-            using (UndoManager.CombineOperations(this.dli))
+            using (UndoManager.CombineOperations(this.mFlow))
             {
                 Node PartnerNodeA = this.AddNodeForPerson(partnerA, 0, 0);
 
@@ -546,7 +563,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         /// </summary>
         private void ShowSiblingsOfPerson(IPerson geschwister)
         {
-            using (UndoManager.CombineOperations(this.dli))
+            using (UndoManager.CombineOperations(this.mFlow))
             {
                 Node gNode = AddNodeForPerson(geschwister, 0, 0);
 
@@ -563,7 +580,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         /// </summary>
         private void ShowMotherOfPerson(IPerson kind)
         {
-            using (UndoManager.CombineOperations(this.dli))
+            using (UndoManager.CombineOperations(this.mFlow))
             {
                 //Mutter
                 IPerson oMutter = kind.BiologicalMother;
@@ -575,7 +592,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
                     {
                         // The child's node is known to exist here, because the caller adds it
                         // first or it came from a selected node; otherwise this lookup throws.
-                        Node child = dkr[kind];
+                        Node child = _nodesByPerson[kind];
                         AddLink(child, mutter, FamilyResource.GetString("Person.Daughter.Label"));
                     }
                 }
@@ -587,7 +604,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         /// </summary>
         private void ShowFatherOfPerson(IPerson kind)
         {
-            using (UndoManager.CombineOperations(this.dli))
+            using (UndoManager.CombineOperations(this.mFlow))
             {
                 //Vater
                 IPerson oVater = kind.BiologicalFather;
@@ -597,7 +614,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
                     Node vater = AddNodeForPerson(oVater, 0, 0);
                     if (vater != null)
                     {
-                        Node child = dkr[kind];
+                        Node child = _nodesByPerson[kind];
                         AddLink(child, vater, FamilyResource.GetString("Person.Son.Label"));
                     }
                 }
@@ -610,7 +627,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         /// </summary>
         private void ShowCloseRelativesOfPerson(IPerson verwandter)
         {
-            using (UndoManager.CombineOperations(this.dli))
+            using (UndoManager.CombineOperations(this.mFlow))
             {
                 Node mainNode = AddNodeForPerson(verwandter, 0, 0);
 
@@ -631,7 +648,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         /// </summary>
         private void ShowFriendsOfPerson(IPerson verwandter)
         {
-            using (UndoManager.CombineOperations(this.dli))
+            using (UndoManager.CombineOperations(this.mFlow))
             {
                 Node verwandterNode = AddNodeForPerson(verwandter, 0, 0);
 
@@ -657,13 +674,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         /// </summary>
         private void AddLinkForRelationBetween(IPerson quelle, IPerson ziel)
         {
-            using (UndoManager.CombineOperations(this.dli))
+            using (UndoManager.CombineOperations(this.mFlow))
             {
                 // Partner
                 if (quelle.CurrentPartner == ziel)
                 {
-                    Node partnerA = dkr[quelle];
-                    Node partnerB = dkr[ziel];
+                    Node partnerA = _nodesByPerson[quelle];
+                    Node partnerB = _nodesByPerson[ziel];
                     this.AddLink(partnerA, partnerB, FamilyResource.GetString("Verwandschaft.PartnerIn.Label"));
                     return;
                 }
@@ -673,8 +690,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
                 {
                     if (verwandter.Relative == ziel)
                     {
-                        Node person = dkr[quelle];
-                        Node verwandter2 = dkr[ziel];
+                        Node person = _nodesByPerson[quelle];
+                        Node verwandter2 = _nodesByPerson[ziel];
                         string descriptiont = verwandter.RelationDescription.Short;
                         this.AddLink(person, verwandter2, descriptiont);
                     }
@@ -704,7 +721,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 
             // Creating the link and styling it form one undo step, so undo does not leave a bare,
             // unstyled link behind.
-            using (UndoManager.CombineOperations(this.dli))
+            using (UndoManager.CombineOperations(this.mFlow))
             {
                 Link link = source.OutLinks.Add(destination);
 
@@ -742,7 +759,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
             // where a relation exists.
             var node = AddNodeForPerson(person, 0, 0, true);
 
-            dli.Refresh();
+            mFlow.Refresh();
         }
 
         /// <summary>
@@ -750,7 +767,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         /// </summary>
         private void bezcmb_Changed(object sender, EventArgs e)
         {
-            string description = this.dlq.Text;
+            string description = this.cbSelection.Text;
 
             // The chosen entry is matched by its localized text, so the combo items must use the
             // same resource strings.
@@ -792,11 +809,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
             }
             else if (description == FamilyResource.GetString("Person.Ancestors.Label"))
             {
-                ShowAncestorsOfPerson();
+                ShowAncestors();
             }
             else if (description == FamilyResource.GetString("Person.Descendants.Label"))
             {
-                ShowDescendantsOfPerson();
+                ShowDescendants();
             }
         }
 
@@ -805,47 +822,47 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         /// </summary>
         private void mouseMovecmb_Changed(object sender, EventArgs e)
         {
-            var decription = this.dmw.Text;
+            var decription = this.cbOption.Text;
 
             // Every choice resets the mouse to selection mode; link drawing is allowed only when a
             // relation has been picked.
-            dli.MouseAction = MouseAction.Selection;
-            dli.CanDrawNode = true;
+            mFlow.MouseAction = MouseAction.Selection;
+            mFlow.CanDrawNode = true;
 
             if (!String.IsNullOrEmpty(decription))
             {
-                dli.CanDrawLink = true;
+                mFlow.CanDrawLink = true;
             }
             else
             {
-                dli.CanDrawLink = false;
+                mFlow.CanDrawLink = false;
             }
 
-            dle = Beziehung.Undefiniert;
+            beziehung = Beziehung.Undefiniert;
 
             if (decription == FamilyResource.GetString("Person.ChildFrom.Label"))
             {
-                dle = Beziehung.Eltern;
+                beziehung = Beziehung.Eltern;
             }
             else
             {
                 if (decription == FamilyResource.GetString("Person.Children.Label"))
                 {
-                    dle = Beziehung.Kind;
+                    beziehung = Beziehung.Kind;
                 }
                 else
                 {
                     if (decription == FamilyResource.GetString("Person.Sibling.Label"))
                     {
-                        dle = Beziehung.Geschwister;
+                        beziehung = Beziehung.Geschwister;
                     }
                     else
                     {
                         if (decription == FamilyResource.GetString("Person.Boyfriend.Label"))
                         {
-                            dle = Beziehung.Freund;
+                            beziehung = Beziehung.Freund;
                             // This return skips nothing, since this is the last branch and nothing
-                            // follows; a Girlfriend entry has no branch and leaves dle
+                            // follows; a Girlfriend entry has no branch and leaves beziehung
                             // Undefiniert.
                             return;
                         }
@@ -853,7 +870,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
                         {
                             if (decription == FamilyResource.GetString("Verwandschaft.PartnerIn.Label"))
                             {
-                                dle = Beziehung.Partner;
+                                beziehung = Beziehung.Partner;
                             }
                         }
                     }
@@ -866,11 +883,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         /// </summary>
         private void ToTreeBtn_Click(object sender, EventArgs e)
         {
-            using (LogManager.GetTracer(dlf))
+            using (LogManager.GetTracer(logger))
             {
                 if (this.PersonRecentlySelected != null)
                 {
-                    dkj.ShowPersonInTrees(this.PersonRecentlySelected as Person);
+                    personService.ShowPersonInTrees(this.PersonRecentlySelected as Person);
                 }
             }
         }
@@ -880,13 +897,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         /// </summary>
         private void ToNameTreeBtn_Click(object sender, System.EventArgs e)
         {
-            using (LogManager.GetTracer(dlf))
+            using (LogManager.GetTracer(logger))
             {
                 if (this.PersonRecentlySelected != null)
                 {
                     // Only the section is given; which person is shown there is not passed from
                     // this method.
-                    dkj.ShowPersonInSection(PersonTreeSection.Names);
+                    personService.ShowPersonInSection(PersonTreeSection.Names);
                 }
             }
         }
@@ -896,11 +913,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         /// </summary>
         private void ToBirthDayTreeBtn_Click(object sender, System.EventArgs e)
         {
-            using (LogManager.GetTracer(dlf))
+            using (LogManager.GetTracer(logger))
             {
                 if (this.PersonRecentlySelected != null)
                 {
-                    dkj.ShowPersonInSection(PersonTreeSection.Birthdays);
+                    personService.ShowPersonInSection(PersonTreeSection.Birthdays);
                 }
             }
         }
@@ -910,11 +927,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         /// </summary>
         private void ToLocationTreeBtn_Click(object sender, System.EventArgs e)
         {
-            using (LogManager.GetTracer(dlf))
+            using (LogManager.GetTracer(logger))
             {
                 if (this.PersonRecentlySelected != null)
                 {
-                    dkj.ShowPersonInSection(PersonTreeSection.Locations);
+                    personService.ShowPersonInSection(PersonTreeSection.Locations);
                 }
             }
         }
@@ -924,11 +941,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         /// </summary>
         private void ToFamilyTreeBtn_Click(object sender, System.EventArgs e)
         {
-            using (LogManager.GetTracer(dlf))
+            using (LogManager.GetTracer(logger))
             {
                 if (this.PersonRecentlySelected != null)
                 {
-                    dkj.ShowPersonInSection(PersonTreeSection.Families);
+                    personService.ShowPersonInSection(PersonTreeSection.Families);
                 }
             }
         }
@@ -938,11 +955,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         /// </summary>
         private void ToLastNameTreeBtn_Click(object sender, System.EventArgs e)
         {
-            using (LogManager.GetTracer(dlf))
+            using (LogManager.GetTracer(logger))
             {
                 if (this.PersonRecentlySelected != null)
                 {
-                    dkj.ShowPersonInSection(PersonTreeSection.LastNames);
+                    personService.ShowPersonInSection(PersonTreeSection.LastNames);
                 }
             }
         }
@@ -952,11 +969,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         /// </summary>
         private void ToSternzeichenTreeBtn_Click(object sender, System.EventArgs e)
         {
-            using (LogManager.GetTracer(dlf))
+            using (LogManager.GetTracer(logger))
             {
                 if (this.PersonRecentlySelected != null)
                 {
-                    dkj.ShowPersonInSection(PersonTreeSection.StarSigns);
+                    personService.ShowPersonInSection(PersonTreeSection.StarSigns);
                 }
             }
         }
@@ -965,11 +982,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         {
             if (disposing)
             {
-                // dlh is released only on an explicit dispose, and the base class then releases
+                // components is released only on an explicit dispose, and the base class then releases
                 // the other components.
-                if (dlh != null)
+                if (components != null)
                 {
-                    dlh.Dispose();
+                    components.Dispose();
                 }
             }
             base.Dispose(disposing);

@@ -50,7 +50,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
           int num = Command.LastRecentExecuted.Number + 1000;
           canvas.BeginAction(num);
           isCombining = true;
-          DlgGrafik.dlf.Info(hg.hqn(95492) + Command.LastRecentExecuted.Name + hg.hqn(95606) + num.ToString());
+          DlgGrafik.logger.Info(hg.hqn(95492) + Command.LastRecentExecuted.Name + hg.hqn(95606) + num.ToString());
         }
         return new UndoManager(canvas, operation);
       }

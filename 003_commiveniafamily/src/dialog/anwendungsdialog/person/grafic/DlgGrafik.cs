@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using com.mivenia.family.businessobjects.person.enums;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.dialog.anwendungsdialog.common;
 using com.mivenia.family.dialog.anwendungsdialog.common.ribbon;
@@ -45,8 +46,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         };
 
         /// <summary>
-        /// Every name here must be registered as a command, because AddCommands looks each one up
-        /// to suspend it.
+        /// AddCommands registers every name here as a command (also those without a button or
+        /// menu item) and suspends it.
         /// </summary>
         private static readonly string[] COMMANDS_COMMON = new string[]
         {
@@ -64,7 +65,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
             "GrafikLayoutTreeOrthogonal", "GrafikLayoutTreeRadial", "GrafikLayoutTreeHorizontal"
         };
 
-        private static readonly string[] COMMANDS_ALL;
+        private static readonly string[] COMMANDS_ALL = new string[COMMANDS_COMMON.Length + COMMANDS_MAP.Length];
 
         /// <summary>
         /// The default spacing is 80 units.
@@ -84,12 +85,12 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 
         private Node previousNode;
 
-        private Orientierung orientierung = Orientierung.NichtZugeordnet;
+        private Orientierung orientierung = Orientierung.Sued;
         private Lassalle.Flow.Layout.Tree.Orientation treeOrientation = Lassalle.Flow.Layout.Tree.Orientation.South;
         private Lassalle.Flow.Layout.Hierarchic.Orientation hierarchicOrientation = Lassalle.Flow.Layout.Hierarchic.Orientation.South;
         private Lassalle.Flow.Layout.Orthogonal.Orientation orthogonalOrientation = Lassalle.Flow.Layout.Orthogonal.Orientation.South;
 
-        private Beziehung beziehung = Beziehung.All;
+        private Beziehung beziehung = Beziehung.Undefiniert;
 
         // logging, tracing
         private static readonly ILog logger = LogManager.GetLogger(typeof (DlgGrafik));
@@ -243,8 +244,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         private void AddToolMenu()
         {
             // The theme is raised before commands and tool strips are registered, so the added
-            // strips are shown in the light gray theme.
-            Themes.Raise(Theme.LightGray);
+            // strips are shown in the graphics theme.
+            Themes.Raise(Theme.Graphics);
             // The base collector is called directly because the override of CollectCommands in
             // this class is empty and would collect nothing.
             base.CollectCommands(this);
@@ -252,10 +253,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
             menuService.AddMenuStrip(tsmiGrafik);
 
             // Node colors are reapplied each time the tool menu is added, so nodes match the
-            // current color settings when the dialog becomes active.
-            foreach (Node obj in this.Nodes)
+            // current color settings when the dialog becomes active. Only person nodes have a
+            // person; group containers are left out.
+            foreach (Node obj in _personsByNode.Keys)
             {
-                PersonNodeColorChanged(dkt[obj], obj);
+                PersonNodeColorChanged(_personsByNode[obj], obj);
             }
 
             // Undo and redo follow the diagram's actual history, so they are only active when the
@@ -265,6 +267,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
             // Command states are recomputed last, after the commands are collected and the undo
             // state is set.
             UpdateCommandStates();
+        }
+
+        /// <summary>
+        /// Colours a person's node by gender: women's and men's nodes get their own colour, others the default node colour.
+        /// </summary>
+        private void PersonNodeColorChanged(IPerson person, Node node)
+        {
+            node.DrawColor = person.Geschlecht == Gender.Female ? Color.IndianRed
+                : person.Geschlecht == Gender.Male ? Color.SteelBlue : mFlow.DefNodeProp.DrawColor;
         }
 
         /// <summary>
@@ -287,18 +298,18 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
                 case UndoRedoInitialization.Automatic:
                     // Undo and redo are active only while the flow reports it can undo or redo,
                     // and are suspended otherwise.
-                    GetCommand("undo").Status = mFlow.CanUndo ? CommandStatus.Active : CommandStatus.Suspended;
-                    GetCommand("redo").Status = mFlow.CanRedo ? CommandStatus.Active : CommandStatus.Suspended;
+                    GetCommand("UndoAction").Status = mFlow.CanUndo ? CommandStatus.Enabled : CommandStatus.Disabled;
+                    GetCommand("RedoAction").Status = mFlow.CanRedo ? CommandStatus.Enabled : CommandStatus.Disabled;
                     break;
 
                 case UndoRedoInitialization.Enabled:
-                    GetCommand("undo").Status = CommandStatus.Active;
-                    GetCommand("redo").Status = CommandStatus.Active;
+                    GetCommand("UndoAction").Status = CommandStatus.Enabled;
+                    GetCommand("RedoAction").Status = CommandStatus.Enabled;
                     break;
 
                 case UndoRedoInitialization.Disabled:
-                    GetCommand("undo").Status = CommandStatus.Suspended;
-                    GetCommand("redo").Status = CommandStatus.Suspended;
+                    GetCommand("UndoAction").Status = CommandStatus.Disabled;
+                    GetCommand("RedoAction").Status = CommandStatus.Disabled;
                     break;
 
                 // Only the three defined modes are accepted. Any other value throws
@@ -325,7 +336,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
             // enabled for an inactive diagram.
             foreach (string colorCommand in DlgGrafik.COMMANDS_ALL)
             {
-                GetCommand(colorCommand).Status = CommandStatus.Suspended;
+                GetCommand(colorCommand).Status = CommandStatus.Disabled;
             }
         }
         #region Dialog initialization
@@ -413,7 +424,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
                 // update.
                 foreach (string someCommand in DlgGrafik.COMMANDS_COMMON)
                 {
-                    GetCommand(someCommand).Status = CommandStatus.Suspended;
+                    AddCommandWithoutInvoker(someCommand).Status = CommandStatus.Disabled;
                 }
             }
         }
@@ -537,13 +548,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
                     prnFlow.PageSetup();
 
                     // Get new page size in pixel.
-                    dko = prnFlow.GetPageSize(mFlow);
+                    _pageSize = prnFlow.GetPageSize(mFlow);
 
                     // Refresh diagram view.
                     mFlow.Invalidate();
 
                     // Refresh page grid.
-                    mFlow.PageGrid.Size = new Size((int) dko.Width, (int) dko.Height);
+                    mFlow.PageGrid.Size = new Size((int) _pageSize.Width, (int) _pageSize.Height);
                 }
             }
         }
@@ -560,7 +571,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
                 {
                     // An empty page size means no page setup has run yet, so setup is done before
                     // the first print to give the page grid a size.
-                    if (dko == SizeF.Empty)
+                    if (_pageSize == SizeF.Empty)
                     {
                         PrintSetup();
                     }
@@ -583,7 +594,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
                 {
                     // The same rule applies as for printing. The first preview triggers page setup
                     // while the page size is still empty.
-                    if (dko == SizeF.Empty)
+                    if (_pageSize == SizeF.Empty)
                     {
                         PrintSetup();
                     }

@@ -23,7 +23,6 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.list
   using com.mivenia.framework.common;
   using com.mivenia.framework.common.collections;
   using com.mivenia.framework.common.logging;
-  using com.mivenia.framework.gui;
   using com.mivenia.framework.gui.command;
   using com.mivenia.framework.gui.controls;
   using com.mivenia.framework.gui.controls.helper;
@@ -46,15 +45,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.list
       {
         // Registers per-column sort kinds once for all instances, since it runs in the static
         // constructor before any grid is shown.
-        GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonDto>), @"Alter", GridFormatter.CustomSortMethod.Numeric);
-        GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonDto>), @"Familienstand", GridFormatter.CustomSortMethod.Numeric);
-        GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonDto>), @"TodesJahr", GridFormatter.CustomSortMethod.Numeric);
-        GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonDto>), @"GeburtsJahr", GridFormatter.CustomSortMethod.Date);
-        GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonDto>), @"KinderAngabe", GridFormatter.CustomSortMethod.Date);
-        GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonDto>), @"Wohnort", GridFormatter.CustomSortMethod.OrdinalIgnoreCase);
-        GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonDto>), @"Bemerkungen", GridFormatter.CustomSortMethod.OrdinalIgnoreCase);
-        GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonDto>), @"Beruf", GridFormatter.CustomSortMethod.OrdinalIgnoreCase);
-        GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonDto>), @"Geburtsname", GridFormatter.CustomSortMethod.OrdinalIgnoreCase);
+        GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonDto>), @"Alter", GridFormatter.CustomSortMethod.SortIntegers);
+        GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonDto>), @"Familienstand", GridFormatter.CustomSortMethod.SortIntegers);
+        GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonDto>), @"TodesJahr", GridFormatter.CustomSortMethod.SortIntegers);
+        GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonDto>), @"GeburtsJahr", GridFormatter.CustomSortMethod.SortDates);
+        GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonDto>), @"KinderAngabe", GridFormatter.CustomSortMethod.SortDates);
+        GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonDto>), @"Wohnort", GridFormatter.CustomSortMethod.SortStrings);
+        GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonDto>), @"Bemerkungen", GridFormatter.CustomSortMethod.SortStrings);
+        GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonDto>), @"Beruf", GridFormatter.CustomSortMethod.SortStrings);
+        GridFormatter.RegisterSortMethod(typeof(SortableBindingList<IPersonDto>), @"Geburtsname", GridFormatter.CustomSortMethod.SortStrings);
       }
     }
 
@@ -333,12 +332,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.list
         var watch = System.Diagnostics.Stopwatch.StartNew();
         var filter = this.textBoxFilter.Text;
 
-        // While removeFilter is set, a non-empty text filter gets the "#Frauen " prefix. The check
-        // on the existing prefix keeps it from being added twice when the user typed it already.
+        // While removeFilter is set, a non-empty text filter gets the "*" prefix, so it matches
+        // anywhere in a field rather than only at its start. The check on the existing prefix
+        // keeps it from being added twice when the user typed it already.
         // An empty filter stays empty and still matches every row.
-        if (this.removeFilter && !string.IsNullOrEmpty(filter) && !filter.StartsWith(@"#Frauen "))
+        if (this.removeFilter && !string.IsNullOrEmpty(filter) && !filter.StartsWith(@"*"))
         {
-          filter = @"#Frauen " + filter;
+          filter = @"*" + filter;
         }
 
         foreach (var pm in persons)
@@ -718,12 +718,12 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.list
     {
       // Each combo index maps to one test; index 0 or below means "no restriction". Life: 1 =
       // alive, 2 = dead, 3 = unknown (null). Age: 1 = under 18, 2 = 18 or older, 3 = unknown, so
-      // an age of exactly 18 counts as index 2. Gender: 1 = Gender.None, 2 = Weiblich, 3 =
-      // Maennlich. These indexes must stay in the same order as the combo items set up in
+      // an age of exactly 18 counts as index 2. Gender: 1 = Gender.Unknown, 2 = Female, 3 =
+      // Male. These indexes must stay in the same order as the combo items set up in
       // InitializeComponent.
       var isSelected = life <= 0 || (life == 1 && alive == true) || (life == 2 && alive == false) || (life == 3 && !alive.HasValue);
       var isOldEnough = age <= 0 || (age == 1 && years.HasValue && years.Value < 18) || (age == 2 && years.HasValue && years.Value >= 18) || (age == 3 && !years.HasValue);
-      var matchesGender = gender <= 0 || (gender == 1 && sex == Gender.None) || (gender == 2 && sex == Gender.Weiblich) || (gender == 3 && sex == Gender.Maennlich);
+      var matchesGender = gender <= 0 || (gender == 1 && sex == Gender.Unknown) || (gender == 2 && sex == Gender.Female) || (gender == 3 && sex == Gender.Male);
       return isSelected && isOldEnough && matchesGender;
     }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -8,16 +7,13 @@ using System.Windows.Forms;
 
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.service.interfaces;
-using com.mivenia.family.service;
 
 using com.mivenia.framework.common.collections;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.dialog.bausteine;
 using com.mivenia.framework.gui.grid;
-using com.mivenia.framework.gui.service;
-using com.mivenia.framework.common;
-using com.mivenia.framework.gui.dialog.ControlState;
+using static com.mivenia.framework.gui.dialog.ControlState;
 using com.mivenia.framework.gui.controls.helper;
 using com.mivenia.framework.gui.controls;
 using com.mivenia.family.businessobjects.person.enums;
@@ -479,9 +475,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.list
                     // excluded.
                     if (!_chkVerstorben.Checked && (!person.Lebt.HasValue || !person.Lebt.Value)) continue;
                     if (!_chkLebend.Checked && (person.Lebt.HasValue && person.Lebt.Value)) continue; // wenn lebende nicht erwünscht, diese in der Ansicht nicht anzeigen.
-					if ( (!_chkWeiblich.Checked && person.Geschlecht == Gender.weiblich) 
-                         || (!_chkMaennlich.Checked && person.Geschlecht == Gender.maennlich) 
-                         || (!_chkGeschlechtUnbekannt.Checked && person.Geschlecht == Gender.unbekannt))
+					if ( (!_chkWeiblich.Checked && person.Geschlecht == Gender.Female) 
+                         || (!_chkMaennlich.Checked && person.Geschlecht == Gender.Male) 
+                         || (!_chkGeschlechtUnbekannt.Checked && person.Geschlecht == Gender.Unknown))
 					{
 						continue;
                     }

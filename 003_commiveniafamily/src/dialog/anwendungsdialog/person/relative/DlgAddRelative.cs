@@ -65,7 +65,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.relative
             using (LogManager.GetTracer(Logger))
             {
                 var dlg = new DlgAddRelative(basePerson);
-                var popup = new InfoPanelPopup(dlg, ResourceIds.Dialog_AddRelative_Info.GetText(), ResourceIds.Dialog_AddRelative_Info.GetText(), ResourceIds.Dialog_AddRelative_InfoHeadline.GetText());
+                var popup = new InfoPanelPopup(dlg, ResourceIds.Dialog_AddRelative_Info, ResourceIds.Dialog_AddRelative_Info, ResourceIds.Dialog_AddRelative_InfoHeadline);
                 if (popup.ShowDialog() == DialogResult.OK)
                 {
                     role = dlg.SelectedRole;

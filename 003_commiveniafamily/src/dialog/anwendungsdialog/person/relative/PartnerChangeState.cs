@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.businessobjects.person.verwandschaft;
 using com.mivenia.family.businessobjects.person.verwandschaft.partner;
@@ -31,7 +30,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.relative
         {
             // Records this person's partners as the current snapshot; whether it is the baseline
             // depends on the initial flag.
-            Capture(
+            SetState(
                 initial,
                 person);
         }
@@ -65,9 +64,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.relative
             // Starts with every current partner. Each one found in the footprint is struck from
             // this list, so whatever remains afterwards was added after the snapshot.
             List<IPerson> partners = person.Relationships
-                .Where(r => r.Role.Key == RoleOfRelationship.Type.kPartner)
+                .Where(r => r.Role.Key == RoleOfRelationship.RoleKeyPartner)
                 .Select(r => r.Relative)
-                .ToList();
+                .ToList<IPerson>();
 
             // Entries are split on ',' and fields on ';'. Entries without exactly two non-empty
             // fields are skipped, and a malformed id makes the Guid constructor throw.

@@ -36,9 +36,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.relative
                 // The wording follows the person's gender; any other value uses the neutral form.
                 switch (m_person.Geschlecht)
                 {
-                    case Gender.kMale:
+                    case Gender.Male:
                         return m_resourceManager.GetMessage("tx.describ.masculine", new object[1] { desc });
-                    case Gender.kFemale:
+                    case Gender.Female:
                         return m_resourceManager.GetMessage("tx.describ.feminine", new object[1] { desc });
                     default:
                         return m_resourceManager.GetMessage("tx.describ.neutral", new object[1] { desc });

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 
-using com.mivenia.framework.common;
 
 using com.mivenia.family.dto;
 using com.mivenia.family.dto.interfaces;
@@ -45,7 +44,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules {
                     new KeyValuePair<string, Severity>("Fehler", Severity.Error),
                     new KeyValuePair<string, Severity>("Warnung", Severity.Warning),
                     new KeyValuePair<string, Severity>("Hinweis", Severity.Information),
-                    new KeyValuePair<string, Severity>("inaktiv", Severity.Inactive),
+                    new KeyValuePair<string, Severity>("inaktiv", Severity.None),
                 };
                 // Bind Events for the Grid
                 _dgv.CurrentCellDirtyStateChanged += DgvCurrentCellDirtyStateChanged;
@@ -80,10 +79,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules {
                 if (_dgv.SelectedRows.Count > 0) {
                     DataGridViewCell cell = _dgv.CurrentCell;
                     if (cell.EditedFormattedValue != null) {
-                        // Column index 4 is only checked here. The limit is taken from the text
-                        // the user typed, and the typed text is only used when it parses as an
-                        // int.
-                        if (cell.ColumnIndex == 4) {
+                        // Only the limit column, index 3, is checked here. The limit is taken
+                        // from the text the user typed, and the typed text is only used when it
+                        // parses as an int.
+                        if (cell.ColumnIndex == 3) {
                             DGV_CellParsing__RuleParams(cell, e);
                         }
                     }
@@ -493,7 +492,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules {
             // ImageColumn
             // 
             this.ImageColumn.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.AllCells;
-            this.ImageColumn.DataPropertyName = "Image";
+            this.ImageColumn.DataPropertyName = "Icon";
             this.ImageColumn.FillWeight = 60.9137F;
             this.ImageColumn.HeaderText = "";
             this.ImageColumn.MinimumWidth = 20;
@@ -522,11 +521,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules {
             // DikColumn
             // 
             this.DikColumn.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.AllCells;
-            this.DikColumn.DataPropertyName = "IntLimit";
+            this.DikColumn.DataPropertyName = "Referenzvalue";
             this.DikColumn.FillWeight = 107.8173F;
             this.DikColumn.HeaderText = "Altersdifferenz";
             this.DikColumn.Name = "DikColumn";
-            this.DikColumn.ReadOnly = true;
+            this.DikColumn.ReadOnly = false;
             this.DikColumn.Width = 60;
             // 
             // NameColumn
@@ -656,7 +655,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules {
                 string severityStringOfRule1 = x.Severity.ToString();
                 string severityStringOfRule2 = y.Severity.ToString();
                 // Orders by the enum member's name with an ordinal string compare, not by its
-                // numeric value. With the names Error, Inactive, Information and Warning the grid
+                // numeric value. With the names Error, Information, None and Warning the grid
                 // shows them in that alphabetical order. Renaming a Severity member changes the
                 // row order.
                 return string.Compare(severityStringOfRule1, severityStringOfRule2, System.StringComparison.Ordinal);

@@ -6,27 +6,19 @@ using System.Windows.Forms;
 
 using com.mivenia.family.businessobjects.interfaces;
 using com.mivenia.family.businessobjects.person.interfaces;
-using com.mivenia.family.businessobjects.status;
 using com.mivenia.family.dialog.anwendungsdialog.common;
-using com.mivenia.family.dialog.anwendungsdialog.administration;
 using com.mivenia.family.dto;
 using com.mivenia.family.dto.interfaces;
-using com.mivenia.family.frame.tracing;
 using com.mivenia.family.localization;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.framework.common.logging;
-using com.mivenia.framework.common.services;
 using com.mivenia.framework.gui.controls.helper;
 using com.mivenia.framework.gui.databinding;
-using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.dialog.bausteine;
 using com.mivenia.framework.gui.grid;
 using System.Drawing;
 using System.Globalization;
-using com.mivenia.framework.gui.databinding.validation;
-using com.mivenia.family.businessobjects;
 using com.mivenia.framework.gui.validation;
-using com.mivenia.framework.common;
 
 namespace com.mivenia.family.dialog.anwendungsdialog.person.rules
 {

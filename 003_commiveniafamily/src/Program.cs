@@ -1,0 +1,31 @@
+using System;
+using com.mivenia.family.application;
+using com.mivenia.family.dialog.anwendungsdialog.main;
+using Application = com.mivenia.framework.common.Application;
+
+namespace com.mivenia.family
+{
+    /// <summary>
+    /// Start of the program: the splash, the application with its services and dialogs, the main window.
+    /// </summary>
+    public static class Program
+    {
+        [STAThread]
+        public static void Main(string[] args)
+        {
+            System.Windows.Forms.Application.EnableVisualStyles();
+            System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
+            DlgSplash splash = new DlgSplash();
+            splash.ShowSplash();
+            Application.Instanz = new DallaNorApplication();
+            // the main window hands its icon list, navigation trees, status bar items and itself to the
+            // application; it closes the splash once it is up
+            Hauptdialog mainDialog = new Hauptdialog(Application.Instanz.ApplicationId, splash);
+            if (args.Length > 0)
+            {
+                mainDialog.SetFileToOpen(args[0]);
+            }
+            System.Windows.Forms.Application.Run(mainDialog);
+        }
+    }
+}

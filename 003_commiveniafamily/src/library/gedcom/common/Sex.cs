@@ -1,0 +1,9 @@
+namespace com.mivenia.gedcom.common
+{
+    public enum Sex
+    {
+        Unknown,
+        Male,
+        Female
+    }
+}

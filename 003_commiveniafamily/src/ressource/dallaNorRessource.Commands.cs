@@ -1,0 +1,161 @@
+// The resource texts and images of the original are missing; these are plain placeholders (a key for the ResourceManager holds its own name).
+namespace dallaNorRessource
+{
+    public static class SaveMessages
+    {
+        public static string ApplicationCommands_SAVECHANGES => "Speichern";
+        public static string ApplicationCommands_SAVECHANGESAS => "Speichern unter";
+        public static string ApplicationCommands_CANCELCHANGES => "Änderungen verwerfen";
+    }
+
+    public static class ScrMessages
+    {
+        public static string ApplicationCommands_ABOUTDIALOG => "Über das Programm";
+        public static string ApplicationCommands_ADDNEWEVENT => "Neues Ereignis";
+        public static string ApplicationCommands_ADD_NEW_CONTACT => "Neuer Kontakt";
+        public static string ApplicationCommands_ADD_RELATIVE => "Verwandten hinzufügen";
+        public static string ApplicationCommands_APPLICATIONSTOP => "Beenden";
+        public static string ApplicationCommands_CLEANUP_IMAGECATALOG_OF_PROJECT => "Bildkatalog bereinigen";
+        public static string ApplicationCommands_CLIPBOARDCOPY => "Kopieren";
+        public static string ApplicationCommands_CLIPBOARDCUT => "Ausschneiden";
+        public static string ApplicationCommands_CLIPBOARDPASTE => "Einfügen";
+        public static string ApplicationCommands_CREATENEWADDRES => "Neue Adresse";
+        public static string ApplicationCommands_CREATENEWLOCATION => "Neuer Ort";
+        public static string ApplicationCommands_CREATENEWPERSON => "Neue Person";
+        public static string ApplicationCommands_CUTIMAGEOFPERSON => "Personenbild zuschneiden";
+        public static string ApplicationCommands_CUTLOCATIONIMAGE => "Ortsbild zuschneiden";
+        public static string ApplicationCommands_CUT_EVENT_IMAGE => "Ereignisbild zuschneiden";
+        public static string ApplicationCommands_DATAEDITSTARTPAGE => "Startseite";
+        public static string ApplicationCommands_DELETECURRENTLOCATION => "Ort löschen";
+        public static string ApplicationCommands_DELETECURRENTPERSON => "Person löschen";
+        public static string ApplicationCommands_DELETESTATUSMESSSAGES => "Statusmeldungen löschen";
+        public static string ApplicationCommands_EDITSETTINGS => "Einstellungen";
+        public static string ApplicationCommands_EXPORTFILE => "Exportieren";
+        public static string ApplicationCommands_EXTERNAL_BROWSER => "Im Browser öffnen";
+        public static string ApplicationCommands_GEOCODE_MARKED_LOCATIONS => "Markierte Orte geokodieren";
+        public static string ApplicationCommands_GOHOMEDIALOG => "Zur Startseite";
+        public static string ApplicationCommands_GONEXTDIALOG => "Nächster Dialog";
+        public static string ApplicationCommands_GONEXTERROR => "Nächster Fehler";
+        public static string ApplicationCommands_GONEXTINFO => "Nächster Hinweis";
+        public static string ApplicationCommands_GONEXTWARNING => "Nächste Warnung";
+        public static string ApplicationCommands_GOPREVIOUSDIALOG => "Voriger Dialog";
+        public static string ApplicationCommands_GOTOADMINISTRATIONMANAGEMENT => "Verwaltung";
+        public static string ApplicationCommands_GOTOFIRSTLOCATIONINLIST => "Erster Ort";
+        public static string ApplicationCommands_GOTOFIRSTPERSONINLIST => "Erste Person";
+        public static string ApplicationCommands_GOTOLASTLOCATIONINLIST => "Letzter Ort";
+        public static string ApplicationCommands_GOTOLASTPERSONINLIST => "Letzte Person";
+        public static string ApplicationCommands_GOTOLOCATIONMANAGEMENT => "Orte";
+        public static string ApplicationCommands_GOTONEXTLOCATION => "Nächster Ort";
+        public static string ApplicationCommands_GOTONEXTLOCATIONINLIST => "Nächster Ort der Liste";
+        public static string ApplicationCommands_GOTONEXTPERSON => "Nächste Person";
+        public static string ApplicationCommands_GOTONEXTPERSONINLIST => "Nächste Person der Liste";
+        public static string ApplicationCommands_GOTOPERSONDIALOG => "Personendialog";
+        public static string ApplicationCommands_GOTOPERSONDIALOG_ADDRESS => "Adressen der Person";
+        public static string ApplicationCommands_GOTOPERSONDIALOG_EVENT => "Ereignisse der Person";
+        public static string ApplicationCommands_GOTOPERSONMANAGEMENT => "Personen";
+        public static string ApplicationCommands_GOTOPIXAFEWEBSITE => "Webseite";
+        public static string ApplicationCommands_GOTOPREVIOSUPERSON => "Vorige Person";
+        public static string ApplicationCommands_GOTOPREVIOUSLOCATION => "Voriger Ort";
+        public static string ApplicationCommands_GOTOPREVIOUSLOCATIONINLIST => "Voriger Ort der Liste";
+        public static string ApplicationCommands_GOTOPREVIOUSPERSONINLIST => "Vorige Person der Liste";
+        public static string ApplicationCommands_GOTOSTAMMHALTER => "Stammhalter";
+        public static string ApplicationCommands_GOTOTOOLSMANAGEMENT => "Werkzeuge";
+        public static string ApplicationCommands_IMPORTFILE => "Importieren";
+        public static string ApplicationCommands_IMPORTPERSONS => "Personen importieren";
+        public static string ApplicationCommands_NEWPROJECT => "Neu";
+        public static string ApplicationCommands_ONLINEHELP => "Hilfe";
+        public static string ApplicationCommands_OPENFILE => "Öffnen";
+        public static string ApplicationCommands_PERSISTALLLOCATIONS => "Alle Orte speichern";
+        public static string ApplicationCommands_PERSISTALLPERSONS => "Alle Personen speichern";
+        public static string ApplicationCommands_PERSONIMAGE_REMOVE => "Personenbild entfernen";
+        public static string ApplicationCommands_PERSONIMAGE_RESET_CUT => "Zuschnitt des Personenbilds zurücksetzen";
+        public static string ApplicationCommands_PERSONIMAGE_ROTATE_LEFT => "Personenbild nach links drehen";
+        public static string ApplicationCommands_PERSONIMAGE_ROTATE_RIGHT => "Personenbild nach rechts drehen";
+        public static string ApplicationCommands_PRINT_DOCUMENT => "Drucken";
+        public static string ApplicationCommands_PRINT_PAGE_SETUP => "Seite einrichten";
+        public static string ApplicationCommands_PRINT_PREVIEW => "Druckvorschau";
+        public static string ApplicationCommands_REDOCHAGES => "Wiederholen";
+        public static string ApplicationCommands_SEARCHPERSON => "Person suchen";
+        public static string ApplicationCommands_SELECTIMAGEPERSON => "Personenbild wählen";
+        public static string ApplicationCommands_SHOWLOCATIONLIST => "Ortsliste";
+        public static string ApplicationCommands_SHOWMENUTOOLBAR => "Menü und Symbolleiste";
+        public static string ApplicationCommands_SHOWPERSONINGRAFIX => "In der Grafik zeigen";
+        public static string ApplicationCommands_SHOWPERSONLIST => "Personenliste";
+        public static string ApplicationCommands_SHOWSTATUSMESSAGES => "Statusmeldungen";
+        public static string ApplicationCommands_SHOWVALIDATIONRESULTS => "Prüfergebnisse";
+        public static string ApplicationCommands_SHOW_ADRESSES_OF_ALL_PERSONS_ON_MAP => "Alle Adressen auf der Karte";
+        public static string ApplicationCommands_SHOW_ALL_PROJECT_RELATED_IMAGES => "Alle Bilder des Projekts";
+        public static string ApplicationCommands_SHOW_APPLICATION_TIPP => "Tipps";
+        public static string ApplicationCommands_SHOW_EVENTLOCATIONS_OF_ALL_PERSONS_ON_MAP => "Alle Ereignisorte auf der Karte";
+        public static string ApplicationCommands_SHOW_LOCATION_ON_MAP => "Ort auf der Karte";
+        public static string ApplicationCommands_TOGGLESHOWNAVIGATIONTREE => "Navigationsbaum ein/aus";
+        public static string ApplicationCommands_TOGGLESHOWSTATUSPANEL => "Infobereich ein/aus";
+        public static string ApplicationCommands_UNDOCHAGES => "Rückgängig";
+        public static string ApplicationCommands_VALIDATEPERSONS => "Personen prüfen";
+        public static string GRAFIX_ALIGNBOTTOM => "Unten ausrichten";
+        public static string GRAFIX_ALIGNLEFT => "Links ausrichten";
+        public static string GRAFIX_ALIGNRIGHT => "Rechts ausrichten";
+        public static string GRAFIX_ALIGNTOP => "Oben ausrichten";
+        public static string GRAFIX_ALIGN_CENTERED_HORIZONTAL => "Waagrecht zentrieren";
+        public static string GRAFIX_ALIGN_CENTERED_VERTICAL => "Senkrecht zentrieren";
+        public static string GRAFIX_AS_GRAPHIC => "Als Vektorgrafik speichern";
+        public static string GRAFIX_AS_IMAGE => "Als Bild speichern";
+        public static string GRAFIX_DELETE_ALL => "Alles löschen";
+        public static string GRAFIX_ENLARGE_OBJECTS => "Objekte vergrößern";
+        public static string GRAFIX_GOTOCURRENTGRAFIX => "Zur aktuellen Grafik";
+        public static string GRAFIX_LAYOUT_EAST => "Baum nach Osten";
+        public static string GRAFIX_LAYOUT_HORIZONTAL => "Waagrechtes Layout";
+        public static string GRAFIX_LAYOUT_NORTH => "Baum nach Norden";
+        public static string GRAFIX_LAYOUT_ORTHOGONAL => "Rechtwinkliges Layout";
+        public static string GRAFIX_LAYOUT_RADIAL => "Radiales Layout";
+        public static string GRAFIX_LAYOUT_SOUTH => "Baum nach Süden";
+        public static string GRAFIX_LAYOUT_WEST => "Baum nach Westen";
+        public static string GRAFIX_OBJECTGROUP => "Gruppieren";
+        public static string GRAFIX_OBJECT_UNGROUP => "Gruppierung aufheben";
+        public static string GRAFIX_ORDER_BACK => "In den Hintergrund";
+        public static string GRAFIX_ORDER_BACKWARD => "Eine Ebene nach hinten";
+        public static string GRAFIX_ORDER_FORWARD => "Eine Ebene nach vorn";
+        public static string GRAFIX_ORDER_FRONT => "In den Vordergrund";
+        public static string GRAFIX_SHOWRASTER => "Raster anzeigen";
+        public static string GRAFIX_SHRINK_OBJECTS => "Objekte verkleinern";
+        public static string GRAFIX_ZOOM_ALL => "Alles zeigen";
+        public static string GRAFIX_ZOOM_IN => "Vergrößern";
+        public static string GRAFIX_ZOOM_OUT => "Verkleinern";
+        public static string GRAFIX_ZOOM_ORIG => "Originalgröße";
+    }
+
+    public static class ApplicationRessource
+    {
+        public static string ApplicationCommands_ADD_EVENT_IMAGE => "Ereignisbild hinzufügen";
+        public static string ApplicationCommands_ADD_IMAGE_OF_ADDRESS => "Adressbild hinzufügen";
+        public static string ApplicationCommands_ADD_LOCATION_IMAGE => "Ortsbild hinzufügen";
+        public static string ApplicationCommands_CORRECT_GEODATA_OF_SINGLE_LOCATION => "Geodaten des Orts korrigieren";
+        public static string ApplicationCommands_CUT_ADDRESS_IMAGE => "Adressbild zuschneiden";
+        public static string ApplicationCommands_CUT_RESET_IMAGE_OF_ADDRESS => "Zuschnitt des Adressbilds zurücksetzen";
+        public static string ApplicationCommands_CUT_RESET_IMAGE_OF_EVENT => "Zuschnitt des Ereignisbilds zurücksetzen";
+        public static string ApplicationCommands_CUT_RESET_IMAGE_OF_LOCATION => "Zuschnitt des Ortsbilds zurücksetzen";
+        public static string ApplicationCommands_EVENT_LOCATIONS_DETAILS_OF_ALL_PERSONS => "Ereignisorte aller Personen";
+        public static string ApplicationCommands_GEOCODE_LOCATION => "Ort geokodieren";
+        public static string ApplicationCommands_GEOCODING_ACCEPT => "Geokodierung übernehmen";
+        public static string ApplicationCommands_GOTO_HOME_BROWSER_PAGE => "Browser-Startseite";
+        public static string ApplicationCommands_GOTO_LOCATION_DIALOG => "Ortsdialog";
+        public static string ApplicationCommands_GOTO_NEXT_BROWSER_PAGE => "Nächste Seite";
+        public static string ApplicationCommands_GOTO_PREVIOUS_BROWSER_PAGE => "Vorige Seite";
+        public static string ApplicationCommands_IMPORTLOCATIONS => "Orte importieren";
+        public static string ApplicationCommands_IMPORTVCFFILE => "vCard-Datei importieren";
+        public static string ApplicationCommands_IMPORTVCFFOLDER => "vCard-Ordner importieren";
+        public static string ApplicationCommands_LOCATIONS_DETAILS_OF_ALL_PERSONS => "Orte aller Personen";
+        public static string ApplicationCommands_LOOKUP_WORD_IN_LEXIKON => "Im Lexikon nachschlagen";
+        public static string ApplicationCommands_RADIUS_SEARCH_LOCATION => "Umkreissuche";
+        public static string ApplicationCommands_REMOVE_EVENT_IMAGE => "Ereignisbild entfernen";
+        public static string ApplicationCommands_REMOVE_IMAGE_FROM_ADDRESS => "Adressbild entfernen";
+        public static string ApplicationCommands_REMOVE_IMAGE_FROM_LOCATION => "Ortsbild entfernen";
+        public static string ApplicationCommands_ROTATE_IMAGE_OF_ADDRESS_LEFT => "Adressbild nach links drehen";
+        public static string ApplicationCommands_ROTATE_IMAGE_OF_ADDRESS_RIGHT => "Adressbild nach rechts drehen";
+        public static string ApplicationCommands_ROTATE_IMAGE_OF_EVENT_LEFT => "Ereignisbild nach links drehen";
+        public static string ApplicationCommands_ROTATE_IMAGE_OF_EVENT_RIGHT => "Ereignisbild nach rechts drehen";
+        public static string ApplicationCommands_ROTATE_IMAGE_OF_LOCATION_LEFT => "Ortsbild nach links drehen";
+        public static string ApplicationCommands_ROTATE_IMAGE_OF_LOCATION_RIGHT => "Ortsbild nach rechts drehen";
+        public static string ApplicationCommands_SHOWVALIDATIONRULES => "Prüfregeln";
+    }
+}

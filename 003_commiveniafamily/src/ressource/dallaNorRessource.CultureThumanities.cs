@@ -1,0 +1,85 @@
+// The resource texts and images of the original are missing; these are plain placeholders (a key for the ResourceManager holds its own name).
+namespace dallaNorRessource.CultureThumanities
+{
+    public static class cthumanities
+    {
+        public static string ADaJ7D2yFs => "ADaJ7D2yFs";
+        public static string AFeA8BEsO0eDB5fAG0bT8 => "AFeA8BEsO0eDB5fAG0bT8";
+        public static string AGdE0I1G8 => "AGdE0I1G8";
+        public static string AHb84D2sL5pnFVTuT0EQItEnmmQ => "AHb84D2sL5pnFVTuT0EQItEnmmQ";
+        public static string APf92gwg => "APf92gwg";
+        public static string AVmMeyMfhJzt0t1amgC0D85bIMkOeIp9ielot2OT4 => "AVmMeyMfhJzt0t1amgC0D85bIMkOeIp9ielot2OT4";
+        public static string AZfE6IdwbdM1tDrAA0ARGo0mtdpytuqVenm => "AZfE6IdwbdM1tDrAA0ARGo0mtdpytuqVenm";
+        public static string AaaE5C1G8 => "AaaE5C1G8";
+        public static string AadE3I1G8 => "AadE3I1G8";
+        public static string AadE4F1G8 => "AadE4F1G8";
+        public static string AadG0E1G8 => "AadG0E1G8";
+        public static string AadI5K1G8 => "AadI5K1G8";
+        public static string AazA3H1G8 => "AazA3H1G8";
+        public static string AbdE2C2wIJnbH1 => "AbdE2C2wIJnbH1";
+        public static string AbdE2G0G8 => "AbdE2G0G8";
+        public static string AbdE6vu2LCD0aI0nW0P0wk1V5pWD5gE3Myc => "AbdE6vu2LCD0aI0nW0P0wk1V5pWD5gE3Myc";
+        public static string AbdF0F1G8 => "AbdF0F1G8";
+        public static string AbdVcgI1G8 => "AbdVcgI1G8";
+        public static string Acd1K2B0H1G8 => "Acd1K2B0H1G8";
+        public static string AcdH0H1G8 => "AcdH0H1G8";
+        public static string AedE4C1G8 => "AedE4C1G8";
+        public static string AedG0F1G8 => "AedG0F1G8";
+        public static string AedJ8D1G8 => "AedJ8D1G8";
+        public static string AfdE3LA1nE2vMs1HwdN4ceypnvDxZ66G9ZgK52MLOvPTeBdDB3h => "AfdE3LA1nE2vMs1HwdN4ceypnvDxZ66G9ZgK52MLOvPTeBdDB3h";
+        public static string AfdE4B1G8 => "AfdE4B1G8";
+        public static string AfdE4F1wL8pT1kd => "AfdE4F1wL8pT1kd";
+        public static string AfdE4F1wbdM1tDrAA0ARGo0mtdpytuqVenm => "AfdE4F1wbdM1tDrAA0ARGo0mtdpytuqVenm";
+        public static string AhdE9G0G8 => "AhdE9G0G8";
+        public static string BJHkgvKm => "BJHkgvKm";
+        public static string EP4dumU7z => "EP4dumU7z";
+        public static string JBtZk12yr => "JBtZk12yr";
+        public static string JfxQf3Wd5 => "JfxQf3Wd5";
+        public static string LIG1 => "LIG1";
+        public static string LaE1S2qr => "LaE1S2qr";
+        public static string NQv7sdeyLWo => "NQv7sdeyLWo";
+        public static string PV4pPRool0 => "PV4pPRool0";
+        public static string QgH74FWMEh => "QgH74FWMEh";
+        public static string RAUK10dL2LFQQm => "RAUK10dL2LFQQm";
+        public static string SIO4Bh61 => "SIO4Bh61";
+        public static string U1Ex60aoVgldVA => "U1Ex60aoVgldVA";
+        public static string WEfH1Cbat0 => "WEfH1Cbat0";
+        public static string Wz57T8Tz => "Wz57T8Tz";
+        public static string ZcD6ZzDrAA0ARGo0QTyugC1dI0rBrw => "ZcD6ZzDrAA0ARGo0QTyugC1dI0rBrw";
+        public static string ZcE4C2yyfG9Rcmysix9czeU2q1_Omukynp => "ZcE4C2yyfG9Rcmysix9czeU2q1_Omukynp";
+        public static string Zd5VhGyMm => "Zd5VhGyMm";
+        public static string ZdF3E3yrmLx => "ZdF3E3yrmLx";
+        public static string Zj7Zl97r => "Zj7Zl97r";
+        public static string Zk9K6IoI0 => "Zk9K6IoI0";
+        public static string ZkDd2yDr => "ZkDd2yDr";
+        public static string ZnBcZyDr => "ZnBcZyDr";
+        public static string ZnDxZwDr => "ZnDxZwDr";
+        public static string Zp8I0QWr => "Zp8I0QWr";
+        public static string ZrC96C2yFr => "ZrC96C2yFr";
+        public static string azrMAK2yCK6huntaLMJB9DV => "azrMAK2yCK6huntaLMJB9DV";
+        public static string cMc0A1A3H01p2AvJ0QL50vj03 => "cMc0A1A3H01p2AvJ0QL50vj03";
+        public static string cw63ypAm => "cw63ypAm";
+        public static string eCeH7BEsO0trVkyfI => "eCeH7BEsO0trVkyfI";
+        public static string ehxDv4 => "ehxDv4";
+        public static string eyC0C3H1peD4trVkyfI => "eyC0C3H1peD4trVkyfI";
+        public static string eyC6E2G8bwinHrBai0BWQq73tDvnD2trVkyfI => "eyC6E2G8bwinHrBai0BWQq73tDvnD2trVkyfI";
+        public static string hUc8G5eJB6QOA => "hUc8G5eJB6QOA";
+        public static string jAORf6DRH => "jAORf6DRH";
+        public static string jAk2OfHRH2ebu0D0E1mf => "jAk2OfHRH2ebu0D0E1mf";
+        public static string jMMlVrsM0 => "jMMlVrsM0";
+        public static string jMdEv => "jMdEv";
+        public static string jdv18dC0vj03 => "jdv18dC0vj03";
+        public static string jhoIvrsM0 => "jhoIvrsM0";
+        public static string jmMbeDv98 => "jmMbeDv98";
+        public static string jnxNF35 => "jnxNF35";
+        public static string jvOJGlQ => "jvOJGlQ";
+        public static string qPCzX10 => "qPCzX10";
+        public static string qq22OPCTSIKEB2oftQHwvfnxxYvtcAjPQF => "qq22OPCTSIKEB2oftQHwvfnxxYvtcAjPQF";
+        public static string rXsAA02wO1gW02Qoc3tW2PXb5 => "rXsAA02wO1gW02Qoc3tW2PXb5";
+        public static string tpRf4gU16 => "tpRf4gU16";
+        public static string uOAE4C2yyfG9Rcmysix9ABysKh1vgh3f4smE => "uOAE4C2yyfG9Rcmysix9ABysKh1vgh3f4smE";
+        public static string uY2wYk => "uY2wYk";
+        public static string xSciFI5 => "xSciFI5";
+        public static string ymCb2DQ7 => "ymCb2DQ7";
+    }
+}

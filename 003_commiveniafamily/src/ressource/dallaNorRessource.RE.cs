@@ -1,0 +1,85 @@
+// The resource texts and images of the original are missing; these are plain placeholders (a key for the ResourceManager holds its own name).
+namespace dallaNorRessource
+{
+    public static class RE
+    {
+        public static string APPLICATION_LANGUAGE_WILL_BE_CHANGED => "APPLICATION_LANGUAGE_WILL_BE_CHANGED";
+        public static string EDIT => "EDIT";
+        public static string EREIGNISSE => "EREIGNISSE";
+        public static string ERROR_WHILE_CREATING_THESAURUS => "Fehler beim Anlegen des Thesaurus: ";
+        public static string FAMILIE => "FAMILIE";
+        public static string FILTER => "FILTER";
+        public static string HAUPT => "HAUPT";
+        public static string HAUPTACHPE => "HAUPTACHPE";
+        public static string HAUPTAKTUELLEPERSON => "HAUPTAKTUELLEPERSON";
+        public static string HAUPTANGESTELLTE => "HAUPTANGESTELLTE";
+        public static string HAUPTANZALL => "HAUPTANZALL";
+        public static string HAUPTBAUM => "HAUPTBAUM";
+        public static string HAUPTBEZIEHUNGSFILTER => "HAUPTBEZIEHUNGSFILTER";
+        public static string HAUPTDATEI => "HAUPTDATEI";
+        public static string HAUPTENGL => "HAUPTENGL";
+        public static string HAUPTERSTEPERSON => "HAUPTERSTEPERSON";
+        public static string HAUPTEXTRAS => "HAUPTEXTRAS";
+        public static string HAUPTFAVORITEN => "HAUPTFAVORITEN";
+        public static string HAUPTFEHLERLISTE => "HAUPTFEHLERLISTE";
+        public static string HAUPTFFARNUNG => "HAUPTFFARNUNG";
+        public static string HAUPTFHLER => "HAUPTFHLER";
+        public static string HAUPTFILTER1 => "HAUPTFILTER1";
+        public static string HAUPTFILTER2 => "HAUPTFILTER2";
+        public static string HAUPTFILTER3 => "HAUPTFILTER3";
+        public static string HAUPTFILTERA => "HAUPTFILTERA";
+        public static string HAUPTFILTERF => "HAUPTFILTERF";
+        public static string HAUPTFILTERV => "HAUPTFILTERV";
+        public static string HAUPTHEBR => "HAUPTHEBR";
+        public static string HAUPTHINWEISLISTE => "HAUPTHINWEISLISTE";
+        public static string HAUPTLETZTEPERSON => "HAUPTLETZTEPERSON";
+        public static string HAUPTOFF => "HAUPTOFF";
+        public static string HAUPTON => "HAUPTON";
+        public static string HAUPTPERSON => "HAUPTPERSON";
+        public static string HAUPTPERSONENVER => "HAUPTPERSONENVER";
+        public static string HAUPTPOLN => "HAUPTPOLN";
+        public static string HAUPTPROTOKOLL => "HAUPTPROTOKOLL";
+        public static string HAUPTSPRACHE => "HAUPTSPRACHE";
+        public static string HAUPTSPRACHEN => "HAUPTSPRACHEN";
+        public static string HAUPTSTATUS => "HAUPTSTATUS";
+        public static string HAUPTSTATUSTIP => "HAUPTSTATUSTIP";
+        public static string HAUPTSUCHE => "HAUPTSUCHE";
+        public static string HAUPTTOOLDATEI => "HAUPTTOOLDATEI";
+        public static string HAUPTTOOLEINST => "HAUPTTOOLEINST";
+        public static string HAUPTTOOLFAVORITEN => "HAUPTTOOLFAVORITEN";
+        public static string HAUPTTOOLFEHLER => "HAUPTTOOLFEHLER";
+        public static string HAUPTTOOLHINWEIS => "HAUPTTOOLHINWEIS";
+        public static string HAUPTTOOLNEU => "HAUPTTOOLNEU";
+        public static string HAUPTTOOLPERSONENVER => "HAUPTTOOLPERSONENVER";
+        public static string HAUPTTOOLSCHNELLZUGRIFFCMDNEUEPERSON => "HAUPTTOOLSCHNELLZUGRIFFCMDNEUEPERSON";
+        public static string HAUPTTOOLSCHNELLZUGRIFFCMDOEFFNEN => "HAUPTTOOLSCHNELLZUGRIFFCMDOEFFNEN";
+        public static string HAUPTTOOLSCHNELLZUGRIFFCMDPERSONENDATEN => "HAUPTTOOLSCHNELLZUGRIFFCMDPERSONENDATEN";
+        public static string HAUPTTOOLSCHNELLZUGRIFFCMDPERSONENMEDIEN => "HAUPTTOOLSCHNELLZUGRIFFCMDPERSONENMEDIEN";
+        public static string HAUPTTOOLSCHNELLZUGRIFFCMDPERSONENSUCHE => "HAUPTTOOLSCHNELLZUGRIFFCMDPERSONENSUCHE";
+        public static string HAUPTTOOLSCHNELLZUGRIFFCMDPERSONLOESCHEN => "HAUPTTOOLSCHNELLZUGRIFFCMDPERSONLOESCHEN";
+        public static string HAUPTTOOLSCHNELLZUGRIFFCMDREDO => "HAUPTTOOLSCHNELLZUGRIFFCMDREDO";
+        public static string HAUPTTOOLSCHNELLZUGRIFFCMDSPEICHERN => "HAUPTTOOLSCHNELLZUGRIFFCMDSPEICHERN";
+        public static string HAUPTTOOLSCHNELLZUGRIFFCMDUNDO => "HAUPTTOOLSCHNELLZUGRIFFCMDUNDO";
+        public static string HAUPTTOOLSUCHE => "HAUPTTOOLSUCHE";
+        public static string HAUPTTOOLVERBINDUNG => "HAUPTTOOLVERBINDUNG";
+        public static string HAUPTTOOLWARNUNG => "HAUPTTOOLWARNUNG";
+        public static string HAUPTUEBERSCHDEUT => "HAUPTUEBERSCHDEUT";
+        public static string HAUPTUNGA => "HAUPTUNGA";
+        public static string HAUPTVERSTORBENE => "HAUPTVERSTORBENE";
+        public static string HAUPTWARNUNGSLISTE => "HAUPTWARNUNGSLISTE";
+        public static string LANGUAGE_IS_UNSUPPORTT_FOR_LABELLING_THE_STANDARD_THESAURUS_OF_WINDOWS => "Die Sprache {0} hat keinen Standard-Thesaurus.";
+        public static string LEBENSDATEN => "LEBENSDATEN";
+        public static string MEDIEN => "MEDIEN";
+        public static string NAME => "NAME";
+        public static string NEU => "NEU";
+        public static string OVERALL => "OVERALL";
+        public static string PERSONEN => "PERSONEN";
+        public static string PERSON_IS_NOT_SELECTED_FOR_ADDRESS_INPUT => "Für die Adresseingabe ist keine Person gewählt.";
+        public static string PERSON_TREE_VIEW_HAS_NOT_BEEN_ACTIVATED_UNTIL_NOW => "Der Personenbaum ist noch nicht aktiviert.";
+        public static string RIBBONEINSTELLUNGENSUCHE => "RIBBONEINSTELLUNGENSUCHE";
+        public static string RIBBONEXTRAS => "RIBBONEXTRAS";
+        public static string RIBBONEXTRASTIP => "RIBBONEXTRASTIP";
+        public static string RIBBONFIND => "RIBBONFIND";
+        public static string TOOLSUBSHOWTREE => "TOOLSUBSHOWTREE";
+    }
+}
