@@ -1,6 +1,5 @@
 namespace com.mivenia.family
 {
-	using com.mivenia.framework.common;
 	using dallaNorRessource;
 
 	/// <summary>

@@ -19,12 +19,13 @@ namespace com.mivenia.family
             splash.ShowSplash();
             Application.Instanz = new DallaNorApplication();
             // the main window hands its icon list, navigation trees, status bar items and itself to the
-            // application; it closes the splash once it is up
+            // application
             Hauptdialog mainDialog = new Hauptdialog(Application.Instanz.ApplicationId, splash);
             if (args.Length > 0)
             {
                 mainDialog.SetFileToOpen(args[0]);
             }
+            splash.CloseSplash();
             System.Windows.Forms.Application.Run(mainDialog);
         }
     }

@@ -572,9 +572,9 @@ namespace com.mivenia.framework.gui.grid
                 // Comparing directly avoids the overflow that i0 - i1 would cause for MinValue
                 // against MaxValue.
                 int result = i0 > i1 ? 1 : i0 < i1 ? -1 : 0;
-                // The result is negated for Ascending and left as is for Descending;
+                // The result is negated for Descending and left as is for Ascending;
                 // PropertyComparer returns it unchanged.
-                if (args.Direction == ListSortDirection.Ascending)
+                if (args.Direction == ListSortDirection.Descending)
                 {
                     result *= -1;
                 }
@@ -619,7 +619,7 @@ namespace com.mivenia.framework.gui.grid
                 // Culture-sensitive, case-aware comparison, unlike the ordinal fallback in
                 // PropertyComparer.
                 int result = String.Compare(v0, v1);
-                if (args.Direction == ListSortDirection.Ascending)
+                if (args.Direction == ListSortDirection.Descending)
                 {
                     result *= -1;
                 }
@@ -667,7 +667,7 @@ namespace com.mivenia.framework.gui.grid
 
                 int result = DateTime.Compare(dt0, dt1);
 
-                if (args.Direction == ListSortDirection.Ascending)
+                if (args.Direction == ListSortDirection.Descending)
                 {
                     result *= -1;
                 }

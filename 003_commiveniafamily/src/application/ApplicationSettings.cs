@@ -223,8 +223,8 @@ namespace com.mivenia.family.application
 			using(LogManager.GetTracer(Log))
 			{
 				int count = 0;
-				var assemblyFileName = String.Concat(Io.ApplicationPath, "\\", this.ApplicationName, ".exe.config");
-				var fileName = String.Concat(this.ProfilDirectory, "\\", this.ApplicationName, ".exe.config");
+				var assemblyFileName = Path.Combine(Io.ApplicationPath, this.ApplicationName + ".exe.config");
+				var fileName = Path.Combine(this.ProfilDirectory, this.ApplicationName + ".exe.config");
 				// Reads the profile copy if it exists, otherwise the configuration next to the
 				// executable, but always writes to the profile path.
 				string readFileName = File.Exists(fileName) ? fileName : assemblyFileName;
@@ -309,7 +309,7 @@ namespace com.mivenia.family.application
 				try
 				{
 
-					var fileName = String.Concat(this.ProfilDirectory, "\\", this.ApplicationName, ".exe.config");
+					var fileName = Path.Combine(this.ProfilDirectory, this.ApplicationName + ".exe.config");
 					XmlDocument doc = null;
 					// Without a profile file, each property keeps the value its getter yields, and
 					// the count still includes it.

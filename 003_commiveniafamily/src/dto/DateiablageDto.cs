@@ -1,9 +1,7 @@
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.logging;
-using com.mivenia.framework.gui.validation.attributes;
 using com.mivenia.family.dto.interfaces;
 using com.mivenia.family.enumerations;
-using com.mivenia.family.interfaces;
 
 namespace com.mivenia.family.dto
 {

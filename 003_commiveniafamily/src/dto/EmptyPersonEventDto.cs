@@ -1,6 +1,5 @@
 using com.mivenia.family.businessobjects.person.ereignis;
 using com.mivenia.family.businessobjects.person.ereignis.validation;
-using com.mivenia.family.dto.interfaces;
 using com.mivenia.framework.common.validation;
 using com.mivenia.framework.gui.validation;
 

@@ -1,5 +1,4 @@
 using com.mivenia.family.businessobjects.person.ereignis;
-using com.mivenia.family.service.interfaces;
 using com.mivenia.family.businessobjects.person.interfaces;
 
 namespace com.mivenia.family.dto

@@ -1,7 +1,6 @@
 using System;
 using com.mivenia.family.businessobjects.common;
 using com.mivenia.family.businessobjects.location;
-using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.addresses;
 using com.mivenia.family.businessobjects.person.ereignis.validation;
 using com.mivenia.family.dto.interfaces;

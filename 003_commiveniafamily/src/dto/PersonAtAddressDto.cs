@@ -1,4 +1,3 @@
-using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.addresses;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.framework.common;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using com.mivenia.family.application;
-using com.mivenia.family.businessobjects.interfaces;
 using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.ereignis;
 using com.mivenia.family.businessobjects.person.enums;
@@ -14,9 +13,7 @@ using com.mivenia.family.dto.interfaces;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.services.interfaces;
-using com.mivenia.framework.common.serializing;
 using com.mivenia.framework.common.validation;
-using com.mivenia.framework.gui.databinding;
 using com.mivenia.framework.gui.validation.attributes;
 
 namespace com.mivenia.family.dto

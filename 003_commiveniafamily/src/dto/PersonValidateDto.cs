@@ -1,4 +1,3 @@
-using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.framework.common.validation;
 using com.mivenia.framework.gui.validation.attributes;
 

@@ -3,7 +3,6 @@ using com.mivenia.framework.common;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.common.services.interfaces;
 using com.mivenia.framework.gui.validation.attributes;
-using com.mivenia.family.dto.interfaces;
 using com.mivenia.family.enumerations;
 using com.mivenia.family.interfaces;
 using com.mivenia.family.businessobjects.rules.interfaces;

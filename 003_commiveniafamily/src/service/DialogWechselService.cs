@@ -1,7 +1,6 @@
 using com.mivenia.family.dialog.anwendungsdialog.navigation;
 using com.mivenia.family.dialog.management;
 using com.mivenia.framework.authorization.@interface;
-using com.mivenia.framework.common;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.common.services.interfaces;
 using com.mivenia.framework.gui.dialog;

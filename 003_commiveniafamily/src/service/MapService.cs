@@ -13,7 +13,6 @@ using com.mivenia.family.service.webrequest;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.files;
 using com.mivenia.framework.common.logging;
-using com.mivenia.framework.common.streams;
 using Path=System.IO.Path;
 
 namespace com.mivenia.family.service

@@ -1,10 +1,7 @@
 using com.mivenia.framework.common.logging;
-using com.mivenia.framework.common.services.interfaces;
 using System.Security.AccessControl;
 using com.mivenia.framework.common;
-using com.mivenia.framework.common.exception;
 using com.mivenia.family.interfaces;
-using com.mivenia.Family.Enumerations;
 using System.Diagnostics;
 
 namespace com.mivenia.family.service

@@ -16,7 +16,6 @@ using com.mivenia.family.businessobjects.person.family;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.businessobjects.person.relations;
 using com.mivenia.family.businessobjects.person.verwandschaft;
-using com.mivenia.family.businessobjects.rules;
 using com.mivenia.family.businessobjects.rules.interfaces;
 using com.mivenia.family.dialog.anwendungsdialog.location;
 using com.mivenia.family.dialog.management;

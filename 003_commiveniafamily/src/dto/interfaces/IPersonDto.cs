@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Drawing;
-using com.mivenia.family.businessobjects.interfaces;
 using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.enums;
 using com.mivenia.family.businessobjects.person.interfaces;

@@ -6,11 +6,9 @@ using System.Linq;
 
 using com.mivenia.gedcom;
 using com.mivenia.gedcom.common;
-using com.mivenia.gedcom.records;
 using com.mivenia.gedcom.structures;
 using com.mivenia.family.businessobjects.person.ereignis;
 using com.mivenia.family.service.gedcom.patterns;
-using com.mivenia.family.service.gedcom.parsing;
 using com.mivenia.framework.common.logging;
 
 #endregion

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using com.mivenia.family.businessobjects.location;
-using com.mivenia.family.businessobjects.person.ereignis;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.service.interfaces;
 

@@ -8,7 +8,6 @@ using com.mivenia.family.businessobjects.person.enums;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.businessobjects.person.relations;
 using com.mivenia.family.businessobjects.rules.interfaces;
-using com.mivenia.family.businessobjects.tools;
 using com.mivenia.family.interfaces;
 using com.mivenia.family.service.navigation;
 using com.mivenia.framework.common.navigation;

@@ -1,6 +1,5 @@
 using System;
 using com.mivenia.family.service.navigation.hierarchies;
-using com.mivenia.family.service.navigation.infos;
 
 namespace com.mivenia.family.service.navigation
 {

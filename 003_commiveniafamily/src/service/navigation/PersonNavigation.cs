@@ -8,7 +8,6 @@ using com.mivenia.family.businessobjects.person.verwandschaft.eltern;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.family.service.navigation.hierarchies;
 using com.mivenia.family.service.navigation.infos;
-using com.mivenia.framework.common;
 using com.mivenia.framework.common.context;
 using com.mivenia.framework.common.services.interfaces;
 using System;

@@ -1,4 +1,3 @@
-using com.mivenia.family.businessobjects.location;
 using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.dialog.anwendungsdialog.navigation;

@@ -8,7 +8,6 @@ using System.Text;
 using System.Windows.Forms;
 using com.mivenia.core;
 using com.mivenia.family.businessobjects.location;
-using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.ereignis;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.businessobjects.tools;

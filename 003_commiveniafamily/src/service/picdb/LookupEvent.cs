@@ -8,7 +8,6 @@ using com.mivenia.family.dialog.anwendungsdialog.common;
 using com.mivenia.family.dialog.anwendungsdialog.lightbox;
 using com.mivenia.framework.gui.service.interfaces;
 using com.mivenia.family.businessobjects.person.ereignis;
-using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.core;
 
 namespace com.mivenia.family.service.picdb

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using com.mivenia.family.files;
 using JetBrains.Annotations;
 using com.mivenia.family.businessobjects.interfaces;
 using com.mivenia.family.businessobjects.location;

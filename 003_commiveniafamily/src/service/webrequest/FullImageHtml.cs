@@ -1,7 +1,6 @@
 using System.IO;
 
 using com.mivenia.family.businessobjects.image;
-using com.mivenia.framework.common.streams;
 using com.mivenia.framework.common.streams.interfaces;
 using FileStream = com.mivenia.framework.common.streams.FileStream;
 

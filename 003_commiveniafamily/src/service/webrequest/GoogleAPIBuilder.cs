@@ -4,9 +4,7 @@ using System.Drawing;
 using System.Linq;
 using com.mivenia.family.businessobjects.location;
 using com.mivenia.family.businessobjects.image;
-using com.mivenia.framework.common.streams;
 using com.mivenia.framework.common.streams.interfaces;
-using com.mivenia.framework.common.strings.builder;
 
 namespace com.mivenia.family.service.webrequest
 {

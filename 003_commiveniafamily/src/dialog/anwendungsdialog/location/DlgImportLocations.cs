@@ -7,7 +7,6 @@ using System.Drawing;
 
 using com.mivenia.family.businessobjects.location;
 using com.mivenia.family.service.interfaces;
-using com.mivenia.framework;
 using com.mivenia.framework.authorization;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.logging;

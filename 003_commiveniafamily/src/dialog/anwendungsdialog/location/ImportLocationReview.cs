@@ -1,5 +1,3 @@
-using com.mivenia.family.businessobjects.location;
-
 namespace com.mivenia.family.dialog.anwendungsdialog.location
 {
     /// <summary>

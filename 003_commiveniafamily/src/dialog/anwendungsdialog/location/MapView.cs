@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using com.mivenia.core;
 using com.mivenia.family.businessobjects.image;
 using com.mivenia.family.businessobjects.location;
-using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.framework.common;
 using com.mivenia.framework.gui.dialog;

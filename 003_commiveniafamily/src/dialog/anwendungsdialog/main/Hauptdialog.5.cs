@@ -163,7 +163,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
       // Bounds are restored here rather than during load, after the form is shown, so the stored
       // size replaces whatever layout was applied earlier.
       RestoreWindowState();
-      ShowAllDialogs();
+      NaviHome();
     }
 
 

@@ -89,6 +89,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 				// up through that dialog's instance id.
 				DialogInstanceId personViewId =
 					DialogManagerBase.Instanz.GetIdForDialogName(Ressource.DIALOG_NAME_PERSON);
+				// Until the dialog has been created there are no commands to update.
+				if (personViewId == null)
+				{
+					return;
+				}
 
 				GetCommandOfDialog(Kommando.INFO_PANEL_NAVIGATION_BACK, personViewId).Status =
 					(args.BackItems.Any()
@@ -152,6 +157,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			{
 				DialogInstanceId locationViewId =
 					DialogManagerBase.Instanz.GetIdForDialogName(Ressource.DIALOG_NAME_LOCATION);
+				// Until the dialog has been created there are no commands to update.
+				if (locationViewId == null)
+				{
+					return;
+				}
 
 				GetCommandOfDialog(Kommando.LOCATION_NAVIGATION_BACK, locationViewId).Status =
 					(args.BackItems.Any()

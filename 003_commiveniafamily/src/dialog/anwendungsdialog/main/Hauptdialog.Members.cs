@@ -82,6 +82,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 				InitializeIoData();
 				SetCommandStates();
 				InitOtherRibbonMenus();
+				// commands the pieces look up under hidden names (undo and redo state, reading and importing)
+				foreach (int id in new[] { 103217, 77640, 83769, 83764, 12088, 4511, 4493, 103387 })
+				{
+					AddCommandWithoutInvoker(hg.hqn(id));
+				}
 				_btnRestMessages.Click += OnMessageBoxManagerClick;
 			}
 		}

@@ -176,7 +176,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.navigation
 			// 
 			// imageList
 			// 
-			for (int i = 0; i < 22; i++) this.imageList.Images.Add(new System.Drawing.Bitmap(16, 16)); // blank placeholders for the missing art
+			for (int i = 0; i < 27; i++) this.imageList.Images.Add(new System.Drawing.Bitmap(16, 16)); // blank placeholders for the missing art
 			this.imageList.TransparentColor = System.Drawing.Color.Transparent;
 			this.imageList.Images.SetKeyName(0, "GruppeU");
 			this.imageList.Images.SetKeyName(1, "GruppeC");

@@ -102,8 +102,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 				openingContext.mapsImage = new ToolStripMenuItem("");
 				openingContext.mapsImage.Image = Resources.Portraitbild_Ort_einfuegen_16;
 				openingContext.mapsImage.Click += OnPreselectPicture;
-				// The map entry is placed directly after the _insertPortraitToolStripMenuItem item, so _insertPortraitToolStripMenuItem must already be in
-				// _contextMenuStripPersonTools.Items when this runs. If IndexOf returned -1, the entry would go in at
+				// The map entry is placed directly after the insert item, so that item must already be in
+				// the menu's Items when this runs. If IndexOf returned -1, the entry would go in at
 				// position 0.
 				_contextMenuStripPersonTools.Items.Insert(_contextMenuStripPersonTools.Items.IndexOf(_insertPortraitToolStripMenuItem) + 1, openingContext.mapsImage);
 				_contextMenuStripPersonTools.Opening += openingContext.cjp;

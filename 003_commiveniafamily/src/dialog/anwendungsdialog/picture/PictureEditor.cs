@@ -1,16 +1,13 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using com.mivenia.family.businessobjects.interfaces;
 using com.mivenia.family.businessobjects.tools;
 using com.mivenia.family.dialog.anwendungsdialog.common;
 using com.mivenia.family.dialog.anwendungsdialog.lightbox;
-using com.mivenia.family.enumerations;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.family.service.picdb;
-using com.mivenia.framework.common;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.common.services.interfaces;
 using com.mivenia.framework.gui.service.interfaces;

@@ -1,6 +1,5 @@
 using Microsoft.Web.WebView2.Core;
 using System;
-using System.ComponentModel;
 using System.IO;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -130,9 +129,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tools
                 if (this.IsDisposed || Disposing)
                     return;
 
-                // Skips navigation when the view already shows the address; case is ignored, so
-                // addresses differing only in case count as equal.
-                if (!string.Equals (this.webView2Browser.CoreWebView2.Source, url, StringComparison.OrdinalIgnoreCase)) {
+                // Skips navigation without an address or when the view already shows it; case is
+                // ignored, so addresses differing only in case count as equal.
+                if (!string.IsNullOrEmpty (url) && !string.Equals (this.webView2Browser.CoreWebView2.Source, url, StringComparison.OrdinalIgnoreCase)) {
                     this.webView2Browser.CoreWebView2.Navigate (this.url);
                 }
 

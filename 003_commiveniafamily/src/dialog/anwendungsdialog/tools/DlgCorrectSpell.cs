@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using com.mivenia.family.service;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.gui.controls;
 using com.mivenia.framework.gui.controls.helper;

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using com.mivenia.family.Properties;
 using com.mivenia.family.businessobjects.interfaces;
 using com.mivenia.family.businessobjects.tools;
 using com.mivenia.framework.common.logging;

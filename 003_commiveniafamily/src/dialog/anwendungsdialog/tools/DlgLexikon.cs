@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
@@ -8,7 +7,6 @@ using System.Windows.Forms;
 using com.mivenia.framework.common.context;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.common.thesaurus;
-using com.mivenia.framework.common;
 using com.mivenia.framework.gui.command;
 using com.mivenia.framework.gui.controls;
 using com.mivenia.framework.gui.dialog.bausteine;

@@ -1,8 +1,6 @@
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.gui.dialog.bausteine;
-using System;
 using System.ComponentModel;
-using System.Drawing;
 using System.Resources;
 using System.Windows.Forms;
 

@@ -1,4 +1,3 @@
-using com.mivenia.family.businessobjects.common;
 
 namespace com.mivenia.family.service.gedcom.export
 {

@@ -13,7 +13,6 @@ using com.mivenia.family.businessobjects.person.addresses;
 using com.mivenia.family.businessobjects.person.enums;
 using com.mivenia.family.businessobjects.person.ereignis;
 using com.mivenia.family.businessobjects.person.interfaces;
-using com.mivenia.family.businessobjects.tools;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.framework.common.serializing;
 using com.mivenia.framework.gui.message;

@@ -1,7 +1,6 @@
 #region
 
 using com.mivenia.family.businessobjects.person.interfaces;
-using com.mivenia.family.businessobjects.person.verwandschaft;
 using com.mivenia.family.businessobjects.person.verwandschaft.eltern;
 using com.mivenia.gedcom.records;
 

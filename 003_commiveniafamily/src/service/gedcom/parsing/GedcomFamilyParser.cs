@@ -1,12 +1,10 @@
 using System;
 using System.Linq;
-using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.enums;
 using com.mivenia.family.businessobjects.person.ereignis;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.businessobjects.person.verwandschaft.partner;
 using com.mivenia.gedcom.records;
-using com.mivenia.gedcom.structures;
 
 namespace com.mivenia.family.service.gedcom.parsing
 {

@@ -2,7 +2,6 @@ using System;
 using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.enums;
 using com.mivenia.family.businessobjects.person.interfaces;
-using com.mivenia.family.service.gedcom.parsing;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.gedcom.common;
 using com.mivenia.gedcom.records;

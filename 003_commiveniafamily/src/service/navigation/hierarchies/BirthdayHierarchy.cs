@@ -5,7 +5,6 @@
 
   using com.mivenia.family.businessobjects.person.interfaces;
   using com.mivenia.family.service.navigation.infos;
-  using com.mivenia.framework.common.serializing;
   using com.mivenia.framework.common.services.interfaces;
 
 

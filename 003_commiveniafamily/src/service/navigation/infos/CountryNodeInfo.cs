@@ -4,7 +4,6 @@
 
   using com.mivenia.family.businessobjects.location;
   using com.mivenia.family.service.navigation.comparer;
-  using com.mivenia.family.service.navigation.infos;
   using com.mivenia.framework.common.serializing;
 
 #endregion

@@ -2,9 +2,7 @@
 
   using System;
 
-  using com.mivenia.family.businessobjects.person.interfaces;
   using com.mivenia.family.service.navigation.comparer;
-  using com.mivenia.family.service.navigation.infos;
   using com.mivenia.framework.common.serializing;
   using com.mivenia.family.dialog.anwendungsdialog.navigation;
 

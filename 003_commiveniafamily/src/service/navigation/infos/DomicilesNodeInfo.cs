@@ -1,11 +1,9 @@
 #region Usings
 using System;
 
-using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.dialog.anwendungsdialog.navigation;
 using com.mivenia.family.service.navigation.comparer;
-using com.mivenia.framework.common.serializing;
 using com.mivenia.framework.common.services.interfaces;
 
 

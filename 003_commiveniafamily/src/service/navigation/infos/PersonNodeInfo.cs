@@ -1,4 +1,3 @@
-using com.mivenia.family.businessobjects.interfaces;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.service.interfaces;
 

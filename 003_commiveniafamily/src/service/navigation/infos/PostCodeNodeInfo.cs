@@ -2,11 +2,9 @@
 
   using System;
 
-  using com.mivenia.family.businessobjects.location;
   using com.mivenia.family.businessobjects.person.interfaces;
   using com.mivenia.family.dialog.anwendungsdialog.navigation;
   using com.mivenia.family.service.navigation.comparer;
-  using com.mivenia.family.service.navigation.infos;
   using com.mivenia.framework.common.serializing;
   using com.mivenia.framework.common.services.interfaces;
 

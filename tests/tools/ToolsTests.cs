@@ -1,0 +1,91 @@
+using System;
+using System.IO;
+using System.Linq;
+using com.mivenia.family.service;
+using Io = com.mivenia.framework.common.Io;
+using com.mivenia.framework.common.thesaurus;
+using Xunit;
+
+namespace com.mivenia.tests.tools
+{
+    /// <summary>
+    /// The spell check and thesaurus over the dictionary shipped with the program, and the update
+    /// search of the settings dialog.
+    /// </summary>
+    public class ToolsTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "toolstests-" + Guid.NewGuid().ToString("N"));
+
+        public ToolsTests()
+        {
+            Directory.CreateDirectory(folder);
+            // The runner may load the assemblies from a shadow copy, beside which the program's
+            // dictionary folder is missing.
+            var shipped = Path.Combine(Path.GetDirectoryName(new Uri(typeof(ToolsTests).Assembly.CodeBase).LocalPath), "dict");
+            var dict = Path.Combine(Io.ApplicationPath, "dict");
+            Directory.CreateDirectory(dict);
+            foreach (var file in Directory.GetFiles(shipped))
+                File.Copy(file, Path.Combine(dict, Path.GetFileName(file)), true);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void ShippedDictionaryKnowsInflectionsSuggestsCorrectionsAndGivesSynonyms()
+        {
+            using (var thesaurus = new Thesaurus("de_DE", folder))
+            {
+                thesaurus.CurrentWord = "Frauen";
+                Assert.True(thesaurus.IsCorrect);
+
+                thesaurus.CurrentWord = "Hauss";
+                Assert.False(thesaurus.IsCorrect);
+                Assert.Contains("Haus", thesaurus.Corrections);
+
+                thesaurus.CurrentWord = "(Haus)";
+                Assert.True(thesaurus.IsCorrect);
+                Assert.Contains("Gebäude", thesaurus.AllSynonyms);
+            }
+        }
+
+        [Fact]
+        public void WordAddedByTheUserIsKnownAfterRestart()
+        {
+            using (var thesaurus = new Thesaurus("de_DE", folder))
+            {
+                thesaurus.CurrentWord = "Hubermühle";
+                Assert.False(thesaurus.IsCorrect);
+                Assert.True(thesaurus.Add());
+            }
+            using (var thesaurus = new Thesaurus("de_DE", folder))
+            {
+                thesaurus.CurrentWord = "Hubermühle";
+                Assert.True(thesaurus.IsCorrect);
+                Assert.Equal(new[] { "Hubermühle" }, thesaurus.UserDictionaryEntries.ToArray());
+            }
+        }
+
+        [Fact]
+        public void UpdateSearchFindsNewestUpdateAboveVersionAndRelease()
+        {
+            var list = Path.Combine(folder, "updates.xml");
+            File.WriteAllText(list,
+                "<updates>" +
+                "<update version='1.0.0.0' release='127' package='Difference' setup='setup-127.exe'/>" +
+                "<update version='1.1.0.0' release='3' package='Difference' setup='setup-1.1.exe'/>" +
+                "<update version='0.9.0.0' release='200' package='Difference' setup='old.exe'/>" +
+                "</updates>");
+
+            var found = FamilyUpdateService.FindUpdate(list, new Version(1, 0, 0, 0), 126);
+            Assert.Equal(new Version(1, 1, 0, 0), found.Version);
+            Assert.Equal(Path.Combine(folder, "setup-1.1.exe"), found.Setup.LocalPath);
+
+            Assert.Equal(3, FamilyUpdateService.FindUpdate(list, new Version(1, 1, 0, 0), 2).Release);
+            Assert.Null(FamilyUpdateService.FindUpdate(list, new Version(1, 1, 0, 0), 3));
+            Assert.Null(FamilyUpdateService.SearchNew(list, new Version(1, 1, 0, 0), UpdatePackages.Difference));
+        }
+    }
+}
