@@ -23,7 +23,8 @@ namespace com.mivenia.family.ressource
 			Assembly a = Assembly.GetExecutingAssembly();
 
 			//Es ist der gesamte Namespace-Pfad ohne Dateinamenserweiterung zu setzen.
-			return new System.Resources.ResourceManager(assemblyName + "." + packageName  ,a);
+			// A package holds one entry for keys that differ only in letter case, so the lookup ignores case.
+			return new System.Resources.ResourceManager(assemblyName + "." + packageName  ,a) { IgnoreCase = true };
 		}
 	}
 }

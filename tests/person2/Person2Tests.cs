@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.enums;
 using com.mivenia.family.businessobjects.person.ereignis;
-using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.businessobjects.person.verwandschaft.eltern;
 using com.mivenia.family.dialog.anwendungsdialog.person;
 using com.mivenia.family.dialog.anwendungsdialog.person.grafic;

@@ -1,16 +1,20 @@
 using System;
 using System.IO;
 using System.Linq;
+using com.mivenia.family.application;
+using com.mivenia.family.dto;
+using com.mivenia.family.interfaces;
 using com.mivenia.family.service;
 using Io = com.mivenia.framework.common.Io;
+using Severity = com.mivenia.framework.common.validation.Severity;
 using com.mivenia.framework.common.thesaurus;
 using Xunit;
 
 namespace com.mivenia.tests.tools
 {
     /// <summary>
-    /// The spell check and thesaurus over the dictionary shipped with the program, and the update
-    /// search of the settings dialog.
+    /// The spell check and thesaurus over the dictionary shipped with the program, and the settings
+    /// dialog's stored choices and update search.
     /// </summary>
     public class ToolsTests : IDisposable
     {
@@ -86,6 +90,26 @@ namespace com.mivenia.tests.tools
             Assert.Equal(3, FamilyUpdateService.FindUpdate(list, new Version(1, 1, 0, 0), 2).Release);
             Assert.Null(FamilyUpdateService.FindUpdate(list, new Version(1, 1, 0, 0), 3));
             Assert.Null(FamilyUpdateService.SearchNew(list, new Version(1, 1, 0, 0), UpdatePackages.Difference));
+        }
+
+        [Fact]
+        public void ChoicesOfTheSettingsDialogAreSavedAndReadBack()
+        {
+            File.WriteAllText(Path.Combine(folder, "Family.exe.config"), "<configuration><appSettings/></configuration>");
+            ISettings settings = new DallaNorSettings("Family", folder);
+            var dto = new SettingsDto();
+            dto.TransferToDto(settings);
+            Assert.Equal("Description", dto.RemarkDetailsShownWhenClicked);
+            dto.RemarkDetailsShownWhenClicked = "PopUp";
+            dto.NodeAppearance = "BirthDate";
+            dto.RuleNamePersonMitBildSeverity = Severity.Error;
+            dto.TransferFromDto(ref settings);
+            ((DallaNorSettings)settings).SaveToDisk();
+
+            var read = new DallaNorSettings("Family", folder);
+            Assert.Equal("PopUp", read.RemarkDetailsShownWhenClicked);
+            Assert.Equal("BirthDate", read.NodeAppearance);
+            Assert.Equal(Severity.Error, read.RuleNamePersonMitBildSeverity);
         }
     }
 }

@@ -355,9 +355,9 @@ namespace com.mivenia.family.application
 									}
 									key = prop.Name;
 									value = val;
-									// Booleans go through Converter, other types through
-									// Convert.ChangeType.
-									prop.SetValue(this, prop.PropertyType == typeof(bool) ? (object) Converter.ConvertFrom<bool>(val) : Convert.ChangeType(val, prop.PropertyType), null);
+									// Booleans go through Converter, enums such as Severity through their type
+									// converter, other types through Convert.ChangeType.
+									prop.SetValue(this, prop.PropertyType == typeof(bool) ? (object) Converter.ConvertFrom<bool>(val) : prop.PropertyType.IsEnum ? TypeDescriptor.GetConverter(prop.PropertyType).ConvertFromInvariantString(val) : Convert.ChangeType(val, prop.PropertyType), null);
 								}
 							}
 							count++;

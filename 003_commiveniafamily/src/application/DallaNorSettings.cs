@@ -32,6 +32,8 @@ namespace com.mivenia.family.application
 		public int MaxStepcountPersonHistory { get { return this.GetInt("MaxStepcountPersonHistory", 20); } set { this.SetInt("MaxStepcountPersonHistory", value); } }
 		public int MaxCountRecentFiles { get { return this.GetInt("MaxCountRecentFiles", 10); } set { this.SetInt("MaxCountRecentFiles", value); } }
 		public string PresetPortraitImageSource { get { return this.GetString("PresetPortraitImageSource"); } set { this.SetString("PresetPortraitImageSource", value); } }
+		public string RemarkDetailsShownWhenClicked { get { return this.GetString("RemarkDetailsShownWhenClicked", "Description"); } set { this.SetString("RemarkDetailsShownWhenClicked", value); } }
+		public string NodeAppearance { get { return this.GetString("NodeAppearance", "Default"); } set { this.SetString("NodeAppearance", value); } }
 		public bool RuleNameMindestalterEheEnabled { get { return this.GetBool("RuleNameMindestalterEheEnabled", true); } set { this.SetBool("RuleNameMindestalterEheEnabled", value); } }
 		public int RuleNameMindestalterEheValue { get { return this.GetInt("RuleNameMindestalterEheValue", 18); } set { this.SetInt("RuleNameMindestalterEheValue", value); } }
 		public Severity RuleNameMindestalterEheSeverity { get { return this.GetSeverity("RuleNameMindestalterEheSeverity", Severity.Error); } set { this.SetSeverity("RuleNameMindestalterEheSeverity", value); } }

@@ -263,6 +263,10 @@ namespace com.mivenia.family.dto
 				_presetPortraitImageSource = value;
 			}
 		}
+
+		public string RemarkDetailsShownWhenClicked { get; set; }
+
+		public string NodeAppearance { get; set; }
 		/// <summary>
 		/// Copies this object's ISettings properties onto the target; the count returned by the
 		/// transporter is only logged.

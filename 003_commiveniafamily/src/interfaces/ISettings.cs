@@ -27,6 +27,8 @@ namespace com.mivenia.family.interfaces
     int MaxStepcountPersonHistory { get; set; }
     int MaxCountRecentFiles { get; set; }
     string PresetPortraitImageSource { get; set; }
+    string RemarkDetailsShownWhenClicked { get; set; }
+    string NodeAppearance { get; set; }
     bool RuleNameMindestalterEheEnabled { get; set; }
     int RuleNameMindestalterEheValue { get; set; }
     Severity RuleNameMindestalterEheSeverity { get; set; }

@@ -235,7 +235,7 @@ namespace com.mivenia.framework.common.compression
                         // flattened into the destination directory.
                         if (filName == string.Empty) continue;
 
-                        var outputFilen = destinationPath + "\\" + filName;
+                        var outputFilen = Path.Combine(destinationPath, filName);
                         // File.Create overwrites an existing file, so entries with the same name
                         // leave only the last one on disk.
                         var fileStream = File.Create(outputFilen);

@@ -5,7 +5,7 @@ namespace com.mivenia.family.dto.interfaces
   /// <summary>
   /// The settings as a DTO for the dialogs, loaded from and saved through the persisted settings.
   /// </summary>
-  public interface ISettingsDtoService : IPersistentSettings
+  public interface ISettingsDtoService : IPersistentSettings, com.mivenia.framework.common.services.interfaces.IBusinessService
   {
     SettingsDto ToSettings { get; }
 

@@ -661,7 +661,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
             {
                 base.AddCommands();
 
-                cmdSave = GetCommand("save");
+                cmdSave = GetCommand(GlobalCommandNames.SaveDocument);
             }
         }
 

@@ -380,7 +380,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.author
                         | AnchorStyles.Right)));
             this.txtUrl.BorderStyle = BorderStyle.None;
             this.txtUrl.DataBindings.Add(new System.Windows.Forms.Binding("Text",
-                this.bindingSource, "WebSite", true));
+                this.bindingSource, "Internet", true));
             this.txtUrl.Location = new System.Drawing.Point(113, 241);
             this.txtUrl.Name = "txt_Url";
             this.txtUrl.Size = new System.Drawing.Size(334, 13);

@@ -7,7 +7,6 @@ using System.Drawing;
 
 using com.mivenia.family.businessobjects.location;
 using com.mivenia.family.service.interfaces;
-using com.mivenia.framework.authorization;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.gui.controls.helper;
@@ -336,7 +335,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
                                     if(existLocation != null)
                                     {
                                         //kopieren der Location-Bilder auf die Datenbank
-                                        Core.ImportLocationImages(existLocation, path => DatabaseImageTransfer.Register(com.mivenia.framework.common.Application.Instanz.GetRootService<IPersonService>().PictureService, path));
+                                        Core.ImportLocationImages(existLocation, path => DatabaseImageTransfer.Register(GetService<IPersonService>().PictureService, path));
                                     }
                                     if(existLocation == null)
                                     {
@@ -352,7 +351,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
 
                                         #region movie/picture
                                         //kopieren der Location-Bilder auf die Datenbank
-                                        Core.ImportLocationImages(newLocation, path => DatabaseImageTransfer.Register(com.mivenia.framework.common.Application.Instanz.GetRootService<IPersonService>().PictureService, path));
+                                        Core.ImportLocationImages(newLocation, path => DatabaseImageTransfer.Register(GetService<IPersonService>().PictureService, path));
                                         #endregion
                                     }
                                 }

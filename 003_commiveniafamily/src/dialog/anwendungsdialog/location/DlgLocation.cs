@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using com.mivenia.family.application;
 using com.mivenia.family.businessobjects.location;
 using com.mivenia.family.dialog.anwendungsdialog.common.ribbon;
+using com.mivenia.family.dialog.anwendungsdialog.lightbox;
 using com.mivenia.family.dto;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.framework.common.logging;
@@ -116,15 +117,18 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
             using (LogManager.GetTracer(log))
             {
                 base.AddCommands();
-                AddListCommand(DallaNorCommandNames.GotoLocationListFirst, ApplicationCommands.GotoFirstLocationInList);
-                AddListCommand(DallaNorCommandNames.GotoLocationListPrev, ApplicationCommands.GotoPreviousLocationInList);
-                AddListCommand(DallaNorCommandNames.GotoLocationListNext, ApplicationCommands.GotoNextLocationInList);
-                AddListCommand(DallaNorCommandNames.GotoLocationListLast, ApplicationCommands.GotoLastLocationInList);
-                AddListCommand(DallaNorCommandNames.GeocodeLocation, ApplicationCommands.GeocodeLocation);
+                AddRibbonCommand(DallaNorCommandNames.GotoLocationListFirst, ApplicationCommands.GotoFirstLocationInList);
+                AddRibbonCommand(DallaNorCommandNames.GotoLocationListPrev, ApplicationCommands.GotoPreviousLocationInList);
+                AddRibbonCommand(DallaNorCommandNames.GotoLocationListNext, ApplicationCommands.GotoNextLocationInList);
+                AddRibbonCommand(DallaNorCommandNames.GotoLocationListLast, ApplicationCommands.GotoLastLocationInList);
+                AddRibbonCommand(DallaNorCommandNames.GotoPrevLocationInHistory, ApplicationCommands.GotoPreviousLocation);
+                AddRibbonCommand(DallaNorCommandNames.GotoNextLocationInHistory, ApplicationCommands.GotoNextLocation);
+                AddRibbonCommand(DallaNorCommandNames.GeocodeLocation, ApplicationCommands.GeocodeLocation);
+                AddRibbonCommand(DallaNorCommandNames.RadiusSearchLocation, ApplicationCommands.RadiusSearchLocation);
             }
         }
 
-        private void AddListCommand(string commandName, Elegant.Ui.Command ribbonCommand)
+        private void AddRibbonCommand(string commandName, Elegant.Ui.Command ribbonCommand)
         {
             AddCommandWithoutInvoker(commandName);
             RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ribbonCommand, commandName);
@@ -154,6 +158,18 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
             SelectLocation(listNavigation.MoveLast());
         }
 
+        [CommandHandler(DallaNorCommandNames.GotoPrevLocationInHistory)]
+        public void GotoPrevLocationInHistoryHandler(object sender, EventArgs e)
+        {
+            locationService.NavigateBack(1);
+        }
+
+        [CommandHandler(DallaNorCommandNames.GotoNextLocationInHistory)]
+        public void GotoNextLocationInHistoryHandler(object sender, EventArgs e)
+        {
+            locationService.NavigateForward(1);
+        }
+
         [CommandHandler(DallaNorCommandNames.GeocodeLocation)]
         public void GeocodeLocationHandler(object sender, EventArgs e)
         {
@@ -164,6 +180,22 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
                     geocodingState.GeocodeLocation(location);
                     bindingSource.ResetBindings(false);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Searches the pictures around a geocoded location and shows the hits in the light box.
+        /// </summary>
+        [CommandHandler(DallaNorCommandNames.RadiusSearchLocation)]
+        public void RadiusSearchLocationHandler(object sender, EventArgs e)
+        {
+            using (LogManager.GetTracer(log))
+            {
+                if (location?.CenterCoordinate == null)
+                    return;
+                var search = DlgRadiusSearch.Perform(location);
+                if (search.Result == DialogResult.OK)
+                    DlgLightBox.ShowQueryResultInLightBox(search.Query, search.Arguments);
             }
         }
 

@@ -509,7 +509,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
         private bool ReadGedcomFromFile(string fileName, bool showWarning)
         {
             using (LogManager.GetTracer(log))
-            using (Scope.KeepProperty(typeof(Person), "Settings", new object[] { "ReloadMode", "New" }))
+            using (Scope.KeepProperty(typeof(Person), "Settings.FastRelationEngine", new object[] { "Settings.EventsEnabled", "Settings.PlausiChecksRelationEngine" }))
             {
                 log.InfoFormat(DirectLinksSusceptible.StartReadOf0Source, fileName);
                 // These settings are set before any reading, so the whole file is read with events

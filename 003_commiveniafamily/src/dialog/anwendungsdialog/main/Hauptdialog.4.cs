@@ -728,7 +728,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 						_DialogPanel.DragDrop += OnDragDrop;
 
 						treeViewPersons.DrawMode = TreeViewDrawMode.OwnerDrawText;
-						treeViewPersons.DrawNode += _treeViewLocations_DrawNode;
+						treeViewPersons.DrawNode += PersonTree_DrawNode;
 						treeViewPersons.MouseHover += PersonTree_MouseHover;
 
 						dgvEgonomy.MouseMove += OnGridMouseDown;

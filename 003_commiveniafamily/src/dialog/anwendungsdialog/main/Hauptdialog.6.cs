@@ -44,7 +44,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			{
 				_recentFilesControlForRibbon.Items.Clear();
 
-				foreach (string file in FileNames.RecentFiles)
+				foreach (object file in FileNames.RecentFiles)
 				{
 					_recentFilesControlForRibbon.Items.Add(file);
 				}

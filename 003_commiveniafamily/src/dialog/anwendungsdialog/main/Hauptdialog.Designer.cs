@@ -405,6 +405,12 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			personTreeImageList = new ImageList(components) { ColorDepth = ColorDepth.Depth32Bit, ImageSize = new Size(16, 16) };
 			locationTreeImageList = new ImageList(components) { ColorDepth = ColorDepth.Depth32Bit, ImageSize = new Size(16, 16) };
 			applicationImageList = new ImageList(components) { ColorDepth = ColorDepth.Depth32Bit, ImageSize = new Size(16, 16) };
+			// blank placeholders for the missing art: the message icons and the tool images
+			foreach (string key in new[] { "error", "warning", "info", "question", ImageKeys.ConnectionToDbBlue, ImageKeys.PfyFile, ImageKeys.JsonFile,
+				ImageKeys.GedcomFile, ImageKeys.SettingsDatabase, ImageKeys.RecentFileHistory })
+			{
+				applicationImageList.Images.Add(key, new Bitmap(16, 16));
+			}
 			SuspendLayout();
 
 			// menu
@@ -634,8 +640,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 			// navigation: person and location trees, person search
 			treeViewPersons = new TreeView { Dock = DockStyle.Fill, ImageList = personTreeImageList, HideSelection = false };
-			treeViewLocations = new TreeView { Dock = DockStyle.Fill, ImageList = locationTreeImageList, HideSelection = false, DrawMode = TreeViewDrawMode.OwnerDrawText };
-			treeViewLocations.DrawNode += _treeViewLocations_DrawNode;
+			treeViewLocations = new TreeView { Dock = DockStyle.Fill, ImageList = locationTreeImageList, HideSelection = false };
 			eoo = new ToolStripMenuItem("Person wählen");
 			eoq = new ToolStripMenuItem("In der Grafik zeigen");
 			eor = new ToolStripMenuItem("Person löschen");

@@ -141,6 +141,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			showRibbonToolStripMenuItem.Checked = _mainRibbon.Visible;
 		}
 
+		/// <summary>
+		/// The person tree draws its nodes itself only to keep them in the system's colours; the
+		/// node's colour is left alone, as setting it here would paint the node again.
+		/// </summary>
+		private static void PersonTree_DrawNode(object sender, DrawTreeNodeEventArgs e)
+		{
+			e.DrawDefault = true;
+		}
+
 		private void PersonTree_MouseHover(object sender, EventArgs e)
 		{
 			TreeNode node = treeViewPersons.GetNodeAt(treeViewPersons.PointToClient(Cursor.Position));

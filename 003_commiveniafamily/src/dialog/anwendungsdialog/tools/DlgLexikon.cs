@@ -97,10 +97,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tools
 
                 FilljTextBoxName();
 
-                // Registers this dialog as IDlgLexikonService, so other dialogs can call
+                // Registers this dialog as IDlgLexikonService on the main window, so other dialogs can call
                 // CheckWord, CorrectWord and CorrectedWord through it. Those calls also overwrite
                 // this dialog's thesaurus lists.
-                this.ParentDialog.RegisterService<IDlgLexikonService>(this);
+                com.mivenia.framework.gui.service.DialogManagerBase.Instanz.MainDialog.RegisterService<IDlgLexikonService>(this);
 
                 ChoosenWord = "";
 

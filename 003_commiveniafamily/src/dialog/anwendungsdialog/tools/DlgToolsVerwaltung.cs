@@ -1,7 +1,6 @@
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.gui.dialog.bausteine;
 using System.ComponentModel;
-using System.Resources;
 using System.Windows.Forms;
 
 namespace com.mivenia.family.dialog.anwendungsdialog.tools {

@@ -432,8 +432,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         private void AddFlowRibbonBindings()
         {
             // Each ribbon command is mapped to a dialog command by its string name. A mistyped
-            // name would break the link between the ribbon entry and its command.
-            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GrafixGotoCurrentGrafix, "GrafikGotoCurrentDataset");
+            // name would break the link between the ribbon entry and its command. Going to the
+            // current graphic is the main window's command.
+            RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GrafixGotoCurrentGrafix, "GrafikGeheZuAktuellerGrafik");
             // The ribbon's delete all entry runs the same command as closing the graphic.
             RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GrafixDeleteAll, "GrafikClose");
             RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GrafixExportAsImage, "GrafikExportAsImage");
