@@ -458,7 +458,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.author
             //
             this.txtPhone.BorderStyle = BorderStyle.None;
             this.txtPhone.DataBindings.Add(new System.Windows.Forms.Binding("Text",
-                this.bindingSource, "Phone1", true));
+                this.bindingSource, "Phone", true));
             this.txtPhone.Location = new System.Drawing.Point(113, 193);
             this.txtPhone.Name = "txtPhone";
             this.txtPhone.Size = new System.Drawing.Size(147, 13);
@@ -482,7 +482,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.author
                         | AnchorStyles.Right)));
             this.txtLabel.BorderStyle = BorderStyle.None;
             this.txtLabel.DataBindings.Add(new System.Windows.Forms.Binding("Text",
-                this.bindingSource, "Label", true));
+                this.bindingSource, "Name", true));
             this.txtLabel.Location = new System.Drawing.Point(113, 49);
             this.txtLabel.Name = "Label";
             this.txtLabel.Size = new System.Drawing.Size(334, 13);

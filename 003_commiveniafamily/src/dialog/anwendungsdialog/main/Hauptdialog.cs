@@ -28,7 +28,6 @@ using Lassalle.Flow;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using LightBoxControl.Controls;
-using com.mivenia.framework.gui.validation;
 using com.mivenia.framework.gui.service;
 using System.Runtime.CompilerServices;
 

@@ -1,0 +1,348 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using com.mivenia.family;
+using com.mivenia.family.application;
+using com.mivenia.family.dialog.anwendungsdialog.main;
+using com.mivenia.family.dialog.anwendungsdialog.navigation;
+using com.mivenia.family.files;
+using com.mivenia.family.service.interfaces;
+using com.mivenia.framework.gui.dialog;
+using com.mivenia.framework.gui.dialog.interfaces;
+using com.mivenia.framework.gui.message.xmessagebox;
+using com.mivenia.framework.gui.service;
+using com.mivenia.framework.gui.service.Interfaces;
+using com.mivenia.framework.gui.service.interfaces;
+using com.mivenia.gedcom;
+using Ribbon = Elegant.Ui.Ribbon;
+using Xunit;
+using Application = com.mivenia.framework.common.Application;
+
+namespace com.mivenia.tests.app
+{
+    /// <summary>
+    /// The program run through its own Main in an application domain of its own (the application and
+    /// the dialog manager are statics): the test waits for the home page and then works the main window
+    /// from outside, on its thread.
+    /// </summary>
+    public sealed class ProgramHost : MarshalByRefObject
+    {
+        public const string Familie =
+            "0 HEAD\n1 CHAR UTF-8\n1 GEDC\n2 VERS 5.5\n" +
+            "0 @I1@ INDI\n1 NAME Karl /Huber/\n1 SEX M\n1 BIRT\n2 DATE 1890\n2 PLAC Wien\n1 FAMS @F1@\n" +
+            "0 @I2@ INDI\n1 NAME Maria /Huber/\n1 SEX F\n1 BIRT\n2 DATE 1895\n2 PLAC Linz\n1 FAMS @F1@\n" +
+            "0 @I3@ INDI\n1 NAME Anna /Huber/\n1 SEX F\n1 BIRT\n2 DATE 1920\n2 PLAC Wien\n1 FAMC @F1@\n" +
+            "0 @F1@ FAM\n1 HUSB @I1@\n1 WIFE @I2@\n1 CHIL @I3@\n1 MARR\n2 DATE 1919\n2 PLAC Wien\n" +
+            "0 TRLR\n";
+
+        private Thread _ui;
+        private volatile bool _mainReturned;
+        private Hauptdialog _main;
+        private readonly List<string> _errors = new List<string>();
+
+        /// <summary>Runs the given action in a fresh application domain with a host in it.</summary>
+        public static void Run(Action<ProgramHost> test)
+        {
+            AppDomain domain = AppDomain.CreateDomain("program", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory });
+            ProgramHost host = null;
+            try
+            {
+                host = (ProgramHost)domain.CreateInstanceAndUnwrap(typeof(ProgramHost).Assembly.FullName, typeof(ProgramHost).FullName);
+                test(host);
+            }
+            finally
+            {
+                // a test that failed before closing leaves the program running: it is closed here
+                if (host != null && host.Running)
+                {
+                    host.Close();
+                }
+                // The domain is not unloaded: under Mono a program started in a later domain after an
+                // unload aborts the process (class.c assertion while the spell checker builds its
+                // tables). The ended domains stay until the test process ends.
+            }
+        }
+
+        /// <summary>Whether the program's window thread still runs.</summary>
+        public bool Running
+        {
+            get { return _ui != null && _ui.IsAlive && _main != null; }
+        }
+
+        public override object InitializeLifetimeService()
+        {
+            return null;
+        }
+
+        /// <summary>Starts Program.Main on a thread of its own and waits until the home page is shown.</summary>
+        public void Start(params string[] args)
+        {
+            // the program opens the most recent file at its start: each run starts with the list emptied
+            FileNames.RecentFileItemsCreate(new MruStripMenuInline(new ToolStripMenuItem(), new ToolStripMenuItem(), null, null, 6));
+            FileNames.RecentFileListClear();
+            _ui = new Thread(() =>
+            {
+                // errors of the dialogs are recorded for the test instead of ending the program
+                System.Windows.Forms.Application.ThreadException += (sender, e) =>
+                {
+                    string[] lines = (e.Exception.StackTrace ?? "").Split('\n');
+                    string[] own = lines.Where(l => l.Contains("com.mivenia.family")).Take(3).ToArray();
+                    _errors.Add(e.Exception.GetType().Name + ": " + e.Exception.Message + " @" + string.Join(" <", own.Length > 0 ? own : lines.Take(8)));
+                };
+                Program.Main(args);
+                _mainReturned = true;
+            }) { IsBackground = true };
+            _ui.SetApartmentState(ApartmentState.STA);
+            _ui.Start();
+            DateTime end = DateTime.Now.AddMinutes(2);
+            while (DateTime.Now < end && _ui.IsAlive)
+            {
+                Thread.Sleep(500);
+                _main = _main ?? System.Windows.Forms.Application.OpenForms.OfType<Hauptdialog>().FirstOrDefault();
+                if (_main != null && _main.IsHandleCreated && Ui(() => DialogManagerBase.Instanz.CurrentDialog?.Name == ((DallaNorApplication)Application.Instanz).DialogNameHome))
+                {
+                    return;
+                }
+            }
+            throw new TimeoutException("the home page did not come up");
+        }
+
+        private T Ui<T>(Func<T> read)
+        {
+            return (T)_main.Invoke(read);
+        }
+
+        private static IEnumerable<Control> All(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        /// <summary>What the started program shows and holds, as name and value.</summary>
+        public Dictionary<string, string> Facts()
+        {
+            return Ui(() =>
+            {
+                var facts = new Dictionary<string, string>();
+                facts["application"] = Application.Instanz.GetType().Name;
+                facts["mainDialog"] = (((DallaNorApplication)Application.Instanz).MainDialog == _main).ToString();
+                facts["services"] = string.Join(",", new[]
+                {
+                    _main.GetService<IPersonService>() != null ? "person" : null,
+                    _main.GetService<ILocationService>() != null ? "location" : null,
+                    _main.GetService<IMapService>() != null ? "map" : null,
+                    _main.GetService<IBrowserService>() != null ? "browser" : null,
+                    _main.GetService<IMessageService>() != null ? "message" : null,
+                    _main.GetService<IDialogWechselService>() != null ? "dialogswitch" : null,
+                    _main.GetService<ICurrentBoService>() == _main ? "currentbo" : null,
+                    _main.GetService<IMenuService>() == _main ? "menu" : null,
+                    _main.GetService<IToolStripService>() == _main ? "toolstrip" : null,
+                    Application.Instanz.HasRootService<IImageService>() ? "image" : null
+                }.Where(s => s != null));
+                Ribbon ribbon = All(_main).OfType<Ribbon>().Single();
+                facts["ribbonTabs"] = string.Join(",", ribbon.TabPages.Select(p => p.Text));
+                facts["ribbonVisible"] = ribbon.Visible.ToString();
+                facts["applicationMenu"] = (ribbon.ApplicationButtonPopup != null).ToString();
+                facts["menus"] = string.Join(",", _main.MainMenuStrip.Items.Cast<ToolStripItem>().Select(i => i.Text));
+                facts["navigationTree"] = All(_main).OfType<NavTreeForm>().Single().Visible.ToString();
+                facts["personTree"] = All(_main).OfType<TreeView>().Where(t => !(t.Parent is NavTreeForm)).First().Nodes.Count.ToString();
+                DialogBase home = DialogManagerBase.Instanz.CurrentDialog;
+                facts["current"] = home.Name;
+                facts["currentShown"] = home.EmbeddedDialog.GetType().Name + ":" + home.Visible;
+                return facts;
+            });
+        }
+
+        /// <summary>Reads a GEDCOM family into the running program's person service.</summary>
+        public int LoadFamily(string gedcom, string folder)
+        {
+            string fileName = Path.Combine(folder, "familie.ged");
+            File.WriteAllText(fileName, gedcom);
+            return Ui(() =>
+            {
+                FileNames.SaveAsFileName = Path.Combine(folder, "familie.pfy");
+                var document = new GedcomDocument();
+                document.Load(fileName);
+                IPersonService persons = _main.GetService<IPersonService>();
+                persons.ParseGedcomDocument(document, null);
+                return persons.PersonList.Count();
+            });
+        }
+
+        /// <summary>Saves the loaded family to a family file and returns its name.</summary>
+        public string SaveFamily(string fileName)
+        {
+            return Ui(() =>
+            {
+                FileNames.SaveAsFileName = fileName;
+                _main.GetService<IPersonService>().SaveToFile();
+                FileNames.SaveAsFileName = null;
+                return fileName;
+            });
+        }
+
+        public string[] PersonNames()
+        {
+            return Ui(() => _main.GetService<IPersonService>().PersonList.Select(p => p.Rufname + " " + p.Nachname).OrderBy(n => n).ToArray());
+        }
+
+        public string[] RegisteredDialogs()
+        {
+            return Ui(() => DialogManagerBase.Instanz.RegisteredDialogs);
+        }
+
+        /// <summary>
+        /// Switches the main window to the dialog (for the person and location dialog by selecting the
+        /// family's first person or location, as the navigation does) and returns the dialog shown
+        /// and the texts it displays: switched, name, visible, the errors raised, the texts.
+        /// </summary>
+        public string[] Switch(string dialogName)
+        {
+            _errors.Clear();
+            bool switched = Ui(() =>
+            {
+                if (dialogName == DallaNorApplication.DialogConstants.Person)
+                {
+                    var persons = _main.GetService<IPersonService>();
+                    persons.OnPersonSelected(persons.PersonList.First(p => p.Rufname == "Karl"));
+                    return true;
+                }
+                if (dialogName == DallaNorApplication.DialogConstants.Location)
+                {
+                    var locations = _main.GetService<ILocationService>();
+                    locations.OnLocationSelected(locations.AllLocations.First());
+                    return true;
+                }
+                return _main.Dialogwechsel(dialogName);
+            });
+            Thread.Sleep(1000);
+            return Ui(() =>
+            {
+                DialogBase current = DialogManagerBase.Instanz.CurrentDialog;
+                var texts = new List<string> { switched.ToString(), current?.Name, current != null && current.Visible ? "visible" : "hidden", string.Join(" / ", _errors) };
+                foreach (Control control in current == null ? Enumerable.Empty<Control>() : All(current))
+                {
+                    texts.Add(control.Text);
+                    if (control is DataGridView grid)
+                    {
+                        texts.AddRange(grid.Rows.Cast<DataGridViewRow>().SelectMany(r => r.Cells.Cast<DataGridViewCell>()).Select(c => Convert.ToString(c.FormattedValue)));
+                    }
+                    if (control is TreeView tree)
+                    {
+                        texts.AddRange(Nodes(tree.Nodes).Select(n => n.Text));
+                    }
+                    if (control is ListBox list)
+                    {
+                        texts.AddRange(list.Items.Cast<object>().Select(Convert.ToString));
+                    }
+                }
+                return texts.ToArray();
+            });
+        }
+
+        private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
+        {
+            return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
+        }
+
+        public string[] Errors()
+        {
+            return _errors.ToArray();
+        }
+
+        /// <summary>Closes the main window as the user does, answers its question with Yes and tells whether Main returned.</summary>
+        /// <summary>The forms still open, as "Type: text", to tell why closing did not end Main.</summary>
+        public string[] OpenForms()
+        {
+            return System.Windows.Forms.Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ": " + f.Text).ToArray();
+        }
+
+        private readonly List<string> _questions = new List<string>();
+
+        /// <summary>The questions answered with Yes while closing.</summary>
+        public string[] Questions()
+        {
+            return _questions.ToArray();
+        }
+
+        public bool Close()
+        {
+            _main.BeginInvoke((MethodInvoker)_main.Close);
+            DateTime end = DateTime.Now.AddMinutes(1);
+            while (DateTime.Now < end && _ui.IsAlive)
+            {
+                Thread.Sleep(500);
+                XMessageBoxForm question = System.Windows.Forms.Application.OpenForms.OfType<XMessageBoxForm>().FirstOrDefault();
+                if (question != null)
+                {
+                    _questions.Add(string.Join(" ", All(question).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t))));
+                    question.BeginInvoke((MethodInvoker)(() => All(question).OfType<Button>().First(b => b.DialogResult == DialogResult.Yes).PerformClick()));
+                }
+            }
+            return _ui.Join(TimeSpan.FromSeconds(10)) && _mainReturned;
+        }
+    }
+
+    /// <summary>
+    /// The program's start: Main shows the splash, sets the application, builds the main window with its
+    /// services and shows the home page; closing the window ends Main.
+    /// </summary>
+    [Collection("Programm")]
+    public class StartTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "programtests-" + Guid.NewGuid().ToString("N"));
+
+        public StartTests()
+        {
+            Directory.CreateDirectory(folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void MainShowsTheMainWindowWithItsServicesAndTheHomePageAndClosingEndsIt()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                Dictionary<string, string> facts = program.Facts();
+                Assert.Equal("DallaNorApplication", facts["application"]);
+                Assert.Equal("True", facts["mainDialog"]);
+                Assert.Equal("person,location,map,browser,message,dialogswitch,currentbo,menu,toolstrip,image", facts["services"]);
+                Assert.Equal("Start,Personen,Orte,Grafik,Verwaltung,Bilddatenbank", facts["ribbonTabs"]);
+                Assert.Equal("True", facts["ribbonVisible"]);
+                Assert.Equal("True", facts["applicationMenu"]);
+                Assert.StartsWith("Datei,Bearbeiten,Ansicht,Gehe zu,", facts["menus"]);
+                Assert.Equal("True", facts["navigationTree"]);
+                Assert.NotEqual("0", facts["personTree"]);
+                Assert.Equal(DallaNorApplication.DialogConstants.HomePage, facts["current"]);
+                Assert.Equal("DlgStartVerwaltung:True", facts["currentShown"]);
+                Assert.True(program.Close());
+            });
+        }
+
+        [Fact]
+        public void AFamilyFileNamedOnTheCommandLineIsOpened()
+        {
+            string familyFile = Path.Combine(folder, "huber.pfy");
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                Assert.Equal(3, program.LoadFamily(ProgramHost.Familie, folder));
+                program.SaveFamily(familyFile);
+                Assert.True(program.Close());
+            });
+            ProgramHost.Run(program =>
+            {
+                program.Start(familyFile);
+                Assert.Equal(new[] { "Anna Huber", "Karl Huber", "Maria Huber" }, program.PersonNames());
+                Assert.True(program.Close());
+            });
+        }
+    }
+}
