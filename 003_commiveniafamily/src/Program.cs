@@ -1,6 +1,9 @@
 using System;
+using System.IO;
 using com.mivenia.family.application;
 using com.mivenia.family.dialog.anwendungsdialog.main;
+using com.mivenia.framework.common;
+using com.mivenia.framework.common.logging;
 using Application = com.mivenia.framework.common.Application;
 
 namespace com.mivenia.family
@@ -13,6 +16,15 @@ namespace com.mivenia.family
         [STAThread]
         public static void Main(string[] args)
         {
+            try
+            {
+                SupportMail.LoadConfiguration(Path.Combine(Io.ApplicationPath, "support.xml"));
+            }
+            catch (InvalidOperationException e)
+            {
+                // without it no support mail is sent: sending reports why
+                LogManager.GetLogger(typeof(Program)).Warn(e.Message);
+            }
             System.Windows.Forms.Application.EnableVisualStyles();
             System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
             DlgSplash splash = new DlgSplash();
