@@ -80,11 +80,12 @@ namespace com.mivenia.tests.app
         /// <summary>Starts Program.Main on a thread of its own and waits until the home page is shown.</summary>
         public void Start(params string[] args)
         {
-            // the program opens the most recent file at its start: each run starts with the list emptied
-            FileNames.RecentFileItemsCreate(new MruStripMenuInline(new ToolStripMenuItem(), new ToolStripMenuItem(), null, null, 6));
-            FileNames.RecentFileListClear();
             _ui = new Thread(() =>
             {
+                // the program opens the most recent file at its start: each run starts with the list emptied
+                // (on the program's thread, which so owns the first control)
+                FileNames.RecentFileItemsCreate(new MruStripMenuInline(new ToolStripMenuItem(), new ToolStripMenuItem(), null, null, 6));
+                FileNames.RecentFileListClear();
                 // errors of the dialogs are recorded for the test instead of ending the program
                 System.Windows.Forms.Application.ThreadException += (sender, e) =>
                 {
@@ -252,7 +253,6 @@ namespace com.mivenia.tests.app
             return _errors.ToArray();
         }
 
-        /// <summary>Closes the main window as the user does, answers its question with Yes and tells whether Main returned.</summary>
         /// <summary>The forms still open, as "Type: text", to tell why closing did not end Main.</summary>
         public string[] OpenForms()
         {
@@ -267,6 +267,7 @@ namespace com.mivenia.tests.app
             return _questions.ToArray();
         }
 
+        /// <summary>Closes the main window as the user does, answers its boxes with Yes or OK and tells whether Main returned.</summary>
         public bool Close()
         {
             _main.BeginInvoke((MethodInvoker)_main.Close);
@@ -278,7 +279,7 @@ namespace com.mivenia.tests.app
                 if (question != null)
                 {
                     _questions.Add(string.Join(" ", All(question).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t))));
-                    question.BeginInvoke((MethodInvoker)(() => All(question).OfType<Button>().First(b => b.DialogResult == DialogResult.Yes).PerformClick()));
+                    question.BeginInvoke((MethodInvoker)(() => All(question).OfType<Button>().First(b => b.Visible && (b.DialogResult == DialogResult.Yes || b.DialogResult == DialogResult.OK)).PerformClick()));
                 }
             }
             return _ui.Join(TimeSpan.FromSeconds(10)) && _mainReturned;

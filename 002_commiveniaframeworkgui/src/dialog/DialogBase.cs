@@ -133,9 +133,12 @@ namespace com.mivenia.framework.gui.dialog
         /// </summary>
         public DialogBase ComplexParent { get; set; }
 
+        /// <summary>
+        /// Der Dialog darüber: der zusammengesetzte Dialog, sonst der Hauptdialog, unter dem alle Dialoge hängen (EnsureKnownNode).
+        /// </summary>
         public virtual DialogBase ParentDialog
         {
-            get { return ComplexParent; }
+            get { return ComplexParent ?? (DialogManagerBase.Instanz.MainDialog == this ? null : DialogManagerBase.Instanz.MainDialog); }
         }
 
         public virtual DialogBase EmbeddedDialog

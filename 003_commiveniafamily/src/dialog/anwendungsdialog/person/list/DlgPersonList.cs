@@ -558,9 +558,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.list
     {
       using (LogManager.GetTracer(logger))
       {
-        // Kommando auf DlgVerwaltungPersonAdd aufrufen.
-        var dialogId = DialogManagerBase.Instanz.GetIdForDialogName(@"DlgVerwaltungPersonAdd");
-        var command = this.GetCommandOfDialog(@"GSBD.DialogAnzeigen", dialogId);
+        // Kommando auf DlgPerson aufrufen.
+        var dialogId = DialogManagerBase.Instanz.GetIdForDialogName(DallaNorApplication.DialogConstants.Person);
+        var command = this.GetCommandOfDialog(DallaNorCommandNames.CreateNewPerson, dialogId);
         command.Execute();
       }
     }
@@ -598,9 +598,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.list
         // Delete is enabled only when the grid has rows and at least one is selected.
         ControlState.Enablement.Vote(@"Login", this.plusMinusControl.MinusButton, grid.Rows.Count > 0 && grid.SelectedRows.Count > 0);
 
-        var dialogId = DialogManagerBase.Instanz.GetIdForDialogName(@"DlgVerwaltungPersonAdd");
-        var command = this.GetCommandOfDialog(@"GSBD.DialogAnzeigen", dialogId);
-        // Add follows the status of the command that opens DlgVerwaltungPersonAdd, so it is
+        var dialogId = DialogManagerBase.Instanz.GetIdForDialogName(DallaNorApplication.DialogConstants.Person);
+        var command = this.GetCommandOfDialog(DallaNorCommandNames.CreateNewPerson, dialogId);
+        // Add follows the status of the person dialog's command that creates a person, so it is
         // disabled whenever that command cannot run.
         ControlState.Enablement.Vote(@"Login", this.plusMinusControl.PlusButton, command.Status == CommandStatus.Enabled);
 

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using com.mivenia.family.dto;
 using com.mivenia.family.dto.interfaces;
 using com.mivenia.family.businessobjects.person.interfaces;
+using com.mivenia.family.businessobjects.rules;
 using com.mivenia.family.businessobjects.rules.interfaces;
 using com.mivenia.family.interfaces;
 using com.mivenia.family.service.interfaces;
@@ -182,7 +183,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules {
         protected override void AddCommands() {
             using (LogManager.GetTracer(Log)) {
                 base.AddCommands();
-                _cmdUebernehmen = GetCommand("Uebernehmen");
+                _cmdUebernehmen = AddCommandWithoutInvoker("Uebernehmen");
             }
         }
 
@@ -335,61 +336,61 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules {
         /// </summary>
         private void ApplyRulesFromGridToEngine() {
             using (LogManager.GetTracer(Log)) {
-            _dtoService.ToSettings.RuleNameAltersDifferenzZwischenGeschwisternEnabled = _rulesEngine.Rule("siblingAg").Enabled;
+            _dtoService.ToSettings.RuleNameAltersDifferenzZwischenGeschwisternEnabled = _rulesEngine.Rule(Rules.MaximumAgeDeltaSiblings).Enabled;
             // When a rule has no int limit, the stored value falls back to 99. The minimum-age
-            // rules fall back to 16, and noRelationship falls back to 0.
-            _dtoService.ToSettings.RuleNameAltersDifferenzZwischenGeschwisternValue = _rulesEngine.Rule("siblingAg").GetIntLimit().GetValueOrDefault(99);
-            _dtoService.ToSettings.RuleNameAltersDifferenzZwischenGeschwisternSeverity = _rulesEngine.Rule("siblingAg").Severity;
+            // rules fall back to 16, and PersonWithoutRelations falls back to 0.
+            _dtoService.ToSettings.RuleNameAltersDifferenzZwischenGeschwisternValue = _rulesEngine.Rule(Rules.MaximumAgeDeltaSiblings).GetIntLimit().GetValueOrDefault(99);
+            _dtoService.ToSettings.RuleNameAltersDifferenzZwischenGeschwisternSeverity = _rulesEngine.Rule(Rules.MaximumAgeDeltaSiblings).Severity;
 
-            _dtoService.ToSettings.RuleNameHoechstAlterLebendePersonEnabled = _rulesEngine.Rule("livingAge").Enabled;
-            _dtoService.ToSettings.RuleNameHoechstAlterLebendePersonValue = _rulesEngine.Rule("livingAge").GetIntLimit().GetValueOrDefault(99);
-            _dtoService.ToSettings.RuleNameHoechstAlterLebendePersonSeverity = _rulesEngine.Rule("livingAge").Severity;
+            _dtoService.ToSettings.RuleNameHoechstAlterLebendePersonEnabled = _rulesEngine.Rule(Rules.MaximumAgePersonAlive).Enabled;
+            _dtoService.ToSettings.RuleNameHoechstAlterLebendePersonValue = _rulesEngine.Rule(Rules.MaximumAgePersonAlive).GetIntLimit().GetValueOrDefault(99);
+            _dtoService.ToSettings.RuleNameHoechstAlterLebendePersonSeverity = _rulesEngine.Rule(Rules.MaximumAgePersonAlive).Severity;
 
-            _dtoService.ToSettings.RuleNameHoechstAlterMutterEnabled = _rulesEngine.Rule("motherAge").Enabled;
-            _dtoService.ToSettings.RuleNameHoechstAlterMutterValue = _rulesEngine.Rule("motherAge").GetIntLimit().GetValueOrDefault(99);
-            _dtoService.ToSettings.RuleNameHoechstAlterMutterSeverity = _rulesEngine.Rule("motherAge").Severity;
+            _dtoService.ToSettings.RuleNameHoechstAlterMutterEnabled = _rulesEngine.Rule(Rules.MaximumAgeMother).Enabled;
+            _dtoService.ToSettings.RuleNameHoechstAlterMutterValue = _rulesEngine.Rule(Rules.MaximumAgeMother).GetIntLimit().GetValueOrDefault(99);
+            _dtoService.ToSettings.RuleNameHoechstAlterMutterSeverity = _rulesEngine.Rule(Rules.MaximumAgeMother).Severity;
 
-            _dtoService.ToSettings.RuleNameHoechstAlterVaterEnabled = _rulesEngine.Rule("fatherAge").Enabled;
-            _dtoService.ToSettings.RuleNameHoechstAlterVaterValue = _rulesEngine.Rule("fatherAge").GetIntLimit().GetValueOrDefault(99);
-            _dtoService.ToSettings.RuleNameHoechstAlterVaterSeverity = _rulesEngine.Rule("fatherAge").Severity;
+            _dtoService.ToSettings.RuleNameHoechstAlterVaterEnabled = _rulesEngine.Rule(Rules.MaximumAgeFather).Enabled;
+            _dtoService.ToSettings.RuleNameHoechstAlterVaterValue = _rulesEngine.Rule(Rules.MaximumAgeFather).GetIntLimit().GetValueOrDefault(99);
+            _dtoService.ToSettings.RuleNameHoechstAlterVaterSeverity = _rulesEngine.Rule(Rules.MaximumAgeFather).Severity;
 
-            _dtoService.ToSettings.RuleNameMindestalterEheEnabled = _rulesEngine.Rule("mindAgeMarriedPerson").Enabled;
-            _dtoService.ToSettings.RuleNameMindestalterEheValue = _rulesEngine.Rule("mindAgeMarriedPerson").GetIntLimit().GetValueOrDefault(16);
-            _dtoService.ToSettings.RuleNameMindestalterEheSeverity = _rulesEngine.Rule("mindAgeMarriedPerson").Severity;
+            _dtoService.ToSettings.RuleNameMindestalterEheEnabled = _rulesEngine.Rule(Rules.MinimumAgeMarriage).Enabled;
+            _dtoService.ToSettings.RuleNameMindestalterEheValue = _rulesEngine.Rule(Rules.MinimumAgeMarriage).GetIntLimit().GetValueOrDefault(16);
+            _dtoService.ToSettings.RuleNameMindestalterEheSeverity = _rulesEngine.Rule(Rules.MinimumAgeMarriage).Severity;
 
-            _dtoService.ToSettings.RuleNameMindestalterPartnerschaftEnabled = _rulesEngine.Rule("mindAgePartnership").Enabled;
-            _dtoService.ToSettings.RuleNameMindestalterPartnerschaftValue = _rulesEngine.Rule("mindAgePartnership").GetIntLimit().GetValueOrDefault(16);
-            _dtoService.ToSettings.RuleNameMindestalterPartnerschaftSeverity = _rulesEngine.Rule("mindAgePartnership").Severity;
+            _dtoService.ToSettings.RuleNameMindestalterPartnerschaftEnabled = _rulesEngine.Rule(Rules.MinimumAgePartnership).Enabled;
+            _dtoService.ToSettings.RuleNameMindestalterPartnerschaftValue = _rulesEngine.Rule(Rules.MinimumAgePartnership).GetIntLimit().GetValueOrDefault(16);
+            _dtoService.ToSettings.RuleNameMindestalterPartnerschaftSeverity = _rulesEngine.Rule(Rules.MinimumAgePartnership).Severity;
 
-            _dtoService.ToSettings.RuleNameMindestalterElternEnabled = _rulesEngine.Rule("mindAgeParents").Enabled;
-            _dtoService.ToSettings.RuleNameMindestalterElternValue = _rulesEngine.Rule("mindAgeParents").GetIntLimit().GetValueOrDefault(16);
-            _dtoService.ToSettings.RuleNameMindestalterElternSeverity = _rulesEngine.Rule("mindAgeParents").Severity;
+            _dtoService.ToSettings.RuleNameMindestalterElternEnabled = _rulesEngine.Rule(Rules.MinimumAgeParentship).Enabled;
+            _dtoService.ToSettings.RuleNameMindestalterElternValue = _rulesEngine.Rule(Rules.MinimumAgeParentship).GetIntLimit().GetValueOrDefault(16);
+            _dtoService.ToSettings.RuleNameMindestalterElternSeverity = _rulesEngine.Rule(Rules.MinimumAgeParentship).Severity;
 
-            _dtoService.ToSettings.RuleNamePersonDatumInZukunftEnabled = _rulesEngine.Rule("dateNotInTheFuture").Enabled;
-            _dtoService.ToSettings.RuleNamePersonDatumInZukunftSeverity = _rulesEngine.Rule("dateNotInTheFuture").Severity;
+            _dtoService.ToSettings.RuleNamePersonDatumInZukunftEnabled = _rulesEngine.Rule(Rules.EventDateInFuture).Enabled;
+            _dtoService.ToSettings.RuleNamePersonDatumInZukunftSeverity = _rulesEngine.Rule(Rules.EventDateInFuture).Severity;
 
-            _dtoService.ToSettings.RuleNamePersonEreignisOhneDatumEnabled = _rulesEngine.Rule("eventWithoutDate").Enabled;
-            _dtoService.ToSettings.RuleNamePersonEreignisOhneDatumSeverity = _rulesEngine.Rule("eventWithoutDate").Severity;
+            _dtoService.ToSettings.RuleNamePersonEreignisOhneDatumEnabled = _rulesEngine.Rule(Rules.EventWithoutDate).Enabled;
+            _dtoService.ToSettings.RuleNamePersonEreignisOhneDatumSeverity = _rulesEngine.Rule(Rules.EventWithoutDate).Severity;
 
-            _dtoService.ToSettings.RuleNamePersonGeschlechtAngegebenEnabled = _rulesEngine.Rule("requiredGender").Enabled;
-            _dtoService.ToSettings.RuleNamePersonGeschlechtAngegebenSeverity = _rulesEngine.Rule("requiredGender").Severity;
+            _dtoService.ToSettings.RuleNamePersonGeschlechtAngegebenEnabled = _rulesEngine.Rule(Rules.PersonWithoutGender).Enabled;
+            _dtoService.ToSettings.RuleNamePersonGeschlechtAngegebenSeverity = _rulesEngine.Rule(Rules.PersonWithoutGender).Severity;
 
-            _dtoService.ToSettings.RuleNamePersonMaximaleAnzahlKinderEnabled = _rulesEngine.Rule("maxNumberOfChildren").Enabled;
-            _dtoService.ToSettings.RuleNamePersonMaximaleAnzahlKinderValue = _rulesEngine.Rule("maxNumberOfChildren").GetIntLimit().GetValueOrDefault(99);
-            _dtoService.ToSettings.RuleNamePersonMaximaleAnzahlKinderSeverity = _rulesEngine.Rule("maxNumberOfChildren").Severity;
+            _dtoService.ToSettings.RuleNamePersonMaximaleAnzahlKinderEnabled = _rulesEngine.Rule(Rules.MaximumNumberOfChildren).Enabled;
+            _dtoService.ToSettings.RuleNamePersonMaximaleAnzahlKinderValue = _rulesEngine.Rule(Rules.MaximumNumberOfChildren).GetIntLimit().GetValueOrDefault(99);
+            _dtoService.ToSettings.RuleNamePersonMaximaleAnzahlKinderSeverity = _rulesEngine.Rule(Rules.MaximumNumberOfChildren).Severity;
 
-            _dtoService.ToSettings.RuleNamePersonMitBildEnabled = _rulesEngine.Rule("withPicture").Enabled;
-            _dtoService.ToSettings.RuleNamePersonMitBildSeverity = _rulesEngine.Rule("withPicture").Severity;
+            _dtoService.ToSettings.RuleNamePersonMitBildEnabled = _rulesEngine.Rule(Rules.PersonWithoutImage).Enabled;
+            _dtoService.ToSettings.RuleNamePersonMitBildSeverity = _rulesEngine.Rule(Rules.PersonWithoutImage).Severity;
 
-            _dtoService.ToSettings.RuleNamePersonMitGeburtsdatumEnabled = _rulesEngine.Rule("withBirthDate").Enabled;
-            _dtoService.ToSettings.RuleNamePersonMitGeburtsdatumSeverity = _rulesEngine.Rule("withBirthDate").Severity;
+            _dtoService.ToSettings.RuleNamePersonMitGeburtsdatumEnabled = _rulesEngine.Rule(Rules.PersonWithoutBirthday).Enabled;
+            _dtoService.ToSettings.RuleNamePersonMitGeburtsdatumSeverity = _rulesEngine.Rule(Rules.PersonWithoutBirthday).Severity;
 
-            _dtoService.ToSettings.RuleNamePersonOhneBeziehungenEnabled = _rulesEngine.Rule("noRelationship").Enabled;
-            _dtoService.ToSettings.RuleNamePersonOhneBeziehungenValue = _rulesEngine.Rule("noRelationship").GetIntLimit().GetValueOrDefault();
-            _dtoService.ToSettings.RuleNamePersonOhneBeziehungenSeverity = _rulesEngine.Rule("noRelationship").Severity;
+            _dtoService.ToSettings.RuleNamePersonOhneBeziehungenEnabled = _rulesEngine.Rule(Rules.PersonWithoutRelations).Enabled;
+            _dtoService.ToSettings.RuleNamePersonOhneBeziehungenValue = _rulesEngine.Rule(Rules.PersonWithoutRelations).GetIntLimit().GetValueOrDefault();
+            _dtoService.ToSettings.RuleNamePersonOhneBeziehungenSeverity = _rulesEngine.Rule(Rules.PersonWithoutRelations).Severity;
 
-            _dtoService.ToSettings.RuleNameTotePersonMitSterbedatumEnabled = _rulesEngine.Rule("deadWithDeathDate").Enabled;
-            _dtoService.ToSettings.RuleNameTotePersonMitSterbedatumSeverity = _rulesEngine.Rule("deadWithDeathDate").Severity;
+            _dtoService.ToSettings.RuleNameTotePersonMitSterbedatumEnabled = _rulesEngine.Rule(Rules.PersonDeadWithoutDate).Enabled;
+            _dtoService.ToSettings.RuleNameTotePersonMitSterbedatumSeverity = _rulesEngine.Rule(Rules.PersonDeadWithoutDate).Severity;
 
             _dtoService.ToSettings.TransferFromDto(ref _settings);
             _dtoService.SaveToDisk();
