@@ -14,6 +14,7 @@ using com.mivenia.framework.gui.dialog.bausteine;
 using com.mivenia.framework.gui.grid;
 using com.mivenia.framework.gui.message.xmessagebox;
 using com.mivenia.framework.gui.service;
+using com.mivenia.family.application;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.dialog.anwendungsdialog.navigation;
 using com.mivenia.family.dialog.anwendungsdialog.person;
@@ -578,7 +579,7 @@ public sealed partial class Hauptdialog
             IPerson person = selectedPerson ?? currentPerson;
             Assert.AssertNotNull(person, RE.PERSON_IS_NOT_SELECTED_FOR_ADDRESS_INPUT);
             GetService<IDiagramService>().ShowPerson(person);
-            m_DialogWechselService.Dialogwechsel("RPPbild");
+            m_DialogWechselService.Dialogwechsel(DallaNorApplication.DialogConstants.Graphics);
         }
     }
 

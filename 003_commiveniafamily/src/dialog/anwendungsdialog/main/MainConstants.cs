@@ -25,18 +25,18 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 	/// </summary>
 	public static class Kommando
 	{
-		public static string INFO_PANEL_NAVIGATION_BACK => ApplicationCommands.GotoPreviousPerson.Name;
-		public static string INFO_PANEL_NAVIGATION_FORWARD => ApplicationCommands.GotoNextPerson.Name;
-		public static string INFO_PANEL_NAVIGATION_FIRST => ApplicationCommands.GotoFirstPersonInList.Name;
-		public static string INFO_PANEL_NAVIGATION_PREV => ApplicationCommands.GotoPreviousPersonInList.Name;
-		public static string INFO_PANEL_NAVIGATION_NEXT => ApplicationCommands.GotoNextPersonInList.Name;
-		public static string INFO_PANEL_NAVIGATION_LAST => ApplicationCommands.GotoLastPersonInList.Name;
-		public static string LOCATION_NAVIGATION_BACK => ApplicationCommands.GotoPreviousLocation.Name;
-		public static string LOCATION_NAVIGATION_FORWARD => ApplicationCommands.GotoNextLocation.Name;
-		public static string LOCATION_NAVIGATION_FIRST => ApplicationCommands.GotoFirstLocationInList.Name;
-		public static string LOCATION_NAVIGATION_PREV => ApplicationCommands.GotoPreviousLocationInList.Name;
-		public static string LOCATION_NAVIGATION_NEXT => ApplicationCommands.GotoNextLocationInList.Name;
-		public static string LOCATION_NAVIGATION_LAST => ApplicationCommands.GotoLastLocationInList.Name;
+		public static string INFO_PANEL_NAVIGATION_BACK => DallaNorCommandNames.GotoPrevPersonInHistory;
+		public static string INFO_PANEL_NAVIGATION_FORWARD => DallaNorCommandNames.GotoNextPersonInHistory;
+		public static string INFO_PANEL_NAVIGATION_FIRST => DallaNorCommandNames.GotoPersonListFirst;
+		public static string INFO_PANEL_NAVIGATION_PREV => DallaNorCommandNames.GotoPersonListPrev;
+		public static string INFO_PANEL_NAVIGATION_NEXT => DallaNorCommandNames.GotoPersonListNext;
+		public static string INFO_PANEL_NAVIGATION_LAST => DallaNorCommandNames.GotoPersonListLast;
+		public static string LOCATION_NAVIGATION_BACK => DallaNorCommandNames.GotoPrevLocationInHistory;
+		public static string LOCATION_NAVIGATION_FORWARD => DallaNorCommandNames.GotoNextLocationInHistory;
+		public static string LOCATION_NAVIGATION_FIRST => DallaNorCommandNames.GotoLocationListFirst;
+		public static string LOCATION_NAVIGATION_PREV => DallaNorCommandNames.GotoLocationListPrev;
+		public static string LOCATION_NAVIGATION_NEXT => DallaNorCommandNames.GotoLocationListNext;
+		public static string LOCATION_NAVIGATION_LAST => DallaNorCommandNames.GotoLocationListLast;
 		public const string SHOW_ERROR_MESSAGES = "NavigateNextError";
 		public const string SHOW_WARNING_MESSAGES = "NavigateNextWarning";
 		public const string SHOW_INFORMATION_MESSAGES = "NavigateNextInfo";

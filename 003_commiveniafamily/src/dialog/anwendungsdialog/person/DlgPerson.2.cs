@@ -18,6 +18,7 @@ using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.dto.interfaces;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.Properties;
+using com.mivenia.family.application;
 
 namespace com.mivenia.family.dialog.anwendungsdialog.person
 {
@@ -319,7 +320,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 					}
 					// The graphic dialog is switched to before zooming and orienting, so those
 					// calls act on the dialog that is now shown.
-					Dialogwechsel("IDF_DlgGraphic");
+					Dialogwechsel(DallaNorApplication.DialogConstants.Graphics);
 					if (zoomAll)
 					{
 						diagramService.ZoomAll();
@@ -370,7 +371,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 				{
 					// The person dialog is switched to before the Stammhalter is selected, so the
 					// selection shows up in that dialog.
-					Dialogwechsel("IDF_DlgPerson");
+					Dialogwechsel(DallaNorApplication.DialogConstants.Person);
 					_personService.OnPersonSelected(stammhalter);
 				}
 			}
@@ -730,11 +731,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 				// is no earlier person.
 				if (_personService.HasPrevPersonInHistory && DialogManager.LeaveCurrentDialog(out var _))
 				{
-					Dialogwechsel("IDF_DlgPerson");
+					Dialogwechsel(DallaNorApplication.DialogConstants.Person);
 					// Navigation skips one entry by default. An int passed as the command's
 					// context overrides this, for example 3 to jump three persons back.
 					int numberToSkip = 1;
-					object obj = GetCommand("NavigatePrevPerson").InContextOf();
+					object obj = GetCommand(DallaNorCommandNames.GotoPrevPersonInHistory).InContextOf();
 					if (obj is int num)
 					{
 						numberToSkip = num;
@@ -753,11 +754,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 				// is no later person.
 				if (_personService.HasNextPersonInHistory && DialogManager.LeaveCurrentDialog(out var _))
 				{
-					Dialogwechsel("IDF_DlgPerson");
+					Dialogwechsel(DallaNorApplication.DialogConstants.Person);
 					// The default step is one entry, and an int context replaces it, as for the
 					// backward step.
 					int numberToSkip = 1;
-					object obj = GetCommand("NavigateNextPerson").InContextOf();
+					object obj = GetCommand(DallaNorCommandNames.GotoNextPersonInHistory).InContextOf();
 					if (obj is int num)
 					{
 						numberToSkip = num;
@@ -774,7 +775,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 			{
 				if (DialogManager.LeaveCurrentDialog(out var _))
 				{
-					Dialogwechsel("IDF_PersonList");
+					Dialogwechsel(DallaNorApplication.DialogConstants.PersonList);
 				}
 			}
 		}
@@ -789,7 +790,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 					// The target person is passed as context on the dialog switch, and the list
 					// selection is then moved to match it. The first, previous and next handlers
 					// below follow the same order.
-					DialogwechselWithContext("IDF_DlgPerson", _personService.GetLastPerson());
+					DialogwechselWithContext(DallaNorApplication.DialogConstants.Person, _personService.GetLastPerson());
 					_personService.SelectLastPersonInList();
 				}
 			}
@@ -802,7 +803,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 			{
 				if (DialogManager.LeaveCurrentDialog(out var _))
 				{
-					DialogwechselWithContext("IDF_DlgPerson", _personService.GetFirstPerson());
+					DialogwechselWithContext(DallaNorApplication.DialogConstants.Person, _personService.GetFirstPerson());
 					_personService.SelectFirstPersonInList();
 				}
 			}
@@ -815,7 +816,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 			{
 				if (DialogManager.LeaveCurrentDialog(out var _))
 				{
-					DialogwechselWithContext("IDF_DlgPerson", _personService.GetPreviousPerson());
+					DialogwechselWithContext(DallaNorApplication.DialogConstants.Person, _personService.GetPreviousPerson());
 					_personService.SelectPreviousPersonInList();
 				}
 			}
@@ -828,7 +829,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 			{
 				if (DialogManager.LeaveCurrentDialog(out var _))
 				{
-					DialogwechselWithContext("IDF_DlgPerson", _personService.GetNextPerson());
+					DialogwechselWithContext(DallaNorApplication.DialogConstants.Person, _personService.GetNextPerson());
 					_personService.SelectNextPersonInList();
 				}
 			}

@@ -395,7 +395,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         {
             using (LogManager.GetTracer(log))
             {
-                using (var suspendEvents = Scope.KeepProperty(typeof(Person), nameof(Person.Settings.EventsEnabled)))
+                using (var suspendEvents = Scope.KeepProperty(typeof(Person), "Settings.EventsEnabled"))
                 {
                     Person.Settings.EventsEnabled = false;
                     {

@@ -570,7 +570,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     {
                         // This nests inside the scope already opened by UpdateRelationships.
                         // Events stay off while the chosen role is added.
-                        using (Scope.KeepProperty(typeof(Person), "CreationOwner"))
+                        using (Scope.KeepProperty(typeof(Person), "Settings.EventsEnabled"))
                         {
                             Person.Settings.EventsEnabled = false;
                             _selectedPerson.AddRelative(person, dlg.Verwandtschaftsrolle);
@@ -600,7 +600,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
             {
                 // Person events stay disabled only while the change runs. The scope is disposed
                 // before the refresh below, so that refresh sees the restored settings.
-                using (Scope.KeepProperty(typeof(Person), "CreationOwner"))
+                using (Scope.KeepProperty(typeof(Person), "Settings.EventsEnabled"))
                 {
                     Person.Settings.EventsEnabled = false;
                     updateRelationships();
@@ -621,9 +621,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         protected override void OnLoad(EventArgs e)
         {
-            // The base load runs first, then the dialog starts on a new person.
+            // The base load runs first, then the dialog starts on the person selected before it
+            // was loaded, or else on a new person.
             base.OnLoad(e);
-            NewPerson();
+            if (_personService.CurrentPerson != null) OnPersonSelected(_personService.CurrentPerson);
+            else NewPerson();
         }
 
         private void SetPerson(IPerson person, bool setInitialState, bool force)
@@ -635,6 +637,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                 if ((person != _selectedPerson) | force)
                 {
                     _selectedPerson = person;
+                    // Bound before the handler is added: under Mono binding the person writes
+                    // values back, and a refresh from that write-back would find no picture yet.
+                    _bsPerson.DataSource = new PersonDto(_selectedPerson);
                     Person person2 = person as Person;
                     if (person2 != null)
                     {
@@ -642,7 +647,6 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                         // reloads of the same Person.
                         person2.PersonChanged += OnPersonChanged;
                     }
-                    _bsPerson.DataSource = new PersonDto(_selectedPerson);
                     _personService.ShowPersonInTrees(person);
                     _locationService.MergePerson(person);
                     EventViews.SelectPerson(person);

@@ -126,15 +126,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                 // Person events are switched off for the duration of the refresh, and the handler
                 // is detached from this person, so that changes made while refreshing cannot call
                 // back into this method recursively. The previous value of EventsEnabled is
-                // restored when the scope ends.
-                using (Scope.KeepProperty(typeof(Person), "EventsEnabled"))
+                // restored when the scope ends. As on selection, the refresh is no edit of the dialog.
+                using (Scope.KeepProperty(typeof(Person), "Settings.EventsEnabled"))
                 {
                     Person.Settings.EventsEnabled = false;
                     Person p = person as Person;
                     if (p != null)
                     {
                         p.PersonChanged -= OnPersonChanged;
-                        SetPerson(p, false, false);
+                        using (StateWatchingContext.Suspend(this)) SetPerson(p, false, false);
                         p.PersonChanged += OnPersonChanged;
                     }
                 }
@@ -430,7 +430,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                 // selected, no update is sent.
                 using (SimpleContext.Define("Filtering"))
                 {
-                    using (Scope.KeepProperty(typeof(Person), "EventsEnabled"))
+                    using (Scope.KeepProperty(typeof(Person), "Settings.EventsEnabled"))
                     {
                         Person.Settings.EventsEnabled = false;
                         foreach (var relative in DlgAddRelative.SelectRelatives(_selectedPerson, ref role))

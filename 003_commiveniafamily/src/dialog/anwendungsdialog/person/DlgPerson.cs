@@ -449,6 +449,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                 base.AddCommandWithoutInvoker(DallaNorCommandNames.CreateNewAddress);
                 base.AddCommandWithoutInvoker(DallaNorCommandNames.AddNewContact);
                 base.AddCommandWithoutInvoker(DallaNorCommandNames.AddRelative);
+                base.AddCommandWithoutInvoker("Reload");
 
                 // Event picture commands are registered separately from the person picture
                 // commands, even though the operations are the same. Each set acts on its own
@@ -477,19 +478,18 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
                 //Ribbon Config
 
-                RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoPersonDialog, "Index_0");
+                RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoPersonDialog, DallaNorCommandNames.GotoCurrentPerson);
 
-                // The first three ribbon bindings and the person management binding use fixed
-                // "Index_" keys rather than the command name as the ribbon key. Renaming those
-                // ribbon items breaks these bindings, while the command names stay unaffected.
+                // The first three ribbon bindings and the person management binding go to commands
+                // of the main window, which this dialog finds in its hierarchy.
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoPersonDialogEvent,
-                    "Index_1");
+                    DallaNorCommandNames.GotoCurrentPersonEvent);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.GotoPersonDialogAddress,
-                    "Index_2");
+                    DallaNorCommandNames.GotoCurrentPersonAddress);
 
                 RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.ShowPersonManagement,
-                    "Index_64");
+                    DallaNorCommandNames.GotoPersonManagement);
 
                 // From here on, the ribbon key passed is the command name itself. The ribbon item
                 // must carry exactly that name for the binding to find it.

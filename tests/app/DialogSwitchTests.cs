@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using com.mivenia.family.application;
+using Xunit;
+
+namespace com.mivenia.tests.app
+{
+    /// <summary>
+    /// Every dialog the application registers, opened through the main window's dialog switch with a
+    /// small family loaded.
+    /// </summary>
+    [Collection("Programm")]
+    public class DialogSwitchTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "dialogtests-" + Guid.NewGuid().ToString("N"));
+
+        /// <summary>What a dialog has to show of the family: the person's names, the persons, a place, the rules.</summary>
+        private static readonly Dictionary<string, string[]> FamilyData = new Dictionary<string, string[]>
+        {
+            { DallaNorApplication.DialogConstants.Person, new[] { "Karl", "Huber" } },
+            { DallaNorApplication.DialogConstants.PersonList, new[] { "Karl", "Maria", "Anna" } },
+            { DallaNorApplication.DialogConstants.Location, new[] { "Wien" } },
+            { DallaNorApplication.DialogConstants.Rules, new[] { "Hoechstalter lebende Person" } },
+        };
+
+        public DialogSwitchTests()
+        {
+            Directory.CreateDirectory(folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void EveryRegisteredDialogOpensThroughTheDialogSwitchAndShowsTheFamily()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                Assert.Equal(3, program.LoadFamily(ProgramHost.Familie, folder));
+                var failures = new List<string>();
+                foreach (string dialog in program.RegisteredDialogs())
+                {
+                    string[] shown;
+                    try
+                    {
+                        shown = program.Switch(dialog);
+                    }
+                    catch (Exception e)
+                    {
+                        Exception cause = e.GetBaseException();
+                        string where = (cause.StackTrace ?? "").Split('\n').FirstOrDefault(l => l.Contains("com.mivenia.family"));
+                        failures.Add(dialog + ": " + cause.GetType().Name + ": " + cause.Message + (where == null ? "" : " @" + where.Trim()));
+                        continue;
+                    }
+                    if (shown[0] != "True" || shown[1] != dialog || shown[2] != "visible" || shown[3] != "")
+                    {
+                        failures.Add(dialog + ": shown " + string.Join("/", shown.Take(4)));
+                    }
+                    else if (FamilyData.TryGetValue(dialog, out string[] expected))
+                    {
+                        failures.AddRange(expected.Where(text => !shown.Any(s => s != null && s.Contains(text))).Select(text => dialog + ": no " + text));
+                    }
+                }
+                // the program is closed before the findings are asserted, so a failing dialog leaves no window behind
+                bool closed = program.Close();
+                Assert.True(failures.Count == 0, "dialogs that failed:\n" + string.Join("\n", failures));
+                Assert.True(closed, "closing did not end Main; still open: " + string.Join(", ", program.OpenForms()));
+            });
+        }
+    }
+}
