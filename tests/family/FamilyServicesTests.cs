@@ -43,8 +43,8 @@ namespace com.mivenia.tests.family
     {
         private const string Familie =
             "0 HEAD\n1 CHAR UTF-8\n1 GEDC\n2 VERS 5.5\n" +
-            "0 @I1@ INDI\n1 NAME Karl /Huber/\n1 SEX M\n1 BIRT\n2 DATE 1890\n2 PLAC Wien\n1 DEAT\n2 DATE 1960\n2 PLAC Graz\n1 BURI\n2 PLAC Graz\n1 FAMS @F1@\n" +
-            "0 @I2@ INDI\n1 NAME Maria /Huber/\n1 SEX F\n1 BIRT\n2 DATE 1895\n2 PLAC Linz\n1 DEAT\n2 DATE 1970\n2 PLAC Wien\n1 FAMS @F1@\n" +
+            "0 @I1@ INDI\n1 NAME Karl /Huber/\n1 SEX M\n1 BIRT\n2 DATE 12 MAR 1890\n2 PLAC Wien\n1 DEAT\n2 DATE 1960\n2 PLAC Graz\n1 BURI\n2 PLAC Graz\n1 FAMS @F1@\n" +
+            "0 @I2@ INDI\n1 NAME Maria /Huber/\n1 SEX F\n1 BIRT\n2 DATE 1895\n2 PLAC Linz\n1 DEAT\n2 DATE FEB 1970\n2 PLAC Wien\n1 FAMS @F1@\n" +
             "0 @I3@ INDI\n1 NAME Anna /Huber/\n1 SEX F\n1 BIRT\n2 DATE 1920\n2 PLAC Wien\n1 FAMC @F1@\n" +
             "0 @I4@ INDI\n1 NAME Josef /Huber/\n1 SEX M\n1 BIRT\n2 DATE 1922\n2 PLAC Wien\n1 FAMC @F1@\n" +
             "0 @F1@ FAM\n1 HUSB @I1@\n1 WIFE @I2@\n1 CHIL @I3@\n1 CHIL @I4@\n1 MARR\n2 DATE 1919\n2 PLAC Wien\n" +
@@ -116,6 +116,9 @@ namespace com.mivenia.tests.family
             Assert.Equal("Graz", karl.PersonEvents.Single(e => e.EventType == EventType.Burial).LocationName);
             AssertEvent(maria.Birth, 1895, "Linz");
             AssertEvent(maria.Death, 1970, "Wien");
+            // full and month-year dates as GEDCOM writes them
+            Assert.Equal(new DateTime(1890, 3, 12), karl.Birth.EventTime.YearMonthDay);
+            Assert.Equal(new DateTime(1970, 2, 1), maria.Death.EventTime.YearMonth);
             Assert.Equal(maria, karl.Partner.Single().Relative);
             AssertEvent(karl.PersonEvents.OfType<Marriage>().Single(), 1919, "Wien");
             foreach (var child in new[] { Named(service, "Anna"), Named(service, "Josef") })

@@ -22,6 +22,10 @@ namespace com.mivenia.family.service.gedcom.patterns
         /// the strings that a removed due to incompetibility
         /// </summary>
         static readonly IList<string> INCOMPETIBLE = new[] { "bef" };
+        /// <summary>
+        /// The months of a GEDCOM date ("12 MAR 1901", "MAR 1901"), as the export writes them.
+        /// </summary>
+        internal const string GEDCOM_MONTH = "(JAN|FEB|MAR|APR|MAY|JUN|JUL|AUG|SEP|OCT|NOV|DEC)";
 
         public abstract bool Match(string s);
         public abstract IEventTime Apply();
@@ -50,7 +54,8 @@ namespace com.mivenia.family.service.gedcom.patterns
             // remove preceeded text
             foreach (var month in MONTHS)
             {
-                if (result.ToLower().StartsWith(month))
+                // a GEDCOM month and year keeps its month
+                if (result.ToLower().StartsWith(month) && !Regex.IsMatch(result, "^" + GEDCOM_MONTH + @" \d{4}$", RegexOptions.IgnoreCase))
                 {
                     result = result.Substring(month.Length);
                 }
