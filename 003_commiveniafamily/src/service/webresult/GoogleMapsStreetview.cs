@@ -31,7 +31,7 @@ namespace com.mivenia.family.service.webresult
         }
 
         /// <summary>
-        /// The meta flag puts the data-URI prefix "data:image/png;base64," in front of the link.
+        /// The meta flag asks for the street view metadata (JSON) of the place instead of the image.
         /// </summary>
         internal static String CreateGoogleUri(Location location, Boolean meta)
         {
@@ -50,13 +50,13 @@ namespace com.mivenia.family.service.webresult
             // empty string.
             var query = placeNames.Any() ? String.Join(",", placeNames.ToArray()) : location.Name;
 
-            return String.IsNullOrEmpty(query) ? String.Empty : String.Format("{0}{3}/maps/api/staticmap?center={1}&zoom=20&size=175x175&format=png&maptype=roadmap&markers=|border-width:2&key={2}", (meta) ? "data:image/png;base64," : "", Uri.EscapeDataString(query), ApiKey, Properties.Settings.Default.GoogleMapsUrl);
+            return String.IsNullOrEmpty(query) ? String.Empty : String.Format("{3}/maps/api/{0}{1}&zoom=20&size=175x175&format=png&maptype=roadmap&markers=|border-width:2&key={2}", (meta) ? "streetview/metadata?location=" : "staticmap?center=", Uri.EscapeDataString(query), ApiKey, Properties.Settings.Default.GoogleMapsUrl);
         }
 
         internal static String CreateStreetviewUri(String panoId, Int32 heading, Boolean meta)
         {
             // panoId is inserted without escaping.
-            return String.Format("{0}{4}/maps/api/streetview?size=175x175&pano={1}&heading={2}&key={3}", meta ? "data:image/png;base64," : "", panoId, heading, ApiKey, Properties.Settings.Default.GoogleMapsUrl);
+            return String.Format("{4}/maps/api/streetview{0}?size=175x175&pano={1}&heading={2}&key={3}", meta ? "/metadata" : "", panoId, heading, ApiKey, Properties.Settings.Default.GoogleMapsUrl);
         }
 
         internal static String CreateCustomUri(Location location, Boolean meta)
@@ -68,7 +68,7 @@ namespace com.mivenia.family.service.webresult
                 return String.Empty;
             }
 
-            return String.Format("{0}{4}/maps/api/staticmap?center={1},{2}&zoom=18&size=175x175&format=png&maptype=hybrid&key={3}", (meta) ? "data:image/png;base64,": "", center.LatitudeAsString, center.LongitudeAsString, ApiKey, Properties.Settings.Default.GoogleMapsUrl);
+            return String.Format("{4}/maps/api/{0}{1},{2}&zoom=18&size=175x175&format=png&maptype=hybrid&key={3}", (meta) ? "streetview/metadata?location=": "staticmap?center=", center.LatitudeAsString, center.LongitudeAsString, ApiKey, Properties.Settings.Default.GoogleMapsUrl);
         }
     }
 }
