@@ -367,7 +367,7 @@ namespace com.mivenia.family.service
                 // HTML refers to them by path.
                 var assemblyFolder=Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
                 CopyHelper.CopyFolderFlat(assemblyFolder, folder, "JavaScript");
-                CopyHelper.CopyFolderFlat(assemblyFolder, folder, "images\\map");
+                CopyHelper.CopyFolderFlat(assemblyFolder, folder, Path.Combine("images", "map"));
 
                 // The request is kept in a field; CountCoordinates and MapfileName read from it,
                 // so it must be set before the file name is checked.

@@ -1,22 +1,22 @@
 namespace com.mivenia.family.service.webrequest
 {
     /// <summary>
-    /// Pictures of the standard map markers, files beside the map page (copied from images\map), and
-    /// the size constructor the marker declarations use.
+    /// Pictures of the standard map markers, files in images/map beside the map page (copied there
+    /// from beside Family.exe), and the size constructor the marker declarations use.
     /// </summary>
     internal static class GoogleMarkers
     {
-        public const string RedMarkerUrl = "marker_red.png";
-        public const string BlueMarkerUrl = "marker_blue.png";
-        public const string RedEmptyMarkerUrl = "marker_red_empty.png";
-        public const string BlueEmptyMarkerUrl = "marker_blue_empty.png";
-        public const string NumberedMarkerUrl = "marker_numbered.png";
-        public const string DateMarkerUrl = "marker_date.png";
-        public const string TimeMarkerUrl = "marker_time.png";
-        public const string CoverMarkerUrl = "marker_cover.png";
-        public const string GoogleMarkerUrl = "marker.png";
-        public const string ChevronUrl = "chevron.png";
-        public const string HottestGoogleMarkerUrl = "marker_hottest.png";
+        public const string RedMarkerUrl = "images/map/marker_red.png";
+        public const string BlueMarkerUrl = "images/map/marker_blue.png";
+        public const string RedEmptyMarkerUrl = "images/map/marker_red_empty.png";
+        public const string BlueEmptyMarkerUrl = "images/map/marker_blue_empty.png";
+        public const string NumberedMarkerUrl = "images/map/marker_numbered.png";
+        public const string DateMarkerUrl = "images/map/marker_date.png";
+        public const string TimeMarkerUrl = "images/map/marker_time.png";
+        public const string CoverMarkerUrl = "images/map/marker_cover.png";
+        public const string GoogleMarkerUrl = "images/map/marker.png";
+        public const string ChevronUrl = "images/map/chevron.png";
+        public const string HottestGoogleMarkerUrl = "images/map/marker_hottest.png";
 
         public const string RegularMarkerSize = "new OpenLayers.Size";
         public const string MarkerSizeIcon = "new OpenLayers.Size";
