@@ -41,6 +41,8 @@ namespace com.mivenia.family.service.interfaces
 
     void ClearCoordinates();
 
+    bool AddPersonLocationsToMap(IPerson person);
+
     bool AddAdressToMap(Location addressLocation, IPerson person);
 
     bool AddPersonEventToMap(IPersonEvent personEvent, IPerson person);

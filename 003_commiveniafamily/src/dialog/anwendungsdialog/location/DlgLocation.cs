@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using com.mivenia.family.application;
 using com.mivenia.family.businessobjects.location;
@@ -7,18 +8,21 @@ using com.mivenia.family.dialog.anwendungsdialog.common.ribbon;
 using com.mivenia.family.dialog.anwendungsdialog.lightbox;
 using com.mivenia.family.dto;
 using com.mivenia.family.service.interfaces;
+using com.mivenia.family.service.webrequest;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.gui.command;
 using com.mivenia.framework.gui.dialog.bausteine;
+using com.mivenia.framework.gui.service;
 using Microsoft.Web.WebView2.WinForms;
 
 namespace com.mivenia.family.dialog.anwendungsdialog.location
 {
     /// <summary>
     /// Location dialog: the selected location's address, geocoding, persons and events on the
-    /// address tab, the map on the map tab; the list commands step through all locations.
+    /// address tab, the map on the map tab; the list commands step through all locations. It is the
+    /// main window's ILocationCommand, which shows the places of all persons on its map.
     /// </summary>
-    public class DlgLocation : SimpleDialog
+    public class DlgLocation : SimpleDialog, ILocationCommand
     {
         /// <summary>
         /// Name of the browser control showing the map.
@@ -27,8 +31,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
 
         private static readonly ILog log = LogManager.GetLogger(typeof(DlgLocation));
 
+        private static readonly Regex TypedCoordinate = new Regex(@"^\s*(-?\d+(?:[.,]\d+)?)\s*[;, ]\s*(-?\d+(?:[.,]\d+)?)\s*$");
+
         private ILocationService locationService;
         private IPersonService personService;
+        private IMapService mapService;
         private ListNavigation listNavigation;
         private MapView mapView;
         private GeocodingChangeState geocodingState;
@@ -38,6 +45,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
         private TableLayoutPanel tableAddress;
         private BindingSource bindingSource;
         private TextBox txtGeocoded;
+        private TextBox txtCoordinates;
         private DataGridView gridPersons;
         private DataGridView gridEvents;
         private WebView2 webView2Browser;
@@ -66,12 +74,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
             {
                 locationService = GetService<ILocationService>();
                 personService = GetService<IPersonService>();
+                mapService = GetService<IMapService>();
                 listNavigation = new ListNavigation(locationService);
                 mapView = new MapView(this, tabControl, webView2Browser, btnRefreshMap, btnFilterMap, btnFilterMapActive,
                                       lblPersonCount, lblMapItemCount, lnkLocationSelected, lnkApplyPositionChange);
-                mapView.Configure(GetService<IMapService>(), locationService, GetService<IBrowserService>(), MessageService);
+                mapView.Configure(mapService, locationService, GetService<IBrowserService>(), MessageService);
                 tabControl.SelectedIndexChanged += (s, args) => mapView.MapControlsVisibility();
                 locationService.LocationSelected += ShowLocation;
+                txtCoordinates.Validated += TxtCoordinates_Validated;
+                DialogManagerBase.Instanz.MainDialog?.RegisterService<ILocationCommand>(this);
             }
         }
 
@@ -123,6 +134,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
                 AddRibbonCommand(DallaNorCommandNames.GotoLocationListLast, ApplicationCommands.GotoLastLocationInList);
                 AddRibbonCommand(DallaNorCommandNames.GotoPrevLocationInHistory, ApplicationCommands.GotoPreviousLocation);
                 AddRibbonCommand(DallaNorCommandNames.GotoNextLocationInHistory, ApplicationCommands.GotoNextLocation);
+                AddRibbonCommand(DallaNorCommandNames.CreateNewLocation, ApplicationCommands.CreateNewLocation);
+                AddRibbonCommand(DallaNorCommandNames.ShowLocationList, ApplicationCommands.ShowLocationList);
+                AddRibbonCommand(DallaNorCommandNames.ShowLocationOnMap, ApplicationCommands.ShowLocationOnMap);
                 AddRibbonCommand(DallaNorCommandNames.GeocodeLocation, ApplicationCommands.GeocodeLocation);
                 AddRibbonCommand(DallaNorCommandNames.RadiusSearchLocation, ApplicationCommands.RadiusSearchLocation);
             }
@@ -180,8 +194,113 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
                     geocodingState.GeocodeLocation(location);
                     bindingSource.ResetBindings(false);
                 }
+                else if (location != null)
+                {
+                    MessageService.ShowInfoBoxPlain(ResourceManager.GetLabel("information"), ResourceManager.GetLabel("noCoordinatesForAModel"));
+                }
             }
         }
+
+        /// <summary>
+        /// A new, empty location is registered and shown for the user to fill in.
+        /// </summary>
+        [CommandHandler(DallaNorCommandNames.CreateNewLocation)]
+        public void CreateNewLocationHandler(object sender, EventArgs e)
+        {
+            using (LogManager.GetTracer(log))
+            {
+                SelectLocation(locationService.AddLocation(businessobjects.location.Location.FromUser(string.Empty)));
+                tabControl.SelectedIndex = LocationTab.Address.ToIndex();
+            }
+        }
+
+        [CommandHandler(DallaNorCommandNames.ShowLocationList)]
+        public void ShowLocationListHandler(object sender, EventArgs e)
+        {
+            Dialogwechsel(DallaNorApplication.DialogConstants.LocationList);
+        }
+
+        /// <summary>
+        /// Puts the selected location on the map, with the persons living there or its events.
+        /// </summary>
+        [CommandHandler(DallaNorCommandNames.ShowLocationOnMap)]
+        public void ShowLocationOnMapHandler(object sender, EventArgs e)
+        {
+            using (LogManager.GetTracer(log))
+            {
+                if (location == null)
+                    return;
+                mapView.Selected = true;
+                new LocationOnMap(mapService, locationService, personService).Add(location);
+                mapView.MapControlsVisibility();
+            }
+        }
+
+        /// <summary>
+        /// Coordinates typed as "latitude, longitude" (decimal degrees) become the location's precise
+        /// coordinate.
+        /// </summary>
+        private void TxtCoordinates_Validated(object sender, EventArgs e)
+        {
+            using (LogManager.GetTracer(log))
+            {
+                var match = TypedCoordinate.Match(txtCoordinates.Text);
+                if (location == null || !match.Success)
+                    return;
+                location.AddPreciseCoordinate(GeoCoordinate.FromStrings(match.Groups[1].Value, match.Groups[2].Value));
+                location.Touch();
+                geocodingState.GeocodeLocation(location);
+                txtCoordinates.Clear();
+                bindingSource.ResetBindings(false);
+            }
+        }
+
+        #region ILocationCommand
+
+        public void UpdateBindingForLocation(ILocation changed)
+        {
+            using (LogManager.GetTracer(log))
+            {
+                if (changed is Location changedLocation && location != null && changedLocation.Id == location.Id)
+                    ShowLocation(location);
+            }
+        }
+
+        public void ShowAllPersonsLocationsOnMap()
+        {
+            using (LogManager.GetTracer(log))
+            {
+                mapService.ClearCoordinates();
+                foreach (var person in personService.PersonList)
+                    mapService.AddPersonLocationsToMap(person);
+                ShowMap();
+            }
+        }
+
+        public void ShowAllPersonsEventLocationsOnMap()
+        {
+            using (LogManager.GetTracer(log))
+            {
+                mapService.ClearCoordinates();
+                foreach (var person in personService.PersonList)
+                    foreach (var personEvent in person.PersonEvents)
+                        mapService.AddPersonEventToMap(personEvent, person);
+                ShowMap();
+            }
+        }
+
+        /// <summary>
+        /// Switches to this dialog's map tab and writes the map of the items now in the map service.
+        /// </summary>
+        private void ShowMap()
+        {
+            Dialogwechsel(DallaNorApplication.DialogConstants.Location);
+            mapView.Selected = true;
+            mapService.GenerateGoogleMap();
+            mapView.MapControlsVisibility();
+        }
+
+        #endregion
 
         /// <summary>
         /// Searches the pictures around a geocoded location and shows the hits in the light box.
@@ -249,6 +368,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
             txtGeocoded = new TextBox { Name = "txtGeocoded", ReadOnly = true };
             AddField("Geokodiert", txtGeocoded, null);
             AddField("Koordinaten", new Label { Name = "lblCoordinates", AutoSize = true }, nameof(LocationDto.CoordinateDisplay));
+            txtCoordinates = new TextBox { Name = "txtCoordinates" };
+            AddField("Koordinaten eingeben (Breite, Länge)", txtCoordinates, null);
             AddField("Bemerkung", new TextBox { Name = "txtNote", Multiline = true, Height = 60 }, nameof(LocationDto.Note));
             gridPersons = Grid(nameof(PersonAtAddressDto.PersonAsString), nameof(PersonAtAddressDto.DateMovedIn));
             gridPersons.Name = "gridPersons";

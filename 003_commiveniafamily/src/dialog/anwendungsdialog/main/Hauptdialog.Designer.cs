@@ -574,6 +574,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			_personRibbonTab.Controls.Add(Group("Karte", ApplicationCommands.ShowLocationsOfAllPersons, ApplicationCommands.ShowEventLocationsOfAllPersons));
 			_locationsViewRibbonTab = new RibbonTabPage { Text = "Orte", Name = "RibbonTabLocations" };
 			_locationsViewRibbonTab.Controls.Add(Group("Orte", ApplicationCommands.GotoLocationManagement, ApplicationCommands.ImportLocations, ApplicationCommands.PersistAllLocations));
+			_locationsViewRibbonTab.Controls.Add(Group("Ort", ApplicationCommands.CreateNewLocation, ApplicationCommands.GeocodeLocation, ApplicationCommands.ShowLocationOnMap, ApplicationCommands.ShowLocationList,
+				ApplicationCommands.GotoFirstLocationInList, ApplicationCommands.GotoPreviousLocationInList, ApplicationCommands.GotoNextLocationInList, ApplicationCommands.GotoLastLocationInList,
+				ApplicationCommands.GotoPreviousLocation, ApplicationCommands.GotoNextLocation, ApplicationCommands.RadiusSearchLocation));
 			_graphicsRibbonTab = new RibbonTabPage { Text = "Grafik", Name = "RibbonTabGraphics" };
 			_graphicsRibbonTab.Controls.Add(Group("Ansicht", ApplicationCommands.GrafixZoomIn, ApplicationCommands.GrafixZoomOut, ApplicationCommands.GrafixZoomAll, ApplicationCommands.GrafixZoomOrig));
 			_administrationRibbonTab = new RibbonTabPage { Text = "Verwaltung", Name = "RibbonTabAdministration" };

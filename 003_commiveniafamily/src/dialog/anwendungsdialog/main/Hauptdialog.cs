@@ -586,13 +586,16 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		[CommandHandler("ShowLocationsOfAllPersons")]
 		public void showLocationsOfAllPersonsHandler(object sender, EventArgs e)
 		{
-			// If no location service is registered, the map command does nothing.
+			// The location dialog registers the location commands when it is first shown; if none is
+			// registered, the map command does nothing.
+			Dialogwechsel(DallaNorApplication.DialogConstants.Location);
 			GetService<ILocationCommand>()?.ShowAllPersonsLocationsOnMap();
 		}
 
 		[CommandHandler("ShowEventLocationsOfAllPersons")]
 		public void showEventLocationsOfAllPersonsHandler(object sender, EventArgs e)
 		{
+			Dialogwechsel(DallaNorApplication.DialogConstants.Location);
             GetService<ILocationCommand>()?.ShowAllPersonsEventLocationsOnMap();
         }
         #endregion
