@@ -68,6 +68,7 @@ namespace com.mivenia.family.application
             public const string Location = "Ort";
             public const string LocationAdmin = "Ortadmin";
             public const string LocationList = "Ortlist";
+            public const string LocationListUnassigned = "Ortlistnichtzugeordnet";
             public const string Browser = "Browser";
             public const string ToolsAdmin = "Toolsadmin";
             public const string Author = "Autor";
@@ -181,6 +182,7 @@ namespace com.mivenia.family.application
 
                 DialogManager.Instance.RegisterDialog(typeof(DlgLocation), DialogConstants.Location, Constants.DialogFilePathProduct);
                 DialogManager.Instance.RegisterDialog(typeof(DlgLocationList), DialogConstants.LocationList, Constants.DialogFilePathWindows);
+                DialogManager.Instance.RegisterDialog(typeof(DlgLocationListUnassigned), DialogConstants.LocationListUnassigned, Constants.DialogFilePathWindows);
 
                 //User
                 DialogManager.Instance.RegisterDialog(typeof(DlgToolsVerwaltung), DialogConstants.ToolsAdmin, Constants.DialogFilePathAmiga, Constants.DialogFilePathWindows);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using com.mivenia.family.businessobjects.location;
@@ -46,8 +47,16 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
         {
             using (LogManager.GetTracer(log))
             {
-                gridLocations.DataSource = SortableBindingList<Location>.GetList(locationService.AllLocations);
+                gridLocations.DataSource = SortableBindingList<Location>.GetList(ListedLocations);
             }
+        }
+
+        /// <summary>
+        /// The locations the list shows: all of them.
+        /// </summary>
+        protected virtual IEnumerable<Location> ListedLocations
+        {
+            get { return locationService.AllLocations; }
         }
 
         private void GridLocations_CellDoubleClick(object sender, DataGridViewCellEventArgs e)

@@ -8,7 +8,7 @@ namespace com.mivenia.family.anwendungsdialog.eventreactions
     public static class EventTyp
     {
         public const string DlgLocationList = DallaNorApplication.DialogConstants.LocationList;
-        public const string DlgLocationListUnassocuated = DallaNorApplication.DialogConstants.LocationList;
+        public const string DlgLocationListUnassocuated = DallaNorApplication.DialogConstants.LocationListUnassigned;
         public const string DlgHomelAssistant = DallaNorApplication.DialogConstants.Location;
     }
 }
