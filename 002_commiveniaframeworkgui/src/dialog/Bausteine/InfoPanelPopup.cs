@@ -254,6 +254,10 @@ namespace com.mivenia.framework.gui.dialog.bausteine
       // Registered as the active popup while loaded. This is cleared again when the child closes.
       DialogManagerBase.Instanz.ActivePopUp = this;
       PrepareMinimizeStatus();
+      // Mono disables every other form while a modal one is shown, the embedded child form too;
+      // switching it off and on enables its window again.
+      EmbeddedDialog.Enabled = false;
+      EmbeddedDialog.Enabled = true;
     }
 
     private void ChildFormCountInfosChanged(DialogBase d, int nInfos)

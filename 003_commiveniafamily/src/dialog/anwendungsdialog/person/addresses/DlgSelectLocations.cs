@@ -807,6 +807,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.addresses
             _colSelected.DataPropertyName = "Selected";
             _colSelected.HeaderText = "";
             _colSelected.Name = "_colSelected";
+            // The click handler toggles the check itself (ToggleCheckCell); an editable cell would
+            // toggle it a second time.
+            _colSelected.ReadOnly = true;
             _colSelected.SortMode = DataGridViewColumnSortMode.Automatic;
             _colSelected.Width = 19;
             // 
