@@ -253,6 +253,12 @@ namespace com.mivenia.tests.app
             return _errors.ToArray();
         }
 
+        /// <summary>Runs a test's own static job on the program's thread with the main window and returns what it reports.</summary>
+        public string[] OnProgramThread(Func<Hauptdialog, string, string[]> job, string argument)
+        {
+            return Ui(() => job(_main, argument));
+        }
+
         /// <summary>The forms still open, as "Type: text", to tell why closing did not end Main.</summary>
         public string[] OpenForms()
         {

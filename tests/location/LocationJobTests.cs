@@ -1,0 +1,199 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using com.mivenia.family.application;
+using com.mivenia.family.businessobjects.location;
+using com.mivenia.family.dialog.anwendungsdialog.location;
+using com.mivenia.family.dialog.anwendungsdialog.main;
+using com.mivenia.family.files;
+using com.mivenia.family.service;
+using com.mivenia.family.service.interfaces;
+using com.mivenia.family.service.navigation;
+using com.mivenia.framework.common.services.interfaces;
+using com.mivenia.framework.gui.service;
+using com.mivenia.tests.app;
+using com.mivenia.tests.businessobjects;
+using Xunit;
+using Application = com.mivenia.framework.common.Application;
+using Settings = com.mivenia.family.Properties.Settings;
+
+namespace com.mivenia.tests.location
+{
+    /// <summary>The map-service stand-in (stubs/maps/mapserver.py) on a free port of this machine.</summary>
+    public sealed class MapServer : IDisposable
+    {
+        private readonly Process server;
+
+        public MapServer()
+        {
+            string folder = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(folder, "stubs", "maps", "mapserver.py")))
+            {
+                folder = Path.GetDirectoryName(folder.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(folder, "stubs", "maps", "mapserver.py") + "\" --port 0")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            });
+            server.ErrorDataReceived += (sender, e) => { };
+            server.BeginErrorReadLine();
+            Url = "http://localhost:" + server.StandardOutput.ReadLine().Trim();
+        }
+
+        public string Url { get; }
+
+        public void Dispose()
+        {
+            if (!server.HasExited)
+            {
+                server.Kill();
+            }
+            server.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// Locations made in the location dialog, geocoded through the map service and chosen for a person,
+    /// whose home the map of all persons' places then shows.
+    /// </summary>
+    [Collection("Programm")]
+    public class LocationJobTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "locationtests-" + Guid.NewGuid().ToString("N"));
+
+        public LocationJobTests()
+        {
+            Directory.CreateDirectory(folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void LocationsAreMadeGeocodedAndChosenForAPersonWhoseHomeTheMapShows()
+        {
+            using (var server = new MapServer())
+            {
+                ProgramHost.Run(program =>
+                {
+                    program.Start();
+                    Assert.Equal(3, program.LoadFamily(ProgramHost.Familie, folder));
+                    string[] shown = program.OnProgramThread(MakeGeocodeAndChoose, server.Url);
+                    string[] errors = program.Errors();
+                    Assert.True(program.Close());
+                    Assert.Empty(errors);
+                    Assert.Equal(new[]
+                    {
+                        "Stephansdom, Stephansplatz 3, 1010 Wien, Österreich (48.208493 N; 16.373132 E)",
+                        "Gartenhaus (48.2105 N; 16.3602 E)",
+                        "Karl Huber *1890",
+                        DallaNorApplication.DialogConstants.Location,
+                        "Karl at 48.208493, 16.373132"
+                    }, shown);
+                });
+            }
+        }
+
+        /// <summary>
+        /// In the location dialog: a new location named and geocoded, a second one with typed coordinates;
+        /// the first chosen as Karl's address as the person dialog does it, then the map of all persons'
+        /// places.
+        /// </summary>
+        private static string[] MakeGeocodeAndChoose(Hauptdialog main, string mapsUrl)
+        {
+            Settings.Default["GoogleMapsUrl"] = mapsUrl;
+            main.Dialogwechsel(DallaNorApplication.DialogConstants.Location);
+            var dialog = (DlgLocation)DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
+            var locations = main.GetService<ILocationService>();
+
+            dialog.GetCommand(DallaNorCommandNames.CreateNewLocation).Execute();
+            dialog.Controls.Find("txtCustomName", true).Single().Text = "Stephansdom";
+            dialog.Controls.Find("txtCity", true).Single().Text = "Wien";
+            dialog.GetCommand(DallaNorCommandNames.GeocodeLocation).Execute();
+
+            dialog.GetCommand(DallaNorCommandNames.CreateNewLocation).Execute();
+            dialog.Controls.Find("txtCustomName", true).Single().Text = "Gartenhaus";
+            dialog.Controls.Find("txtCoordinates", true).Single().Text = "48.2105, 16.3602";
+            dialog.ValidateChildren();
+
+            Location dom = locations.LocationByCustomName("Stephansdom");
+            var karl = main.GetService<IPersonService>().PersonList.First(p => p.Rufname == "Karl");
+            karl.AddAddressLocation(dom.Id, string.Empty);
+            locations.AddAddressToPerson(dom, karl);
+            locations.OnLocationSelected(dom);
+            var persons = (DataGridView)dialog.Controls.Find("gridPersons", true).Single();
+
+            main.GetCommand("ShowLocationsOfAllPersons").Execute();
+            string map = File.ReadAllText(main.GetService<IMapService>().MapfileName);
+            return new[]
+            {
+                dom.GeocodedString(),
+                locations.LocationByCustomName("Gartenhaus").GeocodedString(),
+                string.Join(",", persons.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].FormattedValue)),
+                DialogManagerBase.Instanz.CurrentDialog.Name,
+                (map.Contains("Karl") ? "Karl" : "nobody") + " at " + (map.Contains("LonLat (48.208493, 16.373132)") ? "48.208493, 16.373132" : "no place")
+            };
+        }
+    }
+
+    /// <summary>The location service's look-ups at the map service.</summary>
+    [Collection("Familie")]
+    public class MapServiceLookupTests : IDisposable
+    {
+        private readonly MapServer server = new MapServer();
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "maptests-" + Guid.NewGuid().ToString("N"));
+        private readonly LocationService locationService;
+
+        public MapServiceLookupTests()
+        {
+            Familienanwendung.Starten();
+            Settings.Default["GoogleMapsUrl"] = server.Url;
+            Directory.CreateDirectory(folder);
+            FileNames.SaveAsFileName = Path.Combine(folder, "familie.pfy");
+            var resources = Application.Instanz.GetRootService<IResourceManager>();
+            // the look-ups need no person tree
+            locationService = new LocationService(new LocationNavigation(new LocationTreeView(new TreeView()), resources), null);
+        }
+
+        public void Dispose()
+        {
+            FileNames.SaveAsFileName = null;
+            Directory.Delete(folder, true);
+            server.Dispose();
+        }
+
+        [Fact]
+        public void APlaceTheServiceDoesNotKnowKeepsNoCoordinates()
+        {
+            var unknown = Location.FromUser("Entenhausen");
+            Assert.False(locationService.GeocodeLocation(unknown));
+            Assert.Null(unknown.CenterCoordinate);
+        }
+
+        [Fact]
+        public void AMovedMarkerFindsTheNearestPlacesFirst()
+        {
+            Application.Instanz.NetworkConnectionAvailability.IsOnline = true;
+            var found = locationService.GetLocationsForGeoCoordinate(GeoCoordinate.FromDoubles(48.2085, 16.3731));
+            Assert.Equal(new[] { "Stephansdom, Stephansplatz 3, 1010 Wien, Österreich", "Wien, Österreich" },
+                         found.Take(2).Select(l => l.GeocodedName));
+        }
+
+        [Fact]
+        public void ThePlacePicturesAreTheSatelliteMapTheAddressMapAndTheStreetViews()
+        {
+            var dom = Location.FromUser("Stephansdom");
+            Assert.True(locationService.GeocodeLocation(dom));
+            string[] pictures = locationService.GetImagesForLocation(dom).ToArray();
+            // the stand-in has street views in four directions
+            Assert.Equal(6, pictures.Length);
+            Assert.All(pictures, picture => Assert.True(new FileInfo(picture).Length > 0));
+        }
+    }
+}
