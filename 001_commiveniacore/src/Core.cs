@@ -73,7 +73,7 @@ namespace com.mivenia.core
         [DllImport("kernel32.dll", EntryPoint = "LoadLibraryEx", CharSet = CharSet.Auto, SetLastError = true)]
         private static extern IntPtr _loadLibraryEx(string fileName, IntPtr dummy, int flags);
         [DllImport(MiveniaCoreDllName, SetLastError = true, EntryPoint = "VBgetPicdbVersion")]
-        private static extern int _getVersion([MarshalAs(UnmanagedType.AnsiBStr)]ref string szVersion);
+        private static extern int _getVersion([MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(AnsiBStrMarshaler))]ref string szVersion);
         [DllImport(MiveniaCoreDllName, SetLastError = true, EntryPoint = "WebConnectToDB")]
         private static extern int _connectToDB(string user, string password);
         [DllImport(MiveniaCoreDllName, SetLastError = true, EntryPoint = "commitChanges")]
@@ -93,7 +93,7 @@ namespace com.mivenia.core
         [DllImport(MiveniaCoreDllName, SetLastError = true, EntryPoint = "getCountTMarked")]
         private static extern int _getCountResultsOfQuery(ref uint count);
         [DllImport(MiveniaCoreDllName, SetLastError = true, EntryPoint = "SelectMarked3")]
-        private static extern int _retrieveQueryResult(uint call, ref uint end, ref uint rows, [MarshalAs(UnmanagedType.AnsiBStr)]ref string path);
+        private static extern int _retrieveQueryResult(uint call, ref uint end, ref uint rows, [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(AnsiBStrMarshaler))]ref string path);
         [DllImport(MiveniaCoreDllName, SetLastError = true, EntryPoint = "changeWort")]
         private static extern int _positionKeywordInTree(string unterbrgriff, string oberbegriff);
         [DllImport(MiveniaCoreDllName, SetLastError = true, EntryPoint = "changeOrt")]
@@ -123,7 +123,7 @@ namespace com.mivenia.core
         private static extern int _storePersonAttribut(string personName, string attributeName, int index, string attributeData);
 
         [DllImport(MiveniaCoreDllName, SetLastError = true, EntryPoint = "getPersonAttribut")]
-        private static extern int _readPersonAttribut(string personName, string attributeName, [MarshalAs(UnmanagedType.AnsiBStr)] ref string attributeData);
+        private static extern int _readPersonAttribut(string personName, string attributeName, [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(AnsiBStrMarshaler))] ref string attributeData);
 
         [DllImport(MiveniaCoreDllName, SetLastError = true, CallingConvention = CallingConvention.StdCall, EntryPoint = "addOrtCoord")]
         private static extern int _storeOrtCoordinate(string ort, double centerLat, double centerLng, double centerAlt, double northeastLat, double northeastLng, double southwestLat, double southwestLng);
@@ -134,7 +134,7 @@ namespace com.mivenia.core
         private static extern int _storeOrtAttribut(string ort, string attributeName, int index, string attributeData);
 
         [DllImport(MiveniaCoreDllName, SetLastError = true, EntryPoint = "getOrtAttribut")]
-        private static extern int _readOrtAttribut(string ort, string attributeName, [MarshalAs(UnmanagedType.AnsiBStr)] ref string attributeData);
+        private static extern int _readOrtAttribut(string ort, string attributeName, [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(AnsiBStrMarshaler))] ref string attributeData);
 
         [DllImport(MiveniaCoreDllName, SetLastError = true, EntryPoint = "ConnectSchlagwortSchlagwort")]
         private static extern int _connectKeywords(string baseKeyword, string synonymKeyword);
@@ -163,37 +163,37 @@ namespace com.mivenia.core
 
         [DllImport(MiveniaCoreDllName, SetLastError = true, EntryPoint = "getKategoriebaum")]
         private static extern int _getCategoryTree(
-            [MarshalAs(UnmanagedType.AnsiBStr)] ref string values, string prefix);
+            [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(AnsiBStrMarshaler))] ref string values, string prefix);
         [DllImport(MiveniaCoreDllName, SetLastError = true, EntryPoint = "getOrtbaum")]
         private static extern int _getLocationTree(
-            [MarshalAs(UnmanagedType.AnsiBStr)] ref string values, string prefix);
+            [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(AnsiBStrMarshaler))] ref string values, string prefix);
         [DllImport(MiveniaCoreDllName, SetLastError = true, EntryPoint = "getWortbaum")]
         private static extern int _getKeywordTree(
-            [MarshalAs(UnmanagedType.AnsiBStr)] ref string values, string prefix);
+            [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(AnsiBStrMarshaler))] ref string values, string prefix);
 
         [DllImport(MiveniaCoreDllName, SetLastError = true, EntryPoint = "getTopWortList")]
         private static extern int _getToplevelKeywords(
-            [MarshalAs(UnmanagedType.AnsiBStr)] ref string values, string prefix);
+            [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(AnsiBStrMarshaler))] ref string values, string prefix);
 
         [DllImport(MiveniaCoreDllName, SetLastError = true, EntryPoint = "getWortList")]
         private static extern int _getKeywords(
-            [MarshalAs(UnmanagedType.AnsiBStr)] ref string values, string prefix);
+            [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(AnsiBStrMarshaler))] ref string values, string prefix);
 
         [DllImport(MiveniaCoreDllName, SetLastError = true, EntryPoint = "getTopOrtList")]
         private static extern int _getToplevelLocationNames(
-            [MarshalAs(UnmanagedType.AnsiBStr)] ref string values, string prefix);
+            [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(AnsiBStrMarshaler))] ref string values, string prefix);
         [DllImport(MiveniaCoreDllName, SetLastError = true, EntryPoint = "getOrtList")]
         private static extern int _getLocationNames(
-            [MarshalAs(UnmanagedType.AnsiBStr)] ref string values, string prefix);
+            [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(AnsiBStrMarshaler))] ref string values, string prefix);
         [DllImport(MiveniaCoreDllName, SetLastError = true, EntryPoint = "getKategorienList")]
         private static extern int _getToplevelCategories(
-            [MarshalAs(UnmanagedType.AnsiBStr)] ref string values, string prefix);
+            [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(AnsiBStrMarshaler))] ref string values, string prefix);
         [DllImport(MiveniaCoreDllName, SetLastError = true, EntryPoint = "getKategorienListFlat")]
         private static extern int _getCategories(
-            [MarshalAs(UnmanagedType.AnsiBStr)] ref string values, string prefix);
+            [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(AnsiBStrMarshaler))] ref string values, string prefix);
         [DllImport(MiveniaCoreDllName, SetLastError = true, EntryPoint = "getPersonList")]
         private static extern int _getPersons(
-            [MarshalAs(UnmanagedType.AnsiBStr)] ref string values, string prefix);
+            [MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(AnsiBStrMarshaler))] ref string values, string prefix);
         #endregion
 
         #region functions for query
