@@ -54,7 +54,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 		#region Private
 		/// <summary>
-		/// Brings the search strip, the online/offline groups and the four connection commands into
+		/// Brings the search strip, the picture-database tab, the online/offline groups and the four connection commands into
 		/// line with the connection state; the two groups are always set to opposite visibility.
 		/// </summary>
 		void OnConnectState(bool bIsConnected)
@@ -65,6 +65,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 				log.Info("OnConnectState() '" + connectState);
 
 				_searchToolStrip.Enabled = bIsConnected;
+				ribbonTabCloudDownload.Enabled = bIsConnected;
 				_groupOnline.Visible = bIsConnected;
 				_groupOffline.Visible = !bIsConnected;
 				// All four connection commands follow the same rule: Active while connected,
