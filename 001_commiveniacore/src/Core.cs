@@ -1417,8 +1417,8 @@ namespace com.mivenia.core
                     return false;
                 }
 
-                // Male maps to 0, Female to 1, and any other value to 2.
-                var sex = person.Geschlecht == Gender.Male ? 0 : (person.Geschlecht == Gender.Female ? 1 : 2);
+                // Male maps to 1, Female to 2, and any other value to 0 (unknown), as the person import reads them.
+                var sex = person.Geschlecht == Gender.Male ? 1 : (person.Geschlecht == Gender.Female ? 2 : 0);
                 var geburtsDatum = DatabaseTypeConverter.DBDate(person.Birth.TechnicalDate());
                 var sterbeDatum = DatabaseTypeConverter.DBDate(person.Death.TechnicalDate());
 

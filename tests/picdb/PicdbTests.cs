@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using com.mivenia.core;
+using com.mivenia.family.businessobjects.location;
+using com.mivenia.family.businessobjects.person;
+using com.mivenia.family.businessobjects.person.enums;
+using com.mivenia.family.businessobjects.person.ereignis;
+using com.mivenia.family.businessobjects.person.interfaces;
+using com.mivenia.family.dialog.anwendungsdialog.location;
+using com.mivenia.family.dto;
+using com.mivenia.family.interfaces;
+using com.mivenia.family.service;
+using com.mivenia.family.service.navigation;
+using com.mivenia.family.service.picdb;
+using com.mivenia.framework.common.services.interfaces;
+using com.mivenia.tests.businessobjects;
+using Microsoft.Win32;
+using Xunit;
+using Application = com.mivenia.framework.common.Application;
+
+namespace com.mivenia.tests.picdb
+{
+    /// <summary>
+    /// Core and the import code against the picture-database stand-in (stubs/picdb): its data in a
+    /// file of the test, its user made with the sqlite3 tool, the host's registry keys set as the
+    /// README's run steps set them and removed afterwards.
+    /// </summary>
+    [Collection("Familie")]
+    public class PicdbTests : IDisposable
+    {
+        private static readonly string Folder = Path.Combine(Path.GetTempPath(), "picdbtests-" + Guid.NewGuid().ToString("N"));
+
+        static PicdbTests()
+        {
+            // the stand-in opens its file once for the process: one file for all tests here
+            Directory.CreateDirectory(Path.Combine(Folder, "temp"));
+            var database = Path.Combine(Folder, "picdb.sqlite");
+            Environment.SetEnvironmentVariable("PICDB_DATABASE", database);
+            var sqlite = Process.Start(new ProcessStartInfo("sqlite3", "\"" + database + "\" \"CREATE TABLE benutzer(id INTEGER PRIMARY KEY, login TEXT UNIQUE, passwort TEXT); INSERT INTO benutzer(login, passwort) VALUES('anna', 'geheim')\"") { UseShellExecute = false });
+            sqlite.WaitForExit();
+        }
+
+        public PicdbTests()
+        {
+            Familienanwendung.Starten();
+            // Mono writes its registry lazily: the stand-in reads the key from disk, so it is flushed
+            using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\mivenia"))
+            {
+                key.SetValue("Programmverzeichnis", AppDomain.CurrentDomain.BaseDirectory);
+            }
+            using (var key = Registry.CurrentUser.CreateSubKey(@"Software\VB and VBA Program Settings\PictureDB\picdb"))
+            {
+                key.SetValue("TempDir", Path.Combine(Folder, "temp"));
+                key.Flush();
+            }
+            Assert.True(Core.IsMiveniaIntegrated);
+            Assert.True(Core.ConnectToDatabase("anna", "geheim"));
+        }
+
+        public void Dispose()
+        {
+            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\mivenia", false);
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\VB and VBA Program Settings\PictureDB", false);
+        }
+
+        private static string Picture(string name, Color color)
+        {
+            var path = Path.Combine(Folder, name);
+            using (var bitmap = new Bitmap(40, 30))
+            {
+                using (var graphics = Graphics.FromImage(bitmap))
+                    graphics.Clear(color);
+                bitmap.Save(path, ImageFormat.Jpeg);
+            }
+            return path;
+        }
+
+        private static Location Place(string name, double latitude, double longitude)
+        {
+            var location = Location.FromUser(name);
+            location.AddPreciseCoordinate(GeoCoordinate.FromDoubles(latitude, longitude));
+            return location;
+        }
+
+        private static string Statement(Type type, string name)
+        {
+            return (string)type.GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetRawConstantValue();
+        }
+
+        [Fact]
+        public void PersonsSavedToTheDatabaseComeBackThroughThePersonImport()
+        {
+            var anna = new Person("Ida", "Sommer", Gender.Female) { Note = "Lehrerin" };
+            var karl = new Person("Paul", "Sommer", Gender.Male);
+            var both = new List<IPerson> { anna, karl };
+            Assert.True(Core.ExportPersonToDatabase(anna, null, both));
+            Assert.True(Core.ExportPersonToDatabase(karl, null, both));
+            Assert.Contains("Ida,Sommer", Core.AllPersons);
+
+            var database = Core.ReadFamilyDatabase();
+            var ida = database.Persons.Values.Single(p => p.FirstName == "Ida");
+            Assert.Equal("Lehrerin", ida.Attribute("Notes"));
+            if (!Application.Instanz.HasRootService<ISettings>())
+                Application.Instanz.RegisterRootService<ISettings>(new SettingsDto());
+            var resources = Application.Instanz.GetRootService<IResourceManager>();
+            var navigation = new PersonNavigation(new PersonTreeView(new TreeView()), resources);
+            var service = new PersonService(navigation);
+            var locations = new LocationService(new LocationNavigation(new LocationTreeView(new TreeView()), resources), navigation);
+            service.Configure(locations);
+            locations.Configure(service);
+            navigation.PersonService = service;
+            var report = new DatabaseImportReport();
+            var review = DatabasePersonImport.Preview(service, database, ida, report);
+            Assert.Empty(report.Issues);
+            Assert.Equal("Sommer", review.Person.Nachname);
+            Assert.Equal(Gender.Female, review.Person.Geschlecht);
+        }
+
+        [Fact]
+        public void LocationsSavedToTheDatabaseComeBackWithTheirCoordinates()
+        {
+            Assert.True(Core.ExportLocationToDatabase(Place("Werder", 52.378, 12.934), new List<Location>()));
+            var tree = new TreeView();
+            Core.ReadLocationTree(ref tree);
+            Assert.Contains(tree.Nodes[0].Nodes.Cast<TreeNode>(), n => n.Text == ":dallaNor" && n.Nodes.Cast<TreeNode>().Any(c => c.Text == "Werder"));
+            var imported = Location.FromUser("Werder");
+            Core.ImportLocationCoordinates(imported);
+            Assert.Equal(52.378, imported.PreciseCoordinate.Latitude, 6);
+            Assert.Equal(12.934, imported.PreciseCoordinate.Longitude, 6);
+        }
+
+        [Fact]
+        public void APictureStoredForAnEventIsFoundByTheLookupOfItsYear()
+        {
+            var person = new Person("Emma", "Winter", Gender.Female);
+            var birth = new GeneralEvent(EventType.Birth, new EventTime("1931#5#2"), null, null) { PhotoPathes = new[] { Picture("taufe.jpg", Color.SteelBlue) } };
+            person.AddPersonEvent(birth);
+            Assert.True(Core.ExportPersonToDatabase(person, null, new List<IPerson> { person }));
+
+            Assert.True(Core.ExecuteQuery(out uint count, Statement(typeof(LookupEvent), "QUERY_HAS_RESULTS_07"), "1931"));
+            Assert.Equal(1U, count);
+            string file = "", thumbnail = "";
+            Assert.True(Core.RetrieveQueryResult(0, ref file, ref thumbnail));
+            Assert.Equal(File.ReadAllBytes(Path.Combine(Folder, "taufe.jpg")), File.ReadAllBytes(Core.GetImagePath(file)));
+            Assert.True(File.Exists(thumbnail));
+            Assert.False(Core.RetrieveQueryResult(1, ref file, ref thumbnail));
+        }
+
+        [Fact]
+        public void TheRadiusSearchFindsThePictureOfAPlaceNearAnother()
+        {
+            var potsdam = Place("Potsdam", 52.3906, 13.0645);
+            potsdam.PhotoPathes = new[] { Picture("schloss.jpg", Color.Gold) };
+            Assert.True(Core.ExportLocationToDatabase(potsdam, new List<Location>()));
+            Assert.True(Core.ExportLocationToDatabase(Place("Hamburg", 53.55, 9.99), new List<Location>()));
+            var search = Statement(typeof(DlgRadiusSearch), "_RADIUSSEARCH_NOFILTER");
+
+            var near = Core.RadiusImageSearch(false, out uint count, search, "52.52", "13.405", "0.5").ToList();
+            Assert.Equal(1U, count);
+            Assert.Equal(new[] { "Potsdam" }, near.Single().LocationNames);
+            Core.RadiusImageSearch(true, out count, search, "48.1", "11.6", "0.5");
+            Assert.Equal(0U, count);
+        }
+
+        [Fact]
+        public void AWrongPasswordGivesNoConnection()
+        {
+            Assert.False(Core.ConnectToDatabase("anna", "falsch"));
+            Assert.False(Core.ExecuteQuery(out uint count, "SELECT BildID FROM bild WHERE BildID >= 1"));
+        }
+    }
+}
