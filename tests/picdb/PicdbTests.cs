@@ -30,30 +30,54 @@ namespace com.mivenia.tests.picdb
     /// <summary>
     /// Core and the import code against the picture-database stand-in (stubs/picdb): its data in a
     /// file of the test, its user made with the sqlite3 tool, the host's registry keys set as the
-    /// README's run steps set them and removed afterwards.
+    /// README's run steps set them and removed afterwards. Each test runs in an application domain of
+    /// its own that loads the assemblies from the output folder, beside picdb.dll (xunit's shadow
+    /// copies have no picdb.dll beside them).
     /// </summary>
     [Collection("Familie")]
-    public class PicdbTests : IDisposable
+    public class PicdbTests
     {
-        private static readonly string Folder = Path.Combine(Path.GetTempPath(), "picdbtests-" + Guid.NewGuid().ToString("N"));
+        // the stand-in opens its file once for the process: one folder for all tests and domains
+        private static readonly string Folder = Path.Combine(Path.GetTempPath(), "picdbtests-" + Process.GetCurrentProcess().Id);
 
         static PicdbTests()
         {
-            // the stand-in opens its file once for the process: one file for all tests here
-            Directory.CreateDirectory(Path.Combine(Folder, "temp"));
             var database = Path.Combine(Folder, "picdb.sqlite");
             Environment.SetEnvironmentVariable("PICDB_DATABASE", database);
+            if (File.Exists(database))
+                return;
+            Directory.CreateDirectory(Path.Combine(Folder, "temp"));
             var sqlite = Process.Start(new ProcessStartInfo("sqlite3", "\"" + database + "\" \"CREATE TABLE benutzer(id INTEGER PRIMARY KEY, login TEXT UNIQUE, passwort TEXT); INSERT INTO benutzer(login, passwort) VALUES('anna', 'geheim')\"") { UseShellExecute = false });
             sqlite.WaitForExit();
         }
 
-        public PicdbTests()
+        private static void InDomain(CrossAppDomainDelegate test)
+        {
+            var domain = AppDomain.CreateDomain("picdb", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory });
+            try
+            {
+                domain.DoCallBack(test);
+            }
+            finally
+            {
+                domain.DoCallBack(RemoveKeys);
+            }
+        }
+
+        private static void RemoveKeys()
+        {
+            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\mivenia", false);
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\VB and VBA Program Settings\PictureDB", false);
+        }
+
+        private static void Connect()
         {
             Familienanwendung.Starten();
             // Mono writes its registry lazily: the stand-in reads the key from disk, so it is flushed
             using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\mivenia"))
             {
                 key.SetValue("Programmverzeichnis", AppDomain.CurrentDomain.BaseDirectory);
+                key.Flush();
             }
             using (var key = Registry.CurrentUser.CreateSubKey(@"Software\VB and VBA Program Settings\PictureDB\picdb"))
             {
@@ -62,12 +86,6 @@ namespace com.mivenia.tests.picdb
             }
             Assert.True(Core.IsMiveniaIntegrated);
             Assert.True(Core.ConnectToDatabase("anna", "geheim"));
-        }
-
-        public void Dispose()
-        {
-            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\mivenia", false);
-            Registry.CurrentUser.DeleteSubKeyTree(@"Software\VB and VBA Program Settings\PictureDB", false);
         }
 
         private static string Picture(string name, Color color)
@@ -97,6 +115,12 @@ namespace com.mivenia.tests.picdb
         [Fact]
         public void PersonsSavedToTheDatabaseComeBackThroughThePersonImport()
         {
+            InDomain(PersonsSavedToTheDatabaseComeBackThroughThePersonImportIn);
+        }
+
+        private static void PersonsSavedToTheDatabaseComeBackThroughThePersonImportIn()
+        {
+            Connect();
             var anna = new Person("Ida", "Sommer", Gender.Female) { Note = "Lehrerin" };
             var karl = new Person("Paul", "Sommer", Gender.Male);
             var both = new List<IPerson> { anna, karl };
@@ -126,6 +150,12 @@ namespace com.mivenia.tests.picdb
         [Fact]
         public void LocationsSavedToTheDatabaseComeBackWithTheirCoordinates()
         {
+            InDomain(LocationsSavedToTheDatabaseComeBackWithTheirCoordinatesIn);
+        }
+
+        private static void LocationsSavedToTheDatabaseComeBackWithTheirCoordinatesIn()
+        {
+            Connect();
             Assert.True(Core.ExportLocationToDatabase(Place("Werder", 52.378, 12.934), new List<Location>()));
             var tree = new TreeView();
             Core.ReadLocationTree(ref tree);
@@ -139,6 +169,12 @@ namespace com.mivenia.tests.picdb
         [Fact]
         public void APictureStoredForAnEventIsFoundByTheLookupOfItsYear()
         {
+            InDomain(APictureStoredForAnEventIsFoundByTheLookupOfItsYearIn);
+        }
+
+        private static void APictureStoredForAnEventIsFoundByTheLookupOfItsYearIn()
+        {
+            Connect();
             var person = new Person("Emma", "Winter", Gender.Female);
             var birth = new GeneralEvent(EventType.Birth, new EventTime("1931#5#2"), null, null) { PhotoPathes = new[] { Picture("taufe.jpg", Color.SteelBlue) } };
             person.AddPersonEvent(birth);
@@ -156,6 +192,12 @@ namespace com.mivenia.tests.picdb
         [Fact]
         public void TheRadiusSearchFindsThePictureOfAPlaceNearAnother()
         {
+            InDomain(TheRadiusSearchFindsThePictureOfAPlaceNearAnotherIn);
+        }
+
+        private static void TheRadiusSearchFindsThePictureOfAPlaceNearAnotherIn()
+        {
+            Connect();
             var potsdam = Place("Potsdam", 52.3906, 13.0645);
             potsdam.PhotoPathes = new[] { Picture("schloss.jpg", Color.Gold) };
             Assert.True(Core.ExportLocationToDatabase(potsdam, new List<Location>()));
@@ -172,6 +214,12 @@ namespace com.mivenia.tests.picdb
         [Fact]
         public void AWrongPasswordGivesNoConnection()
         {
+            InDomain(AWrongPasswordGivesNoConnectionIn);
+        }
+
+        private static void AWrongPasswordGivesNoConnectionIn()
+        {
+            Connect();
             Assert.False(Core.ConnectToDatabase("anna", "falsch"));
             Assert.False(Core.ExecuteQuery(out uint count, "SELECT BildID FROM bild WHERE BildID >= 1"));
         }
