@@ -38,7 +38,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
         {
             using (LogManager.GetTracer(log))
             {
-                Dialogwechsel((string)((LinkLabel)sender).Tag);
+                Dialogwechsel(DialogNames[System.Array.IndexOf(links, sender)]);
             }
         }
 
@@ -74,7 +74,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
             {
                 this.tableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Absolute, 40F));
                 this.tableLayoutPanel1.Controls.Add(new PictureBox { Dock = DockStyle.Fill, Image = images[i], SizeMode = PictureBoxSizeMode.CenterImage }, 0, i);
-                links[i] = new LinkLabel { AutoSize = true, Dock = DockStyle.Fill, Name = "lnk" + DialogNames[i], Tag = DialogNames[i], TextAlign = ContentAlignment.MiddleLeft };
+                links[i] = new LinkLabel { AutoSize = true, Dock = DockStyle.Fill, Name = "lnk" + DialogNames[i], TextAlign = ContentAlignment.MiddleLeft };
                 links[i].LinkClicked += link_LinkClicked;
                 this.tableLayoutPanel1.Controls.Add(links[i], 1, i);
                 descriptions[i] = new Label { AutoSize = true, Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft };
