@@ -253,6 +253,36 @@ namespace com.mivenia.tests.app
             return _errors.ToArray();
         }
 
+        /// <summary>The text the named control of the current dialog shows.</summary>
+        public string Shown(string controlName)
+        {
+            return Ui(() => All(DialogManagerBase.Instanz.CurrentDialog).First(c => c.Name == controlName).Text);
+        }
+
+        /// <summary>Types the text into the named box of the current dialog, leaves it and saves the dialog as its Ja does.</summary>
+        public bool EnterAndSave(string boxName, string text)
+        {
+            return Ui(() =>
+            {
+                DialogBase current = DialogManagerBase.Instanz.CurrentDialog;
+                Control box = All(current).First(c => c.Name == boxName);
+                // the box's tab is brought to the front, as the user opens it
+                for (Control parent = box.Parent; parent != null; parent = parent.Parent)
+                {
+                    if (parent is TabPage page)
+                    {
+                        ((TabControl)page.Parent).SelectedTab = page;
+                    }
+                }
+                box.Text = text;
+                foreach (Binding binding in box.DataBindings)
+                {
+                    binding.WriteValue();
+                }
+                return ((ISave)current.EmbeddedDialog).SaveDialog();
+            });
+        }
+
         /// <summary>The forms still open, as "Type: text", to tell why closing did not end Main.</summary>
         public string[] OpenForms()
         {

@@ -1416,7 +1416,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
             // _textBoxMaxNumberDialogHistory
             // 
             _textBoxMaxNumberDialogHistory.BorderStyle = BorderStyle.None;
-            _textBoxMaxNumberDialogHistory.DataBindings.Add(new Binding("Text", _bindingSource, "MaxDialogHistory", true, DataSourceUpdateMode.OnValidation, null, "N0"));
+            _textBoxMaxNumberDialogHistory.DataBindings.Add(new Binding("Text", _bindingSource, "MaxStepcountDialogHistory", true, DataSourceUpdateMode.OnValidation, null, "N0"));
             _textBoxMaxNumberDialogHistory.Location = new Point(236, 26);
             _textBoxMaxNumberDialogHistory.Name = "_textBoxMaxNumberDialogHistory";
             _textBoxMaxNumberDialogHistory.Size = new Size(47, 13);
@@ -1442,7 +1442,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
             // _textBoxMaxHistoryPersons
             // 
             _textBoxMaxHistoryPersons.BorderStyle = BorderStyle.None;
-            _textBoxMaxHistoryPersons.DataBindings.Add(new Binding("Text", _bindingSource, "MaxPersonHistory", true, DataSourceUpdateMode.OnValidation, null, "N0"));
+            _textBoxMaxHistoryPersons.DataBindings.Add(new Binding("Text", _bindingSource, "MaxStepcountPersonHistory", true, DataSourceUpdateMode.OnValidation, null, "N0"));
             _textBoxMaxHistoryPersons.Location = new Point(236, 55);
             _textBoxMaxHistoryPersons.Name = "_textBoxMaxHistoryPersons";
             _textBoxMaxHistoryPersons.Size = new Size(47, 13);
@@ -1611,7 +1611,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
             // _textBoxMaxNumberRecentFiles
             // 
             _textBoxMaxNumberRecentFiles.BorderStyle = BorderStyle.None;
-            _textBoxMaxNumberRecentFiles.DataBindings.Add(new Binding("Text", _bindingSource, "MaxRecentFiles", true, DataSourceUpdateMode.OnValidation, null, "N0"));
+            _textBoxMaxNumberRecentFiles.DataBindings.Add(new Binding("Text", _bindingSource, "MaxCountRecentFiles", true, DataSourceUpdateMode.OnValidation, null, "N0"));
             _textBoxMaxNumberRecentFiles.Location = new Point(236, 84);
             _textBoxMaxNumberRecentFiles.Name = "_textBoxMaxNumberRecentFiles";
             _textBoxMaxNumberRecentFiles.Size = new Size(47, 13);
@@ -1784,7 +1784,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
             // 
             // _comboFreqency
             // 
-            _comboFreqency.DataBindings.Add(new Binding("Text", _bindingSource, "NameMachineFrequency", true, DataSourceUpdateMode.OnValidation, null, "N0"));
+            _comboFreqency.DataBindings.Add(new Binding("Text", _bindingSource, "NameMachineDefaultFrequency", true, DataSourceUpdateMode.OnValidation, null, "N0"));
             _comboFreqency.FormattingEnabled = true;
             _comboFreqency.Items.AddRange(new object[] { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9", "10", "11", "12", "13" });
             _comboFreqency.Location = new Point(114, 53);
@@ -1796,7 +1796,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
             // 
             // comboBoxLand
             // 
-            comboBoxLand.DataBindings.Add(new Binding("SelectedItem", _bindingSource, "NameMachineCountry", true));
+            comboBoxLand.DataBindings.Add(new Binding("SelectedItem", _bindingSource, "NameMachineDefaultCountry", true));
             comboBoxLand.FormattingEnabled = true;
             comboBoxLand.Location = new Point(114, 26);
             comboBoxLand.Name = "comboBoxLand";
@@ -1852,7 +1852,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
             // 
             _txtBoxPassword.Anchor = AnchorStyles.None;
             _txtBoxPassword.BorderStyle = BorderStyle.None;
-            _txtBoxPassword.DataBindings.Add(new Binding("Text", _bindingSource, "DbPassword", true, DataSourceUpdateMode.OnPropertyChanged));
+            _txtBoxPassword.DataBindings.Add(new Binding("Text", _bindingSource, "MiveniaPassword", true, DataSourceUpdateMode.OnPropertyChanged));
             _txtBoxPassword.Location = new Point(115, 54);
             _txtBoxPassword.Name = "_txtBoxPassword";
             _txtBoxPassword.PasswordChar = '*';
@@ -1874,7 +1874,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
             // 
             _txtBoxUser.Anchor = AnchorStyles.None;
             _txtBoxUser.BorderStyle = BorderStyle.None;
-            _txtBoxUser.DataBindings.Add(new Binding("Text", _bindingSource, "DbUser", true, DataSourceUpdateMode.OnPropertyChanged));
+            _txtBoxUser.DataBindings.Add(new Binding("Text", _bindingSource, "MiveniaUser", true, DataSourceUpdateMode.OnPropertyChanged));
             _txtBoxUser.Location = new Point(115, 30);
             _txtBoxUser.Name = "_txtBoxUser";
             _txtBoxUser.Size = new Size(188, 13);
