@@ -187,7 +187,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.author
         {
             using (LogManager.GetTracer(log))
             {
-                lblLabel.Text = ResourceManager.GetLabel("WebSite");
+                lblLabel.Text = ResourceManager.GetLabel("NAMEPANEL");
                 lblAddress.Text = ResourceManager.GetLabel("DLGSETTINGS_ADRESSLABEL");
                 lblCity.Text = ResourceManager.GetLabel("DLGADDRESSINLINEFORM_STREET");
                 lblState.Text = ResourceManager.GetLabel("STATE");
@@ -195,7 +195,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.author
                 lblCountry.Text = ResourceManager.GetLabel("COUNTRY");
                 lblPhone.Text = ResourceManager.GetLabel("PHONELABEL");
                 lblEmail.Text = ResourceManager.GetLabel("EMAIL");
-                lblWebSite.Text = ResourceManager.GetLabel("NAMEPANEL");
+                lblWebSite.Text = ResourceManager.GetLabel("WebSite");
             }
 
             base.LanguageChangedEventReaction();
