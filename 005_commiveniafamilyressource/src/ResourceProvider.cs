@@ -21,6 +21,9 @@ namespace com.mivenia.family.ressource
 			// Resources are read only from the assembly that holds this class, so packages
 			// embedded elsewhere are not found.
 			Assembly a = Assembly.GetExecutingAssembly();
+			// Only the German packages are shipped: a language without its own package reads the German one.
+			if (a.GetManifestResourceInfo(assemblyName + "." + packageName + ".resources") == null)
+				packageName = "de" + packageName.Substring(packageName.IndexOf('_'));
 
 			//Es ist der gesamte Namespace-Pfad ohne Dateinamenserweiterung zu setzen.
 			// A package holds one entry for keys that differ only in letter case, so the lookup ignores case.
