@@ -39,13 +39,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
         private static string EmailAddressUser
         {
             get { return RegistryAccessor.HKCUReadString(ProgramSettingsKey, PropertyEmailAddress); }
-            set { RegistryAccessor.HKCUWrite(ProgramSettingsKey, PropertyEmailAddress, value); }
+            set { RegistryAccessor.HKCUCreateKey(ProgramSettingsKey); RegistryAccessor.HKCUWrite(ProgramSettingsKey, PropertyEmailAddress, value); }
         }
 
         private static string UserName
         {
             get { return RegistryAccessor.HKCUReadString(ProgramSettingsKey, PropertyUserName); }
-            set { RegistryAccessor.HKCUWrite(ProgramSettingsKey, PropertyUserName, value); }
+            set { RegistryAccessor.HKCUCreateKey(ProgramSettingsKey); RegistryAccessor.HKCUWrite(ProgramSettingsKey, PropertyUserName, value); }
         }
 
         public DlgDiagnose() : base( ) 
