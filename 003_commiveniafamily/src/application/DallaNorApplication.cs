@@ -248,6 +248,7 @@ namespace com.mivenia.family.application
 
                 IBrowserService browserService = new BrowserService();
                 MainDialog.RegisterService<IBrowserService>(browserService);
+                MainDialog.RegisterService<IDlgLexikonService>(new DlgLexikon());
             }
         }
 

@@ -651,7 +651,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     _locationService.MergePerson(person);
                     EventViews.SelectPerson(person);
                     AddressViews.ShowAddress(person);
-                    ControlState.Visibility.Vote("DesignTimeController", _btnCheckSpelling, false);
+                    ControlState.Visibility.Vote(hg.hqn(53847), _btnCheckSpelling, false);
                 }
                 else if (!base.IsReloading)
                 {

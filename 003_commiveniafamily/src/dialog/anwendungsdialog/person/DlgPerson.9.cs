@@ -597,6 +597,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		{
 			// The spelling button and the warning marker are shown only while errors were found.
 			Visibility.Vote(hg.hqn(53847), _btnCheckSpelling, anyError);
+			Enablement.Vote(hg.hqn(53847), _btnCheckSpelling, anyError);
 			_tbNote.SetWarning(anyError);
 		}
 

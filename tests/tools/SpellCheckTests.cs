@@ -1,0 +1,91 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using com.mivenia.family.application;
+using com.mivenia.framework.gui.controls;
+using com.mivenia.framework.gui.service;
+using com.mivenia.tests.app;
+using Xunit;
+
+namespace com.mivenia.tests.tools
+{
+    /// <summary>
+    /// The spell check of the person dialog's remark in the started program: a misspelt word is found
+    /// once typing stops, the check-spelling button appears, and its correction dialog replaces the word.
+    /// </summary>
+    [Collection("Programm")]
+    public class SpellCheckTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "spellchecktests-" + Guid.NewGuid().ToString("N"));
+
+        public SpellCheckTests()
+        {
+            Directory.CreateDirectory(folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(folder, true);
+        }
+
+        private static Control Find(Control parent, string name)
+        {
+            return parent?.Controls.Find(name, true).FirstOrDefault();
+        }
+
+        /// <summary>The control of the shown dialog with that name.</summary>
+        private static Control Shown(string name)
+        {
+            return Find(DialogManagerBase.Instanz.CurrentDialog, name);
+        }
+
+        /// <summary>The control of the open correction dialog with that name.</summary>
+        private static Control Correction(string name)
+        {
+            return Find(System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => Find(f, "lbxSuggestions") != null), name);
+        }
+
+        private static void WaitFor(ProgramHost program, string what, Func<ProgramHost, bool> done)
+        {
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (!done(program) && DateTime.Now < end)
+            {
+                Thread.Sleep(300);
+            }
+            Assert.True(done(program), what + " / " + string.Join(" / ", program.Errors()));
+        }
+
+        [Fact]
+        public void AMisspeltRemarkIsCorrectedThroughTheCheckSpellingButton()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.Switch(DallaNorApplication.DialogConstants.Person);
+
+                // the remark is typed; the check runs once typing stops, without the Lexikon having been opened
+                program.OnProgram(main =>
+                {
+                    Shown("_tbNote").Focus();
+                    Shown("_tbNote").Text = "Hauss der Familie";
+                    return true;
+                });
+                WaitFor(program, "the check-spelling button", p => p.OnProgram(main => Shown("_btnCheckSpelling") is Button button && button.Visible && button.Enabled));
+                program.OnProgram(main => main.BeginInvoke((MethodInvoker)((Button)Shown("_btnCheckSpelling")).PerformClick) != null);
+
+                // the suggestion is taken into the word box (as a double click does); once it is checked, Apply closes the dialog
+                WaitFor(program, "the correction dialog", p => p.OnProgram(main => Correction("lbxSuggestions") != null));
+                Assert.Contains("Haus", program.OnProgram(main => ((ListBox)Correction("lbxSuggestions")).Items.Cast<string>().ToArray()));
+                program.OnProgram(main => Correction("tbxText").Text = "Haus");
+                WaitFor(program, "the apply button", p => p.OnProgram(main => Correction("butApply").Enabled));
+                program.OnProgram(main => main.BeginInvoke((MethodInvoker)((Button)Correction("butApply")).PerformClick) != null);
+
+                WaitFor(program, "the corrected remark", p => p.OnProgram(main => Shown("_tbNote").Text == "Haus der Familie"));
+                Assert.Empty(program.Errors());
+            });
+        }
+    }
+}
