@@ -56,6 +56,20 @@ namespace com.mivenia.tests.tools
         }
 
         [Fact]
+        public void WordCorrectedToCapitalsGetsTheStemAndSynonymsOfItsCorrection()
+        {
+            using (var thesaurus = new Thesaurus("de_DE", folder))
+            {
+                thesaurus.CurrentWord = "Haus";
+                thesaurus.CurrentWord = "familie";
+                Assert.False(thesaurus.IsCorrect);
+                Assert.Equal("Familie", thesaurus.CorrectWord);
+                Assert.Equal(new[] { "Familie" }, thesaurus.WordStems.ToArray());
+                Assert.Contains("Sippe", thesaurus.AllSynonyms);
+            }
+        }
+
+        [Fact]
         public void WordAddedByTheUserIsKnownAfterRestart()
         {
             using (var thesaurus = new Thesaurus("de_DE", folder))

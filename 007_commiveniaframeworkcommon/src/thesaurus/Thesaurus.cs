@@ -111,13 +111,14 @@ namespace com.mivenia.framework.common.thesaurus
                             }
                         }
                     }
-                    else
-                        if (_spellingEngine != null)
+                    // A word corrected only in its capitals gets the stems and synonyms of its
+                    // corrected form, e.g. "familie" those of "Familie".
+                    if ((IsCorrect || HasCorrectWord) && _spellingEngine != null)
                         {
-                            _wordStems = _spellingEngine.Stem(_currentWord);
+                            _wordStems = _spellingEngine.Stem(CorrectWord);
                             if (_thesaurusEngine != null)
                             {
-                                _synonyms = _thesaurusEngine.Lookup(_currentWord, _spellingEngine);
+                                _synonyms = _thesaurusEngine.Lookup(CorrectWord, _spellingEngine);
                                 // Falls back to the first stem when the word itself has no entry,
                                 // so inflected forms still find synonyms.
                                 if (_synonyms == null && _wordStems.Count > 0)
@@ -236,7 +237,7 @@ namespace com.mivenia.framework.common.thesaurus
         {
             get
             {
-                if (IsCorrect && _synonyms != null && _synonyms.Meanings != null)
+                if ((IsCorrect || HasCorrectWord) && _synonyms != null && _synonyms.Meanings != null)
                 {
                     foreach (ThesMeaning thesMeaning in _synonyms.Meanings)
                     {
@@ -253,7 +254,7 @@ namespace com.mivenia.framework.common.thesaurus
         {
             get
             {
-                if (IsCorrect && _synonyms != null && _synonyms.Meanings != null)
+                if ((IsCorrect || HasCorrectWord) && _synonyms != null && _synonyms.Meanings != null)
                 {
                     foreach (ThesMeaning e in _synonyms.Meanings)
                     {

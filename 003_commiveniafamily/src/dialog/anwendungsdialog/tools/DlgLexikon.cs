@@ -316,9 +316,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tools
             tableLayoutPanel1.Controls.Add(listBoxNormalizedWord, 0, 1);
             tableLayoutPanel1.Controls.Add(listBoxWordStems, 1, 1);
             tableLayoutPanel1.Controls.Add(listBoxMeaning, 2, 1);
-            tableLayoutPanel1.Controls.Add(labelLiMeaning, 0, 0);
+            tableLayoutPanel1.Controls.Add(labelLiMeaning, 2, 0);
             tableLayoutPanel1.Controls.Add(labelLiWordStem, 1, 0);
-            tableLayoutPanel1.Controls.Add(labelLiAnnotation, 2, 0);
+            tableLayoutPanel1.Controls.Add(labelLiAnnotation, 0, 0);
             tableLayoutPanel1.Controls.Add(listBoxSynonyms, 3, 1);
             tableLayoutPanel1.Controls.Add(labelLiWord, 3, 0);
             tableLayoutPanel1.Location = new System.Drawing.Point(6, 49);
