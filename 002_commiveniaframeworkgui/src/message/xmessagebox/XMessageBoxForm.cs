@@ -863,7 +863,10 @@ namespace com.mivenia.framework.gui.message.xmessagebox
 
             if (File.Exists(miveniaHelpPath))
             {
-                Process.Start(new ProcessStartInfo(miveniaHelpPath) { UseShellExecute = true });
+                // Mono does not hand a document to the desktop's viewer itself; on Linux xdg-open does.
+                Process.Start(Environment.OSVersion.Platform == PlatformID.Unix
+                    ? new ProcessStartInfo("xdg-open", "\"" + miveniaHelpPath + "\"")
+                    : new ProcessStartInfo(miveniaHelpPath) { UseShellExecute = true });
             }
 
         }
