@@ -1,6 +1,7 @@
 using com.mivenia.framework.common.navigation;
 using com.mivenia.framework.common.services.interfaces;
 using com.mivenia.family.service.interfaces;
+using com.mivenia.family.dialog.anwendungsdialog.main;
 
 namespace com.mivenia.family.service
 {
@@ -20,10 +21,8 @@ namespace com.mivenia.family.service
         /// </summary>
         public BrowserService()
         {
-            // Field initializers run before the constructor body, so the history already exists
-            // here but is still empty; _initialUrl is therefore always "" unless NavigationHistory
-            // starts with an item.
-            _initialUrl = Url;
+            // The start page is the program's web page, which the web page command opens as well.
+            _initialUrl = CommonValues.MIVENIA_WEB_HP;
 
             // Events der Navigationshistorie abonnieren
             _navigationHistory.Changed += OnNavigationHistoryChanged;

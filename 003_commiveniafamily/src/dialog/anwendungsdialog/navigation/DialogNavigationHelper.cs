@@ -4,6 +4,7 @@ using Elegant.Ui;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.services.interfaces;
 using com.mivenia.framework.common.logging;
+using com.mivenia.family.application;
 using com.mivenia.family.dialog.anwendungsdialog.common;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.framework.gui.dialog.interfaces;
@@ -79,7 +80,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.navigation
                 // The address is set before the dialog switch, so the switched-to dialog already
                 // has the target address.
                 browserService.Url = url;
-                dialogwechselService.Dialogwechsel("www.mivenia.com");
+                dialogwechselService.Dialogwechsel(DallaNorApplication.DialogConstants.Browser);
                 Themes.Raise(Theme.Administration);
                 return true;
             }

@@ -1,3 +1,4 @@
+using com.mivenia.family.application;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.gui.dialog.bausteine;
 using System.ComponentModel;
@@ -49,9 +50,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tools {
         private void linkLabelHome_LinkClicked (object sender, LinkLabelLinkClickedEventArgs e) {
             using (var tracer = LogManager.GetTracer (log)) {
 
-                // "Start" is the key passed to Dialogwechsel; the switch only works while the
-                // target dialog uses the same key.
-                Dialogwechsel ("Start");
+                // The link is the start page's, so it switches to the name the start page is registered under.
+                Dialogwechsel (DallaNorApplication.DialogConstants.HomePage);
             }
         }
 
