@@ -621,7 +621,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.lightbox
         }
 
         /// <summary>
-        /// Expects the stored value as "x,y,width,height", for example "100,50,800,600". With fewer
+        /// Expects x, y, width and height joined by the separator SaveWindowPlacement writes. With fewer
         /// than two parts the location stays (0,0); with fewer than four the current size is kept.
         /// int.Parse throws on a non-numeric part.
         /// </summary>
@@ -634,7 +634,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.lightbox
                 {
                     Point location = new Point(0, 0);
                     Size size = form.Size;
-                    string[] cordsString = windowLocation.Split(new[] { ',' });
+                    string[] cordsString = windowLocation.Split(new[] { hg.hqn(8339) }, StringSplitOptions.None);
                     if (cordsString.Length >= 2)
                     {
                         location = new Point(int.Parse(cordsString[0]), int.Parse(cordsString[1]));
@@ -705,6 +705,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.lightbox
             _lightBox.AcceptSingleImages = false;
             _lightBox.ActiveImageControl = null;
             _lightBox.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            // Filling the dialog keeps the row of buttons in view wherever the popup scales and sizes the dialog.
+            _lightBox.Dock = DockStyle.Fill;
             _lightBox.BackgroundColor = SystemColors.Window;
             _lightBox.CloseOnAccept = false;
             _lightBox.CountColumns = 4;

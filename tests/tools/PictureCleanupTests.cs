@@ -1,0 +1,97 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using com.mivenia.family.businessobjects.tools;
+using com.mivenia.family.service.interfaces;
+using com.mivenia.framework.gui.message.xmessagebox;
+using com.mivenia.tests.app;
+using Xunit;
+
+namespace com.mivenia.tests.tools
+{
+    /// <summary>
+    /// Bildkatalog bereinigen in the started program: a picture that was taken off its person is deleted
+    /// from the family's picture folder, the picture a person still shows stays.
+    /// </summary>
+    [Collection("Programm")]
+    public class PictureCleanupTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "picturecleanuptests-" + Guid.NewGuid().ToString("N"));
+
+        public PictureCleanupTests()
+        {
+            Directory.CreateDirectory(folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(folder, true);
+        }
+
+        private static System.Collections.Generic.IEnumerable<string> Texts(Control control)
+        {
+            return new[] { control.Text }.Concat(control.Controls.Cast<Control>().SelectMany(Texts));
+        }
+
+        [Fact]
+        public void CleaningUpTheCatalogDeletesOnlyThePictureNoPersonShows()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                string familyFile = program.SaveFamily(Path.Combine(folder, "huber.pfy"));
+
+                // Karl gets two pictures, both are saved into the picture folder; then one is taken off him again
+                string[] locators = program.OnProgram(main =>
+                {
+                    var persons = main.GetService<IPersonService>();
+                    var found = new[] { "portrait.png", "hochzeit.png" }.Select(name =>
+                    {
+                        string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + name);
+                        using (var bitmap = new Bitmap(40, 30))
+                        {
+                            bitmap.Save(file, ImageFormat.Png);
+                        }
+                        return persons.PictureService.RegisterOrigin(new PictureOrigin { FileName = file }, true);
+                    }).ToArray();
+                    persons.PersonList.First(p => p.Rufname == "Karl").PhotoPathes = found;
+                    return found;
+                });
+                program.SaveFamily(familyFile);
+                program.OnProgram(main => main.GetService<IPersonService>().PersonList.First(p => p.Rufname == "Karl").PhotoPathes = new[] { main.GetService<IPersonService>().PersonList.First(p => p.Rufname == "Karl").PhotoPathes.First() });
+                program.SaveFamily(familyFile);
+                string pictures = Path.Combine(folder, "huber-photos");
+                Assert.True(File.Exists(Path.Combine(pictures, locators[0] + ".png")) && File.Exists(Path.Combine(pictures, locators[1] + ".png")));
+
+                program.OnProgram(main => main.BeginInvoke((EventHandler)main.cleanupProjectImagesHandler, null, EventArgs.Empty) != null);
+                string report = null;
+                for (DateTime end = DateTime.Now.AddSeconds(20); report == null && DateTime.Now < end; Thread.Sleep(300))
+                {
+                    // the result is told in a box, answered with OK
+                    report = program.OnProgram(main =>
+                    {
+                        XMessageBoxForm box = System.Windows.Forms.Application.OpenForms.OfType<XMessageBoxForm>().FirstOrDefault();
+                        if (box == null)
+                        {
+                            return null;
+                        }
+                        string text = string.Join(" ", Texts(box));
+                        box.BeginInvoke((MethodInvoker)box.Close);
+                        return text;
+                    });
+                }
+
+                Assert.Contains("1 Bilder", report);
+                Assert.True(File.Exists(Path.Combine(pictures, locators[0] + ".png")));
+                Assert.False(File.Exists(Path.Combine(pictures, locators[1] + ".png")));
+                Assert.Equal(new[] { locators[0] + ".png" }, program.OnProgram(main => main.GetService<IPersonService>().PictureService.GetAllImages().Select(Path.GetFileName).ToArray()));
+                Assert.Empty(program.Errors());
+            });
+        }
+    }
+}
