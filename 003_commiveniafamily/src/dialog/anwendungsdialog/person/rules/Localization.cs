@@ -66,7 +66,7 @@ namespace com.mivenia.family.localization
             public const string StateImage = "Icon";
             public const string Error = "Severity";
             public const string EventType = "Rulename";
-            public const string Object = "Object";
+            public const string Object = "ObjectDescription";
             public const string Message = "Description";
             public const string Ereignis = "Ereignis";
             public const string Objekt = "Objekt";
