@@ -168,9 +168,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			base.GetCommand("ImportVcfFolder").Status = CommandStatus.Enabled;
 			base.GetCommand("SaveDocument").Status = CommandStatus.Enabled;
 			base.GetCommand("OpenDocument").Status = CommandStatus.Enabled;
-			base.GetCommand("NavigateNextError").Status = CommandStatus.Enabled;
-			base.GetCommand("NavigateNextInfo").Status = CommandStatus.Enabled;
-			base.GetCommand("NavigateNextWarning").Status = CommandStatus.Enabled;
+			// the next error, warning and info follow the counts (SetCommandStatusError, -Warning, -Info): none yet
+			base.GetCommand("NavigateNextError").Status = CommandStatus.Disabled;
+			base.GetCommand("NavigateNextInfo").Status = CommandStatus.Disabled;
+			base.GetCommand("NavigateNextWarning").Status = CommandStatus.Disabled;
 			base.GetCommand("RibbonAnzeigen").Status = CommandStatus.Enabled;
 			base.GetCommand("MenuAnzeigen").Status = CommandStatus.Enabled;
 						
