@@ -14,6 +14,7 @@ using com.mivenia.family.service.interfaces;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.gui.controls.helper;
 using com.mivenia.framework.gui.databinding;
+using com.mivenia.framework.gui.databinding.interfaces;
 using com.mivenia.framework.gui.dialog.bausteine;
 using com.mivenia.framework.gui.grid;
 using System.Drawing;
@@ -82,6 +83,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules
          }
       }
 
+      /// <summary>
+      /// The dialog checks its counts itself, so their marks show at once.
+      /// </summary>
+      public override IMiveniaErrorProvider Validation
+      {
+         get { return errorProvider; }
+      }
+
       private void OnCountInformationsChanged(int newCount)
       {
          using (LogManager.GetTracer(Log))
@@ -89,9 +98,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules
             // Invariant culture keeps the count free of culture-specific digit grouping.
             txtInformations.Text = newCount.ToString(CultureInfo.InvariantCulture);
             // The count text boxes are bound with DataSourceUpdateMode.OnValidation, so writing
-            // Text alone does not reach the bound DTO; EndEdit commits the pending edit on the
-            // binding source.
-            validateBindingSource.EndEdit();
+            // Text alone does not reach the bound DTO; WriteValue hands it on and Refresh checks
+            // it (Mono's EndEdit does neither).
+            txtInformations.DataBindings[0].WriteValue();
+            validateBindingSource.Refresh(false);
          }
       }
 
@@ -100,7 +110,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules
          using (LogManager.GetTracer(Log))
          {
             txtWarnings.Text = newCount.ToString(CultureInfo.InvariantCulture);
-            validateBindingSource.EndEdit();
+            txtWarnings.DataBindings[0].WriteValue();
+            validateBindingSource.Refresh(false);
          }
       }
 
@@ -109,7 +120,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules
          using (LogManager.GetTracer(Log))
          {
             txtErrors.Text = newCount.ToString(CultureInfo.InvariantCulture);
-            validateBindingSource.EndEdit();
+            txtErrors.DataBindings[0].WriteValue();
+            validateBindingSource.Refresh(false);
          }
       }
 
@@ -118,6 +130,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules
          using (LogManager.GetTracer(Log))
          {
             LoadStates();
+            // the counts of the results checked before the dialog was there
+            OnCountErrorsChanged(statusFacility.CountErrors);
+            OnCountWarningsChanged(statusFacility.CountWarnings);
+            OnCountInformationsChanged(statusFacility.CountInformations);
             SetColumnTexts();
 
             Themes.Raise(Theme.Administration);
