@@ -48,10 +48,11 @@ namespace com.mivenia.family.dto
 		public object Referenzvalue
 		{
 			get => rule.GetIntLimit();
-			// Only int values are applied; any other value, null included, is silently ignored.
+			// Only int values are applied, or text that reads as one (Mono's grid hands on the typed
+			// text); any other value, null included, is silently ignored.
 			set
 			{
-				if (value is int anInt)
+				if (value is int anInt || value is string text && int.TryParse(text, out anInt))
 				{
 					rule.SetIntLimit(anInt);
 				}

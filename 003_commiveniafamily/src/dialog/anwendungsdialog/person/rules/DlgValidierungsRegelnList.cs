@@ -35,9 +35,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules {
             using (LogManager.GetTracer(Log)) {
                 InitializeComponent();
                 // Prepare Combobox for Grid
-                CbcSeverity.DisplayMember = "Value";
-                CbcSeverity.ValueMember = "Key";
-                // The Severity enum values are bound through Key, and the German captions are
+                CbcSeverity.DisplayMember = "Key";
+                CbcSeverity.ValueMember = "Value";
+                // The Severity enum values are bound through Value, and the German captions are
                 // shown. ValueType must match the DTO's Severity property, or the grid raises
                 // DataError when it parses the value.
                 CbcSeverity.ValueType = typeof(Severity);
@@ -49,6 +49,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules {
                 };
                 // Bind Events for the Grid
                 _dgv.CurrentCellDirtyStateChanged += DgvCurrentCellDirtyStateChanged;
+                // Mono's grid raises no CellParsing: the limit it writes into the rule is stored here
+                _dgv.CellValueChanged += DgvCellValueChanged;
 
                 GridFormatter.ApplyDefaultGridStyle(_dgv, false);
 
@@ -105,6 +107,16 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules {
                     // rule switched off there is nothing to apply, so the command stays disabled.
                     GetCommand("Uebernehmen").Status = _ruleService.Rules.Any(r => r.Enabled) ? CommandStatus.Enabled : CommandStatus.Disabled;
                     _dgv.InvalidateRow(_dgv.CurrentCell.RowIndex);
+                }
+            }
+        }
+        /// <summary>
+        /// A limit the grid has written into the rule is stored like the other changes.
+        /// </summary>
+        private void DgvCellValueChanged(object sender, DataGridViewCellEventArgs e) {
+            using (LogManager.GetTracer(Log)) {
+                if (e.RowIndex >= 0 && e.ColumnIndex == DikColumn.Index) {
+                    ApplyRulesFromGridToEngine();
                 }
             }
         }
