@@ -6,8 +6,11 @@ using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.enums;
 using com.mivenia.family.businessobjects.person.ereignis;
 using com.mivenia.family.businessobjects.person.interfaces;
+using com.mivenia.family.businessobjects.person.verwandschaft.eltern;
 using com.mivenia.family.businessobjects.person.verwandschaft.partner;
 using com.mivenia.family.businessobjects.rules;
+using com.mivenia.family.businessobjects.rules.interfaces;
+using com.mivenia.family.dto;
 using Application = com.mivenia.framework.common.Application;
 using log4net.Appender;
 using log4net.Config;
@@ -53,6 +56,50 @@ namespace com.mivenia.tests.businessobjects
             Protokoll.Clear();
             Assertions.ByName(zusicherung).Assert(person);
             return Protokoll.GetEvents().Count(e => e.Level == Level.Error && e.LoggerName == typeof(IPerson).FullName);
+        }
+
+        private static Person Familienmitglied(string vorname, Gender geschlecht, string geburt, params Person[] eltern)
+        {
+            var person = new Person(vorname, "Berger", geschlecht);
+            person.AddPersonEvent(new GeneralEvent(EventType.Birth, new EventTime(geburt), null));
+            foreach (var elternteil in eltern)
+            {
+                person.AddRelative(elternteil, Eltern.Objekt);
+            }
+            return person;
+        }
+
+        /// <summary>
+        /// The family of the issue: a child born before its father, a person born 1850 without a death date; then the
+        /// father's highest age is set to 25 the way the rules list's grid hands on the typed text.
+        /// </summary>
+        [Fact]
+        public void RegelnZurFamilieUndGeaenderteGrenze()
+        {
+            var johann = Familienmitglied("Johann", Gender.Male, "1900#3#1");
+            var franz = Familienmitglied("Franz", Gender.Male, "1930#5#10", johann);
+            var peter = Familienmitglied("Peter", Gender.Male, "1925#8#13", franz);
+            Familienmitglied("Karl", Gender.Male, "1962#10#15", franz);
+            var georg = Familienmitglied("Georg", Gender.Male, "1850#11#16");
+            IRule<IPerson> vater = Application.Instanz.GetRootService<IRulesEngine<IPerson>>().Rule(Rules.MaximumAgeFather);
+
+            Regelverstoesse(franz);
+            var elternZuJung = _status.States.Single(s => s.Object == franz && s.Rulename == Rules.MinimumAgeParentship);
+            Assert.Contains(peter.Name, new ObjectStatusPersonDto(elternZuJung).ObjectDescription);
+            // born 1850 and no death: taken for dead, so the death date is missing and the living person's age is not checked
+            Assert.Contains(Rules.PersonDeadWithoutDate, Regelverstoesse(georg));
+            Assert.DoesNotContain(Rules.MaximumAgePersonAlive, Regelverstoesse(georg));
+            Assert.DoesNotContain(Rules.MaximumAgeFather, Regelverstoesse(johann));
+
+            new RuleDto<IPerson>(vater).Referenzvalue = "25";
+            try
+            {
+                Assert.Contains(Rules.MaximumAgeFather, Regelverstoesse(johann));
+            }
+            finally
+            {
+                vater.SetIntLimit(85);
+            }
         }
 
         [Fact]

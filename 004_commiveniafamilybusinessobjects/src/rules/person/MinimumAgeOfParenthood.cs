@@ -47,12 +47,11 @@ namespace com.mivenia.family.businessobjects.rules.person
         }
 
         /// <summary>
-        /// Orders by the Birth value itself, so the result depends on how those values compare,
-        /// including ones with no date.
+        /// The child born first, at whose birth the age above is taken: births compare the latest first, so descending.
         /// </summary>
         public override IPerson CounterObject(IPerson person)
         {
-            return person.OwnChildren().OrderBy(child => ((IPersonData)child).Birth).FirstOrDefault();
+            return person.OwnChildren().OrderByDescending(child => ((IPersonData)child).Birth).FirstOrDefault();
         }
 
         #endregion
