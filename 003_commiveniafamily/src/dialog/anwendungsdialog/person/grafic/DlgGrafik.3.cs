@@ -15,6 +15,7 @@ using com.mivenia.family.dialog.anwendungsdialog.common;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.framework.common.logging;
 using com.mivenia.framework.gui.command;
+using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.dialog.bausteine;
 using com.mivenia.framework.gui.service.Interfaces;
 using Lassalle.Flow;
@@ -46,7 +47,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 				COMMANDS_ORTHOGONAL.CopyTo( COMMANDS_MAP, COMMANDS_TREE.Length + COMMANDS_HIERRARCHIC.Length );
 				COMMANDS_COMMON.CopyTo( COMMANDS_ALL, 0 );
 				COMMANDS_MAP.CopyTo( COMMANDS_ALL, COMMANDS_COMMON.Length );
-				_menuStrip.Visible =  false;
+				// the menu goes to the main window; the authorization votes the controls visible, so it is voted hidden
+				ControlState.Visibility.Vote( GetType(), _menuStrip, false );
 				Load               += DlgGrafik_Load;
 				// Printing is optional. If PrnFlow cannot be created or cannot read a page size,
 				// prnFlow is set to null and the dialog still opens without printing.
@@ -122,6 +124,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 				}
 
 
+				FillRelationChoices();
 				cbSelection.Text = ResourceManager.GetLabel( "AssistentTreeControl.DsplayMap" );
 				DialogShown += DlgGrafik_DialogShown;
 				DialogHiddenOrClosed +=  DlgGrafik_DialogHiddenOrClosed;

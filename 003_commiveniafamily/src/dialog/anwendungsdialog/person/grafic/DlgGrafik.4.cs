@@ -763,6 +763,31 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
         }
 
         /// <summary>
+        /// The two combo boxes offer the relations their handlers below tell apart, by the same resource texts.
+        /// </summary>
+        private void FillRelationChoices()
+        {
+            cbSelection.Items.Clear();
+            cbSelection.Items.AddRange(new object[]
+            {
+                FamilyResource.GetString("Person.CloseRelatives.Label"), FamilyResource.GetString("Person.ExtendedRelatives.Label"),
+                FamilyResource.GetString("Verwandschaft.PartnerIn.Label"), FamilyResource.GetString("Person.Friends.Label"),
+                FamilyResource.GetString("Person.Sibling.Label"), FamilyResource.GetString("Person.ChildFrom.Label"),
+                FamilyResource.GetString("Person.Daughter.Label"), FamilyResource.GetString("Person.Son.Label"),
+                FamilyResource.GetString("Person.Kids.Label"), FamilyResource.GetString("Person.Ancestors.Label"),
+                FamilyResource.GetString("Person.Descendants.Label")
+            });
+            // the empty entry switches link drawing off again
+            cbOption.Items.Clear();
+            cbOption.Items.AddRange(new object[]
+            {
+                string.Empty, FamilyResource.GetString("Person.ChildFrom.Label"), FamilyResource.GetString("Person.Children.Label"),
+                FamilyResource.GetString("Person.Sibling.Label"), FamilyResource.GetString("Person.Boyfriend.Label"),
+                FamilyResource.GetString("Verwandschaft.PartnerIn.Label")
+            });
+        }
+
+        /// <summary>
         /// ComboBox mit Beziehungen geändert
         /// </summary>
         private void bezcmb_Changed(object sender, EventArgs e)
