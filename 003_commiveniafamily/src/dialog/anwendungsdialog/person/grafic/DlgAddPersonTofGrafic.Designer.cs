@@ -60,7 +60,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
       this.grpAdditionalPersons.Size = new System.Drawing.Size(262, 193);
       this.grpAdditionalPersons.TabIndex = 0;
       this.grpAdditionalPersons.TabStop = false;
-      this.grpAdditionalPersons.Text = "";
+      this.grpAdditionalPersons.Text = "Personen in der Grafik";
       // 
       // rbPartnerAndChildren
       // 
@@ -70,7 +70,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
       this.rbPartnerAndChildren.Size = new System.Drawing.Size(113, 17);
       this.rbPartnerAndChildren.TabIndex = 6;
       this.rbPartnerAndChildren.TabStop = true;
-      this.rbPartnerAndChildren.Text = "";
+      this.rbPartnerAndChildren.Text = "Partner und Kinder";
       this.rbPartnerAndChildren.UseVisualStyleBackColor = true;
       // 
       // rbParentsAndSiblings
@@ -81,7 +81,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
       this.rbParentsAndSiblings.Size = new System.Drawing.Size(134, 17);
       this.rbParentsAndSiblings.TabIndex = 5;
       this.rbParentsAndSiblings.TabStop = true;
-      this.rbParentsAndSiblings.Text = "";
+      this.rbParentsAndSiblings.Text = "Eltern und Geschwister";
       this.rbParentsAndSiblings.UseVisualStyleBackColor = true;
       // 
       // rbParents
@@ -92,7 +92,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
       this.rbParents.Size = new System.Drawing.Size(52, 17);
       this.rbParents.TabIndex = 4;
       this.rbParents.TabStop = true;
-      this.rbParents.Text = "";
+      this.rbParents.Text = "Eltern";
       this.rbParents.UseVisualStyleBackColor = true;
       // 
       // rbPartner
@@ -103,7 +103,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
       this.rbPartner.Size = new System.Drawing.Size(59, 17);
       this.rbPartner.TabIndex = 3;
       this.rbPartner.TabStop = true;
-      this.rbPartner.Text = "";
+      this.rbPartner.Text = "Partner";
       this.rbPartner.UseVisualStyleBackColor = true;
       // 
       // rbDescendants
@@ -114,7 +114,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
       this.rbDescendants.Size = new System.Drawing.Size(91, 17);
       this.rbDescendants.TabIndex = 2;
       this.rbDescendants.TabStop = true;
-      this.rbDescendants.Text = "";
+      this.rbDescendants.Text = "Nachkommen";
       this.rbDescendants.UseVisualStyleBackColor = true;
       // 
       // rbAncestors
@@ -125,7 +125,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
       this.rbAncestors.Size = new System.Drawing.Size(71, 17);
       this.rbAncestors.TabIndex = 1;
       this.rbAncestors.TabStop = true;
-      this.rbAncestors.Text = "";
+      this.rbAncestors.Text = "Vorfahren";
       this.rbAncestors.UseVisualStyleBackColor = true;
       // 
       // rbNoAdditionalPersons
@@ -137,7 +137,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
       this.rbNoAdditionalPersons.Size = new System.Drawing.Size(187, 17);
       this.rbNoAdditionalPersons.TabIndex = 0;
       this.rbNoAdditionalPersons.TabStop = true;
-      this.rbNoAdditionalPersons.Text = "";
+      this.rbNoAdditionalPersons.Text = "Nur die Person";
       this.rbNoAdditionalPersons.UseVisualStyleBackColor = true;
       // 
       // btnOk
@@ -148,7 +148,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
       this.btnOk.Name = "btnOk";
       this.btnOk.Size = new System.Drawing.Size(75, 23);
       this.btnOk.TabIndex = 1;
-      this.btnOk.Text = "";
+      this.btnOk.Text = "OK";
       this.btnOk.UseVisualStyleBackColor = true;
       // 
       // btnCancel
@@ -158,7 +158,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
       this.btnCancel.Name = "btnCancel";
       this.btnCancel.Size = new System.Drawing.Size(75, 23);
       this.btnCancel.TabIndex = 2;
-      this.btnCancel.Text = "";
+      this.btnCancel.Text = "Abbrechen";
       this.btnCancel.UseVisualStyleBackColor = true;
       // 
       // rbFriends
@@ -169,7 +169,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
       this.rbFriends.Size = new System.Drawing.Size(64, 17);
       this.rbFriends.TabIndex = 7;
       this.rbFriends.TabStop = true;
-      this.rbFriends.Text = "";
+      this.rbFriends.Text = "Freunde";
       this.rbFriends.UseVisualStyleBackColor = true;
       // 
       // lblAdditional
@@ -179,7 +179,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
       this.lblAdditional.Name = "lblAdditional";
       this.lblAdditional.Size = new System.Drawing.Size(155, 13);
       this.lblAdditional.TabIndex = 8;
-      this.lblAdditional.Text = "";
+      this.lblAdditional.Text = "Zusätzlich anzeigen:";
       // 
       // DlgAddPersonTofGrafic
       // 
@@ -197,7 +197,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
       this.MinimizeBox = false;
       this.Name = "DlgAddPersonTofGrafic";
       this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-      this.Text = "";
+      this.Text = "Person in der Grafik zeigen";
       this.grpAdditionalPersons.ResumeLayout(false);
       this.grpAdditionalPersons.PerformLayout();
       this.ResumeLayout(false);
