@@ -8,7 +8,8 @@ namespace Lassalle.Flow
     internal static class Levels
     {
         /// <summary>
-        /// Puts each visible node one level after the origins of its links (longest path), centres each level,
+        /// Puts each visible node one level after the origins of its links (longest path), a node that only starts
+        /// links just before their nearest end, centres each level,
         /// and grows the levels in the direction given: 0 north, 1 east, 2 south, 3 west; or on rings around the first level.
         /// </summary>
         internal static void Place(AddFlow flow, int direction, float layerGap, float vertexGap, SizeF margin, bool radial = false)
@@ -26,6 +27,11 @@ namespace Lassalle.Flow
                     level[link.Dst] = level[link.Org] + 1;
                     changed = true;
                 }
+            }
+            // a node with outgoing links only moves on to the level just before the nearest of its link ends
+            foreach (var node in nodes.Where(n => links.Any(l => l.Org == n) && !links.Any(l => l.Dst == n)))
+            {
+                level[node] = links.Where(l => l.Org == node).Min(l => level[l.Dst]) - 1;
             }
             var layers = nodes.GroupBy(n => level[n]).OrderBy(g => g.Key).Select(g => g.ToList()).ToList();
             float width = nodes.Max(n => n.Size.Width), height = nodes.Max(n => n.Size.Height);

@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using com.mivenia.family.businessobjects.person;
+using com.mivenia.family.businessobjects.person.enums;
+using com.mivenia.family.businessobjects.person.ereignis;
+using com.mivenia.family.businessobjects.person.interfaces;
+using com.mivenia.family.businessobjects.person.verwandschaft.eltern;
+using com.mivenia.family.dialog.anwendungsdialog.person;
+using com.mivenia.family.dialog.anwendungsdialog.person.grafic;
+using com.mivenia.family.dto;
+using com.mivenia.family.interfaces;
+using com.mivenia.family.service;
+using com.mivenia.family.service.navigation;
+using com.mivenia.framework.common.services.interfaces;
+using com.mivenia.tests.businessobjects;
+using Lassalle.Flow;
+using Xunit;
+using Application = com.mivenia.framework.common.Application;
+
+namespace com.mivenia.tests.grafic
+{
+    /// <summary>
+    /// The family-tree graphic run through its own code: a person and the descendants are put on the diagram, laid
+    /// out by generation and exported as a picture through the graphic's save dialog.
+    /// </summary>
+    [Collection("Familie")]
+    public class GraphicTests
+    {
+        public GraphicTests()
+        {
+            Familienanwendung.Starten();
+            if (!Application.Instanz.HasRootService<ISettings>())
+                Application.Instanz.RegisterRootService<ISettings>(new SettingsDto());
+        }
+
+        private static Person Geboren(string vorname, Gender geschlecht, string jahr, params Person[] eltern)
+        {
+            var person = new Person(vorname, "Berger", geschlecht);
+            person.AddPersonEvent(new GeneralEvent(EventType.Birth, new EventTime(jahr), null));
+            foreach (var elternteil in eltern)
+            {
+                person.AddRelative(elternteil, Eltern.Objekt);
+            }
+            return person;
+        }
+
+        private static T Field<T>(object dialog, string name)
+        {
+            return (T)typeof(DlgGrafik).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+        }
+
+        private static IEnumerable<Control> All(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        /// <summary>Answers the next file dialog as a user does: picks the file type, types the name and saves.</summary>
+        private static void AnswerSaveDialog(string fileName, int fileType)
+        {
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => All(f).OfType<ComboBox>().Count() >= 2);
+                if (dialog == null) return;
+                timer.Stop();
+                List<ComboBox> boxes = All(dialog).OfType<ComboBox>().ToList();
+                boxes.Single(b => b.Items.Cast<object>().Any(i => Convert.ToString(i).Contains("(*."))).SelectedIndex = fileType;
+                boxes.First(b => b.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
+                All(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
+            };
+            timer.Start();
+        }
+
+        [Fact]
+        public void DescendantsArePlacedByGenerationAndExportedAsPicture()
+        {
+            var johann = Geboren("Johann", Gender.Male, "1900");
+            var franz = Geboren("Franz", Gender.Male, "1930", johann);
+            var anna = Geboren("Anna", Gender.Female, "1933", johann);
+            var karl = Geboren("Karl", Gender.Male, "1962", franz);
+            var lisa = Geboren("Lisa", Gender.Female, "1960", franz);
+            var resources = Application.Instanz.GetRootService<IResourceManager>();
+            var navigation = new PersonNavigation(new PersonTreeView(new TreeView()), resources);
+            var service = new PersonService(navigation);
+            navigation.PersonService = service;
+            string file = Path.Combine(Path.GetTempPath(), "grafik-" + Guid.NewGuid().ToString("N") + ".png");
+
+            using (var graphic = new DlgGrafik())
+            {
+                typeof(DlgGrafik).GetField("personService", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(graphic, service);
+                IDiagramService diagram = graphic;
+                diagram.ShowPerson(johann);
+                diagram.ShowDescendantsOfLastAddedPerson();
+                diagram.SwitchToOrientation(DlgGrafik.Orientierung.Sued);
+
+                var nodes = Field<Dictionary<IPerson, Node>>(graphic, "_nodesByPerson");
+                Assert.Equal(5, diagram.NumberShownPersons);
+                Assert.Equal(4, Field<AddFlow>(graphic, "mFlow").Items.OfType<Link>().Count());
+                // each generation on a row of its own, the grandchildren first and the grandfather last
+                Assert.Equal(nodes[karl].Location.Y, nodes[lisa].Location.Y);
+                Assert.Equal(nodes[franz].Location.Y, nodes[anna].Location.Y);
+                Assert.True(nodes[karl].Location.Y < nodes[franz].Location.Y && nodes[franz].Location.Y < nodes[johann].Location.Y);
+
+                AnswerSaveDialog(file, 6);
+                graphic.grafikSpeichernAlsBildHandler(null, EventArgs.Empty);
+            }
+            try
+            {
+                using (var image = Image.FromFile(file))
+                {
+                    Assert.Equal(ImageFormat.Png.Guid, image.RawFormat.Guid);
+                    Assert.True(image.Height > 3 * 80);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+    }
+}
