@@ -31,34 +31,34 @@ namespace com.mivenia.family.dialog.anwendungsdialog.navigation
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
-			System.Windows.Forms.TreeNode treeNode6 = new System.Windows.Forms.TreeNode("Dialog");
-			System.Windows.Forms.TreeNode treeNode7 = new System.Windows.Forms.TreeNode("AdministrationsFrame");
-			System.Windows.Forms.TreeNode treeNode8 = new System.Windows.Forms.TreeNode("Browser");
-			System.Windows.Forms.TreeNode treeNode9 = new System.Windows.Forms.TreeNode("EreignisseFrame");
-			System.Windows.Forms.TreeNode treeNode10 = new System.Windows.Forms.TreeNode("Kennzeichen");
-			System.Windows.Forms.TreeNode treeNode11 = new System.Windows.Forms.TreeNode("PersonenAllgemeines", new System.Windows.Forms.TreeNode[] {
+			System.Windows.Forms.TreeNode treeNode6 = new System.Windows.Forms.TreeNode("Person");
+			System.Windows.Forms.TreeNode treeNode7 = new System.Windows.Forms.TreeNode("Personlist");
+			System.Windows.Forms.TreeNode treeNode8 = new System.Windows.Forms.TreeNode("Grafiken");
+			System.Windows.Forms.TreeNode treeNode9 = new System.Windows.Forms.TreeNode("Regelnlist");
+			System.Windows.Forms.TreeNode treeNode10 = new System.Windows.Forms.TreeNode("Validierungsergebnisse");
+			System.Windows.Forms.TreeNode treeNode11 = new System.Windows.Forms.TreeNode("Personadmin", new System.Windows.Forms.TreeNode[] {
 									treeNode6,
 									treeNode7,
 									treeNode8,
 									treeNode9,
 									treeNode10});
-			System.Windows.Forms.TreeNode treeNode12 = new System.Windows.Forms.TreeNode("Details");
-			System.Windows.Forms.TreeNode treeNode13 = new System.Windows.Forms.TreeNode("Familienstammbaum");
-			System.Windows.Forms.TreeNode treeNode14 = new System.Windows.Forms.TreeNode("UbersichtWindow", new System.Windows.Forms.TreeNode[] {
+			System.Windows.Forms.TreeNode treeNode12 = new System.Windows.Forms.TreeNode("Ort");
+			System.Windows.Forms.TreeNode treeNode13 = new System.Windows.Forms.TreeNode("Ortlist");
+			System.Windows.Forms.TreeNode treeNode14 = new System.Windows.Forms.TreeNode("Ortadmin", new System.Windows.Forms.TreeNode[] {
 									treeNode12,
 									treeNode13});
-			System.Windows.Forms.TreeNode treeNode15 = new System.Windows.Forms.TreeNode("KriterienEingabe");
-			System.Windows.Forms.TreeNode treeNode16 = new System.Windows.Forms.TreeNode("NavigatorViewDlg");
-			System.Windows.Forms.TreeNode treeNode17 = new System.Windows.Forms.TreeNode("PersonenSuch");
-			System.Windows.Forms.TreeNode treeNode18 = new System.Windows.Forms.TreeNode("TreeView");
-			System.Windows.Forms.TreeNode treeNode19 = new System.Windows.Forms.TreeNode("SuchenSortierenFenster", new System.Windows.Forms.TreeNode[] {
+			System.Windows.Forms.TreeNode treeNode15 = new System.Windows.Forms.TreeNode("Einstellungen");
+			System.Windows.Forms.TreeNode treeNode16 = new System.Windows.Forms.TreeNode("Diagnose");
+			System.Windows.Forms.TreeNode treeNode17 = new System.Windows.Forms.TreeNode("Autor");
+			System.Windows.Forms.TreeNode treeNode18 = new System.Windows.Forms.TreeNode("Toolsadmin");
+			System.Windows.Forms.TreeNode treeNode19 = new System.Windows.Forms.TreeNode("Administration", new System.Windows.Forms.TreeNode[] {
 									treeNode15,
 									treeNode16,
 									treeNode17,
 									treeNode18});
-			System.Windows.Forms.TreeNode treeNode20 = new System.Windows.Forms.TreeNode("InfoFrame");
-			System.Windows.Forms.TreeNode treeNode21 = new System.Windows.Forms.TreeNode("NotesBrowserDlg");
-			System.Windows.Forms.TreeNode treeNode22 = new System.Windows.Forms.TreeNode("ZusatzInfo", new System.Windows.Forms.TreeNode[] {
+			System.Windows.Forms.TreeNode treeNode20 = new System.Windows.Forms.TreeNode("Lexikon");
+			System.Windows.Forms.TreeNode treeNode21 = new System.Windows.Forms.TreeNode("Browser");
+			System.Windows.Forms.TreeNode treeNode22 = new System.Windows.Forms.TreeNode("Startseite", new System.Windows.Forms.TreeNode[] {
 									treeNode20,
 									treeNode21});
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(NavTreeForm));
@@ -79,95 +79,95 @@ namespace com.mivenia.family.dialog.anwendungsdialog.navigation
 			this.tv.Margin = new System.Windows.Forms.Padding(0);
 			this.tv.Name = "tv";
 			treeNode6.ImageKey = "Dialog";
-			treeNode6.Name = "Dialog";
+			treeNode6.Name = "Person";
 			treeNode6.SelectedImageKey = "Dialog";
-			treeNode6.Tag = "dialog";
-			treeNode6.Text = "Dialog";
+			treeNode6.Tag = "person";
+			treeNode6.Text = "Person";
 			treeNode7.ImageKey = "DialogFramed";
-			treeNode7.Name = "AdministrationsFrame";
+			treeNode7.Name = "Personlist";
 			treeNode7.SelectedImageKey = "DialogFramed";
-			treeNode7.Tag = "administrationsframe";
-			treeNode7.Text = "AdministrationsFrame";
+			treeNode7.Tag = "personlist";
+			treeNode7.Text = "Personlist";
 			treeNode8.ImageKey = "Browser";
-			treeNode8.Name = "Browser";
+			treeNode8.Name = "Grafiken";
 			treeNode8.SelectedImageKey = "Browser";
-			treeNode8.Tag = "browser";
-			treeNode8.Text = "Browser";
+			treeNode8.Tag = "grafiken";
+			treeNode8.Text = "Grafiken";
 			treeNode9.ImageKey = "EreignisseFrame";
-			treeNode9.Name = "EreignisseFrame";
+			treeNode9.Name = "Regelnlist";
 			treeNode9.SelectedImageKey = "EreignisseFrame";
-			treeNode9.Tag = "ereignisseframe";
-			treeNode9.Text = "EreignisseFrame";
+			treeNode9.Tag = "regelnlist";
+			treeNode9.Text = "Regelnlist";
 			treeNode10.ImageKey = "Kennzeichen";
-			treeNode10.Name = "Kennzeichen";
+			treeNode10.Name = "Validierungsergebnisse";
 			treeNode10.SelectedImageKey = "Kennzeichen";
-			treeNode10.Tag = "kennzeichen";
-			treeNode10.Text = "Kennzeichen";
+			treeNode10.Tag = "validierungsergebnisse";
+			treeNode10.Text = "Validierungsergebnisse";
 			treeNode11.ImageKey = "GruppeO";
-			treeNode11.Name = "PersonenAllgemeines";
+			treeNode11.Name = "Personadmin";
 			treeNode11.SelectedImageKey = "GruppeO";
-			treeNode11.Tag = "personenallgemeines";
-			treeNode11.Text = "PersonenAllgemeines";
+			treeNode11.Tag = "personadmin";
+			treeNode11.Text = "Personadmin";
 			treeNode12.ImageKey = "Details";
-			treeNode12.Name = "Details";
+			treeNode12.Name = "Ort";
 			treeNode12.SelectedImageKey = "Details";
-			treeNode12.Tag = "details";
-			treeNode12.Text = "Details";
+			treeNode12.Tag = "ort";
+			treeNode12.Text = "Ort";
 			treeNode13.ImageKey = "Familienstammbaum";
-			treeNode13.Name = "Familienstammbaum";
+			treeNode13.Name = "Ortlist";
 			treeNode13.SelectedImageKey = "Familienstammbaum";
-			treeNode13.Tag = "familienstammbaum";
-			treeNode13.Text = "Familienstammbaum";
+			treeNode13.Tag = "ortlist";
+			treeNode13.Text = "Ortlist";
 			treeNode14.ImageKey = "GruppeO";
-			treeNode14.Name = "UbersichtWindow";
+			treeNode14.Name = "Ortadmin";
 			treeNode14.SelectedImageKey = "GruppeO";
-			treeNode14.Tag = "ubersichtwindow";
-			treeNode14.Text = "UbersichtWindow";
+			treeNode14.Tag = "ortadmin";
+			treeNode14.Text = "Ortadmin";
 			treeNode15.ImageKey = "KriterienEingabe";
-			treeNode15.Name = "KriterienEingabe";
+			treeNode15.Name = "Einstellungen";
 			treeNode15.SelectedImageKey = "KriterienEingabe";
-			treeNode15.Tag = "kriteriendialog";
-			treeNode15.Text = "KriterienEingabe";
+			treeNode15.Tag = "einstellungen";
+			treeNode15.Text = "Einstellungen";
 			treeNode16.ImageKey = "NavigatorViewDlg";
-			treeNode16.Name = "NavigatorViewDlg";
+			treeNode16.Name = "Diagnose";
 			treeNode16.SelectedImageKey = "NavigatorViewDlg";
-			treeNode16.Tag = "navigator";
-			treeNode16.Text = "NavigatorViewDlg";
+			treeNode16.Tag = "diagnose";
+			treeNode16.Text = "Diagnose";
 			treeNode17.ImageKey = "PersonenSuch";
-			treeNode17.Name = "PersonenSuch";
+			treeNode17.Name = "Autor";
 			treeNode17.SelectedImageKey = "PersonenSuch";
-			treeNode17.Tag = "personensuch";
-			treeNode17.Text = "PersonenSuch";
+			treeNode17.Tag = "autor";
+			treeNode17.Text = "Autor";
 			treeNode18.ImageKey = "DialogFramed";
-			treeNode18.Name = "TreeView";
+			treeNode18.Name = "Toolsadmin";
 			treeNode18.SelectedImageKey = "DialogFramed";
-			treeNode18.Tag = "treeview";
-			treeNode18.Text = "TreeView";
+			treeNode18.Tag = "toolsadmin";
+			treeNode18.Text = "Toolsadmin";
 			treeNode19.ImageKey = "SuchenSortierenFenster";
-			treeNode19.Name = "SuchenSortierenFenster";
+			treeNode19.Name = "Administration";
 			treeNode19.SelectedImageKey = "SuchenSortierenFenster";
-			treeNode19.Tag = "suchensortierenfenster";
-			treeNode19.Text = "SuchenSortierenFenster";
+			treeNode19.Tag = "administration";
+			treeNode19.Text = "Administration";
 			treeNode20.ImageKey = "InfoFrame";
-			treeNode20.Name = "InfoFrame";
+			treeNode20.Name = "Lexikon";
 			treeNode20.SelectedImageKey = "InfoFrame";
-			treeNode20.Tag = "infoframe";
-			treeNode20.Text = "InfoFrame";
+			treeNode20.Tag = "lexikon";
+			treeNode20.Text = "Lexikon";
 			treeNode21.ImageKey = "NotesBrowserDlg";
-			treeNode21.Name = "NotesBrowserDlg";
+			treeNode21.Name = "Browser";
 			treeNode21.SelectedImageKey = "NotesBrowserDlg";
-			treeNode21.Tag = "browserdlg";
-			treeNode21.Text = "NotesBrowserDlg";
+			treeNode21.Tag = "browser";
+			treeNode21.Text = "Browser";
 			treeNode22.ImageKey = "ZusatzInfo";
-			treeNode22.Name = "ZusatzInfo";
+			treeNode22.Name = "Startseite";
 			treeNode22.SelectedImageKey = "ZusatzInfo";
-			treeNode22.Tag = "zusatzinfo";
-			treeNode22.Text = "ZusatzInfo";
+			treeNode22.Tag = "startseite";
+			treeNode22.Text = "Startseite";
 			this.tv.Nodes.AddRange(new System.Windows.Forms.TreeNode[] {
+									treeNode22,
 									treeNode11,
 									treeNode14,
-									treeNode19,
-									treeNode22});
+									treeNode19});
 			this.tv.SelectedImageIndex = 0;
 			this.tv.ShowNodeToolTips = true;
 			this.tv.Size = new System.Drawing.Size(238, 354);

@@ -81,6 +81,8 @@ public partial class NavTreeForm : System.Windows.Forms.Form {
 	{
 		// alle Knoten expandieren 
 		tv.ExpandAll();
+		// the nodes show their labels from the start, not only after a change of the language
+		if (!IsRunningInDesigner) OnLanguageChanged();
 		
 		// die Knoten des Designers werden in den Schattenbaum übernommen
 		shadow = new ShadowTree();
@@ -123,12 +125,12 @@ public partial class NavTreeForm : System.Windows.Forms.Form {
 	
 	void OnPersonCountChanged(int count)
 	{
-		UpdateLabel("PersonenAllgemeines","personenallgemeines", count);
+		UpdateLabel("Personadmin","personadmin", count);
 	}
 	
 	void OnLocationCountChanged(int count)
 	{
-		UpdateLabel("UbersichtWindow","ubersichtwindow", count);
+		UpdateLabel("Ortadmin","ortadmin", count);
 	}
 
 	void UpdateLabel(string nodeName, string label, int count)
@@ -155,8 +157,8 @@ public partial class NavTreeForm : System.Windows.Forms.Form {
 		if (PersonService == null) return;
 		if (LocationService == null) return;
 		
-		UpdateTreeNodeLabels("PersonenAllgemeines","personenallgemeines", PersonService.CountPersons);
-		UpdateTreeNodeLabels("UbersichtWindow","ubersichtwindow", LocationService.Count);
+		UpdateTreeNodeLabels("Personadmin","personadmin", PersonService.CountPersons);
+		UpdateTreeNodeLabels("Ortadmin","ortadmin", LocationService.Count);
 	}
 
 	void UpdateTreeNodeLabels(string nodeName, string label, int count)
@@ -194,7 +196,7 @@ public partial class NavTreeForm : System.Windows.Forms.Form {
 	private static string GetDialogNameFromNode(TreeNode tn) {
 		if(tn==null) return string.Empty;
 		string tag = (string)tn.Tag;
-		// Only the first letter is upper-cased, so the tag "kennzeichen" yields "Kennzeichen".
+		// Only the first letter is upper-cased, so the tag "personadmin" yields "Personadmin".
 		// This is the dialog name and the shadow-tree id.
 		return tag.Substring(0,1).ToUpper()+tag.Substring(1);
 	}
@@ -342,7 +344,7 @@ public partial class NavTreeForm : System.Windows.Forms.Form {
 			
 			foreach (TreeNode node in tv.Nodes) {
 				// Children are collected before their group, so the result for the first group
-				// ends with "Kennzeichen", "Personenallgemeines".
+				// ends with "Browser", "Startseite".
 				if (node.Nodes.Count>0) {
 					FillTreeNodeTag(lstTreeNodes, node.Nodes);
 				}
@@ -454,7 +456,7 @@ public partial class NavTreeForm : System.Windows.Forms.Form {
 	/// <param name="tn">Knoten, dessen Kinder rekursiv benamst werden soll</param>
 	void UpdateNodeLabelsRecursive(TreeNode tn) {
 		// After a rebuild, Tag holds the capitalised shadow id. Lower-casing it restores the
-		// resource key, for example "Kennzeichen" becomes "kennzeichen".
+		// resource key, for example "Personadmin" becomes "personadmin".
 		foreach(TreeNode kind in tn.Nodes) {
 			UpdateNodeLabelsRecursive(kind);
 		}
