@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using com.mivenia.family.application;
 using com.mivenia.family.dialog.anwendungsdialog.main;
+using com.mivenia.family.files;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.logging;
 using Application = com.mivenia.framework.common.Application;
@@ -16,6 +17,10 @@ namespace com.mivenia.family
         [STAThread]
         public static void Main(string[] args)
         {
+            LogManager.Configure(FileNames.LogFolder);
+            LogManager.ReadLogSettings();
+            System.Windows.Forms.Application.ThreadException += (sender, e) =>
+                LogManager.LogUnhandledException(typeof(Program), "ThreadException", e.Exception);
             try
             {
                 SupportMail.LoadConfiguration(Path.Combine(Io.ApplicationPath, "support.xml"));

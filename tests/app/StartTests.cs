@@ -10,6 +10,7 @@ using com.mivenia.family.dialog.anwendungsdialog.main;
 using com.mivenia.family.dialog.anwendungsdialog.navigation;
 using com.mivenia.family.files;
 using com.mivenia.family.service.interfaces;
+using com.mivenia.framework.common.logging;
 using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.dialog.interfaces;
 using com.mivenia.framework.gui.message.xmessagebox;
@@ -103,7 +104,13 @@ namespace com.mivenia.tests.app
             {
                 Thread.Sleep(500);
                 _main = _main ?? System.Windows.Forms.Application.OpenForms.OfType<Hauptdialog>().FirstOrDefault();
-                if (_main != null && _main.IsHandleCreated && Ui(() => DialogManagerBase.Instanz.CurrentDialog?.Name == ((DallaNorApplication)Application.Instanz).DialogNameHome))
+                if (AnswerBox())
+                {
+                    continue;
+                }
+                // the window's load runs with the log events off: it has ended once they are on again
+                if (_main != null && _main.IsHandleCreated && Ui(() => DialogManagerBase.Instanz.CurrentDialog?.Name == ((DallaNorApplication)Application.Instanz).DialogNameHome && !LogManager.EventsDisabled
+                    && !System.Windows.Forms.Application.OpenForms.OfType<XMessageBoxForm>().Any()))
                 {
                     return;
                 }
@@ -113,7 +120,28 @@ namespace com.mivenia.tests.app
 
         private T Ui<T>(Func<T> read)
         {
-            return (T)_main.Invoke(read);
+            IAsyncResult call = _main.BeginInvoke(read);
+            while (!call.AsyncWaitHandle.WaitOne(500))
+            {
+                AnswerBox();
+            }
+            return (T)_main.EndInvoke(call);
+        }
+
+        /// <summary>
+        /// Answers a box the program shows with Yes or OK, as a user does: its questions, and the notices it
+        /// shows by itself at any time (offline, the online check's warning).
+        /// </summary>
+        private bool AnswerBox()
+        {
+            XMessageBoxForm question = System.Windows.Forms.Application.OpenForms.OfType<XMessageBoxForm>().FirstOrDefault();
+            if (question == null)
+            {
+                return false;
+            }
+            _questions.Add(string.Join(" ", All(question).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t))));
+            question.BeginInvoke((MethodInvoker)(() => All(question).OfType<Button>().First(b => b.Visible && (b.DialogResult == DialogResult.Yes || b.DialogResult == DialogResult.OK)).PerformClick()));
+            return true;
         }
 
         private static IEnumerable<Control> All(Control control)
@@ -148,7 +176,7 @@ namespace com.mivenia.tests.app
                 facts["applicationMenu"] = (ribbon.ApplicationButtonPopup != null).ToString();
                 facts["menus"] = string.Join(",", _main.MainMenuStrip.Items.Cast<ToolStripItem>().Select(i => i.Text));
                 facts["navigationTree"] = All(_main).OfType<NavTreeForm>().Single().Visible.ToString();
-                facts["personTree"] = All(_main).OfType<TreeView>().Where(t => !(t.Parent is NavTreeForm)).First().Nodes.Count.ToString();
+                facts["personTree"] = All(_main).OfType<TreeView>().Where(t => t.FindForm() == _main).First().Nodes.Count.ToString();
                 DialogBase home = DialogManagerBase.Instanz.CurrentDialog;
                 facts["current"] = home.Name;
                 facts["currentShown"] = home.EmbeddedDialog.GetType().Name + ":" + home.Visible;
@@ -243,6 +271,17 @@ namespace com.mivenia.tests.app
             });
         }
 
+        /// <summary>Selects the navigation tree's node with the given label, as a click does, and returns the dialog then shown.</summary>
+        public string SelectInNavigationTree(string label)
+        {
+            return Ui(() =>
+            {
+                TreeView tree = All(_main).OfType<NavTreeForm>().Single().Controls.OfType<TreeView>().Single();
+                tree.SelectedNode = Nodes(tree.Nodes).Single(n => n.Text == label);
+                return DialogManagerBase.Instanz.CurrentDialog.Name;
+            });
+        }
+
         private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
         {
             return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
@@ -261,7 +300,7 @@ namespace com.mivenia.tests.app
 
         private readonly List<string> _questions = new List<string>();
 
-        /// <summary>The questions answered with Yes while closing.</summary>
+        /// <summary>The boxes answered with Yes or OK.</summary>
         public string[] Questions()
         {
             return _questions.ToArray();
@@ -272,14 +311,27 @@ namespace com.mivenia.tests.app
         {
             _main.BeginInvoke((MethodInvoker)_main.Close);
             DateTime end = DateTime.Now.AddMinutes(1);
+            // a notice the program shows by itself (offline, the online check's warning) keeps the window from
+            // closing while it is open: the close is asked again once no box has been open for a while
+            DateTime ask = DateTime.Now.AddSeconds(10);
             while (DateTime.Now < end && _ui.IsAlive)
             {
                 Thread.Sleep(500);
-                XMessageBoxForm question = System.Windows.Forms.Application.OpenForms.OfType<XMessageBoxForm>().FirstOrDefault();
-                if (question != null)
+                if (AnswerBox())
                 {
-                    _questions.Add(string.Join(" ", All(question).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t))));
-                    question.BeginInvoke((MethodInvoker)(() => All(question).OfType<Button>().First(b => b.Visible && (b.DialogResult == DialogResult.Yes || b.DialogResult == DialogResult.OK)).PerformClick()));
+                    ask = DateTime.Now.AddSeconds(10);
+                }
+                else if (DateTime.Now > ask)
+                {
+                    try
+                    {
+                        _main.BeginInvoke((MethodInvoker)_main.Close);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // the window is gone already
+                    }
+                    ask = DateTime.Now.AddSeconds(10);
                 }
             }
             return _ui.Join(TimeSpan.FromSeconds(10)) && _mainReturned;
@@ -323,6 +375,8 @@ namespace com.mivenia.tests.app
                 Assert.NotEqual("0", facts["personTree"]);
                 Assert.Equal(DallaNorApplication.DialogConstants.HomePage, facts["current"]);
                 Assert.Equal("DlgStartVerwaltung:True", facts["currentShown"]);
+                Assert.Equal(DallaNorApplication.DialogConstants.PersonList, program.SelectInNavigationTree("Personenliste"));
+                Assert.Equal(DallaNorApplication.DialogConstants.PersonAdmin, program.SelectInNavigationTree("Personenverwaltung (0)"));
                 Assert.True(program.Close());
             });
         }

@@ -306,6 +306,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
           // opening that file updates the commands.
           _personService.PersonListChanged -= PersonListChanged;
           _personService.PersonListChanged += PersonListChanged;
+          // every dialog of the navigation tree is made once, and the home page becomes the current
+          // dialog, before anything of the start can show a box
+          ShowAllDialogs();
           OpenStartFile(m_FileToOpen);
           Application.Instanz.NetworkConnectionAvailability.Ping();
           DialogResizing.ApplyFor(this);

@@ -480,6 +480,12 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		/// <param name="countErrors">The count errors.</param>
 		private void OnMessageProcessingProgress(int countInformations, int countWarnings, int countErrors)
 		{
+			// a worker thread's log entry is shown by the window's own thread
+			if (InvokeRequired)
+			{
+				BeginInvoke((MethodInvoker)(() => OnMessageProcessingProgress(countInformations, countWarnings, countErrors)));
+				return;
+			}
 			// Exactly one of the three indicators is shown: errors outrank warnings, and warnings
 			// outrank information.
 			_lblInformation.Visible = countWarnings == 0 && countErrors == 0;
