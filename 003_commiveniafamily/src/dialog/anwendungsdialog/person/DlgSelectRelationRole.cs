@@ -258,7 +258,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(DlgSelectRelationRole));
+            System.ComponentModel.ComponentResourceManager resources = new com.mivenia.framework.gui.Properties.PlaceholderResourceManager(typeof(DlgSelectRelationRole));
             this.fbtn_OK = new System.Windows.Forms.Button();
             this.fbtn_Cancel = new System.Windows.Forms.Button();
             this.fgrpbx_Relative = new System.Windows.Forms.GroupBox();

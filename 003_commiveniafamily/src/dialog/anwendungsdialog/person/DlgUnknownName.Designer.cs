@@ -29,7 +29,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         /// </summary>
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(DlgUnknownName));
+            System.ComponentModel.ComponentResourceManager resources = new com.mivenia.framework.gui.Properties.PlaceholderResourceManager(typeof(DlgUnknownName));
             this.grpUnkonwn = new System.Windows.Forms.GroupBox();
             this.grpActions = new System.Windows.Forms.GroupBox();
             this.lblMakeItFamily = new System.Windows.Forms.Label();

@@ -538,7 +538,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
 
         private void InitializeComponent()
         {
-            var resources = new ComponentResourceManager(typeof(DlgAddPersonEvent));
+            var resources = new com.mivenia.framework.gui.Properties.PlaceholderResourceManager(typeof(DlgAddPersonEvent));
             this.m_btnOK = new Button();
             this.m_btnCancel = new Button();
             this.m_grpLocation = new GroupBox();

@@ -448,7 +448,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.relative
             DataGridViewCellStyle dataGridViewCellStyle1 = new DataGridViewCellStyle();
             DataGridViewCellStyle dataGridViewCellStyle2 = new DataGridViewCellStyle();
             System.ComponentModel.ComponentResourceManager resources =
-                new System.ComponentModel.ComponentResourceManager(typeof(DlgAddRelative));
+                new com.mivenia.framework.gui.Properties.PlaceholderResourceManager(typeof(DlgAddRelative));
             this.btnOk = new Button();
             this.btnCancel = new Button();
             this.grpRole = new GroupBox();
