@@ -276,8 +276,28 @@ namespace com.mivenia.framework.gui.dialog
                         ResourceManager.LanguageChangedEvent += LanguageChangedEventReaction;
                         _languageHooked = true;
                     }
+                    KeepLinksAtTheirTextSize(this);
                 }
                 base.OnLoad(e);
+            }
+        }
+
+        /// <summary>
+        /// Mono moves the clickable part of a LinkLabel by its TextAlign a second time, so a link stretched
+        /// over a table cell draws no text: such a link keeps the size of its text, and the cell places it
+        /// middle left as its TextAlign asks.
+        /// </summary>
+        private static void KeepLinksAtTheirTextSize(Control parent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                LinkLabel link = control as LinkLabel;
+                if (link != null && link.AutoSize && link.Dock == DockStyle.Fill && link.TextAlign == System.Drawing.ContentAlignment.MiddleLeft && link.Parent is TableLayoutPanel)
+                {
+                    link.Dock = DockStyle.None;
+                    link.Anchor = AnchorStyles.Left;
+                }
+                KeepLinksAtTheirTextSize(control);
             }
         }
 
