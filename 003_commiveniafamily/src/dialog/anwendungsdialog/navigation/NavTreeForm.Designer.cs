@@ -44,9 +44,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.navigation
 									treeNode10});
 			System.Windows.Forms.TreeNode treeNode12 = new System.Windows.Forms.TreeNode("Ort");
 			System.Windows.Forms.TreeNode treeNode13 = new System.Windows.Forms.TreeNode("Ortlist");
+			System.Windows.Forms.TreeNode treeNode23 = new System.Windows.Forms.TreeNode("Ortlistnichtzugeordnet");
 			System.Windows.Forms.TreeNode treeNode14 = new System.Windows.Forms.TreeNode("Ortadmin", new System.Windows.Forms.TreeNode[] {
 									treeNode12,
-									treeNode13});
+									treeNode13,
+									treeNode23});
 			System.Windows.Forms.TreeNode treeNode15 = new System.Windows.Forms.TreeNode("Einstellungen");
 			System.Windows.Forms.TreeNode treeNode16 = new System.Windows.Forms.TreeNode("Diagnose");
 			System.Windows.Forms.TreeNode treeNode17 = new System.Windows.Forms.TreeNode("Autor");
@@ -118,6 +120,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.navigation
 			treeNode13.SelectedImageKey = "Familienstammbaum";
 			treeNode13.Tag = "ortlist";
 			treeNode13.Text = "Ortlist";
+			treeNode23.ImageKey = "Familienstammbaum";
+			treeNode23.Name = "Ortlistnichtzugeordnet";
+			treeNode23.SelectedImageKey = "Familienstammbaum";
+			treeNode23.Tag = "ortlistnichtzugeordnet";
+			treeNode23.Text = "Ortlistnichtzugeordnet";
 			treeNode14.ImageKey = "GruppeO";
 			treeNode14.Name = "Ortadmin";
 			treeNode14.SelectedImageKey = "GruppeO";
