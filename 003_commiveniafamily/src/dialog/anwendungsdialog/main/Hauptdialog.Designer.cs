@@ -397,6 +397,19 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			return group;
 		}
 
+		/// <summary>
+		/// A drop-down button of a ribbon group whose menu holds one entry per command.
+		/// </summary>
+		private static DropDown Menu(string text, params Elegant.Ui.Command[] commands)
+		{
+			PopupMenu popup = new PopupMenu();
+			foreach (Elegant.Ui.Command command in commands)
+			{
+				popup.Items.Add(new Elegant.Ui.Button { Text = command.Name, CommandName = command.Name });
+			}
+			return new DropDown { Text = text, Popup = popup };
+		}
+
 		private void InitializeComponent()
 		{
 			components = new Container();
@@ -575,7 +588,19 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			_locationsViewRibbonTab = new RibbonTabPage { Text = "Orte", Name = "RibbonTabLocations" };
 			_locationsViewRibbonTab.Controls.Add(Group("Orte", ApplicationCommands.GotoLocationManagement, ApplicationCommands.ImportLocations, ApplicationCommands.PersistAllLocations));
 			_graphicsRibbonTab = new RibbonTabPage { Text = "Grafik", Name = "RibbonTabGraphics" };
-			_graphicsRibbonTab.Controls.Add(Group("Ansicht", ApplicationCommands.GrafixZoomIn, ApplicationCommands.GrafixZoomOut, ApplicationCommands.GrafixZoomAll, ApplicationCommands.GrafixZoomOrig));
+			_graphicsRibbonTab.Controls.Add(Group("Grafik", ApplicationCommands.GrafixGotoCurrentGrafix, ApplicationCommands.ShowPersonInGraphics, ApplicationCommands.GrafixDeleteAll,
+				ApplicationCommands.GrafixExportAsImage, ApplicationCommands.GrafixExportAsVector));
+			_graphicsRibbonTab.Controls.Add(Group("Ansicht", ApplicationCommands.GrafixZoomIn, ApplicationCommands.GrafixZoomOut, ApplicationCommands.GrafixZoomAll, ApplicationCommands.GrafixZoomOrig,
+				ApplicationCommands.GrafixShowRaster));
+			_graphicsRibbonTab.Controls.Add(Group("Layout", ApplicationCommands.GrafixLayoutTreeNorth, ApplicationCommands.GrafixLayoutTreeEast, ApplicationCommands.GrafixLayoutTreeSouth,
+				ApplicationCommands.GrafixLayoutTreeWest, ApplicationCommands.GrafixLayoutTreeHorizontal, ApplicationCommands.GrafixLayoutTreeOrthogonal, ApplicationCommands.GrafixLayoutTreeRadial));
+			RibbonGroup arrangeGroup = Group("Anordnen", ApplicationCommands.GrafixGroupObjects, ApplicationCommands.GrafixObjectUngroup, ApplicationCommands.GrafixObjectShrink,
+				ApplicationCommands.GrafixObjectEnlarge);
+			arrangeGroup.Controls.Add(Menu("Ausrichten", ApplicationCommands.GrafixAlignLeft, ApplicationCommands.GrafixAlignRight, ApplicationCommands.GrafixAlignTop,
+				ApplicationCommands.GrafixAlignBottom, ApplicationCommands.GrafixAlignCentererdHorizontal, ApplicationCommands.GrafixAlignCenteredVertical));
+			arrangeGroup.Controls.Add(Menu("Reihenfolge", ApplicationCommands.GrafixOrderFront, ApplicationCommands.GrafixOrderForward, ApplicationCommands.GrafixOrderBackward,
+				ApplicationCommands.GrafixOrderBack));
+			_graphicsRibbonTab.Controls.Add(arrangeGroup);
 			_administrationRibbonTab = new RibbonTabPage { Text = "Verwaltung", Name = "RibbonTabAdministration" };
 			_administrationRibbonTab.Controls.Add(Group("Bereiche", ApplicationCommands.GotoToolsManagement, ApplicationCommands.GotoAdminsitrationManagement, ApplicationCommands.EditSettings));
 			_administrationRibbonTab.Controls.Add(Group("Bilder", ApplicationCommands.ShowAllProjectImages, ApplicationCommands.CleanupProjectImages));
