@@ -280,6 +280,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 					// loading a file.
 					if (sw.StartEmpty || ReadGedcomFromFile(sw.FileName, false))
 					{
+						ActivateLoadedProject();
 						NaviHome();
 						return;
 					}
@@ -298,6 +299,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 					var sw = new StartWithFile(googfile);
 					if (sw.StartEmpty || ReadGedcomFromFile(sw.FileName, false))
 					{
+						ActivateLoadedProject();
 						NaviHome();
 						return;
 					}
@@ -327,6 +329,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 				}
 				else
 				{
+					ActivateLoadedProject();
 					NaviHome();
 				}
 			}

@@ -93,6 +93,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
             {
                 _personService.SaveToFile();
                 log.InfoFormat("Speicherung im Client-Server-Modus: {0}", FileNames.CurrentFileName);
+                RebuildLastRecentFilesInRibbon();
             }
             finally
             {
