@@ -772,6 +772,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
         // The item is made visible before it is added and hidden before it is removed, so a branch
         // reused later starts in the expected state.
         menuItem.Visible = true;
+        // the branch leaves the dialog's own menu strip first, which would otherwise go on placing it
+        menuItem.Owner?.Items.Remove(menuItem);
         //Add an entire menu-branch
         _menuStrip.Items.Add(menuItem);
       }

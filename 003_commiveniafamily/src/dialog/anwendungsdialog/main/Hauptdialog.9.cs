@@ -293,6 +293,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
             private readonly List<ToolStrip>    knownToolStrips;
             private readonly List<ToolStrip>    visibleToolStrips = new List<ToolStrip>();
             private readonly ToolStripContainer container;
+            private readonly bool               containerVisible;
 
             public static ToolStripContainerFixer Get(ToolStripContainer container, ToolStrip fixedStrip, List<ToolStrip> lstKnownToolStrips)
             {
@@ -304,6 +305,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
                 this.fixedStrip = fixedStrip;
                 knownToolStrips = lstKnownToolStrips;
                 this.container  = container;
+                containerVisible = container.Visible;
                 this.container.SuspendLayout();
 
                 // Strips that were visible on entry are remembered and become visible again on
@@ -330,8 +332,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
                 }
 
                 knownToolStrips.Add(strip);
-                // The whole container is hidden while a new strip is inserted, and this code never
-                // shows it again.
+                // The whole container is hidden while a new strip is inserted; Dispose shows it
+                // again if it was shown before.
                 container.Visible = false;
                 visibleToolStrips.Add(strip);
                 container.TopToolStripPanel.Controls.Add(strip);
@@ -358,6 +360,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
                 fixedStrip.AutoSize  = true;
                 fixedStrip.Visible   = true;
                 fixedStrip.GripStyle = ToolStripGripStyle.Hidden;
+                container.Visible    = containerVisible;
                 container.ResumeLayout();
             }
         }
