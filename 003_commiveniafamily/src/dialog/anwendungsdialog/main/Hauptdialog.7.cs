@@ -504,6 +504,12 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
                 e.Cancel = true;
                 return;
             }
+            // Every dialog with changed data offers to save them while the services still run; a
+            // cancel there keeps the window open.
+            if (!ekb && !PrepareForClosing()) {
+                e.Cancel = true;
+                return;
+            }
             // Settings are written to disk only when they were changed.
             if (_applicationState != null) {
                 ISettings settings = com.mivenia.framework.common.Application.Instanz.GetRootService<ISettings>();
@@ -527,11 +533,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
 
         private void ExitApplication() {
             using (LogManager.GetTracer(log)) {
-                CancelEventArgs args = new CancelEventArgs();
-                // OnClosing is called directly, so the same confirmation and saving apply as when
-                // the window is closed.
-                OnClosing(args);
-                if (!args.Cancel) {
+                // Closing the window runs OnClosing once, with its confirmation and the offer to
+                // save; the window is disposed only when nothing cancelled it.
+                Close();
+                if (IsDisposed) {
                     log.Info(hg.hqn(110969));
                     if (WasStartedFromMiveniaClassic) {
                         MessageService.StoreSuppressedMessages(FileNames.SuppressedMessagesFileNameInMiveniaFoler(hg.hqn(100021)));
@@ -618,7 +623,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
                 LogManager.ClearError();
                 LogManager.ClearWarning();
                 GetService<IPersonCommand>().NewPerson();
-                GetService<IDiagramService>().Clear(false);
+                // The graphic registers its service when it is first opened; before that there is
+                // no diagram to clear.
+                GetService<IDiagramService>()?.Clear(false);
                 Dialogwechsel(hg.hqn(105833));
                 MessageService.StatusbarMessage(hg.hqn(111719));
                 return true;

@@ -82,8 +82,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 				InitializeIoData();
 				SetCommandStates();
 				InitOtherRibbonMenus();
-				// commands the pieces look up under hidden names (undo and redo state, reading and importing)
-				foreach (int id in new[] { 103217, 77640, 83769, 83764, 12088, 4511, 4493, 103387 })
+				// commands the pieces and dialogs look up under hidden names (undo and redo state, reading and importing, the person dialog's save)
+				foreach (int id in new[] { 103217, 77640, 83769, 83764, 12088, 4511, 4493, 103387, 7033 })
 				{
 					AddCommandWithoutInvoker(hg.hqn(id));
 				}
