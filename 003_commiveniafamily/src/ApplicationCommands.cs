@@ -274,6 +274,7 @@ namespace com.mivenia.family
         /// Validation rules and contact-card import, for a single file or a whole folder.
         /// </summary>
         public static Elegant.Ui.Command ShowValidationRules = new Elegant.Ui.Command(PropertyHelper.Display(() => ApplicationRessource.ApplicationCommands_SHOWVALIDATIONRULES));
+        public static Elegant.Ui.Command AcceptValidationRules = new Elegant.Ui.Command(PropertyHelper.Display(() => ApplicationRessource.ApplicationCommands_VALIDATIONRULES_ACCEPT));
         public static Elegant.Ui.Command ImportVcfFile = new Elegant.Ui.Command(PropertyHelper.Display(() => ApplicationRessource.ApplicationCommands_IMPORTVCFFILE));
         public static Elegant.Ui.Command ImportVcfFolder = new Elegant.Ui.Command(PropertyHelper.Display(() => ApplicationRessource.ApplicationCommands_IMPORTVCFFOLDER));
 

@@ -65,7 +65,7 @@ namespace Elegant.Ui
         }
     }
 
-    /// <summary>The menu of the ribbon's application button: its items, the right pane and an exit entry that closes the window.</summary>
+    /// <summary>The menu of the ribbon's application button: its items (the program's exit among them) and the right pane.</summary>
     public class ApplicationMenu : PopupMenu
     {
         public string ExitButtonText { get; set; }
@@ -77,13 +77,13 @@ namespace Elegant.Ui
             base.Fill(entries);
             if (RightPaneControl != null)
             {
+                // sized first: the host takes the pane's size when it is made
+                RightPaneControl.Size = RightPaneControl.GetPreferredSize(Size.Empty);
                 ToolStripControlHost host = new ToolStripControlHost(RightPaneControl);
                 // the pane belongs to the window: the host must not dispose it when collected
                 GC.SuppressFinalize(host);
-                RightPaneControl.Size = RightPaneControl.GetPreferredSize(Size.Empty);
                 entries.Add(host);
             }
-            entries.Add(ExitButtonText, null, (sender, e) => Owner?.FindForm()?.Close());
         }
     }
 

@@ -157,5 +157,6 @@ namespace dallaNorRessource
         public static string ApplicationCommands_ROTATE_IMAGE_OF_LOCATION_LEFT => "Ortsbild nach links drehen";
         public static string ApplicationCommands_ROTATE_IMAGE_OF_LOCATION_RIGHT => "Ortsbild nach rechts drehen";
         public static string ApplicationCommands_SHOWVALIDATIONRULES => "Prüfregeln";
+        public static string ApplicationCommands_VALIDATIONRULES_ACCEPT => "Prüfregeln übernehmen";
     }
 }

@@ -573,6 +573,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 			// ribbon
 			_applicationPage = new ApplicationMenu();
+			_applicationPage.Items.Add(new Elegant.Ui.Button { Text = ApplicationCommands.ExitApplication.Name, CommandName = ApplicationCommands.ExitApplication.Name });
 			_mainRibbonTab = new RibbonTabPage { Text = "Start", Name = "RibbonTabStart" };
 			_mainRibbonTab.Controls.Add(Group("Zwischenablage", ApplicationCommands.ClipboardCut, ApplicationCommands.ClipboardCopy, ApplicationCommands.ClipboardPaste));
 			_mainRibbonTab.Controls.Add(Group("Datei", ApplicationCommands.NewProject, ApplicationCommands.Openfile, ApplicationCommands.SaveChanges, ApplicationCommands.SaveChangesAs,
@@ -583,10 +584,32 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 				ApplicationCommands.GoNextError, ApplicationCommands.GoNextWarning, ApplicationCommands.GoNextInfo));
 			_personRibbonTab = new RibbonTabPage { Text = "Personen", Name = "RibbonTabPersons" };
 			_personRibbonTab.Controls.Add(Group("Personen", ApplicationCommands.GotoPersonManagement, ApplicationCommands.SearchPerson, ApplicationCommands.ImportPersons, ApplicationCommands.PersistAllPersons));
-			_personRibbonTab.Controls.Add(Group("Prüfung", ApplicationCommands.ValidatePersons, ApplicationCommands.ShowValidationResultList, ApplicationCommands.ShowValidationRules));
-			_personRibbonTab.Controls.Add(Group("Karte", ApplicationCommands.ShowLocationsOfAllPersons, ApplicationCommands.ShowEventLocationsOfAllPersons));
+			RibbonGroup personGroup = Group("Person", ApplicationCommands.CreateNewPerson, ApplicationCommands.DeleteCurrentPerson, ApplicationCommands.ShowPersonInGraphics);
+			personGroup.Controls.Add(Menu("Hinzufügen", ApplicationCommands.CreateNewEvent, ApplicationCommands.CreateNewAddress, ApplicationCommands.AddNewContact, ApplicationCommands.AddRelative));
+			personGroup.Controls.Add(Menu("Gehe zu", ApplicationCommands.GotoPersonDialog, ApplicationCommands.GotoPersonDialogEvent, ApplicationCommands.GotoPersonDialogAddress,
+				ApplicationCommands.ShowPersonManagement, ApplicationCommands.GotoStammhalter, ApplicationCommands.GotoPreviousPerson, ApplicationCommands.GotoNextPerson));
+			personGroup.Controls.Add(Menu("Liste", ApplicationCommands.ShowPersonList, ApplicationCommands.GotoFirstPersonInList, ApplicationCommands.GotoPreviousPersonInList,
+				ApplicationCommands.GotoNextPersonInList, ApplicationCommands.GotoLastPersonInList));
+			_personRibbonTab.Controls.Add(personGroup);
+			RibbonGroup imageGroup = Group("Bilder");
+			imageGroup.Controls.Add(Menu("Personenbild", ApplicationCommands.AddImageForPerson, ApplicationCommands.RemoveImageFromPerson, ApplicationCommands.CutImageOfPerson,
+				ApplicationCommands.CutResetImageOfPerson, ApplicationCommands.RotateImageOfPersonLeft, ApplicationCommands.RotateImageOfPersonRight));
+			imageGroup.Controls.Add(Menu("Ereignisbild", ApplicationCommands.AddEventImage, ApplicationCommands.RemoveEventImage, ApplicationCommands.CutEventImage,
+				ApplicationCommands.CutResetImageOfEvent, ApplicationCommands.RotateImageOfEventLeft, ApplicationCommands.RotateImageOfEventRight));
+			imageGroup.Controls.Add(Menu("Adressbild", ApplicationCommands.AddAdressImage, ApplicationCommands.RemoveAdressImage, ApplicationCommands.CutAdressImage,
+				ApplicationCommands.CutResetImageOfAdress, ApplicationCommands.RotateImageOfAdressLeft, ApplicationCommands.RotateImageOfAdressRight));
+			_personRibbonTab.Controls.Add(imageGroup);
+			_personRibbonTab.Controls.Add(Group("Prüfung", ApplicationCommands.ValidatePersons, ApplicationCommands.ShowValidationResultList, ApplicationCommands.ShowValidationRules,
+				ApplicationCommands.AcceptValidationRules));
+			RibbonGroup mapGroup = Group("Karte", ApplicationCommands.ShowLocationsOfAllPersons, ApplicationCommands.ShowEventLocationsOfAllPersons);
+			mapGroup.Controls.Add(Menu("Auf der Karte", ApplicationCommands.ShowAllAddressesOnMap, ApplicationCommands.ShowAllEventlocationsOnMap));
+			_personRibbonTab.Controls.Add(mapGroup);
 			_locationsViewRibbonTab = new RibbonTabPage { Text = "Orte", Name = "RibbonTabLocations" };
 			_locationsViewRibbonTab.Controls.Add(Group("Orte", ApplicationCommands.GotoLocationManagement, ApplicationCommands.ImportLocations, ApplicationCommands.PersistAllLocations));
+			_locationsViewRibbonTab.Controls.Add(Group("Ort", ApplicationCommands.GotoPreviousLocation, ApplicationCommands.GotoNextLocation, ApplicationCommands.GeocodeLocation,
+				ApplicationCommands.RadiusSearchLocation));
+			_locationsViewRibbonTab.Controls.Add(Group("Liste", ApplicationCommands.GotoFirstLocationInList, ApplicationCommands.GotoPreviousLocationInList,
+				ApplicationCommands.GotoNextLocationInList, ApplicationCommands.GotoLastLocationInList));
 			_graphicsRibbonTab = new RibbonTabPage { Text = "Grafik", Name = "RibbonTabGraphics" };
 			_graphicsRibbonTab.Controls.Add(Group("Grafik", ApplicationCommands.GrafixGotoCurrentGrafix, ApplicationCommands.ShowPersonInGraphics, ApplicationCommands.GrafixDeleteAll,
 				ApplicationCommands.GrafixExportAsImage, ApplicationCommands.GrafixExportAsVector));
@@ -604,6 +627,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			_administrationRibbonTab = new RibbonTabPage { Text = "Verwaltung", Name = "RibbonTabAdministration" };
 			_administrationRibbonTab.Controls.Add(Group("Bereiche", ApplicationCommands.GotoToolsManagement, ApplicationCommands.GotoAdminsitrationManagement, ApplicationCommands.EditSettings));
 			_administrationRibbonTab.Controls.Add(Group("Bilder", ApplicationCommands.ShowAllProjectImages, ApplicationCommands.CleanupProjectImages));
+			_administrationRibbonTab.Controls.Add(Group("Lexikon", ApplicationCommands.LookupWordInLexikon));
 			_administrationRibbonTab.Controls.Add(Group("Ansicht", ApplicationCommands.ToggleShowNavigationTree, ApplicationCommands.ToggleShowInfoPanel,
 				ApplicationCommands.ShowStatusMessages, ApplicationCommands.DeleteStatusMessages, ApplicationCommands.ShowNormalMenuAndToolbar));
 			_administrationRibbonTab.Controls.Add(Group("Hilfe", ApplicationCommands.ShowOnlineHelp, ApplicationCommands.ShowApplicationTipps, ApplicationCommands.ShowAboutDialog));

@@ -11,6 +11,7 @@ using com.mivenia.family.businessobjects.rules;
 using com.mivenia.family.businessobjects.rules.interfaces;
 using com.mivenia.family.interfaces;
 using com.mivenia.family.service.interfaces;
+using com.mivenia.family.dialog.anwendungsdialog.common.ribbon;
 
 using com.mivenia.framework.gui.command;
 using com.mivenia.framework.gui.controls.helper;
@@ -184,6 +185,17 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules {
             using (LogManager.GetTracer(Log)) {
                 base.AddCommands();
                 _cmdUebernehmen = AddCommandWithoutInvoker("Uebernehmen");
+                RibbonCommandAdapter.BindRibbonToMiveniaCommand(this, ApplicationCommands.AcceptValidationRules, "Uebernehmen");
+            }
+        }
+
+        /// <summary>
+        /// Takes over the changed rules, as the ribbon's button asks.
+        /// </summary>
+        [CommandHandler("Uebernehmen")]
+        public void UebernehmenHandler(object sender, System.EventArgs e) {
+            using (LogManager.GetTracer(Log)) {
+                SaveDialog();
             }
         }
 
