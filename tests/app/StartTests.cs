@@ -28,7 +28,7 @@ namespace com.mivenia.tests.app
     /// the dialog manager are statics): the test waits for the home page and then works the main window
     /// from outside, on its thread.
     /// </summary>
-    public sealed class ProgramHost : MarshalByRefObject
+    public sealed partial class ProgramHost : MarshalByRefObject
     {
         public const string Familie =
             "0 HEAD\n1 CHAR UTF-8\n1 GEDC\n2 VERS 5.5\n" +

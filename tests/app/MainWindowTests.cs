@@ -1,0 +1,213 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using com.mivenia.family;
+using com.mivenia.family.application;
+using com.mivenia.family.dialog.anwendungsdialog.navigation;
+using com.mivenia.family.businessobjects.person.interfaces;
+using com.mivenia.family.files;
+using com.mivenia.family.service.interfaces;
+using com.mivenia.framework.gui.dialog;
+using com.mivenia.framework.gui.message.xmessagebox;
+using com.mivenia.framework.gui.service;
+using Elegant.Ui;
+using Xunit;
+using Button = System.Windows.Forms.Button;
+
+namespace com.mivenia.tests.app
+{
+    /// <summary>
+    /// What the tests of the main window's commands ask of the running program.
+    /// </summary>
+    public sealed partial class ProgramHost
+    {
+        /// <summary>
+        /// The ribbon commands a dialog has bound to its own (they run a handler) that no button of the
+        /// ribbon, of its drop-down menus or of its application menu offers.
+        /// </summary>
+        public string[] UnplacedRibbonCommands()
+        {
+            return Ui(() =>
+            {
+                Ribbon ribbon = All(_main).OfType<Ribbon>().Single();
+                List<Elegant.Ui.Button> buttons = All(ribbon).OfType<Elegant.Ui.Button>().ToList();
+                buttons.AddRange(buttons.OfType<DropDown>().Where(d => d.Popup != null).SelectMany(d => d.Popup.Items.OfType<Elegant.Ui.Button>()).ToList());
+                buttons.AddRange(ribbon.ApplicationButtonPopup.Items.OfType<Elegant.Ui.Button>());
+                FieldInfo executed = typeof(Command).GetField("Executed", BindingFlags.Instance | BindingFlags.NonPublic);
+                return typeof(ApplicationCommands).GetFields(BindingFlags.Public | BindingFlags.Static).Select(f => (Command)f.GetValue(null))
+                    .Where(c => executed.GetValue(c) != null && buttons.All(b => b.CommandName != c.Name)).Select(c => c.Name).ToArray();
+            });
+        }
+
+        /// <summary>Runs a command of the main window as its menu item does, answers each question with Yes and returns the questions.</summary>
+        public string[] Execute(string commandName)
+        {
+            IAsyncResult done = _main.BeginInvoke((MethodInvoker)(() => _main.GetCommand(commandName).Execute()));
+            return AnswerYes(done);
+        }
+
+        /// <summary>Clicks the button of the main window's tool bar with the given text.</summary>
+        public void ClickToolBar(string text)
+        {
+            Ui(() =>
+            {
+                All(_main).OfType<ToolStrip>().SelectMany(s => s.Items.OfType<ToolStripButton>()).First(b => b.Text == text).PerformClick();
+                return true;
+            });
+            Thread.Sleep(1000);
+        }
+
+        /// <summary>Opens the most recent file of the recent-file list as a click on its entry does, answering the questions with Yes.</summary>
+        public string[] OpenMostRecentFile()
+        {
+            IAsyncResult done = _main.BeginInvoke((MethodInvoker)(() => ((ToolStripMenuItem)FileNames.RecentFiles.First()).PerformClick()));
+            return AnswerYes(done);
+        }
+
+        /// <summary>The current dialog, the current person, whether the person tree and the tool bar are shown, the menus and their order on the screen.</summary>
+        public Dictionary<string, string> Window()
+        {
+            return Ui(() =>
+            {
+                var facts = new Dictionary<string, string>();
+                facts["current"] = DialogManagerBase.Instanz.CurrentDialog?.Name;
+                IPerson person = _main.GetService<IPersonService>().CurrentPerson;
+                facts["currentPerson"] = person == null ? null : person.Rufname + " " + person.Nachname;
+                facts["personTreeShown"] = All(_main).OfType<TreeView>().First(t => !(t.Parent is NavTreeForm)).Visible.ToString();
+                facts["toolBarShown"] = All(_main).OfType<ToolStripContainer>().Single().Visible.ToString();
+                List<ToolStripItem> menus = _main.MainMenuStrip.Items.Cast<ToolStripItem>().Where(i => i.Visible).ToList();
+                facts["menus"] = string.Join(",", menus.Select(i => i.Text));
+                facts["menusInARow"] = menus.Zip(menus.Skip(1), (a, b) => a.Bounds.Right <= b.Bounds.Left).All(x => x).ToString();
+                return facts;
+            });
+        }
+
+        private string[] AnswerYes(IAsyncResult done)
+        {
+            var questions = new List<string>();
+            DateTime end = DateTime.Now.AddMinutes(1);
+            while (DateTime.Now < end && !done.IsCompleted)
+            {
+                Thread.Sleep(500);
+                XMessageBoxForm question = System.Windows.Forms.Application.OpenForms.OfType<XMessageBoxForm>().FirstOrDefault();
+                if (question != null && question.Visible)
+                {
+                    questions.Add(string.Join(" ", All(question).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t))));
+                    question.Invoke((MethodInvoker)(() => All(question).OfType<Button>().First(b => b.Visible && (b.DialogResult == DialogResult.Yes || b.DialogResult == DialogResult.OK)).PerformClick()));
+                    Thread.Sleep(500);
+                }
+            }
+            Thread.Sleep(1000);
+            return questions.ToArray();
+        }
+
+        /// <summary>Whether Program.Main has returned, waiting a little for it.</summary>
+        public bool Ended()
+        {
+            return _ui.Join(TimeSpan.FromSeconds(20)) && _mainReturned;
+        }
+    }
+
+    /// <summary>
+    /// The main window's commands: new and recent files, the end, the tool bar and classic menu, and the
+    /// ribbon that holds every command a dialog binds.
+    /// </summary>
+    [Collection("Programm")]
+    public class MainWindowTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "mainwindowtests-" + Guid.NewGuid().ToString("N"));
+
+        public MainWindowTests()
+        {
+            Directory.CreateDirectory(folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void EveryCommandADialogBindsHasAPlaceInTheRibbon()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                foreach (string dialog in program.RegisteredDialogs())
+                {
+                    try
+                    {
+                        program.Switch(dialog);
+                    }
+                    catch (Exception)
+                    {
+                        // a dialog that fails to open binds nothing; the dialog switch test tells of it
+                    }
+                }
+                string[] unplaced = program.UnplacedRibbonCommands();
+                Assert.True(program.Close());
+                Assert.Empty(unplaced);
+            });
+        }
+
+        [Fact]
+        public void NeuEmptiesTheFamilyAndTheRecentListOpensItAgainWithItsPersons()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.SaveFamily(Path.Combine(folder, "huber.pfy"));
+                program.Switch(DallaNorApplication.DialogConstants.Person);
+                program.Execute("Neu");
+                Assert.Empty(program.PersonNames());
+                program.OpenMostRecentFile();
+                Dictionary<string, string> window = program.Window();
+                Assert.Equal(new[] { "Anna Huber", "Karl Huber", "Maria Huber" }, program.PersonNames());
+                Assert.Equal("True", window["personTreeShown"]);
+                Assert.Equal("Karl Huber", window["currentPerson"]);
+                Assert.True(program.Close());
+            });
+        }
+
+        [Fact]
+        public void TheToolBarNavigatesAndStaysShownInTheClassicMenuWhenThePersonDialogOpens()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.Execute("MenuAnzeigen");
+                program.Switch(DallaNorApplication.DialogConstants.Person);
+                Dictionary<string, string> window = program.Window();
+                Assert.Equal("True", window["toolBarShown"]);
+                Assert.EndsWith(",Personen", window["menus"]);
+                Assert.Equal("True", window["menusInARow"]);
+                program.ClickToolBar("Start");
+                Assert.Equal(DallaNorApplication.DialogConstants.HomePage, program.Window()["current"]);
+                program.ClickToolBar("<");
+                Assert.Equal(DallaNorApplication.DialogConstants.Person, program.Window()["current"]);
+                program.ClickToolBar(">");
+                Assert.Equal(DallaNorApplication.DialogConstants.HomePage, program.Window()["current"]);
+                Assert.True(program.Close());
+            });
+        }
+
+        [Fact]
+        public void BeendenAsksOnceAndEndsTheProgram()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                string[] questions = program.Execute("Beenden");
+                Assert.Single(questions);
+                Assert.True(program.Ended());
+            });
+        }
+    }
+}
