@@ -183,17 +183,25 @@ namespace com.mivenia.tests.app
                 program.Start();
                 program.LoadFamily(ProgramHost.Familie, folder);
                 program.Execute("MenuAnzeigen");
-                program.Switch(DallaNorApplication.DialogConstants.Person);
-                Dictionary<string, string> window = program.Window();
-                Assert.Equal("True", window["toolBarShown"]);
-                Assert.EndsWith(",Personen", window["menus"]);
-                Assert.Equal("True", window["menusInARow"]);
-                program.ClickToolBar("Start");
-                Assert.Equal(DallaNorApplication.DialogConstants.HomePage, program.Window()["current"]);
-                program.ClickToolBar("<");
-                Assert.Equal(DallaNorApplication.DialogConstants.Person, program.Window()["current"]);
-                program.ClickToolBar(">");
-                Assert.Equal(DallaNorApplication.DialogConstants.HomePage, program.Window()["current"]);
+                try
+                {
+                    program.Switch(DallaNorApplication.DialogConstants.Person);
+                    Dictionary<string, string> window = program.Window();
+                    Assert.Equal("True", window["toolBarShown"]);
+                    Assert.EndsWith(",Personen", window["menus"]);
+                    Assert.Equal("True", window["menusInARow"]);
+                    program.ClickToolBar("Start");
+                    Assert.Equal(DallaNorApplication.DialogConstants.HomePage, program.Window()["current"]);
+                    program.ClickToolBar("<");
+                    Assert.Equal(DallaNorApplication.DialogConstants.Person, program.Window()["current"]);
+                    program.ClickToolBar(">");
+                    Assert.Equal(DallaNorApplication.DialogConstants.HomePage, program.Window()["current"]);
+                }
+                finally
+                {
+                    // the choice is kept for the next start: the ribbon comes back for the other tests
+                    program.Execute("RibbonAnzeigen");
+                }
                 Assert.True(program.Close());
             });
         }
