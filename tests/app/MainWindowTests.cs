@@ -61,10 +61,10 @@ namespace com.mivenia.tests.app
             Thread.Sleep(1000);
         }
 
-        /// <summary>Opens the most recent file of the recent-file list as a click on its entry does, answering the questions with Yes.</summary>
-        public string[] OpenMostRecentFile()
+        /// <summary>Opens the file from the recent-file list as a click on its entry does, answering the questions with Yes.</summary>
+        public string[] OpenRecentFile(string fileName)
         {
-            IAsyncResult done = _main.BeginInvoke((MethodInvoker)(() => ((ToolStripMenuItem)FileNames.RecentFiles.First()).PerformClick()));
+            IAsyncResult done = _main.BeginInvoke((MethodInvoker)(() => FileNames.RecentFiles.OfType<MruStripMenu.MruMenuItem>().First(i => i.Filename == fileName).PerformClick()));
             return AnswerYes(done);
         }
 
@@ -162,11 +162,11 @@ namespace com.mivenia.tests.app
             {
                 program.Start();
                 program.LoadFamily(ProgramHost.Familie, folder);
-                program.SaveFamily(Path.Combine(folder, "huber.pfy"));
+                string familyFile = program.SaveFamily(Path.Combine(folder, "huber.pfy"));
                 program.Switch(DallaNorApplication.DialogConstants.Person);
                 program.Execute("Neu");
                 Assert.Empty(program.PersonNames());
-                program.OpenMostRecentFile();
+                program.OpenRecentFile(familyFile);
                 Dictionary<string, string> window = program.Window();
                 Assert.Equal(new[] { "Anna Huber", "Karl Huber", "Maria Huber" }, program.PersonNames());
                 Assert.Equal("True", window["personTreeShown"]);
