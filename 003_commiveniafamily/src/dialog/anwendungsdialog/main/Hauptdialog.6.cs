@@ -281,6 +281,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 					// loading a file.
 					if (sw.StartEmpty || ReadGedcomFromFile(sw.FileName, false))
 					{
+						ActivateLoadedProject();
 						NaviHome();
 						return;
 					}
@@ -299,6 +300,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 					var sw = new StartWithFile(googfile);
 					if (sw.StartEmpty || ReadGedcomFromFile(sw.FileName, false))
 					{
+						ActivateLoadedProject();
 						NaviHome();
 						return;
 					}
@@ -328,6 +330,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 				}
 				else
 				{
+					ActivateLoadedProject();
 					NaviHome();
 				}
 			}

@@ -397,6 +397,19 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			return group;
 		}
 
+		/// <summary>
+		/// A drop-down button of a ribbon group whose menu holds one entry per command.
+		/// </summary>
+		private static DropDown Menu(string text, params Elegant.Ui.Command[] commands)
+		{
+			PopupMenu popup = new PopupMenu();
+			foreach (Elegant.Ui.Command command in commands)
+			{
+				popup.Items.Add(new Elegant.Ui.Button { Text = command.Name, CommandName = command.Name });
+			}
+			return new DropDown { Text = text, Popup = popup };
+		}
+
 		private void InitializeComponent()
 		{
 			components = new Container();
@@ -560,6 +573,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 			// ribbon
 			_applicationPage = new ApplicationMenu();
+			_applicationPage.Items.Add(new Elegant.Ui.Button { Text = ApplicationCommands.ExitApplication.Name, CommandName = ApplicationCommands.ExitApplication.Name });
 			_mainRibbonTab = new RibbonTabPage { Text = "Start", Name = "RibbonTabStart" };
 			_mainRibbonTab.Controls.Add(Group("Zwischenablage", ApplicationCommands.ClipboardCut, ApplicationCommands.ClipboardCopy, ApplicationCommands.ClipboardPaste));
 			_mainRibbonTab.Controls.Add(Group("Datei", ApplicationCommands.NewProject, ApplicationCommands.Openfile, ApplicationCommands.SaveChanges, ApplicationCommands.SaveChangesAs,
@@ -570,18 +584,50 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 				ApplicationCommands.GoNextError, ApplicationCommands.GoNextWarning, ApplicationCommands.GoNextInfo));
 			_personRibbonTab = new RibbonTabPage { Text = "Personen", Name = "RibbonTabPersons" };
 			_personRibbonTab.Controls.Add(Group("Personen", ApplicationCommands.GotoPersonManagement, ApplicationCommands.SearchPerson, ApplicationCommands.ImportPersons, ApplicationCommands.PersistAllPersons));
-			_personRibbonTab.Controls.Add(Group("Prüfung", ApplicationCommands.ValidatePersons, ApplicationCommands.ShowValidationResultList, ApplicationCommands.ShowValidationRules));
-			_personRibbonTab.Controls.Add(Group("Karte", ApplicationCommands.ShowLocationsOfAllPersons, ApplicationCommands.ShowEventLocationsOfAllPersons));
+			RibbonGroup personGroup = Group("Person", ApplicationCommands.CreateNewPerson, ApplicationCommands.DeleteCurrentPerson, ApplicationCommands.ShowPersonInGraphics);
+			personGroup.Controls.Add(Menu("Hinzufügen", ApplicationCommands.CreateNewEvent, ApplicationCommands.CreateNewAddress, ApplicationCommands.AddNewContact, ApplicationCommands.AddRelative));
+			personGroup.Controls.Add(Menu("Gehe zu", ApplicationCommands.GotoPersonDialog, ApplicationCommands.GotoPersonDialogEvent, ApplicationCommands.GotoPersonDialogAddress,
+				ApplicationCommands.ShowPersonManagement, ApplicationCommands.GotoStammhalter, ApplicationCommands.GotoPreviousPerson, ApplicationCommands.GotoNextPerson));
+			personGroup.Controls.Add(Menu("Liste", ApplicationCommands.ShowPersonList, ApplicationCommands.GotoFirstPersonInList, ApplicationCommands.GotoPreviousPersonInList,
+				ApplicationCommands.GotoNextPersonInList, ApplicationCommands.GotoLastPersonInList));
+			_personRibbonTab.Controls.Add(personGroup);
+			RibbonGroup imageGroup = Group("Bilder");
+			imageGroup.Controls.Add(Menu("Personenbild", ApplicationCommands.AddImageForPerson, ApplicationCommands.RemoveImageFromPerson, ApplicationCommands.CutImageOfPerson,
+				ApplicationCommands.CutResetImageOfPerson, ApplicationCommands.RotateImageOfPersonLeft, ApplicationCommands.RotateImageOfPersonRight));
+			imageGroup.Controls.Add(Menu("Ereignisbild", ApplicationCommands.AddEventImage, ApplicationCommands.RemoveEventImage, ApplicationCommands.CutEventImage,
+				ApplicationCommands.CutResetImageOfEvent, ApplicationCommands.RotateImageOfEventLeft, ApplicationCommands.RotateImageOfEventRight));
+			imageGroup.Controls.Add(Menu("Adressbild", ApplicationCommands.AddAdressImage, ApplicationCommands.RemoveAdressImage, ApplicationCommands.CutAdressImage,
+				ApplicationCommands.CutResetImageOfAdress, ApplicationCommands.RotateImageOfAdressLeft, ApplicationCommands.RotateImageOfAdressRight));
+			_personRibbonTab.Controls.Add(imageGroup);
+			_personRibbonTab.Controls.Add(Group("Prüfung", ApplicationCommands.ValidatePersons, ApplicationCommands.ShowValidationResultList, ApplicationCommands.ShowValidationRules,
+				ApplicationCommands.AcceptValidationRules));
+			RibbonGroup mapGroup = Group("Karte", ApplicationCommands.ShowLocationsOfAllPersons, ApplicationCommands.ShowEventLocationsOfAllPersons);
+			mapGroup.Controls.Add(Menu("Auf der Karte", ApplicationCommands.ShowAllAddressesOnMap, ApplicationCommands.ShowAllEventlocationsOnMap));
+			_personRibbonTab.Controls.Add(mapGroup);
 			_locationsViewRibbonTab = new RibbonTabPage { Text = "Orte", Name = "RibbonTabLocations" };
 			_locationsViewRibbonTab.Controls.Add(Group("Orte", ApplicationCommands.GotoLocationManagement, ApplicationCommands.ImportLocations, ApplicationCommands.PersistAllLocations));
-			_locationsViewRibbonTab.Controls.Add(Group("Ort", ApplicationCommands.CreateNewLocation, ApplicationCommands.GeocodeLocation, ApplicationCommands.ShowLocationOnMap, ApplicationCommands.ShowLocationList,
-				ApplicationCommands.GotoFirstLocationInList, ApplicationCommands.GotoPreviousLocationInList, ApplicationCommands.GotoNextLocationInList, ApplicationCommands.GotoLastLocationInList,
-				ApplicationCommands.GotoPreviousLocation, ApplicationCommands.GotoNextLocation, ApplicationCommands.RadiusSearchLocation));
+			_locationsViewRibbonTab.Controls.Add(Group("Ort", ApplicationCommands.CreateNewLocation, ApplicationCommands.ShowLocationList, ApplicationCommands.ShowLocationOnMap,
+				ApplicationCommands.GotoPreviousLocation, ApplicationCommands.GotoNextLocation, ApplicationCommands.GeocodeLocation, ApplicationCommands.RadiusSearchLocation));
+			_locationsViewRibbonTab.Controls.Add(Group("Liste", ApplicationCommands.GotoFirstLocationInList, ApplicationCommands.GotoPreviousLocationInList,
+				ApplicationCommands.GotoNextLocationInList, ApplicationCommands.GotoLastLocationInList));
 			_graphicsRibbonTab = new RibbonTabPage { Text = "Grafik", Name = "RibbonTabGraphics" };
-			_graphicsRibbonTab.Controls.Add(Group("Ansicht", ApplicationCommands.GrafixZoomIn, ApplicationCommands.GrafixZoomOut, ApplicationCommands.GrafixZoomAll, ApplicationCommands.GrafixZoomOrig));
+			_graphicsRibbonTab.Controls.Add(Group("Grafik", ApplicationCommands.GrafixGotoCurrentGrafix, ApplicationCommands.ShowPersonInGraphics, ApplicationCommands.GrafixDeleteAll,
+				ApplicationCommands.GrafixExportAsImage, ApplicationCommands.GrafixExportAsVector));
+			_graphicsRibbonTab.Controls.Add(Group("Ansicht", ApplicationCommands.GrafixZoomIn, ApplicationCommands.GrafixZoomOut, ApplicationCommands.GrafixZoomAll, ApplicationCommands.GrafixZoomOrig,
+				ApplicationCommands.GrafixShowRaster));
+			_graphicsRibbonTab.Controls.Add(Group("Layout", ApplicationCommands.GrafixLayoutTreeNorth, ApplicationCommands.GrafixLayoutTreeEast, ApplicationCommands.GrafixLayoutTreeSouth,
+				ApplicationCommands.GrafixLayoutTreeWest, ApplicationCommands.GrafixLayoutTreeHorizontal, ApplicationCommands.GrafixLayoutTreeOrthogonal, ApplicationCommands.GrafixLayoutTreeRadial));
+			RibbonGroup arrangeGroup = Group("Anordnen", ApplicationCommands.GrafixGroupObjects, ApplicationCommands.GrafixObjectUngroup, ApplicationCommands.GrafixObjectShrink,
+				ApplicationCommands.GrafixObjectEnlarge);
+			arrangeGroup.Controls.Add(Menu("Ausrichten", ApplicationCommands.GrafixAlignLeft, ApplicationCommands.GrafixAlignRight, ApplicationCommands.GrafixAlignTop,
+				ApplicationCommands.GrafixAlignBottom, ApplicationCommands.GrafixAlignCentererdHorizontal, ApplicationCommands.GrafixAlignCenteredVertical));
+			arrangeGroup.Controls.Add(Menu("Reihenfolge", ApplicationCommands.GrafixOrderFront, ApplicationCommands.GrafixOrderForward, ApplicationCommands.GrafixOrderBackward,
+				ApplicationCommands.GrafixOrderBack));
+			_graphicsRibbonTab.Controls.Add(arrangeGroup);
 			_administrationRibbonTab = new RibbonTabPage { Text = "Verwaltung", Name = "RibbonTabAdministration" };
 			_administrationRibbonTab.Controls.Add(Group("Bereiche", ApplicationCommands.GotoToolsManagement, ApplicationCommands.GotoAdminsitrationManagement, ApplicationCommands.EditSettings));
 			_administrationRibbonTab.Controls.Add(Group("Bilder", ApplicationCommands.ShowAllProjectImages, ApplicationCommands.CleanupProjectImages));
+			_administrationRibbonTab.Controls.Add(Group("Lexikon", ApplicationCommands.LookupWordInLexikon));
 			_administrationRibbonTab.Controls.Add(Group("Ansicht", ApplicationCommands.ToggleShowNavigationTree, ApplicationCommands.ToggleShowInfoPanel,
 				ApplicationCommands.ShowStatusMessages, ApplicationCommands.DeleteStatusMessages, ApplicationCommands.ShowNormalMenuAndToolbar));
 			_administrationRibbonTab.Controls.Add(Group("Hilfe", ApplicationCommands.ShowOnlineHelp, ApplicationCommands.ShowApplicationTipps, ApplicationCommands.ShowAboutDialog));
