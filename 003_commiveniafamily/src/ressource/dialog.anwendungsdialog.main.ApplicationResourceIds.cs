@@ -5,8 +5,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
     {
         public static string ExportActionLabel => "ExportActionLabel";
         public static string ExportTitle => "Fotos vor dem Export prüfen";
-        public static string General_New => "neu";
-        public static string General_Update => "aktualisiert";
+        public static string General_New => person.eximp.DlgReviewExportedPersons.OperationInsert;
+        public static string General_Update => person.eximp.DlgReviewExportedPersons.OperationUpdate;
         public static string ImportIProgressMessage => "ImportIProgressMessage";
         public static string ImportPersonError => "Die Person konnte nicht importiert werden.";
         public static string ImportPersonsAddedMessage => "ImportPersonsAddedMessage";

@@ -66,6 +66,19 @@ namespace com.mivenia.framework.gui.dialog.bausteine
             }
         }
 
+        /// <summary>
+        /// Scales the client area, for which the form's layout was made. Mono scales the outer
+        /// bounds, computed without a title bar while ControlBox is off and the text still empty;
+        /// once the derived dialog's text is set, the title bar takes its height from the client
+        /// area and the buttons anchored at the bottom are cut off.
+        /// </summary>
+        protected override void ScaleControl(System.Drawing.SizeF factor, BoundsSpecified specified)
+        {
+            var client = ClientSize;
+            base.ScaleControl(factor, specified);
+            ClientSize = new System.Drawing.Size((int)Math.Round(client.Width * factor.Width), (int)Math.Round(client.Height * factor.Height));
+        }
+
         private void SimpleDialogKeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Escape)

@@ -490,10 +490,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
             using (LogManager.GetTracer(log))
             {
                 // The picture box is found through the context menu that owns the item. If the
-                // item or the menu is missing, or the menu's source is not a PictureBox, the
-                // result is null.
+                // item or the menu is missing, or neither the menu's source nor the picture box
+                // kept in its Tag is a PictureBox, the result is null.
                 var strip = menuItem?.GetCurrentParent() as ContextMenuStrip;
-                return strip?.SourceControl as PictureBox;
+                return strip?.SourceControl as PictureBox ?? strip?.Tag as PictureBox;
             }
         }
 

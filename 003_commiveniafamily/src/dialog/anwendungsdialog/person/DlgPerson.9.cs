@@ -69,6 +69,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 				if (pictureBox != null && !editor.IsNull() && !editor.OnImageMouseClick(e))
 				{
 					editor.ConfigureContextMenu(CreatePictureContextMenu(), DialogBase.ResourceManager);
+					// Mono's Show(control, point) leaves SourceControl empty: the menu keeps its picture box here too
+					_contextMenuStripPersonTools.Tag = pictureBox;
 					_contextMenuStripPersonTools.Show(pictureBox, new Point(e.X, e.Y));
 				}
 			}
