@@ -39,6 +39,17 @@ namespace com.mivenia.framework.common
             }
         }
 
+        /// <summary>
+        /// Opens a document, folder or web address with the desktop's program for it. Mono hands none to the
+        /// desktop itself, so on Unix xdg-open does; elsewhere the shell.
+        /// </summary>
+        public static void OpenWithDesktop(string target)
+        {
+            Process.Start(Environment.OSVersion.Platform == PlatformID.Unix
+                ? new ProcessStartInfo("xdg-open", "\"" + target + "\"")
+                : new ProcessStartInfo(target) { UseShellExecute = true });
+        }
+
         public static string ApplicationPath
         {
             get

@@ -682,11 +682,11 @@ namespace com.mivenia.framework.gui.message.xmessagebox
                             var tmp = e.LinkText;
                             // Strips "file:<" and the closing ">". For "file:<a.txt>", which has
                             // length 12, Substring(6, 5) gives "a.txt".
-                            Process.Start(@"file:" + tmp.Substring(6, tmp.Length - 7));
+                            Io.OpenWithDesktop(@"file:" + tmp.Substring(6, tmp.Length - 7));
                         }
                         else
                         {
-                            Process.Start(e.LinkText);
+                            Io.OpenWithDesktop(e.LinkText);
                         }
                     }
                     catch
@@ -863,10 +863,7 @@ namespace com.mivenia.framework.gui.message.xmessagebox
 
             if (File.Exists(miveniaHelpPath))
             {
-                // Mono does not hand a document to the desktop's viewer itself; on Linux xdg-open does.
-                Process.Start(Environment.OSVersion.Platform == PlatformID.Unix
-                    ? new ProcessStartInfo("xdg-open", "\"" + miveniaHelpPath + "\"")
-                    : new ProcessStartInfo(miveniaHelpPath) { UseShellExecute = true });
+                Io.OpenWithDesktop(miveniaHelpPath);
             }
 
         }

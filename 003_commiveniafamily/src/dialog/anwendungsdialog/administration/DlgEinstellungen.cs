@@ -1212,7 +1212,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
         {
             using (LogManager.GetTracer(log))
             {
-                Process.Start(LogManager.LoggerPath);
+                Io.OpenWithDesktop(LogManager.LoggerPath);
             }
         }
 
@@ -1243,7 +1243,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
                 string strFolder = Path.GetDirectoryName(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal).FilePath);
                 if (!string.IsNullOrEmpty(strFolder) && Directory.Exists(strFolder))
                 {
-                    Process.Start(strFolder);
+                    Io.OpenWithDesktop(strFolder);
                 }
             }
         }
@@ -1257,7 +1257,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
         {
             using (LogManager.GetTracer(log))
             {
-                Process.Start(LogManager.ErrorFile);
+                Io.OpenWithDesktop(LogManager.ErrorFile);
             }
         }
 
@@ -1270,7 +1270,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
         {
             using (LogManager.GetTracer(log))
             {
-                Process.Start(LogManager.WarningFile);
+                Io.OpenWithDesktop(LogManager.WarningFile);
             }
         }
 
@@ -1283,7 +1283,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
         {
             using (LogManager.GetTracer(log))
             {
-                Process.Start(LogManager.InfoFile);
+                Io.OpenWithDesktop(LogManager.InfoFile);
             }
         }
 
@@ -1296,7 +1296,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
         {
             using (LogManager.GetTracer(log))
             {
-                Process.Start(LogManager.DebugFile);
+                Io.OpenWithDesktop(LogManager.DebugFile);
             }
         }
 

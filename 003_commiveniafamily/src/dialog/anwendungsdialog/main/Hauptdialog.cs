@@ -565,7 +565,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			// default browser comes from the toolbar control, not from the browser service.
 			if(GetService<IBrowserService>() != null)
 			{
-				Process.Start(tsbtMiveniaWeb.Url);
+				com.mivenia.framework.common.Io.OpenWithDesktop(tsbtMiveniaWeb.Url);
 			}
 		}
 

@@ -854,7 +854,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 				// The saved SVG is then opened with the program registered for .svg files.
 				SVGFlow.FlowToSVG(mFlow).Save(savefd.FileName);
 				// open image in browser etc.
-				System.Diagnostics.Process.Start(savefd.FileName);
+				Io.OpenWithDesktop(savefd.FileName);
 			}
 		}
 		#endregion
