@@ -50,7 +50,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules {
                 };
                 // Bind Events for the Grid
                 _dgv.CurrentCellDirtyStateChanged += DgvCurrentCellDirtyStateChanged;
-                // Mono's grid raises no CellParsing: the limit it writes into the rule is stored here
+                // Mono's grid raises neither CellParsing nor CurrentCellDirtyStateChanged (its NotifyCurrentCellDirty only
+                // repaints): what it writes into a rule is stored and marked for taking over here
                 _dgv.CellValueChanged += DgvCellValueChanged;
 
                 GridFormatter.ApplyDefaultGridStyle(_dgv, false);
@@ -112,12 +113,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules {
             }
         }
         /// <summary>
-        /// A limit the grid has written into the rule is stored like the other changes.
+        /// A limit, switch or severity the grid has written into the rule is stored and offered for taking over, like
+        /// the dirty-state and cell-parsing handlers do.
         /// </summary>
         private void DgvCellValueChanged(object sender, DataGridViewCellEventArgs e) {
             using (LogManager.GetTracer(Log)) {
-                if (e.RowIndex >= 0 && e.ColumnIndex == DikColumn.Index) {
+                if (e.RowIndex >= 0) {
                     ApplyRulesFromGridToEngine();
+                    SetLinkLabelText();
+                    GetCommand("Uebernehmen").Status = _ruleService.Rules.Any(r => r.Enabled) ? CommandStatus.Enabled : CommandStatus.Disabled;
                 }
             }
         }

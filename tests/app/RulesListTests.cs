@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using com.mivenia.family;
+using com.mivenia.family.application;
+using com.mivenia.family.businessobjects.person.interfaces;
+using com.mivenia.family.businessobjects.rules;
+using com.mivenia.family.businessobjects.rules.interfaces;
+using com.mivenia.family.dialog.anwendungsdialog.main;
+using com.mivenia.family.dto.interfaces;
+using com.mivenia.framework.gui.service;
+using Xunit;
+using Application = com.mivenia.framework.common.Application;
+
+namespace com.mivenia.tests.app
+{
+    /// <summary>
+    /// The rules list (Prüfregeln): a limit typed into its grid is offered for taking over on the ribbon, and
+    /// "Prüfregeln übernehmen" stores it in the settings.
+    /// </summary>
+    [Collection("Programm")]
+    public class RulesListTests
+    {
+        [Fact]
+        public void AChangedLimitIsOfferedAndTakenOverWithTheRibbonsButton()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.Switch(DallaNorApplication.DialogConstants.Rules);
+                string[] changed = program.OnProgramThread(TypeLimitAndTakeOver, "25");
+                // the limit the program started with is taken over again, so the stored settings stay as they were
+                program.OnProgramThread(TypeLimitAndTakeOver, changed[0]);
+                Assert.True(program.Close());
+                Assert.Equal(new[] { "False", "True", "False", "25", "25" }, changed.Skip(1));
+            });
+        }
+
+        /// <summary>
+        /// Types the limit of the father's highest age into the grid and clicks the ribbon's button; returns the limit
+        /// before, whether the button could be clicked before, after typing and after clicking, the rule's limit and the
+        /// stored one.
+        /// </summary>
+        private static string[] TypeLimitAndTakeOver(Hauptdialog main, string limit)
+        {
+            Elegant.Ui.Button takeOver = All(main).OfType<Elegant.Ui.Button>().Single(b => b.CommandName == ApplicationCommands.AcceptValidationRules.Name);
+            DataGridView grid = All(DialogManagerBase.Instanz.CurrentDialog).OfType<DataGridView>().Single();
+            IRule<IPerson> father = Application.Instanz.GetRootService<IRulesEngine<IPerson>>().Rule(Rules.MaximumAgeFather);
+            DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => ((IRuleDto<IPerson>)r.DataBoundItem).EncapsulatedRule == father);
+            var found = new List<string> { father.GetIntLimit().ToString(), takeOver.Enabled.ToString() };
+            row.Cells["DikColumn"].Value = limit;
+            found.Add(takeOver.Enabled.ToString());
+            typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(takeOver, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+            found.Add(takeOver.Enabled.ToString());
+            found.Add(father.GetIntLimit().ToString());
+            found.Add(Application.Instanz.GetRootService<ISettingsDtoService>().ToSettings.RuleNameHoechstAlterVaterValue.ToString());
+            return found.ToArray();
+        }
+
+        private static IEnumerable<Control> All(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+    }
+}
