@@ -191,7 +191,18 @@ namespace Lassalle.Flow
             EndAction();
         }
 
-        internal IEnumerable<Node> VisibleNodes() => All.OfType<Node>().Where(n => !n.Hidden).OrderBy(n => n.ZOrder);
+        /// <summary>Moves an item to the given place in the drawing order (the items after it are drawn over it).</summary>
+        internal void MoveItem(Item item, int index)
+        {
+            int old = All.IndexOf(item);
+            index = Math.Max(0, Math.Min(All.Count - 1, index));
+            if (old < 0 || old == index) return;
+            All.RemoveAt(old);
+            All.Insert(index, item);
+            Record(() => MoveItem(item, old), () => MoveItem(item, index));
+        }
+
+        internal IEnumerable<Node> VisibleNodes() => All.OfType<Node>().Where(n => !n.Hidden);
         internal IEnumerable<Link> VisibleLinks() => All.OfType<Link>().Where(l => !l.Org.Hidden && !l.Dst.Hidden);
         internal static PointF Centre(Node node) => new PointF(node.Rect.X + node.Rect.Width / 2, node.Rect.Y + node.Rect.Height / 2);
 
@@ -298,6 +309,12 @@ namespace Lassalle.Flow
             bool toggle = MultiSel && (ModifierKeys & Keys.Control) != 0;
             if (toggle && PointedItem != null) PointedItem.Selected = !PointedItem.Selected;
             else if (!toggle && (PointedItem == null || !PointedItem.Selected)) SelectedItem = PointedItem;
+            // a hidden group can't be pointed at: a press on one of its nodes takes the group and all its nodes
+            if (!toggle && PointedItem is Node member && member.Parent != null && member.Parent.Hidden && All.Contains(member.Parent))
+            {
+                member.Parent.Selected = true;
+                foreach (var child in member.Parent.Children) child.Selected = true;
+            }
             if (e.Button == MouseButtons.Left)
             {
                 pressed = true;

@@ -51,7 +51,6 @@ namespace Lassalle.Flow
     {
         private PointF location;
         private SizeF size;
-        private int zOrder;
 
         public Node(float x, float y, float width, float height)
         {
@@ -85,10 +84,11 @@ namespace Lassalle.Flow
             set { var old = size; size = value; Flow?.Record(() => Size = old, () => Size = value); }
         }
 
+        /// <summary>The place in the drawing order: the index among the diagram's items; setting it moves the node there.</summary>
         public int ZOrder
         {
-            get { return zOrder; }
-            set { var old = zOrder; zOrder = value; Flow?.Record(() => ZOrder = old, () => ZOrder = value); }
+            get { return Flow == null ? 0 : Flow.All.IndexOf(this); }
+            set { Flow?.MoveItem(this, value); }
         }
 
         public IEnumerable<Node> Children => Flow == null ? new List<Node>() : Flow.All.OfType<Node>().Where(n => n.Parent == this).ToList();

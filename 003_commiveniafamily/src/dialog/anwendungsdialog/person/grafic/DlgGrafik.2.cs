@@ -360,11 +360,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 		{
 			using (LogManager.GetTracer(logger))
 			{
-				if (CountNodes > 0)
+				if (currentNode != null)
 				{
 					// The new size is based on the selected node currentNode, not on each node, and
 					// becomes a square; a width of 100 gives 70×70 here and 150×150 when
-					// enlarging. currentNode must not be null when CountNodes > 0.
+					// enlarging. A deleted or undone node leaves no currentNode.
 					var size = this.currentNode.Size.Width * 0.7f;
 
 					using (UndoManager.CombineOperations(mFlow))
@@ -383,7 +383,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 		{
 			using (LogManager.GetTracer(logger))
 			{
-				if (CountNodes > 0)
+				if (currentNode != null)
 				{
 					var size = this.currentNode.Size.Width * 1.5f;
 

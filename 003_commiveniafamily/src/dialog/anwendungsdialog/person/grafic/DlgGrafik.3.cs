@@ -388,6 +388,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 		private void UpdateCommandStates()
 		{
 			UpdateDiagramInfo();
+			UpdateUndoRedoState();
 			// On an empty diagram every command is enabled. Otherwise all are enabled as well, then
 			// further ones according to what is selected.
 			if ( mFlow.Items.Count == 0 )

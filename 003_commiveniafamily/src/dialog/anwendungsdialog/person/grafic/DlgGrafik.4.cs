@@ -473,6 +473,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
                 node.ImageIndex =
                     mFlow.Images.Add(ImageExtensions.GetImage(0, currentPerson as Person, personService.PictureService, SilhouetteIcon.Get));
                 node.Text = currentPerson.Name;
+                PersonNodeColorChanged(currentPerson, node);
 
                 // Both directions are stored together: _nodesByPerson (person to node) keeps persons unique,
                 // and _personsByNode (node to person) turns selected nodes back into persons.
