@@ -47,10 +47,13 @@ namespace Lassalle.PrnFlow
         public void Preview(AddFlow addFlow)
         {
             flow = addFlow;
+            // Mono's preview leaves its own print controller on the document, so a later Print would print nothing
+            var controller = document.PrintController;
             using (var dialog = new PrintPreviewDialog { Document = document })
             {
                 dialog.ShowDialog();
             }
+            document.PrintController = controller;
         }
 
         /// <summary>Prints the diagram in page-sized pieces, row by row.</summary>
@@ -61,11 +64,19 @@ namespace Lassalle.PrnFlow
             var extent = flow.Extent;
             int columns = Math.Max(1, (int)Math.Ceiling(extent.Width / width));
             int rows = Math.Max(1, (int)Math.Ceiling(extent.Height / height));
-            e.Graphics.SetClip(m);
-            e.Graphics.TranslateTransform(m.Left, m.Top);
-            e.Graphics.ScaleTransform(100f / Dpi, 100f / Dpi);
-            e.Graphics.TranslateTransform(-(page % columns) * width, -(page / columns) * height);
-            flow.DrawItems(e.Graphics, false);
+            // Mono puts text on a printer's page at the wrong place, so the piece is drawn as a picture (twice the
+            // screen's resolution) and the picture is printed
+            using (var picture = new Bitmap((int)Math.Ceiling(width * 2), (int)Math.Ceiling(height * 2)))
+            {
+                using (var g = Graphics.FromImage(picture))
+                {
+                    g.Clear(Color.White);
+                    g.ScaleTransform(2, 2);
+                    g.TranslateTransform(-(page % columns) * width, -(page / columns) * height);
+                    flow.DrawItems(g, false);
+                }
+                e.Graphics.DrawImage(picture, m);
+            }
             e.HasMorePages = ++page < columns * rows;
         }
     }
