@@ -450,6 +450,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                 base.AddCommandWithoutInvoker(DallaNorCommandNames.AddNewContact);
                 base.AddCommandWithoutInvoker(DallaNorCommandNames.AddRelative);
                 base.AddCommandWithoutInvoker("Reload");
+                // the save enables this command under its hidden name (SaveDialog)
+                base.AddCommandWithoutInvoker(dallaNorRessource.hg.hqn(7033));
 
                 // Event picture commands are registered separately from the person picture
                 // commands, even though the operations are the same. Each set acts on its own
