@@ -168,6 +168,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                 _relationChangeState.SetRelationship(initial, _selectedPerson, _personService);
                 _addressBaseTypeAddressesChangeState.SetAddresses(initial, _selectedPerson);
                 _personBaseTypeDetailChangeState.SetContactData(initial, _selectedPerson);
+                // the contacts grid edits the person's own list (Mono's BindingSource finds no list through a data member)
+                _bsContactDatas.DataSource = _selectedPerson.ContactData;
                 _personBaseTypeGrandChildrenChangeState.SetPartnerData(initial, _selectedPerson);
                 _dataGridParents.DataSource = SortableBindingList<Relationship>.GetList(_selectedPerson.NaheVerwandte);
                 _dataGridRelationen.DataSource = SortableBindingList<Relationship>.GetList(_selectedPerson.Vorfahren);

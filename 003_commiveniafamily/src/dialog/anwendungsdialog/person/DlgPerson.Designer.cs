@@ -2228,7 +2228,6 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 			_colContactData.HeaderText = "Kontakt";
 			_colContactData.Name = "ContactData";
 			_bsContactDatas.AllowNew = true;
-			_bsContactDatas.DataMember = "ContactData";
 			_bsContactDatas.DataSource = _bsPerson;
 			tableLayoutPanel1.ColumnCount = 3;
 			tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle());
