@@ -227,6 +227,8 @@ namespace com.mivenia.framework.gui.dialog.Bausteine
                 _embeddedDialog.AutoScaleMode = AutoScaleMode.Inherit;
                 _embeddedDialog.FormBorderStyle = FormBorderStyle.None;
                 _embeddedDialog.Size = _panelDialog.Size;
+                // Mono moves a form with a centred start position to the screen's centre even inside a panel
+                _embeddedDialog.StartPosition = FormStartPosition.Manual;
                 _embeddedDialog.TopLevel = false;
                 _embeddedDialog.Parent = _panelDialog;
 

@@ -190,6 +190,8 @@ namespace com.mivenia.framework.gui.dialog.bausteine
         dlg.AutoScaleMode = AutoScaleMode.Inherit;
         dlg.FormBorderStyle = FormBorderStyle.None;
         dlg.Size = _panelDialog.Size;
+        // Mono moves a form with a centred start position to the screen's centre even inside a panel
+        dlg.StartPosition = FormStartPosition.Manual;
         // A form must not be top level before it can be parented inside a panel. Show is required
         // because a non-top-level form stays hidden otherwise.
         dlg.TopLevel = false;
