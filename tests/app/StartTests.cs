@@ -248,6 +248,12 @@ namespace com.mivenia.tests.app
             return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
         }
 
+        /// <summary>Runs the work on the program's thread with its main window and the argument (a lambda that captures nothing crosses the domain).</summary>
+        public T OnProgram<T>(Func<Hauptdialog, string, T> work, string argument)
+        {
+            return Ui(() => work(_main, argument));
+        }
+
         public string[] Errors()
         {
             return _errors.ToArray();

@@ -14,7 +14,7 @@ using com.mivenia.vCards.types;
 namespace com.mivenia.vCards
 {
     /// <summary>
-    /// One person read from a vCard file (2.1, 3.0 or 4.0): names, birthday, gender, notes, occupation,
+    /// One person read from a vCard file (2.1, 3.0 or 4.0) or written to one (3.0): names, birthday, gender, notes, occupation,
     /// photos, addresses, phones and e-mail addresses.
     /// </summary>
     public class BusinessCard
@@ -27,21 +27,21 @@ namespace com.mivenia.vCards
 
         #region Properties
 
-        public string Rufname { get; private set; }
+        public string Rufname { get; internal set; }
 
-        public string Nachname { get; private set; }
+        public string Nachname { get; internal set; }
 
-        public string NamensVorsatz { get; private set; }
+        public string NamensVorsatz { get; internal set; }
 
-        public string NamensZusatz { get; private set; }
+        public string NamensZusatz { get; internal set; }
 
-        public string Spitzname { get; private set; }
+        public string Spitzname { get; internal set; }
 
-        public string Occupaton { get; private set; }
+        public string Occupaton { get; internal set; }
 
-        public VCardGender Geschlecht { get; private set; }
+        public VCardGender Geschlecht { get; internal set; }
 
-        public DateTime? Birtdate { get; private set; }
+        public DateTime? Birtdate { get; internal set; }
 
         /// <summary>
         /// FN, or else given name and last name.
@@ -366,6 +366,91 @@ namespace com.mivenia.vCards
             return digits.Length == 8 && DateTime.TryParseExact(digits, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out date)
                 ? date
                 : (DateTime?)null;
+        }
+
+        #endregion
+
+        #region Writing
+
+        /// <summary>
+        /// Adds an embedded photo: the bytes of an image file.
+        /// </summary>
+        internal void AddPhoto(byte[] data)
+        {
+            photos.Add(data);
+        }
+
+        /// <summary>
+        /// Writes the card as a vCard 3.0 file in UTF-8, with the properties that ReadCards reads back.
+        /// </summary>
+        public void Write(string fileName)
+        {
+            var lines = new List<string> { "BEGIN:VCARD", "VERSION:3.0" };
+            lines.Add("N:" + Structured(Nachname, Rufname, null, NamensVorsatz, NamensZusatz));
+            lines.Add("FN:" + Escape(Display));
+            AddText(lines, "NICKNAME", Spitzname);
+            if (Geschlecht != VCardGender.unk)
+            {
+                lines.Add("X-GENDER:" + (Geschlecht == VCardGender.da ? "Female" : "Male"));
+            }
+            if (Birtdate.HasValue)
+            {
+                lines.Add("BDAY:" + Birtdate.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
+            }
+            AddText(lines, "TITLE", Occupaton);
+            foreach (var note in Notes)
+            {
+                AddText(lines, "NOTE", note.Text);
+            }
+            foreach (var address in Addresses)
+            {
+                lines.Add("ADR;TYPE=HOME:" + Structured(null, null, address.Street, address.City, null, address.PostalCode, address.Country));
+            }
+            foreach (var phone in Phones)
+            {
+                lines.Add("TEL;TYPE=" + (phone.IsFax ? "FAX" : phone.IsCellular ? "CELL" : phone.IsCar ? "CAR" : "VOICE") + ":" + phone.FullNumber);
+            }
+            foreach (var email in Emails)
+            {
+                lines.Add("EMAIL;TYPE=INTERNET:" + email.Address);
+            }
+            foreach (var photo in photos)
+            {
+                lines.Add("PHOTO;ENCODING=b:" + Convert.ToBase64String(photo));
+            }
+            lines.Add("END:VCARD");
+            File.WriteAllText(fileName, string.Concat(lines.Select(line => Fold(line) + "\r\n")), new UTF8Encoding(false));
+        }
+
+        private static void AddText(List<string> lines, string name, string text)
+        {
+            if (!string.IsNullOrEmpty(text))
+            {
+                lines.Add(name + ":" + Escape(text));
+            }
+        }
+
+        private static string Structured(params string[] parts)
+        {
+            return string.Join(";", parts.Select(Escape));
+        }
+
+        private static string Escape(string text)
+        {
+            return (text ?? string.Empty).Replace("\\", "\\\\").Replace(";", "\\;").Replace(",", "\\,").Replace("\r\n", "\\n").Replace("\n", "\\n");
+        }
+
+        /// <summary>
+        /// A line longer than 75 characters goes on in lines that start with a blank.
+        /// </summary>
+        private static string Fold(string line)
+        {
+            var folded = new StringBuilder(line.Substring(0, Math.Min(75, line.Length)));
+            for (var i = 75; i < line.Length; i += 74)
+            {
+                folded.Append("\r\n ").Append(line, i, Math.Min(74, line.Length - i));
+            }
+            return folded.ToString();
         }
 
         #endregion

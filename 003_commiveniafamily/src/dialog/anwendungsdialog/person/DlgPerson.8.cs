@@ -36,6 +36,8 @@ using com.mivenia.framework.gui.dialog.bausteine;
 using com.mivenia.framework.gui.grid;
 using com.mivenia.framework.gui.service.interfaces;
 using com.mivenia.gedcom;
+using com.mivenia.vCards;
+using com.mivenia.vCards.types;
 
 namespace com.mivenia.family.dialog.anwendungsdialog.person
 {
@@ -416,6 +418,53 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     contact.Valid = true;
                     _selectedPerson.ContactData.Add(contact);
                     _dataGridContactdata.OnRowsAddedOrRemoved();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Saves the shown person as a vCard file (Kontakte tab, "VCARD Export"): names, gender, birthday,
+        /// occupation, note, portrait, addresses, phones and e-mail addresses, as the vCard import reads them.
+        /// </summary>
+        private void OnVCardExportLinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            using (LogManager.GetTracer(log))
+            {
+                if (_selectedPerson == null)
+                    return;
+
+                using (var fileDialog = new SaveFileDialog { DefaultExt = "vcf", FileName = _selectedPerson.Name + ".vcf" })
+                {
+                    if (fileDialog.ShowDialog() != DialogResult.OK)
+                        return;
+
+                    var card = new BusinessCard
+                    {
+                        Rufname = _selectedPerson.Rufname,
+                        Nachname = _selectedPerson.Nachname,
+                        NamensVorsatz = _selectedPerson.NamensVorsatz,
+                        NamensZusatz = _selectedPerson.NamensZusatz,
+                        Spitzname = _selectedPerson.Spitzname,
+                        Occupaton = _selectedPerson.OccupationOne,
+                        Geschlecht = _selectedPerson.Geschlecht == Gender.Female ? VCardGender.da : _selectedPerson.Geschlecht == Gender.Male ? VCardGender.hr : VCardGender.unk,
+                        Birtdate = new PersonDto(_selectedPerson).Geburtstag
+                    };
+                    if (!string.IsNullOrEmpty(_selectedPerson.Note))
+                        card.Notes.Add(new BusinessCard.Note { Text = _selectedPerson.Note });
+                    // the portrait is the first of the person's pictures
+                    var portrait = _selectedPerson.PhotoPathes.Select(locator => _personService.PictureService.LookupImage(locator)).FirstOrDefault();
+                    if (portrait != null && File.Exists(portrait.FileName))
+                        card.AddPhoto(File.ReadAllBytes(portrait.FileName));
+                    foreach (var address in _selectedPerson.AddressLocations.Select(a => _locationService.GetLocation(a.LocationId)).Where(l => l != null))
+                        card.Addresses.Add(new BusinessCard.Address { Street = address.StreetHnr, PostalCode = address.PostCode, City = address.City, Country = address.Country });
+                    foreach (var contact in _selectedPerson.ContactData)
+                    {
+                        if (contact.Type == TypeOfContact.Email)
+                            card.Emails.Add(new BusinessCard.Email { Address = contact.Display });
+                        else if (contact.Type != TypeOfContact.Website)
+                            card.Phones.Add(new BusinessCard.Phone { FullNumber = contact.Display, IsCellular = contact.Type == TypeOfContact.MobilePhone, IsFax = contact.Type == TypeOfContact.Telefax });
+                    }
+                    card.Write(fileDialog.FileName);
                 }
             }
         }

@@ -2188,6 +2188,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 			_linkVCardExport.TabStop = true;
 			_linkVCardExport.Text = "VCARD Export";
 			_linkVCardExport.TextAlign = ContentAlignment.MiddleLeft;
+			_linkVCardExport.LinkClicked += new LinkLabelLinkClickedEventHandler(OnVCardExportLinkClicked);
 			((Control)_btnDeleteContactdata).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)_btnDeleteContactdata).Enabled = false;
 			((ButtonBase)_btnDeleteContactdata).FlatAppearance.BorderColor = Color.FromArgb(0, 255, 255, 255);
