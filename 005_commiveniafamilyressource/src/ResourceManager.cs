@@ -81,6 +81,8 @@ namespace com.mivenia.family.ressource
 		public ResourceManager ()
 		{
 			InitResources();
+			// dates are shown and read in the culture of the loaded language (German), as ChangeLanguage sets it
+			Converter.SetCulture( new CultureInfo("de-DE"));
 		}
 
 		////////////////////////////////////////////////////////////////////////////////
