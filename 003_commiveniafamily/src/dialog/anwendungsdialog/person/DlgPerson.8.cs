@@ -128,7 +128,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                 // Person events are switched off for the duration of the refresh, and the handler
                 // is detached from this person, so that changes made while refreshing cannot call
                 // back into this method recursively. The previous value of EventsEnabled is
-                // restored when the scope ends. As on selection, the refresh is no edit of the dialog.
+                // restored when the scope ends. The user's edits stay recorded, so leaving still asks to save them.
                 using (Scope.KeepProperty(typeof(Person), "Settings.EventsEnabled"))
                 {
                     Person.Settings.EventsEnabled = false;
@@ -136,7 +136,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     if (p != null)
                     {
                         p.PersonChanged -= OnPersonChanged;
-                        using (StateWatchingContext.Suspend(this)) SetPerson(p, false, false);
+                        SetPerson(p, false, false);
                         p.PersonChanged += OnPersonChanged;
                     }
                 }
