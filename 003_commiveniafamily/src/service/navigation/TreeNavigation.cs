@@ -252,12 +252,17 @@ namespace com.mivenia.family.service.navigation
         {
             ITreeNode parentNode = node.Parent;
             if (parentNode == null) return;
+            // A selected node hands the selection to its parent meanwhile and takes it back: removed
+            // while selected, the tree would select a neighbour, and with it another person.
+            bool selected = node.Equals(treeView.SelectedNode);
+            if (selected) treeView.SelectedNode = parentNode;
             // The node is removed and rebuilt under the same parent so the new text, image and
             // tooltip come from a fresh CreateNodeInfo.
             parentNode.Remove(node);
             nodeTranslater.Deregister(node);
             objectNodes.Deregister(section, obj, node);
             AddNode(section, parentNode, obj, tooltipTemplate);
+            if (selected) treeView.SelectedNode = objectNodes.NodesOfSection(obj, section).LastOrDefault();
         }
 
         private void AddNode(TSection section, ITreeNode parentNode, TObj obj, string tooltipTemplate)

@@ -636,6 +636,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                 // when the same person is passed again.
                 if ((person != _selectedPerson) | force)
                 {
+                    // The person shown before is let go: its later changes must not switch the dialog back to it.
+                    if (_selectedPerson is Person previous)
+                    {
+                        previous.PersonChanged -= OnPersonChanged;
+                    }
                     _selectedPerson = person;
                     // Bound before the handler is added: under Mono binding the person writes
                     // values back, and a refresh from that write-back would find no picture yet.
@@ -644,7 +649,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     if (person2 != null)
                     {
                         // The handler is added each time this branch runs, including forced
-                        // reloads of the same Person.
+                        // reloads of the same Person (after it was removed above).
                         person2.PersonChanged += OnPersonChanged;
                     }
                     _personService.ShowPersonInTrees(person);
