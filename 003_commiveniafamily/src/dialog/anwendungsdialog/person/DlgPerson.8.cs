@@ -173,17 +173,18 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                 // the contacts grid edits the person's own list (Mono's BindingSource finds no list through a data member)
                 _bsContactDatas.DataSource = _selectedPerson.ContactData;
                 _personBaseTypeGrandChildrenChangeState.SetPartnerData(initial, _selectedPerson);
-                _dataGridParents.DataSource = SortableBindingList<Relationship>.GetList(_selectedPerson.NaheVerwandte);
+                // The parents, children and siblings tabs show the lists their designer bindings name (Eltern, Kinder, Geschwister).
+                _dataGridParents.DataSource = SortableBindingList<Relationship>.GetList(_selectedPerson.Eltern);
                 _dataGridRelationen.DataSource = SortableBindingList<Relationship>.GetList(_selectedPerson.Vorfahren);
                 _dataGridPartnerRelations.DataSource = SortableBindingList<Relationship>.GetList(_selectedPerson.Nachkommen);
                 _dataGridPartner.DataSource = SortableBindingList<PartnerRelationship>.GetList(_selectedPerson.Partner);
-                _dataGridSiblings.DataSource = SortableBindingList<Relationship>.GetList(_selectedPerson.DirekteVerwandte);
+                _dataGridSiblings.DataSource = SortableBindingList<Relationship>.GetList(_selectedPerson.AllSiblings);
 
                 _dataGridViewEvent.DataSource = SortableBindingList<IPersonEventDto>.GetList(new PersonDto(_selectedPerson).PersonEvents);
                 // Events are always shown sorted by start date in ascending order, whatever sort
                 // the grid had before.
                 _dataGridViewEvent.Sort(_colEventDate, ListSortDirection.Ascending);
-                _dataGridKinder.DataSource = SortableBindingList<Person>.GetList(_selectedPerson.Freunde.ConvertAll(p => p as Person));
+                _dataGridKinder.DataSource = SortableBindingList<Relationship>.GetList(_selectedPerson.Kinder);
 
                 _dataGridMedien.DataSource = SortableBindingList<IPersonAddressDto>.GetList(new PersonDto(_selectedPerson).Addresses);
                 // The handler is detached while Checked is set from the model, so loading the
