@@ -255,6 +255,9 @@ namespace com.mivenia.framework.gui.dialog.bausteine
     {
       // Registered as the active popup while loaded. This is cleared again when the child closes.
       DialogManagerBase.Instanz.ActivePopUp = this;
+      // Mono disables every other form while a modal one runs, the forms inside this popup as well
+      this.EmbeddedDialog.Enabled = true;
+      _infoPanel.Enabled = true;
       PrepareMinimizeStatus();
     }
 
