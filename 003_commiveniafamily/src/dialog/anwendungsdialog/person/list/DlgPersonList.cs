@@ -294,6 +294,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.list
         // fill the free space, with Rufname weighted double (200 vs 100). Empty columns and Alter
         // keep a fixed width.
         var w = column.GetPreferredWidth(DataGridViewAutoSizeColumnMode.ColumnHeader, true);
+        // Mono measures no header text here: the header is measured, with room for the sort glyph.
+        w = Math.Max(w, TextRenderer.MeasureText(column.HeaderText, this.dataGridViewPersonList.ColumnHeadersDefaultCellStyle.Font ?? this.dataGridViewPersonList.Font).Width + 20);
         var list = this.dataGridViewPersonList.DataSource as SortableBindingList<IPersonDto>;
         var property = TypeDescriptor.GetProperties(typeof(IPersonDto))[column.DataPropertyName];
         var maxText = list != null &&
