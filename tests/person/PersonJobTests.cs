@@ -6,36 +6,43 @@ using System.Reflection;
 using System.Windows.Forms;
 using com.mivenia.family.application;
 using com.mivenia.family.businessobjects.location;
+using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.addresses;
 using com.mivenia.family.businessobjects.person.enums;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.businessobjects.tools;
+using com.mivenia.family.dialog.anwendungsdialog.main;
 using com.mivenia.family.dto;
+using com.mivenia.family.interfaces;
 using com.mivenia.family.service;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.family.service.navigation;
 using com.mivenia.family.service.vCard;
-using com.mivenia.family.interfaces;
 using com.mivenia.framework.common.dates;
 using com.mivenia.framework.common.services.interfaces;
+using com.mivenia.framework.gui.date;
+using com.mivenia.framework.gui.dialog;
+using com.mivenia.framework.gui.dialog.bausteine;
+using com.mivenia.framework.gui.message.xmessagebox;
 using com.mivenia.framework.gui.service;
 using com.mivenia.tests.app;
 using com.mivenia.tests.businessobjects;
 using Xunit;
-using Xunit.Abstractions;
 using Application = System.Windows.Forms.Application;
 
 namespace com.mivenia.tests.person
 {
+    /// <summary>
+    /// The person job and the vCard export, worked in the running program as a user does: fields typed
+    /// into the person dialog, its questions answered, persons dragged onto the relatives and links clicked.
+    /// </summary>
     [Collection("Programm")]
     public class PersonJobTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "personjob-" + Guid.NewGuid().ToString("N"));
-        private readonly ITestOutputHelper output;
 
-        public PersonJobTests(ITestOutputHelper output)
+        public PersonJobTests()
         {
-            this.output = output;
             Directory.CreateDirectory(folder);
         }
 
@@ -53,6 +60,26 @@ namespace com.mivenia.tests.person
                     return field.GetValue(o);
             }
             throw new MissingFieldException(o.GetType().Name, name);
+        }
+
+        private static IEnumerable<Control> All(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        /// <summary>Answers the program's questions with Yes, as long as the program runs.</summary>
+        private static void AnswerQuestionsWithYes()
+        {
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (XMessageBoxForm box in Application.OpenForms.OfType<XMessageBoxForm>().Where(f => f.Visible && f.Tag == null).ToList())
+                {
+                    box.Tag = "answered";
+                    box.BeginInvoke((MethodInvoker)All(box).OfType<Button>().First(b => b.DialogResult == DialogResult.Yes || b.DialogResult == DialogResult.OK).PerformClick);
+                }
+            };
+            timer.Start();
         }
 
         /// <summary>Answers the next file dialog the program opens with the file, as a user types the name and clicks the button.</summary>
@@ -76,9 +103,125 @@ namespace com.mivenia.tests.person
             timer.Start();
         }
 
-        private static void ClickLink(LinkLabel link)
+        /// <summary>Types a person into the person dialog's fields and leaves them, as the tab key does.</summary>
+        private static void TypePerson(CheckDirtyDialog dialog, string firstName, string lastName, string birth)
         {
+            var first = (Control)Field(dialog, "_txtFirstName");
+            first.Text = firstName;
+            // leaving the first name lets the dialog take the gender from it
+            typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(first, new object[] { EventArgs.Empty });
+            ((Control)Field(dialog, "_txtLastName")).Text = lastName;
+            ((Control)Field(Field(dialog, "_dtGeburtstag"), "_txtDate")).Text = birth;
+            dialog.ValidateChildren();
+            Application.DoEvents();
+        }
+
+        /// <summary>Drags the person from the tree onto the dialog's control (the drag enter decides whether it may drop).</summary>
+        private static void Drop(CheckDirtyDialog dialog, string target, string handler, IPerson person)
+        {
+            var data = new DataObject();
+            data.SetData(typeof(Person), person);
+            var drag = new DragEventArgs(data, 0, 0, 0, DragDropEffects.All, DragDropEffects.Move);
+            object[] arguments = { Field(dialog, target), drag };
+            dialog.GetType().GetMethod(handler + "DragEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, arguments);
+            if (drag.Effect != DragDropEffects.None)
+                dialog.GetType().GetMethod(handler + "DragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, arguments);
+            Application.DoEvents();
+        }
+
+        private static string[] TypeTheFamily(Hauptdialog main, string unused)
+        {
+            AnswerQuestionsWithYes();
+            var persons = main.GetService<IPersonService>();
+            main.Dialogwechsel(DallaNorApplication.DialogConstants.Person);
+            var dialog = (CheckDirtyDialog)DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
+            // each person is saved when the next new person is made (the save question is answered with Yes)
+            foreach (var person in new[] { "Karl Huber 12.03.1900", "Maria Huber 1904", "Anna Huber 1930", "Josef Huber 1932" })
+            {
+                string[] parts = person.Split(' ');
+                TypePerson(dialog, parts[0], parts[1], parts[2]);
+                ((DialogBase)dialog).GetCommand(DallaNorCommandNames.CreateNewPerson).Execute();
+                Application.DoEvents();
+            }
+            Func<string, IPerson> named = name => persons.PersonList.Single(p => p.Rufname == name);
+            foreach (string child in new[] { "Anna", "Josef" })
+            {
+                persons.OnPersonSelected(named(child));
+                Drop(dialog, "_groupBoxParents", "Parents", named("Karl"));
+                Drop(dialog, "_groupBoxParents", "Parents", named("Maria"));
+            }
+            named("Karl").ContactData.Add(new PhoneNumber("+43 660 1234567", TypeOfContact.MobilePhone, true));
+            persons.OnPersonSelected(named("Karl"));
+            ((CheckBox)Field(dialog, "_chkWriteDataToGedcom")).Checked = true;
+            var facts = new List<string>
+            {
+                string.Join(", ", persons.PersonList.Select(p => p.Name + " " + new PersonDto(p).Geburt).OrderBy(n => n)),
+                "Karl: " + ((Control)Field(dialog, "_linkPartner")).Text + ", " + ((DataGridView)Field(dialog, "_dataGridKinder")).Rows.Count + " children, "
+                    + ((DataGridView)Field(dialog, "_dataGridContactdata")).Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow) + " contact"
+            };
+            persons.OnPersonSelected(named("Anna"));
+            facts.Add("Anna: " + ((Control)Field(dialog, "_linkSiblings")).Text + ", " + ((DataGridView)Field(dialog, "_dataGridParents")).Rows.Count + " parents, "
+                + ((Control)Field(dialog, "_lblRelationshipInfo")).Text);
+            var tree = All(main).OfType<TreeView>().First(t => t.Nodes.Cast<TreeNode>().Any(n => n.Text == "Namen"));
+            facts.AddRange(tree.Nodes.Cast<TreeNode>().Where(n => n.Text == "Namen" || n.Text == "Familien")
+                .Select(n => n.Text + ": " + string.Join(", ", n.Nodes.Cast<TreeNode>().Select(c => c.Text + (c.Nodes.Count > 0 ? " (" + string.Join(", ", c.Nodes.Cast<TreeNode>().Select(g => g.Text)) + ")" : "")))));
+            main.Dialogwechsel(DallaNorApplication.DialogConstants.PersonList);
+            Application.DoEvents();
+            facts.Add("list: " + ((DataGridView)Field(DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog, "dataGridViewPersonList")).Rows.Count);
+            return facts.ToArray();
+        }
+
+        [Fact]
+        public void PersonsTypedIntoThePersonDialogAreSavedLinkedAndShown()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                string[] facts = program.OnProgram(TypeTheFamily, null);
+                string[] errors = program.Errors();
+                program.Close();
+                Assert.Empty(errors);
+                Assert.Equal(new[]
+                {
+                    "Anna Huber 1930, Josef Huber 1932, Karl Huber 1900#3#12, Maria Huber 1904",
+                    "Karl: Maria Huber, 2 children, 1 contact",
+                    "Anna: einen Bruder (Josef), 2 parents, Sie ist Tochter von Karl Huber",
+                    "Namen: Anna Huber, Josef Huber, Karl Huber, Maria Huber",
+                    "Familien: Karl Huber ~ Maria Huber (Anna Huber, Josef Huber)",
+                    "list: 4"
+                }, facts);
+            });
+        }
+
+        private static bool ExportShownPerson(Hauptdialog main, string fileName)
+        {
+            var persons = main.GetService<IPersonService>();
+            var locations = main.GetService<ILocationService>();
+            IPerson karl = persons.CurrentPerson;
+            new PersonDto(karl).Geburt = new DateInformation(new DateTime(1890, 3, 12)).AsInformation;
+            karl.Spitzname = "Charly";
+            karl.OccupationOne = "Schmied";
+            karl.Note = "Hat die Schmiede übernommen";
+            var address = Location.FromUser(string.Empty);
+            address.StreetHnr = "Hauptstraße 1";
+            address.PostCode = "1010";
+            address.City = "Wien";
+            address.Country = "Österreich";
+            address = locations.AddLocation(address);
+            karl.AddAddressLocation(address.Id, string.Empty);
+            locations.AddAddressToPerson(address, karl);
+            karl.ContactData.Add(new PhoneNumber("+43 660 1234567", TypeOfContact.MobilePhone, true));
+            karl.ContactData.Add(new PhoneNumber("+43 1 7654321", TypeOfContact.LandlinePhone, true));
+            karl.ContactData.Add(new EmailAddress("karl.huber@example.org", true));
+            string portrait = Path.Combine(Path.GetDirectoryName(fileName), "karl.png");
+            new System.Drawing.Bitmap(8, 8).Save(portrait, System.Drawing.Imaging.ImageFormat.Png);
+            karl.PhotoPathes = new[] { persons.PictureService.RegisterOrigin(new PictureOrigin { FileName = portrait }, false) };
+
+            // the Kontakte tab's "VCARD Export" link, answered in its save dialog
+            var link = (LinkLabel)Field(DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog, "_linkVCardExport");
+            AnswerFileDialog(fileName);
             typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+            return true;
         }
 
         [Fact]
@@ -90,44 +233,15 @@ namespace com.mivenia.tests.person
                 program.Start();
                 program.LoadFamily(ProgramHost.Familie, folder);
                 program.Switch(DallaNorApplication.DialogConstants.Person);
-                program.OnProgram((main, fileName) =>
-                {
-                    var persons = main.GetService<IPersonService>();
-                    var locations = main.GetService<ILocationService>();
-                    IPerson karl = persons.CurrentPerson;
-                    new PersonDto(karl).Geburt = new DateInformation(new DateTime(1890, 3, 12)).AsInformation;
-                    karl.Spitzname = "Charly";
-                    karl.OccupationOne = "Schmied";
-                    karl.Note = "Hat die Schmiede übernommen";
-                    var address = Location.FromUser(string.Empty);
-                    address.StreetHnr = "Hauptstraße 1";
-                    address.PostCode = "1010";
-                    address.City = "Wien";
-                    address.Country = "Österreich";
-                    address = locations.AddLocation(address);
-                    karl.AddAddressLocation(address.Id, string.Empty);
-                    locations.AddAddressToPerson(address, karl);
-                    karl.ContactData.Add(new PhoneNumber("+43 660 1234567", TypeOfContact.MobilePhone, true));
-                    karl.ContactData.Add(new PhoneNumber("+43 1 7654321", TypeOfContact.LandlinePhone, true));
-                    karl.ContactData.Add(new EmailAddress("karl.huber@example.org", true));
-                    string portrait = Path.Combine(Path.GetDirectoryName(fileName), "karl.png");
-                    new System.Drawing.Bitmap(8, 8).Save(portrait, System.Drawing.Imaging.ImageFormat.Png);
-                    karl.PhotoPathes = new[] { persons.PictureService.RegisterOrigin(new PictureOrigin { FileName = portrait }, false) };
-
-                    var dialog = DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
-                    AnswerFileDialog(fileName);
-                    ClickLink((LinkLabel)Field(dialog, "_linkVCardExport"));
-                    return true;
-                }, card);
-                foreach (var error in program.Errors()) output.WriteLine(error);
+                program.OnProgram(ExportShownPerson, card);
                 Assert.True(program.Close());
             });
-            output.WriteLine(File.ReadAllText(card));
 
             Familienanwendung.Starten();
-            if (!com.mivenia.framework.common.Application.Instanz.HasRootService<ISettings>())
-                com.mivenia.framework.common.Application.Instanz.RegisterRootService<ISettings>(new SettingsDto());
-            var resources = com.mivenia.framework.common.Application.Instanz.GetRootService<IResourceManager>();
+            var application = com.mivenia.framework.common.Application.Instanz;
+            if (!application.HasRootService<ISettings>())
+                application.RegisterRootService<ISettings>(new SettingsDto());
+            var resources = application.GetRootService<IResourceManager>();
             var personNavigation = new PersonNavigation(new PersonTreeView(new TreeView()), resources);
             var service = new PersonService(personNavigation);
             var locationService = new LocationService(new LocationNavigation(new LocationTreeView(new TreeView()), resources), personNavigation);
@@ -142,8 +256,8 @@ namespace com.mivenia.tests.person
             Assert.Equal(new[] { "Charly", "Schmied", "Hat die Schmiede übernommen" }, new[] { read.Spitzname, read.OccupationOne, read.Note });
             var location = locationService.GetLocation(read.AddressLocations.Single().LocationId);
             Assert.Equal(new[] { "Hauptstraße 1", "1010", "Wien", "Österreich" }, new[] { location.StreetHnr, location.PostCode, location.City, location.Country });
-            Assert.Single(read.PhotoPathes);
             Assert.Equal(new[] { "MobilePhone:+43 660 1234567", "LandlinePhone:+43 1 7654321", "Email:karl.huber@example.org" }, read.ContactData.Select(c => c.Type + ":" + c.Display));
+            Assert.Single(read.PhotoPathes);
         }
     }
 }
