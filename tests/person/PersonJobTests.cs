@@ -151,13 +151,17 @@ namespace com.mivenia.tests.person
                 Drop(dialog, "_groupBoxParents", "Parents", named("Maria"));
             }
             named("Karl").ContactData.Add(new PhoneNumber("+43 660 1234567", TypeOfContact.MobilePhone, true));
+            named("Karl").ContactData.Add(new EmailAddress("karl.huber@example.org", true));
             persons.OnPersonSelected(named("Karl"));
             ((CheckBox)Field(dialog, "_chkWriteDataToGedcom")).Checked = true;
+            ((TabControl)Field(dialog, "_tabControl")).SelectedTab = (TabPage)Field(dialog, "_tabPgKontakt");
+            Application.DoEvents();
             var facts = new List<string>
             {
                 string.Join(", ", persons.PersonList.Select(p => p.Name + " " + new PersonDto(p).Geburt).OrderBy(n => n)),
                 "Karl: " + ((Control)Field(dialog, "_linkPartner")).Text + ", " + ((DataGridView)Field(dialog, "_dataGridKinder")).Rows.Count + " children, "
-                    + ((DataGridView)Field(dialog, "_dataGridContactdata")).Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow) + " contact"
+                    + string.Join(" ", ((DataGridView)Field(dialog, "_dataGridContactdata")).Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow)
+                        .Select(r => r.Cells[0].FormattedValue + ":" + r.Cells[2].FormattedValue))
             };
             persons.OnPersonSelected(named("Anna"));
             facts.Add("Anna: " + ((Control)Field(dialog, "_linkSiblings")).Text + ", " + ((DataGridView)Field(dialog, "_dataGridParents")).Rows.Count + " parents, "
@@ -184,7 +188,7 @@ namespace com.mivenia.tests.person
                 Assert.Equal(new[]
                 {
                     "Anna Huber 1930, Josef Huber 1932, Karl Huber 1900#3#12, Maria Huber 1904",
-                    "Karl: Maria Huber, 2 children, 1 contact",
+                    "Karl: Maria Huber, 2 children, Mobiltelefon:+43 660 1234567 E-Mail-Adresse:karl.huber@example.org",
                     "Anna: einen Bruder (Josef), 2 parents, Sie ist Tochter von Karl Huber",
                     "Namen: Anna Huber, Josef Huber, Karl Huber, Maria Huber",
                     "Familien: Karl Huber ~ Maria Huber (Anna Huber, Josef Huber)",

@@ -171,7 +171,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                 _addressBaseTypeAddressesChangeState.SetAddresses(initial, _selectedPerson);
                 _personBaseTypeDetailChangeState.SetContactData(initial, _selectedPerson);
                 // the contacts grid edits the person's own list (Mono's BindingSource finds no list through a data member)
-                _bsContactDatas.DataSource = _selectedPerson.ContactData;
+                _bsContactDatas.DataSource = new ContactDataList(_selectedPerson.ContactData);
                 _personBaseTypeGrandChildrenChangeState.SetPartnerData(initial, _selectedPerson);
                 // The parents, children and siblings tabs show the lists their designer bindings name (Eltern, Kinder, Geschwister).
                 _dataGridParents.DataSource = SortableBindingList<Relationship>.GetList(_selectedPerson.Eltern);

@@ -5,10 +5,33 @@ using com.mivenia.framework.gui.grid;
 
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 
 
 namespace com.mivenia.family.dialog.anwendungsdialog.person.contactdata
 {
+    /// <summary>
+    /// A person's contacts as the grid shows and edits them, described by the properties of IContact: Mono's
+    /// grid reads every row with the properties of the first row's class otherwise (a phone number's on an
+    /// e-mail address).
+    /// </summary>
+    public class ContactDataList : BindingList<IContact>, ITypedList
+    {
+        public ContactDataList(IList<IContact> contacts) : base(contacts)
+        {
+        }
+
+        public PropertyDescriptorCollection GetItemProperties(PropertyDescriptor[] listAccessors)
+        {
+            return TypeDescriptor.GetProperties(typeof(IContact));
+        }
+
+        public string GetListName(PropertyDescriptor[] listAccessors)
+        {
+            return typeof(IContact).Name;
+        }
+    }
+
     public class ContactDataGridView : CheckDirtyDataGridView<IContact>
     {
         protected override IEnumerable<CellConverter> CellConverters()
