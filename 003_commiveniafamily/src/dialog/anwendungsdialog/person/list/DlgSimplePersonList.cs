@@ -541,6 +541,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.list
 		{
 			using (LogManager.GetTracer(_log))
 			{
+				// The chosen persons stay chosen: closing empties the grid, and its selection change would clear them.
+				_dataGridView.SelectionChanged -= DataGridView_SelectionChanged;
 				DialogResult = DialogResult.OK;
 				Close();
 			}
