@@ -166,6 +166,20 @@ namespace com.mivenia.tests.person
             persons.OnPersonSelected(named("Anna"));
             facts.Add("Anna: " + ((Control)Field(dialog, "_linkSiblings")).Text + ", " + ((DataGridView)Field(dialog, "_dataGridParents")).Rows.Count + " parents, "
                 + ((Control)Field(dialog, "_lblRelationshipInfo")).Text);
+            // Person suchen: the simple person list, Josef chosen and taken with OK
+            var choose = new Timer { Interval = 300 };
+            choose.Tick += (sender, e) =>
+            {
+                var popup = Application.OpenForms.OfType<InfoPanelPopup>().FirstOrDefault(f => f.Visible);
+                if (popup == null) return;
+                choose.Stop();
+                var grid = All(popup.EmbeddedDialog).OfType<DataGridView>().Single();
+                grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells[1].FormattedValue) == "Josef").Cells[1];
+                popup.BeginInvoke((MethodInvoker)All(popup.EmbeddedDialog).OfType<Button>().Single(b => b.Text == "OK").PerformClick);
+            };
+            choose.Start();
+            main.GetCommand("SearchPerson").Execute();
+            facts.Add("found: " + ((IPerson)Field(dialog, "_selectedPerson")).Name);
             var tree = All(main).OfType<TreeView>().First(t => t.Nodes.Cast<TreeNode>().Any(n => n.Text == "Namen"));
             facts.AddRange(tree.Nodes.Cast<TreeNode>().Where(n => n.Text == "Namen" || n.Text == "Familien")
                 .Select(n => n.Text + ": " + string.Join(", ", n.Nodes.Cast<TreeNode>().Select(c => c.Text + (c.Nodes.Count > 0 ? " (" + string.Join(", ", c.Nodes.Cast<TreeNode>().Select(g => g.Text)) + ")" : "")))));
@@ -190,6 +204,7 @@ namespace com.mivenia.tests.person
                     "Anna Huber 1930, Josef Huber 1932, Karl Huber 1900#3#12, Maria Huber 1904",
                     "Karl: Maria Huber, 2 children, Mobiltelefon:+43 660 1234567 E-Mail-Adresse:karl.huber@example.org",
                     "Anna: einen Bruder (Josef), 2 parents, Sie ist Tochter von Karl Huber",
+                    "found: Josef Huber",
                     "Namen: Anna Huber, Josef Huber, Karl Huber, Maria Huber",
                     "Familien: Karl Huber ~ Maria Huber (Anna Huber, Josef Huber)",
                     "list: 4"
