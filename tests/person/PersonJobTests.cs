@@ -13,6 +13,7 @@ using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.businessobjects.tools;
 using com.mivenia.family.dialog.anwendungsdialog.main;
 using com.mivenia.family.dto;
+using com.mivenia.family.dto.interfaces;
 using com.mivenia.family.interfaces;
 using com.mivenia.family.service;
 using com.mivenia.family.service.interfaces;
@@ -185,7 +186,15 @@ namespace com.mivenia.tests.person
                 .Select(n => n.Text + ": " + string.Join(", ", n.Nodes.Cast<TreeNode>().Select(c => c.Text + (c.Nodes.Count > 0 ? " (" + string.Join(", ", c.Nodes.Cast<TreeNode>().Select(g => g.Text)) + ")" : "")))));
             main.Dialogwechsel(DallaNorApplication.DialogConstants.PersonList);
             Application.DoEvents();
-            facts.Add("list: " + ((DataGridView)Field(DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog, "dataGridViewPersonList")).Rows.Count);
+            var list = DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
+            var rows = (DataGridView)Field(list, "dataGridViewPersonList");
+            facts.Add("list: " + rows.Rows.Count);
+            rows.Sort(rows.Columns["ColumnGeburtsjahr"], System.ComponentModel.ListSortDirection.Descending);
+            facts.Add("sorted: " + string.Join(", ", rows.Rows.Cast<DataGridViewRow>().Select(r => ((IPersonDto)r.DataBoundItem).Rufname)));
+            ((Control)Field(list, "textBoxFilter")).Text = "Ma";
+            for (DateTime end = DateTime.Now.AddSeconds(10); DateTime.Now < end && rows.Rows.Count != 1; )
+                Application.DoEvents();
+            facts.Add("filtered: " + string.Join(", ", rows.Rows.Cast<DataGridViewRow>().Select(r => ((IPersonDto)r.DataBoundItem).Rufname)));
             return facts.ToArray();
         }
 
@@ -207,7 +216,9 @@ namespace com.mivenia.tests.person
                     "found: Josef Huber",
                     "Namen: Anna Huber, Josef Huber, Karl Huber, Maria Huber",
                     "Familien: Karl Huber ~ Maria Huber (Anna Huber, Josef Huber)",
-                    "list: 4"
+                    "list: 4",
+                    "sorted: Josef, Anna, Maria, Karl",
+                    "filtered: Maria"
                 }, facts);
             });
         }
