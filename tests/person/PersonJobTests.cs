@@ -14,20 +14,17 @@ using com.mivenia.family.businessobjects.tools;
 using com.mivenia.family.dialog.anwendungsdialog.main;
 using com.mivenia.family.dto;
 using com.mivenia.family.dto.interfaces;
-using com.mivenia.family.interfaces;
 using com.mivenia.family.service;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.family.service.navigation;
 using com.mivenia.family.service.vCard;
 using com.mivenia.framework.common.dates;
 using com.mivenia.framework.common.services.interfaces;
-using com.mivenia.framework.gui.date;
 using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.dialog.bausteine;
 using com.mivenia.framework.gui.message.xmessagebox;
 using com.mivenia.framework.gui.service;
 using com.mivenia.tests.app;
-using com.mivenia.tests.businessobjects;
 using Xunit;
 using Application = System.Windows.Forms.Application;
 
@@ -254,6 +251,30 @@ namespace com.mivenia.tests.person
             return true;
         }
 
+        /// <summary>The card read by the vCard import into a family of its own, as facts.</summary>
+        private static string[] ReadBack(Hauptdialog main, string fileName)
+        {
+            var resources = com.mivenia.framework.common.Application.Instanz.GetRootService<IResourceManager>();
+            var personNavigation = new PersonNavigation(new PersonTreeView(new TreeView()), resources);
+            var service = new PersonService(personNavigation);
+            var locationService = new LocationService(new LocationNavigation(new LocationTreeView(new TreeView()), resources), personNavigation);
+            service.Configure(locationService);
+            locationService.Configure(service);
+            personNavigation.PersonService = service;
+            new BusinessCardImport(service, locationService).Import(fileName);
+
+            var read = service.GetPerson("Karl", "Huber");
+            var location = locationService.GetLocation(read.AddressLocations.Single().LocationId);
+            return new[]
+            {
+                read.Geschlecht + " " + new PersonDto(read).Geburtstag?.ToString("yyyy-MM-dd"),
+                read.Spitzname + ", " + read.OccupationOne + ", " + read.Note,
+                string.Join(", ", location.StreetHnr, location.PostCode, location.City, location.Country),
+                string.Join(", ", read.ContactData.Select(c => c.Type + ":" + c.Display)),
+                read.PhotoPathes.Count() + " photo"
+            };
+        }
+
         [Fact]
         public void VCardExportOfTheShownPersonIsReadBackByTheImport()
         {
@@ -264,30 +285,17 @@ namespace com.mivenia.tests.person
                 program.LoadFamily(ProgramHost.Familie, folder);
                 program.Switch(DallaNorApplication.DialogConstants.Person);
                 program.OnProgram(ExportShownPerson, card);
+                string[] read = program.OnProgram(ReadBack, card);
                 Assert.True(program.Close());
+                Assert.Equal(new[]
+                {
+                    "Male 1890-03-12",
+                    "Charly, Schmied, Hat die Schmiede übernommen",
+                    "Hauptstraße 1, 1010, Wien, Österreich",
+                    "MobilePhone:+43 660 1234567, LandlinePhone:+43 1 7654321, Email:karl.huber@example.org",
+                    "1 photo"
+                }, read);
             });
-
-            Familienanwendung.Starten();
-            var application = com.mivenia.framework.common.Application.Instanz;
-            if (!application.HasRootService<ISettings>())
-                application.RegisterRootService<ISettings>(new SettingsDto());
-            var resources = application.GetRootService<IResourceManager>();
-            var personNavigation = new PersonNavigation(new PersonTreeView(new TreeView()), resources);
-            var service = new PersonService(personNavigation);
-            var locationService = new LocationService(new LocationNavigation(new LocationTreeView(new TreeView()), resources), personNavigation);
-            service.Configure(locationService);
-            locationService.Configure(service);
-            personNavigation.PersonService = service;
-            new BusinessCardImport(service, locationService).Import(card);
-
-            var read = service.GetPerson("Karl", "Huber");
-            Assert.Equal(Gender.Male, read.Geschlecht);
-            Assert.Equal(new DateTime(1890, 3, 12), new PersonDto(read).Geburtstag);
-            Assert.Equal(new[] { "Charly", "Schmied", "Hat die Schmiede übernommen" }, new[] { read.Spitzname, read.OccupationOne, read.Note });
-            var location = locationService.GetLocation(read.AddressLocations.Single().LocationId);
-            Assert.Equal(new[] { "Hauptstraße 1", "1010", "Wien", "Österreich" }, new[] { location.StreetHnr, location.PostCode, location.City, location.Country });
-            Assert.Equal(new[] { "MobilePhone:+43 660 1234567", "LandlinePhone:+43 1 7654321", "Email:karl.huber@example.org" }, read.ContactData.Select(c => c.Type + ":" + c.Display));
-            Assert.Single(read.PhotoPathes);
         }
     }
 }
