@@ -190,6 +190,8 @@ namespace com.mivenia.framework.gui.dialog.bausteine
         dlg.AutoScaleMode = AutoScaleMode.Inherit;
         dlg.FormBorderStyle = FormBorderStyle.None;
         dlg.Size = _panelDialog.Size;
+        // Mono moves a form with a centred start position to the screen's centre even inside a panel
+        dlg.StartPosition = FormStartPosition.Manual;
         // A form must not be top level before it can be parented inside a panel. Show is required
         // because a non-top-level form stays hidden otherwise.
         dlg.TopLevel = false;
@@ -253,6 +255,9 @@ namespace com.mivenia.framework.gui.dialog.bausteine
     {
       // Registered as the active popup while loaded. This is cleared again when the child closes.
       DialogManagerBase.Instanz.ActivePopUp = this;
+      // Mono disables every other form while a modal one runs, the forms inside this popup as well
+      this.EmbeddedDialog.Enabled = true;
+      _infoPanel.Enabled = true;
       PrepareMinimizeStatus();
       // Mono disables every other form while a modal one is shown, the embedded child form too;
       // switching it off and on enables its window again.

@@ -36,6 +36,8 @@ using com.mivenia.framework.gui.dialog.bausteine;
 using com.mivenia.framework.gui.grid;
 using com.mivenia.framework.gui.service.interfaces;
 using com.mivenia.gedcom;
+using com.mivenia.vCards;
+using com.mivenia.vCards.types;
 
 namespace com.mivenia.family.dialog.anwendungsdialog.person
 {
@@ -126,7 +128,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                 // Person events are switched off for the duration of the refresh, and the handler
                 // is detached from this person, so that changes made while refreshing cannot call
                 // back into this method recursively. The previous value of EventsEnabled is
-                // restored when the scope ends. As on selection, the refresh is no edit of the dialog.
+                // restored when the scope ends. The user's edits stay recorded, so leaving still asks to save them.
                 using (Scope.KeepProperty(typeof(Person), "Settings.EventsEnabled"))
                 {
                     Person.Settings.EventsEnabled = false;
@@ -134,7 +136,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     if (p != null)
                     {
                         p.PersonChanged -= OnPersonChanged;
-                        using (StateWatchingContext.Suspend(this)) SetPerson(p, false, false);
+                        SetPerson(p, false, false);
                         p.PersonChanged += OnPersonChanged;
                     }
                 }
@@ -168,18 +170,21 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                 _relationChangeState.SetRelationship(initial, _selectedPerson, _personService);
                 _addressBaseTypeAddressesChangeState.SetAddresses(initial, _selectedPerson);
                 _personBaseTypeDetailChangeState.SetContactData(initial, _selectedPerson);
+                // the contacts grid edits the person's own list (Mono's BindingSource finds no list through a data member)
+                _bsContactDatas.DataSource = new ContactDataList(_selectedPerson.ContactData);
                 _personBaseTypeGrandChildrenChangeState.SetPartnerData(initial, _selectedPerson);
-                _dataGridParents.DataSource = SortableBindingList<Relationship>.GetList(_selectedPerson.NaheVerwandte);
+                // The parents, children and siblings tabs show the lists their designer bindings name (Eltern, Kinder, Geschwister).
+                _dataGridParents.DataSource = SortableBindingList<Relationship>.GetList(_selectedPerson.Eltern);
                 _dataGridRelationen.DataSource = SortableBindingList<Relationship>.GetList(_selectedPerson.Vorfahren);
                 _dataGridPartnerRelations.DataSource = SortableBindingList<Relationship>.GetList(_selectedPerson.Nachkommen);
                 _dataGridPartner.DataSource = SortableBindingList<PartnerRelationship>.GetList(_selectedPerson.Partner);
-                _dataGridSiblings.DataSource = SortableBindingList<Relationship>.GetList(_selectedPerson.DirekteVerwandte);
+                _dataGridSiblings.DataSource = SortableBindingList<Relationship>.GetList(_selectedPerson.AllSiblings);
 
                 _dataGridViewEvent.DataSource = SortableBindingList<IPersonEventDto>.GetList(new PersonDto(_selectedPerson).PersonEvents);
                 // Events are always shown sorted by start date in ascending order, whatever sort
                 // the grid had before.
                 _dataGridViewEvent.Sort(_colEventDate, ListSortDirection.Ascending);
-                _dataGridKinder.DataSource = SortableBindingList<Person>.GetList(_selectedPerson.Freunde.ConvertAll(p => p as Person));
+                _dataGridKinder.DataSource = SortableBindingList<Relationship>.GetList(_selectedPerson.Kinder);
 
                 _dataGridMedien.DataSource = SortableBindingList<IPersonAddressDto>.GetList(new PersonDto(_selectedPerson).Addresses);
                 // The handler is detached while Checked is set from the model, so loading the
@@ -414,6 +419,53 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     contact.Valid = true;
                     _selectedPerson.ContactData.Add(contact);
                     _dataGridContactdata.OnRowsAddedOrRemoved();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Saves the shown person as a vCard file (Kontakte tab, "VCARD Export"): names, gender, birthday,
+        /// occupation, note, portrait, addresses, phones and e-mail addresses, as the vCard import reads them.
+        /// </summary>
+        private void OnVCardExportLinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            using (LogManager.GetTracer(log))
+            {
+                if (_selectedPerson == null)
+                    return;
+
+                using (var fileDialog = new SaveFileDialog { DefaultExt = "vcf", FileName = _selectedPerson.Name + ".vcf" })
+                {
+                    if (fileDialog.ShowDialog() != DialogResult.OK)
+                        return;
+
+                    var card = new BusinessCard
+                    {
+                        Rufname = _selectedPerson.Rufname,
+                        Nachname = _selectedPerson.Nachname,
+                        NamensVorsatz = _selectedPerson.NamensVorsatz,
+                        NamensZusatz = _selectedPerson.NamensZusatz,
+                        Spitzname = _selectedPerson.Spitzname,
+                        Occupaton = _selectedPerson.OccupationOne,
+                        Geschlecht = _selectedPerson.Geschlecht == Gender.Female ? VCardGender.da : _selectedPerson.Geschlecht == Gender.Male ? VCardGender.hr : VCardGender.unk,
+                        Birtdate = new PersonDto(_selectedPerson).Geburtstag
+                    };
+                    if (!string.IsNullOrEmpty(_selectedPerson.Note))
+                        card.Notes.Add(new BusinessCard.Note { Text = _selectedPerson.Note });
+                    // the portrait is the first of the person's pictures
+                    var portrait = _selectedPerson.PhotoPathes.Select(locator => _personService.PictureService.LookupImage(locator)).FirstOrDefault();
+                    if (portrait != null && File.Exists(portrait.FileName))
+                        card.AddPhoto(File.ReadAllBytes(portrait.FileName));
+                    foreach (var address in _selectedPerson.AddressLocations.Select(a => _locationService.GetLocation(a.LocationId)).Where(l => l != null))
+                        card.Addresses.Add(new BusinessCard.Address { Street = address.StreetHnr, PostalCode = address.PostCode, City = address.City, Country = address.Country });
+                    foreach (var contact in _selectedPerson.ContactData)
+                    {
+                        if (contact.Type == TypeOfContact.Email)
+                            card.Emails.Add(new BusinessCard.Email { Address = contact.Display });
+                        else if (contact.Type != TypeOfContact.Website)
+                            card.Phones.Add(new BusinessCard.Phone { FullNumber = contact.Display, IsCellular = contact.Type == TypeOfContact.MobilePhone, IsFax = contact.Type == TypeOfContact.Telefax });
+                    }
+                    card.Write(fileDialog.FileName);
                 }
             }
         }

@@ -2188,6 +2188,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 			_linkVCardExport.TabStop = true;
 			_linkVCardExport.Text = "VCARD Export";
 			_linkVCardExport.TextAlign = ContentAlignment.MiddleLeft;
+			_linkVCardExport.LinkClicked += new LinkLabelLinkClickedEventHandler(OnVCardExportLinkClicked);
 			((Control)_btnDeleteContactdata).Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			((Control)_btnDeleteContactdata).Enabled = false;
 			((ButtonBase)_btnDeleteContactdata).FlatAppearance.BorderColor = Color.FromArgb(0, 255, 255, 255);
@@ -2228,7 +2229,6 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 			_colContactData.HeaderText = "Kontakt";
 			_colContactData.Name = "ContactData";
 			_bsContactDatas.AllowNew = true;
-			_bsContactDatas.DataMember = "ContactData";
 			_bsContactDatas.DataSource = _bsPerson;
 			tableLayoutPanel1.ColumnCount = 3;
 			tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle());

@@ -1,0 +1,301 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using com.mivenia.family.application;
+using com.mivenia.family.businessobjects.location;
+using com.mivenia.family.businessobjects.person;
+using com.mivenia.family.businessobjects.person.addresses;
+using com.mivenia.family.businessobjects.person.enums;
+using com.mivenia.family.businessobjects.person.interfaces;
+using com.mivenia.family.businessobjects.tools;
+using com.mivenia.family.dialog.anwendungsdialog.main;
+using com.mivenia.family.dto;
+using com.mivenia.family.dto.interfaces;
+using com.mivenia.family.service;
+using com.mivenia.family.service.interfaces;
+using com.mivenia.family.service.navigation;
+using com.mivenia.family.service.vCard;
+using com.mivenia.framework.common.dates;
+using com.mivenia.framework.common.services.interfaces;
+using com.mivenia.framework.gui.dialog;
+using com.mivenia.framework.gui.dialog.bausteine;
+using com.mivenia.framework.gui.message.xmessagebox;
+using com.mivenia.framework.gui.service;
+using com.mivenia.tests.app;
+using Xunit;
+using Application = System.Windows.Forms.Application;
+
+namespace com.mivenia.tests.person
+{
+    /// <summary>
+    /// The person job and the vCard export, worked in the running program as a user does: fields typed
+    /// into the person dialog, its questions answered, persons dragged onto the relatives and links clicked.
+    /// </summary>
+    [Collection("Programm")]
+    public class PersonJobTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "personjob-" + Guid.NewGuid().ToString("N"));
+
+        public PersonJobTests()
+        {
+            Directory.CreateDirectory(folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(folder, true);
+        }
+
+        private static object Field(object o, string name)
+        {
+            for (Type type = o.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null)
+                    return field.GetValue(o);
+            }
+            throw new MissingFieldException(o.GetType().Name, name);
+        }
+
+        private static IEnumerable<Control> All(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        /// <summary>Answers the program's questions with Yes, as long as the program runs.</summary>
+        private static void AnswerQuestionsWithYes()
+        {
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (XMessageBoxForm box in Application.OpenForms.OfType<XMessageBoxForm>().Where(f => f.Visible && f.Tag == null).ToList())
+                {
+                    box.Tag = "answered";
+                    box.BeginInvoke((MethodInvoker)All(box).OfType<Button>().First(b => b.DialogResult == DialogResult.Yes || b.DialogResult == DialogResult.OK).PerformClick);
+                }
+            };
+            timer.Start();
+        }
+
+        /// <summary>Answers the next file dialog the program opens with the file, as a user types the name and clicks the button.</summary>
+        private static void AnswerFileDialog(string fileName)
+        {
+            var timer = new Timer { Interval = 300 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    var fileDialog = form.Visible ? form.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(form) as FileDialog : null;
+                    if (fileDialog != null)
+                    {
+                        timer.Stop();
+                        ((ComboBox)Field(fileDialog, "fileNameComboBox")).Text = fileName;
+                        form.BeginInvoke((MethodInvoker)((Button)Field(fileDialog, "openSaveButton")).PerformClick);
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+        }
+
+        /// <summary>Types a person into the person dialog's fields and leaves them, as the tab key does.</summary>
+        private static void TypePerson(CheckDirtyDialog dialog, string firstName, string lastName, string birth)
+        {
+            var first = (Control)Field(dialog, "_txtFirstName");
+            first.Text = firstName;
+            // leaving the first name lets the dialog take the gender from it
+            typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(first, new object[] { EventArgs.Empty });
+            ((Control)Field(dialog, "_txtLastName")).Text = lastName;
+            ((Control)Field(Field(dialog, "_dtGeburtstag"), "_txtDate")).Text = birth;
+            dialog.ValidateChildren();
+            Application.DoEvents();
+        }
+
+        /// <summary>Drags the person from the tree onto the dialog's control (the drag enter decides whether it may drop).</summary>
+        private static void Drop(CheckDirtyDialog dialog, string target, string handler, IPerson person)
+        {
+            var data = new DataObject();
+            data.SetData(typeof(Person), person);
+            var drag = new DragEventArgs(data, 0, 0, 0, DragDropEffects.All, DragDropEffects.Move);
+            object[] arguments = { Field(dialog, target), drag };
+            dialog.GetType().GetMethod(handler + "DragEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, arguments);
+            if (drag.Effect != DragDropEffects.None)
+                dialog.GetType().GetMethod(handler + "DragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, arguments);
+            Application.DoEvents();
+        }
+
+        private static string[] TypeTheFamily(Hauptdialog main, string unused)
+        {
+            AnswerQuestionsWithYes();
+            var persons = main.GetService<IPersonService>();
+            main.Dialogwechsel(DallaNorApplication.DialogConstants.Person);
+            var dialog = (CheckDirtyDialog)DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
+            // each person is saved when the next new person is made (the save question is answered with Yes)
+            foreach (var person in new[] { "Karl Huber 12.03.1900", "Maria Huber 1904", "Anna Huber 1930", "Josef Huber 1932" })
+            {
+                string[] parts = person.Split(' ');
+                TypePerson(dialog, parts[0], parts[1], parts[2]);
+                ((DialogBase)dialog).GetCommand(DallaNorCommandNames.CreateNewPerson).Execute();
+                Application.DoEvents();
+            }
+            Func<string, IPerson> named = name => persons.PersonList.Single(p => p.Rufname == name);
+            foreach (string child in new[] { "Anna", "Josef" })
+            {
+                persons.OnPersonSelected(named(child));
+                Drop(dialog, "_groupBoxParents", "Parents", named("Karl"));
+                Drop(dialog, "_groupBoxParents", "Parents", named("Maria"));
+            }
+            named("Karl").ContactData.Add(new PhoneNumber("+43 660 1234567", TypeOfContact.MobilePhone, true));
+            named("Karl").ContactData.Add(new EmailAddress("karl.huber@example.org", true));
+            persons.OnPersonSelected(named("Karl"));
+            ((CheckBox)Field(dialog, "_chkWriteDataToGedcom")).Checked = true;
+            ((TabControl)Field(dialog, "_tabControl")).SelectedTab = (TabPage)Field(dialog, "_tabPgKontakt");
+            Application.DoEvents();
+            var facts = new List<string>
+            {
+                string.Join(", ", persons.PersonList.Select(p => p.Name + " " + new PersonDto(p).Geburt).OrderBy(n => n)),
+                "Karl: " + ((Control)Field(dialog, "_linkPartner")).Text + ", " + ((DataGridView)Field(dialog, "_dataGridKinder")).Rows.Count + " children, "
+                    + string.Join(" ", ((DataGridView)Field(dialog, "_dataGridContactdata")).Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow)
+                        .Select(r => r.Cells[0].FormattedValue + ":" + r.Cells[2].FormattedValue))
+            };
+            persons.OnPersonSelected(named("Anna"));
+            facts.Add("Anna: " + ((Control)Field(dialog, "_linkSiblings")).Text + ", " + ((DataGridView)Field(dialog, "_dataGridParents")).Rows.Count + " parents, "
+                + ((Control)Field(dialog, "_lblRelationshipInfo")).Text);
+            // Person suchen: the simple person list, Josef chosen and taken with OK
+            var choose = new Timer { Interval = 300 };
+            choose.Tick += (sender, e) =>
+            {
+                var popup = Application.OpenForms.OfType<InfoPanelPopup>().FirstOrDefault(f => f.Visible);
+                if (popup == null) return;
+                choose.Stop();
+                var grid = All(popup.EmbeddedDialog).OfType<DataGridView>().Single();
+                grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells[1].FormattedValue) == "Josef").Cells[1];
+                popup.BeginInvoke((MethodInvoker)All(popup.EmbeddedDialog).OfType<Button>().Single(b => b.Text == "OK").PerformClick);
+            };
+            choose.Start();
+            main.GetCommand("SearchPerson").Execute();
+            facts.Add("found: " + ((IPerson)Field(dialog, "_selectedPerson")).Name);
+            var tree = All(main).OfType<TreeView>().First(t => t.Nodes.Cast<TreeNode>().Any(n => n.Text == "Namen"));
+            facts.AddRange(tree.Nodes.Cast<TreeNode>().Where(n => n.Text == "Namen" || n.Text == "Familien")
+                .Select(n => n.Text + ": " + string.Join(", ", n.Nodes.Cast<TreeNode>().Select(c => c.Text + (c.Nodes.Count > 0 ? " (" + string.Join(", ", c.Nodes.Cast<TreeNode>().Select(g => g.Text)) + ")" : "")))));
+            main.Dialogwechsel(DallaNorApplication.DialogConstants.PersonList);
+            Application.DoEvents();
+            var list = DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
+            var rows = (DataGridView)Field(list, "dataGridViewPersonList");
+            facts.Add("list: " + rows.Rows.Count);
+            rows.Sort(rows.Columns["ColumnGeburtsjahr"], System.ComponentModel.ListSortDirection.Descending);
+            facts.Add("sorted: " + string.Join(", ", rows.Rows.Cast<DataGridViewRow>().Select(r => ((IPersonDto)r.DataBoundItem).Rufname)));
+            ((Control)Field(list, "textBoxFilter")).Text = "Ma";
+            for (DateTime end = DateTime.Now.AddSeconds(10); DateTime.Now < end && rows.Rows.Count != 1; )
+                Application.DoEvents();
+            facts.Add("filtered: " + string.Join(", ", rows.Rows.Cast<DataGridViewRow>().Select(r => ((IPersonDto)r.DataBoundItem).Rufname)));
+            return facts.ToArray();
+        }
+
+        [Fact]
+        public void PersonsTypedIntoThePersonDialogAreSavedLinkedAndShown()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                string[] facts = program.OnProgram(TypeTheFamily, null);
+                string[] errors = program.Errors();
+                program.Close();
+                Assert.Empty(errors);
+                Assert.Equal(new[]
+                {
+                    "Anna Huber 1930, Josef Huber 1932, Karl Huber 1900#3#12, Maria Huber 1904",
+                    "Karl: Maria Huber, 2 children, Mobiltelefon:+43 660 1234567 E-Mail-Adresse:karl.huber@example.org",
+                    "Anna: einen Bruder (Josef), 2 parents, Sie ist Tochter von Karl Huber",
+                    "found: Josef Huber",
+                    "Namen: Anna Huber, Josef Huber, Karl Huber, Maria Huber",
+                    "Familien: Karl Huber ~ Maria Huber (Anna Huber, Josef Huber)",
+                    "list: 4",
+                    "sorted: Josef, Anna, Maria, Karl",
+                    "filtered: Maria"
+                }, facts);
+            });
+        }
+
+        private static bool ExportShownPerson(Hauptdialog main, string fileName)
+        {
+            var persons = main.GetService<IPersonService>();
+            var locations = main.GetService<ILocationService>();
+            IPerson karl = persons.CurrentPerson;
+            new PersonDto(karl).Geburt = new DateInformation(new DateTime(1890, 3, 12)).AsInformation;
+            karl.Spitzname = "Charly";
+            karl.OccupationOne = "Schmied";
+            karl.Note = "Hat die Schmiede übernommen";
+            var address = Location.FromUser(string.Empty);
+            address.StreetHnr = "Hauptstraße 1";
+            address.PostCode = "1010";
+            address.City = "Wien";
+            address.Country = "Österreich";
+            address = locations.AddLocation(address);
+            karl.AddAddressLocation(address.Id, string.Empty);
+            locations.AddAddressToPerson(address, karl);
+            karl.ContactData.Add(new PhoneNumber("+43 660 1234567", TypeOfContact.MobilePhone, true));
+            karl.ContactData.Add(new PhoneNumber("+43 1 7654321", TypeOfContact.LandlinePhone, true));
+            karl.ContactData.Add(new EmailAddress("karl.huber@example.org", true));
+            string portrait = Path.Combine(Path.GetDirectoryName(fileName), "karl.png");
+            new System.Drawing.Bitmap(8, 8).Save(portrait, System.Drawing.Imaging.ImageFormat.Png);
+            karl.PhotoPathes = new[] { persons.PictureService.RegisterOrigin(new PictureOrigin { FileName = portrait }, false) };
+
+            // the Kontakte tab's "VCARD Export" link, answered in its save dialog
+            var link = (LinkLabel)Field(DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog, "_linkVCardExport");
+            AnswerFileDialog(fileName);
+            typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+            return true;
+        }
+
+        /// <summary>The card read by the vCard import into a family of its own, as facts.</summary>
+        private static string[] ReadBack(Hauptdialog main, string fileName)
+        {
+            var resources = com.mivenia.framework.common.Application.Instanz.GetRootService<IResourceManager>();
+            var personNavigation = new PersonNavigation(new PersonTreeView(new TreeView()), resources);
+            var service = new PersonService(personNavigation);
+            var locationService = new LocationService(new LocationNavigation(new LocationTreeView(new TreeView()), resources), personNavigation);
+            service.Configure(locationService);
+            locationService.Configure(service);
+            personNavigation.PersonService = service;
+            new BusinessCardImport(service, locationService).Import(fileName);
+
+            var read = service.GetPerson("Karl", "Huber");
+            var location = locationService.GetLocation(read.AddressLocations.Single().LocationId);
+            return new[]
+            {
+                read.Geschlecht + " " + new PersonDto(read).Geburtstag?.ToString("yyyy-MM-dd"),
+                read.Spitzname + ", " + read.OccupationOne + ", " + read.Note,
+                string.Join(", ", location.StreetHnr, location.PostCode, location.City, location.Country),
+                string.Join(", ", read.ContactData.Select(c => c.Type + ":" + c.Display)),
+                read.PhotoPathes.Count() + " photo"
+            };
+        }
+
+        [Fact]
+        public void VCardExportOfTheShownPersonIsReadBackByTheImport()
+        {
+            string card = Path.Combine(folder, "karl.vcf");
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.Switch(DallaNorApplication.DialogConstants.Person);
+                program.OnProgram(ExportShownPerson, card);
+                string[] read = program.OnProgram(ReadBack, card);
+                Assert.True(program.Close());
+                Assert.Equal(new[]
+                {
+                    "Male 1890-03-12",
+                    "Charly, Schmied, Hat die Schmiede übernommen",
+                    "Hauptstraße 1, 1010, Wien, Österreich",
+                    "MobilePhone:+43 660 1234567, LandlinePhone:+43 1 7654321, Email:karl.huber@example.org",
+                    "1 photo"
+                }, read);
+            });
+        }
+    }
+}
