@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -9,6 +10,7 @@ using com.mivenia.family.businessobjects.rules;
 using com.mivenia.family.businessobjects.rules.interfaces;
 using com.mivenia.family.dialog.anwendungsdialog.main;
 using com.mivenia.family.dto.interfaces;
+using com.mivenia.family.files;
 using com.mivenia.framework.gui.service;
 using Xunit;
 using Application = com.mivenia.framework.common.Application;
@@ -25,16 +27,31 @@ namespace com.mivenia.tests.app
         [Fact]
         public void AChangedLimitIsOfferedAndTakenOverWithTheRibbonsButton()
         {
-            ProgramHost.Run(program =>
+            // the test works on the user's own settings file: it is put back afterwards, so later tests meet the limit the program starts with
+            string config = Path.Combine(FileNames.UserConfigFolder, FileNames.ApplicationName + ".exe.config");
+            byte[] before = File.Exists(config) ? File.ReadAllBytes(config) : null;
+            try
             {
-                program.Start();
-                program.Switch(DallaNorApplication.DialogConstants.Rules);
-                string[] changed = program.OnProgramThread(TypeLimitAndTakeOver, "25");
-                // the limit the program started with is taken over again, so the stored settings stay as they were
-                program.OnProgramThread(TypeLimitAndTakeOver, changed[0]);
-                Assert.True(program.Close());
-                Assert.Equal(new[] { "False", "True", "False", "25", "25" }, changed.Skip(1));
-            });
+                ProgramHost.Run(program =>
+                {
+                    program.Start();
+                    program.Switch(DallaNorApplication.DialogConstants.Rules);
+                    string[] changed = program.OnProgramThread(TypeLimitAndTakeOver, "25");
+                    Assert.True(program.Close());
+                    Assert.Equal(new[] { "False", "True", "False", "25", "25" }, changed.Skip(1));
+                });
+            }
+            finally
+            {
+                if (before == null)
+                {
+                    File.Delete(config);
+                }
+                else
+                {
+                    File.WriteAllBytes(config, before);
+                }
+            }
         }
 
         /// <summary>
