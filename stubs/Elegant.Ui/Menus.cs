@@ -103,6 +103,13 @@ namespace Elegant.Ui
             return new Size(Math.Max(Width, 300), RowHeight * (Items.Count + 1));
         }
 
+        protected override void OnFontChanged(EventArgs e)
+        {
+            base.OnFontChanged(e);
+            // in the menu the pane takes the menu's font: its rows grow with it
+            Size = GetPreferredSize(Size.Empty);
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             using (Font bold = new Font(Font, FontStyle.Bold))

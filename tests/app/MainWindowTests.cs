@@ -11,6 +11,7 @@ using com.mivenia.family.dialog.anwendungsdialog.navigation;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.files;
 using com.mivenia.family.service.interfaces;
+using com.mivenia.family.service.navigation.infos;
 using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.message.xmessagebox;
 using com.mivenia.framework.gui.service;
@@ -105,6 +106,19 @@ namespace com.mivenia.tests.app
             return questions.ToArray();
         }
 
+        /// <summary>Selects the current person's node in the Personen tree, as a click does, and returns the dialog then shown.</summary>
+        public string SelectCurrentPersonInTree()
+        {
+            return Ui(() =>
+            {
+                TreeView tree = All(_main).OfType<TreeView>().First(t => t.FindForm() == _main);
+                IPerson person = _main.GetService<IPersonService>().CurrentPerson;
+                tree.SelectedNode = null;
+                tree.SelectedNode = Nodes(tree.Nodes).First(n => n.Tag is PersonNodeInfo info && info.Person == person);
+                return DialogManagerBase.Instanz.CurrentDialog?.Name;
+            });
+        }
+
         /// <summary>Whether Program.Main has returned, waiting a little for it.</summary>
         public bool Ended()
         {
@@ -172,6 +186,21 @@ namespace com.mivenia.tests.app
                 Assert.Equal("True", window["personTreeShown"]);
                 Assert.Equal("Karl Huber", window["currentPerson"]);
                 Assert.True(program.Close());
+            });
+        }
+
+        [Fact]
+        public void ThePersonShownLastOpensThePersonDialogFromTheTree()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.OpenRecentFile(program.SaveFamily(Path.Combine(folder, "huber.pfy")));
+                program.Switch(DallaNorApplication.DialogConstants.HomePage);
+                string shown = program.SelectCurrentPersonInTree();
+                Assert.True(program.Close());
+                Assert.Equal(DallaNorApplication.DialogConstants.Person, shown);
             });
         }
 

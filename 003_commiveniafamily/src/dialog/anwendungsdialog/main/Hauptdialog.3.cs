@@ -276,8 +276,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 				// A node can carry a person or a location. Each kind of tag goes to its own
 				// service, and other tags are ignored.
 				var selectedNode = (sender as TreeView)?.SelectedNode;
-				// The node of the person already shown selects no other person (the tree selects it again after a rename).
-				if (selectedNode?.Tag is PersonNodeInfo ni && ni.Person != _personService.CurrentPerson)
+				// The node of the person already shown selects no other person (the tree selects it again after a rename);
+				// while another dialog is shown, it opens the person dialog on that person.
+				if (selectedNode?.Tag is PersonNodeInfo ni && (ni.Person != _personService.CurrentPerson || DialogManager.Instance.CurrentDialog != DialogManager.Instance.GetDialog(DallaNorApplication.DialogConstants.Person)))
 					_personService.OnPersonSelected(ni.Person);
 				if (selectedNode?.Tag is LocationNodeInfo ln)
 					_locationService.OnLocationSelected(ln.Location);
