@@ -561,6 +561,9 @@ namespace com.mivenia.framework.gui.databinding
 					OnBindingAdded (newBinding);
 					newBinding.Format += HandleFormat;
 					newBinding.Parse += HandleParse;
+					// Mono raises BindingComplete only on the Binding, never on the BindingSource
+					if (Type.GetType ("Mono.Runtime") != null)
+						newBinding.BindingComplete += (s, args) => OnBindingComplete (args);
 					if (newBinding.Control != null)
 					{
 						newBinding.Control.EnabledChanged += HandleEnabledChanged;

@@ -602,6 +602,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 				{
 					if (_nErrors == 0 && !Person.Settings.FastRelationEngine)
 					{
+						_nErrors = 1;
 						MessageService.ShowInfoBox(Resources.ErrorFound_Hauptdialog, Resources.ErrorFound_Hauptdialog_Box);
 					}
 					_nErrors = nErrors;
@@ -624,6 +625,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 				{
 					if (_nWarnings == 0 && !Person.Settings.FastRelationEngine)
 					{
+						_nWarnings = 1;
 						MessageService.ShowInfoBox(Resources.WarningFound_Hauptdialog, Resources.WarningFound_Hauptdialog_Box);
 					}
 					_nWarnings = nWarning;

@@ -100,6 +100,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 				{
 					return;
 				}
+				// Mono's Binding constructors drop the designer's formattingEnabled; without it Mono raises
+				// no BindingComplete and an emptied required field is never validated.
+				foreach (BindingSource source in new BindingSource[] { _bsPerson, _bsPersonAddress, _bsPersonEvent })
+					foreach (Binding binding in source.CurrencyManager.Bindings)
+						binding.FormattingEnabled = true;
 				openingContext.mapsImage = new ToolStripMenuItem("");
 				openingContext.mapsImage.Image = Resources.Portraitbild_Ort_einfuegen_16;
 				openingContext.mapsImage.Click += OnPreselectPicture;
@@ -846,7 +851,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 
 			public void cjp(object sender, System.ComponentModel.CancelEventArgs e)
 			{
-				mapsImage.Visible = cjo.GetLocationOfPicture((sender as ContextMenuStrip)?.SourceControl as PictureBox) != null;
+				mapsImage.Visible = cjo.GetLocationOfPicture((sender as ContextMenuStrip)?.SourceControl as PictureBox ?? (sender as ContextMenuStrip)?.Tag as PictureBox) != null;
 			}
 		}
 	}
