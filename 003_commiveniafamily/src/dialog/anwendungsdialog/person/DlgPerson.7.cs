@@ -670,6 +670,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                 base.SetSpecialTooltip(_lblPersonId, _selectedPerson.GrundUnbekanntesAlter);
                 UpdateLinkEnablement();
                 base.GetCommand("Reload").Status = CommandStatus.Enabled;
+                UpdateMapCommands();
             }
         }
 

@@ -80,6 +80,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
             using (LogManager.GetTracer(TRACE))
             {
                 InitializeComponent();
+                // Wide enough for the popup's title, the prompt for event, date and place
+                Width += 152;
                 // The handlers are wired on Load rather than in the constructor, so that changes
                 // made while the dialog is being set up do not start validation early.
                 this.Load += DlgPersonEventAnzeigenBearbeiten_Load;

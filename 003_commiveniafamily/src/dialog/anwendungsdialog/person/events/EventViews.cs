@@ -170,7 +170,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
                 // failed lookup keeps the user in the details view.
                 if (DetailsEvent.IsNotNull && (CurrentBo.Location.CenterCoordinate != null || _HandleCoordinates(CurrentBo)) && _views.LeaveDetails())
                 {
-                    _dialog.Dialogwechsel("EVENT", DlgLocation.BrowserControl);
+                    _dialog.Dialogwechsel(application.DallaNorApplication.DialogConstants.Browser, DlgLocation.BrowserControl);
 
                     _mapService.ClearCoordinates();
                     _mapService.AddPersonEventToMap(CurrentBo, PersonSelected);
@@ -269,7 +269,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
                 // view can be left.
                 if (valids.Any() && _views.LeaveDetails())
                 {
-                    _dialog.Dialogwechsel("EVENT", DlgLocation.BrowserControl);
+                    _dialog.Dialogwechsel(application.DallaNorApplication.DialogConstants.Browser, DlgLocation.BrowserControl);
                     // Old coordinates are cleared first, so the map shows only this person's
                     // events.
                     _mapService.ClearCoordinates();
