@@ -103,7 +103,14 @@ namespace com.mivenia.tests.app
             while (DateTime.Now < end && _ui.IsAlive)
             {
                 Thread.Sleep(500);
-                _main = _main ?? System.Windows.Forms.Application.OpenForms.OfType<Hauptdialog>().FirstOrDefault();
+                try
+                {
+                    _main = _main ?? System.Windows.Forms.Application.OpenForms.OfType<Hauptdialog>().FirstOrDefault();
+                }
+                catch (InvalidOperationException)
+                {
+                    continue;
+                }
                 if (AnswerBox())
                 {
                     continue;
@@ -134,12 +141,23 @@ namespace com.mivenia.tests.app
         /// </summary>
         private bool AnswerBox()
         {
-            XMessageBoxForm question = System.Windows.Forms.Application.OpenForms.OfType<XMessageBoxForm>().FirstOrDefault();
+            XMessageBoxForm question;
+            string text;
+            try
+            {
+                question = System.Windows.Forms.Application.OpenForms.OfType<XMessageBoxForm>().FirstOrDefault();
+                text = question == null ? null : string.Join(" ", All(question).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t)));
+            }
+            catch (InvalidOperationException)
+            {
+                // the program's thread changed its forms while this thread looked: looked at again at the next poll
+                return false;
+            }
             if (question == null)
             {
                 return false;
             }
-            _questions.Add(string.Join(" ", All(question).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t))));
+            _questions.Add(text);
             question.BeginInvoke((MethodInvoker)(() => All(question).OfType<Button>().First(b => b.Visible && (b.DialogResult == DialogResult.Yes || b.DialogResult == DialogResult.OK)).PerformClick()));
             return true;
         }
