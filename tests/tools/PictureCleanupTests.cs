@@ -5,9 +5,12 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using com.mivenia.family.application;
 using com.mivenia.family.businessobjects.tools;
 using com.mivenia.family.service.interfaces;
+using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.message.xmessagebox;
+using com.mivenia.framework.gui.service;
 using com.mivenia.tests.app;
 using Xunit;
 
@@ -92,6 +95,54 @@ namespace com.mivenia.tests.tools
                 Assert.Equal(new[] { locators[0] + ".png" }, program.OnProgram(main => main.GetService<IPersonService>().PictureService.GetAllImages().Select(Path.GetFileName).ToArray()));
                 Assert.Empty(program.Errors());
             });
+        }
+
+        [Fact]
+        public void APortraitIsChosenFromAFileInThePersonDialog()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.Switch(DallaNorApplication.DialogConstants.Person);
+                string file = Path.Combine(folder, "portrait.png");
+                using (var bitmap = new Bitmap(40, 30))
+                {
+                    bitmap.Save(file, ImageFormat.Png);
+                }
+
+                // Personenbild wählen opens the file dialog; the file is typed into it and opened
+                program.OnProgram(main => main.BeginInvoke((MethodInvoker)(() => ((DialogBase)DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog).GetCommand("AddPersonImage").Execute())) != null);
+                bool opened = false;
+                for (DateTime end = DateTime.Now.AddSeconds(20); !opened && DateTime.Now < end; Thread.Sleep(300))
+                {
+                    opened = program.OnProgram((main, name) =>
+                    {
+                        Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => Controls(f).OfType<ComboBox>().Any() && Controls(f).OfType<Button>().Any(b => b.Text == "Open"));
+                        if (dialog == null)
+                        {
+                            return false;
+                        }
+                        Controls(dialog).OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = name;
+                        dialog.BeginInvoke((MethodInvoker)Controls(dialog).OfType<Button>().First(b => b.Text == "Open").PerformClick);
+                        return true;
+                    }, file);
+                }
+                Assert.True(opened, string.Join(" / ", program.OpenForms().Concat(program.Errors())));
+
+                bool shown = false;
+                for (DateTime end = DateTime.Now.AddSeconds(20); !shown && DateTime.Now < end; Thread.Sleep(300))
+                {
+                    shown = program.OnProgram(main => ((PictureBox)DialogManagerBase.Instanz.CurrentDialog.Controls.Find("pictureBoxPerson", true).First()).Image != null);
+                }
+                Assert.True(shown, string.Join(" / ", program.OpenForms().Concat(program.Errors())));
+                Assert.Empty(program.Errors());
+            });
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Controls(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
         }
     }
 }

@@ -66,11 +66,11 @@ namespace com.mivenia.tests.tools
                 program.LoadFamily(ProgramHost.Familie, folder);
                 program.Switch(DallaNorApplication.DialogConstants.Person);
 
-                // the remark is typed; the check runs once typing stops, without the Lexikon having been opened
+                // the remark is typed (two spaces make no empty word); the check runs once typing stops, without the Lexikon having been opened
                 program.OnProgram(main =>
                 {
                     Shown("_tbNote").Focus();
-                    Shown("_tbNote").Text = "Hauss der Familie";
+                    Shown("_tbNote").Text = "Hauss  der Familie";
                     return true;
                 });
                 WaitFor(program, "the check-spelling button", p => p.OnProgram(main => Shown("_btnCheckSpelling") is Button button && button.Visible && button.Enabled));
@@ -83,7 +83,7 @@ namespace com.mivenia.tests.tools
                 WaitFor(program, "the apply button", p => p.OnProgram(main => Correction("butApply").Enabled));
                 program.OnProgram(main => main.BeginInvoke((MethodInvoker)((Button)Correction("butApply")).PerformClick) != null);
 
-                WaitFor(program, "the corrected remark", p => p.OnProgram(main => Shown("_tbNote").Text == "Haus der Familie"));
+                WaitFor(program, "the corrected remark", p => p.OnProgram(main => Shown("_tbNote").Text == "Haus  der Familie"));
                 Assert.Empty(program.Errors());
             });
         }

@@ -74,7 +74,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.common
 			case ImageSource.FromFileSystem:
 				using (var fileSelectionDialog = new System.Windows.Forms.OpenFileDialog
                 {
-				    Filter = resourceManager.GetLabel("L_Pictures")+"( *.jpg ; *.png ; * .bmp ; *.gif )",
+				    Filter = resourceManager.GetLabel("L_Pictures")+"( *.jpg ; *.png ; * .bmp ; *.gif )|*.jpg;*.png;*.bmp;*.gif",
 					Title = resourceManager.GetLabel("L_Picture_file")
 				})
 				{

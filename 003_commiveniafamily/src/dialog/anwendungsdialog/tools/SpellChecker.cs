@@ -93,8 +93,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tools
         {
             List<string> returnValue = new List<string>();
             // Punctuation and line breaks are turned into spaces first, so words are split on
-            // single spaces only.
-            var collection = PreHandlePhrase(this.textBox.Text).Split(' ');
+            // spaces; the empty pieces between two spaces are no words.
+            var collection = PreHandlePhrase(this.textBox.Text).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             foreach (var word in collection)
             {
                 if (!this.lexikonService().CheckWord(word))
