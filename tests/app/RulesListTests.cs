@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -10,7 +9,6 @@ using com.mivenia.family.businessobjects.rules;
 using com.mivenia.family.businessobjects.rules.interfaces;
 using com.mivenia.family.dialog.anwendungsdialog.main;
 using com.mivenia.family.dto.interfaces;
-using com.mivenia.family.files;
 using com.mivenia.framework.gui.service;
 using Xunit;
 using Application = com.mivenia.framework.common.Application;
@@ -27,31 +25,15 @@ namespace com.mivenia.tests.app
         [Fact]
         public void AChangedLimitIsOfferedAndTakenOverWithTheRibbonsButton()
         {
-            // the test works on the user's own settings file: it is put back afterwards, so later tests meet the limit the program starts with
-            string config = Path.Combine(FileNames.UserConfigFolder, FileNames.ApplicationName + ".exe.config");
-            byte[] before = File.Exists(config) ? File.ReadAllBytes(config) : null;
-            try
+            // the stored limit is put back afterwards, so later tests meet the limit the program starts with
+            ProgramHost.KeepingUserSettings(() => ProgramHost.Run(program =>
             {
-                ProgramHost.Run(program =>
-                {
-                    program.Start();
-                    program.Switch(DallaNorApplication.DialogConstants.Rules);
-                    string[] changed = program.OnProgramThread(TypeLimitAndTakeOver, "25");
-                    Assert.True(program.Close());
-                    Assert.Equal(new[] { "False", "True", "False", "25", "25" }, changed.Skip(1));
-                });
-            }
-            finally
-            {
-                if (before == null)
-                {
-                    File.Delete(config);
-                }
-                else
-                {
-                    File.WriteAllBytes(config, before);
-                }
-            }
+                program.Start();
+                program.Switch(DallaNorApplication.DialogConstants.Rules);
+                string[] changed = program.OnProgramThread(TypeLimitAndTakeOver, "25");
+                Assert.True(program.Close());
+                Assert.Equal(new[] { "False", "True", "False", "25", "25" }, changed.Skip(1));
+            }));
         }
 
         /// <summary>
@@ -61,8 +43,8 @@ namespace com.mivenia.tests.app
         /// </summary>
         private static string[] TypeLimitAndTakeOver(Hauptdialog main, string limit)
         {
-            Elegant.Ui.Button takeOver = All(main).OfType<Elegant.Ui.Button>().Single(b => b.CommandName == ApplicationCommands.AcceptValidationRules.Name);
-            DataGridView grid = All(DialogManagerBase.Instanz.CurrentDialog).OfType<DataGridView>().Single();
+            Elegant.Ui.Button takeOver = ProgramHost.All(main).OfType<Elegant.Ui.Button>().Single(b => b.CommandName == ApplicationCommands.AcceptValidationRules.Name);
+            DataGridView grid = ProgramHost.All(DialogManagerBase.Instanz.CurrentDialog).OfType<DataGridView>().Single();
             IRule<IPerson> father = Application.Instanz.GetRootService<IRulesEngine<IPerson>>().Rule(Rules.MaximumAgeFather);
             DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => ((IRuleDto<IPerson>)r.DataBoundItem).EncapsulatedRule == father);
             var found = new List<string> { father.GetIntLimit().ToString(), takeOver.Enabled.ToString() };
@@ -74,11 +56,6 @@ namespace com.mivenia.tests.app
             found.Add(father.GetIntLimit().ToString());
             found.Add(Application.Instanz.GetRootService<ISettingsDtoService>().ToSettings.RuleNameHoechstAlterVaterValue.ToString());
             return found.ToArray();
-        }
-
-        private static IEnumerable<Control> All(Control control)
-        {
-            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
         }
     }
 }

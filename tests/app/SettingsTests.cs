@@ -1,6 +1,4 @@
-using System.IO;
 using com.mivenia.family.application;
-using com.mivenia.family.files;
 using Xunit;
 
 namespace com.mivenia.tests.app
@@ -18,9 +16,7 @@ namespace com.mivenia.tests.app
         public void ANumberChangedInTheSettingsIsKeptOverARestart()
         {
             // the test works on the user's own settings file: it is put back afterwards
-            string config = Path.Combine(FileNames.UserConfigFolder, FileNames.ApplicationName + ".exe.config");
-            byte[] before = File.Exists(config) ? File.ReadAllBytes(config) : null;
-            try
+            ProgramHost.KeepingUserSettings(() =>
             {
                 ProgramHost.Run(program =>
                 {
@@ -37,18 +33,7 @@ namespace com.mivenia.tests.app
                     Assert.Equal("7", program.Shown(RecentFilesBox));
                     Assert.True(program.Close());
                 });
-            }
-            finally
-            {
-                if (before == null)
-                {
-                    File.Delete(config);
-                }
-                else
-                {
-                    File.WriteAllBytes(config, before);
-                }
-            }
+            });
         }
     }
 }

@@ -67,6 +67,31 @@ namespace com.mivenia.tests.app
             }
         }
 
+        /// <summary>
+        /// Runs a test that works on the user's own settings file and puts the file back afterwards, so later
+        /// tests meet the settings the program starts with.
+        /// </summary>
+        public static void KeepingUserSettings(Action test)
+        {
+            string config = Path.Combine(FileNames.UserConfigFolder, FileNames.ApplicationName + ".exe.config");
+            byte[] before = File.Exists(config) ? File.ReadAllBytes(config) : null;
+            try
+            {
+                test();
+            }
+            finally
+            {
+                if (before == null)
+                {
+                    File.Delete(config);
+                }
+                else
+                {
+                    File.WriteAllBytes(config, before);
+                }
+            }
+        }
+
         /// <summary>Whether the program's window thread still runs.</summary>
         public bool Running
         {
@@ -162,7 +187,8 @@ namespace com.mivenia.tests.app
             return true;
         }
 
-        private static IEnumerable<Control> All(Control control)
+        /// <summary>The control's children and all their children, as the tests look for them.</summary>
+        internal static IEnumerable<Control> All(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
         }

@@ -4,6 +4,8 @@ using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.businessobjects.rules;
 using com.mivenia.family.businessobjects.rules.interfaces;
 using com.mivenia.family.businessobjects.status;
+using com.mivenia.family.dto;
+using com.mivenia.family.interfaces;
 using com.mivenia.family.ressource;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.services.interfaces;
@@ -28,6 +30,14 @@ namespace com.mivenia.tests.businessobjects
                 Instanz.RegisterRootService<IRulesEngine<IPerson>>(new RulesEngine<IPerson>());
             Person.TestImportContext = "TestImportContext";
             Person.ForceInitialize();
+        }
+
+        /// <summary>Starten, and the program's settings, which the family's services and dialogs read.</summary>
+        public static void StartenMitEinstellungen()
+        {
+            Starten();
+            if (!Instanz.HasRootService<ISettings>())
+                Instanz.RegisterRootService<ISettings>(new SettingsDto());
         }
     }
 

@@ -16,7 +16,6 @@ using com.mivenia.family.businessobjects.person.verwandschaft.eltern;
 using com.mivenia.family.businessobjects.person.verwandschaft.partner;
 using com.mivenia.family.dto;
 using com.mivenia.family.files;
-using com.mivenia.family.interfaces;
 using com.mivenia.family.service;
 using com.mivenia.family.service.gedcom;
 using com.mivenia.family.service.navigation;
@@ -56,9 +55,7 @@ namespace com.mivenia.tests.family
 
         public FamilyServicesTests()
         {
-            Familienanwendung.Starten();
-            if (!Application.Instanz.HasRootService<ISettings>())
-                Application.Instanz.RegisterRootService<ISettings>(new SettingsDto());
+            Familienanwendung.StartenMitEinstellungen();
             Directory.CreateDirectory(folder);
             // the import saves the family file; it goes into the test's folder
             FileNames.SaveAsFileName = Path.Combine(folder, "familie.pfy");

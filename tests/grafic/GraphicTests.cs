@@ -13,13 +13,12 @@ using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.businessobjects.person.verwandschaft.eltern;
 using com.mivenia.family.dialog.anwendungsdialog.person;
 using com.mivenia.family.dialog.anwendungsdialog.person.grafic;
-using com.mivenia.family.dto;
-using com.mivenia.family.interfaces;
 using com.mivenia.family.service;
 using com.mivenia.family.service.navigation;
 using com.mivenia.framework.common.services.interfaces;
 using com.mivenia.tests.businessobjects;
 using Lassalle.Flow;
+using com.mivenia.tests.app;
 using Xunit;
 using Application = com.mivenia.framework.common.Application;
 
@@ -34,9 +33,7 @@ namespace com.mivenia.tests.grafic
     {
         public GraphicTests()
         {
-            Familienanwendung.Starten();
-            if (!Application.Instanz.HasRootService<ISettings>())
-                Application.Instanz.RegisterRootService<ISettings>(new SettingsDto());
+            Familienanwendung.StartenMitEinstellungen();
         }
 
         private static Person Geboren(string vorname, Gender geschlecht, string jahr, params Person[] eltern)
@@ -55,24 +52,19 @@ namespace com.mivenia.tests.grafic
             return (T)typeof(DlgGrafik).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
         }
 
-        private static IEnumerable<Control> All(Control control)
-        {
-            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
-        }
-
         /// <summary>Answers the next file dialog as a user does: picks the file type, types the name and saves.</summary>
         private static void AnswerSaveDialog(string fileName, int fileType)
         {
             var timer = new Timer { Interval = 200 };
             timer.Tick += (sender, e) =>
             {
-                Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => All(f).OfType<ComboBox>().Count() >= 2);
+                Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => ProgramHost.All(f).OfType<ComboBox>().Count() >= 2);
                 if (dialog == null) return;
                 timer.Stop();
-                List<ComboBox> boxes = All(dialog).OfType<ComboBox>().ToList();
+                List<ComboBox> boxes = ProgramHost.All(dialog).OfType<ComboBox>().ToList();
                 boxes.Single(b => b.Items.Cast<object>().Any(i => Convert.ToString(i).Contains("(*."))).SelectedIndex = fileType;
                 boxes.First(b => b.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
-                All(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
+                ProgramHost.All(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
             };
             timer.Start();
         }

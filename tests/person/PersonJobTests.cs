@@ -60,11 +60,6 @@ namespace com.mivenia.tests.person
             throw new MissingFieldException(o.GetType().Name, name);
         }
 
-        private static IEnumerable<Control> All(Control control)
-        {
-            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
-        }
-
         /// <summary>Answers the program's questions with Yes, as long as the program runs.</summary>
         private static void AnswerQuestionsWithYes()
         {
@@ -74,7 +69,7 @@ namespace com.mivenia.tests.person
                 foreach (XMessageBoxForm box in Application.OpenForms.OfType<XMessageBoxForm>().Where(f => f.Visible && f.Tag == null).ToList())
                 {
                     box.Tag = "answered";
-                    box.BeginInvoke((MethodInvoker)All(box).OfType<Button>().First(b => b.DialogResult == DialogResult.Yes || b.DialogResult == DialogResult.OK).PerformClick);
+                    box.BeginInvoke((MethodInvoker)ProgramHost.All(box).OfType<Button>().First(b => b.DialogResult == DialogResult.Yes || b.DialogResult == DialogResult.OK).PerformClick);
                 }
             };
             timer.Start();
@@ -171,14 +166,14 @@ namespace com.mivenia.tests.person
                 var popup = Application.OpenForms.OfType<InfoPanelPopup>().FirstOrDefault(f => f.Visible);
                 if (popup == null) return;
                 choose.Stop();
-                var grid = All(popup.EmbeddedDialog).OfType<DataGridView>().Single();
+                var grid = ProgramHost.All(popup.EmbeddedDialog).OfType<DataGridView>().Single();
                 grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells[1].FormattedValue) == "Josef").Cells[1];
-                popup.BeginInvoke((MethodInvoker)All(popup.EmbeddedDialog).OfType<Button>().Single(b => b.Text == "OK").PerformClick);
+                popup.BeginInvoke((MethodInvoker)ProgramHost.All(popup.EmbeddedDialog).OfType<Button>().Single(b => b.Text == "OK").PerformClick);
             };
             choose.Start();
             main.GetCommand("SearchPerson").Execute();
             facts.Add("found: " + ((IPerson)Field(dialog, "_selectedPerson")).Name);
-            var tree = All(main).OfType<TreeView>().First(t => t.Nodes.Cast<TreeNode>().Any(n => n.Text == "Namen"));
+            var tree = ProgramHost.All(main).OfType<TreeView>().First(t => t.Nodes.Cast<TreeNode>().Any(n => n.Text == "Namen"));
             facts.AddRange(tree.Nodes.Cast<TreeNode>().Where(n => n.Text == "Namen" || n.Text == "Familien")
                 .Select(n => n.Text + ": " + string.Join(", ", n.Nodes.Cast<TreeNode>().Select(c => c.Text + (c.Nodes.Count > 0 ? " (" + string.Join(", ", c.Nodes.Cast<TreeNode>().Select(g => g.Text)) + ")" : "")))));
             main.Dialogwechsel(DallaNorApplication.DialogConstants.PersonList);

@@ -13,7 +13,6 @@ using com.mivenia.family.dialog.anwendungsdialog.person.grafic;
 using com.mivenia.family.dialog.anwendungsdialog.person.list;
 using com.mivenia.family.dto;
 using com.mivenia.family.dto.interfaces;
-using com.mivenia.family.interfaces;
 using com.mivenia.family.service;
 using com.mivenia.family.service.navigation;
 using com.mivenia.framework.common.services.interfaces;
@@ -33,9 +32,7 @@ namespace com.mivenia.tests.person2
     {
         public Person2Tests()
         {
-            Familienanwendung.Starten();
-            if (!Application.Instanz.HasRootService<ISettings>())
-                Application.Instanz.RegisterRootService<ISettings>(new SettingsDto());
+            Familienanwendung.StartenMitEinstellungen();
         }
 
         private static Person Geboren(string vorname, string nachname, Gender geschlecht, string jahr)
