@@ -1,6 +1,9 @@
 using com.mivenia.family.businessobjects.interfaces;
 using com.mivenia.family.businessobjects.person;
+using com.mivenia.family.businessobjects.person.enums;
+using com.mivenia.family.businessobjects.person.ereignis;
 using com.mivenia.family.businessobjects.person.interfaces;
+using com.mivenia.family.businessobjects.person.verwandschaft.eltern;
 using com.mivenia.family.businessobjects.rules;
 using com.mivenia.family.businessobjects.rules.interfaces;
 using com.mivenia.family.businessobjects.status;
@@ -30,6 +33,18 @@ namespace com.mivenia.tests.businessobjects
                 Instanz.RegisterRootService<IRulesEngine<IPerson>>(new RulesEngine<IPerson>());
             Person.TestImportContext = "TestImportContext";
             Person.ForceInitialize();
+        }
+
+        /// <summary>A member of the Berger family, born in the given year (or on the date), with its parents.</summary>
+        public static Person Familienmitglied(string vorname, Gender geschlecht, string geburt, params Person[] eltern)
+        {
+            var person = new Person(vorname, "Berger", geschlecht);
+            person.AddPersonEvent(new GeneralEvent(EventType.Birth, new EventTime(geburt), null));
+            foreach (var elternteil in eltern)
+            {
+                person.AddRelative(elternteil, Eltern.Objekt);
+            }
+            return person;
         }
 
         /// <summary>Starten, and the program's settings, which the family's services and dialogs read.</summary>

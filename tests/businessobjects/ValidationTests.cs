@@ -6,7 +6,6 @@ using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.enums;
 using com.mivenia.family.businessobjects.person.ereignis;
 using com.mivenia.family.businessobjects.person.interfaces;
-using com.mivenia.family.businessobjects.person.verwandschaft.eltern;
 using com.mivenia.family.businessobjects.person.verwandschaft.partner;
 using com.mivenia.family.businessobjects.rules;
 using com.mivenia.family.businessobjects.rules.interfaces;
@@ -58,17 +57,6 @@ namespace com.mivenia.tests.businessobjects
             return Protokoll.GetEvents().Count(e => e.Level == Level.Error && e.LoggerName == typeof(IPerson).FullName);
         }
 
-        private static Person Familienmitglied(string vorname, Gender geschlecht, string geburt, params Person[] eltern)
-        {
-            var person = new Person(vorname, "Berger", geschlecht);
-            person.AddPersonEvent(new GeneralEvent(EventType.Birth, new EventTime(geburt), null));
-            foreach (var elternteil in eltern)
-            {
-                person.AddRelative(elternteil, Eltern.Objekt);
-            }
-            return person;
-        }
-
         /// <summary>
         /// The family of the issue: a child born before its father, a person born 1850 without a death date; then the
         /// father's highest age is set to 25 the way the rules list's grid hands on the typed text.
@@ -76,11 +64,11 @@ namespace com.mivenia.tests.businessobjects
         [Fact]
         public void RegelnZurFamilieUndGeaenderteGrenze()
         {
-            var johann = Familienmitglied("Johann", Gender.Male, "1900#3#1");
-            var franz = Familienmitglied("Franz", Gender.Male, "1930#5#10", johann);
-            var peter = Familienmitglied("Peter", Gender.Male, "1925#8#13", franz);
-            Familienmitglied("Karl", Gender.Male, "1962#10#15", franz);
-            var georg = Familienmitglied("Georg", Gender.Male, "1850#11#16");
+            var johann = Familienanwendung.Familienmitglied("Johann", Gender.Male, "1900#3#1");
+            var franz = Familienanwendung.Familienmitglied("Franz", Gender.Male, "1930#5#10", johann);
+            var peter = Familienanwendung.Familienmitglied("Peter", Gender.Male, "1925#8#13", franz);
+            Familienanwendung.Familienmitglied("Karl", Gender.Male, "1962#10#15", franz);
+            var georg = Familienanwendung.Familienmitglied("Georg", Gender.Male, "1850#11#16");
             IRule<IPerson> vater = Application.Instanz.GetRootService<IRulesEngine<IPerson>>().Rule(Rules.MaximumAgeFather);
 
             Regelverstoesse(franz);

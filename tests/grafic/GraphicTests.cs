@@ -8,9 +8,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.enums;
-using com.mivenia.family.businessobjects.person.ereignis;
 using com.mivenia.family.businessobjects.person.interfaces;
-using com.mivenia.family.businessobjects.person.verwandschaft.eltern;
 using com.mivenia.family.dialog.anwendungsdialog.person;
 using com.mivenia.family.dialog.anwendungsdialog.person.grafic;
 using com.mivenia.family.service;
@@ -34,17 +32,6 @@ namespace com.mivenia.tests.grafic
         public GraphicTests()
         {
             Familienanwendung.StartenMitEinstellungen();
-        }
-
-        private static Person Geboren(string vorname, Gender geschlecht, string jahr, params Person[] eltern)
-        {
-            var person = new Person(vorname, "Berger", geschlecht);
-            person.AddPersonEvent(new GeneralEvent(EventType.Birth, new EventTime(jahr), null));
-            foreach (var elternteil in eltern)
-            {
-                person.AddRelative(elternteil, Eltern.Objekt);
-            }
-            return person;
         }
 
         private static T Field<T>(object dialog, string name)
@@ -72,11 +59,11 @@ namespace com.mivenia.tests.grafic
         [Fact]
         public void DescendantsArePlacedByGenerationAndExportedAsPicture()
         {
-            var johann = Geboren("Johann", Gender.Male, "1900");
-            var franz = Geboren("Franz", Gender.Male, "1930", johann);
-            var anna = Geboren("Anna", Gender.Female, "1933", johann);
-            var karl = Geboren("Karl", Gender.Male, "1962", franz);
-            var lisa = Geboren("Lisa", Gender.Female, "1960", franz);
+            var johann = Familienanwendung.Familienmitglied("Johann", Gender.Male, "1900");
+            var franz = Familienanwendung.Familienmitglied("Franz", Gender.Male, "1930", johann);
+            var anna = Familienanwendung.Familienmitglied("Anna", Gender.Female, "1933", johann);
+            var karl = Familienanwendung.Familienmitglied("Karl", Gender.Male, "1962", franz);
+            var lisa = Familienanwendung.Familienmitglied("Lisa", Gender.Female, "1960", franz);
             var resources = Application.Instanz.GetRootService<IResourceManager>();
             var navigation = new PersonNavigation(new PersonTreeView(new TreeView()), resources);
             var service = new PersonService(navigation);
