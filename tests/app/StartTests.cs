@@ -68,8 +68,8 @@ namespace com.mivenia.tests.app
         }
 
         /// <summary>
-        /// Runs a test that works on the user's own settings file and puts the file back afterwards, so later
-        /// tests meet the settings the program starts with.
+        /// Runs a test on the program's own default settings: the user's settings file is taken away while the
+        /// test runs and put back afterwards, so neither the user's choices nor the test's changes reach the other.
         /// </summary>
         public static void KeepingUserSettings(Action test)
         {
@@ -77,6 +77,7 @@ namespace com.mivenia.tests.app
             byte[] before = File.Exists(config) ? File.ReadAllBytes(config) : null;
             try
             {
+                File.Delete(config);
                 test();
             }
             finally

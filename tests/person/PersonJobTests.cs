@@ -193,7 +193,8 @@ namespace com.mivenia.tests.person
         [Fact]
         public void PersonsTypedIntoThePersonDialogAreSavedLinkedAndShown()
         {
-            ProgramHost.Run(program =>
+            // the parents' age limits are the program's own, not a user's
+            ProgramHost.KeepingUserSettings(() => ProgramHost.Run(program =>
             {
                 program.Start();
                 string[] facts = program.OnProgram(TypeTheFamily, null);
@@ -212,7 +213,7 @@ namespace com.mivenia.tests.person
                     "sorted: Josef, Anna, Maria, Karl",
                     "filtered: Maria"
                 }, facts);
-            });
+            }));
         }
 
         private static bool ExportShownPerson(Hauptdialog main, string fileName)
