@@ -640,6 +640,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
             GetCommand(hg.hqn(77640)).Status = canUndo ? CommandStatus.Enabled : CommandStatus.Disabled;
             GetCommand(hg.hqn(83769)).Status = canUndo ? CommandStatus.Enabled : CommandStatus.Disabled;
             GetCommand(hg.hqn(83764)).Status = canRedo ? CommandStatus.Enabled : CommandStatus.Disabled;
+            GetCommand("UndoAction").Status = canUndo ? CommandStatus.Enabled : CommandStatus.Disabled;
+            GetCommand("RedoAction").Status = canRedo ? CommandStatus.Enabled : CommandStatus.Disabled;
         }
     }
 }
