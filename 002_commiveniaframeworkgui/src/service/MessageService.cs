@@ -564,11 +564,14 @@ namespace com.mivenia.framework.gui.service
             // no longer reachable through HideProgressBox.
             _progressBox = new DlgProgressMessage(progressTopic, progressMessage, ressourceId, allowCancel);
             CenterForm(_progressBox);
-            // The box is shown modally on its own thread so the caller returns at once and can
-            // keep working while the progress window stays up; HideProgressBox must therefore
-            // marshal its Close onto that thread.
+            // The box is shown modally on its own thread so the caller can keep working while the
+            // progress window stays up; HideProgressBox must therefore marshal its Close onto that
+            // thread. The caller returns once the box is shown, so a Close cannot come before it.
+            using var shown = new System.Threading.ManualResetEvent(false);
+            _progressBox.Shown += (sender, e) => shown.Set();
             var thread = new System.Threading.Thread(ThreadProc);
             thread.Start();
+            shown.WaitOne();
         }
 
         private void ThreadProc()
