@@ -119,6 +119,18 @@ namespace com.mivenia.tests.app
             });
         }
 
+        /// <summary>Types the text into the named box of the current dialog, without saving.</summary>
+        public void Type(string boxName, string text)
+        {
+            Ui(() => All(DialogManagerBase.Instanz.CurrentDialog).First(c => c.Name == boxName).Text = text);
+        }
+
+        /// <summary>The states of the main window's commands, which its ribbon buttons, menu items and tool bar follow.</summary>
+        public string[] CommandStates(params string[] commandNames)
+        {
+            return Ui(() => commandNames.Select(n => _main.GetCommand(n).Status.ToString()).ToArray());
+        }
+
         /// <summary>Whether Program.Main has returned, waiting a little for it.</summary>
         public bool Ended()
         {
@@ -232,6 +244,35 @@ namespace com.mivenia.tests.app
                     program.Execute("RibbonAnzeigen");
                 }
                 Assert.True(program.Close());
+            });
+        }
+
+        [Fact]
+        public void RueckgaengigAndWiederholenUndoAndRedoAnEditOfThePersonAndSpeichernWritesIt()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                string familyFile = program.SaveFamily(Path.Combine(folder, "huber.pfy"));
+                program.OpenRecentFile(familyFile);
+                program.Switch(DallaNorApplication.DialogConstants.Person);
+                string before = program.Shown("_txtMaidenName");
+                program.Type("_txtMaidenName", "Maier");
+                string[] edited = program.CommandStates("SaveDocument", "UndoAction", "RedoAction");
+                program.Execute("UndoAction");
+                string undone = program.Shown("_txtMaidenName");
+                string[] afterUndo = program.CommandStates("UndoAction", "RedoAction");
+                program.Execute("RedoAction");
+                string redone = program.Shown("_txtMaidenName");
+                program.Execute("SaveDocument");
+                string written = File.ReadAllText(familyFile);
+                Assert.True(program.Close());
+                Assert.Equal(new[] { "Enabled", "Enabled", "Disabled" }, edited);
+                Assert.Equal(before, undone);
+                Assert.Equal(new[] { "Disabled", "Enabled" }, afterUndo);
+                Assert.Equal("Maier", redone);
+                Assert.Contains("nameAtBirth=\"Maier\"", written);
             });
         }
 
