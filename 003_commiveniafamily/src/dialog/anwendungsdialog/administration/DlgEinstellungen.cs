@@ -653,8 +653,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
         #region Overwritten methods
 
         /// <summary>
-        /// cmdSave is the dialog's own save command, registered here, so its status leaves the main window's
-        /// Speichern alone (the dialog is made at the start); the handlers that set it rely on AddCommands having run.
+        /// cmdSave is taken here; the handlers that set its status rely on AddCommands having run.
         /// </summary>
         protected override void AddCommands()
         {
@@ -662,7 +661,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
             {
                 base.AddCommands();
 
-                cmdSave = AddCommandWithoutInvoker(GlobalCommandNames.SaveDocument);
+                cmdSave = AddCommandWithoutInvoker("save");
             }
         }
 
