@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using com.mivenia.family.application;
+using com.mivenia.family.files;
 using com.mivenia.framework.gui.controls;
 using com.mivenia.framework.gui.service;
 using com.mivenia.tests.app;
@@ -13,21 +14,31 @@ namespace com.mivenia.tests.tools
 {
     /// <summary>
     /// The spell check of the person dialog's remark in the started program: a misspelt word is found
-    /// once typing stops, the check-spelling button appears, and its correction dialog replaces the word.
+    /// once typing stops, the check-spelling button appears, and its correction dialog replaces the word;
+    /// of two misspelt words, one added to the dictionary stays in the text while the other is corrected.
     /// </summary>
     [Collection("Programm")]
     public class SpellCheckTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "spellchecktests-" + Guid.NewGuid().ToString("N"));
+        /// <summary>The user's dictionary, put back after the test has added its word.</summary>
+        private readonly string userWords = Path.Combine(FileNames.UserDictionaryFolder, "de_DE.u");
+        private readonly byte[] userWordsBefore;
 
         public SpellCheckTests()
         {
             Directory.CreateDirectory(folder);
+            userWordsBefore = File.Exists(userWords) ? File.ReadAllBytes(userWords) : null;
         }
 
         public void Dispose()
         {
             Directory.Delete(folder, true);
+            File.Delete(userWords);
+            if (userWordsBefore != null)
+            {
+                File.WriteAllBytes(userWords, userWordsBefore);
+            }
         }
 
         private static Control Find(Control parent, string name)
@@ -84,6 +95,23 @@ namespace com.mivenia.tests.tools
                 program.OnProgram(main => main.BeginInvoke((MethodInvoker)((Button)Correction("butApply")).PerformClick) != null);
 
                 WaitFor(program, "the corrected remark", p => p.OnProgram(main => Shown("_tbNote").Text == "Haus  der Familie"));
+
+                // two misspelt words: the first is added to the dictionary, the second takes its correction
+                program.OnProgram(main =>
+                {
+                    Shown("_tbNote").Focus();
+                    Shown("_tbNote").Text = "Huberhof Hauss";
+                    return true;
+                });
+                WaitFor(program, "the check-spelling button again", p => p.OnProgram(main => Shown("_btnCheckSpelling") is Button button && button.Visible && button.Enabled));
+                program.OnProgram(main => main.BeginInvoke((MethodInvoker)((Button)Shown("_btnCheckSpelling")).PerformClick) != null);
+                WaitFor(program, "the add button", p => p.OnProgram(main => Correction("tbxText")?.Text == "Huberhof" && Correction("butAdd").Enabled));
+                program.OnProgram(main => main.BeginInvoke((MethodInvoker)((Button)Correction("butAdd")).PerformClick) != null);
+                WaitFor(program, "the second word", p => p.OnProgram(main => Correction("tbxText").Text.StartsWith("Haus")));
+                program.OnProgram(main => Correction("tbxText").Text = "Haus");
+                WaitFor(program, "the apply button for the second word", p => p.OnProgram(main => Correction("butApply").Enabled));
+                program.OnProgram(main => main.BeginInvoke((MethodInvoker)((Button)Correction("butApply")).PerformClick) != null);
+                WaitFor(program, "the added word kept in the remark", p => p.OnProgram(main => Shown("_tbNote").Text == "Huberhof Haus"));
                 Assert.Empty(program.Errors());
             });
         }

@@ -276,10 +276,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tools
             using (LogManager.GetTracer(Logger))
             {
                 _lexikonService.AddkWordToUserDictionary(tbxText.Text);
-                // After adding, the word is accepted as is; in list mode its entry stays empty,
-                // but HasAllCorrections still counts it as done because the dictionary now knows
-                // it.
+                // After adding, the word is accepted as is; in list mode it becomes its own
+                // correction, so the text keeps it.
                 SelectedCorrection = tbxText.Text;
+                if (!IsSingleWordMode)
+                {
+                    CorrectedSpelledWords[_spelledWords[_currentIndex]] = tbxText.Text;
+                }
                 
                 // Closes with OK as soon as nothing remains open; otherwise moves on to the next
                 // word.
