@@ -31,7 +31,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.navigation
             if (!url.StartsWith("www.") && !url.StartsWith("https://")) return false;
 
             var r = new System.Text.RegularExpressions.Regex(
-                "^www\\.[a-z]+\\.[a-z]+",
+                "^(https://|www\\.)[a-z0-9-]+\\.[a-z]+",
                 System.Text.RegularExpressions.RegexOptions.Compiled | System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
             return r.IsMatch(url);
@@ -79,7 +79,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.navigation
 
                 // The address is set before the dialog switch, so the switched-to dialog already
                 // has the target address.
-                browserService.Url = url;
+                browserService.Url = url.StartsWith("www.") ? "https://" + url : url;
                 dialogwechselService.Dialogwechsel(DallaNorApplication.DialogConstants.Browser);
                 Themes.Raise(Theme.Administration);
                 return true;
