@@ -721,7 +721,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tipps
 				// becomes the new position.
 				jumpedForward = false;
 				// A result of -1 (text that does not parse, for example a number too large for
-				// int) leaves the current tip unchanged.
+				// int, or a number past the last tip) leaves the current tip unchanged.
 				if (index >= 0 && index != tippIndex)
 				{
 					if (index > tippIndex)
@@ -755,7 +755,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tipps
 						{
 							DialogBase.MessageService.ShowInfoBoxPlain("Tipps", "Es sind nur " + tippCount.ToString(CultureInfo.InvariantCulture) + " Tipps vorhanden");
 							textBoxGo.Focus();
-							return 0;
+							return -1;
 						}
 					}
 				}
