@@ -137,7 +137,7 @@ namespace com.mivenia.tests.location
                 locations.LocationByCustomName("Gartenhaus").GeocodedString(),
                 string.Join(",", persons.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].FormattedValue)),
                 DialogManagerBase.Instanz.CurrentDialog.Name,
-                (map.Contains("Karl") ? "Karl" : "nobody") + " at " + (map.Contains("LonLat (48.208493, 16.373132)") ? "48.208493, 16.373132" : "no place")
+                (map.Contains("Karl") ? "Karl" : "nobody") + " at " + (map.Contains("LonLat (16.373132, 48.208493)") ? "48.208493, 16.373132" : "no place")
             };
         }
     }
@@ -174,6 +174,15 @@ namespace com.mivenia.tests.location
             var unknown = Location.FromUser("Entenhausen");
             Assert.False(locationService.GeocodeLocation(unknown));
             Assert.Null(unknown.CenterCoordinate);
+        }
+
+        [Fact]
+        public void ATownsAreaHasItsNorthEastCornerAboveAndRightOfItsSouthWestCorner()
+        {
+            var linz = Location.FromUser("Linz");
+            Assert.True(locationService.GeocodeLocation(linz));
+            Assert.True(linz.Range.NorthEast.Latitude > linz.Range.SouthWest.Latitude);
+            Assert.True(linz.Range.NorthEast.Longitude > linz.Range.SouthWest.Longitude);
         }
 
         [Fact]

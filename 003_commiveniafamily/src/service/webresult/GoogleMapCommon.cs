@@ -275,10 +275,10 @@ namespace com.mivenia.family.service.webresult
                 return null;
             }
 
-            // GeoRange takes the northeast corner first and the southwest corner second.
+            // GeoRange takes the southwest corner first and the northeast corner second.
             return new GeoRange(
-                    GeoCoordinate.FromStrings(northeastLatNode.InnerText, northeastLngNode.InnerText),
-                    GeoCoordinate.FromStrings(southwestLatNode.InnerText, southwestLngNode.InnerText)
+                    GeoCoordinate.FromStrings(southwestLatNode.InnerText, southwestLngNode.InnerText),
+                    GeoCoordinate.FromStrings(northeastLatNode.InnerText, northeastLngNode.InnerText)
                 );
         }
     }
