@@ -571,9 +571,9 @@ namespace com.mivenia.family.service.webrequest
             stream.Append(variable);
             stream.Append(postfix ?? string.Empty);
             stream.Append(" = new OpenLayers.LonLat (");
-            stream.Append(coordinate.LatitudeAsString);
-            stream.Append(", ");
             stream.Append(coordinate.LongitudeAsString);
+            stream.Append(", ");
+            stream.Append(coordinate.LatitudeAsString);
             stream.AppendLine(");");
         }
 
