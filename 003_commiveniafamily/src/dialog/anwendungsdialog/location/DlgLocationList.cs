@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using com.mivenia.family.application;
 using com.mivenia.family.businessobjects.location;
 using com.mivenia.family.service.interfaces;
 using com.mivenia.framework.common.logging;
+using com.mivenia.framework.gui.command;
 using com.mivenia.framework.gui.grid;
 using com.mivenia.framework.gui.dialog.bausteine;
 using com.mivenia.framework.gui.service;
@@ -13,11 +15,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
 {
     /// <summary>
     /// List of all locations; a double click selects the location, which opens it in the location
-    /// dialog. Registered as the main window's ListDialog, so an import refreshes it.
+    /// dialog. Registered as the main window's ListDialog, so an import refreshes it. While shown,
+    /// the location dialog's "Ort geokodieren" geocodes the marked locations.
     /// </summary>
     public class DlgLocationList : ListDialog
     {
         private static readonly ILog log = LogManager.GetLogger(typeof(DlgLocationList));
+
+        private static DlgLocationList geocodingList;
 
         private ILocationService locationService;
         private DataGridView gridLocations;
@@ -29,6 +34,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
                 InitializeComponent();
                 Load += DlgLocationList_Load;
                 DialogShown += Rebind;
+                DialogShown += TakeGeocoding;
+                DialogHiddenOrClosed += ReturnGeocoding;
             }
         }
 
@@ -57,6 +64,34 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
         protected virtual IEnumerable<Location> ListedLocations
         {
             get { return locationService.AllLocations; }
+        }
+
+        private Command GeocodeCommand => GetCommandOfDialog(DallaNorCommandNames.GeocodeLocation,
+            DialogManagerBase.Instanz.GetIdForDialogName(DallaNorApplication.DialogConstants.Location));
+
+        /// <summary>
+        /// The list shown after another list takes the command before the other returns it.
+        /// </summary>
+        private void TakeGeocoding()
+        {
+            geocodingList = this;
+            GeocodeCommand.OverloadCommandAdapter(GeocodeMarkedLocations);
+        }
+
+        private void ReturnGeocoding()
+        {
+            if (geocodingList != this)
+                return;
+            geocodingList = null;
+            GeocodeCommand.RestoreBaseCommandAdapter();
+        }
+
+        private void GeocodeMarkedLocations(object sender, EventArgs e)
+        {
+            using (LogManager.GetTracer(log))
+            {
+                ActForSelectedItems(gridLocations, item => locationService.GeocodeLocation((Location)item), null);
+            }
         }
 
         private void GridLocations_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
