@@ -121,7 +121,7 @@ namespace com.mivenia.tests.picdb
         private static void PersonsSavedToTheDatabaseComeBackThroughThePersonImportIn()
         {
             Connect();
-            var anna = new Person("Ida", "Sommer", Gender.Female) { Note = "Lehrerin" };
+            var anna = new Person("Ida", "Sommer", Gender.Female) { Note = "Lehrerin", PhotoPathes = new[] { Picture("ida.jpg", Color.SeaGreen) } };
             var karl = new Person("Paul", "Sommer", Gender.Male);
             var both = new List<IPerson> { anna, karl };
             Assert.True(Core.ExportPersonToDatabase(anna, null, both));
@@ -145,6 +145,12 @@ namespace com.mivenia.tests.picdb
             Assert.Empty(report.Issues);
             Assert.Equal("Sommer", review.Person.Nachname);
             Assert.Equal(Gender.Female, review.Person.Geschlecht);
+
+            // her portrait comes back, registered with the picture service as the import dialog does it
+            var imported = DatabasePersonImport.Import(service, locations, new[] { review }, report: report).Single();
+            Assert.Empty(report.Issues);
+            var portrait = service.PictureService.LookupImage(imported.PhotoPathes.Single());
+            Assert.Equal(File.ReadAllBytes(Path.Combine(Folder, "ida.jpg")), File.ReadAllBytes(portrait.FileName));
         }
 
         [Fact]

@@ -47,6 +47,14 @@ namespace com.mivenia.family.service.picdb
                 persons[review.Database][data.Id] = person;
                 imported.Add(person);
 
+                // The person's own pictures; its events' pictures share the chunks under other owners.
+                if (data.Attributes.TryGetValue(Core.FamilyImagesAttribute, out List<string> chunks))
+                {
+                    List<FamilyImage> images = ImportedImages(chunks, report, person.Name);
+                    if (images != null)
+                        AttachImagesTo(person, images.Where(i => i.Owner == "person"), retrieveImage, registerImage, report, person.Name);
+                }
+
                 Location Place(string id) => Core.FamilyInteger(id) == 0 ? null
                     : ImportLocation(review.Database, Core.FamilyInteger(id), locations, places[review.Database], retrieveImage, registerImage, report);
 
