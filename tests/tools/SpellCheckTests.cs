@@ -15,7 +15,7 @@ namespace com.mivenia.tests.tools
     /// <summary>
     /// The spell check of the person dialog's remark in the started program: a misspelt word is found
     /// once typing stops, the check-spelling button appears, and its correction dialog replaces the word;
-    /// of two misspelt words, one added to the dictionary stays in the text while the other is corrected.
+    /// of two misspelt words, one added to the dictionary stays in the text while the other takes its automatic correction.
     /// </summary>
     [Collection("Programm")]
     public class SpellCheckTests : IDisposable
@@ -96,22 +96,21 @@ namespace com.mivenia.tests.tools
 
                 WaitFor(program, "the corrected remark", p => p.OnProgram(main => Shown("_tbNote").Text == "Haus  der Familie"));
 
-                // two misspelt words: the first is added to the dictionary, the second takes its correction
+                // two misspelt words: the first is added to the dictionary, the second takes its automatic correction, which is checked again
                 program.OnProgram(main =>
                 {
                     Shown("_tbNote").Focus();
-                    Shown("_tbNote").Text = "Huberhof Hauss";
+                    Shown("_tbNote").Text = "Huberhof familie";
                     return true;
                 });
                 WaitFor(program, "the check-spelling button again", p => p.OnProgram(main => Shown("_btnCheckSpelling") is Button button && button.Visible && button.Enabled));
                 program.OnProgram(main => main.BeginInvoke((MethodInvoker)((Button)Shown("_btnCheckSpelling")).PerformClick) != null);
                 WaitFor(program, "the add button", p => p.OnProgram(main => Correction("tbxText")?.Text == "Huberhof" && Correction("butAdd").Enabled));
                 program.OnProgram(main => main.BeginInvoke((MethodInvoker)((Button)Correction("butAdd")).PerformClick) != null);
-                WaitFor(program, "the second word", p => p.OnProgram(main => Correction("tbxText").Text.StartsWith("Haus")));
-                program.OnProgram(main => Correction("tbxText").Text = "Haus");
+                WaitFor(program, "the second word corrected", p => p.OnProgram(main => Correction("tbxText").Text == "Familie"));
                 WaitFor(program, "the apply button for the second word", p => p.OnProgram(main => Correction("butApply").Enabled));
                 program.OnProgram(main => main.BeginInvoke((MethodInvoker)((Button)Correction("butApply")).PerformClick) != null);
-                WaitFor(program, "the added word kept in the remark", p => p.OnProgram(main => Shown("_tbNote").Text == "Huberhof Haus"));
+                WaitFor(program, "the added word kept in the remark", p => p.OnProgram(main => Shown("_tbNote").Text == "Huberhof Familie"));
                 Assert.Empty(program.Errors());
             });
         }

@@ -66,7 +66,6 @@ namespace com.mivenia.framework.gui.controls
 
       timer.Stop();
       OnFinishedTyping();
-      _enabled = false;
     }
 
     /// <summary>
