@@ -6,14 +6,18 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using com.mivenia.family.application;
 using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.enums;
 using com.mivenia.family.businessobjects.person.interfaces;
+using com.mivenia.family.dialog.anwendungsdialog.main;
 using com.mivenia.family.dialog.anwendungsdialog.person;
 using com.mivenia.family.dialog.anwendungsdialog.person.grafic;
 using com.mivenia.family.service;
+using com.mivenia.family.service.interfaces;
 using com.mivenia.family.service.navigation;
 using com.mivenia.framework.common.services.interfaces;
+using com.mivenia.framework.gui.service;
 using com.mivenia.tests.businessobjects;
 using Lassalle.Flow;
 using com.mivenia.tests.app;
@@ -39,8 +43,8 @@ namespace com.mivenia.tests.grafic
             return (T)typeof(DlgGrafik).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
         }
 
-        /// <summary>Answers the next file dialog as a user does: picks the file type, types the name and saves.</summary>
-        private static void AnswerSaveDialog(string fileName, int fileType)
+        /// <summary>Answers the next file dialog as a user does: keeps the file type it offers, types the name and saves.</summary>
+        private static void AnswerSaveDialog(string fileName)
         {
             var timer = new Timer { Interval = 200 };
             timer.Tick += (sender, e) =>
@@ -49,7 +53,6 @@ namespace com.mivenia.tests.grafic
                 if (dialog == null) return;
                 timer.Stop();
                 List<ComboBox> boxes = ProgramHost.All(dialog).OfType<ComboBox>().ToList();
-                boxes.Single(b => b.Items.Cast<object>().Any(i => Convert.ToString(i).Contains("(*."))).SelectedIndex = fileType;
                 boxes.First(b => b.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
                 ProgramHost.All(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
             };
@@ -86,7 +89,7 @@ namespace com.mivenia.tests.grafic
                 Assert.Equal(nodes[franz].Location.Y, nodes[anna].Location.Y);
                 Assert.True(nodes[karl].Location.Y < nodes[franz].Location.Y && nodes[franz].Location.Y < nodes[johann].Location.Y);
 
-                AnswerSaveDialog(file, 6);
+                AnswerSaveDialog(file);
                 graphic.grafikSpeichernAlsBildHandler(null, EventArgs.Empty);
             }
             try
@@ -101,6 +104,51 @@ namespace com.mivenia.tests.grafic
             {
                 File.Delete(file);
             }
+        }
+    }
+
+    /// <summary>
+    /// The graphic in the running program: a person whose box Rückgängig took away is shown again.
+    /// </summary>
+    [Collection("Programm")]
+    public class GraphicUndoTests
+    {
+        [Fact]
+        public void APersonTakenAwayByUndoIsShownAgain()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "graphicundo-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.Switch(DallaNorApplication.DialogConstants.Graphics);
+                string[] shown = program.OnProgramThread(UndoAndShowAgain, "Anna");
+                Assert.True(program.Close());
+                Assert.Equal(new[] { "2", "1", "2" }, shown);
+            });
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>Shows Karl and the named person, undoes until the person's box is gone and shows the person again; returns the boxes after each step.</summary>
+        private static string[] UndoAndShowAgain(Hauptdialog main, string name)
+        {
+            var graphic = (DlgGrafik)DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
+            IDiagramService diagram = graphic;
+            IPersonService persons = main.GetService<IPersonService>();
+            IPerson person = persons.PersonList.First(p => p.Rufname == name);
+            diagram.ShowPerson(persons.PersonList.First(p => p.Rufname == "Karl"));
+            diagram.ShowPerson(person);
+            var shown = new List<string> { diagram.NumberShownPersons.ToString() };
+            // without a command around them, the box and its link are undone one at a time
+            for (int i = 0; i < 3 && diagram.NumberShownPersons == 2; i++)
+            {
+                graphic.undoGrafixHandler(null, EventArgs.Empty);
+            }
+            shown.Add(diagram.NumberShownPersons.ToString());
+            diagram.ShowPerson(person);
+            shown.Add(diagram.NumberShownPersons.ToString());
+            return shown.ToArray();
         }
     }
 }

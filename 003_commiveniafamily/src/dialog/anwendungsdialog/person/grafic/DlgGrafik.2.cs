@@ -137,6 +137,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 						_groupPersonsByNode[n] = p;
 						tmpLst.Add(n);
 						_groupNodesByPerson[p] = n;
+						_nodesByPerson.Remove(p);
 						if (_shownPersons.Contains(p)) _shownPersons.Remove(p);
 					}
 				}
@@ -793,6 +794,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 				+ "TIFF (*.tif)|*.tif|"
 				+ "WMF (*.wmf)|*.wmf|"
 				+ "Alle Dateien (*.*)|*.*";
+			// the dialog opens on PNG, the format of its default extension
+			cd.FilterIndex = 7;
 
 			if (cd.ShowDialog() == DialogResult.OK)
 			{
