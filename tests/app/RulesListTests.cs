@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -9,6 +11,8 @@ using com.mivenia.family.businessobjects.rules;
 using com.mivenia.family.businessobjects.rules.interfaces;
 using com.mivenia.family.dialog.anwendungsdialog.main;
 using com.mivenia.family.dto.interfaces;
+using com.mivenia.family.localization;
+using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.service;
 using Xunit;
 using Application = com.mivenia.framework.common.Application;
@@ -17,7 +21,7 @@ namespace com.mivenia.tests.app
 {
     /// <summary>
     /// The rules list (Prüfregeln): a limit typed into its grid is offered for taking over on the ribbon, and
-    /// "Prüfregeln übernehmen" stores it in the settings.
+    /// "Prüfregeln übernehmen" stores it in the settings; the results' warnings are reached from another page.
     /// </summary>
     [Collection("Programm")]
     public class RulesListTests
@@ -34,6 +38,34 @@ namespace com.mivenia.tests.app
                 Assert.True(program.Close());
                 Assert.Equal(new[] { "False", "True", "False", "25", "25" }, changed.Skip(1));
             }));
+        }
+
+        [Fact]
+        public void NextWarningFromTheHomePageLandsOnTheResultsWarning()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "nextwarning-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                // Personen prüfen checks the family and shows the results; the home page leaves them
+                program.Execute("ValidatePersons");
+                program.Switch(DallaNorApplication.DialogConstants.HomePage);
+                string[] next = program.OnProgramThread(GoToNext, "NavigateNextWarning");
+                Assert.True(program.Close());
+                Assert.Equal(new[] { "Enabled", DallaNorApplication.DialogConstants.ValidationResults, RN.DlgValidierungsergebnisse.CountWarnings }, next);
+            });
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>Runs the main window's command as its button does; returns its state before, the dialog then shown and the control focused there.</summary>
+        private static string[] GoToNext(Hauptdialog main, string command)
+        {
+            string status = main.GetCommand(command).Status.ToString();
+            main.GetCommand(command).Execute();
+            DialogBase current = DialogManagerBase.Instanz.CurrentDialog;
+            return new[] { status, current.Name, ((Form)current.EmbeddedDialog).ActiveControl?.Name };
         }
 
         /// <summary>
