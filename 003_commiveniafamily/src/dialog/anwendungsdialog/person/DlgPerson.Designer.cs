@@ -566,7 +566,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 			_lblGeschlecht.TabIndex = 105;
 			_lblGeschlecht.Text = "Geschlecht";
 			((Control)_dtTodestag).BackColor = Color.White;
-			((Control)_dtTodestag).DataBindings.Add(new Binding("Description", _bsPerson, "Tod", true, DataSourceUpdateMode.OnPropertyChanged));
+			((Control)_dtTodestag).DataBindings.Add(new Binding("Description", _bsPerson, "Tod", true));
 			((Control)_dtTodestag).Location = new Point(87, 73);
 			((Control)_dtTodestag).MaximumSize = new Size(0, 16);
 			((Control)_dtTodestag).MinimumSize = new Size(120, 16);
