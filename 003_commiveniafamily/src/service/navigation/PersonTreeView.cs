@@ -13,11 +13,13 @@ public class PersonTreeView : ObjectTreeView<IPerson>
     public PersonTreeView(TreeView treeView)
         : base(treeView)
     {
-        treeView.MouseDown += TreeView_MouseDown;
+        // Selecting on release, not on press, lets a press start dragging a person without opening
+        // that person first, so the drop goes to the person shown.
+        treeView.MouseUp += TreeView_MouseUp;
         treeView.ItemDrag += TreeView_ItemDrag;
     }
 
-    private void TreeView_MouseDown(object sender, MouseEventArgs e)
+    private void TreeView_MouseUp(object sender, MouseEventArgs e)
     {
         if (e.Button != MouseButtons.Left)
         {
