@@ -252,10 +252,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                 IPerson person = DragHelper.GetPerson(e);
                 if (person != null)
                 {
-                    // The child relation itself is not added here. Only the offer to add the child
-                    // to the current partner runs inside the update.
+                    // The dropped person takes _selectedPerson as parent (added from the child's side, as
+                    // a parent drop does); then the child is offered to the current partner.
                     UpdateRelationships(delegate
                     {
+                        addParent(_selectedPerson, person, Eltern.Objekt);
                         AskAddChildToPartner(person);
                     });
                 }
