@@ -1301,7 +1301,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.list
       // 
       // ColumnBemerkung
       // 
-      this.ColumnBemerkung.DataPropertyName = @"Notizen";
+      this.ColumnBemerkung.DataPropertyName = @"NotizenAlsString";
       this.ColumnBemerkung.HeaderText = @"Bemerkungen";
       this.ColumnBemerkung.Name = @"ColumnBemerkung";
       this.ColumnBemerkung.ReadOnly = true;
