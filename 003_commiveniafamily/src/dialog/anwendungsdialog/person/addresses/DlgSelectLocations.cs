@@ -234,7 +234,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.addresses
 
                     // An empty result aborts with an exception. The catch block then shows its
                     // message text in a message box.
-                    if (result.Count == 0) { throw new InvalidOperationException("dlgSelectLocations.exception.InvalidUrl"); }
+                    if (result.Count == 0) { throw new InvalidOperationException(DialogBase.ResourceManager.GetMessage("dlgSelectLocations.exception.InvalidUrl")); }
 
                     return new {Source = address, Results = result};
                 });

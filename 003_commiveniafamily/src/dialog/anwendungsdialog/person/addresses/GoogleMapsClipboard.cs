@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using com.mivenia.family.businessobjects.location;
+using com.mivenia.framework.gui.dialog;
 
 namespace com.mivenia.family.dialog.anwendungsdialog.person.addresses
 {
@@ -19,7 +20,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.addresses
             Match place = Place.Match(url ?? string.Empty);
             Match coordinate = Coordinate.Match(url ?? string.Empty);
             if (!place.Success && !coordinate.Success)
-                throw new InvalidOperationException("dlgSelectLocations.exception.InvalidUrl");
+                throw new InvalidOperationException(DialogBase.ResourceManager.GetMessage("dlgSelectLocations.exception.InvalidUrl"));
             string name = place.Success ? (place.Groups[1].Success ? place.Groups[1].Value : place.Groups[2].Value) : string.Empty;
             Location location = Location.FromUser(Uri.UnescapeDataString(name.Replace('+', ' ')));
             if (coordinate.Success)
