@@ -137,12 +137,15 @@ namespace com.mivenia.tests.person
                 Application.DoEvents();
             }
             Func<string, IPerson> named = name => persons.PersonList.Single(p => p.Rufname == name);
-            foreach (string child in new[] { "Anna", "Josef" })
-            {
-                persons.OnPersonSelected(named(child));
-                Drop(dialog, "_groupBoxParents", "Parents", named("Karl"));
-                Drop(dialog, "_groupBoxParents", "Parents", named("Maria"));
-            }
+            // Josef dropped onto Karl's children; then the parents dropped onto Anna and Maria onto Josef
+            persons.OnPersonSelected(named("Karl"));
+            Drop(dialog, "_groupBoxChildren", "Children", named("Josef"));
+            string dropped = "Karl's children: " + string.Join(", ", named("Karl").Kinder.Select(r => r.Relative.Rufname));
+            persons.OnPersonSelected(named("Anna"));
+            Drop(dialog, "_groupBoxParents", "Parents", named("Karl"));
+            Drop(dialog, "_groupBoxParents", "Parents", named("Maria"));
+            persons.OnPersonSelected(named("Josef"));
+            Drop(dialog, "_groupBoxParents", "Parents", named("Maria"));
             named("Karl").ContactData.Add(new PhoneNumber("+43 660 1234567", TypeOfContact.MobilePhone, true));
             named("Karl").ContactData.Add(new EmailAddress("karl.huber@example.org", true));
             persons.OnPersonSelected(named("Karl"));
@@ -151,11 +154,18 @@ namespace com.mivenia.tests.person
             Application.DoEvents();
             var facts = new List<string>
             {
+                dropped,
                 string.Join(", ", persons.PersonList.Select(p => p.Name + " " + new PersonDto(p).Geburt).OrderBy(n => n)),
                 "Karl: " + ((Control)Field(dialog, "_linkPartner")).Text + ", " + ((DataGridView)Field(dialog, "_dataGridKinder")).Rows.Count + " children, "
                     + string.Join(" ", ((DataGridView)Field(dialog, "_dataGridContactdata")).Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow)
                         .Select(r => r.Cells[0].FormattedValue + ":" + r.Cells[2].FormattedValue))
             };
+            // Karl died: the death date field shows once Verstorben is ticked, and leaving it takes the date
+            ((CheckBox)Field(dialog, "_chkVerstorben")).Checked = true;
+            Application.DoEvents();
+            var death = (Control)Field(dialog, "_dtTodestag");
+            ((Control)Field(death, "_txtDate")).Text = "01.08.1975";
+            typeof(Control).GetMethod("OnValidating", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(death, new object[] { new System.ComponentModel.CancelEventArgs() });
             persons.OnPersonSelected(named("Anna"));
             facts.Add("Anna: " + ((Control)Field(dialog, "_linkSiblings")).Text + ", " + ((DataGridView)Field(dialog, "_dataGridParents")).Rows.Count + " parents, "
                 + ((Control)Field(dialog, "_lblRelationshipInfo")).Text);
@@ -180,6 +190,9 @@ namespace com.mivenia.tests.person
             Application.DoEvents();
             var list = DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
             var rows = (DataGridView)Field(list, "dataGridViewPersonList");
+            // the list fills itself a moment after it is shown
+            for (DateTime end = DateTime.Now.AddSeconds(10); DateTime.Now < end && rows.Rows.Count == 0; )
+                Application.DoEvents();
             facts.Add("list: " + rows.Rows.Count);
             rows.Sort(rows.Columns["ColumnGeburtsjahr"], System.ComponentModel.ListSortDirection.Descending);
             facts.Add("sorted: " + string.Join(", ", rows.Rows.Cast<DataGridViewRow>().Select(r => ((IPersonDto)r.DataBoundItem).Rufname)));
@@ -198,11 +211,14 @@ namespace com.mivenia.tests.person
             {
                 program.Start();
                 string[] facts = program.OnProgram(TypeTheFamily, null);
+                var saved = new System.Xml.XmlDocument();
+                saved.Load(program.SaveFamily(Path.Combine(folder, "huber.pfy")));
                 string[] errors = program.Errors();
                 program.Close();
                 Assert.Empty(errors);
                 Assert.Equal(new[]
                 {
+                    "Karl's children: Josef",
                     "Anna Huber 1930, Josef Huber 1932, Karl Huber 1900#3#12, Maria Huber 1904",
                     "Karl: Maria Huber, 2 children, Mobiltelefon:+43 660 1234567 E-Mail-Adresse:karl.huber@example.org",
                     "Anna: einen Bruder (Josef), 2 parents, Sie ist Tochter von Karl Huber",
@@ -213,6 +229,7 @@ namespace com.mivenia.tests.person
                     "sorted: Josef, Anna, Maria, Karl",
                     "filtered: Maria"
                 }, facts);
+                Assert.Equal("1975#8#1", saved.SelectSingleNode("//Person[@givenName='Karl']/Events/Death/@technicalDate")?.Value);
             }));
         }
 
