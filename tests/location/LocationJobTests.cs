@@ -91,6 +91,7 @@ namespace com.mivenia.tests.location
                     Assert.Equal(new[]
                     {
                         "Stephansdom, Stephansplatz 3, 1010 Wien, Österreich (48.208493 N; 16.373132 E)",
+                        "Stephansplatz 3, 1010 Wien",
                         "Gartenhaus (48.2105 N; 16.3602 E)",
                         "Karl Huber *1890",
                         DallaNorApplication.DialogConstants.Location,
@@ -102,8 +103,8 @@ namespace com.mivenia.tests.location
 
         /// <summary>
         /// In the location dialog: a new location named and geocoded, a second one with typed coordinates;
-        /// the first chosen as Karl's address as the person dialog does it, then the map of all persons'
-        /// places.
+        /// the first, chosen as Karl's address as the person dialog does it and shown again, keeps its geocoded
+        /// address parts; then the map of all persons' places.
         /// </summary>
         private static string[] MakeGeocodeAndChoose(Hauptdialog main, string mapsUrl)
         {
@@ -134,6 +135,7 @@ namespace com.mivenia.tests.location
             return new[]
             {
                 dom.GeocodedString(),
+                LocationHelper.StreetHnr(dom) + ", " + dom.PostalCode() + " " + dom.Locality(),
                 locations.LocationByCustomName("Gartenhaus").GeocodedString(),
                 string.Join(",", persons.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].FormattedValue)),
                 DialogManagerBase.Instanz.CurrentDialog.Name,

@@ -34,9 +34,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location {
         #region implementation of CustomChangeState
         public override Control WatchedControl { get { return textBox; } }
 
+        /// <summary>
+        /// Keeps copies of its own, so the given location is never copied onto itself and undo
+        /// shows its geocoding as it was here.
+        /// </summary>
         protected override void InitializeContent(Location content) {
-            initLocation = NotNull(content);
-            returnLocation = NotNull(content);
+            initLocation = NotNull(null);
+            initLocation.CopyGeocoded(NotNull(content));
+            returnLocation = NotNull(null);
         }
         protected override bool CompareToInitial(Location content) {
             // Equality is by geocoded string only, so locations with the same text count as
