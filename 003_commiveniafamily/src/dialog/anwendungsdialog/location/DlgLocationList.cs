@@ -90,7 +90,12 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
         {
             using (LogManager.GetTracer(log))
             {
-                ActForSelectedItems(gridLocations, item => locationService.GeocodeLocation((Location)item), null);
+                ActForSelectedItems(gridLocations, item =>
+                {
+                    bool geocoded = locationService.GeocodeLocation((Location)item);
+                    GetService<ILocationCommand>()?.UpdateBindingForLocation((Location)item);
+                    return geocoded;
+                }, null);
             }
         }
 
