@@ -1,0 +1,17 @@
+16
+Familie/N
+Frau/N
+Gebäude
+Haus
+Heim
+Kind
+Mann
+Mutter
+Name
+Ort
+Stadt
+Straße/N
+Vater
+Wohnung/N
+und
+der

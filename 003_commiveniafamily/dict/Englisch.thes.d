@@ -1,0 +1,17 @@
+16
+family
+woman
+building
+house
+home
+child
+man
+mother
+name
+place
+town
+street
+father
+flat
+and
+the

@@ -1,0 +1,15 @@
+14
+rodzina
+kobieta
+budynek
+dom
+dziecko
+mężczyzna
+matka
+imię
+miejsce
+miasto
+ulica
+ojciec
+mieszkanie
+i

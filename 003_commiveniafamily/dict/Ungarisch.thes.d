@@ -1,0 +1,17 @@
+16
+család
+nő
+épület
+ház
+otthon
+gyermek
+férfi
+anya
+név
+hely
+város
+utca
+apa
+lakás
+és
+a
