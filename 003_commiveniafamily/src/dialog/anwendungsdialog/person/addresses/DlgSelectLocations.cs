@@ -315,7 +315,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.addresses
                 _btnSelectNone.HelpText(DialogBase.ResourceManager.GetLabel("dlgSelectLocations.Button3.Description"));
                 _btnCancel.HelpText(DialogBase.ResourceManager.GetLabel("dlgSelectLocations.Button1.Description"));
                 _btnOk.HelpText(DialogBase.ResourceManager.GetLabel("dlgSelectLocations.OK.Description"));
-                _btnSearch.HelpText("dlgSelectLocations.Search.Description");
+                _btnSearch.HelpText(DialogBase.ResourceManager.GetLabel("dlgSelectLocations.Search.Description"));
 
                 _txtHnr.HelpText(DialogBase.ResourceManager.GetLabel("dlgSelectLocations.hnr"));
                 _txtStreet.HelpText(DialogBase.ResourceManager.GetLabel("dlgSelectLocations.Street"));
