@@ -56,7 +56,7 @@ public sealed partial class Hauptdialog
             // The embedded person dialog is looked up separately because it can hold its own state
             // even when it is not the current dialog.
             CheckDirtyDialog embeddedDialog = DialogManager.Instance.GetEmbeddedDialog("RPPerson") as CheckDirtyDialog;
-            // A log entry of the change (a language without a thesaurus file) shows its notice once the
+            // A log entry made during the change shows its notice once the
             // progress box is gone: under Mono the progress box, shown modally on its own thread, takes
             // every click from a notice shown by this thread meanwhile.
             LogManager.EventsDisabled = true;
