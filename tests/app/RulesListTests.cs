@@ -59,6 +59,32 @@ namespace com.mivenia.tests.app
             Directory.Delete(folder, true);
         }
 
+        [Fact]
+        public void NextErrorAndWarningAfterOpeningAFileLandOnTheResultsCounts()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "nexterror-" + Guid.NewGuid().ToString("N"));
+            string familyFile = Path.Combine(Directory.CreateDirectory(folder).FullName, "huber.pfy");
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                // Karl is 12 at his daughter's birth
+                program.LoadFamily(ProgramHost.Familie.Replace("DATE 1890", "DATE 1908"), folder);
+                program.SaveFamily(familyFile);
+                Assert.True(program.Close());
+            });
+            ProgramHost.Run(program =>
+            {
+                // opening the file checks it; the results have not been shown
+                program.Start(familyFile);
+                string[] error = program.OnProgramThread(GoToNext, "NavigateNextError");
+                string[] warning = program.OnProgramThread(GoToNext, "NavigateNextWarning");
+                Assert.True(program.Close());
+                Assert.Equal(new[] { "Enabled", DallaNorApplication.DialogConstants.ValidationResults, RN.DlgValidierungsergebnisse.CountErrors }, error);
+                Assert.Equal(new[] { "Enabled", DallaNorApplication.DialogConstants.ValidationResults, RN.DlgValidierungsergebnisse.CountWarnings }, warning);
+            });
+            Directory.Delete(folder, true);
+        }
+
         /// <summary>Runs the main window's command as its button does; returns its state before, the dialog then shown and the control focused there.</summary>
         private static string[] GoToNext(Hauptdialog main, string command)
         {

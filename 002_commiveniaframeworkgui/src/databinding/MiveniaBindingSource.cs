@@ -430,8 +430,8 @@ namespace com.mivenia.framework.gui.databinding
 				Control control = binding.Control;
 				string boundMember = binding.BindingMemberInfo.BindingMember;
 				// Disabled controls stay without messages, and their results do not count in the
-				// state.
-				if ( control != null && control.Enabled ) 
+				// state; a dialog the main window has left is disabled as a whole and is still checked.
+				if ( control != null && (control.Enabled || control.FindForm()?.Enabled == false) ) 
 				{
 					if (rereadDirtyOnly) 
 					{
@@ -577,12 +577,17 @@ namespace com.mivenia.framework.gui.databinding
 
 		private void HandleEnabledChanged (object sender, EventArgs e)
 		{
-			DeferredValidateAll ();
+			// A dialog the main window has left is disabled: leaving it changes none of its checks, so it keeps its
+			// marks and counts for Nächster Fehler / Nächste Warnung.
+			if (((Control)sender).FindForm()?.Enabled != false)
+				DeferredValidateAll ();
 		}
 
 		private void HandleVisibleChanged (object sender, EventArgs e)
 		{
-			DeferredValidateAll ();
+			// nor does the main window being shown while the dialog is disabled
+			if (((Control)sender).FindForm()?.Enabled != false)
+				DeferredValidateAll ();
 		}
 
 		private void OnBindingAdded (Binding newBinding)

@@ -388,12 +388,6 @@ namespace com.mivenia.framework.gui.dialog.bausteine
         {
             using (LogManager.GetTracer(Logger))
             {
-                // A dialog the main window has left is disabled, and its binding then clears every mark: it keeps
-                // its marks and counts for the main window until it is shown and checked again.
-                if (!Enabled)
-                {
-                    return;
-                }
                 // SOLL / IST der Controlfarben:
                 if (!DialogIsInitialized || (!SimpleContext.InContextOf("LanguageChange") && ControlMapAnnotationState.TryGetValue(c.Name, out var prev) && prev == severity))
                 {
