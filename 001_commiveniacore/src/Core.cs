@@ -1714,10 +1714,10 @@ namespace com.mivenia.core
         {
             using (LogManager.GetTracer(Logger))
             {
-                LogManager.RecordOperationCheckpoint("Ort anlegen: " + location.CustomName);
-                if (_insertLocation(location.CustomName) != 0)
+                LogManager.RecordOperationCheckpoint("Ort anlegen: " + location.Name);
+                if (_insertLocation(location.Name) != 0)
                 {
-                    Logger.ErrorFormat("Fehler beim Anlegen / Zugriff auf Ort:{0} ", location.CustomName);
+                    Logger.ErrorFormat("Fehler beim Anlegen / Zugriff auf Ort:{0} ", location.Name);
                     return false;
                 }
 
@@ -1725,24 +1725,24 @@ namespace com.mivenia.core
                 // written as 0.
                 if (location.PreciseCoordinate != null)
                 {
-                    if (!TryWriteLocationCoordinate(location.CustomName, location.PreciseCoordinate, null))
+                    if (!TryWriteLocationCoordinate(location.Name, location.PreciseCoordinate, null))
                     {
                         return false;
                     }
                 }
                 else if (location.Range != null)
                 {
-                    if (!TryWriteLocationCoordinate(location.CustomName, location.Range.Center(), location.Range))
+                    if (!TryWriteLocationCoordinate(location.Name, location.Range.Center(), location.Range))
                     {
                         return false;
                     }
                 }
 
-                WriteLocationAttribute(location.CustomName, "Place", location.Place());
-                WriteLocationAttribute(location.CustomName, "PostalCode", location.PostalCode());
-                WriteLocationAttribute(location.CustomName, "Locality", location.Locality());
-                WriteLocationAttribute(location.CustomName, "AdminZone1", location.AdminZone1());
-                WriteLocationAttribute(location.CustomName, "Country", location.Country());
+                WriteLocationAttribute(location.Name, "Place", location.Place());
+                WriteLocationAttribute(location.Name, "PostalCode", location.PostalCode());
+                WriteLocationAttribute(location.Name, "Locality", location.Locality());
+                WriteLocationAttribute(location.Name, "AdminZone1", location.AdminZone1());
+                WriteLocationAttribute(location.Name, "Country", location.Country());
 
                 if (!ExportLocationImages(location, resolveImage))
                 {
@@ -1764,11 +1764,11 @@ namespace com.mivenia.core
                     {
                         return false;
                     }
-                    InsertLocationIntoTree(location.CustomName, location.ParentLocation.CustomName);
+                    InsertLocationIntoTree(location.Name, location.ParentLocation.Name);
                 }
                 else
                 {
-                    InsertLocationIntoTree(location.CustomName, ":dallaNor");
+                    InsertLocationIntoTree(location.Name, ":dallaNor");
                 }
             }
             return true;
@@ -3005,10 +3005,10 @@ namespace com.mivenia.core
         {
             try
             {
-                var previous = ReadPreviousFamilyImages("ort_details d join ort o on o.id=d.idort where o.ort=" + ImageSql(location.CustomName) + " and d.attribut=" + ImageSql(FamilyImagesAttribute) + " order by d.index");
-                var images = SaveFamilyImages(location, "location", previous, (path, caption) => SaveFamilyImage(path, caption, null, location.CustomName, null), resolveImage);
+                var previous = ReadPreviousFamilyImages("ort_details d join ort o on o.id=d.idort where o.ort=" + ImageSql(location.Name) + " and d.attribut=" + ImageSql(FamilyImagesAttribute) + " order by d.index");
+                var images = SaveFamilyImages(location, "location", previous, (path, caption) => SaveFamilyImage(path, caption, null, location.Name, null), resolveImage);
                 StoreFamilyImageChunks(
-                    (index, chunk) => _storeOrtAttribut(location.CustomName, FamilyImagesAttribute, index, chunk),
+                    (index, chunk) => _storeOrtAttribut(location.Name, FamilyImagesAttribute, index, chunk),
                     images);
                 return true;
             }
