@@ -619,8 +619,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 					}
 
 					_whitelist = DlgReviewExportedLocations.Blacklist;
-					_newLocations = DlgReviewExportedLocations.CountUpdatedLocations;
-					_renLocations = DlgReviewExportedLocations.CountCreatedLocations;
+					_newLocations = DlgReviewExportedLocations.CountCreatedLocations;
+					_renLocations = DlgReviewExportedLocations.CountUpdatedLocations;
 					_modLocations = DlgReviewExportedLocations.CountTouchedLocations;
 				}
 				else
