@@ -48,12 +48,10 @@ namespace com.mivenia.family.service.picdb
                 imported.Add(person);
 
                 // The person's own pictures; its events' pictures share the chunks under other owners.
-                if (data.Attributes.TryGetValue(Core.FamilyImagesAttribute, out List<string> chunks))
-                {
-                    List<FamilyImage> images = ImportedImages(chunks, report, person.Name);
-                    if (images != null)
-                        AttachImagesTo(person, images.Where(i => i.Owner == "person"), retrieveImage, registerImage, report, person.Name);
-                }
+                List<FamilyImage> images = data.Attributes.TryGetValue(Core.FamilyImagesAttribute, out List<string> chunks)
+                    ? ImportedImages(chunks, report, person.Name) : null;
+                if (images != null)
+                    AttachImagesTo(person, images.Where(i => i.Owner == "person"), retrieveImage, registerImage, report, person.Name);
 
                 Location Place(string id) => Core.FamilyInteger(id) == 0 ? null
                     : ImportLocation(review.Database, Core.FamilyInteger(id), locations, places[review.Database], retrieveImage, registerImage, report);
@@ -66,6 +64,8 @@ namespace com.mivenia.family.service.picdb
                         // Birth and death came in with the preview already.
                         if (personEvent.EventType == EventType.Birth || personEvent.EventType == EventType.Death) return;
                         personEvent.LocationId = Place(row[2])?.Id ?? Guid.Empty;
+                        if (images != null)
+                            AttachImagesTo(personEvent, images.Where(i => i.Owner == Core.FamilyEventImageOwner(personEvent)), retrieveImage, registerImage, report, person.Name);
                         PersonEvent existing = person.PersonEvents.OfType<PersonEvent>().FirstOrDefault(e => e.EventType == EventType.Christening);
                         if (personEvent.EventType == EventType.Christening && existing != null)
                         {
