@@ -121,16 +121,6 @@ namespace com.mivenia.tests.picdb
         private static void PersonsSavedToTheDatabaseComeBackThroughThePersonImportIn()
         {
             Connect();
-            var anna = new Person("Ida", "Sommer", Gender.Female) { Note = "Lehrerin", PhotoPathes = new[] { Picture("ida.jpg", Color.SeaGreen) } };
-            var karl = new Person("Paul", "Sommer", Gender.Male);
-            var both = new List<IPerson> { anna, karl };
-            Assert.True(Core.ExportPersonToDatabase(anna, null, both));
-            Assert.True(Core.ExportPersonToDatabase(karl, null, both));
-            Assert.Contains("Ida,Sommer", Core.AllPersons);
-
-            var database = Core.ReadFamilyDatabase();
-            var ida = database.Persons.Values.Single(p => p.FirstName == "Ida");
-            Assert.Equal("Lehrerin", ida.Attribute("Notes"));
             if (!Application.Instanz.HasRootService<ISettings>())
                 Application.Instanz.RegisterRootService<ISettings>(new SettingsDto());
             var resources = Application.Instanz.GetRootService<IResourceManager>();
@@ -140,6 +130,21 @@ namespace com.mivenia.tests.picdb
             service.Configure(locations);
             locations.Configure(service);
             navigation.PersonService = service;
+            var anna = new Person("Ida", "Sommer", Gender.Female) { Note = "Lehrerin", PhotoPathes = new[] { Picture("ida.jpg", Color.SeaGreen) } };
+            var karl = new Person("Paul", "Sommer", Gender.Male);
+            // a place without a name (typed in the address dialog) and a picture of her confirmation there
+            var linz = Location.FromUser(string.Empty);
+            linz.City = "Linz";
+            locations.AddLocation(linz);
+            anna.AddPersonEvent(new GeneralEvent(EventType.Confirmation, new EventTime("1950#5#7"), null, null) { LocationId = linz.Id, PhotoPathes = new[] { Picture("firmung.jpg", Color.Khaki) } });
+            var both = new List<IPerson> { anna, karl };
+            Assert.True(Core.ExportPersonToDatabase(anna, null, both));
+            Assert.True(Core.ExportPersonToDatabase(karl, null, both));
+            Assert.Contains("Ida,Sommer", Core.AllPersons);
+
+            var database = Core.ReadFamilyDatabase();
+            var ida = database.Persons.Values.Single(p => p.FirstName == "Ida");
+            Assert.Equal("Lehrerin", ida.Attribute("Notes"));
             var report = new DatabaseImportReport();
             var review = DatabasePersonImport.Preview(service, database, ida, report);
             Assert.Empty(report.Issues);
@@ -151,6 +156,10 @@ namespace com.mivenia.tests.picdb
             Assert.Empty(report.Issues);
             var portrait = service.PictureService.LookupImage(imported.PhotoPathes.Single());
             Assert.Equal(File.ReadAllBytes(Path.Combine(Folder, "ida.jpg")), File.ReadAllBytes(portrait.FileName));
+            // the confirmation comes back at the place under the name shown for it, with its picture
+            var confirmation = imported.PersonEvents.Single(e => e.EventType == EventType.Confirmation);
+            Assert.Equal("Linz", confirmation.LocationName);
+            Assert.Equal(File.ReadAllBytes(Path.Combine(Folder, "firmung.jpg")), File.ReadAllBytes(service.PictureService.LookupImage(confirmation.PhotoPathes.Single()).FileName));
         }
 
         [Fact]
