@@ -18,7 +18,7 @@ namespace com.mivenia.tests.tools
 {
     /// <summary>
     /// Bildkatalog bereinigen in the started program: a picture that was taken off its person is deleted
-    /// from the family's picture folder, the picture a person still shows stays.
+    /// from the family's picture folder, the two pictures the person shown in the person dialog still holds stay.
     /// </summary>
     [Collection("Programm")]
     public class PictureCleanupTests : IDisposable
@@ -49,11 +49,12 @@ namespace com.mivenia.tests.tools
                 program.LoadFamily(ProgramHost.Familie, folder);
                 string familyFile = program.SaveFamily(Path.Combine(folder, "huber.pfy"));
 
-                // Karl gets two pictures, both are saved into the picture folder; then one is taken off him again
+                // Karl gets three pictures, all are saved into the picture folder; then one is taken off him again,
+                // and the person dialog shows him with the two he keeps
                 string[] locators = program.OnProgram(main =>
                 {
                     var persons = main.GetService<IPersonService>();
-                    var found = new[] { "portrait.png", "hochzeit.png" }.Select(name =>
+                    var found = new[] { "portrait.png", "taufe.png", "hochzeit.png" }.Select(name =>
                     {
                         string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + name);
                         using (var bitmap = new Bitmap(40, 30))
@@ -66,10 +67,11 @@ namespace com.mivenia.tests.tools
                     return found;
                 });
                 program.SaveFamily(familyFile);
-                program.OnProgram(main => main.GetService<IPersonService>().PersonList.First(p => p.Rufname == "Karl").PhotoPathes = new[] { main.GetService<IPersonService>().PersonList.First(p => p.Rufname == "Karl").PhotoPathes.First() });
+                program.OnProgram(main => main.GetService<IPersonService>().PersonList.First(p => p.Rufname == "Karl").PhotoPathes = main.GetService<IPersonService>().PersonList.First(p => p.Rufname == "Karl").PhotoPathes.Take(2).ToArray());
                 program.SaveFamily(familyFile);
+                program.Switch(DallaNorApplication.DialogConstants.Person);
                 string pictures = Path.Combine(folder, "huber-photos");
-                Assert.True(File.Exists(Path.Combine(pictures, locators[0] + ".png")) && File.Exists(Path.Combine(pictures, locators[1] + ".png")));
+                Assert.True(File.Exists(Path.Combine(pictures, locators[0] + ".png")) && File.Exists(Path.Combine(pictures, locators[2] + ".png")));
 
                 program.OnProgram(main => main.BeginInvoke((EventHandler)main.cleanupProjectImagesHandler, null, EventArgs.Empty) != null);
                 string report = null;
@@ -90,9 +92,9 @@ namespace com.mivenia.tests.tools
                 }
 
                 Assert.Contains("1 Bilder", report);
-                Assert.True(File.Exists(Path.Combine(pictures, locators[0] + ".png")));
-                Assert.False(File.Exists(Path.Combine(pictures, locators[1] + ".png")));
-                Assert.Equal(new[] { locators[0] + ".png" }, program.OnProgram(main => main.GetService<IPersonService>().PictureService.GetAllImages().Select(Path.GetFileName).ToArray()));
+                Assert.True(File.Exists(Path.Combine(pictures, locators[0] + ".png")) && File.Exists(Path.Combine(pictures, locators[1] + ".png")));
+                Assert.False(File.Exists(Path.Combine(pictures, locators[2] + ".png")));
+                Assert.Equal(new[] { locators[0] + ".png", locators[1] + ".png" }.OrderBy(f => f), program.OnProgram(main => main.GetService<IPersonService>().PictureService.GetAllImages().Select(Path.GetFileName).ToArray()).OrderBy(f => f));
                 Assert.Empty(program.Errors());
             });
         }

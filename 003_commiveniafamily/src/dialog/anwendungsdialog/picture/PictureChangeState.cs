@@ -357,7 +357,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.picture
 
 		private string JoinPhotoPathes()
 		{
-			return string.Join(";", imageProvider.PhotoPathes.Where(p => !string.IsNullOrEmpty(p)).ToArray());
+			return CommaSeparated.JoinFromArray(imageProvider.PhotoPathes);
 		}
 	}
 }
