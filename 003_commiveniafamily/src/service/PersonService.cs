@@ -213,6 +213,7 @@ namespace com.mivenia.family.service
                         // the new persons are added one by one.
                         RaiseAndSetCountChanged();
                         virtualPersonList.Clear();
+                        personNavigation.Clear();
 
                         // Each person is registered through AddPersonData, so the dictionary, the
                         // list, the count event and the change handlers stay in step with each
