@@ -184,11 +184,16 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
                 // The command is built even for an empty selection. The check below keeps it from
                 // running in that case.
                 ICommand command = new DeleteImages(imagesForDeletion, _personService.PictureService, _personService, _locationService, MessageService);
+                bool changesAreSaved;
 
-                // An empty selection (nothing chosen in the light box) skips deletion entirely.
-                if (imagesForDeletion.Any() && command.Enabled())
+                // An empty selection (nothing chosen in the light box) skips deletion entirely. As
+                // for the clean-up, the current dialog is left first; afterwards the current person
+                // is shown again, so the person dialog holds none of the deleted pictures.
+                if (imagesForDeletion.Any() && command.Enabled() && DialogManager.LeaveCurrentDialog(out changesAreSaved))
                 {
                     command.Execute();
+                    if (_personService.CurrentPerson != null)
+                        _personService.OnPersonSelected(_personService.CurrentPerson);
                 }
             }
         }

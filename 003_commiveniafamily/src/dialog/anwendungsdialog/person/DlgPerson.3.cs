@@ -156,10 +156,6 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         {
             using (LogManager.GetTracer(log))
             {
-                // The picture state first takes the person's pictures as they are now (a picture
-                // deleted meanwhile in the light box is gone from the person), so the new picture
-                // is added to that list and not to the one loaded with the person.
-                _pictureChangeState.SetProvider(_selectedPerson);
                 // The factory receives the image and message services from the image box and
                 // builds the lookup dialog that offers person images.
                 GetPictureEditor(_pictureBoxPerson).SelectNewImage(( imageService,messageService ) => new LookupPortrait(imageService as IPerson,messageService));
