@@ -197,6 +197,12 @@ namespace com.mivenia.tests.app
                 Assert.Equal(new[] { "Anna Huber", "Karl Huber", "Maria Huber" }, program.PersonNames());
                 Assert.Equal("True", window["personTreeShown"]);
                 Assert.Equal("Karl Huber", window["currentPerson"]);
+                // a larger family saved, then the first one opened again: the Personen tree names its persons alone
+                program.LoadFamily("0 HEAD\n1 CHAR UTF-8\n0 @I9@ INDI\n1 NAME Josef /Bauer/\n0 TRLR\n", folder);
+                program.SaveFamily(Path.Combine(folder, "gross.pfy"));
+                program.OpenRecentFile(familyFile);
+                Assert.Equal(new[] { "Anna Huber", "Karl Huber", "Maria Huber" }, program.OnProgram(main => ProgramHost.All(main).OfType<TreeView>().SelectMany(t => t.Nodes.Cast<TreeNode>())
+                    .First(n => n.Text == "Namen").Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray()));
                 Assert.True(program.Close());
             });
         }
