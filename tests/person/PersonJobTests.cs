@@ -137,14 +137,15 @@ namespace com.mivenia.tests.person
                 Application.DoEvents();
             }
             Func<string, IPerson> named = name => persons.PersonList.Single(p => p.Rufname == name);
-            // Josef dropped onto Karl's children; then the parents dropped onto Anna and Maria onto Josef
+            // Maria dropped onto Karl's partners, then Josef onto Karl's children (the question whether Maria is his
+            // parent too is answered with Yes); then the parents dropped onto Anna
             persons.OnPersonSelected(named("Karl"));
+            Drop(dialog, "_dataGridPartner", "Partners", named("Maria"));
             Drop(dialog, "_groupBoxChildren", "Children", named("Josef"));
-            string dropped = "Karl's children: " + string.Join(", ", named("Karl").Kinder.Select(r => r.Relative.Rufname));
+            string dropped = "Josef's parents: " + string.Join(", ", named("Josef").Eltern.Select(r => r.Relative.Rufname))
+                + ", errors logged: " + com.mivenia.framework.common.logging.LogManager.CountErrors;
             persons.OnPersonSelected(named("Anna"));
             Drop(dialog, "_groupBoxParents", "Parents", named("Karl"));
-            Drop(dialog, "_groupBoxParents", "Parents", named("Maria"));
-            persons.OnPersonSelected(named("Josef"));
             Drop(dialog, "_groupBoxParents", "Parents", named("Maria"));
             named("Karl").ContactData.Add(new PhoneNumber("+43 660 1234567", TypeOfContact.MobilePhone, true));
             named("Karl").ContactData.Add(new EmailAddress("karl.huber@example.org", true));
@@ -218,7 +219,7 @@ namespace com.mivenia.tests.person
                 Assert.Empty(errors);
                 Assert.Equal(new[]
                 {
-                    "Karl's children: Josef",
+                    "Josef's parents: Karl, Maria, errors logged: 0",
                     "Anna Huber 1930, Josef Huber 1932, Karl Huber 1900#3#12, Maria Huber 1904",
                     "Karl: Maria Huber, 2 children, Mobiltelefon:+43 660 1234567 E-Mail-Adresse:karl.huber@example.org",
                     "Anna: einen Bruder (Josef), 2 parents, Sie ist Tochter von Karl Huber",

@@ -1,6 +1,5 @@
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.businessobjects.person.verwandschaft;
-using com.mivenia.family.businessobjects.person.verwandschaft.kinder;
 using com.mivenia.family.businessobjects.person.verwandschaft.eltern;
 using com.mivenia.family.businessobjects.person.verwandschaft.geschwister;
 using com.mivenia.family.businessobjects.person.verwandschaft.partner;
@@ -234,10 +233,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                         flag = true;
                     }
                 }
-                // The child is added to the current partner only if the user confirms.
+                // The child takes the current partner as parent (from the child's side, as the drop
+                // itself does) only if the user confirms.
                 if (!flag && DialogBase.MessageService.ShowQuestionBoxPlain(DialogBase.ResourceManager.GetLabel(SchlüsselWörterRessource.GetLabel.CurrentLifePartner), DialogBase.ResourceManager.GetMessage(SchlüsselWörterRessource.GetMessage.CurrentLifePartnerSet, child.Name, currentPartner.Name)) == MessageResult.Yes)
                 {
-                    currentPartner.AddRelative(child, Kind.Objekt);
+                    addParent(currentPartner, child, Eltern.Objekt);
                 }
             }
         }
