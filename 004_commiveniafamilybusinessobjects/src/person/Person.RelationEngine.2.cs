@@ -100,7 +100,9 @@ namespace com.mivenia.family.businessobjects.person
                                 partnerBase.Name, ego.Name);
                         }
 
-                        AddRelative(ego, kind.Relative, Kind.Objekt);
+                        // Added from the child's side, so the child has its parent before the parent's
+                        // child link (and its birth-of-child event, which checks the back-links) is made.
+                        AddRelative(kind.Relative, ego, verwandschaft.eltern.Eltern.Objekt);
                     }
                     // Beziehungen von "partnerBase" zu den Kindern von "ego" herstellen
                     foreach (Relationship kind in ego.Kinder)
@@ -111,7 +113,7 @@ namespace com.mivenia.family.businessobjects.person
                             WarnFormatOnce("Die Person {0} ist als Kind von {1} nicht plausibel",
                                 partnerBase.Name, ego.Name);
                         }
-                        AddRelative(partnerBase, kind.Relative, Kind.Objekt);
+                        AddRelative(kind.Relative, partnerBase, verwandschaft.eltern.Eltern.Objekt);
                     }
 
                     return;
