@@ -4,11 +4,14 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using com.mivenia.family.application;
+using com.mivenia.family.dialog.anwendungsdialog.main;
 using com.mivenia.family.files;
+using com.mivenia.framework.common.thesaurus;
 using com.mivenia.framework.gui.controls;
 using com.mivenia.framework.gui.service;
 using com.mivenia.tests.app;
 using Xunit;
+using Application = com.mivenia.framework.common.Application;
 
 namespace com.mivenia.tests.tools
 {
@@ -113,6 +116,34 @@ namespace com.mivenia.tests.tools
                 WaitFor(program, "the added word kept in the remark", p => p.OnProgram(main => Shown("_tbNote").Text == "Huberhof Familie"));
                 Assert.Empty(program.Errors());
             });
+        }
+
+        /// <summary>
+        /// Clicks the entry of the classic menu's "Sprache der Anwendung wählen" at the given place and looks the word up
+        /// in the program's thesaurus: whether it is known, its synonyms and the file of the user's words.
+        /// </summary>
+        private static string[] SwitchAndLookUp(Hauptdialog main, string placeAndWord)
+        {
+            string[] parts = placeAndWord.Split(' ');
+            ((ToolStripMenuItem)main.MainMenuStrip.Items[4]).DropDownItems[int.Parse(parts[0])].PerformClick();
+            IThesaurus thesaurus = Application.Instanz.GetRootService<IThesaurus>();
+            thesaurus.CurrentWord = parts[1];
+            return new[] { thesaurus.IsCorrect.ToString(), string.Join(",", thesaurus.AllSynonyms), thesaurus.FileNameUserAdditionsDictionary };
+        }
+
+        [Fact]
+        public void ALanguageSwitchLoadsItsWordListAndBackOnDeutschTheSynonymsAndTheUsersWordsOfTheStart()
+        {
+            ProgramHost.KeepingUserSettings(() => ProgramHost.Run(program =>
+            {
+                program.Start();
+                // Polnisch (fourth entry) knows Polish words; Deutsch (first) shows German synonyms and keeps the user's words where the start reads them
+                Assert.Equal("True", program.OnProgramThread(SwitchAndLookUp, "3 miasto")[0]);
+                string[] german = program.OnProgramThread(SwitchAndLookUp, "0 Haus");
+                Assert.Contains("Heim", german[1].Split(','));
+                Assert.Equal(userWords, german[2]);
+                Assert.Empty(program.Errors());
+            }));
         }
     }
 }

@@ -265,10 +265,7 @@ public sealed partial class Hauptdialog
             SetTooltip(cmdShortcutSearchOnPeople, RE.HAUPTTOOLSCHNELLZUGRIFFCMDPERSONENSUCHE);
             IThesaurus thesaurus = Application.Instanz.GetRootService<IThesaurus>();
 
-            // The thesaurus is only reloaded when its language differs from the interface
-            // language, which avoids rereading the file on every relabelling.
-            if ((thesaurus != null) &&
-                (thesaurus.Language != ResourceManager.IsoCode2String(ResourceManager.Language)))
+            if (thesaurus != null)
             {
                 // English is the default, so an unsupported language still loads a dictionary
                 // after the warning is logged.
@@ -277,7 +274,7 @@ public sealed partial class Hauptdialog
                 switch (ResourceManager.Language)
                 {
                     case IsoCode.GERMAN:
-                        thesaurusFile = "Deutsch.thes";
+                        thesaurusFile = "de_DE";
 
                         break;
                     case IsoCode.ENGLISH:
@@ -306,7 +303,10 @@ public sealed partial class Hauptdialog
                 // completes and the base reaction still runs.
                 try
                 {
-                    thesaurus.Init(thesaurusFile, FileNames.DefaultDataFolder);
+                    // The thesaurus is only reloaded when its language differs from that of the
+                    // file, which avoids rereading the file on every relabelling.
+                    if (thesaurus.Language != thesaurusFile.Substring(0, 2))
+                        thesaurus.Init(thesaurusFile, FileNames.UserDictionaryFolder);
                 }
                 catch (Exception e)
                 {
