@@ -17,10 +17,15 @@ using com.mivenia.family.dialog.anwendungsdialog.location;
 using com.mivenia.family.dto;
 using com.mivenia.family.interfaces;
 using com.mivenia.family.service;
+using com.mivenia.family.service.interfaces;
 using com.mivenia.family.service.navigation;
 using com.mivenia.family.service.picdb;
 using com.mivenia.framework.common.services.interfaces;
+using com.mivenia.framework.gui.dialog;
+using com.mivenia.framework.gui.dialog.bausteine;
+using com.mivenia.framework.gui.service;
 using com.mivenia.tests.businessobjects;
+using com.mivenia.tests.gui;
 using Microsoft.Win32;
 using Xunit;
 using Application = com.mivenia.framework.common.Application;
@@ -179,6 +184,40 @@ namespace com.mivenia.tests.picdb
             Core.ImportLocationCoordinates(imported);
             Assert.Equal(52.378, imported.PreciseCoordinate.Latitude, 6);
             Assert.Equal(12.934, imported.PreciseCoordinate.Longitude, 6);
+        }
+
+        [Fact]
+        public void OrteImportierenAddsAnUnnamedPlaceAsOnePlaceUnderItsAddressName()
+        {
+            InDomain(OrteImportierenAddsAnUnnamedPlaceAsOnePlaceUnderItsAddressNameIn);
+        }
+
+        private static void OrteImportierenAddsAnUnnamedPlaceAsOnePlaceUnderItsAddressNameIn()
+        {
+            Connect();
+            GuiTestEnvironment.Ensure();
+            DialogBase.MessageService = new MessageService(new ToolStripStatusLabel(), null, false);
+            var resources = Application.Instanz.GetRootService<IResourceManager>();
+            var navigation = new PersonNavigation(new PersonTreeView(new TreeView()), resources);
+            var locations = new LocationService(new LocationNavigation(new LocationTreeView(new TreeView()), resources), navigation);
+            // a place without a name, saved under its address "Marktplatz 3, 93047 Regensburg"
+            var place = Location.FromUser(string.Empty);
+            place.StreetHnr = "Marktplatz 3";
+            place.PostCode = "93047";
+            place.City = "Regensburg";
+            Assert.True(Core.ExportLocationToDatabase(place, new List<Location>()));
+
+            var create = typeof(DlgImportLocations).GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(ILocationService), typeof(ListDialog) }, null);
+            using (var dialog = (Form)create.Invoke(new object[] { locations, new ListDialog() }))
+            {
+                dialog.Show();
+                // the place chosen in the database's tree and put into the list by its menu's Import, then the import runs
+                var tree = (TreeView)typeof(DlgImportLocations).GetField("treeLocations", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+                tree.SelectedNode = DlgImportLocations.GetNodes(tree.Nodes[0]).Single(n => n.Text == place.Name);
+                typeof(DlgImportLocations).GetMethod("ImportItemMenuClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, EventArgs.Empty });
+                typeof(DlgImportLocations).GetMethod("ImportLocationsIntoDatabase", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, null);
+            }
+            Assert.Equal(new[] { place.Name }, locations.AllLocations.Select(l => l.CustomName).Where(n => n.Contains("Marktplatz") || n.Contains("Regensburg")));
         }
 
         [Fact]

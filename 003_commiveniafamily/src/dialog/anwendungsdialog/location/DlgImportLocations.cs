@@ -311,10 +311,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
                             {
                                 string locationPathZDB = positionView.LocationPathDB;
                                 
-                                // The path runs from the place itself up to the top level, split
-                                // on commas, e.g. "Town, County, Country" gives ["Town", "
-                                // County", " Country"]; each part is trimmed before lookup.
-                                string[] locations = locationPathZDB.Split(new[] { ',' });
+                                // The path runs from the place's node up to the top level, one
+                                // part per node, so a name holding commas stays one part.
+                                List<string> locations = new List<string>();
+                                for(TreeNode pathNode = FindNode(this.treeLocations.Nodes[0], positionView.LocationNameDB); pathNode != this.treeLocations.Nodes[0]; pathNode = pathNode.Parent)
+                                    locations.Add(pathNode.Text);
                                 progressControl.PerformStep(positionView.LocationNameDB);
 
                                 #region import locationPath
@@ -325,7 +326,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
                                 // creates the ancestors that do not exist yet; a part that already
                                 // exists gets its coordinates and images imported again rather
                                 // than being added.
-                                for(int i = 0; i < locations.Length; i++)
+                                for(int i = 0; i < locations.Count; i++)
                                 {
                                     Location existLocation = locationService.LocationByCustomName(locations[i].Trim());
                                     if(existLocation != null)
@@ -361,7 +362,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
                                 #region DB Parent
 
                                 //iterate from first to penultimate to select the parents
-                                for(int i = 0; i < locations.Length - 1; i++)
+                                for(int i = 0; i < locations.Count - 1; i++)
                                 {
                                     //get the node name
                                     string node = locations[i].Trim();
