@@ -100,6 +100,44 @@ namespace com.mivenia.tests.tools
         }
 
         [Fact]
+        public void ATurnedPortraitIsSavedTurned()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                string familyFile = program.SaveFamily(Path.Combine(folder, "huber.pfy"));
+
+                // Karl's portrait, 40 wide and 30 high, is chosen and turned to the right, as the person dialog registers them, and saved
+                string[] locators = program.OnProgram((main, file) =>
+                {
+                    using (var bitmap = new Bitmap(40, 30))
+                    {
+                        bitmap.Save(file, ImageFormat.Png);
+                    }
+                    var service = main.GetService<IPersonService>().PictureService;
+                    string chosen = service.RegisterOrigin(new PictureOrigin { FileName = file }, false);
+                    string turned = service.RegisterOrigin(new PictureOrigin { FileName = file, RotationAngle = 1 }, false);
+                    main.GetService<IPersonService>().PersonList.First(p => p.Rufname == "Karl").PhotoPathes = new[] { turned };
+                    return new[] { chosen, turned };
+                }, Path.Combine(folder, "portrait.png"));
+                program.SaveFamily(familyFile);
+
+                // the saved picture is turned, and the catalogue keeps the turn on the chosen picture
+                string pictures = Path.Combine(folder, "huber-photos");
+                using (var saved = new Bitmap(Path.Combine(pictures, locators[1] + ".png")))
+                {
+                    Assert.Equal(new Size(30, 40), saved.Size);
+                }
+                var catalogue = new System.Xml.XmlDocument();
+                catalogue.Load(Path.Combine(pictures, "PictureRepository.pfy"));
+                var entry = (System.Xml.XmlElement)catalogue.SelectSingleNode("//Assignment[@LocatorId='" + locators[1] + "']");
+                Assert.Equal(locators[0] + " 1", entry.GetAttribute("Uncut") + " " + entry.GetAttribute("RotationAngle"));
+                Assert.Empty(program.Errors());
+            });
+        }
+
+        [Fact]
         public void APortraitIsChosenFromAFileInThePersonDialog()
         {
             ProgramHost.Run(program =>

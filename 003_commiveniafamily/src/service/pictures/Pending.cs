@@ -194,9 +194,9 @@ namespace com.mivenia.family.service.pictures
               RegisterSavedImage(pictureFolder, origin);
               origin.Downsized = true;
             }
-            else if (!cut)
+            else if (!cut && origin.RotationAngle == 0)
             {
-              // Just copy the original file to target folder if not cropped.
+              // Just copy the original file to target folder if neither cropped nor turned.
               CopyToTarget(origin, targetFile, locatorId);
             }
             else
