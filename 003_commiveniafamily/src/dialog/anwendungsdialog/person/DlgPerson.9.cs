@@ -593,6 +593,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		private void OnCheckSpellingClick(object sender, EventArgs e)
 		{
 			_spellChecker.SpellCheck();
+			// The check sets the box's text from code while the box has no focus; its binding is written on
+			// validation only, so the correction is handed on to the person here.
+			_tbNote.DataBindings[0].WriteValue();
 		}
 
 		private void ShowSpellingResult(bool anyError)
