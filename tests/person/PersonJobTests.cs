@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using com.mivenia.family;
 using com.mivenia.family.application;
 using com.mivenia.family.businessobjects.location;
 using com.mivenia.family.businessobjects.person;
@@ -232,6 +233,50 @@ namespace com.mivenia.tests.person
                 }, facts);
                 Assert.Equal("1975#8#1", saved.SelectSingleNode("//Person[@givenName='Karl']/Events/Death/@technicalDate")?.Value);
             }));
+        }
+
+        /// <summary>
+        /// Chooses a portrait for a new person with the ribbon's Personenbild menu, turns it right there and removes it
+        /// there; returns which of the menu's picture items can be clicked after each step and the portrait's turns.
+        /// </summary>
+        private static string[] ChooseTurnAndRemovePortrait(Hauptdialog main, string portrait)
+        {
+            main.Dialogwechsel(DallaNorApplication.DialogConstants.Person);
+            var dialog = (DialogBase)DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
+            dialog.GetCommand(DallaNorCommandNames.CreateNewPerson).Execute();
+            Application.DoEvents();
+            var items = ProgramHost.All(main).OfType<Elegant.Ui.DropDown>().Single(d => d.Text == "Personenbild").Popup.Items.OfType<Elegant.Ui.Button>().ToList();
+            Action<int> click = i => typeof(Elegant.Ui.Button).GetMethod("Execute", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(items[i], null);
+            // entfernen, zuschneiden, Zuschnitt zurücksetzen, nach links drehen, nach rechts drehen (the menu greys what can't be clicked)
+            Func<string> clickable = () => string.Join(" ", items.Skip(1).Select(b => typeof(Elegant.Ui.Button).GetProperty("CanExecute", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(b)));
+            var person = (IPerson)Field(dialog, "_selectedPerson");
+            var facts = new List<string>();
+            // Personenbild wählen, answered in its file dialog
+            AnswerFileDialog(portrait);
+            click(0);
+            Application.DoEvents();
+            facts.Add(person.PhotoPathes.Count() + " chosen, " + clickable());
+            click(items.FindIndex(b => b.CommandName == ApplicationCommands.RotateImageOfPersonRight.Name));
+            facts.Add("turned " + main.GetService<IPersonService>().PictureService.LookupOrigin(person.PhotoPathes.Single()).RotationAngle);
+            click(items.FindIndex(b => b.CommandName == ApplicationCommands.RemoveImageFromPerson.Name));
+            facts.Add(person.PhotoPathes.Count() + " left, " + clickable());
+            return facts.ToArray();
+        }
+
+        [Fact]
+        public void APortraitChosenInTheRibbonIsTurnedAndRemovedThere()
+        {
+            string portrait = Path.Combine(folder, "anna.png");
+            new System.Drawing.Bitmap(12, 8).Save(portrait, System.Drawing.Imaging.ImageFormat.Png);
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                string[] facts = program.OnProgram(ChooseTurnAndRemovePortrait, portrait);
+                string[] errors = program.Errors();
+                program.Close();
+                Assert.Empty(errors);
+                Assert.Equal(new[] { "1 chosen, True True True True True", "turned 1", "0 left, False False False False False" }, facts);
+            });
         }
 
         private static bool ExportShownPerson(Hauptdialog main, string fileName)

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 
 using com.mivenia.family.businessobjects.person.addresses;
@@ -11,6 +12,7 @@ using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.ereignis;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.businessobjects.interfaces;
+using com.mivenia.framework.gui.command;
 using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.dialog.bausteine;
 using com.mivenia.family.businessobjects.common;
@@ -65,9 +67,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
         void SetImageControls(IImageProvider p)
         {
             // The portrait picture gets its context menu from the dialog's resource manager; the
-            // passed provider is not used here.
+            // passed provider is not used here. The picture commands (the ribbon's Personenbild items)
+            // are enabled only when the person has at least one photo path.
             GetPictureEditor(_pictureBoxPerson).ConfigureContextMenu
                 (CreatePictureContextMenu(), ResourceManager);
+            var onePictureExists = _selectedPerson.PhotoPathes.Any();
+            foreach (var commandId in PictureCommandIds())
+            {
+                GetCommand(commandId).Status = onePictureExists ? CommandStatus.Enabled : CommandStatus.Disabled;
+            }
         }
 
         void SetEventControls(IImageProvider p)

@@ -29,7 +29,6 @@ using com.mivenia.family.service.picdb;
 using com.mivenia.framework.common;
 using com.mivenia.framework.common.context;
 using com.mivenia.framework.common.logging;
-using com.mivenia.framework.gui.command;
 using com.mivenia.framework.gui.dialog;
 using static com.mivenia.framework.gui.dialog.ControlState;
 using com.mivenia.framework.gui.dialog.bausteine;
@@ -158,15 +157,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                 {
                     _pictureChangeState.RefreshImage();
                 }
-                // The context menu is rebuilt on every refresh, and the picture commands are
-                // enabled only when the person has at least one photo path. With no photos, all of
-                // the commands returned by PictureCommandIds are disabled.
-                GetPictureEditor(_pictureBoxPerson).ConfigureContextMenu(CreatePictureContextMenu(), ResourceManager);
-                var onePictureExists = _selectedPerson.PhotoPathes.Any();
-                foreach (var commandId in PictureCommandIds())
-                {
-                    GetCommand(commandId).Status = onePictureExists ? CommandStatus.Enabled : CommandStatus.Disabled;
-                }
+                // The context menu and the picture commands are set on every refresh, as on every change of the portrait.
+                SetImageControls(_selectedPerson);
                 _relationChangeState.SetRelationship(initial, _selectedPerson, _personService);
                 _addressBaseTypeAddressesChangeState.SetAddresses(initial, _selectedPerson);
                 _personBaseTypeDetailChangeState.SetContactData(initial, _selectedPerson);
