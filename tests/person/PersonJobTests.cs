@@ -279,6 +279,42 @@ namespace com.mivenia.tests.person
             });
         }
 
+        /// <summary>
+        /// Clicks Karl's "Ins GEDCOM" box on the Person page where it is shown (the click goes to the control at that
+        /// point, as the screen's does); returns the Stammhalter and the relationship line of Anna and of Maria.
+        /// </summary>
+        private static string[] MakeKarlStammhalter(Hauptdialog main, string unused)
+        {
+            var persons = main.GetService<IPersonService>();
+            var dialog = DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
+            var box = (CheckBox)Field(dialog, "_chkWriteDataToGedcom");
+            ((TabControl)Field(dialog, "_tabControl")).SelectedTab = (TabPage)box.Parent;
+            Application.DoEvents();
+            Control clicked = box.Parent.GetChildAtPoint(new System.Drawing.Point(box.Left + 6, box.Top + box.Height / 2));
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(clicked, new object[] { EventArgs.Empty });
+            var facts = new List<string> { "Stammhalter: " + persons.Stammhalter?.Name };
+            foreach (string name in new[] { "Anna", "Maria" })
+            {
+                persons.OnPersonSelected(persons.PersonList.Single(p => p.Rufname == name));
+                facts.Add(name + ": " + ((Control)Field(dialog, "_lblRelationshipInfo")).Text);
+            }
+            return facts.ToArray();
+        }
+
+        [Fact]
+        public void TheInsGedcomBoxMakesThePersonStammhalterAndTheRelativesNameTheirRelation()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.Switch(DallaNorApplication.DialogConstants.Person);
+                string[] facts = program.OnProgram(MakeKarlStammhalter, null);
+                program.Close();
+                Assert.Equal(new[] { "Stammhalter: Karl Huber", "Anna: Sie ist Tochter von Karl Huber", "Maria: Sie ist Partnerin von Karl Huber" }, facts);
+            });
+        }
+
         private static bool ExportShownPerson(Hauptdialog main, string fileName)
         {
             var persons = main.GetService<IPersonService>();

@@ -920,13 +920,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 			_tabPgPerson.Controls.Add(_lblModificationCounter);
 			_tabPgPerson.Controls.Add(tableLayoutPanel2);
 			_tabPgPerson.Controls.Add(_chkVerstorben);
+			_tabPgPerson.Controls.Add(_chkWriteDataToGedcom);
 			_tabPgPerson.Controls.Add(_lblLastChangedDate);
 			_tabPgPerson.Controls.Add(_groupBoxNote);
 			_tabPgPerson.Controls.Add(_groupBoxSiblings);
 			_tabPgPerson.Controls.Add(_groupBoxPartner);
 			_tabPgPerson.Controls.Add(_groupBoxChildren);
 			_tabPgPerson.Controls.Add(_groupBoxParents);
-			_tabPgPerson.Controls.Add(_chkWriteDataToGedcom);
 			_tabPgPerson.Location = new Point(4, 22);
 			_tabPgPerson.Name = "_tabPgPerson";
 			_tabPgPerson.Size = new Size(806, 323);
