@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using com.mivenia.family;
 using com.mivenia.family.application;
 using com.mivenia.family.businessobjects.location;
 using com.mivenia.family.businessobjects.person;
@@ -232,6 +233,86 @@ namespace com.mivenia.tests.person
                 }, facts);
                 Assert.Equal("1975#8#1", saved.SelectSingleNode("//Person[@givenName='Karl']/Events/Death/@technicalDate")?.Value);
             }));
+        }
+
+        /// <summary>
+        /// Chooses a portrait for a new person with the ribbon's Personenbild menu, turns it right there and removes it
+        /// there; returns which of the menu's picture items can be clicked after each step and the portrait's turns.
+        /// </summary>
+        private static string[] ChooseTurnAndRemovePortrait(Hauptdialog main, string portrait)
+        {
+            main.Dialogwechsel(DallaNorApplication.DialogConstants.Person);
+            var dialog = (DialogBase)DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
+            dialog.GetCommand(DallaNorCommandNames.CreateNewPerson).Execute();
+            Application.DoEvents();
+            var items = ProgramHost.All(main).OfType<Elegant.Ui.DropDown>().Single(d => d.Text == "Personenbild").Popup.Items.OfType<Elegant.Ui.Button>().ToList();
+            Action<int> click = i => typeof(Elegant.Ui.Button).GetMethod("Execute", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(items[i], null);
+            // entfernen, zuschneiden, Zuschnitt zurücksetzen, nach links drehen, nach rechts drehen (the menu greys what can't be clicked)
+            Func<string> clickable = () => string.Join(" ", items.Skip(1).Select(b => typeof(Elegant.Ui.Button).GetProperty("CanExecute", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(b)));
+            var person = (IPerson)Field(dialog, "_selectedPerson");
+            var facts = new List<string>();
+            // Personenbild wählen, answered in its file dialog
+            AnswerFileDialog(portrait);
+            click(0);
+            Application.DoEvents();
+            facts.Add(person.PhotoPathes.Count() + " chosen, " + clickable());
+            click(items.FindIndex(b => b.CommandName == ApplicationCommands.RotateImageOfPersonRight.Name));
+            facts.Add("turned " + main.GetService<IPersonService>().PictureService.LookupOrigin(person.PhotoPathes.Single()).RotationAngle);
+            click(items.FindIndex(b => b.CommandName == ApplicationCommands.RemoveImageFromPerson.Name));
+            facts.Add(person.PhotoPathes.Count() + " left, " + clickable());
+            return facts.ToArray();
+        }
+
+        [Fact]
+        public void APortraitChosenInTheRibbonIsTurnedAndRemovedThere()
+        {
+            string portrait = Path.Combine(folder, "anna.png");
+            new System.Drawing.Bitmap(12, 8).Save(portrait, System.Drawing.Imaging.ImageFormat.Png);
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                string[] facts = program.OnProgram(ChooseTurnAndRemovePortrait, portrait);
+                string[] errors = program.Errors();
+                program.Close();
+                Assert.Empty(errors);
+                Assert.Equal(new[] { "1 chosen, True True True True True", "turned 1", "0 left, False False False False False" }, facts);
+            });
+        }
+
+        /// <summary>
+        /// Clicks Karl's "Ins GEDCOM" box on the Person page where it is shown (the click goes to the control at that
+        /// point, as the screen's does); returns the Stammhalter and the relationship line of Anna and of Maria.
+        /// </summary>
+        private static string[] MakeKarlStammhalter(Hauptdialog main, string unused)
+        {
+            var persons = main.GetService<IPersonService>();
+            var dialog = DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
+            var box = (CheckBox)Field(dialog, "_chkWriteDataToGedcom");
+            ((TabControl)Field(dialog, "_tabControl")).SelectedTab = (TabPage)box.Parent;
+            Application.DoEvents();
+            Control clicked = box.Parent.GetChildAtPoint(new System.Drawing.Point(box.Left + 6, box.Top + box.Height / 2));
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(clicked, new object[] { EventArgs.Empty });
+            var facts = new List<string> { "Stammhalter: " + persons.Stammhalter?.Name };
+            foreach (string name in new[] { "Anna", "Maria" })
+            {
+                persons.OnPersonSelected(persons.PersonList.Single(p => p.Rufname == name));
+                facts.Add(name + ": " + ((Control)Field(dialog, "_lblRelationshipInfo")).Text);
+            }
+            return facts.ToArray();
+        }
+
+        [Fact]
+        public void TheInsGedcomBoxMakesThePersonStammhalterAndTheRelativesNameTheirRelation()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.Switch(DallaNorApplication.DialogConstants.Person);
+                string[] facts = program.OnProgram(MakeKarlStammhalter, null);
+                program.Close();
+                Assert.Equal(new[] { "Stammhalter: Karl Huber", "Anna: Sie ist Tochter von Karl Huber", "Maria: Sie ist Partnerin von Karl Huber" }, facts);
+            });
         }
 
         private static bool ExportShownPerson(Hauptdialog main, string fileName)
