@@ -4,6 +4,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 	using com.mivenia.family.dialog.management;
 	using com.mivenia.framework.gui.service;
 	using System;
+	using System.Collections.Generic;
 	using System.Linq;
 	using System.Drawing;
 	using System.Windows.Forms;
@@ -112,6 +113,19 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 														args.BackItems.OfType<IShortDisplay>());
 				DialogNavigationHelper.BuildHistoryMenu(_btnInfoPanelForwardMenu, Resources.Hauptdialog_Btn_ForwardMenu_Tooltip,
 														args.ForwardItems.OfType<IShortDisplay>());
+				// The classic menu shows the same entries: Verlauf the persons before, Personenverlauf
+				// and the tool bar's combo those before and after.
+				IEnumerable<string> back = args.BackItems.OfType<IShortDisplay>().Select(p => p.ShortDisplay);
+				historyToolStripMenuItem.DropDownItems.Clear();
+				backOrForwardPersonToolStripMenuItem.DropDownItems.Clear();
+				AddHistoryItems(historyToolStripMenuItem.DropDownItems, back, n => GotoPersonInHistory(Kommando.INFO_PANEL_NAVIGATION_BACK, n));
+				AddHistoryItems(backOrForwardPersonToolStripMenuItem.DropDownItems, back, n => GotoPersonInHistory(Kommando.INFO_PANEL_NAVIGATION_BACK, n));
+				AddHistoryItems(backOrForwardPersonToolStripMenuItem.DropDownItems, args.ForwardItems.OfType<IShortDisplay>().Select(p => p.ShortDisplay),
+								n => GotoPersonInHistory(Kommando.INFO_PANEL_NAVIGATION_FORWARD, n));
+				cboPersonHistory.Items.Clear();
+				cboPersonHistory.Items.AddRange(backOrForwardPersonToolStripMenuItem.DropDownItems.Cast<object>().ToArray());
+				backToolStripMenuItem.Enabled = args.BackItems.Any();
+				forwardToolStripMenuItem.Enabled = args.ForwardItems.Any();
 
 				// The forward flag comes before the back flag here, the opposite order to the
 				// commands above.
@@ -351,6 +365,38 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 														args.BackItems.OfType<IShortDisplay>());
 				DialogNavigationHelper.BuildHistoryMenu(_btnTabbedViewForwardMenu, Resources.Hauptdialog_Btn_ForwardMenu_Tooltip,
 														args.ForwardItems.OfType<IShortDisplay>());
+				// The tool bar's Verlauf names the dialogs before and after by the captions their info
+				// panels show.
+				tsBtnDialogHistory.DropDownItems.Clear();
+				AddHistoryItems(tsBtnDialogHistory.DropDownItems, args.BackItems.Select(i => DialogBase.ResourceManager.GetLabel(i.Dialog.Text)), n => NaviBackward(n));
+				AddHistoryItems(tsBtnDialogHistory.DropDownItems, args.ForwardItems.Select(i => DialogBase.ResourceManager.GetLabel(i.Dialog.Text)), NaviForward);
+			}
+		}
+
+		/// <summary>
+		/// Adds an entry of the classic menu or tool bar per history entry, numbered as
+		/// BuildHistoryMenu numbers the ribbon's: the n-th entry goes n steps.
+		/// </summary>
+		private static void AddHistoryItems(ToolStripItemCollection items, IEnumerable<string> entries, Action<int> gotoEntry)
+		{
+			int steps = 0;
+			foreach (string entry in entries)
+			{
+				int n = ++steps;
+				items.Add(entry, null, (sender, e) => gotoEntry(n));
+			}
+		}
+
+		/// <summary>
+		/// Runs the person dialog's step through its history as its own tool bar does, steps persons
+		/// far.
+		/// </summary>
+		private void GotoPersonInHistory(string commandName, int steps)
+		{
+			var command = GetCommandOfDialog(commandName, DialogManagerBase.Instanz.GetIdForDialogName(Ressource.DIALOG_NAME_PERSON));
+			using (command.Context(steps))
+			{
+				command.Execute();
 			}
 		}
 

@@ -269,7 +269,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		private ToolStripButton _btnNext;
 		private ToolStripButton tsBtnDialogBack;
 		private ToolStripButton tsBtnDialogForward;
-		private ToolStripButton tsBtnDialogHistory;
+		private ToolStripMenuItem tsBtnDialogHistory;
 		private ToolStripComboBox cboPersonHistory;
 		private ToolStripButton tsbGoBack;
 		private ToolStripButton tsbHome;
@@ -474,6 +474,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			backToolStripMenuItem = new ToolStripMenuItem("Vorige Person");
 			forwardToolStripMenuItem = new ToolStripMenuItem("Nächste Person");
 			backOrForwardPersonToolStripMenuItem = new ToolStripMenuItem("Personenverlauf");
+			backToolStripMenuItem.Click += (sender, e) => GotoPersonInHistory(Kommando.INFO_PANEL_NAVIGATION_BACK, 1);
+			forwardToolStripMenuItem.Click += (sender, e) => GotoPersonInHistory(Kommando.INFO_PANEL_NAVIGATION_FORWARD, 1);
 			goToPersonalSupportIDToolStripMenuItem = new ToolStripMenuItem("Personen");
 			goToLocationSupportIDToolStripMenuItem = new ToolStripMenuItem("Orte");
 			goToWerkzeugeIDToolStripMenuItem = new ToolStripMenuItem("Werkzeuge");
@@ -533,10 +535,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			btnNavigateHome = new ToolStripButton("Start");
 			_btnPrev = new ToolStripButton("<");
 			_btnNext = new ToolStripButton(">");
-			tsBtnDialogBack = new ToolStripButton("Vorige Person");
-			tsBtnDialogForward = new ToolStripButton("Nächste Person");
-			tsBtnDialogHistory = new ToolStripButton("Verlauf");
+			tsBtnDialogBack = new ToolStripButton("Voriger Dialog");
+			tsBtnDialogForward = new ToolStripButton("Nächster Dialog");
+			tsBtnDialogHistory = new ToolStripMenuItem("Verlauf");
 			cboPersonHistory = new ToolStripComboBox();
+			cboPersonHistory.ComboBox.SelectionChangeCommitted += (sender, e) => ((ToolStripItem)cboPersonHistory.SelectedItem).PerformClick();
 			tsbGoBack = new ToolStripButton("Web zurück");
 			tsbHome = new ToolStripButton("Web Start");
 			tsbGoForward = new ToolStripButton("Web vor");

@@ -97,8 +97,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			this.AddCommand("NavigateHome", btnNavigateHome, miveniaResources.FAMILIENDATEN);
 			this.AddCommand("NavigateBack", navigatePrevToolStripMenuItem, miveniaResources.FAMILIENDATEN);
 			this.AddCommand("NavigateBack", _btnPrev, miveniaResources.FAMILIENDATEN);
+			this.AddCommand("NavigateBack", tsBtnDialogBack, miveniaResources.FAMILIENDATEN);
 			this.AddCommand("NavigateForward", navigateNextToolStripMenuItem, miveniaResources.FAMILIENDATEN);
 			this.AddCommand("NavigateForward", _btnNext, miveniaResources.FAMILIENDATEN);
+			this.AddCommand("NavigateForward", tsBtnDialogForward, miveniaResources.FAMILIENDATEN);
 
 			this.AddCommand("NavigateNextError", navigateNextErrorToolStripMenuItem, miveniaResources.FAMILIENDATEN);
 			this.AddCommand("NavigateNextInfo", navigateNextInfoToolStripMenuItem, miveniaResources.FAMILIENDATEN);
