@@ -62,6 +62,24 @@ namespace com.mivenia.tests.app
             Thread.Sleep(1000);
         }
 
+        /// <summary>Clicks the entry of the classic menu on the given path of texts, as a user does.</summary>
+        public void ClickMenu(params string[] path)
+        {
+            Ui(() =>
+            {
+                ToolStripItemCollection items = _main.MainMenuStrip.Items;
+                ToolStripMenuItem item = null;
+                foreach (string text in path)
+                {
+                    item = items.OfType<ToolStripMenuItem>().First(i => i.Text == text);
+                    items = item.DropDownItems;
+                }
+                item.PerformClick();
+                return true;
+            });
+            Thread.Sleep(1000);
+        }
+
         /// <summary>Opens the file from the recent-file list as a click on its entry does, answering the questions with Yes.</summary>
         public string[] OpenRecentFile(string fileName)
         {
@@ -247,6 +265,39 @@ namespace com.mivenia.tests.app
                 finally
                 {
                     // the choice is kept for the next start: the ribbon comes back for the other tests
+                    program.Execute("RibbonAnzeigen");
+                }
+                Assert.True(program.Close());
+            });
+        }
+
+        [Fact]
+        public void TheClassicMenusHistoryItemsGoBackAndForwardThroughPersonsAndDialogs()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.Execute("MenuAnzeigen");
+                try
+                {
+                    program.Switch(DallaNorApplication.DialogConstants.Person);
+                    program.OnProgram(main =>
+                    {
+                        var persons = main.GetService<IPersonService>();
+                        persons.OnPersonSelected(persons.PersonList.First(p => p.Rufname == "Maria"));
+                        return true;
+                    });
+                    program.ClickMenu("Gehe zu", "Vorige Person");
+                    Assert.Equal("Karl Huber", program.Window()["currentPerson"]);
+                    program.ClickMenu("Gehe zu", "Personenverlauf", "Maria Huber");
+                    Assert.Equal("Maria Huber", program.Window()["currentPerson"]);
+                    program.ClickToolBar("Start");
+                    program.ClickToolBar("Voriger Dialog");
+                    Assert.Equal(DallaNorApplication.DialogConstants.Person, program.Window()["current"]);
+                }
+                finally
+                {
                     program.Execute("RibbonAnzeigen");
                 }
                 Assert.True(program.Close());
