@@ -85,6 +85,41 @@ namespace com.mivenia.tests.app
             Directory.Delete(folder, true);
         }
 
+        [Fact]
+        public void TheResultsKeepTheirGridAndCountsInPlaceAfterEachOpening()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "resultsplace-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                // Karl is 12 at his daughter's birth
+                program.LoadFamily(ProgramHost.Familie.Replace("DATE 1890", "DATE 1908"), folder);
+                string familyFile = program.SaveFamily(Path.Combine(folder, "huber.pfy"));
+                var shown = new List<string>();
+                for (int i = 0; i < 3; i++)
+                {
+                    // opening the file changes the counts many times while the results are left
+                    program.Switch(DallaNorApplication.DialogConstants.HomePage);
+                    program.OpenRecentFile(familyFile);
+                    shown.Add(string.Join(" ", program.OnProgramThread(GoToNext, "NavigateNextWarning")) + " " + program.OnProgram(ResultsPlaces));
+                }
+                Assert.True(program.Close());
+                Assert.StartsWith(string.Join(" ", "Enabled", DallaNorApplication.DialogConstants.ValidationResults, RN.DlgValidierungsergebnisse.CountWarnings), shown[0]);
+                Assert.DoesNotContain("outside", shown[0]);
+                Assert.Single(shown.Distinct());
+            });
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>The grid and the count boxes of the results shown, each with its bounds and whether the page shows it whole.</summary>
+        private static string ResultsPlaces(Hauptdialog main)
+        {
+            var page = (Form)DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
+            return string.Join(" ", page.Controls.Cast<Control>().Where(c => c is DataGridView || c is TextBox)
+                .Select(c => c.Name + c.Bounds + (page.ClientRectangle.Contains(c.Bounds) ? "" : " outside")));
+        }
+
         /// <summary>Runs the main window's command as its button does; returns its state before, the dialog then shown and the control focused there.</summary>
         private static string[] GoToNext(Hauptdialog main, string command)
         {

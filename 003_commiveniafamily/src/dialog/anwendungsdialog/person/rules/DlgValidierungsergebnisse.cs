@@ -91,6 +91,17 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules
          get { return errorProvider; }
       }
 
+      /// <summary>
+      /// The grid scrolls its rows itself, so the page does not scroll: under Mono a scrolling page anchors its
+      /// controls to its scroll area, which the grid itself enlarges, so the grid and the count boxes moved further
+      /// down at each layout (at each count change of an Öffnen).
+      /// </summary>
+      public override bool AutoScroll
+      {
+         get { return false; }
+         set { }
+      }
+
       private void OnCountInformationsChanged(int newCount)
       {
          using (LogManager.GetTracer(Log))
@@ -437,7 +448,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules
          AutoScaleMode = AutoScaleMode.Font;
          BackColor = SystemColors.ControlLight;
          BindingSource = validateBindingSource;
-         ClientSize = new Size(658, 393);
+         ClientSize = new Size(658, 493);
          Controls.Add(txtInformations);
          Controls.Add(txtWarnings);
          Controls.Add(txtErrors);
