@@ -108,10 +108,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
 
 				// Only history entries that implement IShortDisplay reach the menus; OfType drops
-				// the others, so a menu can be shorter than the history it shows.
-				DialogNavigationHelper.BuildHistoryMenu(_btnInfoPanelBackMenu, Resources.Hauptdialog_Btn_BackMenu_Tooltip,
+				// the others, so a menu can be shorter than the history it shows. An entry runs the
+				// ribbon's Vorige/Nächste Person, whose button the menu hangs on, its number of steps far.
+				DialogNavigationHelper.BuildHistoryMenu(_btnInfoPanelBackMenu, ApplicationCommands.GotoPreviousPerson.Name,
 														args.BackItems.OfType<IShortDisplay>());
-				DialogNavigationHelper.BuildHistoryMenu(_btnInfoPanelForwardMenu, Resources.Hauptdialog_Btn_ForwardMenu_Tooltip,
+				DialogNavigationHelper.BuildHistoryMenu(_btnInfoPanelForwardMenu, ApplicationCommands.GotoNextPerson.Name,
 														args.ForwardItems.OfType<IShortDisplay>());
 				// The classic menu shows the same entries: Verlauf the persons before, Personenverlauf
 				// and the tool bar's combo those before and after.
@@ -361,15 +362,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			{
 				GetCommand(NAVIGATE_HISTORY_BACK).Status = args.BackItems.Any() ? CommandStatus.Enabled : CommandStatus.Disabled;
 				GetCommand(NAVIGATE_HISTORY_FORWARD).Status = args.ForwardItems.Any() ? CommandStatus.Enabled : CommandStatus.Disabled;
-				DialogNavigationHelper.BuildHistoryMenu(_btnTabbedViewBackMenu, Resources.Hauptdialog_Btn_BackMenu_Tooltip,
-														args.BackItems.OfType<IShortDisplay>());
-				DialogNavigationHelper.BuildHistoryMenu(_btnTabbedViewForwardMenu, Resources.Hauptdialog_Btn_ForwardMenu_Tooltip,
-														args.ForwardItems.OfType<IShortDisplay>());
-				// The tool bar's Verlauf names the dialogs before and after by the captions their info
-				// panels show.
+				// The ribbon's menus and the tool bar's Verlauf name the dialogs before and after by the
+				// captions their info panels show; a ribbon entry runs Voriger/Nächster Dialog its number of steps far.
+				IEnumerable<string> back = args.BackItems.Select(i => DialogBase.ResourceManager.GetLabel(i.Dialog.Text));
+				IEnumerable<string> forward = args.ForwardItems.Select(i => DialogBase.ResourceManager.GetLabel(i.Dialog.Text));
+				DialogNavigationHelper.BuildHistoryMenu(_btnTabbedViewBackMenu, ApplicationCommands.GoPreviousDialog.Name, back);
+				DialogNavigationHelper.BuildHistoryMenu(_btnTabbedViewForwardMenu, ApplicationCommands.GoNextDialog.Name, forward);
 				tsBtnDialogHistory.DropDownItems.Clear();
-				AddHistoryItems(tsBtnDialogHistory.DropDownItems, args.BackItems.Select(i => DialogBase.ResourceManager.GetLabel(i.Dialog.Text)), n => NaviBackward(n));
-				AddHistoryItems(tsBtnDialogHistory.DropDownItems, args.ForwardItems.Select(i => DialogBase.ResourceManager.GetLabel(i.Dialog.Text)), NaviForward);
+				AddHistoryItems(tsBtnDialogHistory.DropDownItems, back, n => NaviBackward(n));
+				AddHistoryItems(tsBtnDialogHistory.DropDownItems, forward, NaviForward);
 			}
 		}
 

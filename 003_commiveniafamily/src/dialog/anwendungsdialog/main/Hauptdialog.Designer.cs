@@ -387,12 +387,12 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			return item;
 		}
 
-		private static RibbonGroup Group(string text, params Elegant.Ui.Command[] commands)
+		private RibbonGroup Group(string text, params Elegant.Ui.Command[] commands)
 		{
 			RibbonGroup group = new RibbonGroup { Text = text };
 			foreach (Elegant.Ui.Command command in commands)
 			{
-				group.Controls.Add(new Elegant.Ui.Button { Text = command.Name, CommandName = command.Name });
+				group.Controls.Add(Entry(command));
 			}
 			return group;
 		}
@@ -400,14 +400,28 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		/// <summary>
 		/// A drop-down button of a ribbon group whose menu holds one entry per command.
 		/// </summary>
-		private static DropDown Menu(string text, params Elegant.Ui.Command[] commands)
+		private DropDown Menu(string text, params Elegant.Ui.Command[] commands)
 		{
 			PopupMenu popup = new PopupMenu();
 			foreach (Elegant.Ui.Command command in commands)
 			{
-				popup.Items.Add(new Elegant.Ui.Button { Text = command.Name, CommandName = command.Name });
+				popup.Items.Add(Entry(command));
 			}
 			return new DropDown { Text = text, Popup = popup };
+		}
+
+		/// <summary>
+		/// The ribbon's button of a command; the steps back and forward through the dialogs and the persons are split
+		/// buttons whose arrow opens the history menu OnHistoryChangedInTabbedView / OnHistoryChangedInPersonView fill.
+		/// </summary>
+		private Elegant.Ui.Button Entry(Elegant.Ui.Command command)
+		{
+			PopupMenu history = command == ApplicationCommands.GoPreviousDialog ? _btnTabbedViewBackMenu
+				: command == ApplicationCommands.GoNextDialog ? _btnTabbedViewForwardMenu
+				: command == ApplicationCommands.GotoPreviousPerson ? _btnInfoPanelBackMenu
+				: command == ApplicationCommands.GotoNextPerson ? _btnInfoPanelForwardMenu : null;
+			return history == null ? new Elegant.Ui.Button { Text = command.Name, CommandName = command.Name }
+				: new SplitButton { Text = command.Name, CommandName = command.Name, Popup = history };
 		}
 
 		private void InitializeComponent()
@@ -575,6 +589,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			btnFavorites = new ToolStripButton();
 
 			// ribbon
+			_btnInfoPanelBackMenu = new PopupMenu();
+			_btnInfoPanelForwardMenu = new PopupMenu();
+			_btnTabbedViewBackMenu = new PopupMenu();
+			_btnTabbedViewForwardMenu = new PopupMenu();
 			_applicationPage = new ApplicationMenu();
 			_applicationPage.Items.Add(new Elegant.Ui.Button { Text = ApplicationCommands.ExitApplication.Name, CommandName = ApplicationCommands.ExitApplication.Name });
 			_mainRibbonTab = new RibbonTabPage { Text = "Start", Name = "RibbonTabStart" };
@@ -651,14 +669,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			_mainRibbon.Controls.Add(_graphicsRibbonTab);
 			_mainRibbon.Controls.Add(_administrationRibbonTab);
 			_mainRibbon.Controls.Add(ribbonTabCloudDownload);
-			_btnInfoPanelBackMenu = new PopupMenu();
-			_btnInfoPanelForwardMenu = new PopupMenu();
 			_restViewBackMenuButton = new PopupMenu();
 			_restViewForwardMenuButton = new PopupMenu();
 			_btnLocationNavigatorBackMenu = new PopupMenu();
 			_btnLocationNavigatorForwardMenu = new PopupMenu();
-			_btnTabbedViewBackMenu = new PopupMenu();
-			_btnTabbedViewForwardMenu = new PopupMenu();
 			mapgedcom = new Elegant.Ui.Button();
 			findPerson = new Elegant.Ui.Button();
 			editPerson = new Elegant.Ui.Button();

@@ -353,13 +353,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		[CommandHandler("NavigateBack")]
 		public void navigationPrevEventHandler(object sender, EventArgs e)
 		{
-			NaviBackward(1);
+			// an entry of the ribbon's history menu gives its number of steps as the context
+			NaviBackward(GetCommand(NAVIGATE_HISTORY_BACK).InContextOf() is int steps ? steps : 1);
 		}
 
 		[CommandHandler("NavigateForward")]
 		public void navigationNextEventHandler(object sender, EventArgs e)
 		{
-			NaviForward(1);
+			NaviForward(GetCommand(NAVIGATE_HISTORY_FORWARD).InContextOf() is int steps ? steps : 1);
 		}
 
 		[CommandHandler("NavigateNextError")]
