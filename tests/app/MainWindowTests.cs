@@ -80,6 +80,19 @@ namespace com.mivenia.tests.app
             Thread.Sleep(1000);
         }
 
+        /// <summary>Clicks the entry with the given text in the history menu of the ribbon's split button of the command, as a user does.</summary>
+        public void PickInRibbonHistory(string commandName, string entry)
+        {
+            Ui(() =>
+            {
+                List<Elegant.Ui.Button> buttons = All(All(_main).OfType<Ribbon>().Single()).OfType<Elegant.Ui.Button>().ToList();
+                buttons.AddRange(buttons.OfType<DropDown>().Where(d => d.Popup != null).SelectMany(d => d.Popup.Items.OfType<Elegant.Ui.Button>()).ToList());
+                Elegant.Ui.Button item = buttons.OfType<SplitButton>().Single(b => b.CommandName == commandName).Popup.Items.OfType<Elegant.Ui.Button>().First(b => b.Text == entry);
+                return typeof(Elegant.Ui.Button).GetMethod("Execute", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(item, null);
+            });
+            Thread.Sleep(1000);
+        }
+
         /// <summary>Opens the file from the recent-file list as a click on its entry does, answering the questions with Yes.</summary>
         public string[] OpenRecentFile(string fileName)
         {
@@ -300,6 +313,33 @@ namespace com.mivenia.tests.app
                 {
                     program.Execute("RibbonAnzeigen");
                 }
+                Assert.True(program.Close());
+            });
+        }
+
+        [Fact]
+        public void TheRibbonsHistoryMenusGoToThePersonAndTheDialogPicked()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.Switch(DallaNorApplication.DialogConstants.Person);
+                program.OnProgram(main =>
+                {
+                    var persons = main.GetService<IPersonService>();
+                    persons.OnPersonSelected(persons.PersonList.First(p => p.Rufname == "Maria"));
+                    persons.OnPersonSelected(persons.PersonList.First(p => p.Rufname == "Anna"));
+                    return true;
+                });
+                // Personen, Gehe zu, Vorige Person: two persons back
+                program.PickInRibbonHistory(ApplicationCommands.GotoPreviousPerson.Name, "Karl Huber");
+                Assert.Equal("Karl Huber", program.Window()["currentPerson"]);
+                program.Switch(DallaNorApplication.DialogConstants.HomePage);
+                program.Switch(DallaNorApplication.DialogConstants.Rules);
+                // Start, Navigation, Voriger Dialog: two dialogs back
+                program.PickInRibbonHistory(ApplicationCommands.GoPreviousDialog.Name, "Person");
+                Assert.Equal(DallaNorApplication.DialogConstants.Person, program.Window()["current"]);
                 Assert.True(program.Close());
             });
         }
