@@ -145,5 +145,37 @@ namespace com.mivenia.tests.tools
                 Assert.Empty(program.Errors());
             }));
         }
+
+        [Fact]
+        public void AWordAddedInGermanIsKnownBackOnDeutschAndNotSavedAmongTheEnglishUsersWords()
+        {
+            string englishWords = Path.Combine(FileNames.UserDictionaryFolder, "Englisch.thes.u");
+            byte[] englishWordsBefore = File.Exists(englishWords) ? File.ReadAllBytes(englishWords) : null;
+            try
+            {
+                ProgramHost.KeepingUserSettings(() => ProgramHost.Run(program =>
+                {
+                    program.Start();
+                    // the word is added in German as the Lexikon's add button does, then Englisch (second entry) and Deutsch are chosen
+                    Assert.True(program.OnProgram(main =>
+                    {
+                        IThesaurus thesaurus = Application.Instanz.GetRootService<IThesaurus>();
+                        thesaurus.CurrentWord = "Huberhof";
+                        return thesaurus.Add();
+                    }));
+                    program.OnProgramThread(SwitchAndLookUp, "1 Huberhof");
+                    Assert.Equal("True", program.OnProgramThread(SwitchAndLookUp, "0 Huberhof")[0]);
+                    Assert.DoesNotContain("Huberhof", File.ReadAllText(englishWords));
+                }));
+            }
+            finally
+            {
+                File.Delete(englishWords);
+                if (englishWordsBefore != null)
+                {
+                    File.WriteAllBytes(englishWords, englishWordsBefore);
+                }
+            }
+        }
     }
 }

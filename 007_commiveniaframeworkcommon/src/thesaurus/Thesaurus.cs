@@ -359,9 +359,10 @@ namespace com.mivenia.framework.common.thesaurus
         {
             using (LogManager.GetTracer(Logger))
             {
-                // The word list of the previous language is saved before the file names are
-                // replaced.
+                // The word list of the previous language is saved and emptied before the file
+                // names are replaced, so each language keeps only its own words.
                 StoreUserAdditions();
+                _lstSpellingEngineAdditions.Clear();
                 // The language is the first two characters of the file name, so "de_DE" gives
                 // "de"; a shorter name throws.
                 Language = file.Substring(0, 2);
