@@ -315,6 +315,47 @@ namespace com.mivenia.tests.person
             });
         }
 
+        /// <summary>
+        /// A new person typed in with Karl dropped onto its children, then Neue Person with the save question answered
+        /// No; returns Karl's parents before and after the No.
+        /// </summary>
+        private static string[] DropKarlOnANewPersonAndAnswerNo(Hauptdialog main, string unused)
+        {
+            var dialog = (CheckDirtyDialog)DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
+            IPerson karl = main.GetService<IPersonService>().PersonList.Single(p => p.Rufname == "Karl");
+            Func<string> parents = () => karl.Eltern.Count + " parents: " + string.Join(", ", karl.Eltern.Select(r => r.Relative.Name));
+            dialog.GetCommand(DallaNorCommandNames.CreateNewPerson).Execute();
+            TypePerson(dialog, "Josef", "Huber", "1860");
+            Drop(dialog, "_groupBoxChildren", "Children", karl);
+            string dropped = parents();
+            var no = new Timer { Interval = 200 };
+            no.Tick += (sender, e) =>
+            {
+                var box = Application.OpenForms.OfType<XMessageBoxForm>().FirstOrDefault(f => f.Visible);
+                if (box == null) return;
+                no.Stop();
+                box.BeginInvoke((MethodInvoker)ProgramHost.All(box).OfType<Button>().First(b => b.DialogResult == DialogResult.No).PerformClick);
+            };
+            no.Start();
+            dialog.GetCommand(DallaNorCommandNames.CreateNewPerson).Execute();
+            Application.DoEvents();
+            return new[] { dropped, parents() };
+        }
+
+        [Fact]
+        public void ANewPersonDiscardedWithNoLeavesNoRelativeBehind()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.Switch(DallaNorApplication.DialogConstants.Person);
+                string[] facts = program.OnProgram(DropKarlOnANewPersonAndAnswerNo, null);
+                program.Close();
+                Assert.Equal(new[] { "1 parents: Josef Huber", "0 parents: " }, facts);
+            });
+        }
+
         private static bool ExportShownPerson(Hauptdialog main, string fileName)
         {
             var persons = main.GetService<IPersonService>();

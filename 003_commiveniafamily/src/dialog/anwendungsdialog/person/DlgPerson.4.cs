@@ -142,6 +142,15 @@ public sealed partial class DlgPerson : CheckDirtyDialog, IPersonCommand {
     return left;
   }
 
+  public override bool CancelDialog(bool silent, out bool saved) {
+    // A new person that was never saved is discarded with the relations its drops gave it, so no
+    // relative keeps it as a person without a name.
+    if (_selectedPerson != null && !_personService.IsKnownPerson(_selectedPerson)) {
+      _selectedPerson.RemoveAllRelations();
+    }
+    return base.CancelDialog(silent, out saved);
+  }
+
   /// <summary>
   /// Commits an address that is still being edited in the address view. Its result is returned as
   /// is, so the save can go ahead only when that commit reports success.
