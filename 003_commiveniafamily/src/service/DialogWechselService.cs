@@ -109,6 +109,9 @@ namespace com.mivenia.family.service
                         dialog.AutoScaleMode = AutoScaleMode.Inherit;
                         dialog.FormBorderStyle = FormBorderStyle.None;
                         dialog.Size = _dialogPanel.Size;
+                        // The embedded page scrolls only once it has the panel's size: under Mono a page that
+                        // scrolled while small kept its controls at that size when it grew.
+                        dialog.EmbeddedDialog.AutoScroll = true;
                     }
 
                     // A Form must stop being top-level before it can be parented into the panel.

@@ -221,7 +221,6 @@ namespace com.mivenia.framework.gui.dialog.Bausteine
                 // The child is turned into a borderless non-top-level form sized like
                 // _panelDialog, so it can be hosted as a control inside the wrapper.
                 _embeddedDialog.BackColor = BackColor;
-                _embeddedDialog.AutoScroll = true;
                 _embeddedDialog.Dock = _panelDialog.Dock;
                 _embeddedDialog.Anchor = _panelDialog.Anchor;
                 _embeddedDialog.AutoScaleMode = AutoScaleMode.Inherit;
