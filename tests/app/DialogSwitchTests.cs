@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using com.mivenia.family.application;
+using com.mivenia.family.dialog.anwendungsdialog.main;
+using com.mivenia.framework.gui.service;
 using Xunit;
 
 namespace com.mivenia.tests.app
@@ -71,6 +74,40 @@ namespace com.mivenia.tests.app
                 Assert.True(failures.Count == 0, "dialogs that failed:\n" + string.Join("\n", failures));
                 Assert.True(closed, "closing did not end Main; still open: " + string.Join(", ", program.OpenForms()));
             });
+        }
+
+        [Fact]
+        public void TheLexikonFillsThePanelAndItsAddWordButtonLiesInsideItsPageBesideTheInput()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                string shown = program.SelectInNavigationTree("Lexikon");
+                program.Type("textBoxInput", "Blubberwort");
+                string[] places = program.OnProgramThread(AddWordPlaces, "bAddWord");
+                Assert.True(program.Close());
+                Assert.Equal(DallaNorApplication.DialogConstants.Dictionary, shown);
+                Assert.Equal(new[] { "True", "inside", "beside" }, places.Take(3));
+            });
+        }
+
+        /// <summary>
+        /// Whether the page fills the main window's dialog panel, whether the button lies wholly inside its tab page and
+        /// whether it lies beside the input box (not under it), then the bounds.
+        /// </summary>
+        private static string[] AddWordPlaces(Hauptdialog main, string buttonName)
+        {
+            var page = (Control)DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
+            Control button = ProgramHost.All(page).Single(c => c.Name == buttonName);
+            Control input = ProgramHost.All(page).Single(c => c.Name == "textBoxInput");
+            Control tabs = ProgramHost.All(page).OfType<TabControl>().First();
+            return new[]
+            {
+                (tabs.Right > page.ClientSize.Width * 9 / 10).ToString(),
+                button.Visible && button.Parent.ClientRectangle.Contains(button.Bounds) ? "inside" : "outside",
+                button.Bounds.IntersectsWith(input.Bounds) ? "under the input" : "beside",
+                page.ClientSize + " " + tabs.Bounds + " " + button.Parent.ClientRectangle + " " + button.Bounds + " " + input.Bounds,
+            };
         }
     }
 }

@@ -430,7 +430,6 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tools
             bAddWord.Size = new System.Drawing.Size(22, 22);
             bAddWord.TabIndex = 116;
             bAddWord.UseVisualStyleBackColor = true;
-            bAddWord.Visible = false;
             bAddWord.Click += bAddWord_Click;
             // 
             // panelSpellingIndicator
