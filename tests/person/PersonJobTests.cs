@@ -319,7 +319,7 @@ namespace com.mivenia.tests.person
         /// A new person typed in with Karl dropped onto its children, then Neue Person with the save question answered
         /// No; returns Karl's parents before and after the No.
         /// </summary>
-        private static string[] DropKarlOnANewPersonAndAnswerNo(Hauptdialog main, string unused)
+        private static string[] DropKarlOnANewPersonAndAnswerNo(Hauptdialog main, string leaveTo)
         {
             var dialog = (CheckDirtyDialog)DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
             IPerson karl = main.GetService<IPersonService>().PersonList.Single(p => p.Rufname == "Karl");
@@ -337,20 +337,23 @@ namespace com.mivenia.tests.person
                 box.BeginInvoke((MethodInvoker)ProgramHost.All(box).OfType<Button>().First(b => b.DialogResult == DialogResult.No).PerformClick);
             };
             no.Start();
-            dialog.GetCommand(DallaNorCommandNames.CreateNewPerson).Execute();
+            if (leaveTo == null) dialog.GetCommand(DallaNorCommandNames.CreateNewPerson).Execute();
+            else main.Dialogwechsel(leaveTo);
             Application.DoEvents();
             return new[] { dropped, parents() };
         }
 
-        [Fact]
-        public void ANewPersonDiscardedWithNoLeavesNoRelativeBehind()
+        [Theory]
+        [InlineData(null)]
+        [InlineData(DallaNorApplication.DialogConstants.PersonList)]
+        public void ANewPersonDiscardedWithNoLeavesNoRelativeBehind(string leaveTo)
         {
             ProgramHost.Run(program =>
             {
                 program.Start();
                 program.LoadFamily(ProgramHost.Familie, folder);
                 program.Switch(DallaNorApplication.DialogConstants.Person);
-                string[] facts = program.OnProgram(DropKarlOnANewPersonAndAnswerNo, null);
+                string[] facts = program.OnProgram(DropKarlOnANewPersonAndAnswerNo, leaveTo);
                 program.Close();
                 Assert.Equal(new[] { "1 parents: Josef Huber", "0 parents: " }, facts);
             });

@@ -416,9 +416,10 @@ namespace com.mivenia.framework.gui.dialog.Bausteine
                     }
                     case MessageResult.No: {
                         if (Dialog is ICancel) {
-                            ((ICancel) Dialog).ReloadDialog();
+                            // The dialog discards silently as it does itself on No, which may undo more than a reload.
+                            ((ICancel) Dialog).CancelDialog(true, out saved);
                         } else {
-                            // Discarding needs ICancel.ReloadDialog, and a dirty dialog without it
+                            // Discarding needs ICancel, and a dirty dialog without it
                             // cannot be reverted.
                             throw new Exception("der Dialog " + Dialog.Name + " verfügt über keine Implementierung von ICancel.");
                         }
