@@ -355,6 +355,12 @@ namespace com.mivenia.tests.app
             return Ui(() => job(_main, argument));
         }
 
+        /// <summary>Runs the job as <see cref="OnProgramThread"/> does, but answers none of the program's boxes meanwhile: the job answers them.</summary>
+        public string[] OnProgramThreadUnanswered(Func<Hauptdialog, string, string[]> job, string argument)
+        {
+            return (string[])_main.Invoke((Func<string[]>)(() => job(_main, argument)));
+        }
+
         /// <summary>The text the named control of the current dialog shows.</summary>
         public string Shown(string controlName)
         {

@@ -331,10 +331,14 @@ namespace com.mivenia.tests.person
             var no = new Timer { Interval = 200 };
             no.Tick += (sender, e) =>
             {
-                var box = Application.OpenForms.OfType<XMessageBoxForm>().FirstOrDefault(f => f.Visible);
+                var box = Application.OpenForms.OfType<XMessageBoxForm>().FirstOrDefault(f => f.Visible && f.Tag == null);
                 if (box == null) return;
-                no.Stop();
-                box.BeginInvoke((MethodInvoker)ProgramHost.All(box).OfType<Button>().First(b => b.DialogResult == DialogResult.No).PerformClick);
+                box.Tag = "answered";
+                // the question is answered No; a notice the program shows by itself (offline) with OK
+                var buttons = ProgramHost.All(box).OfType<Button>().ToList();
+                Button button = buttons.FirstOrDefault(b => b.DialogResult == DialogResult.No) ?? buttons.First(b => b.DialogResult == DialogResult.OK);
+                if (button.DialogResult == DialogResult.No) no.Stop();
+                box.BeginInvoke((MethodInvoker)button.PerformClick);
             };
             no.Start();
             if (leaveTo == null) dialog.GetCommand(DallaNorCommandNames.CreateNewPerson).Execute();
@@ -353,7 +357,7 @@ namespace com.mivenia.tests.person
                 program.Start();
                 program.LoadFamily(ProgramHost.Familie, folder);
                 program.Switch(DallaNorApplication.DialogConstants.Person);
-                string[] facts = program.OnProgram(DropKarlOnANewPersonAndAnswerNo, leaveTo);
+                string[] facts = program.OnProgramThreadUnanswered(DropKarlOnANewPersonAndAnswerNo, leaveTo);
                 program.Close();
                 Assert.Equal(new[] { "1 parents: Josef Huber", "0 parents: " }, facts);
             });
