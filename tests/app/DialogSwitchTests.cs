@@ -91,6 +91,29 @@ namespace com.mivenia.tests.app
             });
         }
 
+        [Fact]
+        public void ThePersonPagesRemarksGroupEndsAboveItsBottomRow()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                string shown = program.SelectInNavigationTree("Person");
+                string[] bottoms = program.OnProgramThread(RemarksAndBottomRow, "groupBoxNotiz");
+                Assert.True(program.Close());
+                Assert.Equal(DallaNorApplication.DialogConstants.Person, shown);
+                Assert.True(int.Parse(bottoms[0]) <= int.Parse(bottoms[1]), "remarks group ends at " + bottoms[0] + ", bottom row begins at " + bottoms[1]);
+            });
+        }
+
+        /// <summary>Where the person page's remarks group ends and where the row of labels under it begins.</summary>
+        private static string[] RemarksAndBottomRow(Hauptdialog main, string groupName)
+        {
+            var page = (Control)DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
+            Control group = ProgramHost.All(page).Single(c => c.Name == groupName);
+            Control row = ProgramHost.All(page).Single(c => c.Name == "tableLayoutPanel2");
+            return new[] { group.Bottom.ToString(), row.Top.ToString() };
+        }
+
         /// <summary>
         /// Whether the page fills the main window's dialog panel, whether the button lies wholly inside its tab page and
         /// whether it lies beside the input box (not under it), then the bounds.

@@ -100,6 +100,9 @@ namespace com.mivenia.family.service
                     // Set even when preloading, so a preloaded dialog becomes the active one and a
                     // later ZeigeDialog call for it returns false.
                     _activeDialog = dialog;
+                    // Preloaded pages too get the panel's size before they are first shown: under Mono a page shown
+                    // at the wrapper's small size kept its controls' anchors from that size when it grew.
+                    dialog.Size = _dialogPanel.Size;
                     if (!preload)
                     {
                         dialog.AutoScroll = true;
