@@ -174,9 +174,10 @@ namespace com.mivenia.tests.app
                 question = System.Windows.Forms.Application.OpenForms.OfType<XMessageBoxForm>().FirstOrDefault();
                 text = question == null ? null : string.Join(" ", All(question).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t)));
             }
-            catch (InvalidOperationException)
+            catch (Exception e) when (e is InvalidOperationException || e is NullReferenceException)
             {
-                // the program's thread changed its forms while this thread looked: looked at again at the next poll
+                // the program's thread changed its forms (or was still building the box) while this thread looked:
+                // looked at again at the next poll
                 return false;
             }
             if (question == null)
