@@ -78,8 +78,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.navigation
                 }
 
                 // The address is set before the dialog switch, so the switched-to dialog already
-                // has the target address.
-                browserService.Url = url.StartsWith("www.") ? "https://" + url : url;
+                // has the target address, in the form the browser reports it back.
+                browserService.Url = new Uri(url.StartsWith("www.") ? "https://" + url : url).AbsoluteUri;
                 dialogwechselService.Dialogwechsel(DallaNorApplication.DialogConstants.Browser);
                 Themes.Raise(Theme.Administration);
                 return true;
