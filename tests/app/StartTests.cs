@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using com.mivenia.family;
@@ -498,6 +499,31 @@ namespace com.mivenia.tests.app
                 Assert.Equal(new[] { "Anna Huber", "Karl Huber", "Maria Huber" }, program.PersonNames());
                 Assert.True(program.Close());
             });
+        }
+
+        [Fact]
+        public void TheHomePagesVCardExportLinkLeadsToThePersonDialogWithItsVCardExport()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                // the family is opened from its file, as the user does
+                program.OpenRecentFile(program.SaveFamily(Path.Combine(folder, "huber.pfy")));
+                program.Switch(DallaNorApplication.DialogConstants.HomePage);
+                string[] shown = program.OnProgramThread(ClickLink, "linkLabelVCard");
+                Assert.True(program.Close());
+                Assert.Equal(new[] { DallaNorApplication.DialogConstants.Person, "Huber", "True" }, shown);
+            });
+        }
+
+        /// <summary>Clicks the home page's link as a user does; returns the dialog then shown, the last name of its person and whether it offers the vCard export.</summary>
+        private static string[] ClickLink(Hauptdialog main, string link)
+        {
+            LinkLabel label = ProgramHost.All(DialogManagerBase.Instanz.CurrentDialog).OfType<LinkLabel>().Single(l => l.Name == link);
+            typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(label, new object[] { new LinkLabelLinkClickedEventArgs(label.Links[0]) });
+            DialogBase current = DialogManagerBase.Instanz.CurrentDialog;
+            return new[] { current.Name, main.GetService<IPersonService>().CurrentPerson?.Nachname, ProgramHost.All(current).Any(c => c.Name == "vCardExportLink").ToString() };
         }
     }
 }

@@ -8,7 +8,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 	internal static class Constants
 	{
 		public const string idDialogGedcomImportExportSwitch = DallaNorApplication.DialogConstants.Administration;
-		public const string idDialogVCardExport = DallaNorApplication.DialogConstants.PersonList;
+		public const string idDialogVCardExport = DallaNorApplication.DialogConstants.Person;
 		public const string idDialogStartDatenabgleich = DallaNorApplication.DialogConstants.ValidationResults;
 		public const string idDialogFehlerprotokollAnzeigen = DallaNorApplication.DialogConstants.Diagnosis;
 	}
