@@ -1,6 +1,13 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using com.mivenia.family.application;
+using com.mivenia.family.dialog.anwendungsdialog.main;
 using com.mivenia.framework.common.logging;
+using com.mivenia.framework.gui.service;
+using com.mivenia.tests.app;
 using log4net.Core;
 using Xunit;
 
@@ -74,6 +81,29 @@ namespace com.mivenia.tests.framework
             LogManager.ConfigureLogger("com.mivenia", "-");
             using (NoLogContext.Silence()) { }
             Assert.Equal("", LogManager.GetLoggerLevel("com.mivenia"));
+        }
+
+        [Fact]
+        public void ZurAblaufverfolgungShowsThePagesTraceTab()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.Switch(DallaNorApplication.DialogConstants.Diagnosis);
+                string[] shown = program.OnProgramThread(ClickLink, "linkLblToTrace");
+                Assert.True(program.Close());
+                Assert.Equal(new[] { DallaNorApplication.DialogConstants.Diagnosis, "tpTrace" }, shown);
+            });
+        }
+
+        /// <summary>Clicks the link as the user does and returns the dialog then shown and the tab it shows.</summary>
+        private static string[] ClickLink(Hauptdialog main, string linkName)
+        {
+            var page = (Control)DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
+            var link = ProgramHost.All(page).OfType<LinkLabel>().Single(c => c.Name == linkName);
+            typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+            var tabs = ProgramHost.All(page).OfType<TabControl>().Single(c => c.Name == "tcMainTabControl");
+            return new[] { DialogManagerBase.Instanz.CurrentDialog.Name, tabs.SelectedTab.Name };
         }
     }
 }

@@ -1280,7 +1280,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
         {
             using (LogManager.GetTracer(log))
             {
-                Dialogwechsel("ICONS-CAPTION_DIAGNOSE_INIT", "ICONS-CAPTION_DIAGNOSE_BTN_REPORT");
+                tcMainTabControl.SelectedTab = tpTrace;
             }
         }
 
