@@ -49,10 +49,21 @@ namespace Elegant.Ui
                 }
                 if (button != null && (!(button is DropDown) || button is SplitButton))
                 {
-                    entry.Click += (sender, e) => button.Execute();
+                    // an entry with a list of its own does not close the menu: it is closed here, so it shows the lists anew when opened again
+                    entry.Click += (sender, e) => { Close(entry); button.Execute(); };
                 }
                 entries.Add(entry);
             }
+        }
+
+        /// <summary>Closes the menu the entry stands in, and the menus it was opened from.</summary>
+        private static void Close(ToolStripItem entry)
+        {
+            while (entry.OwnerItem != null)
+            {
+                entry = entry.OwnerItem;
+            }
+            (entry.Owner as ToolStripDropDown)?.Close(ToolStripDropDownCloseReason.ItemClicked);
         }
 
         protected override void Dispose(bool disposing)

@@ -80,15 +80,29 @@ namespace com.mivenia.tests.app
             Thread.Sleep(1000);
         }
 
-        /// <summary>Clicks the entry with the given text in the history menu of the ribbon's split button of the command, as a user does.</summary>
-        public void PickInRibbonHistory(string commandName, string entry)
+        /// <summary>
+        /// Clicks the entry on the path of texts in the menu of the ribbon's drop-down or split button (its arrow), as a user
+        /// does: the menu is opened unless it is still open.
+        /// </summary>
+        public void ClickInRibbonMenu(string button, params string[] path)
         {
             Ui(() =>
             {
-                List<Elegant.Ui.Button> buttons = All(All(_main).OfType<Ribbon>().Single()).OfType<Elegant.Ui.Button>().ToList();
-                buttons.AddRange(buttons.OfType<DropDown>().Where(d => d.Popup != null).SelectMany(d => d.Popup.Items.OfType<Elegant.Ui.Button>()).ToList());
-                Elegant.Ui.Button item = buttons.OfType<SplitButton>().Single(b => b.CommandName == commandName).Popup.Items.OfType<Elegant.Ui.Button>().First(b => b.Text == entry);
-                return typeof(Elegant.Ui.Button).GetMethod("Execute", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(item, null);
+                DropDown dropDown = All(All(_main).OfType<Ribbon>().Single()).OfType<DropDown>().First(d => d.Text == button);
+                FieldInfo menu = typeof(PopupMenu).GetField("strip", BindingFlags.Instance | BindingFlags.NonPublic);
+                if (!(menu.GetValue(dropDown.Popup) is ContextMenuStrip open && open.Visible))
+                {
+                    typeof(DropDown).GetMethod("Activate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dropDown, new object[] { dropDown.Width - 1 });
+                }
+                ToolStripItemCollection items = ((ContextMenuStrip)menu.GetValue(dropDown.Popup)).Items;
+                ToolStripMenuItem item = null;
+                foreach (string text in path)
+                {
+                    item = items.OfType<ToolStripMenuItem>().First(i => i.Text == text);
+                    items = item.DropDownItems;
+                }
+                item.PerformClick();
+                return true;
             });
             Thread.Sleep(1000);
         }
@@ -332,13 +346,18 @@ namespace com.mivenia.tests.app
                     persons.OnPersonSelected(persons.PersonList.First(p => p.Rufname == "Anna"));
                     return true;
                 });
-                // Personen, Gehe zu, Vorige Person: two persons back
-                program.PickInRibbonHistory(ApplicationCommands.GotoPreviousPerson.Name, "Karl Huber");
+                // Personen, Gehe zu: the entry Vorige Person goes one person back, then Karl Huber picked from the menu, opened anew
+                program.ClickInRibbonMenu("Gehe zu", ApplicationCommands.GotoPreviousPerson.Name);
+                program.ClickInRibbonMenu("Gehe zu", ApplicationCommands.GotoPreviousPerson.Name, "Karl Huber");
                 Assert.Equal("Karl Huber", program.Window()["currentPerson"]);
+                // the same forward: Nächste Person goes to Maria, then Anna Huber picked from the menu
+                program.ClickInRibbonMenu("Gehe zu", ApplicationCommands.GotoNextPerson.Name);
+                program.ClickInRibbonMenu("Gehe zu", ApplicationCommands.GotoNextPerson.Name, "Anna Huber");
+                Assert.Equal("Anna Huber", program.Window()["currentPerson"]);
                 program.Switch(DallaNorApplication.DialogConstants.HomePage);
                 program.Switch(DallaNorApplication.DialogConstants.Rules);
                 // Start, Navigation, Voriger Dialog: two dialogs back
-                program.PickInRibbonHistory(ApplicationCommands.GoPreviousDialog.Name, "Person");
+                program.ClickInRibbonMenu(ApplicationCommands.GoPreviousDialog.Name, "Person");
                 Assert.Equal(DallaNorApplication.DialogConstants.Person, program.Window()["current"]);
                 Assert.True(program.Close());
             });
