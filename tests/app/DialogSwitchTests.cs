@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using com.mivenia.family.application;
 using com.mivenia.family.dialog.anwendungsdialog.main;
+using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.service;
 using Xunit;
 
@@ -103,6 +105,53 @@ namespace com.mivenia.tests.app
                 Assert.Equal(DallaNorApplication.DialogConstants.Person, shown);
                 Assert.True(int.Parse(bottoms[0]) <= int.Parse(bottoms[1]), "remarks group ends at " + bottoms[0] + ", bottom row begins at " + bottoms[1]);
             });
+        }
+
+        [Fact]
+        public void TheResultsKeepTheirGridAndCountsInViewAfterEachOpeningInASmallMainWindow()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                // Karl is 12 at his daughter's birth
+                program.LoadFamily(ProgramHost.Familie.Replace("DATE 1890", "DATE 1908"), folder);
+                string familyFile = program.SaveFamily(Path.Combine(folder, "huber.pfy"));
+                // the results are shown in the full window, then the window is made smaller
+                string before = program.OnProgram(Resize, "1277,860");
+                program.Switch(DallaNorApplication.DialogConstants.ValidationResults);
+                program.OnProgram(Resize, "1000,680");
+                var shown = new List<string> { program.OnProgram(ResultsPlaces) };
+                for (int i = 0; i < 3; i++)
+                {
+                    program.Switch(DallaNorApplication.DialogConstants.HomePage);
+                    program.OpenRecentFile(familyFile);
+                    program.Switch(DallaNorApplication.DialogConstants.ValidationResults);
+                    shown.Add(program.OnProgram(ResultsPlaces));
+                }
+                // the window's size is stored at closing: the tests after this one start with the size before
+                program.OnProgram(Resize, before);
+                Assert.True(program.Close());
+                Assert.DoesNotContain("outside", shown[0]);
+                Assert.Single(shown.Distinct());
+            });
+        }
+
+        /// <summary>Gives the main window the size "width,height" and returns the size it had.</summary>
+        private static string Resize(Hauptdialog main, string size)
+        {
+            string before = main.Width + "," + main.Height;
+            int[] wh = size.Split(',').Select(int.Parse).ToArray();
+            main.Size = new Size(wh[0], wh[1]);
+            return before;
+        }
+
+        /// <summary>The results' grid and count boxes, each with its place in the page's wrapper and whether the wrapper shows it whole.</summary>
+        private static string ResultsPlaces(Hauptdialog main)
+        {
+            DialogBase wrapper = DialogManagerBase.Instanz.CurrentDialog;
+            return string.Join(" ", ((Form)wrapper.EmbeddedDialog).Controls.Cast<Control>().Where(c => c is DataGridView || c is TextBox)
+                .Select(c => wrapper.RectangleToClient(c.Parent.RectangleToScreen(c.Bounds)))
+                .Select(r => r + (wrapper.ClientRectangle.Contains(r) ? "" : " outside")));
         }
 
         /// <summary>Where the person page's remarks group ends and where the row of labels under it begins.</summary>

@@ -105,8 +105,6 @@ namespace com.mivenia.family.service
                     dialog.Size = _dialogPanel.Size;
                     if (!preload)
                     {
-                        dialog.AutoScroll = true;
-
                         dialog.Dock = _dialogPanel.Dock;
                         dialog.Anchor = _dialogPanel.Anchor;
                         dialog.AutoScaleMode = AutoScaleMode.Inherit;
@@ -115,6 +113,9 @@ namespace com.mivenia.family.service
                         // The embedded page scrolls only once it has the panel's size: under Mono a page that
                         // scrolled while small kept its controls at that size when it grew.
                         dialog.EmbeddedDialog.AutoScroll = true;
+                        // The wrapper scrolls only a page that scrolls itself: under Mono a page that does not (its grid
+                        // scrolls its rows) was anchored to the wrapper's scroll area, which it enlarged at each layout.
+                        dialog.AutoScroll = dialog.EmbeddedDialog.AutoScroll;
                     }
 
                     // A Form must stop being top-level before it can be parented into the panel.
