@@ -364,6 +364,39 @@ namespace com.mivenia.tests.app
         }
 
         [Fact]
+        public void TheRibbonsPageAndLocationHistoryMenusGoToThePageAndTheLocationPicked()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.Execute("MiveniaWeb");
+                program.OnProgram(main => DialogNavigationHelper.NavigateToUrl("www.berger-familie.de") && DialogNavigationHelper.NavigateToUrl("www.example.com"));
+                // Verwaltung, Web: Vorige Seite two pages back, then Nächste Seite two pages forward
+                program.ClickInRibbonMenu(ApplicationCommands.GotoPreviousBrowserPage.Name, "http://www.example.org/");
+                Assert.Equal("http://www.example.org/", program.OnProgram(main => main.GetService<IBrowserService>().Url));
+                program.ClickInRibbonMenu(ApplicationCommands.GotoNextBrowserPage.Name, "https://www.example.com/");
+                Assert.Equal("https://www.example.com/", program.OnProgram(main => main.GetService<IBrowserService>().Url));
+                // Orte: new locations Wien, Linz, Salzburg opened one after another; Voriger Ort two back, Nächster Ort two forward
+                program.OnProgram(main =>
+                {
+                    var locations = main.GetService<ILocationService>();
+                    foreach (string city in new[] { "Wien", "Linz", "Salzburg" })
+                    {
+                        var location = com.mivenia.family.businessobjects.location.Location.FromUser(city);
+                        location.City = city;
+                        locations.OnLocationSelected(locations.AddLocation(location));
+                    }
+                    return true;
+                });
+                program.ClickInRibbonMenu(ApplicationCommands.GotoPreviousLocation.Name, "Wien");
+                Assert.Equal("Wien", program.Shown("txtCity"));
+                program.ClickInRibbonMenu(ApplicationCommands.GotoNextLocation.Name, "Salzburg");
+                Assert.Equal("Salzburg", program.Shown("txtCity"));
+                Assert.True(program.Close());
+            });
+        }
+
+        [Fact]
         public void RueckgaengigAndWiederholenUndoAndRedoAnEditOfThePersonAndSpeichernWritesIt()
         {
             ProgramHost.Run(program =>

@@ -175,13 +175,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
         [CommandHandler(DallaNorCommandNames.GotoPrevLocationInHistory)]
         public void GotoPrevLocationInHistoryHandler(object sender, EventArgs e)
         {
-            locationService.NavigateBack(1);
+            // an entry of the ribbon's history menu gives its number of steps as the context
+            locationService.NavigateBack(GetCommand(DallaNorCommandNames.GotoPrevLocationInHistory).InContextOf() is int steps ? steps : 1);
         }
 
         [CommandHandler(DallaNorCommandNames.GotoNextLocationInHistory)]
         public void GotoNextLocationInHistoryHandler(object sender, EventArgs e)
         {
-            locationService.NavigateForward(1);
+            locationService.NavigateForward(GetCommand(DallaNorCommandNames.GotoNextLocationInHistory).InContextOf() is int steps ? steps : 1);
         }
 
         [CommandHandler(DallaNorCommandNames.GeocodeLocation)]

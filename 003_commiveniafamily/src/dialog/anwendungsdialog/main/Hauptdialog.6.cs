@@ -156,9 +156,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 																		? CommandStatus.Enabled
 																		: CommandStatus.Disabled;
 
-				DialogNavigationHelper.BuildHistoryMenu(_restViewBackMenuButton, Resources.Hauptdialog_Btn_BackMenu_Tooltip,
+				DialogNavigationHelper.BuildHistoryMenu(_restViewBackMenuButton, ApplicationCommands.GotoPreviousBrowserPage.Name,
 														args.BackItems);
-				DialogNavigationHelper.BuildHistoryMenu(_restViewForwardMenuButton, Resources.Hauptdialog_Btn_ForwardMenu_Tooltip,
+				DialogNavigationHelper.BuildHistoryMenu(_restViewForwardMenuButton, ApplicationCommands.GotoNextBrowserPage.Name,
 														args.ForwardItems);
 			}
 		}
@@ -188,9 +188,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 						? CommandStatus.Enabled
 						: CommandStatus.Disabled);
 
-				DialogNavigationHelper.BuildHistoryMenu(_btnLocationNavigatorBackMenu, Resources.Hauptdialog_Btn_BackMenu_Tooltip,
+				DialogNavigationHelper.BuildHistoryMenu(_btnLocationNavigatorBackMenu, ApplicationCommands.GotoPreviousLocation.Name,
 														args.BackItems.OfType<IShortDisplay>());
-				DialogNavigationHelper.BuildHistoryMenu(_btnLocationNavigatorForwardMenu, Resources.Hauptdialog_Btn_ForwardMenu_Tooltip,
+				DialogNavigationHelper.BuildHistoryMenu(_btnLocationNavigatorForwardMenu, ApplicationCommands.GotoNextLocation.Name,
 														args.ForwardItems.OfType<IShortDisplay>());
 
 				MessageService.InfoPanelNavigationAllowed(DialogManager.Instance.GetDialog(Ressource.DIALOG_NAME_LOCATION),

@@ -411,15 +411,19 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		}
 
 		/// <summary>
-		/// The ribbon's button of a command; the steps back and forward through the dialogs and the persons are split
-		/// buttons whose arrow opens the history menu OnHistoryChangedInTabbedView / OnHistoryChangedInPersonView fill.
+		/// The ribbon's button of a command; the steps back and forward through the dialogs, the persons, the web pages and
+		/// the locations are split buttons whose arrow opens the history menu OnHistoryChangedIn…View fills.
 		/// </summary>
 		private Elegant.Ui.Button Entry(Elegant.Ui.Command command)
 		{
 			PopupMenu history = command == ApplicationCommands.GoPreviousDialog ? _btnTabbedViewBackMenu
 				: command == ApplicationCommands.GoNextDialog ? _btnTabbedViewForwardMenu
 				: command == ApplicationCommands.GotoPreviousPerson ? _btnInfoPanelBackMenu
-				: command == ApplicationCommands.GotoNextPerson ? _btnInfoPanelForwardMenu : null;
+				: command == ApplicationCommands.GotoNextPerson ? _btnInfoPanelForwardMenu
+				: command == ApplicationCommands.GotoPreviousBrowserPage ? _restViewBackMenuButton
+				: command == ApplicationCommands.GotoNextBrowserPage ? _restViewForwardMenuButton
+				: command == ApplicationCommands.GotoPreviousLocation ? _btnLocationNavigatorBackMenu
+				: command == ApplicationCommands.GotoNextLocation ? _btnLocationNavigatorForwardMenu : null;
 			return history == null ? new Elegant.Ui.Button { Text = command.Name, CommandName = command.Name }
 				: new SplitButton { Text = command.Name, CommandName = command.Name, Popup = history };
 		}
@@ -593,6 +597,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			_btnInfoPanelForwardMenu = new PopupMenu();
 			_btnTabbedViewBackMenu = new PopupMenu();
 			_btnTabbedViewForwardMenu = new PopupMenu();
+			_restViewBackMenuButton = new PopupMenu();
+			_restViewForwardMenuButton = new PopupMenu();
+			_btnLocationNavigatorBackMenu = new PopupMenu();
+			_btnLocationNavigatorForwardMenu = new PopupMenu();
 			_applicationPage = new ApplicationMenu();
 			_applicationPage.Items.Add(new Elegant.Ui.Button { Text = ApplicationCommands.ExitApplication.Name, CommandName = ApplicationCommands.ExitApplication.Name });
 			_mainRibbonTab = new RibbonTabPage { Text = "Start", Name = "RibbonTabStart" };
@@ -669,10 +677,6 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 			_mainRibbon.Controls.Add(_graphicsRibbonTab);
 			_mainRibbon.Controls.Add(_administrationRibbonTab);
 			_mainRibbon.Controls.Add(ribbonTabCloudDownload);
-			_restViewBackMenuButton = new PopupMenu();
-			_restViewForwardMenuButton = new PopupMenu();
-			_btnLocationNavigatorBackMenu = new PopupMenu();
-			_btnLocationNavigatorForwardMenu = new PopupMenu();
 			mapgedcom = new Elegant.Ui.Button();
 			findPerson = new Elegant.Ui.Button();
 			editPerson = new Elegant.Ui.Button();
