@@ -62,19 +62,24 @@ namespace com.mivenia.tests.app
             Thread.Sleep(1000);
         }
 
+        /// <summary>Clicks the entry on the path of texts through the menu items and their drop-downs.</summary>
+        private static void ClickPath(ToolStripItemCollection items, string[] path)
+        {
+            ToolStripMenuItem item = null;
+            foreach (string text in path)
+            {
+                item = items.OfType<ToolStripMenuItem>().First(i => i.Text == text);
+                items = item.DropDownItems;
+            }
+            item.PerformClick();
+        }
+
         /// <summary>Clicks the entry of the classic menu on the given path of texts, as a user does.</summary>
         public void ClickMenu(params string[] path)
         {
             Ui(() =>
             {
-                ToolStripItemCollection items = _main.MainMenuStrip.Items;
-                ToolStripMenuItem item = null;
-                foreach (string text in path)
-                {
-                    item = items.OfType<ToolStripMenuItem>().First(i => i.Text == text);
-                    items = item.DropDownItems;
-                }
-                item.PerformClick();
+                ClickPath(_main.MainMenuStrip.Items, path);
                 return true;
             });
             Thread.Sleep(1000);
@@ -94,14 +99,7 @@ namespace com.mivenia.tests.app
                 {
                     typeof(DropDown).GetMethod("Activate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dropDown, new object[] { dropDown.Width - 1 });
                 }
-                ToolStripItemCollection items = ((ContextMenuStrip)menu.GetValue(dropDown.Popup)).Items;
-                ToolStripMenuItem item = null;
-                foreach (string text in path)
-                {
-                    item = items.OfType<ToolStripMenuItem>().First(i => i.Text == text);
-                    items = item.DropDownItems;
-                }
-                item.PerformClick();
+                ClickPath(((ContextMenuStrip)menu.GetValue(dropDown.Popup)).Items, path);
                 return true;
             });
             Thread.Sleep(1000);
