@@ -78,8 +78,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.navigation
                 }
 
                 // The address is set before the dialog switch, so the switched-to dialog already
-                // has the target address, in the form the browser reports it back.
-                // An address that is no absolute URI is handed on as it is; the browser reports it.
+                // has the target address, in the form the browser reports it back (one that is no
+                // absolute URI as it is).
                 var address = url.StartsWith("www.") ? "https://" + url : url;
                 browserService.Url = Uri.TryCreate(address, UriKind.Absolute, out var uri) ? uri.AbsoluteUri : address;
                 dialogwechselService.Dialogwechsel(DallaNorApplication.DialogConstants.Browser);
