@@ -517,6 +517,38 @@ namespace com.mivenia.tests.app
             });
         }
 
+        [Fact]
+        public void ThePersonListsColumnButtonIsNotCoveredByTheInLawsBox()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                // Karl becomes Stammhalter by his person page's box, so the Personenliste shows its in-laws box
+                program.Switch(DallaNorApplication.DialogConstants.Person);
+                Assert.True(program.OnProgram(TickStammhalterBox));
+                program.SelectInNavigationTree("Personenliste");
+                string[] found = program.OnProgramThread(ControlAtColumnButton, null);
+                Assert.True(program.Close());
+                Assert.Equal(new[] { "Angeheiratete anzeigen", "configureButton" }, found);
+            });
+        }
+
+        private static bool TickStammhalterBox(Hauptdialog main)
+        {
+            ((CheckBox)ProgramHost.All(DialogManagerBase.Instanz.CurrentDialog).Single(c => c.Name == "_chkWriteDataToGedcom")).Checked = true;
+            return main.GetService<IPersonService>().Stammhalter != null;
+        }
+
+        /// <summary>The in-laws box's text and the name of the control a click at the column button's centre reaches.</summary>
+        private static string[] ControlAtColumnButton(Hauptdialog main, string unused)
+        {
+            Control[] controls = ProgramHost.All(DialogManagerBase.Instanz.CurrentDialog).ToArray();
+            Control button = controls.Single(c => c.Name == "configureButton");
+            Control clicked = button.Parent.GetChildAtPoint(new System.Drawing.Point(button.Left + button.Width / 2, button.Top + button.Height / 2));
+            return new[] { controls.Single(c => c.Name == "checkboxDescendeant").Text, clicked?.Name };
+        }
+
         /// <summary>Clicks the home page's link as a user does; returns the dialog then shown, the last name of its person and whether it offers the vCard export.</summary>
         private static string[] ClickLink(Hauptdialog main, string link)
         {

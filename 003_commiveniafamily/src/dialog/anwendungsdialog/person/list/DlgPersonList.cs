@@ -169,7 +169,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.list
       configureButton.Anchor = AnchorStyles.Right | AnchorStyles.Top;
       configureButton.FlatStyle = FlatStyle.Flat;
       configureButton.Size = new Size(22, 22);
-      configureButton.Location = new Point(843, 9);
+      // beside the export button as the designer's controls stand after their scaling (843, 9 unscaled)
+      configureButton.Location = new Point(this.buttonExport.Right + 6, this.buttonExport.Top);
       configureButton.TabIndex = 139;
       configureButton.FlatAppearance.BorderSize = 0;
       configureButton.Click += this.OnClickConfigureColumns;
