@@ -130,6 +130,18 @@ namespace com.mivenia.tests.app
             });
         }
 
+        /// <summary>How often the splitter below the classic menu and tool bar moves in the given time.</summary>
+        public int SplitterMoves(int milliseconds)
+        {
+            int moves = 0;
+            SplitterEventHandler count = (sender, e) => moves++;
+            SplitContainer split = Ui(() => All(_main).OfType<SplitContainer>().First(c => c.Panel1.Contains(_main.MainMenuStrip)));
+            Ui(() => { split.SplitterMoved += count; return true; });
+            Thread.Sleep(milliseconds);
+            Ui(() => { split.SplitterMoved -= count; return true; });
+            return moves;
+        }
+
         private string[] AnswerYes(IAsyncResult done)
         {
             var questions = new List<string>();
@@ -290,6 +302,31 @@ namespace com.mivenia.tests.app
                 finally
                 {
                     // the choice is kept for the next start: the ribbon comes back for the other tests
+                    program.Execute("RibbonAnzeigen");
+                }
+                Assert.True(program.Close());
+            });
+        }
+
+        [Fact]
+        public void VerwerfenOnAChangedPersonLeavesItInTheClassicMenuWithTheToolBarSettled()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.Execute("MenuAnzeigen");
+                try
+                {
+                    program.Switch(DallaNorApplication.DialogConstants.Person);
+                    program.Type("_txtFirstName", "Karla");
+                    program.ClickToolBar("Verwerfen");
+                    // the person dialog's tool strips, hidden once it is left, no longer pull the splitter to and fro
+                    Assert.Equal(0, program.SplitterMoves(2000));
+                    Assert.Equal(DallaNorApplication.DialogConstants.HomePage, program.Window()["current"]);
+                }
+                finally
+                {
                     program.Execute("RibbonAnzeigen");
                 }
                 Assert.True(program.Close());

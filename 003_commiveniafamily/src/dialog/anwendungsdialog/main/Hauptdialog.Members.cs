@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using com.mivenia.family.businessobjects.person.interfaces;
@@ -106,7 +107,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		{
 			if (_menuStrip.Visible)
 			{
-				_mainViewSplitContainer2.SplitterDistance = _menuStrip.Height + _toolstripContainerLeft.TopToolStripPanel.Height;
+				// only the rows that show a strip count: a dialog's strips stay in the panel, hidden, once it is left
+				int rows = _toolstripContainerLeft.TopToolStripPanel.Rows.Where(r => r.Controls.Any(c => c.Visible)).Sum(r => r.Bounds.Height);
+				_mainViewSplitContainer2.SplitterDistance = _menuStrip.Height + rows;
 			}
 		}
 
