@@ -106,8 +106,8 @@ namespace com.mivenia.framework.common.navigation
                     throw new ArgumentOutOfRangeException("value", "minimal value is 3");
 
                 // The stored limit is one more than the value given, which leaves room for the
-                // current item on the back stack. For example, 5 stores 6.
-                int realValue = value + 1;
+                // current item on the back stack. For example, 5 stores 6; -1 stays -1.
+                int realValue = value == -1 ? -1 : value + 1;
 
                 // Trimming happens only when the limit is first set or when it shrinks. Raising
                 // the limit never drops entries.
