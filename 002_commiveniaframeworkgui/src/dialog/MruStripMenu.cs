@@ -47,8 +47,9 @@ namespace com.mivenia.framework.gui.dialog
             get { return _maxEntries; }
             set
             {
-                _maxEntries = Math.Max(0, value);
-                while (Entries.Count > _maxEntries)
+                // -1 hebt die Grenze auf, wie in NavigationHistory
+                _maxEntries = Math.Max(-1, value);
+                while (_maxEntries > -1 && Entries.Count > _maxEntries)
                 {
                     Entries.RemoveAt(Entries.Count - 1);
                 }
