@@ -1,10 +1,15 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using com.mivenia.family;
 using com.mivenia.family.application;
 using com.mivenia.family.dialog.anwendungsdialog.main;
+using com.mivenia.family.files;
 using com.mivenia.family.service.interfaces;
+using com.mivenia.framework.gui.dialog;
+using com.mivenia.framework.gui.dialog.interfaces;
 using com.mivenia.framework.gui.service;
 using Xunit;
 
@@ -44,6 +49,47 @@ namespace com.mivenia.tests.app
         }
 
         [Fact]
+        public void LimitsRefusedInTheSettingsKeepTheHistoriesAndTheRecentFilesAfterARestart()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "settingstests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            ProgramHost.KeepingUserSettings(() =>
+            {
+                ProgramHost.Run(program =>
+                {
+                    program.Start();
+                    program.Switch(DallaNorApplication.DialogConstants.Settings);
+                    // above 20 each box is refused and shows -1, which Speichern stores
+                    Assert.Equal(new[] { "-1", "-1", "-1", "True" }, program.OnProgramThread(TypeLeaveAndSave, "_textBoxMaxNumberDialogHistory=25 _textBoxMaxHistoryPersons=25 " + RecentFilesBox + "=30"));
+                    Assert.True(program.Close());
+                });
+                // after the restart: Vorige Person, Voriger Dialog and the recent files keep their entries
+                ProgramHost.Run(program =>
+                {
+                    program.Start();
+                    program.LoadFamily(ProgramHost.Familie, folder);
+                    string familyFile = program.SaveFamily(Path.Combine(folder, "huber.pfy"));
+                    program.Switch(DallaNorApplication.DialogConstants.Person);
+                    program.OnProgram(main =>
+                    {
+                        var persons = main.GetService<IPersonService>();
+                        persons.OnPersonSelected(persons.PersonList.First(p => p.Rufname == "Maria"));
+                        return true;
+                    });
+                    program.ClickInRibbonMenu("Gehe zu", ApplicationCommands.GotoPreviousPerson.Name);
+                    string person = program.Window()["currentPerson"];
+                    program.Switch(DallaNorApplication.DialogConstants.HomePage);
+                    program.Execute("NavigateBack");
+                    string dialog = program.Window()["current"];
+                    string recent = program.OnProgram(main => FileNames.RecentFiles.OfType<MruStripMenu.MruMenuItem>().Select(i => i.Filename).FirstOrDefault());
+                    Assert.True(program.Close());
+                    Assert.Equal(new[] { "Karl Huber", DallaNorApplication.DialogConstants.Person, familyFile }, new[] { person, dialog, recent });
+                });
+            });
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
         public void VorigeSeiteAfterAWwwAddressOfTheAuthorGoesBackAndNaechsteSeiteForwardAgain()
         {
             ProgramHost.Run(program =>
@@ -56,6 +102,24 @@ namespace com.mivenia.tests.app
                 Assert.True(program.Close());
                 Assert.Equal(new[] { "https://www.berger-familie.de/", "http://www.example.org/", "True", "https://www.berger-familie.de/", "False" }, pages);
             });
+        }
+
+        /// <summary>Types each value into its box of the settings and leaves the box, as a user does, then saves as Speichern does; returns what the boxes show and whether saving succeeded.</summary>
+        private static string[] TypeLeaveAndSave(Hauptdialog main, string entries)
+        {
+            DialogBase settings = DialogManagerBase.Instanz.CurrentDialog;
+            var shown = entries.Split(' ').Select(entry =>
+            {
+                Control box = ProgramHost.All(settings).First(c => c.Name == entry.Split('=')[0]);
+                // the box's tab is brought to the front, as the user opens it
+                ((TabControl)box.Parent.Parent.Parent).SelectedTab = (TabPage)box.Parent.Parent;
+                box.Text = entry.Split('=')[1];
+                typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { EventArgs.Empty });
+                box.DataBindings[0].WriteValue();
+                return box.Text;
+            }).ToList();
+            shown.Add(((ISave)settings.EmbeddedDialog).SaveDialog().ToString());
+            return shown.ToArray();
         }
 
         /// <summary>Types the address into the author's web page box and double clicks it, as a user does; returns the address shown.</summary>
