@@ -14,7 +14,12 @@ using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.businessobjects.person.relations;
 using com.mivenia.family.businessobjects.person.verwandschaft.eltern;
 using com.mivenia.family.businessobjects.person.verwandschaft.partner;
+using com.mivenia.family.businessobjects.rules;
+using com.mivenia.family.businessobjects.rules.interfaces;
+using com.mivenia.family.application;
+using com.mivenia.family.dialog.anwendungsdialog.main;
 using com.mivenia.family.dto;
+using com.mivenia.family.dto.interfaces;
 using com.mivenia.family.files;
 using com.mivenia.family.service;
 using com.mivenia.family.service.gedcom;
@@ -24,8 +29,11 @@ using com.mivenia.family.service.vCard;
 using com.mivenia.family.service.validation;
 using com.mivenia.framework.common.serializing;
 using com.mivenia.framework.common.services.interfaces;
+using com.mivenia.framework.common.validation;
+using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.service;
 using com.mivenia.gedcom;
+using com.mivenia.tests.app;
 using com.mivenia.tests.businessobjects;
 using Xunit;
 using Application = com.mivenia.framework.common.Application;
@@ -261,6 +269,34 @@ namespace com.mivenia.tests.family
             {
                 CultureInfo.CurrentCulture = culture;
             }
+        }
+
+        [Fact]
+        public void SeverityChosenInTheRulesListsComboReachesTheRule()
+        {
+            ProgramHost.KeepingUserSettings(() => ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.Switch(DallaNorApplication.DialogConstants.Rules);
+                string[] severity = program.OnProgramThread(ChooseSeverity, "Warnung");
+                Assert.True(program.Close());
+                Assert.Equal(new[] { Severity.Information.ToString(), Severity.Warning.ToString() }, severity);
+            }));
+        }
+
+        /// <summary>Picks the caption in the severity list of the portrait rule's row and leaves the cell; returns the rule's severity before and after.</summary>
+        private static string[] ChooseSeverity(Hauptdialog main, string caption)
+        {
+            DataGridView grid = ProgramHost.All(DialogManagerBase.Instanz.CurrentDialog).OfType<DataGridView>().Single();
+            IRule<IPerson> portrait = Application.Instanz.GetRootService<IRulesEngine<IPerson>>().Rule(Rules.PersonWithoutImage);
+            string before = portrait.Severity.ToString();
+            DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => ((IRuleDto<IPerson>)r.DataBoundItem).EncapsulatedRule == portrait);
+            grid.CurrentCell = row.Cells["CbcSeverity"];
+            grid.BeginEdit(true);
+            var list = (ComboBox)grid.EditingControl;
+            list.SelectedIndex = list.FindStringExact(caption);
+            grid.CurrentCell = row.Cells["NameColumn"];
+            return new[] { before, portrait.Severity.ToString() };
         }
     }
 }

@@ -53,6 +53,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules {
                 // Mono's grid raises neither CellParsing nor CurrentCellDirtyStateChanged (its NotifyCurrentCellDirty only
                 // repaints): what it writes into a rule is stored and marked for taking over here
                 _dgv.CellValueChanged += DgvCellValueChanged;
+                // Mono's combo cell reads the shown caption ("Warnung") as the name of a Severity, fails and reports
+                // a DataError: the severity chosen in the list is written here
+                _dgv.DataError += DgvDataError;
 
                 GridFormatter.ApplyDefaultGridStyle(_dgv, false);
 
@@ -122,6 +125,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules {
                     ApplyRulesFromGridToEngine();
                     SetLinkLabelText();
                     GetCommand("Uebernehmen").Status = _ruleService.Rules.Any(r => r.Enabled) ? CommandStatus.Enabled : CommandStatus.Disabled;
+                }
+            }
+        }
+        private void DgvDataError(object sender, DataGridViewDataErrorEventArgs e) {
+            using (LogManager.GetTracer(Log)) {
+                if (_dgv.Columns[e.ColumnIndex] == CbcSeverity && _dgv.EditingControl is ComboBox cb && cb.SelectedValue is Severity severity) {
+                    _dgv[e.ColumnIndex, e.RowIndex].Value = severity;
                 }
             }
         }
