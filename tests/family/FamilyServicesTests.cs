@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
+using com.mivenia.family.businessobjects.interfaces;
 using com.mivenia.family.businessobjects.location;
 using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.addresses;
@@ -297,6 +298,34 @@ namespace com.mivenia.tests.family
             list.SelectedIndex = list.FindStringExact(caption);
             grid.CurrentCell = row.Cells["NameColumn"];
             return new[] { before, portrait.Severity.ToString() };
+        }
+
+        [Fact]
+        public void ParentTooYoungIsReportedAlsoWhenTheChildIsATooYoungParentItself()
+        {
+            var service = NewPersonService();
+            // the child is checked before its father
+            var karl = service.CreatePerson("Karl", "Egger", Gender.Male);
+            var josef = service.CreatePerson("Josef", "Egger", Gender.Male);
+            var franz = service.CreatePerson("Franz", "Egger", Gender.Male);
+            PersonDto.SetBirth(josef, new EventTime(new DateTime(1920, 1, 1)));
+            PersonDto.SetBirth(karl, new EventTime(new DateTime(1950, 1, 1)));
+            PersonDto.SetBirth(franz, new EventTime(new DateTime(1975, 1, 1)));
+            karl.AddRelative(josef, Eltern.Objekt);
+            franz.AddRelative(karl, Eltern.Objekt);
+            IRule<IPerson> parents = Application.Instanz.GetRootService<IRulesEngine<IPerson>>().Rule(Rules.MinimumAgeParentship);
+            int? limit = parents.GetIntLimit();
+            parents.SetIntLimit(40);
+            try
+            {
+                service.ValidatePersons(false);
+                var states = Application.Instanz.GetRootService<IBusinessobjectStatusFacility<IPerson>>().States;
+                Assert.Equal(new[] { josef, karl }, states.Where(s => s.Rulename == Rules.MinimumAgeParentship).Select(s => s.Object).OrderBy(p => p.Rufname));
+            }
+            finally
+            {
+                parents.SetIntLimit(limit.Value);
+            }
         }
     }
 }

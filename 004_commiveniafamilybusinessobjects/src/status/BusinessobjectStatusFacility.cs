@@ -199,9 +199,9 @@ namespace com.mivenia.family.businessobjects.status
             if (Contains(status)) return;
 
             // A pairwise rule is recorded only once: if the counterpart already has a state for
-            // the same rule name, this object gets none.
+            // the same rule name and pair, this object gets none.
             var counterObject = rule.HasCounterObject ? rule.CounterObject(obj) : null;
-            if (counterObject != null && this._objectStati.Any(s => s.Object == counterObject && s.Rulename == status.Rulename))
+            if (counterObject != null && this._objectStati.Any(s => s.Object == counterObject && s.Rulename == status.Rulename && rule.CounterObject(counterObject) == obj))
                 return;
 				
 	        this._objectStati.Add(status);
