@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -6,6 +7,7 @@ using System.Windows.Forms;
 using com.mivenia.family.application;
 using com.mivenia.family.businessobjects.location;
 using com.mivenia.family.dialog.anwendungsdialog.location;
+using com.mivenia.family.dialog.anwendungsdialog.location.eximp;
 using com.mivenia.family.dialog.anwendungsdialog.main;
 using com.mivenia.family.files;
 using com.mivenia.family.service;
@@ -141,6 +143,53 @@ namespace com.mivenia.tests.location
                 DialogManagerBase.Instanz.CurrentDialog.Name,
                 (map.Contains("Karl") ? "Karl" : "nobody") + " at " + (map.Contains("LonLat (16.373132, 48.208493)") ? "48.208493, 16.373132" : "no place")
             };
+        }
+
+        [Fact]
+        public void TheReviewOfTheLocationsToSaveShowsTheirTown()
+        {
+            using (var server = new MapServer())
+            {
+                ProgramHost.Run(program =>
+                {
+                    program.Start();
+                    Assert.Equal(3, program.LoadFamily(ProgramHost.Familie, folder));
+                    string[] shown = program.OnProgramThread(ReviewLocationsToSave, server.Url);
+                    Assert.True(program.Close());
+                    Assert.Equal(new[] { "Stephansdom", "1010", "Wien" }, shown);
+                });
+            }
+        }
+
+        /// <summary>
+        /// A geocoded location handed to the review that "Alle Orte speichern" opens; its row is read while the
+        /// review is shown, then the review is closed.
+        /// </summary>
+        private static string[] ReviewLocationsToSave(Hauptdialog main, string mapsUrl)
+        {
+            Settings.Default["GoogleMapsUrl"] = mapsUrl;
+            var locations = main.GetService<ILocationService>();
+            Location dom = locations.AddLocation(Location.FromUser("Stephansdom"));
+            Assert.True(locations.GeocodeLocation(dom));
+            var shown = new List<string>();
+            var look = new Timer { Interval = 200 };
+            look.Tick += (sender, e) =>
+            {
+                var grid = System.Windows.Forms.Application.OpenForms.Cast<Form>()
+                                  .SelectMany(f => f.Controls.Find("_grid", true)).OfType<DataGridView>().FirstOrDefault();
+                if (grid == null || grid.Rows.Count == 0)
+                {
+                    return;
+                }
+                look.Stop();
+                DataGridViewCellCollection cells = grid.Rows[0].Cells;
+                shown.AddRange(new[] { "CustomName", "PostalCode", "Place" }.Select(column => Convert.ToString(cells[column].FormattedValue)));
+                grid.FindForm().Close();
+            };
+            look.Start();
+            DlgReviewExportedLocations.ReviewExportedLocations(new List<LocationReview> { new LocationReview(dom) });
+            look.Dispose();
+            return shown.ToArray();
         }
     }
 

@@ -26,6 +26,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
         {
             get { return LocationHelper.Place(Location); }
         }
+        public string Place
+        {
+            get { return LocationHelper.Locality(Location); }
+        }
         public string PostalCode
         {
             get { return LocationHelper.PostalCode(Location); }
