@@ -1,21 +1,27 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using com.mivenia.family.application;
+using com.mivenia.family.dialog.anwendungsdialog.main;
 using com.mivenia.family.dto;
 using com.mivenia.family.interfaces;
 using com.mivenia.family.service;
 using Io = com.mivenia.framework.common.Io;
 using Severity = com.mivenia.framework.common.validation.Severity;
 using com.mivenia.framework.common.thesaurus;
+using com.mivenia.framework.gui.service;
+using com.mivenia.tests.app;
 using Xunit;
 
 namespace com.mivenia.tests.tools
 {
     /// <summary>
     /// The spell check and thesaurus over the dictionary shipped with the program, and the settings
-    /// dialog's stored choices and update search.
+    /// dialog's stored choices and update search; the Lexikon in the started program.
     /// </summary>
+    [Collection("Programm")]
     public class ToolsTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "toolstests-" + Guid.NewGuid().ToString("N"));
@@ -124,6 +130,62 @@ namespace com.mivenia.tests.tools
             Assert.Equal("PopUp", read.RemarkDetailsShownWhenClicked);
             Assert.Equal("BirthDate", read.NodeAppearance);
             Assert.Equal(Severity.Error, read.RuleNamePersonMitBildSeverity);
+        }
+
+        [Fact]
+        public void TheLexikonsAddWordButtonStaysBesideItsInputAfterTheRemarksSpellCheckAskedItOnAnotherTab()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                // the Lexikon, once opened, answers the remark's check, which asks it about each word once typing stops;
+                // it was left on its user dictionary's tab
+                program.SelectInNavigationTree("Lexikon");
+                program.OnProgramThread(SelectTab, "tabPageUserDictionary");
+                program.Switch(DallaNorApplication.DialogConstants.Person);
+                program.OnProgramThread(TypeRemark, "Hauss am Bachh");
+                DateTime end = DateTime.Now.AddSeconds(20);
+                while (program.OnProgramThread(CheckSpellingShown, "")[0] != "True" && DateTime.Now < end)
+                {
+                    Thread.Sleep(300);
+                }
+                program.SelectInNavigationTree("Lexikon");
+                program.OnProgramThread(SelectTab, "tabPageThesaurus");
+                program.Type("textBoxInput", "Blubberwort");
+                string[] place = program.OnProgramThread(AddWordPlace, "bAddWord");
+                Assert.True(program.Close());
+                Assert.Equal("beside", place[0]);
+            });
+        }
+
+        private static string[] TypeRemark(Hauptdialog main, string text)
+        {
+            Control note = ProgramHost.All(DialogManagerBase.Instanz.CurrentDialog).First(c => c.Name == "_tbNote");
+            note.Focus();
+            note.Text = text;
+            return new string[0];
+        }
+
+        private static string[] SelectTab(Hauptdialog main, string pageName)
+        {
+            var page = (TabPage)ProgramHost.All(DialogManagerBase.Instanz.CurrentDialog).Single(c => c.Name == pageName);
+            ((TabControl)page.Parent).SelectedTab = page;
+            return new string[0];
+        }
+
+        private static string[] CheckSpellingShown(Hauptdialog main, string unused)
+        {
+            Control button = ProgramHost.All(DialogManagerBase.Instanz.CurrentDialog).First(c => c.Name == "_btnCheckSpelling");
+            return new[] { (button.Visible && button.Enabled).ToString() };
+        }
+
+        /// <summary>Whether the shown button lies beside the input box or under it, then both bounds.</summary>
+        private static string[] AddWordPlace(Hauptdialog main, string buttonName)
+        {
+            Control button = ProgramHost.All(DialogManagerBase.Instanz.CurrentDialog).Single(c => c.Name == buttonName);
+            Control input = ProgramHost.All(DialogManagerBase.Instanz.CurrentDialog).Single(c => c.Name == "textBoxInput");
+            return new[] { button.Visible && !button.Bounds.IntersectsWith(input.Bounds) ? "beside" : "under the input", button.Bounds + " " + input.Bounds };
         }
     }
 }

@@ -32,6 +32,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tools
         private readonly Dictionary<string, string> annotations = new Dictionary<string, string>();
         private readonly Dictionary<string, List<string>> meanings = new Dictionary<string, List<string>>();
         private readonly List<string> allSynonyms = new List<string>();
+        // The add button is shown as designed until AddVisible hides it.
+        private bool addVisible = true;
 
         public DlgLexikon()
         {
@@ -201,13 +203,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tools
             {
                 // The early return keeps the width change from being applied twice. Repeating the
                 // same value would otherwise shrink or grow the text box again each time.
-                if (bAddWord.Visible == value) return;
+                if (addVisible == value) return;
 
+                addVisible = value;
                 ControlState.Visibility.Vote(IgnoreTextChange, bAddWord, value);
-                // Visible is read after the vote, so it reflects the new state. Example: with
-                // width 555 and a 22-pixel button, showing the button gives 555 - 22 - 10 = 523,
-                // and hiding it restores 555.
-                if (bAddWord.Visible)
+                // The new state is the value, not Visible, which stays false while the page is hidden
+                // (another tab, when the spell check asks). Example: with width 555 and a 22-pixel
+                // button, showing the button gives 555 - 22 - 10 = 523, and hiding it restores 555.
+                if (value)
                 {
                     textBoxInput.Width = textBoxInput.Width - bAddWord.Width - 10;
                 }
