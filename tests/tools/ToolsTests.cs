@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using com.mivenia.family.application;
 using com.mivenia.family.dialog.anwendungsdialog.main;
 using com.mivenia.family.dto;
+using com.mivenia.family.files;
 using com.mivenia.family.interfaces;
 using com.mivenia.family.service;
 using Io = com.mivenia.framework.common.Io;
@@ -157,6 +158,64 @@ namespace com.mivenia.tests.tools
                 Assert.True(program.Close());
                 Assert.Equal("beside", place[0]);
             });
+        }
+
+        [Fact]
+        public void ANameRemovedFromTheLexikonsKnownNamesStaysRemovedAfterARestart()
+        {
+            // the user's names, put back afterwards; the test starts without any
+            string userNames = Path.Combine(FileNames.UserNamesFolder, "nam_dict.usr");
+            byte[] userNamesBefore = File.Exists(userNames) ? File.ReadAllBytes(userNames) : null;
+            File.Delete(userNames);
+            try
+            {
+                ProgramHost.Run(program =>
+                {
+                    program.Start();
+                    program.SelectInNavigationTree("Lexikon");
+                    program.OnProgramThread(SelectTab, "tabPageKnownNames");
+                    program.OnProgramThread(AddAndRemoveName, "Zorbalina");
+                    Assert.True(program.Close());
+                });
+                ProgramHost.Run(program =>
+                {
+                    program.Start();
+                    program.SelectInNavigationTree("Lexikon");
+                    program.OnProgramThread(SelectTab, "tabPageKnownNames");
+                    string[] names = program.OnProgramThread(ShowAllNames, "");
+                    Assert.True(program.Close());
+                    Assert.DoesNotContain("Zorbalina", names[0]);
+                });
+            }
+            finally
+            {
+                File.Delete(userNames);
+                if (userNamesBefore != null)
+                {
+                    File.WriteAllBytes(userNames, userNamesBefore);
+                }
+            }
+        }
+
+        private static Control Shown(string name)
+        {
+            return ProgramHost.All(DialogManagerBase.Instanz.CurrentDialog).First(c => c.Name == name);
+        }
+
+        /// <summary>The name is added as a woman's name and removed again with the page's buttons.</summary>
+        private static string[] AddAndRemoveName(Hauptdialog main, string name)
+        {
+            Shown("textBoxBirthname").Text = name;
+            Shown("comboBoxGender").Text = "Female";
+            ((Button)Shown("bNamesAdd")).PerformClick();
+            ((Button)Shown("buttonNamesRemove")).PerformClick();
+            return new string[0];
+        }
+
+        private static string[] ShowAllNames(Hauptdialog main, string unused)
+        {
+            ((Button)Shown("bNamesShowAll")).PerformClick();
+            return new[] { Shown("textBoxNames").Text };
         }
 
         private static string[] TypeRemark(Hauptdialog main, string text)

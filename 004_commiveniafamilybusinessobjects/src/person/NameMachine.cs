@@ -260,8 +260,10 @@ namespace com.mivenia.family.businessobjects.person
                 _hashUserNames.Remove(normName);
                 _hashGlobalNames.Remove(normName);
 
-                // When the last user name is gone, StoreUserNames writes nothing, so the old file
-                // keeps the removed names and they return on the next load.
+                // When the last user name is gone, StoreUserNames writes nothing, so the file goes
+                // with it; otherwise the removed names would return on the next load.
+                if (_hashUserNames.Count == 0)
+                    File.Delete(FilePathUserDatabase);
                 StoreUserNames();
             }
         }
