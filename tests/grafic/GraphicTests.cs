@@ -150,5 +150,41 @@ namespace com.mivenia.tests.grafic
             shown.Add(diagram.NumberShownPersons.ToString());
             return shown.ToArray();
         }
+
+        [Fact]
+        public void ABoxDeletedWithItsMenuComesBackWithUndoAndIsLinkedAgain()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "graphicdelete-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.Switch(DallaNorApplication.DialogConstants.Graphics);
+                string[] shown = program.OnProgramThread(DeleteUndoAndShowDaughter, "Karl");
+                Assert.True(program.Close());
+                Assert.Equal(new[] { "0", "1", "2", "1" }, shown);
+            });
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>Shows the named person, deletes the box with the box's menu, undoes and shows his daughter Anna; returns the boxes after each step and the links.</summary>
+        private static string[] DeleteUndoAndShowDaughter(Hauptdialog main, string name)
+        {
+            var graphic = (DlgGrafik)DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
+            IDiagramService diagram = graphic;
+            IPersonService persons = main.GetService<IPersonService>();
+            // the first box on the empty diagram is the selected one, which the box's menu deletes
+            diagram.ShowPerson(persons.PersonList.First(p => p.Rufname == name));
+            ((ToolStripMenuItem)typeof(DlgGrafik).GetField("tsmiNode2", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(graphic)).PerformClick();
+            var shown = new List<string> { diagram.NumberShownPersons.ToString() };
+            graphic.undoGrafixHandler(null, EventArgs.Empty);
+            shown.Add(diagram.NumberShownPersons.ToString());
+            diagram.ShowPerson(persons.PersonList.First(p => p.Rufname == "Anna"));
+            shown.Add(diagram.NumberShownPersons.ToString());
+            var flow = (AddFlow)typeof(DlgGrafik).GetField("mFlow", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(graphic);
+            shown.Add(flow.Items.OfType<Link>().Count().ToString());
+            return shown.ToArray();
+        }
     }
 }

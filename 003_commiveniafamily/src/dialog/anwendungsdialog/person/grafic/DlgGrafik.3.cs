@@ -337,6 +337,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 				IPerson person =  _personsByNode[ node ];
 				_personsByNode.Remove( node );
 				_nodesByPerson.Remove( person );
+				// the person goes to the stores for removed nodes, as after an undo: no longer shown, and Rückgängig brings the box back
+				_groupPersonsByNode[ node ] = person;
+				_groupNodesByPerson[ person ] = node;
+				_shownPersons.Remove( person );
 			}
 		}
 
