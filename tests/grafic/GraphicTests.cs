@@ -187,4 +187,46 @@ namespace com.mivenia.tests.grafic
             return shown.ToArray();
         }
     }
+
+    /// <summary>
+    /// The graphic in the running program: boxes centred by the Ausrichten menu have their middles on one line.
+    /// </summary>
+    [Collection("Programm")]
+    public class GraphicAlignTests
+    {
+        [Fact]
+        public void CentredBoxesHaveTheirMiddlesInTheMiddleOfTheSelection()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "graphicalign-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.Switch(DallaNorApplication.DialogConstants.Graphics);
+                string[] middles = program.OnProgramThread(CentreBoth, "Anna");
+                Assert.True(program.Close());
+                // father and daughter in one column (20 to 100) on two rows (20 to 100 and 180 to 260)
+                Assert.Equal(new[] { "60", "60", "140", "140" }, middles);
+            });
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>Shows Karl and the named child laid out to the south, selects both, centres them across and then down; returns the middles.</summary>
+        private static string[] CentreBoth(Hauptdialog main, string name)
+        {
+            var graphic = (DlgGrafik)DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
+            IDiagramService diagram = graphic;
+            IPersonService persons = main.GetService<IPersonService>();
+            diagram.ShowPerson(persons.PersonList.First(p => p.Rufname == "Karl"));
+            diagram.ShowPerson(persons.PersonList.First(p => p.Rufname == name));
+            diagram.SwitchToOrientation(DlgGrafik.Orientierung.Sued);
+            var flow = (AddFlow)typeof(DlgGrafik).GetField("mFlow", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(graphic);
+            List<Node> boxes = flow.Nodes.Cast<Node>().ToList();
+            boxes.ForEach(b => b.Selected = true);
+            graphic.alingnCenterHorizontalHandler(null, EventArgs.Empty);
+            graphic.alingnCenterVerticalHandler(null, EventArgs.Empty);
+            return boxes.Select(b => (b.Rect.X + b.Rect.Width / 2).ToString()).Concat(boxes.Select(b => (b.Rect.Y + b.Rect.Height / 2).ToString())).ToArray();
+        }
+    }
 }

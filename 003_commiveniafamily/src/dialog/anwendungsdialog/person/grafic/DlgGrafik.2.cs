@@ -744,7 +744,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 			using (UndoManager.CombineOperations(mFlow))
 			{
 				foreach (Node node in SelectedNodes)
-					node.Location = new PointF(middle, node.Location.Y);
+					node.Location = new PointF(middle - node.Rect.Width / 2, node.Location.Y);
 			}
 			mFlow.Refresh();
 		}
@@ -769,7 +769,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 			using (UndoManager.CombineOperations(mFlow))
 			{
 				foreach (Node node in SelectedNodes)
-					node.Location = new PointF(node.Location.X, middle);
+					node.Location = new PointF(node.Location.X, middle - node.Rect.Height / 2);
 			}
 			mFlow.Refresh();
 		}
