@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using com.mivenia.family.application;
@@ -8,9 +11,12 @@ using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.addresses;
 using com.mivenia.family.businessobjects.person.enums;
 using com.mivenia.family.businessobjects.person.verwandschaft.partner;
+using com.mivenia.family.businessobjects.tools;
 using com.mivenia.family.dialog.anwendungsdialog.main;
 using com.mivenia.family.dialog.anwendungsdialog.person.contactdata;
 using com.mivenia.family.dialog.anwendungsdialog.person.relative;
+using com.mivenia.family.service.interfaces;
+using com.mivenia.framework.gui.dialog.bausteine;
 using com.mivenia.framework.gui.service;
 using com.mivenia.tests.app;
 using com.mivenia.tests.businessobjects;
@@ -145,6 +151,95 @@ namespace com.mivenia.tests.person
                 saved.Load(program.SaveFamily(Path.Combine(folder, "huber.pfy")));
                 Assert.Equal("Haus der Familie", saved.SelectSingleNode("//Person[@givenName='Karl']/@note")?.Value);
                 Assert.Empty(program.Errors());
+            });
+        }
+    }
+
+    /// <summary>
+    /// The portrait's light box in the started program: "Leuchtpult ohne Portraitbild" shows its texts and takes the
+    /// chosen pictures from the person.
+    /// </summary>
+    [Collection("Programm")]
+    public class PersonDialogLightBoxTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "personlightbox-" + Guid.NewGuid().ToString("N"));
+
+        public PersonDialogLightBoxTests()
+        {
+            Directory.CreateDirectory(folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>Gives Karl three pictures, red, green and blue.</summary>
+        private static bool GiveKarlThreePictures(Hauptdialog main, string folder)
+        {
+            var persons = main.GetService<IPersonService>();
+            persons.PersonList.Single(p => p.Rufname == "Karl").PhotoPathes = new[] { Color.Red, Color.Green, Color.Blue }.Select(color =>
+            {
+                string file = Path.Combine(folder, color.Name + ".png");
+                using (var bitmap = new Bitmap(20, 26))
+                {
+                    using (Graphics graphics = Graphics.FromImage(bitmap))
+                        graphics.Clear(color);
+                    bitmap.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+                }
+                return persons.PictureService.RegisterOrigin(new PictureOrigin { FileName = file }, false);
+            }).ToArray();
+            return true;
+        }
+
+        private static void Click(Control control, MouseButtons button, int x, int y)
+        {
+            typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { new MouseEventArgs(button, 1, x, y, 0) });
+        }
+
+        /// <summary>
+        /// Right-clicks Karl's portrait and takes "Leuchtpult ohne Portraitbild"; in the light box the first two pictures
+        /// are clicked and taken over. Returns the light box's heading, caption and description, then Karl's pictures.
+        /// </summary>
+        private static string[] RemoveTwoInTheLightBox(Hauptdialog main, string unused)
+        {
+            var facts = new List<string>();
+            var timer = new System.Windows.Forms.Timer { Interval = 300 };
+            timer.Tick += (sender, e) =>
+            {
+                var popup = System.Windows.Forms.Application.OpenForms.OfType<InfoPanelPopup>().FirstOrDefault(f => f.Visible);
+                if (popup == null) return;
+                timer.Stop();
+                facts.Add(popup.Text);
+                facts.AddRange(new[] { "_lblCaption", "_lblDescription" }.Select(name => popup.Controls.Find(name, true).Single().Text));
+                Control grid = popup.Controls.Find("imageGrid", true).Single();
+                Click(grid, MouseButtons.Left, 10, 10);
+                Click(grid, MouseButtons.Left, 118, 10);
+                ((Button)popup.Controls.Find("btnAccept", true).Single()).PerformClick();
+            };
+            var dialog = DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
+            Click(dialog.Controls.Find("pictureBoxPerson", true).Single(), MouseButtons.Right, 10, 10);
+            timer.Start();
+            ((ToolStripMenuItem)dialog.GetType().GetField("_lightBoxWithoutPortraitToolStripMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).PerformClick();
+            var persons = main.GetService<IPersonService>();
+            facts.AddRange(persons.PersonList.Single(p => p.Rufname == "Karl").PhotoPathes.Select(l => Path.GetFileName(persons.PictureService.LookupImage(l).FileName)));
+            return facts.ToArray();
+        }
+
+        [Fact]
+        public void TheLightBoxWithoutPortraitShowsItsTextsAndRemovesTheChosenPictures()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.OnProgram(GiveKarlThreePictures, folder);
+                program.Switch(DallaNorApplication.DialogConstants.Person);
+                string[] facts = program.OnProgram(RemoveTwoInTheLightBox, null);
+                string[] errors = program.Errors();
+                program.Close();
+                Assert.Empty(errors);
+                Assert.Equal(new[] { "Bilder auswählen", "Datei löschen", "Aus der Datenbank entfernen", "Blue.png" }, facts);
             });
         }
     }

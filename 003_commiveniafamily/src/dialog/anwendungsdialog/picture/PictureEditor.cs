@@ -220,8 +220,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.picture
 			using (LogManager.GetTracer(sLog))
 			{
 				var dictionary = mProvider.PhotoPathes.ToDictionary(l => pictureService.LookupImage(l).FileName, l => l);
-				var list = DlgLightBox.SelectManyImages(dictionary.Keys.ToArray(), LS(SID.C_Selection),
-					LS(SID.G_DeleteFile), LS(SID.A_DeleteFromDB));
+				var list = DlgLightBox.SelectManyImages(dictionary.Keys.ToArray(), SID.C_Selection,
+					SID.G_DeleteFile, SID.A_DeleteFromDB);
 				foreach (var fileName in list)
 				{
 					// Each selection is moved to first and then removed, because RemovePicture
