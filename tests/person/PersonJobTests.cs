@@ -363,6 +363,62 @@ namespace com.mivenia.tests.person
             });
         }
 
+        /// <summary>
+        /// Opens the ribbon's Hinzufügen → Neue Adresse for Karl, lets the address dialog be worked and taken with OK,
+        /// and returns Karl's number of addresses and whether the ribbon's "Auf der Karte" items can be clicked.
+        /// </summary>
+        private static string NewAddress(Hauptdialog main, Action<DialogBase> work)
+        {
+            var answer = new Timer { Interval = 300 };
+            answer.Tick += (sender, e) =>
+            {
+                var popup = Application.OpenForms.OfType<InfoPanelPopup>().FirstOrDefault(f => f.Visible);
+                if (popup == null) return;
+                answer.Stop();
+                work(popup.EmbeddedDialog);
+                popup.BeginInvoke((MethodInvoker)((Button)Field(popup.EmbeddedDialog, "_btnOk")).PerformClick);
+            };
+            answer.Start();
+            Func<string, List<Elegant.Ui.Button>> menu = text => ProgramHost.All(main).OfType<Elegant.Ui.DropDown>().Single(d => d.Text == text).Popup.Items.OfType<Elegant.Ui.Button>().ToList();
+            typeof(Elegant.Ui.Button).GetMethod("Execute", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(menu("Hinzufügen").Single(b => b.CommandName == ApplicationCommands.CreateNewAddress.Name), null);
+            Application.DoEvents();
+            return ((IPerson)Field(DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog, "_selectedPerson")).AddressLocations.Count + " addresses: "
+                + string.Join(" ", menu("Auf der Karte").Select(b => typeof(Elegant.Ui.Button).GetProperty("CanExecute", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(b)));
+        }
+
+        /// <summary>
+        /// Gives Karl a first address typed into the address dialog, then takes it off there again (its row's check box
+        /// clicked off); returns the addresses and the map items after each.
+        /// </summary>
+        private static string[] AddAndRemoveKarlsAddress(Hauptdialog main, string unused)
+        {
+            string added = NewAddress(main, dialog =>
+            {
+                ((Control)Field(dialog, "_txtStreet")).Text = "Stephansplatz 3";
+                ((Control)Field(dialog, "_txtPostcode")).Text = "1010";
+                ((Control)Field(dialog, "_txtCity")).Text = "Wien";
+            });
+            string removed = NewAddress(main, dialog => typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(Field(dialog, "_dgvResult"), new object[] { new DataGridViewCellEventArgs(0, 0) }));
+            return new[] { added, removed };
+        }
+
+        [Fact]
+        public void TheMapCommandsFollowTheAddressesAddedAndRemoved()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.Switch(DallaNorApplication.DialogConstants.Person);
+                string[] facts = program.OnProgram(AddAndRemoveKarlsAddress, null);
+                string[] errors = program.Errors();
+                program.Close();
+                Assert.Empty(errors);
+                Assert.Equal(new[] { "1 addresses: True True", "0 addresses: False True" }, facts);
+            });
+        }
+
         private static bool ExportShownPerson(Hauptdialog main, string fileName)
         {
             var persons = main.GetService<IPersonService>();

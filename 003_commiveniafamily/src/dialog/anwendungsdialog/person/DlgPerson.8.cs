@@ -377,6 +377,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
             {
                 AddressViews.SelectAddress();
                 ShowPersonData(false);
+                UpdateMapCommands();
                 // After a refresh the new address is expected at the end of AddressLocations, so
                 // the last index is selected. After a deletion the first entry is selected
                 // instead.
@@ -391,6 +392,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                 if (AddressViews.DeletAddress())
                 {
                     ShowPersonData(false);
+                    UpdateMapCommands();
                     new SubDialog(AddressViews).Navigate(0);
                 }
             }
