@@ -419,6 +419,34 @@ namespace com.mivenia.tests.person
             });
         }
 
+        /// <summary>
+        /// Gives Karl an address, then takes it off with the address tab's "Anschrift entfernen", its question answered
+        /// Ja; returns Karl's addresses after each.
+        /// </summary>
+        private static string[] AddKarlsAddressAndRemoveItThere(Hauptdialog main, string unused)
+        {
+            string added = NewAddress(main, dialog => ((Control)Field(dialog, "_txtCity")).Text = "Wien");
+            var remove = (Button)Field(DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog, "_btnRemovePersonAddress");
+            var page = (TabPage)remove.Parent;
+            ((TabControl)page.Parent).SelectedTab = page;
+            remove.PerformClick();
+            return new[] { added.Split(':')[0], ((IPerson)Field(DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog, "_selectedPerson")).AddressLocations.Count + " addresses" };
+        }
+
+        [Fact]
+        public void AnschriftEntfernenAnsweredJaRemovesTheAddress()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.Switch(DallaNorApplication.DialogConstants.Person);
+                string[] facts = program.OnProgram(AddKarlsAddressAndRemoveItThere, null);
+                program.Close();
+                Assert.Equal(new[] { "1 addresses", "0 addresses" }, facts);
+            });
+        }
+
         private static bool ExportShownPerson(Hauptdialog main, string fileName)
         {
             var persons = main.GetService<IPersonService>();

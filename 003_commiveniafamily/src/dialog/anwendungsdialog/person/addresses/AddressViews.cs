@@ -229,9 +229,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.addresses {
         internal bool DeletAddress() {
             using(log.GetTracer()) {
                 var dto = bindingSource.DataSource as PersonAddressDto;
-                // Deletion happens only on an Ok answer; without a bound PersonAddressDto nothing
+                // Deletion happens only on a Yes answer; without a bound PersonAddressDto nothing
                 // is asked and false is returned.
-                if (dto != null && views.MessageService.ShowQuestionBox("Confirm", "deleteAddress") == MessageResult.Ok) {
+                if (dto != null && views.MessageService.ShowQuestionBox("Confirm", "deleteAddress") == MessageResult.Yes) {
                     // A null Location here would fail inside RemoveAddress when reading its Id.
                     RemoveAddress(dto.Address as Location);
                     return true;
