@@ -229,4 +229,53 @@ namespace com.mivenia.tests.grafic
             return boxes.Select(b => (b.Rect.X + b.Rect.Width / 2).ToString()).Concat(boxes.Select(b => (b.Rect.Y + b.Rect.Height / 2).ToString())).ToArray();
         }
     }
+
+    /// <summary>
+    /// The graphic in the running program: the person dialog's "In der Grafik zeigen" with partner and children opens
+    /// the graphic with every box in view.
+    /// </summary>
+    [Collection("Programm")]
+    public class GraphicShowPersonTests
+    {
+        [Fact]
+        public void InDerGrafikZeigenWithPartnerAndChildrenOpensWithEveryBoxInView()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "graphicshow-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                // a second daughter, Rosa
+                program.LoadFamily(ProgramHost.Familie.Replace("1 CHIL @I3@", "1 CHIL @I3@\n1 CHIL @I4@").Replace("0 @F1@", "0 @I4@ INDI\n1 NAME Rosa /Huber/\n1 SEX F\n1 BIRT\n2 DATE 1922\n1 FAMC @F1@\n0 @F1@"), folder);
+                program.Switch(DallaNorApplication.DialogConstants.Person);
+                string[] shown = program.OnProgramThread(ShowWithRelatives, "Partner und Kinder");
+                Assert.True(program.Close());
+                // Karl, his wife Maria and their daughters Anna and Rosa, none outside the view
+                Assert.Equal(new[] { "4" }, shown);
+            });
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>Runs the person dialog's "In der Grafik zeigen" for Karl, picks the named choice and OK; returns the boxes and those not wholly in view.</summary>
+        private static string[] ShowWithRelatives(Hauptdialog main, string choice)
+        {
+            var person = (DlgPerson)DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                Form dialog = System.Windows.Forms.Application.OpenForms.OfType<DlgAddPersonTofGrafic>().FirstOrDefault();
+                if (dialog == null) return;
+                timer.Stop();
+                ProgramHost.All(dialog).OfType<RadioButton>().First(r => r.Text == choice).Checked = true;
+                ProgramHost.All(dialog).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+            };
+            timer.Start();
+            person.personShowInGrafixHandler(null, EventArgs.Empty);
+            var graphic = (DlgGrafik)DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
+            var flow = (AddFlow)typeof(DlgGrafik).GetField("mFlow", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(graphic);
+            List<Node> boxes = flow.Nodes.Cast<Node>().ToList();
+            var view = new RectangleF(-flow.AutoScrollPosition.X, -flow.AutoScrollPosition.Y, flow.ClientSize.Width + 1, flow.ClientSize.Height + 1);
+            return new[] { boxes.Count.ToString() }.Concat(boxes.Where(b => !view.Contains(new RectangleF(b.Rect.X * flow.Zoom.X, b.Rect.Y * flow.Zoom.Y, b.Rect.Width * flow.Zoom.X, b.Rect.Height * flow.Zoom.Y))).Select(b => b.Text)).ToArray();
+        }
+    }
 }

@@ -326,11 +326,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 					// The graphic dialog is switched to before zooming and orienting, so those
 					// calls act on the dialog that is now shown.
 					Dialogwechsel(DallaNorApplication.DialogConstants.Graphics);
+					diagramService.SwitchToOrientation(orientation);
 					if (zoomAll)
 					{
 						diagramService.ZoomAll();
 					}
-					diagramService.SwitchToOrientation(orientation);
 				}
 			}
 		}
