@@ -209,7 +209,7 @@ namespace Lassalle.Flow
         private void Changed()
         {
             var extent = Extent;
-            AutoScrollMinSize = Size.Ceiling(new SizeF(extent.Width * zoom.X, extent.Height * zoom.Y));
+            AutoScrollMinSize = Size.Round(new SizeF(extent.Width * zoom.X, extent.Height * zoom.Y));
             Invalidate();
         }
 
