@@ -201,7 +201,7 @@ namespace com.mivenia.family.businessobjects.status
             // A pairwise rule is recorded only once: if the counterpart already has a state for
             // the same rule name and pair, this object gets none.
             var counterObject = rule.HasCounterObject ? rule.CounterObject(obj) : null;
-            if (counterObject != null && this._objectStati.Any(s => s.Object == counterObject && s.Rulename == status.Rulename && rule.CounterObject(counterObject) == obj))
+            if (counterObject != null && rule.CounterObject(counterObject) == obj && this._objectStati.Any(s => s.Object == counterObject && s.Rulename == status.Rulename))
                 return;
 				
 	        this._objectStati.Add(status);
