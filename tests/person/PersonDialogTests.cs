@@ -157,7 +157,7 @@ namespace com.mivenia.tests.person
 
     /// <summary>
     /// The portrait's light box in the started program: "Leuchtpult ohne Portraitbild" shows its texts and takes the
-    /// chosen pictures from the person.
+    /// chosen pictures from the person; a portrait whose file is gone is told of in plain text.
     /// </summary>
     [Collection("Programm")]
     public class PersonDialogLightBoxTests : IDisposable
@@ -224,6 +224,38 @@ namespace com.mivenia.tests.person
             var persons = main.GetService<IPersonService>();
             facts.AddRange(persons.PersonList.Single(p => p.Rufname == "Karl").PhotoPathes.Select(l => Path.GetFileName(persons.PictureService.LookupImage(l).FileName)));
             return facts.ToArray();
+        }
+
+        /// <summary>
+        /// Deletes the file of Karl's portrait and takes "Portraitbild nach rechts drehen" in the portrait's menu; the
+        /// box it shows is answered by the host, which keeps its texts.
+        /// </summary>
+        private static bool RotateThePortraitWhoseFileIsGone(Hauptdialog main, string unused)
+        {
+            var persons = main.GetService<IPersonService>();
+            File.Delete(persons.PictureService.LookupImage(persons.PersonList.Single(p => p.Rufname == "Karl").PhotoPathes.First()).FileName);
+            var dialog = DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
+            Click(dialog.Controls.Find("pictureBoxPerson", true).Single(), MouseButtons.Right, 10, 10);
+            ((ToolStripMenuItem)dialog.GetType().GetField("_rotateRightToolStripMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).PerformClick();
+            return true;
+        }
+
+        [Fact]
+        public void RotatingAPortraitWhoseFileIsGoneTellsSoWithoutHashes()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.OnProgram(GiveKarlThreePictures, folder);
+                program.Switch(DallaNorApplication.DialogConstants.Person);
+                program.OnProgram(RotateThePortraitWhoseFileIsGone, null);
+                string[] boxes = program.Questions().Where(q => q.Contains("kein Bild vorhanden")).ToArray();
+                program.Close();
+                Assert.NotEmpty(boxes);
+                Assert.All(boxes, box => Assert.Contains("Es ist kein Bild vorhanden.", box));
+                Assert.All(boxes, box => Assert.DoesNotContain("#Es ist kein Bild vorhanden.#", box));
+            });
         }
 
         [Fact]

@@ -121,7 +121,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.picture
 				// mState fails.
 				if (!mState.RotatePicture(Rotation.ToTheRight))
 				{
-					mMessageService.ShowErrorBox(caption, LS(SID.N_NoPicture));
+					mMessageService.ShowErrorBox(caption, SID.N_NoPicture);
 				}
 			}
 		}
@@ -132,7 +132,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.picture
 			{
 				if (!mState.RotatePicture(Rotation.ToTheLeft))
 				{
-					mMessageService.ShowErrorBox(caption, LS(SID.N_NoPicture));
+					mMessageService.ShowErrorBox(caption, SID.N_NoPicture);
 				}
 			}
 		}
@@ -146,7 +146,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.picture
 				// A null result means the crop was cancelled or failed, and the state is left
 				// unchanged.
 				var cuttedFrame = ImageHelper.CutToFrame(pictureOriginal,
-					() => mMessageService.ShowErrorBox(caption, LS(SID.N_NoPicture)), mResourceManager);
+					() => mMessageService.ShowErrorBox(caption, SID.N_NoPicture), mResourceManager);
 				if (cuttedFrame == null)
 				{
 					return;
@@ -162,7 +162,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.picture
 				var pictureOriginal = IsNull() ? null : mState.PictureOrigin();
 				if (pictureOriginal == null || !PictureLoader.CheckImage(pictureOriginal))
 				{
-					mMessageService.ShowErrorBox(caption, LS(SID.N_NoPicture));
+					mMessageService.ShowErrorBox(caption, SID.N_NoPicture);
 					return;
 				}
 				// Removing the crop resets the frame to the whole picture; the stored file stays
@@ -178,7 +178,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.picture
 				var pictureOriginal = IsNull() ? null : mState.PictureOrigin();
 				if (pictureOriginal == null || !PictureLoader.CheckImage(pictureOriginal))
 				{
-					mMessageService.ShowErrorBox(caption, LS(SID.N_NoPicture));
+					mMessageService.ShowErrorBox(caption, SID.N_NoPicture);
 					return;
 				}
 				using (var d = new DlgDisplayItemImage(mState, mProvider.ImageTitle)) d.ShowDialog();
