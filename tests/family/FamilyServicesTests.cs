@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using com.mivenia.family.businessobjects.interfaces;
@@ -281,11 +282,14 @@ namespace com.mivenia.tests.family
                 program.Switch(DallaNorApplication.DialogConstants.Rules);
                 string[] severity = program.OnProgramThread(ChooseSeverity, "Warnung");
                 Assert.True(program.Close());
-                Assert.Equal(new[] { Severity.Information.ToString(), Severity.Warning.ToString() }, severity);
+                Assert.Equal(new[] { Severity.Information.ToString(), Severity.Warning.ToString(), "True" }, severity);
             }));
         }
 
-        /// <summary>Picks the caption in the severity list of the portrait rule's row and leaves the cell; returns the rule's severity before and after.</summary>
+        /// <summary>
+        /// Clicks the severity cell of the portrait rule's row, picks the caption in its list as Mono's list does and
+        /// steps to another row's limit; returns the rule's severity before and after and whether the step was taken.
+        /// </summary>
         private static string[] ChooseSeverity(Hauptdialog main, string caption)
         {
             DataGridView grid = ProgramHost.All(DialogManagerBase.Instanz.CurrentDialog).OfType<DataGridView>().Single();
@@ -293,11 +297,13 @@ namespace com.mivenia.tests.family
             string before = portrait.Severity.ToString();
             DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => ((IRuleDto<IPerson>)r.DataBoundItem).EncapsulatedRule == portrait);
             grid.CurrentCell = row.Cells["CbcSeverity"];
-            grid.BeginEdit(true);
+            typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new DataGridViewCellEventArgs(grid.CurrentCell.ColumnIndex, row.Index) });
             var list = (ComboBox)grid.EditingControl;
             list.SelectedIndex = list.FindStringExact(caption);
-            grid.CurrentCell = row.Cells["NameColumn"];
-            return new[] { before, portrait.Severity.ToString() };
+            typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { EventArgs.Empty });
+            DataGridViewCell limit = grid.Rows[0].Cells["DikColumn"];
+            grid.CurrentCell = limit;
+            return new[] { before, portrait.Severity.ToString(), (grid.CurrentCell == limit).ToString() };
         }
 
         [Fact]

@@ -54,7 +54,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules {
                 // repaints): what it writes into a rule is stored and marked for taking over here
                 _dgv.CellValueChanged += DgvCellValueChanged;
                 // Mono's combo cell reads the shown caption ("Warnung") as the name of a Severity, fails and reports
-                // a DataError: the severity chosen in the list is written here
+                // a DataError: the severity chosen in the list is written here and the edit is ended
                 _dgv.DataError += DgvDataError;
 
                 GridFormatter.ApplyDefaultGridStyle(_dgv, false);
@@ -75,6 +75,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules {
                         _dgv.BeginEdit(true);
                         // make cell dropdown visible
                         if (_dgv.EditingControl is ComboBox cb) {
+                            // Mono's combo marks no cell dirty: the severity picked in the list is committed at once
+                            cb.SelectionChangeCommitted += (o, a) => _dgv.EndEdit();
                             cb.DroppedDown = true;
                         }
                     }
@@ -132,6 +134,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules {
             using (LogManager.GetTracer(Log)) {
                 if (_dgv.Columns[e.ColumnIndex] == CbcSeverity && _dgv.EditingControl is ComboBox cb && cb.SelectedValue is Severity severity) {
                     _dgv[e.ColumnIndex, e.RowIndex].Value = severity;
+                    _dgv.CancelEdit();
                 }
             }
         }
