@@ -471,5 +471,39 @@ namespace com.mivenia.tests.app
                 Assert.True(program.Ended());
             });
         }
+
+        [Fact]
+        public void ThePersonPickedInTheToolBarsHistoryIsNamedInTheInfoPanelWithoutHashes()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.Execute("MenuAnzeigen");
+                try
+                {
+                    program.Switch(DallaNorApplication.DialogConstants.Person);
+                    string shown = program.OnProgram(main =>
+                    {
+                        var persons = main.GetService<IPersonService>();
+                        persons.OnPersonSelected(persons.PersonList.First(p => p.Rufname == "Maria"));
+                        persons.OnPersonSelected(persons.PersonList.First(p => p.Rufname == "Anna"));
+                        // Karl Huber picked in the tool bar's person combo, as its selection does, and the mouse rests on the combo
+                        ToolStripComboBox combo = ProgramHost.All(main).OfType<ToolStrip>().SelectMany(s => s.Items.OfType<ToolStripComboBox>()).First();
+                        combo.Items.OfType<ToolStripItem>().First(i => i.Text == "Karl Huber").PerformClick();
+                        typeof(ToolStripItem).GetMethod("OnMouseHover", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(combo, new object[] { EventArgs.Empty });
+                        // the window made narrower: the info panel prints its texts anew
+                        main.Width -= 100;
+                        return ProgramHost.All(DialogManagerBase.Instanz.ActiveDialog).First(c => c.Name == "_lblWizardStep").Text;
+                    });
+                    Assert.Equal("Aus dem Verlauf gewählt: Karl Huber", shown);
+                }
+                finally
+                {
+                    program.Execute("RibbonAnzeigen");
+                }
+                Assert.True(program.Close());
+            });
+        }
     }
 }

@@ -48,6 +48,7 @@ namespace com.mivenia.framework.gui.dialog.bausteine
 		private string _resIdCaption;
 		private string _resIdDescription;
 		private string _resIdWizardDescription;
+		private bool _wizardDescriptionIsText;
 		private string _resIdWizardDescriptionStep;
 		private int _applicationTipp;
 		private string _controlHelpMessage;
@@ -482,6 +483,7 @@ namespace com.mivenia.framework.gui.dialog.bausteine
 		public string WizardStepDescription {
 			set {
 				_resIdWizardDescription = value;
+				_wizardDescriptionIsText = SimpleContext.InContextOf("WizardStepDescription");
 				PrintDescriptions();
 			}
 		}
@@ -563,9 +565,9 @@ namespace com.mivenia.framework.gui.dialog.bausteine
 				_lblCaption.Visible = false;
 			}
 
-			// While the context flag is set, resource lookup is switched off for the step text
-			// only. The saved value is restored right after.
-			if (SimpleContext.InContextOf("WizardStepDescription")) {
+			// A step text set under the context flag is shown as given, also when it is printed again
+			// later: resource lookup is switched off for it only. The saved value is restored right after.
+			if (_wizardDescriptionIsText) {
 				useResourceId = _useResourceId;
 				_useResourceId = false;
 			}
@@ -580,7 +582,7 @@ namespace com.mivenia.framework.gui.dialog.bausteine
 				_lblWizardStep.Text = string.Empty;
 				_iconStepEllipsis.Visible =_lblWizardStep.Visible = false;
 			}
-			if (SimpleContext.InContextOf("WizardStepDescription")) {
+			if (_wizardDescriptionIsText) {
 				_useResourceId = useResourceId;
 			}
 
