@@ -447,6 +447,34 @@ namespace com.mivenia.tests.person
             });
         }
 
+        /// <summary>Enters the Ereignisse, Medien, Kontakte and Person tabs of the person page; returns the info panel's help line after each.</summary>
+        private static string[] EnterThePersonTabs(Hauptdialog main, string unused)
+        {
+            var page = DialogManagerBase.Instanz.CurrentDialog;
+            var tabs = (TabControl)Field(page.EmbeddedDialog, "_tabControl");
+            Control help = ProgramHost.All(page).First(c => c.Name == "_lblWizardStep");
+            return new[] { "_tabPgEreignisse", "_tabPgMedia", "_tabPgKontakt", "_tabPgPerson" }.Select(tab =>
+            {
+                tabs.SelectedTab = (TabPage)Field(page.EmbeddedDialog, tab);
+                Application.DoEvents();
+                return help.Text;
+            }).ToArray();
+        }
+
+        [Fact]
+        public void EnteringAPersonTabShowsItsHelpLine()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.Switch(DallaNorApplication.DialogConstants.Person);
+                string[] help = program.OnProgram(EnterThePersonTabs, null);
+                program.Close();
+                Assert.Equal(new[] { "Ereignisse der Person", "Bilder der Person", "Kontaktdaten der Person", "Allgemeine Daten der Person" }, help);
+            });
+        }
+
         private static bool ExportShownPerson(Hauptdialog main, string fileName)
         {
             var persons = main.GetService<IPersonService>();

@@ -190,7 +190,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                     string hlp = "";
                     switch (z_TabPage.Name)
                     {
-                        case "pageGeneralData":
+                        case "_tabPgPerson":
                             hlp = "helptextDaten0001_v2.0";
                             break;
                         case "pageAddresses":
@@ -199,10 +199,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                         case "pageDocuments":
                             hlp = "helptextDokumente0001_v2.0";
                             break;
-                        case "pagePictures":
+                        case "_tabPgFotosVideosPdfBriefe":
                             hlp = "helptextBilder0001_v2.0";
                             break;
-                        case "pageEvents":
+                        case "_tabPgEreignisse":
                             hlp = "helptextEreignisse0001_v2.0";
                             break;
                         case "pageVeterinary":
@@ -211,7 +211,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
                         case "pagePublishings":
                             hlp = "helptextPublikationen0001_v2.0";
                             break;
-                        case "pageContact":
+                        case "_tabPgKontakt":
                             hlp = "helptextKontakt0001_v2.0";
                             break;
                         default:
