@@ -76,12 +76,18 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules {
                         // make cell dropdown visible
                         if (_dgv.EditingControl is ComboBox cb) {
                             // Mono's combo marks no cell dirty: the severity picked in the list is committed at once
-                            cb.SelectionChangeCommitted += (o, a) => _dgv.EndEdit();
+                            // (the editing control is used again for each edit, so the handler is added once)
+                            cb.SelectionChangeCommitted -= ComboSelectionChangeCommitted;
+                            cb.SelectionChangeCommitted += ComboSelectionChangeCommitted;
                             cb.DroppedDown = true;
                         }
                     }
                 }
             }
+        }
+
+        private void ComboSelectionChangeCommitted(object sender, System.EventArgs e) {
+            _dgv.EndEdit();
         }
 
         private void DataGridView1CellParsing(object sender, DataGridViewCellParsingEventArgs e) {
