@@ -280,15 +280,17 @@ namespace com.mivenia.tests.family
             {
                 program.Start();
                 program.Switch(DallaNorApplication.DialogConstants.Rules);
-                string[] severity = program.OnProgramThread(ChooseSeverity, "Warnung");
+                string[] severity = program.OnProgramThread(ChooseSeverity, "Fehler");
                 Assert.True(program.Close());
-                Assert.Equal(new[] { Severity.Information.ToString(), Severity.Warning.ToString(), "True" }, severity);
+                Assert.Equal(new[] { Severity.Information.ToString(), Severity.Error.ToString(), "True", "Warnung", Severity.Warning.ToString() }, severity);
             }));
         }
 
         /// <summary>
         /// Clicks the severity cell of the portrait rule's row, picks the caption in its list as Mono's list does and
-        /// steps to another row's limit; returns the rule's severity before and after and whether the step was taken.
+        /// steps to another row's limit; returns the rule's severity before and after and whether the step was taken; then
+        /// opens the list of the undated-event rule's row (a Warnung) and leaves it without a pick, and returns what the
+        /// list showed and that rule's severity.
         /// </summary>
         private static string[] ChooseSeverity(Hauptdialog main, string caption)
         {
@@ -303,7 +305,13 @@ namespace com.mivenia.tests.family
             typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { EventArgs.Empty });
             DataGridViewCell limit = grid.Rows[0].Cells["DikColumn"];
             grid.CurrentCell = limit;
-            return new[] { before, portrait.Severity.ToString(), (grid.CurrentCell == limit).ToString() };
+            string stepped = (grid.CurrentCell == limit).ToString();
+            IRule<IPerson> undated = Application.Instanz.GetRootService<IRulesEngine<IPerson>>().Rule(Rules.EventWithoutDate);
+            grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => ((IRuleDto<IPerson>)r.DataBoundItem).EncapsulatedRule == undated).Cells["CbcSeverity"];
+            typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new DataGridViewCellEventArgs(grid.CurrentCell.ColumnIndex, grid.CurrentCell.RowIndex) });
+            string shown = grid.EditingControl.Text;
+            grid.CurrentCell = limit;
+            return new[] { before, portrait.Severity.ToString(), stepped, shown, undated.Severity.ToString() };
         }
 
         [Fact]

@@ -79,6 +79,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules {
                             // (the editing control is used again for each edit, so the handler is added once)
                             cb.SelectionChangeCommitted -= ComboSelectionChangeCommitted;
                             cb.SelectionChangeCommitted += ComboSelectionChangeCommitted;
+                            // Mono's reused list keeps the last pick: it is set to the row's severity, which a leave
+                            // without a pick writes back
+                            cb.SelectedValue = dgv1CurrentCell.Value;
                             cb.DroppedDown = true;
                         }
                     }
