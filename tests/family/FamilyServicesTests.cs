@@ -266,6 +266,11 @@ namespace com.mivenia.tests.family
                 Assert.True("1890".TryParseDate(out var year));
                 Assert.Null(year.YearMonth);
                 Assert.Equal(1890, year.Year?.Year);
+                // The person page's DateControl refuses a day its month lacks through DateInformation.TryParse.
+                Assert.False(com.mivenia.framework.common.dates.DateInformation.TryParse("31.02.1890", out _));
+                Assert.False(com.mivenia.framework.common.dates.DateInformation.TryParse("29.02.1900", out _));
+                Assert.True(com.mivenia.framework.common.dates.DateInformation.TryParse("29.02.1904", out var leap));
+                Assert.Equal(new DateTime(1904, 2, 29), leap.PreciseDate);
             }
             finally
             {

@@ -231,7 +231,7 @@ namespace com.mivenia.framework.common.dates
                         converted = TryParseYear(parts[1], out year) && TryParseMonth(parts[0], out month);
                         break;
                     case 3: // 24 3 2010
-                        converted = TryParseYear(parts[2], out year) && TryParseMonth(parts[1], out month) && TryParseDay(parts[0], out day);
+                        converted = TryParseYear(parts[2], out year) && TryParseMonth(parts[1], out month) && TryParseDay(parts[0], out day) && new DateValidation(year.Value, month.Value, day.Value).IsValidDay(out string reason);
                         break;
                 }
             }
@@ -311,7 +311,7 @@ namespace com.mivenia.framework.common.dates
 		private static bool TryParseDay(string sDay, out int? iDay)
 		{
 			int day;
-			// Only the range 1 to 31 is checked here.
+			// Only the range 1 to 31 is checked here; TryParse checks the day against month and year.
 			if (int.TryParse(sDay, out day) && day >= 1 && day <= 31)
 			{
 				iDay = day;
