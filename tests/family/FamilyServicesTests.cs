@@ -271,6 +271,7 @@ namespace com.mivenia.tests.family
                 Assert.False(com.mivenia.framework.common.dates.DateInformation.TryParse("29.02.1900", out _));
                 Assert.True(com.mivenia.framework.common.dates.DateInformation.TryParse("29.02.1904", out var leap));
                 Assert.Equal(new DateTime(1904, 2, 29), leap.PreciseDate);
+                Assert.False(com.mivenia.framework.common.dates.DateInformation.TryParse("14.05.18.95", out _));
             }
             finally
             {

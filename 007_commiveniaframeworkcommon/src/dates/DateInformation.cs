@@ -233,6 +233,11 @@ namespace com.mivenia.framework.common.dates
                     case 3: // 24 3 2010
                         converted = TryParseYear(parts[2], out year) && TryParseMonth(parts[1], out month) && TryParseDay(parts[0], out day) && new DateValidation(year.Value, month.Value, day.Value).IsValidDay(out string reason);
                         break;
+                    case 0: // only separators stay an empty date, as an empty text
+                        break;
+                    default: // more than three parts are no date
+                        converted = false;
+                        break;
                 }
             }
 
