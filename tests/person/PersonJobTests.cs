@@ -363,6 +363,52 @@ namespace com.mivenia.tests.person
             });
         }
 
+        /// <summary>Types the date into Karl's birth date and leaves the field with Tab: the text box's leave, then the field's validation.</summary>
+        private static void TypeBirthDate(CheckDirtyDialog dialog, string date)
+        {
+            var birth = (Control)Field(dialog, "_dtGeburtstag");
+            var text = (Control)Field(birth, "_txtDate");
+            text.Text = date;
+            typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(text, new object[] { EventArgs.Empty });
+            typeof(Control).GetMethod("OnValidating", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(birth, new object[] { new System.ComponentModel.CancelEventArgs() });
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Saves Karl's family with Speichern, types a date the dialog refuses into his birth date, selects Maria as the
+        /// Personen tree does (its save question answered Ja) and saves with Speichern again; returns the person then
+        /// shown and the family file's birth of Karl. The saved date is typed back at last, so the window can close.
+        /// </summary>
+        private static string[] RefuseKarlsBirthDateLeaveAndSave(Hauptdialog main, string date)
+        {
+            var persons = main.GetService<IPersonService>();
+            var dialog = (CheckDirtyDialog)DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
+            main.GetCommand("SaveDocument").Execute();
+            TypeBirthDate(dialog, date);
+            persons.OnPersonSelected(persons.PersonList.Single(p => p.Rufname == "Maria"));
+            Application.DoEvents();
+            main.GetCommand("SaveDocument").Execute();
+            var saved = new System.Xml.XmlDocument();
+            saved.Load(com.mivenia.family.files.FileNames.SaveToFileName);
+            string[] facts = { ((IPerson)Field(dialog, "_selectedPerson")).Rufname, saved.SelectSingleNode("//Person[@givenName='Karl']/Events/GeneralEvent[@eventType='Birth']/@technicalDate")?.Value };
+            TypeBirthDate(dialog, "1890");
+            return facts;
+        }
+
+        [Fact]
+        public void ARefusedBirthDateAnsweredJaAtTheLeaveStaysOnThePersonAndKeepsTheSavedDate()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.Switch(DallaNorApplication.DialogConstants.Person);
+                string[] facts = program.OnProgram(RefuseKarlsBirthDateLeaveAndSave, "29.02.1900");
+                program.Close();
+                Assert.Equal(new[] { "Karl", "1890" }, facts);
+            });
+        }
+
         /// <summary>
         /// Opens the ribbon's Hinzufügen → Neue Adresse for Karl, lets the address dialog be worked and taken with OK,
         /// and returns Karl's number of addresses and whether the ribbon's "Auf der Karte" items can be clicked.

@@ -624,9 +624,10 @@ namespace com.mivenia.framework.gui.dialog.bausteine
                 case MessageResult.Cancel:
                     return false;
                 case MessageResult.Yes:
-                    // Leaving is allowed even when the save fails; the caller has to check saved.
+                    // Leaving is allowed only when the save succeeds; a failed save keeps the dialog, as
+                    // Cancel does, with its error fields still to be mended.
                     saved = SaveDialog();
-                    break;
+                    return saved;
                 case MessageResult.No:
                     CancelDialog(false, out saved);
                     break;
