@@ -79,7 +79,7 @@ namespace com.mivenia.core
             date = DateTime.MinValue;
             if (!string.IsNullOrEmpty(dbRepresentation))
             {
-                if (dbRepresentation.Length == 26 && dbRepresentation[5] == '-')
+                if (dbRepresentation.Length == 26 && dbRepresentation[4] == '-')
                 {
                     var dateVals = dbRepresentation.Substring(0, 10).Split(new[] { '-'});
                     if (DateTime.TryParse(dateVals[2] + "." + dateVals[1] + "." + dateVals[0] + " " + dbRepresentation.Substring(11, 8), out date))
