@@ -65,6 +65,8 @@ namespace com.mivenia.core
             using (var stream = new MemoryStream(System.Convert.FromBase64String(data)))
             using (var reader = new BinaryReader(stream, Encoding.UTF8))
             {
+                try
+                {
                 if (reader.ReadInt32() != 1)
                 {
                     throw new InvalidDataException("Unbekannte Family-Bilddaten.");
@@ -102,6 +104,11 @@ namespace com.mivenia.core
                 if (stream.Position != stream.Length)
                 {
                     throw new InvalidDataException("Ungültige Family-Bilddaten.");
+                }
+                }
+                catch (EndOfStreamException e)
+                {
+                    throw new InvalidDataException("Unvollständige Family-Bilddaten.", e);
                 }
             }
 
