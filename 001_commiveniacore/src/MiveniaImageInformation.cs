@@ -365,11 +365,14 @@ namespace com.mivenia.core
                 }
                 if (!string.IsNullOrEmpty(personen))
                 {
-                    // Persons are separated by ';', and each must itself hold "a,b". A name
-                    // without a comma fails the assert in MiveniaPersonName.
+                    // Persons are separated by ';', and each must itself hold "a,b". Entries
+                    // without a comma, including empty ones, are skipped.
                     foreach (var personName in personen.Split(new[] { ';' }))
                     {
-                        _picturedPersonNames.Add(new MiveniaPersonName(personName));
+                        if (personName.Contains(","))
+                        {
+                            _picturedPersonNames.Add(new MiveniaPersonName(personName));
+                        }
                     }
                 }
                 Ranking = (int)favorit;
