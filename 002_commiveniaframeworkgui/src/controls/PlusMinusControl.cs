@@ -135,6 +135,10 @@ namespace com.mivenia.framework.gui.controls
     public bool MinusVisible { get {return IsRunningInDesigner || _btnMinus.Visible;} set { if (!IsRunningInDesigner) { _btnMinus.Visible = value; } }}
     protected override void Dispose(bool disposing)
     {
+      if (disposing && _resourceManager != null)
+      {
+        _resourceManager.LanguageChangeFinishedEvent -= UpdateResources;
+      }
       if (disposing && (components != null))
       {
         components.Dispose();
