@@ -19,6 +19,7 @@ namespace com.mivenia.framework.gui.controls
         private int _viewRectHeight;
         private float _zoomFactor = 1;
         private Bitmap _image;
+        private bool _ownsImage;
         /// <summary>
         /// Used only while no image is set; ShowScrollbars replaces it with the image size whenever
         /// an image is present.
@@ -115,6 +116,9 @@ namespace com.mivenia.framework.gui.controls
             set
 
             {
+                if (_ownsImage && _image != null && _image != value)
+                    _image.Dispose();
+                _ownsImage = false;
                 _image = value;
                 // Writes the field, not the property; ShowScrollbars and Invalidate follow right
                 // after anyway.
@@ -158,6 +162,7 @@ namespace com.mivenia.framework.gui.controls
             if (!File.Exists(path))
                 throw new Exception("Image file not found: " + path);
             Image = new Bitmap(path);
+            _ownsImage = true;
         }
 
         /// <summary>
@@ -286,12 +291,12 @@ namespace com.mivenia.framework.gui.controls
             {
                 if (e.Delta < 0)
                 {
-                    // Clamped to Minimum and Maximum because ScrollBar.Value throws when set
-                    // outside that range.
-                    if (_vScrollBar.Value + _vScrollBar.LargeChange < _vScrollBar.Maximum)
+                    // Clamped to Minimum and to Maximum - LargeChange + 1, the highest value a user
+                    // can scroll to, so the view stops at the image's end.
+                    if (_vScrollBar.Value + _vScrollBar.LargeChange < _vScrollBar.Maximum - _vScrollBar.LargeChange + 1)
                         _vScrollBar.Value += _vScrollBar.LargeChange;
                     else
-                        _vScrollBar.Value = _vScrollBar.Maximum;
+                        _vScrollBar.Value = _vScrollBar.Maximum - _vScrollBar.LargeChange + 1;
                 }
                 else
                 {
