@@ -93,6 +93,8 @@ namespace com.mivenia.framework.gui.databinding
 					InternalAddItems (new DefaultEnumType ());
 					return DefaultEnumType.DefaultEnum.EnumA;
 				}
+				if (!_isInitialized)
+					return null;
 				IEnumWrapper wrapper = (IEnumWrapper)Activator.CreateInstance (_enumWrapperType);
 				wrapper.Text = base.Text;
 				// Enum.Parse throws if base.Text is not the name of a member of the enum type.
