@@ -62,6 +62,8 @@ namespace com.mivenia.framework.gui.databinding
             {
                 if (IsRunningInDesigner)
                     return Text;
+                if (_enumWrapperType == null)
+                    return null;
                 
                 // Builds a new wrapper from the last selected text; it must be a display or enum
                 // name the wrapper can resolve.
