@@ -168,12 +168,13 @@ namespace com.mivenia.framework.gui.databinding
 
     public void ClearValidatonsForControl(Control control)
     {
+      _mapValidationAnnotations.Remove(control);
       ClearAnnotations(control);
     }
 
     /// <summary>
-    /// Clears only controls that have a cached validation annotation; it does not remove those
-    /// cache entries.
+    /// Clears only controls that have a cached validation annotation, then removes those cache
+    /// entries.
     /// </summary>
     public void ClearAllValidations()
     {
@@ -181,6 +182,7 @@ namespace com.mivenia.framework.gui.databinding
       {
         ClearAnnotations(c);
       }
+      _mapValidationAnnotations.Clear();
     }
 
     /// <summary>
