@@ -338,6 +338,12 @@ namespace com.mivenia.framework.gui.date
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing && !IsRunningInDesigner)
+            {
+                var rm = Application.Instanz.GetRootService<IResourceManager>();
+                if (rm != null)
+                    rm.LanguageChangeFinishedEvent -= ApplicationLanguageChanged;
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
