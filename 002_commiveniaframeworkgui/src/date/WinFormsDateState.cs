@@ -32,7 +32,7 @@ namespace com.mivenia.framework.gui.date
                 string str = GetContentFromControl();
                 // An empty clean content only matches an empty current content, so null and empty
                 // text count as equal.
-                return ((CleanContent.Length != 0)
+                return ((!String.IsNullOrEmpty(CleanContent))
                     ? CleanContent.Equals(str)
                     : (str.Length == 0));
             }
