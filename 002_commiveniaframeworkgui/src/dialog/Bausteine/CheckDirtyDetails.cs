@@ -58,6 +58,7 @@ namespace com.mivenia.framework.gui.dialog.bausteine
                                     if (!Dialog.SaveDialog())
                                     {
                                         SaveContext.Fail();
+                                        return false;
                                     }
                                 }
 
