@@ -51,7 +51,7 @@ namespace com.mivenia.framework.gui.dialog.bausteine
 
             // The hosted form is the first control in the panel; if it is missing, nothing is
             // closed.
-            if (_panelDialog.Controls.Count > 0)
+            if (!e.Cancel && _panelDialog.Controls.Count > 0)
                 ((DialogBase)_panelDialog.Controls[0]).Close();
         }
 

@@ -48,7 +48,7 @@ namespace com.mivenia.framework.gui.dialog.Bausteine
         protected override void OnClosing(CancelEventArgs e) {
             base.OnClosing(e);
 
-            if (_panelDialog.Controls.Count > 0) {
+            if (!e.Cancel && _panelDialog.Controls.Count > 0) {
                 // The wrapper holds at most one embedded dialog, and it is always the first
                 // control of the panel.
                 DialogBase dlgchild = (DialogBase)_panelDialog.Controls[0];
