@@ -394,9 +394,9 @@ namespace com.mivenia.framework.gui.dialog.bausteine
 					_iconHelpEllipsis.Visible = _iconErrorEllipsis.Visible  = false;
 				}
 
-				_controlHelpMessage = GenerateEllipsisForLabel( value);
+				_controlHelpMessage = value;
 
-				_controlHelpMessage2Line = DisplayIn2Lines(_controlHelpMessage, _lblFieldHilfe, _lblFieldError, _iconHelpEllipsis, _iconErrorEllipsis);
+				_controlHelpMessage2Line = DisplayIn2Lines(GenerateEllipsisForLabel(_controlHelpMessage), _lblFieldHilfe, _lblFieldError, _iconHelpEllipsis, _iconErrorEllipsis);
 				// If the error row was not borrowed, give it back its own colour and font. A
 				// spill-over copies the help row's style onto it.
 				if (!_controlHelpMessage2Line) {
@@ -413,9 +413,9 @@ namespace com.mivenia.framework.gui.dialog.bausteine
 					_iconErrorEllipsis.Visible = _iconWarningEllipsis.Visible = false;
 				}
 
-				_controlErrorMessage = GenerateEllipsisForLabel( value);
+				_controlErrorMessage = value;
 
-				_controlErrorMessage2Line = DisplayIn2Lines(_controlErrorMessage, _lblFieldError, _lblFieldWarning, _iconErrorEllipsis, _iconWarningEllipsis);
+				_controlErrorMessage2Line = DisplayIn2Lines(GenerateEllipsisForLabel(_controlErrorMessage), _lblFieldError, _lblFieldWarning, _iconErrorEllipsis, _iconWarningEllipsis);
 				if (!_controlErrorMessage2Line) {
 					_lblFieldWarning.ForeColor = _lblFieldWarningColor;
 					_lblFieldWarning.Font = _lblFieldWarningFont;
@@ -430,9 +430,9 @@ namespace com.mivenia.framework.gui.dialog.bausteine
 					_iconWarningEllipsis.Visible = _iconInfoEllipsis.Visible = false;
 				}
 
-				_controlWarningMessage = GenerateEllipsisForLabel( value);
+				_controlWarningMessage = value;
 
-				_controlWarningMessage2Line = DisplayIn2Lines(_controlWarningMessage, _lblFieldWarning, _lblFieldInfo, _iconWarningEllipsis, _iconInfoEllipsis);
+				_controlWarningMessage2Line = DisplayIn2Lines(GenerateEllipsisForLabel(_controlWarningMessage), _lblFieldWarning, _lblFieldInfo, _iconWarningEllipsis, _iconInfoEllipsis);
 				if (!_controlWarningMessage2Line) {
 					_lblFieldInfo.ForeColor = _lblFieldInfoColor;
 					_lblFieldInfo.Font = _lblFieldInfoFont;
