@@ -44,11 +44,12 @@ namespace com.mivenia.framework.gui.dialog.bausteine
             }
         }
         /// <summary>
-        /// The base closing runs first; the children are then closed even if e.Cancel was set.
+        /// The base closing runs first; the children are then closed unless e.Cancel was set.
         /// </summary>
         protected override void OnClosing(CancelEventArgs e)
         {
             base.OnClosing(e);
+            if (e.Cancel) return;
 
             foreach (DialogBase dlg in _lstTabdialogs)
             {
