@@ -395,8 +395,8 @@ namespace com.mivenia.framework.gui.dialog.bausteine
         /// <summary>
         /// When silent is true, no question is shown and the answer is treated as No. Cancel
         /// returns false and leaves the data as it is. No hands the cancel to every step and stops
-        /// at the first step that refuses. Yes saves through _tools, and saved stays false on this
-        /// path.
+        /// at the first step that refuses. Yes saves through _tools, saved reports the save result,
+        /// and a failed save makes the method return false.
         /// </summary>
         public bool CancelDialog(bool silent, out bool saved)
         {
@@ -429,7 +429,8 @@ namespace com.mivenia.framework.gui.dialog.bausteine
                     }
                     break;
                 case MessageResult.Yes:
-                    _tools.SaveDialog();
+                    saved = _tools.SaveDialog();
+                    bRet = saved;
                     break;
                 }
             }
