@@ -115,13 +115,13 @@ namespace com.mivenia.framework.gui.dialog {
             // The event is raised only while the cursor is still inside the client area.
             if(_control.ClientRectangle.Contains(_control.PointToClient(Cursor.Position)))
             {
-                // With a column index set, the event is raised only if the control is a
-                // DataGridView.
+                // With a column index set, the event is raised only if the control is or lies
+                // within a DataGridView.
                 if(_columnIndex > -1)
                 {
-                    if(_control is DataGridView dgv)
+                    if(FindGrid() is DataGridView dgv)
                     {
-                        var point = _control.PointToClient(Cursor.Position);
+                        var point = dgv.PointToClient(Cursor.Position);
 
                         // Over another column, the timer keeps running, so the check repeats each
                         // tick until the pointer reaches the column or leaves.
@@ -155,6 +155,16 @@ namespace com.mivenia.framework.gui.dialog {
             _timer.Stop();
             _timerTicks = 0;
             _timer.Enabled = false;
+        }
+
+        private DataGridView FindGrid()
+        {
+            for(Control c = _control; c != null; c = c.Parent)
+            {
+                if(c is DataGridView dgv)
+                    return dgv;
+            }
+            return null;
         }
     }
 }
