@@ -148,7 +148,7 @@ namespace com.mivenia.framework.gui.message
         {
             using (var tracer = LogManager.GetTracer(Logger))
             {
-                if (e.KeyCode == Keys.Escape)
+                if (e.KeyCode == Keys.Escape && _allowCancel)
                 {
                     DoCancel();
                 }
