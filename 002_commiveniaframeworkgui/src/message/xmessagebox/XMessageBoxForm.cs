@@ -127,9 +127,9 @@ namespace com.mivenia.framework.gui.message.xmessagebox
             Regex regex = new Regex(exp);
             foreach (Match match in regex.Matches(text))
             {
-                // Stores the match start together with group 1, which is the bare link text, so
-                // that entries from different patterns can be sorted by position later.
-                string curLinksIndexString = match.Index + "|" + match.Groups[1].Value;
+                // Stores the start of group 1 together with group 1, which is the bare link text,
+                // so that entries from different patterns can be sorted by position later.
+                string curLinksIndexString = match.Groups[1].Index + "|" + match.Groups[1].Value;
                 lstOrderedLinks.Add(curLinksIndexString);
             }
         }
@@ -742,7 +742,8 @@ namespace com.mivenia.framework.gui.message.xmessagebox
                 buttonIndex = _countButtons;
             }
 
-            var button = buttonIndex switch
+            // Buttons are filled from the right, so the index is shifted onto the visible ones.
+            var button = (buttonIndex + 3 - _countButtons) switch
             {
                 1 => _button1,
                 2 => _button2,
