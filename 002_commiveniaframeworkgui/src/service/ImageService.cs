@@ -123,7 +123,8 @@ namespace com.mivenia.framework.gui.service
 				Image image = _lstImagesIcons.Images[itemName];
 				if (image == null)
 					return null;
-				return ToIcon(new Bitmap(image));
+				using (Bitmap bmp = new Bitmap(image))
+					return ToIcon(bmp);
 			}
 
 			public Icon ErrorIcon => _errorIcon;
