@@ -50,8 +50,8 @@ namespace com.mivenia.framework.gui.service
 			get => _progressBar.Visible;
             set
 			{
-				// Skips the UI-thread marshal when the bar already has the requested visibility.
-				if (value != _progressBar.Visible) SetVisible(value);
+				// Always marshals, since the bar may not yet reflect a pending asynchronous change.
+				SetVisible(value);
 			}
 		}
 
