@@ -717,12 +717,17 @@ namespace com.mivenia.framework.gui.service
         {
             // Only dialogs implementing IDirty report undo/redo state; others become current
             // without a DirtyChanged subscription.
+            var prevDlg = _currentDialog as IDirty;
+            if (prevDlg != null)
+            {
+                prevDlg.DirtyChanged -= OnDirtyChanged;
+            }
             var dlg = dialog as IDirty;
             if (dlg != null)
             {
-                // The handler is added every time a dialog becomes current and is never removed
-                // here, so returning to the same dialog again subscribes it again and each
-                // DirtyChanged then reaches CurrentDialogDirtyChanged once per subscription.
+                // The handler is removed first, so each dialog holds at most one subscription
+                // and only the current dialog drives CurrentDialogDirtyChanged.
+                dlg.DirtyChanged -= OnDirtyChanged;
                 dlg.DirtyChanged += OnDirtyChanged;
             }
             _currentDialog = dialog;
@@ -810,9 +815,8 @@ namespace com.mivenia.framework.gui.service
                     // ContainsDialog was just checked, the registered instance is returned here.
                     DialogBase dlg = GetDialog(dlgName);
                     dlg.Close();
-                    // The registry is cleared by dlg.Name, the control's Name, not by dlgName; the
-                    // two must match, or UnRegisterDialog's assertion fails.
-                    DialogRegistry.DialogRegistryInstanz.UnRegisterDialog(dlg.Name);
+                    // The registry is cleared by dlgName, the key the dialog was registered under.
+                    DialogRegistry.DialogRegistryInstanz.UnRegisterDialog(dlgName);
                 }
             }
         }
