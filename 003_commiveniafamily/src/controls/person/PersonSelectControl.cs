@@ -18,6 +18,7 @@ public partial class PersonSelectControl : UserControl
     private static readonly ILog Log = LogManager.GetLogger(typeof(PersonSelectControl));
 
     private IPerson selectedPerson;
+    private bool updatingText;
     private IPersonService personService;
     private string selectListCaption;
     private string selectListOrder;
@@ -74,7 +75,15 @@ public partial class PersonSelectControl : UserControl
             selectedPerson = value;
             if (selectedPerson != null)
             {
-                TxtName.Text = selectedPerson.Name;
+                updatingText = true;
+                try
+                {
+                    TxtName.Text = selectedPerson.Name;
+                }
+                finally
+                {
+                    updatingText = false;
+                }
             }
             // Compares references, so assigning the same person again raises no event.
             if (selectedPerson != oldPerson)
@@ -303,6 +312,7 @@ public partial class PersonSelectControl : UserControl
     {
         using (LogManager.GetTracer(Log))
         {
+            if (updatingText) { return; }
             foreach (IPerson per in selectablePersons)
             {
                 if (TxtName.Text != per.Name)
