@@ -1036,7 +1036,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
 
                 if (intRet < 0)
                 {
-                    _textBoxMaxNumberDialogHistory.Text = intRet == -1 ? "5" : "-1";
+                    _textBoxMaxNumberDialogHistory.Text = intRet == -1 ? "5" : prefsDto.ToSettings.MaxStepcountDialogHistory.ToString();
                     return;
                 }
 
@@ -1054,7 +1054,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
 
                 if (intRet < 0)
                 {
-                    _textBoxMaxHistoryPersons.Text = intRet == -1 ? "5" : "-1";
+                    _textBoxMaxHistoryPersons.Text = intRet == -1 ? "5" : prefsDto.ToSettings.MaxStepcountPersonHistory.ToString();
                     return;
                 }
 
@@ -1072,7 +1072,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
 
                 if (intRet < 0)
                 {
-                    _textBoxMaxNumberRecentFiles.Text = intRet == -1 ? "5" : "-1";
+                    _textBoxMaxNumberRecentFiles.Text = intRet == -1 ? "5" : prefsDto.ToSettings.MaxCountRecentFiles.ToString();
                     return;
                 }
 
@@ -1306,6 +1306,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
         {
             // components holds the binding source and image list; the controls are disposed
             // through the form's control tree.
+            if (disposing)
+            {
+                LogManager.TraceEnabledChanged -= LogLevelsChanged;
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
@@ -1585,6 +1589,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
             _gLinksClearRecentFiles.TabStop = true;
             _gLinksClearRecentFiles.Text = "Leeren";
             _gLinksClearRecentFiles.TextAlign = ContentAlignment.MiddleCenter;
+            _gLinksClearRecentFiles.LinkClicked += _gLinkClearRecentFilesList_LinkClicked;
             // 
             // _gLinkClearPersonHistory
             // 
@@ -1596,6 +1601,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
             _gLinkClearPersonHistory.TabStop = true;
             _gLinkClearPersonHistory.Text = "Leeren";
             _gLinkClearPersonHistory.TextAlign = ContentAlignment.MiddleCenter;
+            _gLinkClearPersonHistory.LinkClicked += _gLinkClearPersonHistory_LinkClicked;
             // 
             // _btnClearDialogHistory
             // 
@@ -1607,6 +1613,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.administration
             _btnClearDialogHistory.TabStop = true;
             _btnClearDialogHistory.Text = "Leeren";
             _btnClearDialogHistory.TextAlign = ContentAlignment.MiddleCenter;
+            _btnClearDialogHistory.LinkClicked += _gLinkClearDialogHistory_LinkClicked;
             // 
             // _textBoxMaxNumberRecentFiles
             // 
