@@ -461,7 +461,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.common
     }
 
     /// <summary>
-    /// OK stays off while editing, and is only turned back on by accepting the edit.
+    /// OK stays off while editing, and is turned back on by accepting or restoring the edit.
     /// </summary>
     private void modifyButton_Click(object sender, EventArgs e)
     {
@@ -542,6 +542,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.common
         this.categoryTextBox.Text = this.initialCategory;
         this.category = this.initialCategory;
         this.isInEditMode();
+        this.okButton.Enabled = this.useInfoFromContextOptionButton.Enabled || this.modeOnlyOptionButton.Enabled || this.itemCategoryOptionButton.Enabled || this.modeEventAndDateReferenceOptionButton.Enabled;
         // A recount is made only when the accept button ended up enabled. Otherwise the restored
         // values are assumed to match the current counts.
         if (!this.acceptButton.Enabled)
@@ -587,7 +588,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.common
       this.infoPanelSplit.SuspendLayout();
       this.SuspendLayout();
       this.okButton.Anchor = ((System.Windows.Forms.AnchorStyles) (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right));
-      this.okButton.DialogResult = System.Windows.Forms.DialogResult.OK;
+      this.okButton.DialogResult = System.Windows.Forms.DialogResult.None;
       this.okButton.Location = new System.Drawing.Point(379, 249);
       this.okButton.Name = "okButton";
       this.okButton.Size = new System.Drawing.Size(75, 23);
