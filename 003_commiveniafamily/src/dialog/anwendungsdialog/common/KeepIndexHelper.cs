@@ -6,8 +6,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.common
 	internal static class KeepIndexHelper
 	{
 		/// <summary>
-		/// Holds one saved index per sub-dialog while a KeepIndex scope is open; nesting scopes on
-		/// the same sub-dialog overwrites the saved index.
+		/// Holds one saved index per sub-dialog while a KeepIndex scope is open; a nested scope on
+		/// the same sub-dialog replaces the saved index until it is disposed.
 		/// </summary>
 		static readonly Dictionary<ISubDialog, int> keeping = new Dictionary<ISubDialog, int>();
 
@@ -17,8 +17,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.common
 		/// </summary>
 		public static IDisposable KeepIndex(this ISubDialog subDialog)
 		{
+			int previous;
+			bool hadPrevious = keeping.TryGetValue(subDialog, out previous);
 			keeping[subDialog] = subDialog.CurrentIndex;
-			return new KeepIndexInstance(subDialog);
+			return new KeepIndexInstance(subDialog, hadPrevious, previous);
 		}
 
 		public static bool KeepingIndex(this ISubDialog subDialog)
@@ -29,10 +31,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.common
 		private class KeepIndexInstance: IDisposable
 		{
 			private readonly ISubDialog subDialog;
+			private readonly bool hadPrevious;
+			private readonly int previous;
 
-			public KeepIndexInstance(ISubDialog subDialog)
+			public KeepIndexInstance(ISubDialog subDialog, bool hadPrevious, int previous)
 			{
 				this.subDialog = subDialog;
+				this.hadPrevious = hadPrevious;
+				this.previous = previous;
 			}
 
 			public void Dispose()
@@ -42,7 +48,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.common
 				int keptIndex = keeping[subDialog];
 				subDialog.CurrentIndex = keptIndex;
 				subDialog.BindToSubEntity();
-				keeping.Remove(subDialog);
+				if (hadPrevious)
+					keeping[subDialog] = previous;
+				else
+					keeping.Remove(subDialog);
 			}
 		}
 	}
