@@ -1303,7 +1303,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location
 			// _resultsButton
 			// 
 			this._resultsButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-			this._resultsButton.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this._resultsButton.DialogResult = System.Windows.Forms.DialogResult.None;
 			this._resultsButton.Location = new System.Drawing.Point(10, 296);
 			this._resultsButton.Name = "_resultsButton";
 			this._resultsButton.Size = new System.Drawing.Size(126, 23);
