@@ -198,8 +198,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location.eximp
 						}
 					}
 				}
-				// Rebinds the grid from the reduced source list. The counters are not recalculated
-				// here.
+				// Recalculates the counters and rebinds the grid from the reduced source list.
+				UpdateCounters();
 				ApplyFilter();
 				UpdateRemoveButton();
 			}
@@ -224,18 +224,17 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location.eximp
 		}
 
 		/// <summary>
-		/// Closing by a button returns early, so the static event is unsubscribed only when the
-		/// dialog is closed some other way.
+		/// The static event is unsubscribed on every close, whether by a button or some other way.
 		/// </summary>
 		private void OnDialogClosing(Object sender, CancelEventArgs e)
 		{
 			using (var tracer = LogManager.GetTracer(log))
 			{
+				GridFormatter.BusinessObjectOperationExcuted -= OnBusinessObjectOperationExecuted;
 				if (_closedByButton)
 				{
 					return;
 				}
-				GridFormatter.BusinessObjectOperationExcuted -= OnBusinessObjectOperationExecuted;
 			}
 		}
 
