@@ -376,29 +376,35 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
     private void ToolStripComboBox_MouseHover(object sender, EventArgs e)
     {
-      // These handlers cast CurrentPerson to IPersonData and read its Name, so a hover without a
-      // current person throws.
-      MessageService.InfoPanelStepDescriptionFormat(InfoPanelTexts.PersonHistorySelection, ((IPersonData)_personService.CurrentPerson).Name);
+      // These handlers cast CurrentPerson to IPersonData and read its Name; without a current
+      // person an empty name is used.
+      MessageService.InfoPanelStepDescriptionFormat(InfoPanelTexts.PersonHistorySelection, CurrentPersonName());
+    }
+
+    private string CurrentPersonName()
+    {
+      var person = _personService.CurrentPerson;
+      return person != null ? ((IPersonData)person).Name : string.Empty;
     }
 
     private void PersonHistoryMenuItem_MouseHover(object sender, EventArgs e)
     {
-      MessageService.InfoPanelStepDescriptionFormat(InfoPanelTexts.PersonBackOrForward, ((IPersonData)_personService.CurrentPerson).Name);
+      MessageService.InfoPanelStepDescriptionFormat(InfoPanelTexts.PersonBackOrForward, CurrentPersonName());
     }
 
     private void ForwardMenuItem_MouseHover(object sender, EventArgs e)
     {
-      MessageService.InfoPanelStepDescriptionFormat(InfoPanelTexts.PersonForward, ((IPersonData)_personService.CurrentPerson).Name);
+      MessageService.InfoPanelStepDescriptionFormat(InfoPanelTexts.PersonForward, CurrentPersonName());
     }
 
     private void BackMenuItem_MouseHover(object sender, EventArgs e)
     {
-      MessageService.InfoPanelStepDescriptionFormat(InfoPanelTexts.PersonBack, ((IPersonData)_personService.CurrentPerson).Name);
+      MessageService.InfoPanelStepDescriptionFormat(InfoPanelTexts.PersonBack, CurrentPersonName());
     }
 
     private void HistoryMenuItem_MouseHover(object sender, EventArgs e)
     {
-      MessageService.InfoPanelStepDescriptionFormat(InfoPanelTexts.PersonHistory, ((IPersonData)_personService.CurrentPerson).Name);
+      MessageService.InfoPanelStepDescriptionFormat(InfoPanelTexts.PersonHistory, CurrentPersonName());
     }
 
     private static void InfoPanelStepDescriptionClear(object sender, EventArgs e)
