@@ -62,6 +62,7 @@ public partial class NavTreeForm : System.Windows.Forms.Form {
 				// der Resource-Manager ist ein Root-Service
 				resourceManager = com.mivenia.framework.common.Application.Instanz.GetRootService<IResourceManager>();
 				resourceManager.LanguageChangedEvent += OnLanguageChanged;
+				this.Disposed += (s, e) => resourceManager.LanguageChangedEvent -= OnLanguageChanged;
 
 				// Services are fetched only at runtime. In the designer these fields stay null.
 				applicationStatusFacilityService = DialogManagerBase.Instanz.GetService<IApplicationStatusFacilityService>();
@@ -71,6 +72,7 @@ public partial class NavTreeForm : System.Windows.Forms.Form {
 				// authorization changes.
 				if (DallaNorAuthorizationService != null) {
 					DallaNorAuthorizationService.AuthorizationChanged += OnAuthorizationChanged;
+					this.Disposed += (s, e) => DallaNorAuthorizationService.AuthorizationChanged -= OnAuthorizationChanged;
 				}
 			}
 		}
@@ -241,7 +243,9 @@ public partial class NavTreeForm : System.Windows.Forms.Form {
 	/// <param name="bEnabled">true = aktiv / false = passiv</param>
 	public void ChangeDialogEnabling(string dialogName, bool bEnabled) {
 		using (LogManager.GetTracer(LOG)) {
-			TreeNode tn = tv.Nodes.Find(dialogName, true)[0];
+			TreeNode[] found = tv.Nodes.Find(dialogName, true);
+			if (found.Length == 0) return;
+			TreeNode tn = found[0];
 			string readyImageKey = tn.Name;
 			if (bEnabled) {
 				tn.ForeColor = Color.Black;
@@ -403,7 +407,7 @@ public partial class NavTreeForm : System.Windows.Forms.Form {
 				// selektiere diese noch einmal, wenn sie wieder sichtbar ist
 				var newNode = tv.Nodes.Find(selectedDialogName,true).FirstOrDefault();
 				if (newNode != null) {
-					tv.SelectedNode = newNode;
+					CurrentTreeNode = newNode;
 				}
 			}
 		}
@@ -412,7 +416,7 @@ public partial class NavTreeForm : System.Windows.Forms.Form {
 	void AddToTree(string nodeId, TreeNodeCollection nodes) {
 		// The visibility check runs before the node is added. Children are added only through this
 		// recursion, so hiding a group also hides its whole subtree.
-		if (!DallaNorAuthorizationService.IsDialogVisible(nodeId)) return;
+		if (DallaNorAuthorizationService != null && !DallaNorAuthorizationService.IsDialogVisible(nodeId)) return;
 		
 		var fromShadow = shadow.FindNode(nodeId);
 		if (fromShadow == null) return;
