@@ -430,6 +430,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
             // 
             this.fcmob_RelationshipRole.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
+            this.fcmob_RelationshipRole.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.fcmob_RelationshipRole.FormattingEnabled = true;
             this.fcmob_RelationshipRole.Location = new System.Drawing.Point(54, 21);
             this.fcmob_RelationshipRole.Name = "fcmob_RelationshipRole";
