@@ -120,7 +120,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.addresses
             }
 
             // Locations missing from the snapshot are removed first, then missing ones are added.
-            // Entries present in both keep their current move-in date.
+            // Entries present in both with a different move-in date take the snapshot's date in place.
             Guid[] removeList = person.AddressLocations.Select(pa => pa.LocationId).Except(addressList.Select(pa => pa.LocationId)).ToArray();
             for (int i = 0; i < removeList.Length; i++)
             {
@@ -130,7 +130,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.addresses
 
             foreach (var address in addressList)
             {
-                if (person.AddressLocations.All(pa => pa.LocationId != address.LocationId))
+                PersonAddress kept = person.AddressLocations.FirstOrDefault(pa => pa.LocationId == address.LocationId);
+                if (kept != null && string.Format("{0:yyyy-MM-dd}", kept.DateMovedIn) != string.Format("{0:yyyy-MM-dd}", address.DateMovedIn))
+                    kept.DateMovedIn = address.DateMovedIn;
+                if (kept == null)
                     person.AddAddressLocation(address.LocationId, address.DateMovedIn);
             }
         }
