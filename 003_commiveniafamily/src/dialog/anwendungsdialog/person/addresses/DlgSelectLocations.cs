@@ -465,11 +465,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.addresses
         {
             using (LogManager.GetTracer(_log))
             {
-                foreach (DataGridViewRow row in _dgvResult.Rows)
+                foreach (AddressReview review in _selectedLocationReviews)
                 {
-                    DataGridViewCell cell = _dgvResult.Rows[row.Index].Cells[0];
-                    AddressReview review = row.DataBoundItem as AddressReview;
-                    if (review != null && (bool)cell.Value)
+                    if (review != null && review.Selected)
                     {
                         yield return review.Location.Id;
                     }
@@ -623,6 +621,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.addresses
             using (LogManager.GetTracer(_log))
             {
                 foreach (DataGridViewRow row in _dgvResult.Rows) { _dgvResult.Rows[row.Index].Cells[0].Value = false; }
+                // Rows hidden by the filter are cleared too, as LocationIds reads every review.
+                foreach (AddressReview review in _selectedLocationReviews) { review.Selected = false; }
                 OnCheckedChanged();
             }
         }
