@@ -492,11 +492,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.events
                 locationList = _locationService.GetGeoCoordinatesForLocation(personEvent.Location);
             }
             // A null return means no usable result was chosen, so the map is not shown.
-            if (DlgSelectLocation.SelectLocation(locationList, true) == null)
+            var selected = DlgSelectLocation.SelectLocation(locationList, true);
+            if (selected == null)
             {
                 _views.MessageService.ShowInfoBox("RESULT", "NO_VALID_RESULTS");
                 return false;
             }
+            personEvent.Location.CopyGeocoded(selected);
             return true;
         }
 
