@@ -100,10 +100,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.list
 				{
 					PersonReview pr1 = o1 as PersonReview;
 					PersonReview pr2 = o2 as PersonReview;
-                    // A missing age, on either side, compares as equal to any other value. Rows
-                    // without an age therefore keep no fixed place relative to rows that have one.
-                    if (pr1 == null || !pr1.Person.Age.HasValue) return 0;
-					if (pr2 == null || !pr2.Person.Age.HasValue) return 0;
+                    // A missing age sorts before any known age, and two missing ages compare as
+                    // equal. Rows without an age therefore keep a fixed place relative to the others.
+                    if (pr1 == null || !pr1.Person.Age.HasValue) return (pr2 == null || !pr2.Person.Age.HasValue) ? 0 : -1;
+					if (pr2 == null || !pr2.Person.Age.HasValue) return 1;
                     // The difference of the two ages is the comparison result. For ages 40 and 12
                     // it returns 28, which sorts the 12-year-old first when ascending.
                     return pr1.Person.Age.Value - pr2.Person.Age.Value;
