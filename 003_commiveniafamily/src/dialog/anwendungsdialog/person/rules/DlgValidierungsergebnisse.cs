@@ -72,8 +72,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules
 
             statusFacility = com.mivenia.framework.common.Application.Instanz.GetRootService<IBusinessobjectStatusFacility<IPerson>>();
 
-            // These subscriptions are never removed in Dispose, so the facility obtained from the
-            // root service keeps a reference to this dialog for as long as the facility lives.
+            // These subscriptions are removed in Dispose; until then the facility obtained from the
+            // root service keeps a reference to this dialog.
             statusFacility.CountErrorsChangedEvent += OnCountErrorsChanged;
             statusFacility.CountWarningsChangedEvent += OnCountWarningsChanged;
             statusFacility.CountInformationsChangedEvent += OnCountInformationsChanged;
@@ -285,10 +285,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules
                return;
             }
 
-            // Checked against RowCount but then reads SelectedRows[0]; MultiSelect is off and
-            // FullRowSelect is on, so at most one row is selected, and the handler relies on a
-            // selected row existing whenever rows exist.
-            if (dataGridView.RowCount == 0)
+            // Checked against SelectedRows before reading SelectedRows[0]; MultiSelect is off and
+            // FullRowSelect is on, so at most one row is selected, and rows may exist with none
+            // selected.
+            if (dataGridView.SelectedRows.Count == 0)
             {
                return;
             }
@@ -308,6 +308,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.rules
       {
          if (disposing)
          {
+            statusFacility.CountErrorsChangedEvent -= OnCountErrorsChanged;
+            statusFacility.CountWarningsChangedEvent -= OnCountWarningsChanged;
+            statusFacility.CountInformationsChangedEvent -= OnCountInformationsChanged;
             components?.Dispose();
          }
 
