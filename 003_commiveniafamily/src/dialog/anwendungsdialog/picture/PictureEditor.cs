@@ -203,9 +203,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.picture
 			using (LogManager.GetTracer(sLog))
 			{
 				// Keys are the looked-up file names, which the light box displays, and values are
-				// the stored locators. ToDictionary throws if two locators resolve to the same
-				// file name.
-				var dictionary = mProvider.PhotoPathes.ToDictionary(l => pictureService.LookupImage(l).FileName, l => l);
+				// the stored locators. If two locators resolve to the same file name, the first
+				// one is kept.
+				var dictionary = mProvider.PhotoPathes.GroupBy(l => pictureService.LookupImage(l).FileName).ToDictionary(g => g.Key, g => g.First());
 				var fileName = DlgLightBox.SelectSingleImage(dictionary.Keys.ToArray());
 				if (!string.IsNullOrEmpty(fileName)
 					&& dictionary.TryGetValue(fileName, out var origin))
@@ -219,7 +219,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.picture
 		{
 			using (LogManager.GetTracer(sLog))
 			{
-				var dictionary = mProvider.PhotoPathes.ToDictionary(l => pictureService.LookupImage(l).FileName, l => l);
+				var dictionary = mProvider.PhotoPathes.GroupBy(l => pictureService.LookupImage(l).FileName).ToDictionary(g => g.Key, g => g.First());
 				var list = DlgLightBox.SelectManyImages(dictionary.Keys.ToArray(), SID.C_Selection,
 					SID.G_DeleteFile, SID.A_DeleteFromDB);
 				foreach (var fileName in list)
