@@ -80,6 +80,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.picture
             {
                 return false;
             }
+            catch (UnauthorizedAccessException)
+            {
+                return false;
+            }
         }
 
         /// <summary>
@@ -210,6 +214,12 @@ namespace com.mivenia.family.dialog.anwendungsdialog.picture
                     image = cloneImage(silhouette);
                 }
                 catch (IOException)
+                {
+                    if (image != null)
+                        image.Dispose();
+                    image = cloneImage(silhouette);
+                }
+                catch (UnauthorizedAccessException)
                 {
                     if (image != null)
                         image.Dispose();
