@@ -564,6 +564,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tipps
 		{
 			using (LogManager.GetTracer(log))
 			{
+				if (requestedTipp > 0)
+				{
+					ShowOnlineHelpCurrent();
+					return;
+				}
 				ShowNextTipp();
 			}
 		}
