@@ -141,7 +141,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tools
 
                 // Lets the next call retry WebView2 start-up instead of awaiting the same failed
                 // task again.
-                _browserNavInitialized = null;
+                if (_browserNavInitialized != null && (_browserNavInitialized.IsFaulted || _browserNavInitialized.IsCanceled))
+                    _browserNavInitialized = null;
 
                 System.Windows.Forms.MessageBox.Show (this, "While initializing this built in browser it reported a critical error: " + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
