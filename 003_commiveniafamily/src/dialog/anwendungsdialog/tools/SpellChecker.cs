@@ -187,9 +187,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tools
                     .Replace("!", " ")
                     .Replace("/", " ")
                     .Replace(Environment.NewLine, " ")
+                    .Replace("\n", " ")
+                    .Replace("[", " ")
                     .Replace("]", " ")
-                    .Replace("]", " ")
-                    .Replace("]", " ")
+                    .Replace("(", " ")
+                    .Replace(")", " ")
                     .Trim();
             }
         }
