@@ -335,6 +335,8 @@ namespace com.mivenia.family.files
 					return;
 				}
 
+				try
+				{
 				using (FileStream fileStream = new FileStream(repoPath, FileMode.Open, FileAccess.Read, FileShare.Read))
 				using (XmlReader reader = XmlReader.Create(fileStream, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null }))
 				{
@@ -352,6 +354,13 @@ namespace com.mivenia.family.files
 						// A later duplicate origin overwrites an earlier one.
 						_originToLocatorMap[description] = assignment.LocatorId;
 					}
+				}
+				}
+				catch
+				{
+					map.Clear();
+					_currentPictureFolder = null;
+					throw;
 				}
 				return;
 			}
