@@ -92,9 +92,9 @@ namespace com.mivenia.family.service
 			}
 			set
 			{
-				// The first assignment counts as the login: no cache reset and no event, since
-				// nothing was evaluated for an earlier role.
-				var firstSet = roleName == null;
+				// A first assignment before any evaluation counts as the login: no cache reset and
+				// no event, since nothing was evaluated for an earlier role.
+				var firstSet = roleName == null && permissionsDict.Count == 0;
 				roleName = value;
 				if (!firstSet)
 				{
