@@ -116,10 +116,9 @@ namespace com.mivenia.family.service
                     using (var exportFileReader = new StreamReader(exportFileName))
                     {
                         string line = exportFileReader.ReadLine();
-                        // Converted with the current culture, while writing uses the invariant
-                        // culture; under a differing culture the read can fail or swap day and
-                        // month. An empty file gives null, which converts to DateTime.MinValue.
-                        timeStamp = Convert.ToDateTime(line);
+                        // Converted with the invariant culture, matching the culture used for
+                        // writing. An empty file gives null, which converts to DateTime.MinValue.
+                        timeStamp = Convert.ToDateTime(line, CultureInfo.InvariantCulture);
                     }
                     return true;
                 }
