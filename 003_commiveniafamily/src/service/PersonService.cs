@@ -183,7 +183,7 @@ namespace com.mivenia.family.service
                     Stream stream = null;
                     try
                     {
-                        stream = File.Open(fileName, FileMode.Open);
+                        stream = File.Open(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 
                         var xmlSerializer = new XmlSerializer();
                         var context = new PersonServiceDataStore();
