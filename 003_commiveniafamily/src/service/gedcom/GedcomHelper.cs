@@ -45,8 +45,8 @@ namespace com.mivenia.family.service.gedcom
         {
             IEventTime time;
             TryParseDate(structure.Date, out time);
-            // ToUpper is called on TypeDetail directly, so a null detail throws here.
-            switch (structure.TypeDetail.ToUpper().Trim())
+            // A null detail is treated as empty and becomes a user-defined event.
+            switch ((structure.TypeDetail ?? string.Empty).ToUpper().Trim())
             {
                 case "MOVETOPLACE":
                 case "UMZUG":
@@ -196,9 +196,9 @@ namespace com.mivenia.family.service.gedcom
         /// when its Apply returns an empty time.
         /// </summary>
         public static bool TryParseDate(this string gedcomDate, out IEventTime eventDate) {
-            // Prepare calls TrimStart on its input, so a null date throws instead of returning
-            // false.
-            var preparedString = DatePattern.Prepare(gedcomDate);
+            // Prepare calls TrimStart on its input, so a null date is not passed to it and
+            // returns false.
+            var preparedString = gedcomDate == null ? null : DatePattern.Prepare(gedcomDate);
             
             if (!string.IsNullOrEmpty(preparedString))
             {
