@@ -51,9 +51,9 @@ namespace com.mivenia.family.service.gedcom.export
                 return string.Format("{0} /{1}/", givenName, surname);
             }
 
-            // Without given names the result is "//" followed by the surname, so the slashes come
-            // first.
-            return string.Format("//{0}", surname);
+            // Without given names the result is the surname between slashes, for example
+            // "/Meier/".
+            return string.Format("/{0}/", surname);
         }
 
         private string GivenName(IPerson person)
