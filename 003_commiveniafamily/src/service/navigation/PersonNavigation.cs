@@ -339,8 +339,8 @@ public class PersonNavigation : TreeNavigation<IPerson, PersonTreeSection>, IPer
             DateTime? dateTime = _birthdayRegister.BirthdayOfPerson(person);
             if (dateTime.HasValue)
             {
-                // The prefix is a resource key followed directly by the date in short date format.
-                return "Menü.Peter1.Person.Tooltip.BirthdayPrefix" + dateTime.Value.ToShortDateString();
+                // The prefix is the localized label of a resource key followed directly by the date in short date format.
+                return Resources.GetLabel("Menü.Peter1.Person.Tooltip.BirthdayPrefix") + dateTime.Value.ToShortDateString();
             }
         }
         return string.Empty;
