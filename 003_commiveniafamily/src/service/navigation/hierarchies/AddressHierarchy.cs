@@ -131,6 +131,7 @@ namespace com.mivenia.family.service.navigation.hierarchies
         public void Clear()
         {
             this.addresses.Clear();
+            this.addressPersonAssignment.Clear();
         }
 
         /// <summary>
