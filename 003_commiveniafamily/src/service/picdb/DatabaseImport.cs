@@ -637,7 +637,7 @@ namespace com.mivenia.family.service.picdb
 				{
 					this.day = this.month = this.year = "****";
 					this.sqlCmd0 = "SELECT BildID FROM bild_ort bo, ort o WHERE BildID=bo.idbild AND bo.idort=o.id AND o.ort='$1'";
-					this.sqlCmd1 = "SELECT BildID FROM bild_ort bo, ort o WHERE BildID=bo.idbild AND bo.idort=o.id AND o.ort='$1'";
+					this.sqlCmd1 = "SELECT BildID FROM bild_ort bo, ort o WHERE BildID=bo.idbild AND bo.idort=o.id AND o.ort='$1' AND (SELECT COUNT(*) FROM bild_person bp WHERE bp.idbild=xbild.id)=0";
 					this.sqlCmd2 = "SELECT BildID FROM bild_ort bo, ort o WHERE BildID=bo.idbild AND bo.idort=o.id AND o.ort='$1' AND BildID IN ( SELECT B.id  FROM bild B, bild_kategorie BK, kategorie K WHERE BK.idbild = B.id AND BK.idkat = K.id AND K.kat='$2')";
 				}
 				uint count;
