@@ -18,10 +18,10 @@ namespace com.mivenia.family.service.validation
     {
       // Look for a person with at least the same name
       IPerson existing = null;
-      // The name check runs only when no other person differs in id from the checked one, i.e.
-      // when every listed person has its id.
-      if (_personService.PersonList.All(IsOtherPerson))
-        existing = _personService.PersonList.FirstOrDefault(HasSameName);
+      // The name check runs when some listed person differs in id from the checked one, and
+      // considers only such persons.
+      if (_personService.PersonList.Any(IsOtherPerson))
+        existing = _personService.PersonList.Where(IsOtherPerson).FirstOrDefault(HasSameName);
 
       if (existing != null)
       {
