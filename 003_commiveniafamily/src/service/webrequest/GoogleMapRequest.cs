@@ -268,6 +268,9 @@ namespace com.mivenia.family.service.webrequest
                     builder.Append( "<br />");
                     builder.Append( "<a href='");
                     builder.Append( WebUtility.HtmlEncode(xlinkableContent.LinkText));
+                    builder.Append( "'>");
+                    builder.Append( WebUtility.HtmlEncode(xlinkableContent.LinkText));
+                    builder.Append( "</a>");
                 }
 
                 // ReSharper disable once StringLiteralTypo
