@@ -61,7 +61,9 @@ namespace com.mivenia.family.service.webrequest
             // The file must be an absolute path or URI; new Uri throws UriFormatException for a
             // relative one.
             stream.Append(WebUtility.HtmlEncode(new Uri(file).AbsoluteUri));
-            stream.AppendLine(@"'><img src='file:///' /></a></span>");
+            stream.Append(@"'><img src='");
+            stream.Append(WebUtility.HtmlEncode(new Uri(file).AbsoluteUri));
+            stream.AppendLine(@"' /></a></span>");
             // ReSharper restore StringLiteralTypo
         }
 
