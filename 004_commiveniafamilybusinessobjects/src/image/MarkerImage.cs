@@ -23,7 +23,11 @@ namespace com.mivenia.family.businessobjects.image
             IconPath = new Uri(image.ThumbnailPath).AbsoluteUri;
             if (System.IO.File.Exists(image.ThumbnailPath))
             {
-                Size size = Image.FromFile(image.ThumbnailPath).Size;
+                Size size;
+                using (Image thumbnail = Image.FromFile(image.ThumbnailPath))
+                {
+                    size = thumbnail.Size;
+                }
 
                 double originalSizeBy = size.Width * size.Height;
 
