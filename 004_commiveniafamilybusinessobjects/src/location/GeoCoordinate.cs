@@ -227,8 +227,8 @@ namespace com.mivenia.family.businessobjects.location
         }
 
         /// <summary>
-        /// Packs degrees and decimal minutes into one number, e.g. 48.5 degrees gives minutes 30
-        /// and text "4830.0", padding minutes below 10 with a leading zero.
+        /// Packs degrees and decimal minutes into one number, e.g. 48.51 degrees gives minutes 30.6
+        /// and text "4830.6", padding minutes below 10 with a leading zero.
         /// </summary>
         public string LatitudeForLog
         {
@@ -242,13 +242,12 @@ namespace com.mivenia.family.businessobjects.location
 
                     string strLatitudeMinute = latitudeMinute < 10
                                                    ? "0" +
-                                                     latitudeMinute.ToString(CultureInfo.InvariantCulture).Split(new[]{','})[0]
+                                                     latitudeMinute.ToString(CultureInfo.InvariantCulture).Split(new[]{'.'})[0]
                                                    :
-                                                     latitudeMinute.ToString(CultureInfo.InvariantCulture).Split(new[]{','})[0];
-                    // Index [1] exists only when the minutes have a fractional part, which the
-                    // invariant-culture text shows with '.', not ','; any exception falls through
-                    // to the "??" result.
-                    string latitudeMinuteMinute = latitudeMinute.ToString(CultureInfo.InvariantCulture).Split(new[]{','})[1];
+                                                     latitudeMinute.ToString(CultureInfo.InvariantCulture).Split(new[]{'.'})[0];
+                    // Index [1] exists only when the minutes have a fractional part; any
+                    // exception falls through to the "??" result.
+                    string latitudeMinuteMinute = latitudeMinute.ToString(CultureInfo.InvariantCulture).Split(new[]{'.'})[1];
 
                     string strLatitude = latitudeDegree.ToString(CultureInfo.InvariantCulture).Split(new[]{','})[0] +
                                          strLatitudeMinute + "," + latitudeMinuteMinute;      
@@ -278,8 +277,8 @@ namespace com.mivenia.family.businessobjects.location
                     double longitudeDegree = Math.Truncate(longitude / 3600);
                     double longitudeMinute = (longitude - longitudeDegree * 3600) / 60;
 
-                    string strLongitudeDegree = longitudeMinute.ToString(CultureInfo.InvariantCulture).Split(new[] { ',' })[0];
-                    string longitudeMinuteMinute = longitudeMinute.ToString(CultureInfo.InvariantCulture).Split(new[] { ',' })[1];
+                    string strLongitudeDegree = longitudeMinute.ToString(CultureInfo.InvariantCulture).Split(new[] { '.' })[0];
+                    string longitudeMinuteMinute = longitudeMinute.ToString(CultureInfo.InvariantCulture).Split(new[] { '.' })[1];
 
                     string strLongitude = "0" + longitudeDegree.ToString(CultureInfo.InvariantCulture).Split(new[] { ',' })[0] +
                                           strLongitudeDegree + "." + longitudeMinuteMinute;
