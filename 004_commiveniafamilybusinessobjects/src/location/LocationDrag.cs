@@ -34,7 +34,7 @@ namespace com.mivenia.family.businessobjects.location
             // first entry is read.
             var strings = e.Data.GetData(DataFormats.FileDrop) as string[] ?? new string[0];
             var url = strings.Length > 0 ? strings[0] : string.Empty;
-            if (string.IsNullOrEmpty(url))
+            if (string.IsNullOrEmpty(url) || !UrlWithLocation(url))
                 return Guid.Empty;
             return UrlToGuid(url);
         }
