@@ -226,9 +226,10 @@ namespace com.mivenia.family.businessobjects.person
 
                     if (IsPartner(ego, relative))
                     {
-                        // This early return happens after Process succeeded but skips Finish.
+                        // This early return happens after Process succeeded, so Finish runs first.
                         if (!egoPerson.CanRemovePartner(relative, CommonChildren))
                         {
+                            ControllerRemoveRelations.Finish(egoPerson, relative);
                             return false;
                         }
                         
@@ -729,9 +730,9 @@ namespace com.mivenia.family.businessobjects.person
                     }
 
                     //
-                    // dann ALLE Eltern durchlaufen
+                    // dann die Mutter durchlaufen
                     //
-                    foreach (Relationship r in ParentsCache.Get(ego))
+                    foreach (Relationship r in ParentsCache.Get(ego).Where(r => r.Relative.Geschlecht == Gender.Female))
                     {
                         r.Relative.FindAncestors(lst);
                     }
