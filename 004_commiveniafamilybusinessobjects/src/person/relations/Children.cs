@@ -51,11 +51,12 @@ namespace com.mivenia.family.businessobjects.person.relations
 
         public IEnumerable<IPerson> Lookup()
         {
-            // Step children are those whose father or mother is ego's current partner; with no
-            // partner the result is empty.
+            // Step children are those whose father or mother is ego's current partner and who
+            // are not ego's own children; with no partner the result is empty.
             return _role.RoleAttributes.IsStep
                 ? Linker.GetAllPersons().Where(p => _ego.CurrentPartner != null &&
-                    (_ego.CurrentPartner.Id == p.FatherId || _ego.CurrentPartner.Id == p.MotherId))
+                    (_ego.CurrentPartner.Id == p.FatherId || _ego.CurrentPartner.Id == p.MotherId) &&
+                    p.FatherId != _ego.Id && p.MotherId != _ego.Id)
                 : Linker.GetAllPersons().Where(p => p.FatherId == _ego.Id || p.MotherId == _ego.Id);
         }
 
