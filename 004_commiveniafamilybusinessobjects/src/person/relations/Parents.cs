@@ -65,9 +65,11 @@ namespace com.mivenia.family.businessobjects.person.relations
 
         public IEnumerable<IPerson> Lookup()
         {
-            // Step parents are people whose current partner is ego's father or mother.
+            // Step parents are people, other than ego's own parents, whose current partner is
+            // ego's father or mother.
             return _role.RoleAttributes.IsStep
                     ? Linker.GetAllPersons().Where(p => p.CurrentPartner != null &&
+                        p.Id != _ego.FatherId && p.Id != _ego.MotherId &&
                         (p.CurrentPartner.Id == _ego.FatherId || p.CurrentPartner.Id == _ego.MotherId))
                     : Linker.GetAllPersons().Where(p => p.Id == _ego.FatherId || p.Id == _ego.MotherId);
         }
