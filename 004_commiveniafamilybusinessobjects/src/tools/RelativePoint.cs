@@ -2,6 +2,7 @@ namespace com.mivenia.family.businessobjects.tools
 {
     using System;
     using System.Drawing;
+    using System.Globalization;
     using interfaces;
 
     public class RelativePoint : IRelativePoint
@@ -34,7 +35,7 @@ namespace com.mivenia.family.businessobjects.tools
         }
 
         /// <summary>
-        /// Expects "x;y"; Double.Parse uses the current culture, matching Description, and throws
+        /// Expects "x;y"; a comma or a dot is accepted as the decimal separator, and Double.Parse throws
         /// on bad numbers. No range check is applied here.
         /// </summary>
         public RelativePoint(string description)
@@ -46,8 +47,8 @@ namespace com.mivenia.family.businessobjects.tools
             if (parts.Length > 1)
             {
                 _valid = true;
-                _relativeX = Double.Parse(parts[0]);
-                _relativeY = Double.Parse(parts[1]);
+                _relativeX = Double.Parse(parts[0].Replace(',', '.'), CultureInfo.InvariantCulture);
+                _relativeY = Double.Parse(parts[1].Replace(',', '.'), CultureInfo.InvariantCulture);
             }
         }
 
