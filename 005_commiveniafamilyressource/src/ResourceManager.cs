@@ -94,10 +94,9 @@ namespace com.mivenia.family.ressource
 			get { return _language ?? IsoCode.German; }
 
 			set {
-					// The first assignment only records the language without reloading, since the
-					// constructor already loaded German; only a later, different value triggers
-					// ChangeLanguage.
-					bool languagechanged = _language != null  && _language != value ;
+					// Before the first assignment the constructor has loaded German; only a value
+					// different from the current language triggers ChangeLanguage.
+					bool languagechanged = Language != value ;
 					_language = value;
 					if ( languagechanged )
 						ChangeLanguage ( _language.Value );
