@@ -123,6 +123,11 @@ namespace com.mivenia.framework.common
 				{
 					throw new InvalidOperationException("Access without object needs static PropertyAccessor. Type: '" + this.Type + "'. PropertyPath: '" + this.PropertyPath + "'");
 				}
+				if (PropertyPathList.Length == 1)
+				{
+					this._propertyInfo.SetValue(null, val, null);
+					return;
+				}
 				object preLastObj = GetValue(PropertyPathList.Length - 1);
 				if (preLastObj == null)
 				{
