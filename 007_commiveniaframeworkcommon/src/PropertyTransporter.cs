@@ -27,9 +27,13 @@ namespace com.mivenia.framework.common
             PropertyInfo[] properties = typeof(T).GetProperties();
             foreach (PropertyInfo property in properties)
             {
-                // GetGetMethod returns null for a write-only property, so such a property makes
-                // this line throw.
-                object o = property.GetGetMethod().Invoke(_sourceObject, null);
+                // Write-only properties and indexers have no plain getter and are skipped.
+                MethodInfo getter = property.GetGetMethod();
+                if (getter == null || property.GetIndexParameters().Length > 0)
+                {
+                    continue;
+                }
+                object o = getter.Invoke(_sourceObject, null);
                 // Null source values are skipped, so they never overwrite a value already in the
                 // destination.
                 if (o != null)
