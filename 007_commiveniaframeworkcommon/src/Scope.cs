@@ -27,8 +27,11 @@ namespace com.mivenia.framework.common
                 }
                 if (!string.IsNullOrEmpty(key))
                 {
-                    Assert.AssertFalse(MapOfScopes.ContainsKey(key), "Duplicate usage of multithreaded scope not allowed: " + key);
-                    MapOfScopes[key] = this;
+                    lock (MapOfScopes)
+                    {
+                        Assert.AssertFalse(MapOfScopes.ContainsKey(key), "Duplicate usage of multithreaded scope not allowed: " + key);
+                        MapOfScopes[key] = this;
+                    }
                 }
             }
         }
@@ -50,8 +53,11 @@ namespace com.mivenia.framework.common
                 }
                 if (!string.IsNullOrEmpty(key))
                 {
-                    Assert.AssertFalse(MapOfScopes.ContainsKey(key), "Duplicate usage of multithreaded scope not allowed: " + key);
-                    MapOfScopes[key] = this;
+                    lock (MapOfScopes)
+                    {
+                        Assert.AssertFalse(MapOfScopes.ContainsKey(key), "Duplicate usage of multithreaded scope not allowed: " + key);
+                        MapOfScopes[key] = this;
+                    }
                 }
             }
         }
@@ -81,9 +87,12 @@ namespace com.mivenia.framework.common
             using (LogManager.GetTracer (Logger))
             {
                 Assert.AssertNotNullOrEmpty(key, "Key must not be null / empty");
-                Assert.AssertTrue(MapOfScopes.ContainsKey(key), "Multithreaded scope not found: " + key);
-                MapOfScopes[key].Dispose();
-                MapOfScopes.Remove(key);
+                lock (MapOfScopes)
+                {
+                    Assert.AssertTrue(MapOfScopes.ContainsKey(key), "Multithreaded scope not found: " + key);
+                    MapOfScopes[key].Dispose();
+                    MapOfScopes.Remove(key);
+                }
             }
         }
 
