@@ -258,6 +258,12 @@ namespace com.mivenia.framework.common.compression
                     }
                 }
 
+                if (deleteOriginal && (doWorkEventArgs == null || !doWorkEventArgs.Cancel))
+                {
+                    Logger.Info("Deleting original archive-file: '" + compressedFile + "'.");
+                    File.Delete(compressedFile);
+                }
+
                 return files.ToArray();
             }
         }
