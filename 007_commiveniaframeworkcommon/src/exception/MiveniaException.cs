@@ -37,9 +37,10 @@ namespace com.mivenia.framework.common.exception
         }
 
         /// <summary>
-        /// innerException is not passed to the base Exception, so InnerException stays null.
+        /// innerException is passed to the base Exception and is exposed as InnerException.
         /// </summary>
         public MiveniaException(Message errorMessage, Exception innerException)
+            : base(null, innerException)
         {
             _coreMessage = errorMessage;
             OnExceptionRaisedEvent(errorMessage);
