@@ -231,7 +231,7 @@ namespace com.mivenia.framework.common.logging
         public void DebugFormat(string format, params object[] parameters)
         {
             if (!IsDebugEnabled) return;
-            GetCallerLocation(LocalMethodDebug);
+            GetCallerLocation(LocalMethodDebug + "Format");
             string message;
             if (string.IsNullOrEmpty(format))
             {
@@ -272,10 +272,9 @@ namespace com.mivenia.framework.common.logging
         public void ErrorFormat(string format, params object[] parameters)
         {
             if (!IsErrorEnabled) return;
-            // The *Format methods pass LocalMethodDebug as the frame to skip. Only
-            // GetCallerLocation's own frame is skipped besides it, so the recorded location may
-            // come out as the wrapper method rather than its caller.
-            GetCallerLocation(LocalMethodDebug);
+            // The *Format methods pass their own full name as the frame to skip, besides
+            // GetCallerLocation's own frame, so the recorded location is their caller.
+            GetCallerLocation(LocalMethodError + "Format");
             string message;
             if (string.IsNullOrEmpty(format))
             {
@@ -313,7 +312,7 @@ namespace com.mivenia.framework.common.logging
         public void FatalFormat(string format, params object[] parameters)
         {
             if (!IsFatalEnabled) return;
-            GetCallerLocation(LocalMethodDebug);
+            GetCallerLocation(LocalMethodFatal + "Format");
             string message;
             if (string.IsNullOrEmpty(format))
             {
@@ -355,7 +354,7 @@ namespace com.mivenia.framework.common.logging
         public void InfoFormat(string format, params object[] parameters)
         {
             if (!IsInfoEnabled) return;
-            GetCallerLocation(LocalMethodDebug);
+            GetCallerLocation(LocalMethodInfo + "Format");
             string message;
             if (string.IsNullOrEmpty(format))
             {
@@ -393,7 +392,7 @@ namespace com.mivenia.framework.common.logging
         public void WarnFormat(string format, params object[] parameters)
         {
             if (!IsWarnEnabled) return;
-            GetCallerLocation(LocalMethodDebug);
+            GetCallerLocation(LocalMethodWarn + "Format");
             string message;
             if (string.IsNullOrEmpty(format))
             {
