@@ -1,8 +1,7 @@
 namespace com.mivenia.framework.common.message
 {
     /// <summary>
-    /// Error message with explicit text. The message argument is not stored, and FormattedMessage
-    /// stays empty.
+    /// Error message with explicit text. The message argument becomes FormattedMessage.
     /// </summary>
     public class ErrorStringMessage : Message
     {

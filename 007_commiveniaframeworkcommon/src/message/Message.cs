@@ -27,6 +27,7 @@ namespace com.mivenia.framework.common.message
             _values = values;
             _category = category;
             _messageCode = messageCode;
+            FormattedMessage = message;
         }
 
         public Message(string message)
@@ -44,6 +45,7 @@ namespace com.mivenia.framework.common.message
             _values = values;
             _category = cat;
             _messageCode = code;
+            FormattedMessage = message;
         }
 
         public MessageCategory Category
