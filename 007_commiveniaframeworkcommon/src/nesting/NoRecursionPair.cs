@@ -12,8 +12,8 @@ namespace com.mivenia.framework.common.nesting
         {
             first = !_dictionary.ContainsKey(a) || !_dictionary[a].Contains(b);
             // Dispose the returned context to release the pair. Nested entries share one set slot,
-            // so the innermost dispose already clears the pair.
-            var context = new NoRecursionPairContext<T>(this, a, b);
+            // so only the outermost dispose clears the pair.
+            var context = first ? (IDisposable)new NoRecursionPairContext<T>(this, a, b) : new EmptyContext();
             if (!_dictionary.ContainsKey(a)) _dictionary[a] = new HashSet<T>();
             _dictionary[a].Add(b);
             return context;
@@ -24,6 +24,13 @@ namespace com.mivenia.framework.common.nesting
             if (!_dictionary.ContainsKey(a)) return;
             _dictionary[a].Remove(b);
             if(_dictionary[a].Count==0)_dictionary.Remove(a);
+        }
+
+        private sealed class EmptyContext : IDisposable
+        {
+            public void Dispose()
+            {
+            }
         }
 
         private readonly IDictionary<T, HashSet<T>> _dictionary = new Dictionary<T, HashSet<T>>();
