@@ -51,11 +51,11 @@ namespace com.mivenia.framework.common.serializing
         {
             get
             {
-                // Swaps the first placeholder with the same id for the resolved object. A missing
+                // Swaps the first placeholder with the same id that is not yet the resolved object. A missing
                 // id is ignored, and an object of another type becomes null.
                 return s =>
                 {
-                    var index = _list.FindIndex(i => i.Id == s.Id);
+                    var index = _list.FindIndex(i => i.Id == s.Id && !ReferenceEquals(i, s));
                     if (index >= 0) _list[index] = s as TVal;
                 };
             }
