@@ -79,15 +79,15 @@ namespace com.mivenia.framework.common.services
         /// </summary>
         public void DisposeServices()
         {
-            foreach (IApplicationService service in _serviceCollection.Values)
+            foreach (object service in _serviceCollection.Values)
                 if (service is IDialogService && service is IDisposable)
                     (service as IDisposable).Dispose();
 
-            foreach (IApplicationService service in _serviceCollection.Values)
+            foreach (object service in _serviceCollection.Values)
                 if (service is IBusinessService && service is IDisposable)
                     (service as IDisposable).Dispose();
 
-            foreach (IApplicationService service in _serviceCollection.Values)
+            foreach (object service in _serviceCollection.Values)
                 if (service is ITechnicalService && service is IDisposable)
                     (service as IDisposable).Dispose();
         }
