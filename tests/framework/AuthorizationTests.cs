@@ -18,6 +18,15 @@ namespace com.mivenia.tests.framework
             "<users><user id='Familie'><role>Leser</role></user>" +
             "<user id='Admin'><role>Leser</role><role>Admin</role></user><user id='Gast' /></users>";
 
+        private const string RollenSchema =
+            "<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema'>" +
+            "<xs:element name='users'><xs:complexType><xs:sequence>" +
+            "<xs:element name='user' minOccurs='0' maxOccurs='unbounded'><xs:complexType><xs:sequence>" +
+            "<xs:element name='role' type='xs:string' minOccurs='0' maxOccurs='unbounded' />" +
+            "</xs:sequence><xs:attribute name='id' use='required' /></xs:complexType></xs:element>" +
+            "</xs:sequence></xs:complexType></xs:element>" +
+            "</xs:schema>";
+
         private const string Rechte =
             "<permissions>" +
             "<category name='Dialog' validAccess='visible, enabled' /><category name='Menu' validAccess='visible,enabled' />" +
@@ -49,7 +58,7 @@ namespace com.mivenia.tests.framework
         {
             Directory.CreateDirectory(_dir);
             Save("roleMappings.config", Rollen);
-            Save("Roles.config", "<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema' />");
+            Save("Roles.config", RollenSchema);
             Save("resourceMappings.config", Rechte);
             Save("accessConfig.config", RechteSchema);
         }

@@ -104,10 +104,9 @@ namespace com.mivenia.framework.authorization.role
 
 					try
 					{
-						// No ValidationType is set on these settings, so the added schema is not
-						// used to validate the role file; only well-formedness is checked by the
-						// load.
+						// The added schema is used to validate the role file during the load.
 						settings.Schemas.Add(null, _roleSchema);
+						settings.ValidationType = ValidationType.Schema;
 					}
 					catch (XmlException e)
 					{
@@ -120,6 +119,10 @@ namespace com.mivenia.framework.authorization.role
 						doc.Load(reader);
 					}
 					catch (XmlException e)
+					{
+						throw AuthorizationEnvironmentException.XmlFileMalformed(e, _roleFilename);
+					}
+					catch (XmlSchemaException e)
 					{
 						throw AuthorizationEnvironmentException.XmlFileMalformed(e, _roleFilename);
 					}
