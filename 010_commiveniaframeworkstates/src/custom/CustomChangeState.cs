@@ -102,9 +102,9 @@ namespace com.mivenia.framework.states.custom{
                 return;
             }
             var startInit = _isEnabled;
-            // The state is marked enabled here too, and the event fires only if it was dirty
-            // before.
-            _isEnabled = true;
+            // Redo returns to the dirty content, so the state is not enabled afterwards, and the
+            // event fires only if it was clean before.
+            _isEnabled = false;
             RedoContent();
             DisplayCurrentContent();
             Changing(startInit, true);
