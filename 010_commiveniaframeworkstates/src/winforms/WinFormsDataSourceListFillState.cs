@@ -86,9 +86,10 @@ namespace com.mivenia.framework.states.winforms
             // classes themselves.
             IsEnabledInternal = InternalState;
 
-            // Called once here; a later DataSource or BindingContext change is not picked up, and
-            // the old manager stays subscribed.
+            // Called here and again whenever the DataSource or BindingContext changes.
             this.UpdateBindingManager();
+            _gridControl.DataSourceChanged += HandleBindingChanged;
+            _gridControl.BindingContextChanged += HandleBindingChanged;
         }
 
 
@@ -109,9 +110,15 @@ namespace com.mivenia.framework.states.winforms
                 int count = 0;
                 if (_listControl != null)
                 {
-                    // The cast throws InvalidCastException for a data source that is not an
-                    // ICollection.
-                    ICollection dataSource = ((ICollection)_listControl.DataSource);
+                    // A list source is resolved to its list; other sources that are not an
+                    // ICollection count as empty.
+                    object source = _listControl.DataSource;
+                    IListSource listSource = source as IListSource;
+                    if (listSource != null)
+                    {
+                        source = listSource.GetList();
+                    }
+                    ICollection dataSource = source as ICollection;
                     count = (dataSource == null) ? 0 : dataSource.Count;
                 }
                 else
@@ -149,7 +156,11 @@ namespace com.mivenia.framework.states.winforms
                             if (list != null && list.Count > 0)
                             {
                                 // probably not exception safe...
-                                count = ((IList)list[0]).Count;
+                                IList innerList = list[0] as IList;
+                                if (innerList != null)
+                                {
+                                    count = innerList.Count;
+                                }
                             }
                         }
                         else
@@ -229,6 +240,15 @@ namespace com.mivenia.framework.states.winforms
         /// </summary>
         private void HandlePostionChanged(object sender, EventArgs args)
         {
+            CheckStateChange();
+        }
+
+        /// <summary>
+        /// Data source or binding context of the grid has changed.
+        /// </summary>
+        private void HandleBindingChanged(object sender, EventArgs args)
+        {
+            UpdateBindingManager();
             CheckStateChange();
         }
     }
