@@ -12,7 +12,7 @@ namespace com.mivenia.framework.states.winforms
 
         ///
         public WinFormsDateTimePickerState(DateTimePicker control)
-            : this(control, DateTime.MinValue)
+            : this(control, control != null ? control.Value : DateTime.MinValue)
         {
             // empty
         }
@@ -26,8 +26,8 @@ namespace com.mivenia.framework.states.winforms
         /// </summary>
         public WinFormsDateTimePickerState(DateTimePicker control, DateTime content) : base(control)
         {
-            // DateTime.MinValue doubles as "no content" here, so the one-argument constructor
-            // always throws.
+            // DateTime.MinValue doubles as "no content" here; the one-argument constructor
+            // passes the control's current value instead.
             if (content == DateTime.MinValue)
             {
                 throw new ArgumentNullException("content");
