@@ -44,10 +44,12 @@ namespace com.mivenia.framework.states.winforms
                         // A new Font is created on every change, and the replaced one is not
                         // disposed here.
                         tabControl.Font = new Font(font.FontFamily, font.SizeInPoints, FontStyle.Bold);
-                        TabPage selectedTabPage = tabControl.SelectedTab;
                         // A new delegate over the same static method compares equal, so this
-                        // removes the one added in the disabled branch.
-                        TypeDescriptor.GetEvents(selectedTabPage)["Validating"].RemoveEventHandler(selectedTabPage, new CancelEventHandler(CancelEvent));
+                        // removes the one added in the disabled branch, whichever page got it.
+                        foreach (TabPage tabPage in tabControl.TabPages)
+                        {
+                            TypeDescriptor.GetEvents(tabPage)["Validating"].RemoveEventHandler(tabPage, new CancelEventHandler(CancelEvent));
+                        }
                     }
                     else
                     {
