@@ -155,8 +155,10 @@ namespace com.mivenia.framework.states.winforms
 
                     case ControlType.Listbox:
                         // A multi-select list box counts as enabled if the clean index is anywhere
-                        // in its selection; -1 is never contained, so NoSelection never matches.
-                        return ((ListBox)_listControl).SelectedIndices.Contains(CleanContent);
+                        // in its selection, or if nothing is selected and the clean index is NoSelection.
+                        return CleanContent == NoSelection
+                            ? ((ListBox)_listControl).SelectedIndices.Count == 0
+                            : ((ListBox)_listControl).SelectedIndices.Contains(CleanContent);
 
                     case ControlType.Datagrid:
                         return CleanContent == _gridControl.CurrentRowIndex;
