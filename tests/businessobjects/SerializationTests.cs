@@ -1,11 +1,15 @@
 using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using com.mivenia.family.businessobjects.person;
 using com.mivenia.family.businessobjects.person.enums;
 using com.mivenia.family.businessobjects.person.ereignis;
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.businessobjects.person.verwandschaft.eltern;
+using com.mivenia.family.businessobjects.tools;
 using com.mivenia.framework.common.serializing;
 using Xunit;
 
@@ -43,6 +47,23 @@ namespace com.mivenia.tests.businessobjects
             Assert.Equal("Lehrerin", erna.Note);
             Assert.Equal(Gender.Female, erna.Geschlecht);
             Assert.Same(erna, ((Person)gelesen[1]).Eltern.Single().Relative);
+        }
+
+        /// <summary>A picture's stored cut-out, written with decimal dots, is read back where the decimal mark is the comma.</summary>
+        [Fact]
+        public void BildausschnittWirdUnterDeutscherKulturGelesen()
+        {
+            var kultur = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var herkunft = new PictureOrigin("portrait.jpg#0.25;0.25-0.75;0.75#0#LARGE");
+                Assert.Equal(new Rectangle(50, 25, 100, 50), herkunft.Frame.ToRectangle(new Size(200, 100)));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = kultur;
+            }
         }
     }
 }
