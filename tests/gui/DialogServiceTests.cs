@@ -1,5 +1,6 @@
 using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.dialog.interfaces;
+using com.mivenia.framework.gui.message.xmessagebox;
 using com.mivenia.framework.gui.service;
 using com.mivenia.framework.gui.service.interfaces;
 using Xunit;
@@ -31,6 +32,17 @@ namespace com.mivenia.tests.gui
 
                 Assert.Same(dienst, kind.GetService<IInstanceIdGenerator>());
                 Assert.Null(kind.GetService<IMessageService>());
+            }
+        }
+
+        [Fact]
+        public void MessageBoxShowsAWebLinkBeforeABracedLink()
+        {
+            using (var box = new XMessageBoxForm())
+            {
+                box.MessageText = "Siehe http://www.mivenia.de und {file:<hilfe.txt>} dazu.";
+
+                Assert.Equal("Siehe http://www.mivenia.de und file:<hilfe.txt> dazu.", box.MessageText);
             }
         }
     }
