@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using com.mivenia.family.application;
@@ -174,6 +175,58 @@ namespace com.mivenia.tests.tools
                 for (DateTime end = DateTime.Now.AddSeconds(20); !shown && DateTime.Now < end; Thread.Sleep(300))
                 {
                     shown = program.OnProgram(main => ((PictureBox)DialogManagerBase.Instanz.CurrentDialog.Controls.Find("pictureBoxPerson", true).First()).Image != null);
+                }
+                Assert.True(shown, string.Join(" / ", program.OpenForms().Concat(program.Errors())));
+                Assert.Empty(program.Errors());
+            });
+        }
+
+        [Fact]
+        public void TheLightBoxOpensForAPersonWithAPictureAndItsTurnedCopy()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+
+                // Karl holds two pictures and the first one's turned copy (the light box takes three or more), and is the current person
+                program.OnProgram((main, file) =>
+                {
+                    var persons = main.GetService<IPersonService>();
+                    string[] chosen = new[] { file, file + "2.png" }.Select(name =>
+                    {
+                        using (var bitmap = new Bitmap(40, 30))
+                        {
+                            bitmap.Save(name, ImageFormat.Png);
+                        }
+                        return persons.PictureService.RegisterOrigin(new PictureOrigin { FileName = name }, false);
+                    }).ToArray();
+                    string turned = persons.PictureService.RegisterOrigin(new PictureOrigin { FileName = file, RotationAngle = 1 }, false);
+                    var karl = persons.PersonList.First(p => p.Rufname == "Karl");
+                    karl.PhotoPathes = new[] { chosen[0], turned, chosen[1] };
+                    persons.OnPersonSelected(karl);
+                    return true;
+                }, Path.Combine(folder, "portrait.png"));
+                program.Switch(DallaNorApplication.DialogConstants.Person);
+
+                // Leuchtpult from the portrait's context menu
+                program.OnProgram(main =>
+                {
+                    var portrait = (PictureBox)DialogManagerBase.Instanz.CurrentDialog.Controls.Find("pictureBoxPerson", true).First();
+                    typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(portrait, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+                    var menu = (ContextMenuStrip)portrait.FindForm().GetType().GetField("_contextMenuStripPersonTools", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(portrait.FindForm());
+                    ToolStripItem item = menu.Items.Find("leuchtpultmitVergroesseruzngToolStripMenuItem", true).First();
+                    return main.BeginInvoke((MethodInvoker)item.PerformClick) != null;
+                });
+                bool shown = false;
+                for (DateTime end = DateTime.Now.AddSeconds(20); !shown && DateTime.Now < end; Thread.Sleep(300))
+                {
+                    shown = program.OnProgram(main =>
+                    {
+                        Form popup = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "InfoPanelPopup" && f.Visible);
+                        popup?.BeginInvoke((MethodInvoker)popup.Close);
+                        return popup != null;
+                    });
                 }
                 Assert.True(shown, string.Join(" / ", program.OpenForms().Concat(program.Errors())));
                 Assert.Empty(program.Errors());
