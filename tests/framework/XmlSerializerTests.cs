@@ -161,6 +161,23 @@ namespace com.mivenia.tests.framework
             Assert.Same(e[0], gelesen.Partner[e[2]]);
         }
 
+        [Fact]
+        public void ListWithTheSameReferenceTwiceResolvesBoth()
+        {
+            var ablage = new Ablage();
+            var anna = new Eintrag { Id = Guid.NewGuid(), Name = "Anna" };
+            var bert = new Eintrag { Id = Guid.NewGuid(), Name = "Bert" };
+            ablage.Eintraege.AddRange(new[] { anna, bert });
+            anna.Freunde.AddRange(new[] { bert, bert });
+
+            var gelesen = new Ablage();
+            Assert.True(Read(Write(ablage), gelesen));
+            var e = gelesen.Eintraege;
+            Assert.Equal(2, e[0].Freunde.Count);
+            Assert.Same(e[1], e[0].Freunde[0]);
+            Assert.Same(e[1], e[0].Freunde[1]);
+        }
+
         [Theory]
         [InlineData("<Eintrag version=\"2\"", "<Eintrag version=\"1\"")] // an older data format of a nested object
         [InlineData("</Ablage>", "<Unbekannt version=\"1\" /></Ablage>")] // a node the object cannot create
