@@ -59,8 +59,9 @@ namespace com.mivenia.tests.app
                 {
                     program.Start();
                     program.Switch(DallaNorApplication.DialogConstants.Settings);
-                    // above 20 each box is refused and shows -1, which Speichern stores
-                    Assert.Equal(new[] { "-1", "-1", "-1", "True" }, program.OnProgramThread(TypeLeaveAndSave, "_textBoxMaxNumberDialogHistory=25 _textBoxMaxHistoryPersons=25 " + RecentFilesBox + "=30"));
+                    string[] limits = program.OnProgram(main => new[] { "_textBoxMaxNumberDialogHistory", "_textBoxMaxHistoryPersons", RecentFilesBox }.Select(box => ProgramHost.All(DialogManagerBase.Instanz.CurrentDialog).First(c => c.Name == box).Text).ToArray());
+                    // above 20 each box is refused and shows the limit it had, which Speichern stores
+                    Assert.Equal(limits.Concat(new[] { "True" }), program.OnProgramThread(TypeLeaveAndSave, "_textBoxMaxNumberDialogHistory=25 _textBoxMaxHistoryPersons=25 " + RecentFilesBox + "=30"));
                     Assert.True(program.Close());
                 });
                 // after the restart: Vorige Person, Voriger Dialog and the recent files keep their entries
@@ -85,6 +86,34 @@ namespace com.mivenia.tests.app
                     Assert.True(program.Close());
                     Assert.Equal(new[] { "Karl Huber", DallaNorApplication.DialogConstants.Person, familyFile }, new[] { person, dialog, recent });
                 });
+            });
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void LeerenBesideThePersonHistoryInTheSettingsEmptiesIt()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "settingstests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.Switch(DallaNorApplication.DialogConstants.Person);
+                int before = program.OnProgram(main =>
+                {
+                    var persons = main.GetService<IPersonService>();
+                    foreach (var person in persons.PersonList.ToList())
+                    {
+                        persons.OnPersonSelected(person);
+                    }
+                    return persons.HistoryCount;
+                });
+                program.Switch(DallaNorApplication.DialogConstants.Settings);
+                string[] after = program.OnProgramThread(ClickLink, "_gLinkClearPersonHistory");
+                Assert.True(program.Close());
+                Assert.True(before > 0);
+                Assert.Equal(new[] { "0" }, after);
             });
             Directory.Delete(folder, true);
         }
@@ -120,6 +149,15 @@ namespace com.mivenia.tests.app
             }).ToList();
             shown.Add(((ISave)settings.EmbeddedDialog).SaveDialog().ToString());
             return shown.ToArray();
+        }
+
+        /// <summary>Clicks the named link of the settings, as a user does; returns how many persons the person history then holds.</summary>
+        private static string[] ClickLink(Hauptdialog main, string name)
+        {
+            var link = (LinkLabel)ProgramHost.All(DialogManagerBase.Instanz.CurrentDialog).First(c => c.Name == name);
+            ((TabControl)link.Parent.Parent.Parent).SelectedTab = (TabPage)link.Parent.Parent;
+            typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+            return new[] { main.GetService<IPersonService>().HistoryCount.ToString() };
         }
 
         /// <summary>Types the address into the author's web page box and double clicks it, as a user does; returns the address shown.</summary>
