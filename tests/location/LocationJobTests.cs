@@ -146,6 +146,19 @@ namespace com.mivenia.tests.location
         }
 
         [Fact]
+        public void TheReviewCountsOnlyTheLocationsLeftAfterOneIsRemoved()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                Assert.Equal(3, program.LoadFamily(ProgramHost.Familie, folder));
+                string[] counted = program.OnProgramThread(RemoveOneInTheReview, "Stephansdom,Gartenhaus");
+                Assert.True(program.Close());
+                Assert.Equal(new[] { "1", "1" }, counted);
+            });
+        }
+
+        [Fact]
         public void TheReviewOfTheLocationsToSaveShowsTheirTown()
         {
             using (var server = new MapServer())
@@ -159,6 +172,38 @@ namespace com.mivenia.tests.location
                     Assert.Equal(new[] { "Stephansdom", "1010", "Wien" }, shown);
                 });
             }
+        }
+
+        /// <summary>
+        /// Locations handed to the review; its first row is removed with Entfernen, as a user does, then the
+        /// review is closed; returns the rows left and the locations the review counts.
+        /// </summary>
+        private static string[] RemoveOneInTheReview(Hauptdialog main, string names)
+        {
+            var locations = main.GetService<ILocationService>();
+            var reviews = names.Split(',').Select(name => new LocationReview(locations.AddLocation(Location.FromUser(name)))).ToList();
+            var shown = new List<string>();
+            var look = new Timer { Interval = 200 };
+            look.Tick += (sender, e) =>
+            {
+                var grid = System.Windows.Forms.Application.OpenForms.Cast<Form>()
+                                  .SelectMany(f => f.Controls.Find("_grid", true)).OfType<DataGridView>().FirstOrDefault();
+                if (grid == null || grid.Rows.Count == 0)
+                {
+                    return;
+                }
+                look.Stop();
+                grid.ClearSelection();
+                grid.Rows[0].Selected = true;
+                ((Button)grid.FindForm().Controls.Find("_btnRemove", true).Single()).PerformClick();
+                shown.Add(grid.Rows.Count.ToString());
+                grid.FindForm().Close();
+            };
+            look.Start();
+            DlgReviewExportedLocations.ReviewExportedLocations(reviews);
+            look.Dispose();
+            shown.Add(DlgReviewExportedLocations.CountTouchedLocations.ToString());
+            return shown.ToArray();
         }
 
         /// <summary>
