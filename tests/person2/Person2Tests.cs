@@ -77,6 +77,22 @@ namespace com.mivenia.tests.person2
             Assert.Equal(alter.OrderBy(a => a), alter);
         }
 
+        [Fact]
+        public void SimplePersonListSortsTheAgeColumnAscendingWithAnUnknownAge()
+        {
+            RuntimeHelpers.RunClassConstructor(typeof(DlgSimplePersonList).TypeHandle);
+            var list = new SortableBindingList<PersonReview>();
+            foreach (var jahr in new[] { "1950", null, "1990", "1970" })
+            {
+                list.Add(new PersonReview(jahr == null ? new Person("Eva", "Alt", Gender.Female) : Geboren("Eva", "Alt", Gender.Female, jahr)));
+            }
+
+            ((IBindingList)list).ApplySort(TypeDescriptor.GetProperties(typeof(PersonReview))["Alter"], ListSortDirection.Ascending);
+
+            var alter = list.Select(review => review.Person.Age).ToList();
+            Assert.Equal(alter.OrderBy(a => a), alter);
+        }
+
         private static DlgGrafik NewGraphic()
         {
             var graphic = new DlgGrafik();
