@@ -9,6 +9,7 @@ using com.mivenia.family.businessobjects.person.enums;
 using com.mivenia.family.businessobjects.person.ereignis;
 using com.mivenia.family.businessobjects.person.verwandschaft.eltern;
 using com.mivenia.family.dialog.anwendungsdialog.person;
+using com.mivenia.family.dialog.anwendungsdialog.person.addresses;
 using com.mivenia.family.dialog.anwendungsdialog.person.grafic;
 using com.mivenia.family.dialog.anwendungsdialog.person.list;
 using com.mivenia.family.dto;
@@ -25,7 +26,7 @@ using Application = com.mivenia.framework.common.Application;
 namespace com.mivenia.tests.person2
 {
     /// <summary>
-    /// The person list's sort and the family-tree graphic, run through the dialogs' own code.
+    /// The person list's sort, the addresses' undo and the family-tree graphic, run through the dialogs' own code.
     /// </summary>
     [Collection("Familie")]
     public class Person2Tests
@@ -91,6 +92,27 @@ namespace com.mivenia.tests.person2
 
             var alter = list.Select(review => review.Person.Age).ToList();
             Assert.Equal(alter.OrderBy(a => a), alter);
+        }
+
+        [Fact]
+        public void AddressesUndoAndRedoAChangedMoveInDateInPlace()
+        {
+            var person = Geboren("Karl", "Huber", Gender.Male, "1890");
+            Guid first = Guid.NewGuid();
+            person.AddAddressLocation(first, "1920");
+            person.AddAddressLocation(Guid.NewGuid(), "1930");
+            var state = new AddressesChangeState();
+            state.SetAddresses(true, person);
+            person.PrimaryAddress.DateMovedIn = "1925";
+            state.SetAddresses(false, person);
+
+            state.Undo();
+            string undone = string.Join(" ", person.AddressLocations.Select(address => address.DateMovedIn));
+            state.Redo();
+
+            Assert.Equal("1920 1930", undone);
+            Assert.Equal("1925 1930", string.Join(" ", person.AddressLocations.Select(address => address.DateMovedIn)));
+            Assert.Equal(first, person.PrimaryAddress.LocationId);
         }
 
         private static DlgGrafik NewGraphic()
