@@ -112,6 +112,34 @@ namespace com.mivenia.tests.app
             Directory.Delete(folder, true);
         }
 
+        [Fact]
+        public void DoubleClickingTheResultsWithNoRowSelectedStaysOnTheResults()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "resultsclick-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                // Karl is 12 at his daughter's birth
+                program.LoadFamily(ProgramHost.Familie.Replace("DATE 1890", "DATE 1908"), folder);
+                program.Execute("ValidatePersons");
+                string[] shown = program.OnProgramThread(DoubleClickWithoutSelection, RN.DlgValidierungsergebnisse.DataGridViewTasks);
+                Assert.True(program.Close());
+                Assert.Equal(new[] { "True", DallaNorApplication.DialogConstants.ValidationResults }, shown);
+            });
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>Takes the selection off the results' grid and double-clicks it; returns whether it had rows and the dialog then shown.</summary>
+        private static string[] DoubleClickWithoutSelection(Hauptdialog main, string gridName)
+        {
+            DataGridView grid = ProgramHost.All(DialogManagerBase.Instanz.CurrentDialog).OfType<DataGridView>().Single(g => g.Name == gridName);
+            grid.ClearSelection();
+            string rows = (grid.RowCount > 0).ToString();
+            typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { EventArgs.Empty });
+            return new[] { rows, DialogManagerBase.Instanz.CurrentDialog.Name };
+        }
+
         /// <summary>The grid and the count boxes of the results shown, each with its bounds and whether the page shows it whole.</summary>
         private static string ResultsPlaces(Hauptdialog main)
         {
