@@ -252,6 +252,19 @@ namespace com.mivenia.tests.family
         }
 
         [Fact]
+        public void DuplicatePersonFindsAListedPersonRenamedToAnothersName()
+        {
+            var service = NewPersonService();
+            service.MessageService = new MessageService(new ToolStripStatusLabel(), null, false);
+            service.CreatePerson("Karl", "Huber", Gender.Male);
+            var josef = service.CreatePerson("Josef", "Huber", Gender.Male);
+
+            Assert.True(new DuplicatePerson(josef, service).Validate(out var message));
+            josef.Rufname = "Karl";
+            Assert.False(new DuplicatePerson(josef, service).Validate(out message));
+        }
+
+        [Fact]
         public void DatePatternParsesDayMonthYearMonthYearAndYear()
         {
             var culture = CultureInfo.CurrentCulture;
