@@ -266,6 +266,41 @@ namespace com.mivenia.tests.picdb
         }
 
         [Fact]
+        public void TheLocationLookupWithoutDateCountsOnlyThePicturesWithoutPersonsAsSuch()
+        {
+            InDomain(TheLocationLookupWithoutDateCountsOnlyThePicturesWithoutPersonsAsSuchIn);
+        }
+
+        private static void TheLocationLookupWithoutDateCountsOnlyThePicturesWithoutPersonsAsSuchIn()
+        {
+            Connect();
+            if (!Application.Instanz.HasRootService<ISettings>())
+                Application.Instanz.RegisterRootService<ISettings>(new SettingsDto());
+            var resources = Application.Instanz.GetRootService<IResourceManager>();
+            var navigation = new PersonNavigation(new PersonTreeView(new TreeView()), resources);
+            var locations = new LocationService(new LocationNavigation(new LocationTreeView(new TreeView()), resources), navigation);
+            var service = new PersonService(navigation);
+            service.Configure(locations);
+            locations.Configure(service);
+            navigation.PersonService = service;
+            // a picture of the place alone and one of a person's birth there
+            var bamberg = Place("Bamberg", 49.89, 10.89);
+            bamberg.PhotoPathes = new[] { Picture("dom.jpg", Color.Tan) };
+            locations.AddLocation(bamberg);
+            Assert.True(Core.ExportLocationToDatabase(bamberg, new List<Location>()));
+            var otto = new Person("Otto", "Herbst", Gender.Male);
+            otto.AddPersonEvent(new GeneralEvent(EventType.Birth, new EventTime("1940#3#4"), null, null) { LocationId = bamberg.Id, PhotoPathes = new[] { Picture("geburt.jpg", Color.Plum) } });
+            Assert.True(Core.ExportPersonToDatabase(otto, null, new List<IPerson> { otto }));
+
+            // the search options dialog with its date restriction off
+            var counts = new object[] { false, "Bamberg", string.Empty, 0, 0, 0, 0U, 0U, 0U, 0U };
+            typeof(LookupLocation).GetMethod("UpdateCountsDelegate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new LookupLocation(bamberg, null), counts);
+            // all pictures of the place, then those that show no person
+            Assert.Equal(2U, counts[7]);
+            Assert.Equal(1U, counts[8]);
+        }
+
+        [Fact]
         public void AWrongPasswordGivesNoConnection()
         {
             InDomain(AWrongPasswordGivesNoConnectionIn);
