@@ -226,12 +226,12 @@ namespace com.mivenia.family.service.pictures
     // Set up a picture origin to an image just written to target folder.
     private void RegisterSavedImage([NotNull] string pictureFolder, PictureOrigin origin)
     {
-      // Issue #1427: If a file was already saved before, reuse the saved location.
+      // If a file was already saved before, reuse the saved location.
       var reusedFile = _savedLocators.TryGetValue(origin.FileName, out var locatorId);
       // A file already saved in this run keeps its locator; otherwise a persistent locator of the
       // service is reused.
       if (!reusedFile)
-        locatorId = _pictureService.LookupPersistentLocator(origin.FileName); // Issue #4560: Reuse an existing locator id
+        locatorId = _pictureService.LookupPersistentLocator(origin.FileName);
 
       if (string.IsNullOrEmpty(locatorId))
       {
@@ -268,7 +268,7 @@ namespace com.mivenia.family.service.pictures
       origin.FileName = targetFile;
     }
 
-    // Issue #203: If a file is already located, reuse the given locator.
+    // If a file is already located, reuse the given locator.
     [CanBeNull]
     private string FindLocatorOfDescription([NotNull] string description)
     {
@@ -278,8 +278,6 @@ namespace com.mivenia.family.service.pictures
 
       return null;
     }
-
-    // --- Issue #4064: New locator code
 
     private int NextLocatorNumber()
     {
@@ -298,7 +296,7 @@ namespace com.mivenia.family.service.pictures
       }
     }
 
-    // Issue #4673: Use existing decoders and jpeg
+    // Use existing decoders and jpeg
     private static ImageCodecInfo JpegEncoder()
     {
       // Null if no JPEG encoder is installed.
