@@ -81,10 +81,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
                         foreach (HierarchyOptionItem option in options) {
                             // One handler object per item keeps the option it belongs to for the
                             // click.
-                            gb clickHandler = new gb();
+                            HierarchyOptionClickHandler clickHandler = new HierarchyOptionClickHandler();
                             ToolStripMenuItem menuItem = new ToolStripMenuItem(option.Display) { Checked = option.Checked, Tag = option };
                             clickHandler.innerItem = option;
-                            menuItem.Click += new EventHandler(clickHandler.fjo);
+                            menuItem.Click += new EventHandler(clickHandler.OnClick);
                             eol.Items.Add(menuItem);
                         }
                     }

@@ -62,11 +62,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		/// <summary>
 		/// Click handler of one hierarchy option of the navigation tree's context menu.
 		/// </summary>
-		private sealed class gb
+		private sealed class HierarchyOptionClickHandler
 		{
 			public HierarchyOptionItem innerItem;
 
-			public void fjo(object sender, EventArgs e)
+			public void OnClick(object sender, EventArgs e)
 			{
 				innerItem.OnOptionChange(innerItem.HierarchyOption);
 			}

@@ -89,8 +89,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		{
 			// The opening context keeps a reference to this dialog so that its handler for the
 			// menu's Opening event can reach the dialog's state.
-			ep openingContext = new ep();
-			openingContext.cjo = this;
+			PictureMenuOpeningContext openingContext = new PictureMenuOpeningContext();
+			openingContext.dialog = this;
 			using (LogManager.GetTracer(log))
 			{
 				// The designer-built controls are created first. In the designer the method stops
@@ -112,7 +112,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 				// the menu's Items when this runs. If IndexOf returned -1, the entry would go in at
 				// position 0.
 				_contextMenuStripPersonTools.Items.Insert(_contextMenuStripPersonTools.Items.IndexOf(_insertPortraitToolStripMenuItem) + 1, openingContext.mapsImage);
-				_contextMenuStripPersonTools.Opening += openingContext.cjp;
+				_contextMenuStripPersonTools.Opening += openingContext.OnOpening;
 				_inAuswahlView = true;
 				AddDetailBindingSource(_bsPersonAddress);
 				AddDetailBindingSource(_bsPersonEvent);
@@ -844,14 +844,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 		/// Holds the map entry of the picture menu with its dialog; the entry shows only for a picture
 		/// that has a location to take pictures from.
 		/// </summary>
-		private sealed class ep
+		private sealed class PictureMenuOpeningContext
 		{
-			public DlgPerson cjo;
+			public DlgPerson dialog;
 			public ToolStripMenuItem mapsImage;
 
-			public void cjp(object sender, System.ComponentModel.CancelEventArgs e)
+			public void OnOpening(object sender, System.ComponentModel.CancelEventArgs e)
 			{
-				mapsImage.Visible = cjo.GetLocationOfPicture((sender as ContextMenuStrip)?.SourceControl as PictureBox ?? (sender as ContextMenuStrip)?.Tag as PictureBox) != null;
+				mapsImage.Visible = dialog.GetLocationOfPicture((sender as ContextMenuStrip)?.SourceControl as PictureBox ?? (sender as ContextMenuStrip)?.Tag as PictureBox) != null;
 			}
 		}
 	}
