@@ -24,7 +24,7 @@ namespace com.mivenia.family.service
     {
         #region private data members
 
-        private static readonly ILog sv = LogManager.GetLogger(typeof(DallaNorCommonFunctionsService));
+        private static readonly ILog log = LogManager.GetLogger(typeof(DallaNorCommonFunctionsService));
 
         #endregion private data members
 
@@ -40,7 +40,7 @@ namespace com.mivenia.family.service
         /// </remarks>
         public bool ConnectToDatabase()
         {
-            using (LogManager.GetTracer(sv))
+            using (LogManager.GetTracer(log))
             {
                 // User and password are read fresh on every call, so changed settings take effect
                 // on the next attempt.
@@ -53,7 +53,7 @@ namespace com.mivenia.family.service
                 // warning.
                 if (string.IsNullOrEmpty(miveniaUser))
                 {
-                    sv.Warn("Kein MIVENIA user im Kundensettings definiert");
+                    log.Warn("Kein MIVENIA user im Kundensettings definiert");
                     return false;
                 }
 
@@ -61,7 +61,7 @@ namespace com.mivenia.family.service
                 {
                     // The password is deliberately left out of the log text; only the user name is
                     // written.
-                    sv.Warn("Kein MIVENIA user im Kundensettings definiert: User/Passwort " + miveniaUser + "/");
+                    log.Warn("Kein MIVENIA user im Kundensettings definiert: User/Passwort " + miveniaUser + "/");
                     return false;
                 }
 
@@ -81,7 +81,7 @@ namespace com.mivenia.family.service
                     // The inner exception usually carries the database's own message, so it is
                     // preferred for the log.
                     var message = (e.InnerException != null) ? e.InnerException.Message : e.Message;
-                    sv.Error($"Fehler bei die Verbindungsaufbau zu Datenbank: {message}");
+                    log.Error($"Fehler bei die Verbindungsaufbau zu Datenbank: {message}");
                 }
 
                 // Any exception is logged and reported as a failed connection rather than passed
@@ -105,7 +105,7 @@ namespace com.mivenia.family.service
         /// am selben Ordner wie die ausführbare Datei und heisst <b>MIVENIA_Last_UpdateTime.txt</b></remarks>
         public bool ReadExportTimeStamp(out DateTime timeStamp)
         {
-            using (LogManager.GetTracer(sv))
+            using (LogManager.GetTracer(log))
             {
                 // The current time is the result whenever the file is missing.
                 timeStamp = DateTime.Now;
@@ -135,7 +135,7 @@ namespace com.mivenia.family.service
         /// am selben Ordner wie die ausführbare Datei und heisst <b>MIVENIA_Last_UpdateTime.txt</b></remarks>
         public void WriteExportTimeStamp(DateTime timeStamp)
         {
-            using (LogManager.GetTracer(sv))
+            using (LogManager.GetTracer(log))
             {
                 string exportFileName = Io.ApplicationPath + "\\MIVENIA_Last_UpdateTime.txt";
                 // Invariant culture keeps the written text independent of the machine's regional
@@ -158,7 +158,7 @@ namespace com.mivenia.family.service
         /// </param>
         public void EnableOpenDocument(bool bEnalble)
         {
-            using (LogManager.GetTracer(sv))
+            using (LogManager.GetTracer(log))
             {
                 IDialogCommandManager commandManager = DialogManagerBase.Instanz.CommandManager;
                 Id mainPoolId = DialogManagerBase.Instanz.CurrentDialog.Id;
@@ -183,7 +183,7 @@ namespace com.mivenia.family.service
         /// <param name="messageService"><see cref="IMessageService"/></param>
         public void ConfirmAndAdjustTracingLoglevel(IMessageService messageService)
         {
-            using (LogManager.GetTracer(sv))
+            using (LogManager.GetTracer(log))
             {
                 // Does nothing unless tracing is on, so the question is never asked otherwise.
                 if (!LogManager.IsTraceEnabled)
@@ -196,7 +196,7 @@ namespace com.mivenia.family.service
                 if (result == MessageResult.No)
                 {
                     var settingsDtoService = Application.Instanz.GetRootService<ISettingsDtoService>();
-                    sv.Info("Tracing wird ausgeschaltet.");
+                    log.Info("Tracing wird ausgeschaltet.");
                     // Tracing stops at once in this run; the settings below keep it off after a
                     // restart.
                     LogManager.IsTraceEnabled = false;

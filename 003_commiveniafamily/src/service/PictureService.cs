@@ -15,34 +15,35 @@ using com.mivenia.family.files;
 namespace com.mivenia.family.service
 {
     /// <summary>
-    /// Keeps pictures for the open family file: pending registrations in sw, files already in the
-    /// picture folder in sx (locator to full path), and locator numbers reserved by callers in sy.
+    /// Keeps pictures for the open family file: pending registrations in _pending, files already in
+    /// the picture folder in _existingPictures (locator to full path), and locator numbers reserved by
+    /// callers in _blockedLocatorNumbers.
     /// </summary>
     public class PictureService : IPictureService
     {
-        private static readonly ILog sv = LogManager.GetLogger(typeof(PictureService));
+        private static readonly ILog log = LogManager.GetLogger(typeof(PictureService));
 
-        private readonly Pending sw;
+        private readonly Pending _pending;
         /// <summary>
         /// Filled only by ResolveExistingPictures and emptied when no file is open; DeleteImage
         /// removes single entries.
         /// </summary>
-        private readonly IDictionary<string, string> sx = new Dictionary<string, string>();
+        private readonly IDictionary<string, string> _existingPictures = new Dictionary<string, string>();
         /// <summary>
         /// Full path of the picture folder last resolved; null while no file is open, so
         /// KnownLocatorNumbers then skips the repository.
         /// </summary>
-        private string? sz;
+        private string? _pictureFolder;
 
         /// <summary>
         /// Numbers reserved through BlockLocatorNumber so they are not handed out twice before
         /// saving; cleared on save and on undo.
         /// </summary>
-        private readonly HashSet<int> sy = new ();
+        private readonly HashSet<int> _blockedLocatorNumbers = new ();
 
         public PictureService()
         {
-            sw = new Pending(this);
+            _pending = new Pending(this);
             // The service follows file switches itself, so it must exist before the first
             // recent-file change to stay in sync.
             FileNames.RecentFileChanged += OnRecentFileChanged;
@@ -50,12 +51,12 @@ namespace com.mivenia.family.service
 
         public void OnRecentFileChanged(string? pfyFileName)
         {
-            using (LogManager.GetTracer(sv))
+            using (LogManager.GetTracer(log))
             {
                 // Switching files while registrations are pending would attach them to the wrong
                 // folder, so the switch is refused with an exception instead of silently dropping
                 // them.
-                if (sw.Any())
+                if (_pending.Any())
                 {
                     throw new ApplicationException(Localization.Messages(Key.UnsavedChanges));
                 }
@@ -63,8 +64,8 @@ namespace com.mivenia.family.service
                 // reset.
                 if (string.IsNullOrEmpty(pfyFileName))
                 {
-                    sx.Clear();
-                    sz = null;
+                    _existingPictures.Clear();
+                    _pictureFolder = null;
                     return;
                 }
                 ResolveExistingPictures(pfyFileName);
@@ -73,29 +74,29 @@ namespace com.mivenia.family.service
 
         public string? RegisterOrigin(PictureOrigin origin, bool deleteAfterUsage)
         {
-            using (LogManager.GetTracer(sv))
+            using (LogManager.GetTracer(log))
             {
                 // Only images that PictureLoader accepts get a locator; anything else yields null
                 // and nothing is registered.
-                return PictureLoader.CheckImage(origin) ? sw.Register(origin.Describe, deleteAfterUsage) : null;
+                return PictureLoader.CheckImage(origin) ? _pending.Register(origin.Describe, deleteAfterUsage) : null;
             }
         }
 
         public PictureOrigin? LookupImage(string locatorId)
         {
-            using (LogManager.GetTracer(sv))
+            using (LogManager.GetTracer(log))
             {
                 if (!string.IsNullOrEmpty(locatorId))
                 {
                     // Pending registrations win over files on disk, so a picture replaced but not
                     // yet saved resolves to its new origin.
-                    if (sw.TryGetDescriptionOfLocator(locatorId, out var description))
+                    if (_pending.TryGetDescriptionOfLocator(locatorId, out var description))
                     {
                         return new PictureOrigin(description);
                     }
                     // The disk fallback only knows the file path, so the returned origin carries
                     // just FileName.
-                    if (sx.TryGetValue(locatorId, out var file))
+                    if (_existingPictures.TryGetValue(locatorId, out var file))
                     {
                         return new PictureOrigin
                         {
@@ -109,13 +110,13 @@ namespace com.mivenia.family.service
 
         public PictureOrigin? LookupOrigin(string? locatorId)
         {
-            using (LogManager.GetTracer(sv))
+            using (LogManager.GetTracer(log))
             {
                 if (string.IsNullOrEmpty(locatorId))
                 {
                     return null;
                 }
-                if (sw.TryGetDescriptionOfLocator(locatorId, out var description))
+                if (_pending.TryGetDescriptionOfLocator(locatorId, out var description))
                 {
                     return new PictureOrigin(description);
                 }
@@ -127,13 +128,13 @@ namespace com.mivenia.family.service
 
         public string? LookupPersistentLocator(PictureOrigin origin)
         {
-            using (LogManager.GetTracer(sv))
+            using (LogManager.GetTracer(log))
             {
                 var locator = PictureRepository.GetLocator(FileNames.PictureFolder(), origin);
 
                 // A locator counts as persistent only if the repository knows it, it was present
                 // at the last folder scan and the file still exists now.
-                if (!string.IsNullOrEmpty(locator) && sx.ContainsKey(locator) && File.Exists(sx[locator]))
+                if (!string.IsNullOrEmpty(locator) && _existingPictures.ContainsKey(locator) && File.Exists(_existingPictures[locator]))
                 {
                     return locator;
                 }
@@ -146,7 +147,7 @@ namespace com.mivenia.family.service
             // The locator is the bare file name, so "12.png" and "12.jpg" map to the same key
             // "12".
             var name = Path.GetFileNameWithoutExtension(file);
-            if (!string.IsNullOrEmpty(name) && sx.ContainsKey(name) && File.Exists(sx[name]))
+            if (!string.IsNullOrEmpty(name) && _existingPictures.ContainsKey(name) && File.Exists(_existingPictures[name]))
             {
                 return name;
             }
@@ -160,25 +161,25 @@ namespace com.mivenia.family.service
         public IEnumerable<int> KnownLocatorNumbers()
         {
             // Evaluated lazily, so the repository is read each time the sequence is enumerated.
-            foreach (var locator in sz == null ? Enumerable.Empty<string>() : PictureRepository.GetAllImages(sz))
+            foreach (var locator in _pictureFolder == null ? Enumerable.Empty<string>() : PictureRepository.GetAllImages(_pictureFolder))
             {
                 if (Pending.TryGetLocatorNumber(locator, out var locatorNumber))
                 {
                     yield return locatorNumber;
                 }
             }
-            foreach (var locatorx in sw.Keys)
+            foreach (var locatorx in _pending.Keys)
             {
                 if (Pending.TryGetLocatorNumber(locatorx, out var locatorNumber))
                 {
                     yield return locatorNumber;
                 }
             }
-            foreach (var locatorNumber in sy)
+            foreach (var locatorNumber in _blockedLocatorNumbers)
             {
                 yield return locatorNumber;
             }
-            foreach (var entry in sx)
+            foreach (var entry in _existingPictures)
             {
                 if (Pending.TryGetLocatorNumber(entry.Key, out var locatorNumber))
                 {
@@ -189,12 +190,12 @@ namespace com.mivenia.family.service
 
         public void BlockLocatorNumber(int locatorNumber)
         {
-            sy.Add(locatorNumber);
+            _blockedLocatorNumbers.Add(locatorNumber);
         }
 
         public void SaveChanges(string pfyFileName)
         {
-            using (LogManager.GetTracer(sv))
+            using (LogManager.GetTracer(log))
             {
                 // Without a picture folder for the target file there is nowhere to write pending
                 // pictures, so saving fails before anything is touched.
@@ -204,11 +205,11 @@ namespace com.mivenia.family.service
                 }
                 // Pending pictures are written first so the rescan that follows sees them as
                 // existing files.
-                sw.SaveToPersistency(FileNames.PictureFolder(pfyFileName));
+                _pending.SaveToPersistency(FileNames.PictureFolder(pfyFileName));
                 ResolveExistingPictures(pfyFileName);
                 // Blocked numbers are only needed until pending work is saved; afterwards the
                 // files themselves reserve them.
-                sy.Clear();
+                _blockedLocatorNumbers.Clear();
             }
         }
 
@@ -218,7 +219,7 @@ namespace com.mivenia.family.service
         /// </summary>
         public void Copy()
         {
-            using (LogManager.GetTracer(sv))
+            using (LogManager.GetTracer(log))
             {
                 var sourceFolder = FileNames.PictureFolder(FileNames.CurrentFileName);
                 var destFolder = FileNames.PictureFolder(FileNames.SaveAsFileName);
@@ -238,10 +239,10 @@ namespace com.mivenia.family.service
 
         public void UndoChanges()
         {
-            using (LogManager.GetTracer(sv))
+            using (LogManager.GetTracer(log))
             {
-                sw.Clear();
-                sy.Clear();
+                _pending.Clear();
+                _blockedLocatorNumbers.Clear();
             }
         }
 
@@ -251,7 +252,7 @@ namespace com.mivenia.family.service
         /// </summary>
         public Bitmap CutImageToFrame(Image image, IRelativeFrame frame)
         {
-            using (LogManager.GetTracer(sv))
+            using (LogManager.GetTracer(log))
             {
                 if (image == null)
                 {
@@ -266,7 +267,7 @@ namespace com.mivenia.family.service
                 // cannot take, so the whole image is used instead.
                 if (cutSize.Width <= 0 || cutSize.Height <= 0)
                 {
-                    sv.Warn(Localization.Messages(Key.UnmatchingCut));
+                    log.Warn(Localization.Messages(Key.UnmatchingCut));
                     cutSize = imageSize;
                 }
                 var target = new Bitmap(cutSize.Width, cutSize.Height);
@@ -334,7 +335,7 @@ namespace com.mivenia.family.service
                 // Set before the backup is removed so the catch below does not restore a picture
                 // the repository already dropped.
                 deleted = true;
-                sx.Remove(locatorId);
+                _existingPictures.Remove(locatorId);
                 if (securityBackup != null)
                 {
                     try
@@ -346,7 +347,7 @@ namespace com.mivenia.family.service
                     {
                         // A backup that cannot be removed is left behind and only logged; the
                         // deletion still counts as successful.
-                        sv.Warn(Localization.Messages(Key.BackupDelete) + securityBackup + Localization.Messages(Key.Cause) + ex.Message);
+                        log.Warn(Localization.Messages(Key.BackupDelete) + securityBackup + Localization.Messages(Key.Cause) + ex.Message);
                     }
                 }
                 return true;
@@ -356,7 +357,7 @@ namespace com.mivenia.family.service
             {
                 // failsafe: restore backup 
                 if (!deleted && securityBackup != null && File.Exists(securityBackup) && !File.Exists(fullPath)) { File.Move(securityBackup, fullPath); }
-                sv.Warn(Localization.Messages(Key.DeleteError) + pathName + Localization.Messages(Key.Cause) + ex.Message);
+                log.Warn(Localization.Messages(Key.DeleteError) + pathName + Localization.Messages(Key.Cause) + ex.Message);
                 return false;
             }
         }
@@ -367,11 +368,11 @@ namespace com.mivenia.family.service
         /// </summary>
         private void ResolveExistingPictures(string pfyFileName)
         {
-            using (LogManager.GetTracer(sv))
+            using (LogManager.GetTracer(log))
             {
-                sx.Clear();
+                _existingPictures.Clear();
                 var pictureDir = new DirectoryInfo(FileNames.PictureFolder(pfyFileName));
-                sz = pictureDir.FullName;
+                _pictureFolder = pictureDir.FullName;
                 var fileInfos = pictureDir.GetFiles();
                 foreach (var fileInfo in fileInfos)
                 {
@@ -379,12 +380,12 @@ namespace com.mivenia.family.service
                     // A name such as ".png" has no locator and is logged and skipped.
                     if (string.IsNullOrEmpty(locatorId))
                     {
-                        sv.Error(Localization.Messages(Key.UnexpectedPicName) + fileInfo.Name);
+                        log.Error(Localization.Messages(Key.UnexpectedPicName) + fileInfo.Name);
                         continue;
                     }
                     // Same-named files with different extensions overwrite each other here; the
                     // last one listed wins.
-                    sx[locatorId] = fileInfo.FullName;
+                    _existingPictures[locatorId] = fileInfo.FullName;
                 }
             }
         }
