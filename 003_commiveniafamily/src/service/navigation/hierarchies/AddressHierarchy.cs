@@ -36,7 +36,7 @@ namespace com.mivenia.family.service.navigation.hierarchies
     /// </summary>
     internal class AddressHierarchy : IHierarchy
     {
-        protected static IResourceManager all = Application.Instanz.GetRootService<IResourceManager>();
+        protected static IResourceManager resourceManager = Application.Instanz.GetRootService<IResourceManager>();
         private readonly PersonNavigation personNavigation;
 
         public AddressHierarchy(PersonNavigation personNavigation)
@@ -215,21 +215,21 @@ namespace com.mivenia.family.service.navigation.hierarchies
             switch (option)
             {
                 case HierarchyOption.Country:
-                    return all.GetLabel("country_");
+                    return resourceManager.GetLabel("country_");
                 case HierarchyOption.CountryRegion:
-                    return all.GetLabel("countryRegion");
+                    return resourceManager.GetLabel("countryRegion");
                 case HierarchyOption.CountryLocality:
-                    return all.GetLabel("countryLocality");
+                    return resourceManager.GetLabel("countryLocality");
                 case HierarchyOption.CountryLocalityAddress:
-                    return all.GetLabel("countryLocalityAddress");
+                    return resourceManager.GetLabel("countryLocalityAddress");
                 case HierarchyOption.CountryLocalityPostcodeAddress:
-                    return all.GetLabel("countryLocalityPostcodeAddress");
+                    return resourceManager.GetLabel("countryLocalityPostcodeAddress");
                 case HierarchyOption.CountryPostcode:
-                    return all.GetLabel("countryPostcode");
+                    return resourceManager.GetLabel("countryPostcode");
                 case HierarchyOption.CountryPostcodeAddress:
-                    return all.GetLabel("countryPostcodeAddress");
+                    return resourceManager.GetLabel("countryPostcodeAddress");
                 case HierarchyOption.CountryPostcodeLocalityAddress:
-                    return all.GetLabel("countryPostcodeLocalityAddress");
+                    return resourceManager.GetLabel("countryPostcodeLocalityAddress");
                 default:
                     throw new ArgumentOutOfRangeException(nameof(option));
             }

@@ -36,9 +36,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 		private int countReviewedFemale;
 		public const string OperationInsert = "Neuanlage";
 		public const string OperationUpdate = "Ändeurng";
-		private const string cur = "Vorname";
-		private const string cus = "Nachname";
-		private const string cut = "Alter";
+		private const string FirstNameColumn = "Vorname";
+		private const string LastNameColumn = "Nachname";
+		private const string AgeColumn = "Alter";
 		private const string VoteKey = "DlgReviewExportedPersons";
 		private const string CaptionForbiddenInputQuestion = "CaptionForbiddenInputQuestion";
 
@@ -52,11 +52,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 		{
 			using (LogManager.GetTracer(log))
 			{
-				GridFormatter.RegisterSortMethod(typeof (SortableBindingList<PersonReview>), cur,
+				GridFormatter.RegisterSortMethod(typeof (SortableBindingList<PersonReview>), FirstNameColumn,
 					GridFormatter.CustomSortMethod.SortStrings);
-				GridFormatter.RegisterSortMethod(typeof (SortableBindingList<PersonReview>), cus,
+				GridFormatter.RegisterSortMethod(typeof (SortableBindingList<PersonReview>), LastNameColumn,
 					GridFormatter.CustomSortMethod.SortStrings);
-				GridFormatter.RegisterSortMethod(typeof (SortableBindingList<PersonReview>), cut,
+				GridFormatter.RegisterSortMethod(typeof (SortableBindingList<PersonReview>), AgeColumn,
 					GridFormatter.CustomSortMethod.SortIntegers);
 			}
 		}
@@ -761,22 +761,22 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 			// 
 			// cnfFirstname
 			// 
-			cnfFirstname.DataPropertyName = cur;
-			cnfFirstname.HeaderText = cur;
+			cnfFirstname.DataPropertyName = FirstNameColumn;
+			cnfFirstname.HeaderText = FirstNameColumn;
 			cnfFirstname.Name = "cnfFirstname";
 			cnfFirstname.ReadOnly = true;
 			// 
 			// cnfLastname
 			// 
-			cnfLastname.DataPropertyName = cus;
-			cnfLastname.HeaderText = cus;
+			cnfLastname.DataPropertyName = LastNameColumn;
+			cnfLastname.HeaderText = LastNameColumn;
 			cnfLastname.Name = "cnfLastname";
 			cnfLastname.ReadOnly = true;
 			// 
 			// cnfAge
 			// 
 			cnfAge.DataPropertyName = "Geburtsjahr";
-			cnfAge.HeaderText = cut;
+			cnfAge.HeaderText = AgeColumn;
 			cnfAge.Name = "cnfAge";
 			// 
 			// cnfFemale
@@ -1192,8 +1192,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 			// cnrUnreviewedFirstname
 			// 
 			cnrUnreviewedFirstname.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
-			cnrUnreviewedFirstname.DataPropertyName = cur;
-			cnrUnreviewedFirstname.HeaderText = cur;
+			cnrUnreviewedFirstname.DataPropertyName = FirstNameColumn;
+			cnrUnreviewedFirstname.HeaderText = FirstNameColumn;
 			cnrUnreviewedFirstname.Name = "cnrUnreviewedFirstname";
 			cnrUnreviewedFirstname.ReadOnly = true;
 			cnrUnreviewedFirstname.Width = 74;
@@ -1201,17 +1201,17 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 			// cnrUnreviewedLastname
 			// 
 			cnrUnreviewedLastname.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-			cnrUnreviewedLastname.DataPropertyName = cus;
-			cnrUnreviewedLastname.HeaderText = cus;
+			cnrUnreviewedLastname.DataPropertyName = LastNameColumn;
+			cnrUnreviewedLastname.HeaderText = LastNameColumn;
 			cnrUnreviewedLastname.Name = "cnrUnreviewedLastname";
 			cnrUnreviewedLastname.ReadOnly = true;
 			// 
 			// cnrUnreviewedAge
 			// 
 			cnrUnreviewedAge.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
-			cnrUnreviewedAge.DataPropertyName = cut;
-			cnrUnreviewedAge.HeaderText = cut;
-			cnrUnreviewedAge.Name = cut;
+			cnrUnreviewedAge.DataPropertyName = AgeColumn;
+			cnrUnreviewedAge.HeaderText = AgeColumn;
+			cnrUnreviewedAge.Name = AgeColumn;
 			cnrUnreviewedAge.Width = 53;
 			// 
 			// bsUnreviewed
@@ -1272,8 +1272,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 			// cnrReviewedFirstname
 			// 
 			cnrReviewedFirstname.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
-			cnrReviewedFirstname.DataPropertyName = cur;
-			cnrReviewedFirstname.HeaderText = cur;
+			cnrReviewedFirstname.DataPropertyName = FirstNameColumn;
+			cnrReviewedFirstname.HeaderText = FirstNameColumn;
 			cnrReviewedFirstname.Name = "cnrReviewedFirstname";
 			cnrReviewedFirstname.ReadOnly = true;
 			cnrReviewedFirstname.Width = 74;
@@ -1281,8 +1281,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.eximp
 			// cnrReviewedLastname
 			// 
 			cnrReviewedLastname.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-			cnrReviewedLastname.DataPropertyName = cus;
-			cnrReviewedLastname.HeaderText = cus;
+			cnrReviewedLastname.DataPropertyName = LastNameColumn;
+			cnrReviewedLastname.HeaderText = LastNameColumn;
 			cnrReviewedLastname.Name = "cnrReviewedLastname";
 			cnrReviewedLastname.ReadOnly = true;
 			// 
