@@ -273,9 +273,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
             using (LogManager.GetTracer(log))
             {
                 log.Info(DirectLinksSusceptible.ConfigMenu);
-                // ehs makes this layout block run once. Later calls only switch visibility and the
+                // _menuLayoutDone makes this layout block run once. Later calls only switch visibility and the
                 // splitter, so the size and location handlers are not attached a second time.
-                if (!ehs)
+                if (!_menuLayoutDone)
                 {
                     // The menu strip sits at the top with the form's width, and the tool strip
                     // container is placed directly below it.
@@ -303,7 +303,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
                     // The splitter is fixed so the user cannot drag the bar area. Its distance is
                     // set in code below.
                     _mainViewSplitContainer2.IsSplitterFixed = true;
-                    ehs = true;
+                    _menuLayoutDone = true;
                 }
 
                 // Ribbon and menu/toolbar are mutually exclusive: exactly one of them is visible.
@@ -395,15 +395,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
             log.Info(DirectLinksSusceptible.NaviError);
             // The previous result is passed back in, so repeated calls step through the dialogs
             // with errors one after another.
-            eis = _appService.NextErrorDialog(eis);
+            _lastErrorDialog = _appService.NextErrorDialog(_lastErrorDialog);
             // The dialog is switched only if it is not already active. Focus moves to the next
             // error control either way.
-            if (eis != DialogManager.Instance.ActiveDialog)
+            if (_lastErrorDialog != DialogManager.Instance.ActiveDialog)
             {
-                m_DialogWechselService.Dialogwechsel(eis);
+                m_DialogWechselService.Dialogwechsel(_lastErrorDialog);
             }
 
-            eis.FocusNextErrorControl();
+            _lastErrorDialog.FocusNextErrorControl();
         }
 
         //goto Info
@@ -411,15 +411,15 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
         private void NaviInfo()
         {
             log.Info(DirectLinksSusceptible.NaviInfo);
-            // As with errors, eit carries the last info dialog so each call moves on to the next
+            // As with errors, _lastInfoDialog carries the last info dialog so each call moves on to the next
             // one.
-            eit = _appService.NextInfoDialog(eit);
-            if (eit != DialogManager.Instance.ActiveDialog)
+            _lastInfoDialog = _appService.NextInfoDialog(_lastInfoDialog);
+            if (_lastInfoDialog != DialogManager.Instance.ActiveDialog)
             {
-                m_DialogWechselService.Dialogwechsel(eit);
+                m_DialogWechselService.Dialogwechsel(_lastInfoDialog);
             }
 
-            eit.FocusNextInfoControl();
+            _lastInfoDialog.FocusNextInfoControl();
         }
 
         //goto Warnung
@@ -429,14 +429,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
             {
                 // The warning is logged only when the dialog actually changes. Focus always
                 // advances to the next warning control.
-                eiu = _appService.NextWarningDialog(eiu);
-                if (eiu != DialogManager.Instance.ActiveDialog)
+                _lastWarningDialog = _appService.NextWarningDialog(_lastWarningDialog);
+                if (_lastWarningDialog != DialogManager.Instance.ActiveDialog)
                 {
                     log.Info(DirectLinksSusceptible.NaviWarning);
-                    m_DialogWechselService.Dialogwechsel(eiu);
+                    m_DialogWechselService.Dialogwechsel(_lastWarningDialog);
                 }
 
-                eiu.FocusNextWarningControl();
+                _lastWarningDialog.FocusNextWarningControl();
             }
         }
 

@@ -123,9 +123,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 
         private bool shouldDisplayImagesOfSibling(IPersonData person)
         {
-            // When eng is unchecked, pictures are shown only for people recorded as living. An
+            // When _showImagesOfSiblingsMenuItem is unchecked, pictures are shown only for people recorded as living. An
             // unknown Lebt value counts as not living.
-            bool displayImagesOfSibling = eng.Checked;
+            bool displayImagesOfSibling = _showImagesOfSiblingsMenuItem.Checked;
             if (!displayImagesOfSibling) return person.Lebt ?? false;
 
             return true;

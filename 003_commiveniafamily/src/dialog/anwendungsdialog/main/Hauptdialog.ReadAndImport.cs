@@ -52,32 +52,32 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
                 if (node == null) {
                     return;
                 }
-                eoo.Enabled = false;
-                esw.Enabled = false;
+                _selectPersonMenuItem.Enabled = false;
+                _selectPersonToolStripButton.Enabled = false;
                 // keep the fixed entries, drop the hierarchy options of the last call
-                while (eol.Items.Count > 5) {
-                    eol.Items.RemoveAt(eol.Items.Count - 1);
+                while (_personTreeContextMenu.Items.Count > 5) {
+                    _personTreeContextMenu.Items.RemoveAt(_personTreeContextMenu.Items.Count - 1);
                 }
                 if (node.Tag is PersonNodeInfo) {
                     selectedPerson = (node.Tag as PersonNodeInfo).Person;
-                    eoq.Enabled = true;
-                    eor.Enabled = true;
+                    _showInGraphicMenuItem.Enabled = true;
+                    _deletePersonMenuItem.Enabled = true;
                     // True whenever the clicked person is not the current person, including when
                     // there is no current person.
                     if (_personService.CurrentPerson != null && _personService.CurrentPerson != selectedPerson || _personService.CurrentPerson == null) {
-                        eoo.Enabled = true;
-                        esw.Enabled = true;
-                        eon.Enabled = false;
-                        eom.Enabled = false;
+                        _selectPersonMenuItem.Enabled = true;
+                        _selectPersonToolStripButton.Enabled = true;
+                        _collapseTreeMenuItem.Enabled = false;
+                        _expandTreeMenuItem.Enabled = false;
                     }
                 } else {
-                    eon.Enabled = true;
-                    eom.Enabled = true;
-                    eoq.Enabled = false;
-                    eor.Enabled = false;
+                    _collapseTreeMenuItem.Enabled = true;
+                    _expandTreeMenuItem.Enabled = true;
+                    _showInGraphicMenuItem.Enabled = false;
+                    _deletePersonMenuItem.Enabled = false;
                     HierarchyOptionItem[] options = ((DallaNorApplication)com.mivenia.framework.common.Application.Instanz).PersonNavigation.AdditionalMenuItems(new PfyTreeNode(node));
                     if (options.Any()) {
-                        eol.Items.Add(new ToolStripSeparator());
+                        _personTreeContextMenu.Items.Add(new ToolStripSeparator());
                         foreach (HierarchyOptionItem option in options) {
                             // One handler object per item keeps the option it belongs to for the
                             // click.
@@ -85,13 +85,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
                             ToolStripMenuItem menuItem = new ToolStripMenuItem(option.Display) { Checked = option.Checked, Tag = option };
                             clickHandler.innerItem = option;
                             menuItem.Click += new EventHandler(clickHandler.OnClick);
-                            eol.Items.Add(menuItem);
+                            _personTreeContextMenu.Items.Add(menuItem);
                         }
                     }
                 }
                 // The clicked node is kept for the menu item handlers.
                 personTreeView = node;
-                eol.Show(treeViewPersons, location);
+                _personTreeContextMenu.Show(treeViewPersons, location);
             }
         }
 
@@ -145,7 +145,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
         private void OnShowNavigationClick(object sender, EventArgs e) {
             using (LogManager.GetTracer(log)) {
                 _leftPanelSplitContainer.Visible = true;
-                esv.Visible = false;
+                _showNavigationButton.Visible = false;
                 _mainSplitContainer.SplitterDistance = 350;
             }
         }
@@ -163,7 +163,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
                 // Enabled again even when the read failed, so the command cannot stay locked.
                 GetCommand(hg.hqn(12088)).Status = CommandStatus.Enabled;
                 treeViewPersons.Visible = true;
-                if (ejj) {
+                if (_startFileRead) {
                     ActivateLoadedProject();
                 } else {
                     MessageService.ShowInfoBox(hg.hqn(114168), hg.hqn(114167));
@@ -204,7 +204,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
                 // The command stays disabled while the project is read and is enabled again in the
                 // completion handler, whatever the result.
                 GetCommand(hg.hqn(12088)).Status = CommandStatus.Disabled;
-                ejj = ReadGedcomFromFile(m_FileToOpen, true);
+                _startFileRead = ReadGedcomFromFile(m_FileToOpen, true);
             }
         }
 
@@ -253,24 +253,24 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
                 // CancelRead is static, so it is reset here or the next import would stop at once.
                 GedcomDocument.CancelRead = false;
                 treeViewPersons.Visible = true;
-                if (ejl) {
+                if (_gedcomFileRead) {
                     Scope.RestoreProperty(hg.hqn(111250));
                     _personService.ActivateFirstPerson();
                     // Subtracting the counts captured before the import leaves only the errors,
                     // warnings and infos produced by it.
-                    int errors = LogManager.CountErrors - ejo;
-                    int warnings = LogManager.CountWarnings - ejp;
-                    int infos = LogManager.CountInfos - ejq;
+                    int errors = LogManager.CountErrors - _errorCountBeforeImport;
+                    int warnings = LogManager.CountWarnings - _warningCountBeforeImport;
+                    int infos = LogManager.CountInfos - _infoCountBeforeImport;
                     MessageResult answer;
                     string caption = ResourceManager.GetLabel(hg.hqn(111234));
                     if (errors > 0 || warnings > 0 || infos > 0) {
-                        string message = ResourceManager.GetMessage(hg.hqn(111342), new object[] { eiy, errors, warnings, infos });
+                        string message = ResourceManager.GetMessage(hg.hqn(111342), new object[] { _gedcomFileName, errors, warnings, infos });
                         answer = MessageService.ShowQuestionBoxPlain(caption, message);
                     } else {
-                        MessageService.ShowInfoBoxPlain(caption, ResourceManager.GetMessage(hg.hqn(111588), new object[] { eiy }));
+                        MessageService.ShowInfoBoxPlain(caption, ResourceManager.GetMessage(hg.hqn(111588), new object[] { _gedcomFileName }));
                         answer = MessageResult.No;
                     }
-                    MessageService.StatusbarMessagePlain(ResourceManager.GetMessage(hg.hqn(111392), new object[] { ejm }));
+                    MessageService.StatusbarMessagePlain(ResourceManager.GetMessage(hg.hqn(111392), new object[] { _parsedPersonCount }));
                     // A Yes to the summary question opens one dialog and any other answer opens
                     // the other; with no log messages the answer is always No.
                     Dialogwechsel(answer == MessageResult.Yes ? hg.hqn(56768) : hg.hqn(39456));
@@ -286,7 +286,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
             using (LogManager.GetTracer(log)) {
                 // Reset before marshalling, so a run that throws or is cancelled is not treated as
                 // a completed import.
-                ejl = false;
+                _gedcomFileRead = false;
                 // The import runs on the UI thread; the worker only waits in EndInvoke until it is
                 // done.
                 if (treeViewPersons.InvokeRequired) {
@@ -297,7 +297,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
                 GetCommand(hg.hqn(103387)).Status = CommandStatus.Disabled;
                 // The whole read runs inside one assertion context for persons.
                 using (AssertionContext<IPerson>.Define()) {
-                    ejl = ReadGedcomFile();
+                    _gedcomFileRead = ReadGedcomFile();
                 }
             }
         }
@@ -328,10 +328,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
                     if (totalCount > m_ProgressWindow.Maximum) {
                         m_ProgressWindow.Maximum = totalCount;
                     }
-                    ejm++;
-                    // The bar advances once every ejn parsed persons; ejn is 1 during a GEDCOM
+                    _parsedPersonCount++;
+                    // The bar advances once every _personsPerProgressStep parsed persons; _personsPerProgressStep is 1 during a GEDCOM
                     // parse, so there every person is a step.
-                    if (ejm % ejn == 0) {
+                    if (_parsedPersonCount % _personsPerProgressStep == 0) {
                         m_ProgressWindow.PerformStep(((IPersonData)person).Name);
                     }
                 }
@@ -341,8 +341,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
         private static void PerformProgressStep() {
             using (LogManager.GetTracer(log)) {
                 if (m_ProgressWindow != null) {
-                    ejm++;
-                    if (ejm % ejn == 0) {
+                    _parsedPersonCount++;
+                    if (_parsedPersonCount % _personsPerProgressStep == 0) {
                         m_ProgressWindow.PerformStep("");
                     }
                 }
@@ -357,13 +357,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
                 // With 100 lines or fewer each line is one step; integer division would otherwise
                 // give a step size of 0 and a later modulo by zero.
                 if (maxNumberOfLines > 100) {
-                    ejn = maxNumberOfLines / 100;
+                    _personsPerProgressStep = maxNumberOfLines / 100;
                 } else {
-                    ejn = 1;
+                    _personsPerProgressStep = 1;
                 }
-                // Groups lines so the bar has at most about 100 steps, e.g. 25,000 lines give ejn
-                // = 250 and Maximum = 100, while 80 lines give ejn = 1 and Maximum = 80.
-                m_ProgressWindow.Maximum = maxNumberOfLines / ejn;
+                // Groups lines so the bar has at most about 100 steps, e.g. 25,000 lines give _personsPerProgressStep
+                // = 250 and Maximum = 100, while 80 lines give _personsPerProgressStep = 1 and Maximum = 80.
+                m_ProgressWindow.Maximum = maxNumberOfLines / _personsPerProgressStep;
             }
         }
 
@@ -395,9 +395,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
                 try {
                     // Log counters are captured before loading, so the completion summary counts
                     // only messages written during this import.
-                    ejo = LogManager.CountErrors;
-                    ejp = LogManager.CountWarnings;
-                    ejq = LogManager.CountInfos;
+                    _errorCountBeforeImport = LogManager.CountErrors;
+                    _warningCountBeforeImport = LogManager.CountWarnings;
+                    _infoCountBeforeImport = LogManager.CountInfos;
                     m_ProgressWindow.Caption = ResourceManager.GetLabel(hg.hqn(110701));
                     m_ProgressWindow.CancelMethod = new DlgProgress.AbbruchDelegate(CancelBackgroundWork);
                     // The property kept here under this key is restored with the same key in the
@@ -408,14 +408,14 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
                     Person.Settings.EventsEnabled = false;
                     Person.Settings.PlausiChecksRelationEngine = true;
                     m_ProgressWindow.AutoHide = false;
-                    eiy = fileDialog.FileName;
+                    _gedcomFileName = fileDialog.FileName;
                     document.Load(fileDialog.FileName);
                     if (!GedcomDocument.CancelRead) {
                         try {
                             m_ProgressWindow.Maximum = m_ProgressWindow.Maximum;
                             m_ProgressWindow.Caption = ResourceManager.GetLabel(hg.hqn(110686));
-                            ejm = 0;
-                            ejn = 1;
+                            _parsedPersonCount = 0;
+                            _personsPerProgressStep = 1;
                             // The handler is attached only around the parse and removed in
                             // finally, so a failing parse leaves no subscription behind.
                             _personService.PersonParsed += new PersonParsedEvent(OnPersonParsed);
@@ -490,23 +490,23 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
         }
 
         internal void CloseWithoutQuestion() {
-            ekb = true;
+            _closeWithoutQuestion = true;
             try {
                 Close();
             } finally {
-                ekb = false;
+                _closeWithoutQuestion = false;
             }
         }
 
         protected override void OnClosing(CancelEventArgs e) {
-            // ekb skips the confirmation; otherwise any answer but Yes cancels closing.
-            if (!ekb && MessageService.ShowQuestionBox(hg.hqn(110900), hg.hqn(110886)) != MessageResult.Yes) {
+            // _closeWithoutQuestion skips the confirmation; otherwise any answer but Yes cancels closing.
+            if (!_closeWithoutQuestion && MessageService.ShowQuestionBox(hg.hqn(110900), hg.hqn(110886)) != MessageResult.Yes) {
                 e.Cancel = true;
                 return;
             }
             // Every dialog with changed data offers to save them while the services still run; a
             // cancel there keeps the window open.
-            if (!ekb && !PrepareForClosing()) {
+            if (!_closeWithoutQuestion && !PrepareForClosing()) {
                 e.Cancel = true;
                 return;
             }
@@ -551,16 +551,16 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
 
         public override bool IsDirty {
             get {
-                return eij;
+                return _isDirty;
             }
         }
 
         public static bool WasStartedFromMiveniaClassic {
             get {
-                return ekc;
+                return _wasStartedFromMiveniaClassic;
             }
             private set {
-                ekc = value;
+                _wasStartedFromMiveniaClassic = value;
             }
         }
 
@@ -635,7 +635,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main {
         private void UpdateUndoRedo(bool canUndo, bool canRedo) {
             // The dirty flag follows the undo state: anything that can be undone counts as
             // unsaved.
-            eij = canUndo;
+            _isDirty = canUndo;
             GetCommand(hg.hqn(103217)).Status = canUndo ? CommandStatus.Enabled : CommandStatus.Disabled;
             GetCommand(hg.hqn(77640)).Status = canUndo ? CommandStatus.Enabled : CommandStatus.Disabled;
             GetCommand(hg.hqn(83769)).Status = canUndo ? CommandStatus.Enabled : CommandStatus.Disabled;
