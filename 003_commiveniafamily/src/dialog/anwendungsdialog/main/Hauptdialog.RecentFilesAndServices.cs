@@ -407,18 +407,18 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		}
 
 		/// <summary>
-		/// Switches the offline view to the ribbon page for toTheme, using TwS and StW to map pages
-		/// to themes and back.
+		/// Switches the offline view to the ribbon page for toTheme, using ThemeOfTabPage and
+		/// TabPageOfTheme to map pages to themes and back.
 		/// </summary>
-		private void window2Theme(Theme toTheme)
+		private void SwitchToTheme(Theme toTheme)
 		{
-			new Themes(TwS, StW).ChangeTo(_mainRibbon, toTheme);
+			new Themes(ThemeOfTabPage, TabPageOfTheme).ChangeTo(_mainRibbon, toTheme);
 		}
 
 		/// <summary>
 		/// Unknown pages map to Theme.Other.
 		/// </summary>
-		private Theme TwS(RibbonTabPage tabPage)
+		private Theme ThemeOfTabPage(RibbonTabPage tabPage)
 		{
 			if (tabPage == _locationsViewRibbonTab) return Theme.Location;
 			if (tabPage == _personRibbonTab) return Theme.Person;
@@ -429,7 +429,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
 		/// <summary>
 		/// Any theme without a case, Theme.Other included, maps to the main ribbon tab.
 		/// </summary>
-		private RibbonTabPage StW(Theme theme)
+		private RibbonTabPage TabPageOfTheme(Theme theme)
 		{
 			switch (theme)
 			{

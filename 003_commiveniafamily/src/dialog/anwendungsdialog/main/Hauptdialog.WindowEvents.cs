@@ -325,8 +325,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.main
           GetCommand(CommandNames.PersonOpenCommand).Status = CommandStatus.Disabled;
           _showDialogInfoTimer = new Timer { Interval = 600, Enabled = true };
           _showDialogInfoTimer.Tick += ShowDialogInfoTimerTick;
-          Themes.ChangingTo += window2Theme;
-          new Themes(TwS, StW).ChangeTo(_mainRibbon, Theme.Person);
+          Themes.ChangingTo += SwitchToTheme;
+          new Themes(ThemeOfTabPage, TabPageOfTheme).ChangeTo(_mainRibbon, Theme.Person);
           tsBtnDialogHistory.MouseHover += HistoryItemToolStripBtn_MouseHover;
           tsBtnDialogBack.MouseHover += BackItemToolStripBtnStep_MouseHover;
           tsBtnDialogForward.MouseHover += ForwardItemToolStripBtnStep_MouseHover;
