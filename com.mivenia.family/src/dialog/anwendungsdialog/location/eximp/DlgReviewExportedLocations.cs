@@ -50,7 +50,6 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location.eximp
 
 		private readonly List<LocationReview> _sourceList; // the sorce list
 
-		private bool _closedByButton; // true, if the form was closed with one of its buttons
 
 		private bool _showNewEntries; // true, if the form's filter displays the entries that do not exist in the current mivenia instance
 		private bool _showImportedEntries; // true, if the form's filter displays the entries that were imported from mivenia
@@ -231,10 +230,6 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location.eximp
 			using (var tracer = LogManager.GetTracer(log))
 			{
 				GridFormatter.BusinessObjectOperationExcuted -= OnBusinessObjectOperationExecuted;
-				if (_closedByButton)
-				{
-					return;
-				}
 			}
 		}
 
@@ -264,8 +259,6 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location.eximp
 		{
 			using (var tracer = LogManager.GetTracer(log))
 			{
-				// Must be set before Close so that OnDialogClosing sees a button close.
-				_closedByButton = true;
 				Close();
 			}
 		}
@@ -287,7 +280,6 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location.eximp
 					}
 					DialogResult = res == MessageResult.Yes ? DialogResult.Yes : DialogResult.Cancel;
 				
-					_closedByButton = true;
 					Close();
 
 					return;
@@ -299,7 +291,6 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location.eximp
 				{
 					return;
 				}
-				_closedByButton = true;
 				Close();
 			}
 		}
