@@ -17,11 +17,8 @@ namespace com.mivenia.family.service.validation
     public bool Validate(out string message)
     {
       // Look for a person with at least the same name
-      IPerson existing = null;
-      // The name check runs when some listed person differs in id from the checked one, and
-      // considers only such persons.
-      if (_personService.PersonList.Any(IsOtherPerson))
-        existing = _personService.PersonList.Where(IsOtherPerson).FirstOrDefault(HasSameName);
+      // The name check considers only listed persons whose id differs from the checked one.
+      IPerson existing = _personService.PersonList.Where(IsOtherPerson).FirstOrDefault(HasSameName);
 
       if (existing != null)
       {
