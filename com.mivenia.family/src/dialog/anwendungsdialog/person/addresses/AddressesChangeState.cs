@@ -131,10 +131,10 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.addresses
             foreach (var address in addressList)
             {
                 PersonAddress kept = person.AddressLocations.FirstOrDefault(pa => pa.LocationId == address.LocationId);
-                if (kept != null && string.Format("{0:yyyy-MM-dd}", kept.DateMovedIn) != string.Format("{0:yyyy-MM-dd}", address.DateMovedIn))
-                    kept.DateMovedIn = address.DateMovedIn;
                 if (kept == null)
                     person.AddAddressLocation(address.LocationId, address.DateMovedIn);
+                else if (string.Format("{0:yyyy-MM-dd}", kept.DateMovedIn) != string.Format("{0:yyyy-MM-dd}", address.DateMovedIn))
+                    kept.DateMovedIn = address.DateMovedIn;
             }
         }
     }
