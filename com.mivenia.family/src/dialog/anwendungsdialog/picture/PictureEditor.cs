@@ -202,10 +202,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.picture
 		{
 			using (LogManager.GetTracer(sLog))
 			{
-				// Keys are the looked-up file names, which the light box displays, and values are
-				// the stored locators. If two locators resolve to the same file name, the first
-				// one is kept.
-				var dictionary = mProvider.PhotoPathes.GroupBy(l => pictureService.LookupImage(l).FileName).ToDictionary(g => g.Key, g => g.First());
+				var dictionary = LocatorsByFileName(pictureService);
 				var fileName = DlgLightBox.SelectSingleImage(dictionary.Keys.ToArray());
 				if (!string.IsNullOrEmpty(fileName)
 					&& dictionary.TryGetValue(fileName, out var origin))
@@ -215,11 +212,20 @@ namespace com.mivenia.family.dialog.anwendungsdialog.picture
 			}
 		}
 
+		/// <summary>
+		/// Keys are the looked-up file names, which the light box displays, and values are the
+		/// stored locators. If two locators resolve to the same file name, the first one is kept.
+		/// </summary>
+		private Dictionary<string, string> LocatorsByFileName(IPictureService pictureService)
+		{
+			return mProvider.PhotoPathes.GroupBy(l => pictureService.LookupImage(l).FileName).ToDictionary(g => g.Key, g => g.First());
+		}
+
 		public void DeleteWithLightBox(IPictureService pictureService)
 		{
 			using (LogManager.GetTracer(sLog))
 			{
-				var dictionary = mProvider.PhotoPathes.GroupBy(l => pictureService.LookupImage(l).FileName).ToDictionary(g => g.Key, g => g.First());
+				var dictionary = LocatorsByFileName(pictureService);
 				var list = DlgLightBox.SelectManyImages(dictionary.Keys.ToArray(), SID.C_Selection,
 					SID.G_DeleteFile, SID.A_DeleteFromDB);
 				foreach (var fileName in list)
