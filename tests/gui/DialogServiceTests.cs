@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using Id = com.mivenia.framework.common.Id;
 using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.dialog.interfaces;
 using com.mivenia.framework.gui.message.xmessagebox;
@@ -33,6 +36,22 @@ namespace com.mivenia.tests.gui
                 Assert.Same(dienst, kind.GetService<IInstanceIdGenerator>());
                 Assert.Null(kind.GetService<IMessageService>());
             }
+        }
+
+        [Fact]
+        public void RegisteredEventSeesTheServiceAndSkipsAFailedRegistration()
+        {
+            var hierarchie = new DefaultHierarchyManager();
+            var manager = new DefaultDialogServiceManager(hierarchie);
+            var knoten = new Id();
+            hierarchie.AddRoot(knoten);
+            var gemeldet = new List<bool>();
+            manager.ServiceRegisteredEvent += name => gemeldet.Add(manager.HasServiceDirect<IInstanceIdGenerator>(knoten));
+
+            manager.RegisterService<IInstanceIdGenerator>(knoten, new DefaultInstanceIdGenerator());
+            Assert.Throws<ArgumentException>(() => manager.RegisterService(new Id(), typeof(IInstanceIdGenerator), null));
+
+            Assert.Equal(new[] { true }, gemeldet);
         }
 
         [Fact]

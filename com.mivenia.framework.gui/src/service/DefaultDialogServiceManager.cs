@@ -49,13 +49,13 @@ namespace com.mivenia.framework.gui.service
         #region IDialogServiceManager Members
 
         /// <summary>
-        /// The event is raised before registration, so a handler cannot yet see the service, and it
-        /// still fires if registration throws.
+        /// The event is raised after registration, so a handler can see the service, and not if
+        /// registration throws.
         /// </summary>
         public virtual void RegisterService(Id providerId, System.Type service, IApplicationService implementation)
         {
-            OnServiceRegistered(service.ToString());
             GenericRegisterService(providerId, service, implementation);
+            OnServiceRegistered(service.ToString());
         }
         
         /// <summary>
@@ -63,8 +63,8 @@ namespace com.mivenia.framework.gui.service
         /// </summary>
         public virtual void RegisterService<TService>(Id providerId, TService serviceInstance)
         {
-            OnServiceRegistered(typeof(TService).ToString());
             GenericRegisterService(providerId, typeof(TService), serviceInstance);
+            OnServiceRegistered(typeof(TService).ToString());
         }
         
         public virtual void UnregisterService(Id providerId, System.Type service, IApplicationService implementation)
