@@ -28,6 +28,14 @@ namespace com.mivenia.tests.gui
             public List<string> Vornamen { get; set; } = new List<string> { "Anna", "Maria" };
         }
 
+        private class Liste
+        {
+            public List<string> Namen { get; set; } = new List<string>();
+
+            [ListNotEmpty]
+            public IEnumerable<string> Gefiltert => Namen.Where(n => n.Length > 0);
+        }
+
         public ValidationRuleTests()
         {
             GuiTestEnvironment.Ensure();
@@ -59,6 +67,16 @@ namespace com.mivenia.tests.gui
             Assert.Equal(Severity.Warning, results.Single(r => r.ValidationRuleName == "NoFutureDateValidationRule").Severity);
             Assert.True(results.Single(r => r.ValidationRuleName == "MandatoryValidationRule").MandatoryValidation);
             Assert.Contains("abcd", results.Single(r => r.ValidationRuleName == "StringLengthValidationRule").Message);
+        }
+
+        [Fact]
+        public void ListRulesCheckALazySequence()
+        {
+            var voll = new Liste { Namen = { "Anna", "anne" } };
+            var leer = new Liste { Namen = { "", "" } };
+
+            Assert.Empty(ObjectValidation.Validate(voll, nameof(Liste.Gefiltert)));
+            Assert.Single(ObjectValidation.Validate(leer, nameof(Liste.Gefiltert)));
         }
 
         [Fact]

@@ -185,9 +185,6 @@ namespace com.mivenia.framework.gui.validation
 
             if( enumerablePrp != null ) {
                 IEnumerator enumerator = enumerablePrp.GetEnumerator();
-                // Reset throws on many enumerators, including iterator blocks; a fresh enumerator
-                // needs no reset.
-                enumerator.Reset();
                 
                 // Null or non-enumerable values fail. A string is enumerable, so "" fails and "a"
                 // passes.
