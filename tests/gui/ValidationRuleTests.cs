@@ -34,6 +34,9 @@ namespace com.mivenia.tests.gui
 
             [ListNotEmpty]
             public IEnumerable<string> Gefiltert => Namen.Where(n => n.Length > 0);
+
+            [ListItemsUnique]
+            public IEnumerable<string> Gross => Namen.Select(n => n.ToUpper());
         }
 
         public ValidationRuleTests()
@@ -77,6 +80,8 @@ namespace com.mivenia.tests.gui
 
             Assert.Empty(ObjectValidation.Validate(voll, nameof(Liste.Gefiltert)));
             Assert.Single(ObjectValidation.Validate(leer, nameof(Liste.Gefiltert)));
+            Assert.Empty(ObjectValidation.Validate(voll, nameof(Liste.Gross)));
+            Assert.Single(ObjectValidation.Validate(leer, nameof(Liste.Gross)));
         }
 
         [Fact]

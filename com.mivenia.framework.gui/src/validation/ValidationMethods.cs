@@ -204,7 +204,6 @@ namespace com.mivenia.framework.gui.validation
             {
                 collection = new List<object>();
                 IEnumerator enumerator = enumerablePrp.GetEnumerator();
-                enumerator.Reset();
 
                 while (enumerator.MoveNext())
                 {
