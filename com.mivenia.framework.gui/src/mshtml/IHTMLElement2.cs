@@ -12,6 +12,7 @@ namespace mshtml
     [TypeIdentifier]
     [CompilerGenerated]
     [ComImport]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface IHTMLElement2
     {
         /// <summary>
