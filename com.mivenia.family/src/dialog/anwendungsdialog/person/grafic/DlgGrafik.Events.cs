@@ -320,12 +320,13 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 		private void RemoveNode( Node node)
 		{
 			// Links attached to the node are removed before the node itself, and each removal is
-			// guarded by Contains so a link already gone is skipped.
-			foreach ( Link link in node.OutLinks )
+			// guarded by Contains so a link already gone is skipped. The node's link lists are copied first,
+			// since each removal from the diagram changes them.
+			foreach ( Link link in node.OutLinks.Cast<Link>().ToList() )
 			{
 				if(mFlow.Items.Contains(link))mFlow.Items.Remove(link);
 			}
-			foreach ( Link link in node.InLinks )
+			foreach ( Link link in node.InLinks.Cast<Link>().ToList() )
 			{
 				if ( mFlow.Items.Contains( link ) ) mFlow.Items.Remove( link );
 			}
