@@ -236,6 +236,43 @@ namespace com.mivenia.tests.location
             look.Dispose();
             return shown.ToArray();
         }
+
+        [Fact]
+        public void CancelledOrUndoneLocationEditsKeepTheLocationAndTheTreeFindsIt()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                Assert.Equal(3, program.LoadFamily(ProgramHost.Familie, folder));
+                string[] dates = program.OnProgramThread(UndoAndRedoAMoveInDate, "1920,1925");
+                Assert.True(program.Close());
+                Assert.Equal(new[] { "1920", "1925" }, dates);
+            });
+        }
+
+        /// <summary>
+        /// Karl lives at an address from the first date; the date is changed to the second, then undone and redone
+        /// through the address's persons state; returns Karl's date after each.
+        /// </summary>
+        private static string[] UndoAndRedoAMoveInDate(Hauptdialog main, string dates)
+        {
+            var locations = main.GetService<ILocationService>();
+            var persons = main.GetService<IPersonService>();
+            Location home = locations.AddLocation(Location.FromUser("Gartenhaus"));
+            var karl = persons.PersonList.First(p => p.Rufname == "Karl");
+            karl.AddAddressLocation(home.Id, dates.Split(',')[0]);
+            locations.AddAddressToPerson(home, karl);
+            var state = new PersonsOfAddressChangeState(persons, locations);
+            state.SetRelationship(true, home);
+            karl.AddressLocations.Single(a => a.LocationId == home.Id).DateMovedIn = dates.Split(',')[1];
+            state.SetRelationship(false, home);
+            var shown = new List<string>();
+            state.Undo();
+            shown.Add(string.Join(";", karl.AddressLocations.Where(a => a.LocationId == home.Id).Select(a => a.DateMovedIn)));
+            state.Redo();
+            shown.Add(string.Join(";", karl.AddressLocations.Where(a => a.LocationId == home.Id).Select(a => a.DateMovedIn)));
+            return shown.ToArray();
+        }
     }
 
     /// <summary>The location service's look-ups at the map service.</summary>

@@ -132,8 +132,20 @@ public class PersonsOfAddressChangeState : CustomChangeState<string>
         var olds = from.Split(';').Where(s => !string.IsNullOrEmpty(s)).ToArray();
         var news = to.Split(';').Where(s => !string.IsNullOrEmpty(s)).ToArray();
 
-        // Only the difference is applied, e.g. from "A,d1;B,d2" to "B,d2;C,d3" adds C with date d3
-        // and removes A; B is untouched.
+        // Only the difference is applied, e.g. from "A,d1;B,d2" to "B,d2;C,d3" removes A and adds C
+        // with date d3; B is untouched. Removal uses only the person Id, so it runs first: a date
+        // change alone removes and re-adds the same person.
+        foreach (var strData in olds.Except(news))
+        {
+            var data = strData.Split(',');
+            var person = data.Length > 0 ? _personService.GetPerson(new Guid(data[0])) : null;
+            if (person != null)
+            {
+                person.RemoveAddressLocationId(_locationBuffer.Id);
+                _locationService.RemoveAddressFromPerson(_locationBuffer, person);
+            }
+        }
+
         foreach (var strData in news.Except(olds))
         {
             var data = strData.Split(',');
@@ -145,19 +157,6 @@ public class PersonsOfAddressChangeState : CustomChangeState<string>
             {
                 person.AddAddressLocation(_locationBuffer.Id, date);
                 _locationService.AddAddressToPerson(_locationBuffer, person);
-            }
-        }
-
-        // Removal uses only the person Id, so a date change alone removes and re-adds the same
-        // person.
-        foreach (var strData in olds.Except(news))
-        {
-            var data = strData.Split(',');
-            var person = data.Length > 0 ? _personService.GetPerson(new Guid(data[0])) : null;
-            if (person != null)
-            {
-                person.RemoveAddressLocationId(_locationBuffer.Id);
-                _locationService.RemoveAddressFromPerson(_locationBuffer, person);
             }
         }
     }
