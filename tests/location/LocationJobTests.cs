@@ -244,10 +244,41 @@ namespace com.mivenia.tests.location
             {
                 program.Start();
                 Assert.Equal(3, program.LoadFamily(ProgramHost.Familie, folder));
+                string[] parts = program.OnProgramThread(ResetAndCancelThePlaceParts, "Stephansdom,Wien");
                 string[] dates = program.OnProgramThread(UndoAndRedoAMoveInDate, "1920,1925");
                 Assert.True(program.Close());
+                Assert.Equal(new[] { "1", "False", "Stephansdom,Wien" }, parts);
                 Assert.Equal(new[] { "1920", "1925" }, dates);
             });
+        }
+
+        /// <summary>
+        /// The parts of a place name are shown, Reset is pressed and the dialog cancelled; returns the rows after
+        /// Reset, the dialog's answer and the name afterwards.
+        /// </summary>
+        private static string[] ResetAndCancelThePlaceParts(Hauptdialog main, string name)
+        {
+            Location dom = Location.FromUser("Stephansdom");
+            dom.CustomPath = name;
+            var shown = new List<string>();
+            var look = new Timer { Interval = 200 };
+            look.Tick += (sender, e) =>
+            {
+                var form = System.Windows.Forms.Application.OpenForms.OfType<DlgSelectLocationParts>().FirstOrDefault();
+                if (form == null)
+                {
+                    return;
+                }
+                look.Stop();
+                form.Controls.OfType<Button>().Single(b => b.DialogResult == DialogResult.None).PerformClick();
+                shown.Add(form.Controls.OfType<DataGridView>().Single().Rows.Count.ToString());
+                ((Button)form.CancelButton).PerformClick();
+            };
+            look.Start();
+            shown.Add(DlgSelectLocationParts.SelectLocationParts(ref dom).ToString());
+            look.Dispose();
+            shown.Add(dom.CustomPath);
+            return shown.ToArray();
         }
 
         /// <summary>

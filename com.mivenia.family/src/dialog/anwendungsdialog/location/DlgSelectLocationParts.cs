@@ -60,10 +60,9 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location {
         private void OnResetClick(object sender, EventArgs e) {
             using (LogManager.GetTracer(logger)) {
                 gridLocationParts.Rows.Clear();
-                // Reset empties the place name on the location object itself, before OK; splitting
-                // the empty path yields no rows, so the grid stays empty.
-                locationToEdit.CustomPath = "";
-                string[] locationParts = locationToEdit.CustomPath.Split(new[] { ',' });
+                // Reset shows the parts of the name built from the location's hierarchy; the location
+                // itself changes only on OK.
+                string[] locationParts = locationToEdit.HierarchicalPath().Split(new[] { ',' });
                 foreach (string part in locationParts) {
                     if (string.IsNullOrEmpty(part)) {
                         continue;
