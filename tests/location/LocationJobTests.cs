@@ -246,9 +246,11 @@ namespace com.mivenia.tests.location
                 Assert.Equal(3, program.LoadFamily(ProgramHost.Familie, folder));
                 string[] parts = program.OnProgramThread(ResetAndCancelThePlaceParts, "Stephansdom,Wien");
                 string[] dates = program.OnProgramThread(UndoAndRedoAMoveInDate, "1920,1925");
+                string[] selected = program.OnProgramThread(SelectInTheLocationTree, "Wien");
                 Assert.True(program.Close());
                 Assert.Equal(new[] { "1", "False", "Stephansdom,Wien" }, parts);
                 Assert.Equal(new[] { "1920", "1925" }, dates);
+                Assert.Equal(new[] { "True", "Wien" }, selected);
             });
         }
 
@@ -303,6 +305,19 @@ namespace com.mivenia.tests.location
             state.Redo();
             shown.Add(string.Join(";", karl.AddressLocations.Where(a => a.LocationId == home.Id).Select(a => a.DateMovedIn)));
             return shown.ToArray();
+        }
+
+        /// <summary>A location put in a location tree and shown in its names; returns whether it was shown and the location selected there.</summary>
+        private static string[] SelectInTheLocationTree(Hauptdialog main, string name)
+        {
+            var tree = new LocationNavigation(new LocationTreeView(new TreeView()), Application.Instanz.GetRootService<IResourceManager>());
+            Location location = main.GetService<ILocationService>().LocationByCustomName(name);
+            tree.AddObject(location);
+            return new[]
+            {
+                tree.ShowObjectInSection(location, LocationTreeSection.Names).ToString(),
+                (tree.ObjectSelectedInSection(LocationTreeSection.Names) as Location)?.CustomName
+            };
         }
     }
 

@@ -110,7 +110,7 @@ namespace com.mivenia.family.service.navigation {
     }
 
     protected override ILocation ObjectOfNode(ITreeNode node) {
-      return node.Tag as Location;
+      return (node.Tag as LocationNodeInfo)?.Location;
     }
 
     protected override string TooltipTemplate(LocationTreeSection section, ILocation location) {
