@@ -234,6 +234,18 @@ namespace com.mivenia.tests.family
             Assert.DoesNotContain(NodePaths(karl), p => p.StartsWith("/" + NodeText(PersonTreeSection.Families)));
         }
 
+        [Fact]
+        public void NavigationKeepsTwoPersonsOfTheSameNameApart()
+        {
+            var fileName = Path.Combine(folder, "gleich.ged");
+            File.WriteAllText(fileName, "0 HEAD\n1 CHAR UTF-8\n1 GEDC\n2 VERS 5.5\n" +
+                "0 @I1@ INDI\n1 NAME Karl /Huber/\n1 SEX M\n0 @I2@ INDI\n1 NAME Karl /Huber/\n1 SEX M\n0 TRLR\n");
+            var service = Imported(fileName);
+
+            Assert.Equal(2, service.PersonList.Count());
+            Assert.All(service.PersonList, p => Assert.Contains("/" + NodeText(PersonTreeSection.Names), NodePaths(p)));
+        }
+
         private string NodeText(PersonTreeSection section)
         {
             return personTree.Nodes[Converter.ConvertToString<PersonTreeSection>(section)].Text;

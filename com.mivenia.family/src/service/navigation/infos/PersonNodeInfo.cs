@@ -1,5 +1,6 @@
 using com.mivenia.family.businessobjects.person.interfaces;
 using com.mivenia.family.service.interfaces;
+using com.mivenia.framework.common.serializing;
 
 namespace com.mivenia.family.service.navigation.infos
 {
@@ -17,8 +18,8 @@ namespace com.mivenia.family.service.navigation.infos
     {
       this.Person = person;
       this.ToolTipTemplate = toolTipTemplate;
-      // Key is the person's name, so two persons with the same name get the same key.
-      this.Key = person.Name;
+      // Keying by id keeps two persons of the same name apart while they still show the same text.
+      this.Key = ((SerializableObject)person).Id.ToString();
       this.Display = person.Name;
       this.IsTranslatable = false;
       // The template must contain a {0} placeholder for the person service's tooltip text.
