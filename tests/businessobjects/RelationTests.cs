@@ -71,6 +71,20 @@ namespace com.mivenia.tests.businessobjects
         }
 
         [Fact]
+        public void FreundeKommenErstNachDerVerwandtschaftDerFreunde()
+        {
+            var freund = new Person("Paul", "Frei", Gender.Male);
+            var freundin = new Person("Rita", "Roth", Gender.Female);
+            var kind = new Person("Tim", "Roth", Gender.Male);
+            _sohn.AddFriend(freund);
+            _sohn.AddFriend(freundin);
+            kind.AddRelative(freundin, Eltern.Objekt);
+            freund.AddFriend(kind);
+
+            Assert.Equal("Sohn der Freundin", _sohn.DescribRelationToPerson(kind).Short);
+        }
+
+        [Fact]
         public void EntfernteElternteileNehmenGeschwisterMit()
         {
             _sohn.RemoveRelative(_vater);

@@ -139,8 +139,8 @@ namespace com.mivenia.family.businessobjects.person.routing
         foreach(var person in newPersons)
         {
           RelationRoutesFor(relationRouting, person);
-          newPersonsInThisRound.AddRange(FriendshipRoutes(relationRouting));
         }
+        newPersonsInThisRound.AddRange(FriendshipRoutes(relationRouting));
         newPersons = newPersonsInThisRound;
       }
 
