@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Id = com.mivenia.framework.common.Id;
+using com.mivenia.framework.common.services;
 using com.mivenia.framework.gui.dialog;
 using com.mivenia.framework.gui.dialog.interfaces;
 using com.mivenia.framework.gui.message.xmessagebox;
@@ -50,8 +51,11 @@ namespace com.mivenia.tests.gui
 
             manager.RegisterService<IInstanceIdGenerator>(knoten, new DefaultInstanceIdGenerator());
             Assert.Throws<ArgumentException>(() => manager.RegisterService(new Id(), typeof(IInstanceIdGenerator), null));
+            var wurzel = new DefaultRootServiceManager();
+            wurzel.ServiceRegisteredEvent += name => gemeldet.Add(wurzel.HasService<IInstanceIdGenerator>());
+            wurzel.RegisterService<IInstanceIdGenerator>(new DefaultInstanceIdGenerator());
 
-            Assert.Equal(new[] { true }, gemeldet);
+            Assert.Equal(new[] { true, true }, gemeldet);
         }
 
         [Fact]

@@ -25,12 +25,11 @@ namespace com.mivenia.framework.common.services
 
         public virtual void RegisterService(System.Type service, IApplicationService implementation)
         {
-            // The event fires before the node stores the service. A handler that looks the service
-            // up at once will not find it yet.
+            // The event fires after the node stores the service, so a handler can look it up at once.
             lock (this)
             {
-                OnServiceRegistered(service.ToString());
                 _serviceNode.RegisterService(service, implementation);
+                OnServiceRegistered(service.ToString());
             }
         }
 
@@ -42,8 +41,8 @@ namespace com.mivenia.framework.common.services
         {
             lock (this)
             {
-                OnServiceRegistered(typeof(TService).ToString());
                 _serviceNode.RegisterService(typeof(TService), serviceInstance);
+                OnServiceRegistered(typeof(TService).ToString());
             }
         }
 
