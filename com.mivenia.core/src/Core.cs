@@ -2626,6 +2626,7 @@ namespace com.mivenia.core
                 "DELETE FROM person_ereignis",
                 "DELETE FROM person_person",
                 "DELETE FROM person_details",
+                "DELETE FROM person_ort",
                 "DELETE FROM ort_details",
                 "DELETE FROM ereignis",
                 "UPDATE person SET geschlecht = 0, bday = NULL, bmon = NULL, byear = NULL, dday = NULL, dmon = NULL, dyear = NULL WHERE geschlecht <> 0 OR bday IS NOT NULL OR bmon IS NOT NULL OR byear IS NOT NULL OR dday IS NOT NULL OR dmon IS NOT NULL OR dyear IS NOT NULL"

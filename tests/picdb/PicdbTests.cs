@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using com.mivenia.core;
 using com.mivenia.family.businessobjects.location;
 using com.mivenia.family.businessobjects.person;
+using com.mivenia.family.businessobjects.person.addresses;
 using com.mivenia.family.businessobjects.person.enums;
 using com.mivenia.family.businessobjects.person.ereignis;
 using com.mivenia.family.businessobjects.person.interfaces;
@@ -165,6 +166,25 @@ namespace com.mivenia.tests.picdb
             var confirmation = imported.PersonEvents.Single(e => e.EventType == EventType.Confirmation);
             Assert.Equal("Linz", confirmation.LocationName);
             Assert.Equal(File.ReadAllBytes(Path.Combine(Folder, "firmung.jpg")), File.ReadAllBytes(service.PictureService.LookupImage(confirmation.PhotoPathes.Single()).FileName));
+        }
+
+        [Fact]
+        public void ClearingTheWholeFamilyDatabaseRemovesTheResidences()
+        {
+            InDomain(ClearingTheWholeFamilyDatabaseRemovesTheResidencesIn);
+        }
+
+        private static void ClearingTheWholeFamilyDatabaseRemovesTheResidencesIn()
+        {
+            Connect();
+            var graz = Place("Graz", 47.07, 15.44);
+            PersonAddress.GetLocation = id => graz;
+            var eva = new Person("Eva", "Winter", Gender.Female);
+            eva.AddressLocations.Add(new PersonAddress(graz.Id, null));
+            Assert.True(Core.ExportPersonToDatabase(eva, null, new List<IPerson> { eva }));
+            Assert.NotEmpty(Core.ReadFamilyDatabase().Persons.Values.Single(p => p.FirstName == "Eva").Residences);
+            Core.ClearFamilyDatabase();
+            Assert.Empty(Core.ReadFamilyDatabase().Persons.Values.Single(p => p.FirstName == "Eva").Residences);
         }
 
         [Fact]
