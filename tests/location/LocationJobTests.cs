@@ -146,7 +146,7 @@ namespace com.mivenia.tests.location
         }
 
         [Fact]
-        public void TheReviewCountsOnlyTheLocationsLeftAfterOneIsRemoved()
+        public void TheReviewCountsAndFindsOnlyTheLocationsLeftAfterOneIsRemoved()
         {
             ProgramHost.Run(program =>
             {
@@ -154,7 +154,7 @@ namespace com.mivenia.tests.location
                 Assert.Equal(3, program.LoadFamily(ProgramHost.Familie, folder));
                 string[] counted = program.OnProgramThread(RemoveOneInTheReview, "Stephansdom,Gartenhaus");
                 Assert.True(program.Close());
-                Assert.Equal(new[] { "1", "1" }, counted);
+                Assert.Equal(new[] { "1", "1", "1" }, counted);
             });
         }
 
@@ -176,7 +176,8 @@ namespace com.mivenia.tests.location
 
         /// <summary>
         /// Locations handed to the review; its first row is removed with Entfernen, as a user does, then the
-        /// review is closed; returns the rows left and the locations the review counts.
+        /// rows are searched for part of a name and the review is closed; returns the rows left, the rows found and
+        /// the locations the review counts.
         /// </summary>
         private static string[] RemoveOneInTheReview(Hauptdialog main, string names)
         {
@@ -196,6 +197,8 @@ namespace com.mivenia.tests.location
                 grid.ClearSelection();
                 grid.Rows[0].Selected = true;
                 ((Button)grid.FindForm().Controls.Find("_btnRemove", true).Single()).PerformClick();
+                shown.Add(grid.Rows.Count.ToString());
+                grid.FindForm().Controls.Find("_txtSearch", true).Single().Text = "haus";
                 shown.Add(grid.Rows.Count.ToString());
                 grid.FindForm().Close();
             };

@@ -631,12 +631,12 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location.eximp
 			using (var tracer = LogManager.GetTracer(log))
 			{
 				var list = new SortableBindingList<LocationReview>();
-				// With prefix mode on, "abc" becomes "Filter 1abc". Text that already starts with
-				// the prefix is left as is, and empty text stays empty so every row passes.
+				// With prefix mode on, "abc" becomes "*abc" and matches anywhere in a field. Text that
+				// already starts with the prefix is left as is, and empty text stays empty so every row passes.
 				var text = _usePrefix == false
 					? _txtSearch.Text
-					: _txtSearch.Text.StartsWith("Filter 1") == false && string.IsNullOrEmpty(_txtSearch.Text) == false
-						? "Filter 1" + _txtSearch.Text
+					: _txtSearch.Text.StartsWith("*") == false && string.IsNullOrEmpty(_txtSearch.Text) == false
+						? "*" + _txtSearch.Text
 						: _txtSearch.Text;
 				foreach (var current in selectedLocations)
 				{
