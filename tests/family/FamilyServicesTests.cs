@@ -19,6 +19,7 @@ using com.mivenia.family.businessobjects.person.verwandschaft.partner;
 using com.mivenia.family.businessobjects.rules;
 using com.mivenia.family.businessobjects.rules.interfaces;
 using com.mivenia.family.application;
+using com.mivenia.family.dialog.anwendungsdialog.location;
 using com.mivenia.family.dialog.anwendungsdialog.main;
 using com.mivenia.family.dto;
 using com.mivenia.family.dto.interfaces;
@@ -343,6 +344,23 @@ namespace com.mivenia.tests.family
             string shown = grid.EditingControl.Text;
             grid.CurrentCell = limit;
             return new[] { before, portrait.Severity.ToString(), stepped, shown, undated.Severity.ToString() };
+        }
+
+        [Fact]
+        public void GeocodingChangedAfterASaveStaysChangedAndIsUndoneToTheSavedPlace()
+        {
+            var box = new TextBox();
+            var state = new GeocodingChangeState(box);
+            Location wien = Location.FromGeocoder("Wien"), linz = Location.FromGeocoder("Linz");
+            wien.AddPreciseCoordinate(GeoCoordinate.FromStrings("48.2", "16.37"));
+            linz.AddPreciseCoordinate(GeoCoordinate.FromStrings("48.3", "14.29"));
+            state.InitializeLocation(wien);
+            state.Begin();
+            state.GeocodeLocation(linz);
+            state.GeocodeLocation(linz);
+            Assert.False(state.IsEnabled);
+            state.Undo();
+            Assert.Equal(wien.GeocodedString(), box.Text);
         }
 
         [Fact]

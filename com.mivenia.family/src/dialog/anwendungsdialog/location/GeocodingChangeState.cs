@@ -49,10 +49,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.location {
             return NotNull(content).GeocodedString() == initLocation.GeocodedString();
         }
         /// <summary>
-        /// Copies into the current object rather than replacing it; after a save, the initial field
-        /// refers to this same object.
+        /// Copies into a new current object rather than into the old one, which after a save or an
+        /// undo is also the initial one.
         /// </summary>
         protected override void SetCurrentContent(Location content) {
+            returnLocation = NotNull(null);
             returnLocation.CopyGeocoded(NotNull(content));
         }
         protected override void DisplayCurrentContent() {
