@@ -37,7 +37,7 @@ namespace com.mivenia.family.service.webrequest
             stream.AppendLine("p.ex1 {word-spacing: -2px;}");
             stream.AppendLine("</style>");
             stream.AppendLine(string.Format("<script src='{0}'></script>", "http://www.openlayers.org/api/OpenLayers.js"));
-            stream.AppendLine("</script>");
+            stream.AppendLine("<script type='text/javascript'>");
             stream.AppendLine();
         }
 
@@ -489,6 +489,7 @@ namespace com.mivenia.family.service.webrequest
 
         public static void BuildMapTail(this ITextStream stream)
         {
+            stream.AppendLine("</script>");
             stream.AppendLine("<div id='map_canvas' style='width: 100%; height: 100%'></div>");
             stream.AppendLine("<script type='text/javascript'>");
             stream.AppendLine("initialize();");
