@@ -385,8 +385,8 @@ namespace com.mivenia.family.service.webrequest
 
         public static void BuildMapOnMarkerClick(this ITextStream stream)
         {
-            stream.AppendLine("function onMarkerClick() {")
-                .AppendLine("  let marker_infor = event.target")
+            stream.AppendLine("function onMarkerClick(event) {")
+                .AppendLine("  let marker_infor = event.feature")
                 .AppendLine("  let information = getInfo(")
                 .AppendLine("    marker_infor.information.coordinateLat,")
                 .AppendLine("    marker_infor.information.coordinateLon,")
