@@ -448,7 +448,7 @@ namespace com.mivenia.family.service.webrequest
                 .AppendLine("")
                 .AppendLine("var projSource = new OpenLayers.Projection('EPSG:900913'); ")
                 .AppendLine("var projDest = new OpenLayers.Projection('EPSG:4326'); ")
-                .AppendLine("var pointSource = new OpenLayers.LonLat(Longitude, Latitude); ")
+                .AppendLine("var pointSource = new OpenLayers.LonLat(lonlat.lon, lonlat.lat); ")
                 .AppendLine("var lonDeg, latDeg;")
                 .AppendLine("var pointDest = pointSource.transform(projSource, projDest); ")
                 .AppendLine("lonDeg = pointDest.lon;")
