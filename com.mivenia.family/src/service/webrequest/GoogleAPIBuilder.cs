@@ -44,6 +44,7 @@ namespace com.mivenia.family.service.webrequest
         public static void BuildMapGlobals(this ITextStream builder)
         {
             builder.AppendLine("var map;");
+            builder.AppendLine("var lonDeg, latDeg;");
             builder.AppendLine();
         }
 
@@ -449,7 +450,6 @@ namespace com.mivenia.family.service.webrequest
                 .AppendLine("var projSource = new OpenLayers.Projection('EPSG:900913'); ")
                 .AppendLine("var projDest = new OpenLayers.Projection('EPSG:4326'); ")
                 .AppendLine("var pointSource = new OpenLayers.LonLat(lonlat.lon, lonlat.lat); ")
-                .AppendLine("var lonDeg, latDeg;")
                 .AppendLine("var pointDest = pointSource.transform(projSource, projDest); ")
                 .AppendLine("lonDeg = pointDest.lon;")
                 .AppendLine("latDeg = pointDest.lat;  ");
@@ -493,13 +493,9 @@ namespace com.mivenia.family.service.webrequest
             stream.AppendLine("<div id='map_canvas' style='width: 100%; height: 100%'></div>");
             stream.AppendLine("<script type='text/javascript'>");
             stream.AppendLine("initialize();");
-            stream.AppendLine("var center1 = ol.proj.fromLonLat([lonDeg, latDeg] );");
+            stream.AppendLine("var center1 = new OpenLayers.LonLat(lonDeg, latDeg).transform(new OpenLayers.Projection('EPSG:4326'), map.getProjectionObject());");
             stream.AppendLine("function transform(){");
-            stream.AppendLine("map.setView(new ol.View({");
-            stream.AppendLine("  center: center1,");
-            stream.AppendLine("  zoom: 3, ");
-            stream.AppendLine("  rotation: rotation ");
-            stream.AppendLine("  }));");
+            stream.AppendLine("map.setCenter(center1, 3);");
             stream.AppendLine("}");
             stream.AppendLine("</script>");
         }
