@@ -197,6 +197,33 @@ namespace com.mivenia.tests.tools
             }
         }
 
+        [Fact]
+        public void ALexikonMinimumThatIsNoNumberFiltersNothingInsteadOfFailing()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.SelectInNavigationTree("Lexikon");
+                program.OnProgramThread(SelectTab, "tabPageKnownNames");
+                string[] count = program.OnProgramThread(QueryWithMinimum, "abc");
+                string[] errors = program.Errors();
+                Assert.True(program.Close());
+                Assert.Empty(errors);
+                Assert.NotEqual("label3", count[0]);
+            });
+        }
+
+        /// <summary>The minimum is typed, then an unknown name is left and the statistics are asked for.</summary>
+        private static string[] QueryWithMinimum(Hauptdialog main, string minimum)
+        {
+            Shown("comboBoxMinimalFrequency").Text = minimum;
+            Shown("textBoxBirthname").Focus();
+            Shown("textBoxBirthname").Text = "Qwxzq";
+            Shown("comboBoxCountry").Focus();
+            ((CheckBox)Shown("checkBoxIncludeStatistics")).Checked = true;
+            return new[] { Shown("labelNameCount").Text };
+        }
+
         private static Control Shown(string name)
         {
             return ProgramHost.All(DialogManagerBase.Instanz.CurrentDialog).First(c => c.Name == name);

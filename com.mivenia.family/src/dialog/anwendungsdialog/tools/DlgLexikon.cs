@@ -88,7 +88,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tools
                 // Combobox fuer Anzahl initialisieren
                 comboBoxMinimalFrequency.Items.Clear();
                 // The entries 0 to 13 are minimum frequencies. The text "X" set in the designer
-                // means no minimum, and only that text is excluded before Int32.Parse.
+                // means no minimum, and only that text is excluded before Int32.TryParse.
                 for (int i = 0; i <= 13; i++)
                 {
                     comboBoxMinimalFrequency.Items.Add(i);
@@ -898,8 +898,8 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tools
             bool searchWithStatistics = checkBoxIncludeStatistics.Checked;
 
             int minFreq = 0;
-            // "X" means no minimum, so 0 is used. Any other text must parse as an int.
-            if (comboBoxMinimalFrequency.Text != "X") minFreq = Int32.Parse(comboBoxMinimalFrequency.Text);
+            // "X" means no minimum, so 0 is used, as for any other text that is no int.
+            if (comboBoxMinimalFrequency.Text != "X") Int32.TryParse(comboBoxMinimalFrequency.Text, out minFreq);
 
             var sB = new StringBuilder();
             int partOfNames = 0;
@@ -1047,7 +1047,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tools
                 }
                 else
                 {
-                    var minFreq = Int32.Parse(sMinFrequency);
+                    Int32.TryParse(sMinFrequency, out var minFreq);
                     // The minimum frequency is stored on the shared NameMachine. It stays in
                     // effect for NamesFiltered until ResetFilter is called.
                     NameMachine.Instance.FilterFrequency = minFreq;
@@ -1095,7 +1095,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.tools
                     }
                 }
                 else {
-                    var minFreq = Int32.Parse(sMinFrequency);
+                    Int32.TryParse(sMinFrequency, out var minFreq);
                     if (searchWithStatistics) {
                         foreach (var nxName in NameMachine.Instance.NamesAndFrequency(searchCountry, minFreq))
                         {
