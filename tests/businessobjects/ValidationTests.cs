@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using com.mivenia.family.businessobjects.assertions;
 using com.mivenia.family.businessobjects.interfaces;
 using com.mivenia.family.businessobjects.person;
@@ -136,6 +137,14 @@ namespace com.mivenia.tests.businessobjects
 
             Assert.Equal(1, Fehler(person, Assertions.ChristeningBeforeBirth));
             Assert.Equal(0, Fehler(getauft, Assertions.ChristeningBeforeBirth));
+        }
+
+        /// <summary>A name with a '&lt;' that starts no known letter is added, not hung on.</summary>
+        [Fact]
+        public void NameMitUnbekanntemZeichen()
+        {
+            Assert.True(Task.Run(() => NameMachine.Instance.AddName("Ab<x", NameMachine.Gender.Female)).Wait(10000));
+            NameMachine.Instance.RemoveName("Ab<x");
         }
     }
 }

@@ -1365,9 +1365,11 @@ namespace com.mivenia.family.businessobjects.person
                 if (hasSpecial)
                 {
                     // Every pass replaces all known sequences. An unknown sequence that starts
-                    // with '<' never goes away, so the loop would not end.
-                    while (s.Contains("<"))
+                    // with '<' never goes away, so the loop ends once a pass changes nothing.
+                    string before = null;
+                    while (s.Contains("<") && s != before)
                     {
+                        before = s;
                         for (var i = 1; i < UmlautMap2Unicode.Length; i += 2)
                         {
                             var ascii = UmlautMap2Unicode[i];
