@@ -18,6 +18,9 @@ namespace com.mivenia.tests.gui
             [Range(1, 10, false)]
             public int Anzahl { get; set; } = 5;
 
+            [Range(0.5, 2.5, true)]
+            public decimal Faktor { get; set; } = 1m;
+
             [StringLength(3)]
             public string Kuerzel { get; set; } = "abc";
 
@@ -91,6 +94,12 @@ namespace com.mivenia.tests.gui
 
             Assert.Single(ObjectValidation.Validate(eintrag, nameof(Eintrag.Anzahl)));
             Assert.Empty(ObjectValidation.Validate(eintrag, nameof(Eintrag.Kuerzel)));
+        }
+
+        [Fact]
+        public void RangeOnADecimalKeepsAFractionalBound()
+        {
+            Assert.Single(ObjectValidation.Validate(new Eintrag { Faktor = 0.1m }, nameof(Eintrag.Faktor)));
         }
     }
 }

@@ -102,11 +102,11 @@ namespace com.mivenia.framework.gui.validation
                             try
                             {
                                 // Fallback for a decimal value: a non-decimal bound is parsed as
-                                // Int64. If parsing fails the bound becomes null and that side is
+                                // decimal. If parsing fails the bound becomes null and that side is
                                 // left unchecked.
                                 if ((!(begin is decimal)) &&
                                     value is decimal)
-                                    begin = (decimal) Int64.Parse(begin.ToString());
+                                    begin = Decimal.Parse(begin.ToString());
                             }
                             catch (Exception)
                             {
@@ -136,7 +136,7 @@ namespace com.mivenia.framework.gui.validation
                             {
                                 if ((!(end is decimal)) &&
                                     value is decimal)
-                                    end = (decimal) Int64.Parse(end.ToString());
+                                    end = Decimal.Parse(end.ToString());
                             }
                             catch (Exception)
                             {
