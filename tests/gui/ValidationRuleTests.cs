@@ -1,9 +1,15 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
+using System.Windows.Forms;
+using com.mivenia.framework.gui.databinding;
+using com.mivenia.framework.gui.service;
+using com.mivenia.framework.gui.service.Interfaces;
 using com.mivenia.framework.common.validation;
 using com.mivenia.framework.gui.validation;
 using com.mivenia.framework.gui.validation.attributes;
 using Xunit;
+using Application = com.mivenia.framework.common.Application;
 
 namespace com.mivenia.tests.gui
 {
@@ -100,6 +106,20 @@ namespace com.mivenia.tests.gui
         public void RangeOnADecimalKeepsAFractionalBound()
         {
             Assert.Single(ObjectValidation.Validate(new Eintrag { Faktor = 0.1m }, nameof(Eintrag.Faktor)));
+        }
+
+        [Fact]
+        public void ErrorProviderOffersTheLabelPropertyToTheDesigner()
+        {
+            if (!Application.Instanz.HasRootService<IImageService>())
+                Application.Instanz.RegisterRootService<IImageService>(new ImageService(new ImageList()));
+            using (var container = new Container())
+            using (var box = new TextBox())
+            {
+                container.Add(new MiveniaErrorProvider());
+                container.Add(box);
+                Assert.NotNull(TypeDescriptor.GetProperties(box)["Label"]);
+            }
         }
     }
 }

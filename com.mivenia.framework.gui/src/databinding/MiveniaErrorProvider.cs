@@ -327,7 +327,7 @@ namespace com.mivenia.framework.gui.databinding
     }
 
     [DefaultValue(null)]
-    private Label GetLabel(Control control)
+    public Label GetLabel(Control control)
     {
       _labels.TryGetValue(control, out var label);
       return label;
