@@ -209,11 +209,11 @@ namespace com.mivenia.family.service
         /// <param name="controlToFocus">Zu fokussieres Conrtol.</param>
         public bool Dialogwechsel(string dialogName, string controlToFocus)
         {
-            // Focus is moved only when the switch succeeded; the method returns false in every
-            // case.
+            // Focus is moved only when the switch succeeded, which the method then reports.
             if (ZeigeDialog(DialogManager.Instance.GetDialog(dialogName), false))
             {
                 DialogManager.Instance.CurrentDialog.FocusControl(controlToFocus);
+                return true;
             }
             return false;
         }
