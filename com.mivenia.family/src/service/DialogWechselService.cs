@@ -191,9 +191,9 @@ namespace com.mivenia.family.service
         {
             DialogBase dialog = DialogManager.Instance.GetDialog(s);
             var result = ZeigeDialog(dialog, false);
-            // The context is stored even if the switch was refused, and it is attached to whatever
-            // entry is last in the dialog history.
-            if (!DialogManager.Instance.InNavigationContext())
+            // The context is stored only when the dialog is shown now or was shown already, never on
+            // a refused switch, and it is attached to whatever entry is last in the dialog history.
+            if ((result || dialog == _activeDialog) && !DialogManager.Instance.InNavigationContext())
             {
                 // set the context to the last dialog only
                 DialogManager.Instance.SetDialogHistoryContext(context);
