@@ -6,7 +6,10 @@ using System.Linq;
 using System.Windows.Forms;
 using com.mivenia.family.application;
 using com.mivenia.family.dialog.anwendungsdialog.main;
+using com.mivenia.framework.authorization.@interface;
+using com.mivenia.framework.common.navigation;
 using com.mivenia.framework.gui.dialog;
+using com.mivenia.framework.gui.dialog.interfaces;
 using com.mivenia.framework.gui.service;
 using Xunit;
 
@@ -134,6 +137,33 @@ namespace com.mivenia.tests.app
                 Assert.DoesNotContain("outside", shown[0]);
                 Assert.Single(shown.Distinct());
             });
+        }
+
+        [Fact]
+        public void ASwitchWithAFocusReportsSuccessAndARefusedSwitchKeepsTheShownDialogsContext()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                string[] results = program.OnProgramThread(FocusedAndRefused, "Diagnose");
+                Assert.True(program.Close());
+                Assert.Equal(new[] { "True", "False", "Diagnose" }, results);
+            });
+        }
+
+        /// <summary>Switches with a focus, then with a context, then, with no right to it, to the author dialog with another context.</summary>
+        private static string[] FocusedAndRefused(Hauptdialog main, string dialog)
+        {
+            var switcher = main.GetService<IDialogWechselService>();
+            var rights = com.mivenia.framework.common.Application.Instanz.GetRootService<IDallaNorAuthorizationService>();
+            bool focused = switcher.Dialogwechsel(DallaNorApplication.DialogConstants.Browser, null);
+            switcher.DialogwechselWithContext(dialog, dialog);
+            string role = rights.CurrentUserRole;
+            rights.CurrentUserRole = "Niemand";
+            bool refused = switcher.DialogwechselWithContext("Autor", "Autor");
+            rights.CurrentUserRole = role;
+            var history = (NavigationHistory<DialogNavigationItem>)typeof(DialogManagerBase).GetField("_navigationHistory", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(DialogManagerBase.Instanz);
+            return new[] { focused.ToString(), refused.ToString(), history.CurrentItem.Context as string };
         }
 
         /// <summary>Gives the main window the size "width,height" and returns the size it had.</summary>
