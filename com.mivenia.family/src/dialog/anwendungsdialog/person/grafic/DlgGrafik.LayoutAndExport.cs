@@ -148,10 +148,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 				tmpLst.Clear();
 
 				// Group nodes in _rememberedNodes that were undone away are dropped the same way, again in two
-				// passes so _rememberedNodes is not changed during enumeration.
+				// passes so _rememberedNodes is not changed during enumeration. A group container is always
+				// hidden, so it counts as gone only when it is no longer in the diagram.
 				foreach (Node n in _rememberedNodes)
 				{
-					if (!visibleNodes.Contains(n)) tmpLst.Add(n);
+					if (!mFlow.Items.Contains(n)) tmpLst.Add(n);
 				}
 				foreach (Node n in tmpLst)
 				{
