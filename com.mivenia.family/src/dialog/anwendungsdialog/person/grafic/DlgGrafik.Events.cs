@@ -579,11 +579,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 				if ( PersonRecentlySelected != null )
 				{
 					ShowParentsOfPerson( PersonRecentlySelected, true );
-					// Ancestors are also added for every other selected node, and each of those
-					// must have a person in _personsByNode.
+					// Ancestors are also added for every other selected node; a selected group
+					// container has no person in _personsByNode and is skipped.
 					foreach ( var node in SelectedNodes )
 					{
-						IPerson person     = _personsByNode[node];
+						if ( !_personsByNode.TryGetValue( node, out IPerson person ) ) continue;
 						ShowParentsOfPerson( person, true );
 
 					}
@@ -606,11 +606,11 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 				if ( PersonRecentlySelected != null )
 				{
 					ShowChildrenOfPerson( PersonRecentlySelected, true );
-					// Each selected node must be registered in _personsByNode, or the lookup
-					// throws.
+					// A selected group container is not registered in _personsByNode and is
+					// skipped.
 					foreach ( var node in SelectedNodes )
 					{
-						IPerson person     = _personsByNode[ node ];
+						if ( !_personsByNode.TryGetValue( node, out IPerson person ) ) continue;
 						ShowChildrenOfPerson( person, true );
 
 					}
