@@ -186,6 +186,48 @@ namespace com.mivenia.tests.grafic
             shown.Add(flow.Items.OfType<Link>().Count().ToString());
             return shown.ToArray();
         }
+
+        [Fact]
+        public void AGroupStaysAGroupAfterRedoAndItsPersonsAncestorsAreShown()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "graphicgroup-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.Switch(DallaNorApplication.DialogConstants.Graphics);
+                string[] shown = program.OnProgramThread(GroupRedoAndShowAncestors, "Anna");
+                Assert.True(program.Close());
+                // grouping is off while the group is selected; Maria joins, and ungrouping takes the container away
+                Assert.Equal(new[] { "Disabled", "3" }, shown);
+            });
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>Groups Karl and the named person, redoes, shows her descendants and ancestors with the group selected and ungroups; returns the grouping command's state and the boxes.</summary>
+        private static string[] GroupRedoAndShowAncestors(Hauptdialog main, string name)
+        {
+            var graphic = (DlgGrafik)DialogManagerBase.Instanz.CurrentDialog.EmbeddedDialog;
+            IDiagramService diagram = graphic;
+            IPersonService persons = main.GetService<IPersonService>();
+            diagram.ShowPerson(persons.PersonList.First(p => p.Rufname == "Karl"));
+            diagram.ShowPerson(persons.PersonList.First(p => p.Rufname == name));
+            var flow = (AddFlow)typeof(DlgGrafik).GetField("mFlow", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(graphic);
+            Action selectAll = () => flow.Nodes.Cast<Node>().ToList().ForEach(b => b.Selected = true);
+            selectAll();
+            graphic.grafikObjectsGroupHandler(null, EventArgs.Empty);
+            graphic.redoGrafixHandler(null, EventArgs.Empty);
+            var shown = new List<string> { graphic.GetCommand("GrafikGroupObjects").Status.ToString() };
+            // a click on a member selects the group's container and all its members
+            selectAll();
+            diagram.ShowDescendantsOfLastAddedPerson();
+            diagram.ShowAncestorsOfLastAddedPerson();
+            selectAll();
+            graphic.grafikObjectsUngroupHandler(null, EventArgs.Empty);
+            shown.Add(flow.Nodes.Count.ToString());
+            return shown.ToArray();
+        }
     }
 
     /// <summary>

@@ -395,7 +395,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 			UpdateDiagramInfo();
 			UpdateUndoRedoState();
 			// On an empty diagram every command is enabled. Otherwise all are enabled as well, then
-			// further ones according to what is selected.
+			// those the selection does not allow are disabled.
 			if ( mFlow.Items.Count == 0 )
 			{
 				foreach ( var cmd in COMMANDS_ALL )
@@ -410,27 +410,27 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person.grafic
 			}
 
 			// Combine is offered only when no group node is part of the selection.
-			if ( CountSelectedGroupNodes == 0 )
-				GetCommand( "GrafikGroupObjects" ).Status = CommandStatus.Enabled;
+			if ( CountSelectedGroupNodes > 0 )
+				GetCommand( "GrafikGroupObjects" ).Status = CommandStatus.Disabled;
 			switch ( CountSelectedNodes )
 			{
 				case 0:
 
 					foreach ( var cmd in COMMANDS_HIERRARCHIC )
 					{
-						GetCommand( cmd ).Status = CommandStatus.Enabled;
+						GetCommand( cmd ).Status = CommandStatus.Disabled;
 					}
 
 					foreach ( var cmd in COMMANDS_ORTHOGONAL )
 					{
-						GetCommand( cmd ).Status = CommandStatus.Enabled;
+						GetCommand( cmd ).Status = CommandStatus.Disabled;
 					}
 
 					break;
 				case 1:
 					foreach ( var cmd in COMMANDS_ORTHOGONAL )
 					{
-						GetCommand( cmd ).Status = CommandStatus.Enabled;
+						GetCommand( cmd ).Status = CommandStatus.Disabled;
 					}
 
 					break;
