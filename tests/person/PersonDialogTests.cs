@@ -84,7 +84,8 @@ namespace com.mivenia.tests.person
     }
 
     /// <summary>
-    /// The person dialog's remark in the started program: a word corrected by the spell check is saved corrected.
+    /// The person dialog in the started program: a word of the remark corrected by the spell check is saved corrected;
+    /// the relations tab names the related persons.
     /// </summary>
     [Collection("Programm")]
     public class PersonDialogRemarkTests : IDisposable
@@ -151,6 +152,25 @@ namespace com.mivenia.tests.person
                 saved.Load(program.SaveFamily(Path.Combine(folder, "huber.pfy")));
                 Assert.Equal("Haus der Familie", saved.SelectSingleNode("//Person[@givenName='Karl']/@note")?.Value);
                 Assert.Empty(program.Errors());
+            });
+        }
+
+        [Fact]
+        public void TheRelationsTabNamesTheRelatedPersons()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.LoadFamily(ProgramHost.Familie, folder);
+                program.Switch(DallaNorApplication.DialogConstants.Person);
+                string[] shown = program.OnProgram(main =>
+                {
+                    var persons = main.GetService<IPersonService>();
+                    persons.OnPersonSelected(persons.PersonList.Single(p => p.Rufname == "Anna"));
+                    return ((DataGridView)Shown("_dataGridRelationen")).Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].FormattedValue.ToString()).OrderBy(n => n).ToArray();
+                });
+                program.Close();
+                Assert.Equal(new[] { "Karl Huber *1890", "Maria Huber *1895" }, shown);
             });
         }
     }

@@ -1546,7 +1546,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.person
 			_dataGridRelationen.TabIndex = 75;
 			_dataGridRelationen.DoubleClick += new EventHandler(dataGridViewRelatives_RowEnter);
 			_colRelationsPerson.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-			_colRelationsPerson.DataPropertyName = "RelationDescriptionShort";
+			_colRelationsPerson.DataPropertyName = "RelativeAsString";
 			_colRelationsPerson.HeaderText = "Relations";
 			_colRelationsPerson.Name = "PersonDisplay1";
 			_colRelationsPerson.ReadOnly = true;
