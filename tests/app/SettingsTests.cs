@@ -5,6 +5,8 @@ using System.Reflection;
 using System.Windows.Forms;
 using com.mivenia.family;
 using com.mivenia.family.application;
+using com.mivenia.family.businessobjects.common;
+using com.mivenia.family.dialog.anwendungsdialog.author;
 using com.mivenia.family.dialog.anwendungsdialog.main;
 using com.mivenia.family.files;
 using com.mivenia.family.service.interfaces;
@@ -130,6 +132,28 @@ namespace com.mivenia.tests.app
                     .Concat(program.OnProgramThread(Browse, "BrowserBack")).Concat(program.OnProgramThread(Browse, "BrowserNext")).ToArray();
                 Assert.True(program.Close());
                 Assert.Equal(new[] { "https://www.berger-familie.de/", "http://www.example.org/", "True", "https://www.berger-familie.de/", "False" }, pages);
+            });
+        }
+
+        [Fact]
+        public void TheAuthorDialogCaptionsTheCityBoxOrtAndOnceDisposedNoLongerHearsAnAuthorLoad()
+        {
+            ProgramHost.Run(program =>
+            {
+                program.Start();
+                program.Switch(DallaNorApplication.DialogConstants.Author);
+                string city = program.Shown("lblCity");
+                bool heard = program.OnProgram(main =>
+                {
+                    var dialog = new DlgAuthor();
+                    dialog.Show();
+                    dialog.Dispose();
+                    var loaded = (Action)typeof(Author).GetField("AuthorLoaded", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                    return loaded.GetInvocationList().Any(d => d.Target == dialog);
+                });
+                Assert.True(program.Close());
+                Assert.Equal("Ort", city);
+                Assert.False(heard);
             });
         }
 

@@ -189,7 +189,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.author
             {
                 lblLabel.Text = ResourceManager.GetLabel("NAMEPANEL");
                 lblAddress.Text = ResourceManager.GetLabel("DLGSETTINGS_ADRESSLABEL");
-                lblCity.Text = ResourceManager.GetLabel("DLGADDRESSINLINEFORM_STREET");
+                lblCity.Text = ResourceManager.GetLabel("ORT");
                 lblState.Text = ResourceManager.GetLabel("STATE");
                 lblPostCode.Text = ResourceManager.GetLabel("POSTALCODE");
                 lblCountry.Text = ResourceManager.GetLabel("COUNTRY");
@@ -272,6 +272,7 @@ namespace com.mivenia.family.dialog.anwendungsdialog.author
         {
             if (disposing)
             {
+                Author.AuthorLoaded -= Author_AuthorLoaded;
                 if (components != null)
                 {
                     components.Dispose();
