@@ -7,10 +7,6 @@ namespace com.mivenia.framework.common.compression
     using com.mivenia.framework.common.logging;
     using ICSharpCode.SharpZipLib.Zip;
 
-    public delegate void CompressionFileCompressedEvent(string filename);
-
-    public delegate void CompressionFileDeCompressedEvent(string filename);
-
     /// <summary>
     /// Useful Compress-Methods
     /// </summary>
